@@ -1,0 +1,18 @@
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.IndicationOrder.DisplayByFrames;
+
+/// <summary>
+/// The library key and caption key differ only by the AUTO segment.
+/// </summary>
+[AtLibraryKey("AT_INDICATION_ORDER_BY_FRAMES_AUTO_Ia")]
+[AtCaptionLocalizationKey("AT_INDICATION_ORDER_BY_FRAMES_Ia")]
+public class IaAutoParameter : ObjectsParameterAuto
+{
+    /// <summary>
+    /// Passes true to the base, like the other auto parameters.
+    /// </summary>
+    public IaAutoParameter() : base(true)
+    {
+    }
+}

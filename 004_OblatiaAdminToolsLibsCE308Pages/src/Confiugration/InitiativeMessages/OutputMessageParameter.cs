@@ -1,0 +1,47 @@
+using System.Collections.ObjectModel;
+using AtDataModel;
+
+namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.InitiativeMessages
+{
+    /// <summary>
+    /// Base for a row that turns one outgoing message on or off: a read-only label at index 0 and a
+    /// checkbox at index 1.
+    /// </summary>
+    public abstract class OutputMessageParameter : Parameter
+    {
+        public string Message { get; }
+
+        public OutputMessageParameter(string message)
+        {
+            Message = message;
+
+            Visible = true;
+            State = ParStates.UNKNOWN;
+            ParType = ParTypes.LimitParam;
+            Editable = true;
+
+            ObservableCollection<ParValue> values = new()
+            {
+                new ParValue()
+                {
+                    // A null message becomes an empty key, so the label lookup never receives
+                    // null.
+                    Value = Main.GetString(message ?? ""),
+                    EditorObj = Editor.CreateCommonTextEditor(),
+                    Editable = false
+                },
+
+                new ParValue()
+                {
+                    Editable = true,
+                    EditorObj = Editor.CreateCheckbox(),
+                    Value = null
+                }
+            };
+
+            // The checkbox value stays null, meaning neither on nor off, until the meter state is
+            // known.
+            Values = values;
+        }
+    }
+}

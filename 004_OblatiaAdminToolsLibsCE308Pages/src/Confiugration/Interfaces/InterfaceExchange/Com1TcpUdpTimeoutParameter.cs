@@ -1,0 +1,17 @@
+using Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Interfaces.Passwords;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
+using AtDataModel;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
+
+#nullable disable
+namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Interfaces.InterfaceExchange
+{
+    /// <summary>
+    /// COM1 TCP/UDP timeout, from 10 to 65535.
+    /// </summary>
+    [AtLibraryKey("AT_INTERFACES_COM1_TCP_UDP_TIMEOUT")]
+    public class Com1TcpUdpTimeoutParameter: TcpUdpTimeoutParameter
+    {
+        public Com1TcpUdpTimeoutParameter() : base("COM1") { }
+    }
+}

@@ -1,0 +1,17 @@
+using Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Interfaces.Passwords;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
+using AtDataModel;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
+
+#nullable disable
+namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Interfaces.InterfaceExchange
+{
+    /// <summary>
+    /// COM2 HDLC timeout, from 3 to 120.
+    /// </summary>
+    [AtLibraryKey("AT_INTERFACES_COM2_HDLC_TIMEOUT")]
+    public class Com2HdlcTimeoutParameter: HdlcTimeoutParameter
+    {
+        public Com2HdlcTimeoutParameter() : base("COM2") { }
+    }
+}

@@ -1,0 +1,17 @@
+using Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Interfaces.Passwords;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
+using AtDataModel;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
+
+#nullable disable
+namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Interfaces.InterfaceExchange
+{
+    /// <summary>
+    /// Optical port HDLC timeout, from 3 to 120.
+    /// </summary>
+    [AtLibraryKey("AT_INTERFACES_OPTO_HDLC_TIMEOUT")]
+    public class OptoHdlcTimeoutParameter: HdlcTimeoutParameter
+    {
+        public OptoHdlcTimeoutParameter() : base("OPTO") { }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.RelayAndTelemetry.TelemetryAndSignalRelayControlSettings;
+
+using Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.RelayAndTelemetry.Common;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
+
+[AtLibraryKey("AT_RELAY_SIGNAL_1_ARBITR_LOCAL_6")]
+public class ArbitrLocalLimit6Parameter: ArbitratorParameter
+{
+	/// <summary>
+	/// Arbitrator source for local limit 6 on signal relay 1, identified by its arbitrator key.
+	/// </summary>
+	public ArbitrLocalLimit6Parameter(): base("ARBITR_Local_Limit6_Temperature")
+	{
+
+	}
+}

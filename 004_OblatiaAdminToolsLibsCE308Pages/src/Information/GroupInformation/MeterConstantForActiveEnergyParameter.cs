@@ -1,0 +1,17 @@
+namespace Oblatia.AdminTools.Libs.CE308.Pages.Information.GroupInformation;
+
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
+
+/// <summary>
+/// Read-only text parameter for the active energy meter constant, bound through its library key and
+/// caption key.
+/// </summary>
+[AtLibraryKey("AT_METER_CONSTANT_FOR_ACTIVE_ENERGY_PARAMETER")]
+[AtCaptionLocalizationKey("AT_METER_CONSTANT_FOR_ACTIVE_ENERGY_PARAMETER_CAPTION")]
+public class MeterConstantForActiveEnergyParameter : ReadOnlyTextParameter
+{
+	public MeterConstantForActiveEnergyParameter():base()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using static Oblatia.AdminTools.DataModel.Parameter;
+
+namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information.GroupInformation
+{
+    /// <summary>
+    /// Read-only text field for the firmware, keyed by the library and caption attributes.
+    /// </summary>
+    [AtLibraryKey("AT_FIRMWARE_PARAMETER")]
+    [AtCaptionLocalizationKey("AT_FIRMWARE_PARAMETER_CAPTION")]
+    public class FirmwareParameter : ReadOnlyTextParameter { }
+}

@@ -1,0 +1,11 @@
+namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReference
+{
+/// <summary>
+/// Undiscover is 0 and Discover is 1.
+/// </summary>
+public enum SimDisc
+    {
+        Undiscover,
+        Discover
+    }
+}

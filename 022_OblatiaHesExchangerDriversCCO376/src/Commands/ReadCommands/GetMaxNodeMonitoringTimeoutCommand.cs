@@ -1,0 +1,40 @@
+using Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.BaseCommands;
+using Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Enums;
+using Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Responces.ReadResponces;
+using Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Responces.WriteResponces;
+using Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Utils;
+using System;
+
+namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
+{
+    /// <summary>
+    /// Reads the maximum node monitoring timeout as a single byte in seconds.
+    /// </summary>
+    public class GetMaxNodeMonitoringTimeoutCommand : CcoCommand
+    {
+        public GetMaxNodeMonitoringTimeoutCommand()
+        {
+            AFN = (byte)CcoAfnCommands.ReadCommands;
+            Fn = (ushort)FnCommandReadParam.GetMaxNodeMonitoringTimeout;
+            Direction = TransmissionDirection.Downlink;
+            CommunicationWay = CommunicationWay.PLC;
+            StationRole = StationRole.Active;
+        }
+
+        public override object ParseResponse(byte[] response)
+        {
+            if (response == null) throw new ArgumentNullException(nameof(response));
+            if (response.Length < 9) throw new ArgumentException(LocalizationHelper.Get(LocalizationHelper.ErrorDeviceResponse));
+
+            var denyResp = ComputeRespFnAndCheckDeny(response, out _);
+            if (denyResp != null) return denyResp;
+
+            // Requires at least 10 bytes; a 9-byte non-deny reply throws IndexOutOfRangeException.
+            var timerSeconds = response[9];
+            return new MaxNodeMonitoringTimeoutResponse
+            {
+                MaximumTimeoutSeconds = timerSeconds
+            };
+        }
+    }
+}

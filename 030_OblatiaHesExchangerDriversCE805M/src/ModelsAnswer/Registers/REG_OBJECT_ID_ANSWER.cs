@@ -1,0 +1,16 @@
+using System;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolHelper;
+
+namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Registers;
+
+public class REG_OBJECT_ID_ANSWER
+{
+    public string Answer { get; }
+
+    public REG_OBJECT_ID_ANSWER(Memory<byte> bytes)
+    {
+        // The whole buffer is decoded as CP1251, not just a fixed-width slice.
+        var buff = bytes.Span;
+        Answer = UspdTypeConverter.GetStringCP1251(buff);
+    }
+}

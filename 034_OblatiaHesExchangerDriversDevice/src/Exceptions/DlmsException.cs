@@ -1,0 +1,42 @@
+using System;
+using Gurux.DLMS;
+using Oblatia.Hes.Exchanger.Core;
+using Oblatia.Cloud.Primitives;
+
+namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Exceptions
+{
+    /// <summary>
+    /// Исключение, генерируемое класса DLMS.
+    /// </summary>
+    public class DlmsException : Exception
+    {
+        // Сообщение об ошибке
+        public readonly string Message;
+        // Код ошибки, согласно описанию стекла DLMS
+        public readonly short ErrorCode;
+
+        public DlmsException()
+        {
+        }
+
+        public DlmsException(string message)
+            : base(message)
+        {
+        }
+
+        public DlmsException(string message, Exception inner)
+            : base(message, inner)
+        {
+        }
+
+        /// <summary>
+        /// Only this constructor sets ErrorCode and the Message field; with the other constructors
+        /// they keep their defaults, zero and null.
+        /// </summary>
+        public DlmsException(string message, short errorCode)
+        {
+            Message = message;
+            ErrorCode = errorCode;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.DlParameters.Common;
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters.Common.Parameters;
+
+namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
+
+/// <summary>
+///     Класс для работы с пакетом параметра активиного имени профиля of type 16bWP
+/// </summary>
+public class SmpmDl16bNameProfActiveW : SmpmDl16bNameProfBaseW, ISmpmPacket<SmpmPacketsDlId>
+{
+    /// <summary>
+    /// The name string is handed to the base class unchanged; this type only fixes which parameter
+    /// number the packet carries.
+    /// </summary>
+    public SmpmDl16bNameProfActiveW(string str) : base(str)
+    {
+    }
+
+    /// <summary>
+    /// The parameterless constructor lets the generic CommonDeserialise create an instance before
+    /// it fills in the name.
+    /// </summary>
+    public SmpmDl16bNameProfActiveW()
+    {
+    }
+
+    /// <summary>
+    /// This parameter number is the only thing that tells an active-name packet from a passive-name
+    /// packet with the same layout.
+    /// </summary>
+    public override WriteSettingNumbers WriteParamNum { get; } = WriteSettingNumbers.NameProfActive;
+
+    /// <summary>
+    ///     Метод десериализации пакета
+    /// </summary>
+    /// <param name="buf">буфер, где лежит пакет</param>
+    /// <param name="size">размер пакета</param>
+    /// <returns>null или SmpmDl16bNameProfActiveW</returns>
+    public static new ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)
+    {
+        // Parsing and checks happen in the base class; false from it means the buffer held no
+        // valid active-name packet.
+        var flag = CommonDeserialise<SmpmDl16bNameProfActiveW>(buf, size, out var obj);
+        if (!flag)
+            return null;
+        return obj;
+    }
+}

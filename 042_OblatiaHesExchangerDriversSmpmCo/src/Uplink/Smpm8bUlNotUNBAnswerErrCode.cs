@@ -1,0 +1,15 @@
+namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink
+{
+    /// <summary>
+    /// Order and values must match the codes the device sends back.
+    /// </summary>
+    public enum Smpm8bUlNotUNBAnswerErrCode
+    {
+        SmpmStatusOk    = 0,                // Подтверждение, нет ошибок.
+        SmpmStatusErr   = 1,                // Ошибка.
+        SmpmBufIsFill   = 2,                // Очередь ДЛ-сообщений уже заполнена.
+        SmpmWrongId     = 3,                // Неверный идентификатор ДЛ-сообщений.
+        SmpmWrondSett   = 4,                // Неверный код параметра.
+        SmpmNoAccess    = 5,                // Функция запрещена.
+    }
+}

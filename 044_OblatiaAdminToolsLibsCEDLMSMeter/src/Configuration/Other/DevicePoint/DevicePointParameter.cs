@@ -1,0 +1,20 @@
+using Oblatia.AdminTools.Libs.CEDevice;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
+using ExchangerCore = Oblatia.Hes.Exchanger.Core;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.DevicePoint
+{
+    /// <summary>
+    /// Device point setting; the false passed to the base is kept as it is.
+    /// </summary>
+    [AtLibraryKey("AT_DEVICE_POINT")]
+    [AtCaptionLocalizationKey("AT_DEVICE_POINT_CAPTION")]
+    public class DevicePointParameter : DevicePointCommonParameter
+    {
+        public DevicePointParameter(ExchangerCore.ICEStringLocalizer localizer) : base(localizer, false)
+        {
+
+        }
+    }
+}

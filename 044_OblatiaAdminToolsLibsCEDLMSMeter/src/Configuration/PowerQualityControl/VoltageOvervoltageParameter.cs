@@ -1,0 +1,32 @@
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
+using Oblatia.Hes.Exchanger.Core;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
+using Oblatia.Hes.Exchanger.Core.Abstractions.Data;
+using Oblatia.Hes.Exchanger.Core.Options;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityControl;
+
+[AtLibraryKey("AT_POWER_QUALITY_VOLTAGE_OVERVOLTAGE")]
+[AtCaptionLocalizationKey("AT_POWER_QUALITY_VOLTAGE_OVERVOLTAGE")]
+public class VoltageOvervoltageParameter : ValueControlCommonParameter
+{
+    /// <summary>
+    /// Integer from 0 to 255 with an enable checkbox. A value of 0 is read back as disabled.
+    /// </summary>
+    public VoltageOvervoltageParameter(
+     ICEStringLocalizer localizer) :
+     base(
+
+     localizer,
+     typeof(int),
+     0,
+     255,
+     true)
+
+    {
+
+    }
+}

@@ -1,0 +1,32 @@
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Common;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
+using Oblatia.Hes.Exchanger.Core;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
+using Oblatia.Hes.Exchanger.Core.Abstractions.Data;
+using Oblatia.Hes.Exchanger.Core.Options;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityControl;
+
+[AtLibraryKey("AT_POWER_QUALITY_AGREED_VOLTAGE_POWER_SUPPLY")]
+[AtCaptionLocalizationKey("AT_POWER_QUALITY_AGREED_VOLTAGE_POWER_SUPPLY")]
+public class VoltageValueParameter : ValueControlCommonParameter
+{
+    /// <summary>
+    /// Float value from 0 to 300000 with an enable checkbox. Reading 0 from the meter clears the
+    /// checkbox.
+    /// </summary>
+    public VoltageValueParameter(
+        ICEStringLocalizer localizer) :
+        base(
+        localizer,
+        typeof(float),
+        0,
+        300000,
+        true)
+    {
+
+    }
+}

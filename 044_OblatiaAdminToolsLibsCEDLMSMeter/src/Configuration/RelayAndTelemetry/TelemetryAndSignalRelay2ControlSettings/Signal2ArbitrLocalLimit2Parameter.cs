@@ -1,0 +1,20 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.ObisAttribute;
+using Oblatia.Hes.Exchanger.Core;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTelemetry.TelemetryAndSignalRelay2ControlSettings
+{
+    /// <summary>
+    /// Arbitrator source 2 for signal relay 2, passed as ARBITR_LOCAL_2.
+    /// </summary>
+    [AtLibraryKey("AT_RELAY_SIGNAL_2_ARBITR_LOCAL_2")]
+    public class Signal2ArbitrLocalLimit2Parameter : ArbitratorParameter
+    {
+        public Signal2ArbitrLocalLimit2Parameter(ICEStringLocalizer localizer)
+            : base(localizer, ("ARBITR_Local_Limit2_I"))
+        {
+        }
+    }
+}

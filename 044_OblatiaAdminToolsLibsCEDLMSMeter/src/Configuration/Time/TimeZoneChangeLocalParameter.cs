@@ -1,0 +1,16 @@
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time;
+
+[AtLibraryKey("AT_TIME_TIMEZONE_CHANGE_LOCALE")]
+[AtCaptionLocalizationKey("AT_TIME_TIMEZONE_CHANGE_LOCALE_CAPTION")]
+public class TimeZoneChangeLocalParameter: TimeZoneCommonParameter
+{
+    /// <summary>
+    /// Offset in whole hours, from -12 to 12.
+    /// </summary>
+    public TimeZoneChangeLocalParameter() 
+        : base(-12, 12)
+    {  
+    }
+}

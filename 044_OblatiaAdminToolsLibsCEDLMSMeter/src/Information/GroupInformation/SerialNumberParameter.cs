@@ -1,0 +1,17 @@
+using System.Text.Json.Serialization;
+
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
+using Oblatia.AdminTools.SharedResources;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation;
+
+
+/// <summary>
+/// Kept visible on "(SMPM v1)" meters; read-only text stored under its key.
+/// </summary>
+[AtLibraryKey("AT_SERIAL_NUMBER_PARAMETER")]
+[AtCaptionLocalizationKey("AT_SERIAL_NUMBER_PARAMETER_CAPTION")]
+public class SerialNumberParameter : TextBoxEditorReadOnlyParameter
+{
+}

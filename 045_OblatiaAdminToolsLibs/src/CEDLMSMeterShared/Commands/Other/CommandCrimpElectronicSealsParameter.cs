@@ -1,0 +1,16 @@
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.Hes.Exchanger.Core;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.Other;
+/// <summary>
+/// Electronic seal crimp command; it has no editor and no value to edit.
+/// </summary>
+[AtLibraryKey("AT_COMMAND_CRIMP_ELECTRONIC_SEALS")]
+public class CommandCrimpElectronicSealsParameter : CommandsOtherParameter
+{
+    public CommandCrimpElectronicSealsParameter(ICEStringLocalizer localizer, DeviceVersion version)
+        : base(localizer, version, "COMMAND_CRIMP_ELECTRONIC_SEALS")
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.Hes.Exchanger.Core;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.Other;
+
+/// <summary>
+/// Tilt sensor angle limit reset; it has no editor and no value to edit.
+/// </summary>
+[AtLibraryKey("AT_COMMAND_TILT_SENSOR_ANGEL_LIMIT_RESET")]
+public class CommandTiltSensorAngelLimitResetParameter : CommandsOtherParameter
+{
+    public CommandTiltSensorAngelLimitResetParameter(ICEStringLocalizer localizer, DeviceVersion version)
+        : base(localizer, version, "COMMAND_TILT_SENSOR_ANGEL_LIMIT_RESET")
+    {
+    }
+}

@@ -1,0 +1,30 @@
+using Oblatia.AdminTools.DataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CEDevice;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.AdminTools.Libs.CEDevice.SheetsModel;
+using Oblatia.AdminTools.Libs.CEDevice.UILib;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
+using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Device;
+using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
+using Oblatia.Cloud.Primitives.Configuration;
+using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
+using Oblatia.Hes.Exchanger.Core;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
+using SkiaSharp;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.IndicationOrder.DisplayByFrames
+{
+    /// <summary>
+    /// Passes true to the base constructor, unlike WaiT0. The keys follow the
+    /// AT_INDICATION_ORDER_BY_FRAMES pattern.
+    /// </summary>
+    [AtLibraryKey("AT_INDICATION_ORDER_BY_FRAMES_MANUAL_WaeT0")]
+    [AtCaptionLocalizationKey("AT_INDICATION_ORDER_BY_FRAMES_WaeT0")]
+    public class WaeT0ManualParameter :ObjectsParameterManual
+    {
+        public WaeT0ManualParameter() : base(true)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.Cloud.Primitives.Exchange.InitiativeMessage;
+
+namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMessages.Objects;
+
+/// <summary>
+/// Объект "Коэффициент и единица измерения текущего значения фазы A по реактивной экспортированной энергии" к коммуникации в событиях
+/// </summary>
+[AtLibraryKey("AT_PUSH_OBJECTS_WRE_SCALER_UNIT")]
+[AtCaptionLocalizationKey("PUSH_OBJECTS_WreScalerUnit")]
+public class WreScalerUnitParameter : ObjectsParameter
+{
+}

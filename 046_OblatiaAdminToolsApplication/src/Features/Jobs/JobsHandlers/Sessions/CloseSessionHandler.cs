@@ -1,0 +1,7 @@
+namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Sessions;
+
+/// <summary>
+/// Carries no members or behaviour.
+/// </summary>
+public class CloseSessionHandler
+{ }

@@ -1,0 +1,9 @@
+using AtDataModel;
+
+namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Sessions;
+
+/// <summary>
+/// Carries no members or behaviour.
+/// </summary>
+public class OpenSessionHandler
+{ }

@@ -1,0 +1,32 @@
+using Oblatia.AdminTools.Libs.CEDevice;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.SharedResources.StringLocalizer;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
+using Oblatia.AdminTools.Libs.CE310.Consts;
+using Oblatia.AdminTools.DataModel.NodeLink;
+
+
+namespace Oblatia.AdminTools.Libs.CE310.Pages.Datas
+{
+
+    /// <summary>
+    /// Limited to the SPODES v2 and v4 builds, placed in the "other" data group.
+    /// </summary>
+    [AtDeviceVersion(Symbols.Versions.SPODESv2)]
+    [AtDeviceVersion(Symbols.Versions.SPODESv4)]
+    [AtLibraryKey("AT_LIB_NODE_DATA_OTHER_CURRENT_SPECIFIC_ENERGY_PAGE")]
+    [AtNode("AT_LIB_NODE_DATA/AT_LIB_NODE_DATA_OTHER/AT_LIB_NODE_DATA_OTHER_CURRENT_SPECIFIC_ENERGY_NODE", TreeNodesType.Data)]
+    public class SpecificEnergy : SpecificEnergyPageBase
+    {
+        /// <summary>
+        /// The second argument, 4, is passed through to the shared base unchanged; its meaning is
+        /// defined there, so change it only together with the base.
+        /// </summary>
+        public SpecificEnergy() : base(Main.StringLocalizer, 4)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+#nullable disable
+namespace Oblatia.AdminTools.Infrastructure;
+
+/// <summary>
+/// Конфигурация <c>SqliteBackuperConfig</c>.
+/// </summary>
+/// <param name="BackupDirectoryName">Имя директории для резервных копий.</param>
+/// <param name="SourceDatabaseFileName">Имя файла базы данных.</param>
+/// <param name="CopyCount">Количество копий.</param>
+/// <param name="BackupFileMaxSizeBytes">Максимальный размер файла резервной копии в байтах.</param>
+public record SqliteBackuperConfig(string BackupDirectoryName = "databaseBackup", string SourceDatabaseFileName = "app.db", int CopyCount = 5, long BackupFileMaxSizeBytes = -1);

@@ -1,0 +1,9 @@
+using Oblatia.Cloud.Primitives.Enuns;
+
+namespace Oblatia.Cloud.Primitives.Exchange.Commands
+{
+    /// <summary>
+    /// Equal records need the same array instance; matching contents alone differ.
+    /// </summary>
+    public record ViolationCountersDTO(ViolationCounter[] ViolationCounters);
+}

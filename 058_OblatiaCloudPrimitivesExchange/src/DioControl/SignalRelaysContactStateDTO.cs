@@ -1,0 +1,21 @@
+#pragma warning disable CS1591
+namespace Oblatia.Cloud.Primitives.Exchange.DioControl;
+
+
+public record SignalRelaysContactStateDTO(bool? RelaySignal1, bool? RelaySignal2, bool? RelaySignal3, bool? RelaySignal4)
+{
+    public object? this[int index] => this[index];
+
+    /// <summary>
+    /// Each relay maps to its own state. Any other RelaySignalType value returns null, the same as
+    /// an unknown state.
+    /// </summary>
+    public bool? GetRelayState(RelaySignalType relay) => relay switch
+    {
+        RelaySignalType.SignalRelay1 => RelaySignal1,
+        RelaySignalType.SignalRelay2 => RelaySignal2,
+        RelaySignalType.SignalRelay3 => RelaySignal3,
+        RelaySignalType.SignalRelay4 => RelaySignal4,
+        _ => null,
+    };
+}

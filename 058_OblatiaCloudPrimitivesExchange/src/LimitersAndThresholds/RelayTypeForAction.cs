@@ -1,0 +1,24 @@
+using System.Text.Json.Serialization;
+
+namespace Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
+
+/// <summary>
+/// All = 6 is a separate value, not a combination of bits.
+/// </summary>
+[JsonConverter(typeof(JsonStringEnumConverter))]
+public enum RelayTypeForAction
+{
+    None,
+
+    RelayLoad,
+
+    RelaySignal1,
+
+    RelaySignal2,
+
+    RelaySignal3,
+
+    RelaySignal4,
+
+    All
+}

@@ -1,0 +1,14 @@
+using System.Text.Json.Serialization;
+
+namespace Oblatia.Cloud.Primitives.Exchange.MasterMeter
+{
+    /// <summary>
+    /// Off = 0 is the default.
+    /// </summary>
+    [JsonConverter(typeof(JsonStringEnumConverter))]
+    public enum MasterMode : int
+    {
+        Off,
+        On
+    }
+}

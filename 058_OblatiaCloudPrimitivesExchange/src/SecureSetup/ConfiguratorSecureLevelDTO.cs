@@ -1,0 +1,15 @@
+using System.Text.Json.Serialization;
+
+namespace Oblatia.Cloud.Primitives.Exchange.SecureSetup
+{
+    /// <summary>
+    /// High = 0 is the default.
+    /// </summary>
+    [JsonConverter(typeof(JsonStringEnumConverter))]
+    public enum ConfiguratorSecureLevelDTO : int
+    {
+        High,
+
+        HighGmac
+    }
+}

@@ -1,0 +1,17 @@
+using System.Text.Json.Serialization;
+
+namespace Oblatia.Cloud.Primitives.Exchange.SecureSetup
+{
+    /// <summary>
+    /// None = 0 is the default.
+    /// </summary>
+    [JsonConverter(typeof(JsonStringEnumConverter))]
+    public enum HighGmacLevelSecurePolicyDTO : int
+    {
+        None,
+
+        Authentication,
+
+        AuthenticationEncryption
+    }
+}

@@ -1,0 +1,22 @@
+namespace Oblatia.AdminTools.DataModel;
+
+/// <summary>
+/// Состояние команды.
+/// </summary>
+public enum AtCommandState
+{
+    /// <summary>
+    /// Zero value: the command is neither selected nor processing.
+    /// </summary>
+    Default = 0,
+
+    /// <summary>
+    /// Команда выбрана для выполнения.
+    /// </summary>
+    SelectedExecution,
+
+    /// <summary>
+    /// Команда выполняется в данный момент
+    /// </summary>
+    Processing
+}

@@ -1,0 +1,12 @@
+namespace Oblatia.AdminTools.DataModel;
+
+public enum LibraryType
+{
+    Device,
+    CommChannel,
+    Protocol,
+    /// <summary>
+    /// N has value 3, one past the last real member.
+    /// </summary>
+    N
+}

@@ -1,0 +1,18 @@
+using Oblatia.AdminTools.DataModel;
+
+namespace Oblatia.AdminTools.DataModel;
+
+public static class ParameterExt
+{
+    public static bool IsValid(this Parameter self, out IEnumerable<ParValue> invalidValues)
+    {
+        // ToList runs each value's check once, so the count and the returned sequence agree.
+        var iv = self.Values.Where(x => !x.IsValid(x.Value, out _)).ToList();
+        // A parameter with no values counts as valid.
+        var isValid = iv.Count == 0;
+
+        invalidValues = iv;
+
+        return isValid;
+    }
+}
