@@ -1,7 +1,7 @@
 #nullable disable
-using AtDataModel;
-using AtDataModel.Contracts;
-using AtDataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Contracts;
+using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using System;
 using System.Collections.Generic;

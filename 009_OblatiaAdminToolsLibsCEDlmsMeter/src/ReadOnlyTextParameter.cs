@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using System.Collections.ObjectModel;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon

@@ -1,7 +1,7 @@
-using AtDataModel;
-using AtDataModel.Contracts;
-using AtDataModel.Events;
-using AtDataModel.Exceptions;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Contracts;
+using Oblatia.AdminTools.DataModel.Events;
+using Oblatia.AdminTools.DataModel.Exceptions;
 using Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Exchange;
 using Oblatia.AdminTools.Application.Shared;
 using Oblatia.AdminTools.Application.Shared.Entities;

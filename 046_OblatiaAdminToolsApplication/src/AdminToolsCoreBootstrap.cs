@@ -1,7 +1,7 @@
 using Oblatia.AdminTools.Application.Shared;
 using Oblatia.AdminTools.Core.Abstractions;
 using Oblatia.AdminTools.Core.Shared;
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Microsoft.Extensions.Logging;
 
 namespace Oblatia.AdminTools.Application

@@ -1,6 +1,6 @@
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Datas;
 
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using System;

@@ -1,5 +1,5 @@
-using AtDataModel;
-using AtDataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Libs.CE308.Pages.Information.GroupDateTime;
 using Oblatia.AdminTools.Libs.CE308.Pages.Information.GroupDateTime.Commands;
 using Oblatia.AdminTools.Libs.CE308.Pages.Information.GroupInformation;

@@ -1,7 +1,7 @@
 using System.Reflection;
 using System.Text.Json;
-using AtDataModel;
-using AtDataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Libs.CE308.Pages.LoadControl.Limits;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;

@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using System;
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes
 {

@@ -1,5 +1,5 @@
-using AtDataModel;
-using AtDataModel.Events;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Events;
 using System.Collections.Concurrent;
 
 namespace Oblatia.AdminTools.Application.Shared

@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Core.Events;
 

@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE308.Properties;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;

@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Pages;
 using Oblatia.Hes.Exchanger.Core;

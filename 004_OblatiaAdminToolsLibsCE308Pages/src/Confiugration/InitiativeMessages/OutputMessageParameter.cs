@@ -1,5 +1,5 @@
 using System.Collections.ObjectModel;
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.InitiativeMessages
 {

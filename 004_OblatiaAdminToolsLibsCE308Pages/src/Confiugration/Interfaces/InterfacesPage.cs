@@ -1,5 +1,5 @@
-using AtDataModel;
-using AtDataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Meter;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;

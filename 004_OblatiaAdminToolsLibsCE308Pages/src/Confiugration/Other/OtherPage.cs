@@ -4,9 +4,9 @@ using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using Oblatia.Cloud.Primitives.Exchange.ProfileConfiguration;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System.Text.Json;
-using static AtDataModel.PageExchangeContext;
-using static AtDataModel.UILib.IDeviceDataReader;
-using static AtDataModel.UILib.IDeviceDataWriter;
+using static Oblatia.AdminTools.DataModel.PageExchangeContext;
+using static Oblatia.AdminTools.DataModel.UILib.IDeviceDataReader;
+using static Oblatia.AdminTools.DataModel.UILib.IDeviceDataWriter;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Other;
 

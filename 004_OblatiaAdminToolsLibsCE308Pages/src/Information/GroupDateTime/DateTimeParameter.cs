@@ -1,6 +1,6 @@
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Information.GroupDateTime;
 
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 /// <summary>
 /// Base for one clock row: a fixed six-cell layout whose first cell is the localized label and the

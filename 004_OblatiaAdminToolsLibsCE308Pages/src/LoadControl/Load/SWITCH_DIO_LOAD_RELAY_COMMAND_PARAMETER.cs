@@ -1,7 +1,7 @@
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using System.Text;
-using static AtDataModel.ParValue;
+using static Oblatia.AdminTools.DataModel.ParValue;
 using System.Collections.ObjectModel;
 using System.Text.Json;
 using System.Text.Json.Serialization;

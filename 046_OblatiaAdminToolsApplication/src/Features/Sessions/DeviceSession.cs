@@ -1,5 +1,5 @@
-using AtDataModel;
-using AtDataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Application.Shared.Entities;
 using Oblatia.AdminTools.Application.Shared.Proxies;
 using Oblatia.AdminTools.Application.Shared.Proxies.Channels;

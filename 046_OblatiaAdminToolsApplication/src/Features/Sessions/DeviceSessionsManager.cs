@@ -1,5 +1,5 @@
-using AtDataModel;
-using AtDataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Application.Shared.RX;
 using Oblatia.AdminTools.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Model;

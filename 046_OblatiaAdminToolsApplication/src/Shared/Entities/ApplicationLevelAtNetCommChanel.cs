@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 using Oblatia.AdminTools.Core.Abstractions;
 using Oblatia.AdminTools.Core.Extensions;

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 using Oblatia.AdminTools.Core.Extensions;
 using Oblatia.AdminTools.Core.Shared;

@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using System.Text.Json;
 using System.Collections.Concurrent;
 using System.Collections.ObjectModel;

@@ -1,6 +1,6 @@
 using Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.Interfaces.Passwords;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using System.Collections.ObjectModel;
 

@@ -1,5 +1,5 @@
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using System.Collections.ObjectModel;
 

@@ -1,12 +1,12 @@
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
-using AtDataModel;
-using AtDataModel.UILib;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.RelayAndTelemetry.Common;
 using Oblatia.Cloud.Primitives.Exchange.Arbitrator;
 using Oblatia.Cloud.Primitives.Exchange.MaximumHours;
 using System.Reflection;
 using System.Text.Json;
-using static AtDataModel.Localizer;
+using static Oblatia.AdminTools.DataModel.Localizer;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.RelayAndTelemetry.RelayLoadControlSettings
 {

@@ -1,5 +1,5 @@
-using AtDataModel;
-using static AtDataModel.ParValue;
+using Oblatia.AdminTools.DataModel;
+using static Oblatia.AdminTools.DataModel.ParValue;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.State.RelayCurrentState.Common;
 

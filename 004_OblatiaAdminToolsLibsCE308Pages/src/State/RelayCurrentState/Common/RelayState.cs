@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.State.RelayCurrentState.Common;
 

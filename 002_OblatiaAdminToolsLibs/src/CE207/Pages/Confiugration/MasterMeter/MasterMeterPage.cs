@@ -1,8 +1,8 @@
 using System.Text.Json;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using Oblatia.Cloud.Primitives.Exchange.MasterMeter;
-using AtDataModel;
-using AtDataModel.Exceptions;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Exceptions;
 
 namespace Oblatia.AdminTools.Libs.CE207.Pages.Confiugration.MasterMeter;
 

@@ -3,7 +3,7 @@ using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using Oblatia.Cloud.Primitives.Exchange.ProfileConfiguration;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Libs.CE207.Pages.Confiugration.Other;
 

@@ -1,5 +1,5 @@
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Attrubutes;
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Libs.CE207.Pages.Confiugration.Other;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 
 using Oblatia.AdminTools.Core.Shared;
 

@@ -1,4 +1,4 @@
-using AtDataModel;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Application.Features.Devices.JobsHandlers.Exchange;
 using Oblatia.AdminTools.Application.Features.Jobs.Commands;
 using Oblatia.AdminTools.Application.Shared.AtDataContractModel;
