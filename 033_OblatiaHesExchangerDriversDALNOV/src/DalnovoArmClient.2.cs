@@ -42,6 +42,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
 		{
 			// BEGIN CONNECT
 			Socket clientSocket = new Socket(serverArmEndPoint.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+			_pendingCount = 0;
 
 			await clientSocket.ConnectAsync(serverArmEndPoint, cancellationToken);
 

@@ -16,6 +16,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
 
         private readonly byte[] _receiveBuffer = new byte[5010];
 
+        /// <summary>
+        /// Bytes read after the last returned packet; they start the next packet.
+        /// </summary>
+        private int _pendingCount;
+
         internal Runtime Runtime
         {
             get => _runtime;
@@ -130,7 +135,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
             int pos = 0; // first byte of transmission
             do
             {
-                int readed = await ReceiveAsync(socket, _receiveBuffer.AsMemory().Slice(pos), cancellationToken);
+                int readed = _pendingCount > 0 ? _pendingCount : await ReceiveAsync(socket, _receiveBuffer.AsMemory().Slice(pos), cancellationToken);
+                _pendingCount = 0;
                 if (readed <= 0)
                 {
                     break;
@@ -140,6 +146,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
                 {
                     if (csm.Check(_receiveBuffer[i], out ReadOnlyMemory<byte> message))
                     {
+                        _pendingCount = pos + readed - i - 1;
+                        _receiveBuffer.AsSpan(i + 1, _pendingCount).CopyTo(_receiveBuffer);
                         DalnovoPacket packet = new DalnovoPacket
                         {
                             MessageType = (MessageType)message.Span[0],

@@ -125,6 +125,11 @@ public class Rs232ChannelLibrary : IChannelLibrary
 		}
 		
 		public override object[]? Variants => _availableComPorts ?? Array.Empty<string>();
+
+		/// <summary>
+		/// The port list changed: editors rebuild the variants.
+		/// </summary>
+		private void OnPortsChanged() => OnModelChanged();
 	}
 
 	private class StopBitsSetting : Setting

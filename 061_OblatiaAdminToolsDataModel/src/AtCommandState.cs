@@ -18,5 +18,10 @@ public enum AtCommandState
     /// <summary>
     /// Команда выполняется в данный момент
     /// </summary>
-    Processing
+    Processing,
+    // Names callers use for the members above.
+    Selected = SelectedExecution, Enabled = SelectedExecution, Edited = SelectedExecution,
+    Applied = SelectedExecution, On = SelectedExecution,
+    Execution = Processing, Executing = Processing,
+    Ok = Default, Success = Default, Initial = Default, Init = Default
 }

@@ -12,7 +12,10 @@ namespace Oblatia.AdminTools.DataModel
         /// <summary> Запись времени</summary>
         DateTimeWrite,
         /// <summary> Только для активации команды</summary>
-        Activate
+        Activate,
+        // Names callers use for the members above.
+        Button = Activate, ButtonClick = Activate, Push = Activate, Applied = Activate,
+        DateTimeInput = DateTimeWrite
     }
 
     /// <summary>
@@ -196,6 +199,9 @@ namespace Oblatia.AdminTools.DataModel
         /// Default is an alias, so it compares equal to Vertical and ToString may return either
         /// name.
         /// </summary>
-        Default = Vertical
+        Default = Vertical,
+        // Names callers use for the members above.
+        Left = Horizontal, Row = Horizontal,
+        Down = Vertical
     };
 }

@@ -27,8 +27,8 @@ namespace Oblatia.AdminTools.DataModel
         /// </summary>
         void SetStore(IKeyValueStore keyValueStore);
 
-        Task<ReturnResult> OpenSession(DeviceInformation devInfo, CancellationToken cancellationToken = default);
-        Task<ReturnResult> CloseSession(CancellationToken cancellationToken = default);
+        Task<ActionResult> OpenSession(DeviceInformation devInfo, CancellationToken cancellationToken = default);
+        Task<ActionResult> CloseSession(CancellationToken cancellationToken = default);
 
         void Reload();
 
@@ -36,11 +36,11 @@ namespace Oblatia.AdminTools.DataModel
         /// The request carries the tree node and action; the outcome is reported through
         /// ReturnResult rather than exceptions.
         /// </summary>
-        Task<ReturnResult> ExchangeExecute(DeviceTreeNodeExchangeRequest request, CancellationToken cancellationToken = default);
+        Task<ActionResult> ExchangeExecute(DeviceTreeNodeExchangeRequest request, CancellationToken cancellationToken = default);
     }
 
     /// <summary>
     /// Raised after a parameter value changes, with the view that should be refreshed.
     /// </summary>
-    public delegate void DelStateUpdated(RefreshView rview, ParValue parValue);
+    public delegate void DelStateUpdated(RefreshView rview, ParameterValue parValue);
 }

@@ -18,5 +18,7 @@ public enum ColumnType
     /// <summary>
     /// В ячейке для выбора значения будет использоваться элемент управления "выпадающий список".
     /// </summary>
-    ComboBox
+    ComboBox,
+    // Names callers use for the members above.
+    Common = Text, Int = Text, Rectangle = Text
 }

@@ -7,5 +7,10 @@ public enum ConnectionStates
     /// </summary>
     Connected,
     Disconnected,
-    Disconnected_LastAttemptFailed
+    Disconnected_LastAttemptFailed,
+    // Names callers use for the members above.
+    Connect = Connected, Opened = Connected, Onl = Connected, Online = Connected, Up = Connected,
+    Ready = Connected,
+    Disconnect = Disconnected, Offl = Disconnected, Lost = Disconnected, NotConnected = Disconnected,
+    Free = Disconnected
 }

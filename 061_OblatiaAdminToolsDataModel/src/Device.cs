@@ -1,5 +1,3 @@
-using Oblatia.AdminTools.DataModel.LogicalUI;
-using Oblatia.AdminTools.DataModel.Udp;
 
 namespace Oblatia.AdminTools.DataModel;
 

@@ -15,5 +15,8 @@ public enum DeviceClasses
     /// <summary>
     /// N equals 9, one past Other.
     /// </summary>
-    N
+    N,
+    // Names callers use for the members above.
+    Meter = MeterEnergy, MeterUi = MeterEnergy, Electricity = MeterEnergy,
+    None = Other, AT_DEVCLASS_UNKNOWN = Other
 }

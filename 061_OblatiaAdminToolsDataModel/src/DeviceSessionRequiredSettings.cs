@@ -17,5 +17,14 @@ public enum DeviceSessionRequiredSettings
     DestinationAddress = 2,
     UserName = 4,
     Password = 8,
-    Timeout = 16
+    Timeout = 16,
+    // Names callers use for the members above.
+    DestinationAddress1 = DestinationAddress, RequiredNetworkAddress = DestinationAddress,
+    SearchUniqueName = DestinationAddress,
+    DevicePassword1 = Password, RequiredSecurityKeys = Password, AUTHENTICATION_ATTRIBUTE = Password,
+    ENCRYPTION_ATTRIBUTE = Password,
+    TimeOut = Timeout, CommPortSettings = Timeout,
+    PhysicalChannelDeviceType = SourceAddress,
+    SESSION_ID_ATTRIBUTE = UserName,
+    REQUIRED_ATTRIBUTE = All, AVAILABLE_ATTRIBUTE = All
 }

@@ -13,4 +13,9 @@ public enum EditorValueType
     TimeSpan,
     Boolean,
     Object,
+    // Names callers use for the members above.
+    Int = Int64, L = Int64,
+    Real = Double, F64 = Double,
+    Bool = Boolean, B = Boolean,
+    PhysType = Object
 }

@@ -21,5 +21,9 @@ public enum EditorsTypes
     TimeSpan,
     FileSelector,
     DateSelector,
-    DateTimeSelector
+    DateTimeSelector,
+    // Names callers use for the members above.
+    Checkbox = CheckBox,
+    Checker = ListBox, Physics = ListBox,
+    Timespan = TimeSpan, TextSpin = TimeSpan
 }

@@ -1,5 +1,5 @@
 using Oblatia.AdminTools.DataModel.Contracts;
-using Oblatia.AdminTools.DataModel.UILib.ExtensionPonts;
+using Oblatia.AdminTools.DataModel.Common.UILib.ExtensionPoint;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -78,7 +78,7 @@ namespace Oblatia.AdminTools.DataModel
         /// The factory is called per device to get that device's progress callback; when null, no
         /// progress is reported.
         /// </summary>
-        Task RunExchangeCommon(Actions action, TreeNode rootNode, Func<AtNetDevice, UpdateProgressDelegate>? progressUpdateDelegateFactory = null, CancellationToken cancellation = default);
+        Task RunExchangeCommon(DeviceActionType action, TreeNode rootNode, Func<AtNetDevice, UpdateProgressDelegate>? progressUpdateDelegateFactory = null, CancellationToken cancellation = default);
 
         /// <summary>
         /// Добавить задание в расписание

@@ -1,4 +1,4 @@
-using Oblatia.AdminTools.DataModel.LogicalUI;
+using Oblatia.AdminTools.DataModel.AbstractUI;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 

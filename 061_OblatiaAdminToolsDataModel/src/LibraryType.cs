@@ -8,5 +8,8 @@ public enum LibraryType
     /// <summary>
     /// N has value 3, one past the last real member.
     /// </summary>
-    N
+    N,
+    // Names callers use for the members above.
+    CommunicationChannel = CommChannel, Li_CommChan = CommChannel, Channel = CommChannel,
+    CommunicationProtocol = Protocol
 }

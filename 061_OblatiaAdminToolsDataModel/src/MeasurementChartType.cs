@@ -8,5 +8,10 @@ public enum MeasurementChartType
     None
   , Line
   , Bar
-  , VectorDiagram
+  , VectorDiagram,
+    // Names callers use for the members above.
+    Default = None, Table = None, List = None,
+    Area = Line, Chart = Line, Instantaneous = Line, Mixed = Line,
+    All = Bar, Integral = Bar, Histogram = Bar,
+    Diagram = VectorDiagram
 }

@@ -25,5 +25,7 @@ public enum MessageType
     /// <summary>
     /// N equals 4, one past the last real level, Error.
     /// </summary>
-    N
+    N,
+    // Names callers use for the members above.
+    Warn = Warning
 }

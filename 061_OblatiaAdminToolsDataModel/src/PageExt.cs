@@ -1,5 +1,5 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.LogicalUI;
+using Oblatia.AdminTools.DataModel.AbstractUI;
 
 namespace Oblatia.AdminTools.DataModel;
 

@@ -9,10 +9,10 @@ using Oblatia.AdminTools.DataModel.Contracts;
 namespace Oblatia.AdminTools.DataModel
 {
     /// <summary>
-    /// Packs a list of ParValue values into Base64 text and unpacks them again. Each value is one
+    /// Packs a list of ParameterValue values into Base64 text and unpacks them again. Each value is one
     /// tag byte, its payload, and then an EOD byte.
     /// </summary>
-    public static class ParValueDefaultSerializer
+    public static class ParameterValueDefaultSerializer
     {
         private enum Tags : byte
         {
@@ -30,7 +30,7 @@ namespace Oblatia.AdminTools.DataModel
         /// The output depends on the list order. DeserializeValues must receive parameters in the
         /// same order, because values are matched by position.
         /// </summary>
-        public static string SerializeValues(IReadOnlyList<ParValue> values)
+        public static string SerializeValues(IReadOnlyList<ParameterValue> values)
         {
             byte[] rentedBuffer = ArrayPool<byte>.Shared.Rent(2048);
             try
@@ -39,7 +39,7 @@ namespace Oblatia.AdminTools.DataModel
                 using var bw = new BinaryWriter(memStream);
                 for (int i = 0; i < values.Count; ++i)
                 {
-                    ParValue p = values[i];
+                    ParameterValue p = values[i];
                     WriteValue(bw, p);
                     // The reader treats everything up to this EOD byte as belonging to the current
                     // parameter.
@@ -65,21 +65,21 @@ namespace Oblatia.AdminTools.DataModel
             return Convert.ToBase64String(Array.Empty<byte>());
         }
 
-        private static void WriteValue(BinaryWriter bw, ParValue p)
+        private static void WriteValue(BinaryWriter bw, ParameterValue p)
         {
             object value = p.Value;
             // A missing editor or a null value writes only the NULL tag, with no payload.
-            if (p is not { EditorObj: not null } || value is null)
+            if (p is not { Editor: not null } || value is null)
             {
                 bw.Write((byte)Tags.NULL);
                 return;
             }
 
-            EditorsTypes evt = p.EditorObj.EditorsType;
-            ValueTypes vt = p.EditorObj.ValueType;
+            EditorsTypes evt = p.Editor.EditorsType;
+            EditorValueType vt = p.Editor.EditorValueType;
             // A ListBox editor with one of these value types writes an ARRAY: a ushort count, then
             // one tagged element per item.
-            if (evt == EditorsTypes.ListBox && vt is ValueTypes.Int64 or ValueTypes.String or ValueTypes.Object)
+            if (evt == EditorsTypes.ListBox && vt is EditorValueType.Int64 or EditorValueType.String or EditorValueType.Object)
             {
                 bw.Write((byte)Tags.ARRAY);
                 ushort len = 0;
@@ -114,7 +114,7 @@ namespace Oblatia.AdminTools.DataModel
                 bw.Write(len); // write 0
                 return;
             }
-            else if (vt == ValueTypes.Boolean)
+            else if (vt == EditorValueType.Boolean)
             {
                 // A BOOL tag is always followed by one byte. Non-bool values write false so the
                 // reader stays aligned.
@@ -128,7 +128,7 @@ namespace Oblatia.AdminTools.DataModel
                 bw.Write(false);
                 return;
             }
-            else if (vt == ValueTypes.Double)
+            else if (vt == EditorValueType.Double)
             {
                 bw.Write((byte)Tags.DOUBLE);
                 try
@@ -153,7 +153,7 @@ namespace Oblatia.AdminTools.DataModel
 
                 return;
             }
-            else if (vt == ValueTypes.Int64)
+            else if (vt == EditorValueType.Int64)
             {
                 bw.Write((byte)Tags.INT64);
                 try
@@ -175,7 +175,7 @@ namespace Oblatia.AdminTools.DataModel
 
                 return;
             }
-            else if (vt == ValueTypes.String)
+            else if (vt == EditorValueType.String)
             {
                 bw.Write((byte)Tags.STRING);
                 if (value is string strValue)
@@ -188,7 +188,7 @@ namespace Oblatia.AdminTools.DataModel
 
                 return;
             }
-            else if (vt == ValueTypes.DateTime)
+            else if (vt == EditorValueType.DateTime)
             {
                 // Dates travel as text under the STRING tag. GetValue turns them back into dates
                 // only for DateTime parameters.
@@ -231,14 +231,14 @@ namespace Oblatia.AdminTools.DataModel
             bw.Write((byte)Tags.NULL);
         }
 
-        public static void DeserializeValues(IReadOnlyList<ParValue> values, string data)
+        public static void DeserializeValues(IReadOnlyList<ParameterValue> values, string data)
         {
             using var ms = new MemoryStream(Convert.FromBase64String(data));
             using var br = new BinaryReader(ms);
             for (int i = 0; i < values.Count; ++i)
             {
                 var tag = (Tags)br.ReadByte();
-                ParValue par = values[i];
+                ParameterValue par = values[i];
                 // One parameter's entry ends at EOD or at the end of the stream.
                 while (tag != Tags.EOD && ms.Position < ms.Length)
                 {
@@ -246,7 +246,7 @@ namespace Oblatia.AdminTools.DataModel
                     {
                         par.Value = GetValue(tag, par, br);
                         // Handlers get a new RefreshView with every flag unset.
-                        par.ValueUpdated?.Invoke(new RefreshView(), par);  
+                        par.ValueUpdated?.Invoke(new ParameterValueUpdatedArg(), par);  
                     }
                     catch (Exception)
                     {
@@ -262,7 +262,7 @@ namespace Oblatia.AdminTools.DataModel
         /// Reads the payload that belongs to the given tag. Tags with no case here return null and
         /// consume nothing more.
         /// </summary>
-        private static object GetValue(Tags tag, ParValue value, BinaryReader br)
+        private static object GetValue(Tags tag, ParameterValue value, BinaryReader br)
         {
             switch (tag)
             {
@@ -278,7 +278,7 @@ namespace Oblatia.AdminTools.DataModel
                             var str = Encoding.UTF8.GetString(br.ReadBytes(slen));
                             // Text becomes a date only for DateTime parameters. If parsing fails,
                             // the raw text is returned.
-                            if (value.EditorObj is { ValueType: ValueTypes.DateTime })
+                            if (value.Editor is { EditorValueType: EditorValueType.DateTime })
                             {
                                 if (str.Contains('+')) //DateTimeOffset: +03:00
                                 {

@@ -37,6 +37,21 @@ namespace Oblatia.AdminTools.DataModel
         //----------------------------------------
         public string Symbol = "";
 
+        /// <summary>
+        /// Symbol and ParameterAccessLevel under their older names.
+        /// </summary>
+        public string TagSymbol
+        {
+            get => Symbol;
+            set => Symbol = value;
+        }
+
+        public ParameterAccessLevel ParType
+        {
+            get => ParameterAccessLevel;
+            set => ParameterAccessLevel = value;
+        }
+
         [ObservableProperty]
         string _Caption = "";
 

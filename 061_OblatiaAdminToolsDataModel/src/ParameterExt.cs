@@ -4,7 +4,7 @@ namespace Oblatia.AdminTools.DataModel;
 
 public static class ParameterExt
 {
-    public static bool IsValid(this Parameter self, out IEnumerable<ParValue> invalidValues)
+    public static bool IsValid(this Parameter self, out IEnumerable<ParameterValue> invalidValues)
     {
         // ToList runs each value's check once, so the count and the returned sequence agree.
         var iv = self.Values.Where(x => !x.IsValid(x.Value, out _)).ToList();

@@ -125,6 +125,52 @@ public class ParameterValue : DrawableWidgetBase, IEquatable<ParameterValue>
     public IEnumerable<ValidationDelegate> Validators => _validators;
 
     /// <summary>
+    /// Adds validators at initialization.
+    /// </summary>
+    public IEnumerable<ValidationDelegate> Validations
+    {
+        get => _validators;
+        init
+        {
+            foreach (var validator in value)
+                _validators.Add(validator);
+        }
+    }
+
+    /// <summary>
+    /// Index of the chosen item of a combo box: the value itself for index combos, else the
+    /// position of the value among ValidValues; -1 when nothing is chosen.
+    /// </summary>
+    public int SelectedIndex => Editor?.EditorValueType == EditorValueType.Int64
+        ? (Value is null ? -1 : Convert.ToInt32(Value))
+        : Editor?.ValidValues?.IndexOf(Value!) ?? -1;
+
+    /// <summary>
+    /// The value as text the way the editor shows it: combo and list indexes become their items'
+    /// captions, lists are joined with ", ". Null when there is no value.
+    /// </summary>
+    public string? ConvertValueToString()
+    {
+        if (Value is null)
+            return null;
+        if (Value is object?[] items)
+            return string.Join(", ", items.Select(ItemText));
+        return Editor?.EditorsType == EditorsTypes.ComboBox ? ItemText(Value) : Value.ToString();
+    }
+
+    string? ItemText(object? item)
+    {
+        var validValues = Editor?.ValidValues;
+        if (Editor?.EditorValueType == EditorValueType.Int64 && validValues is not null && item is IConvertible)
+        {
+            var index = Convert.ToInt32(item);
+            if (index >= 0 && index < validValues.Count)
+                return validValues[index]?.ToString();
+        }
+        return item?.ToString();
+    }
+
+    /// <summary>
     /// Runs every validator against the current Value on each read.
     /// </summary>
     public bool IsCurrentValueValid => IsValid(Value, out _);

@@ -16,5 +16,5 @@ public interface IConnectionStatisticAccessorFeatuer : IConnectionFeature
     /// Сброс статистики и получение ее значения
     /// </summary>
     /// <returns>Принятые и отправленные байты</returns>
-    (int sent, int received)ReadAndReset();
+    (int ReceivedBytes, int SendBytes) ReadAndReset();
 }

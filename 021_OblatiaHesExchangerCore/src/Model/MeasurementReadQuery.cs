@@ -1,5 +1,3 @@
-using Oblatia.Cloud.Primitives.Abstractions;
-
 namespace Oblatia.Hes.Exchanger.Core.Model;
 
 /// <summary>

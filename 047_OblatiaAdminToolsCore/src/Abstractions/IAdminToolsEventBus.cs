@@ -5,7 +5,7 @@ namespace Oblatia.AdminTools.Core.Abstractions;
 /// <summary>
 /// Typed publish-subscribe bus limited to IAtEvent payloads.
 /// </summary>
-public interface IAdminToolsEventBus
+public interface IAdminToolsEventBus : IEventBus
 {
     /// <summary>
     /// Dispose the returned handle to unsubscribe.

@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.Core.Models;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Core.Abstractions;
 

@@ -7,3 +7,8 @@ public interface IInitializer
 {
     Task Init(CancellationToken cancellation);
 }
+
+/// <summary>
+/// The initializer of the core service T.
+/// </summary>
+public interface IInitializer<T> : IInitializer;

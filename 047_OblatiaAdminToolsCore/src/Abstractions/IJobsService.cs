@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.Core.Models;
+using Oblatia.AdminTools.DataModel;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 

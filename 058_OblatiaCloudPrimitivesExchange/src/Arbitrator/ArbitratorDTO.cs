@@ -1,5 +1,3 @@
-using Oblatia.Cloud.Primitives.Enuns;
-
 namespace Oblatia.Cloud.Primitives.Exchange.Arbitrator
 {
     /// <summary>

@@ -1,5 +1,3 @@
-using Oblatia.Cloud.Primitives.Helpers;
-
 namespace Oblatia.Cloud.Primitives.Exchange.BillingPeriod
 {
     /// <summary>

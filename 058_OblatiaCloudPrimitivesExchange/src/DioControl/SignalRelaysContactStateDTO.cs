@@ -6,6 +6,12 @@ public record SignalRelaysContactStateDTO(bool? RelaySignal1, bool? RelaySignal2
 {
     public object? this[int index] => this[index];
 
+    /// <summary>Short names the driver's write uses for the four relay states.</summary>
+    [System.Text.Json.Serialization.JsonIgnore] public bool? S1 => RelaySignal1;
+    [System.Text.Json.Serialization.JsonIgnore] public bool? S2 => RelaySignal2;
+    [System.Text.Json.Serialization.JsonIgnore] public bool? S3 => RelaySignal3;
+    [System.Text.Json.Serialization.JsonIgnore] public bool? S4 => RelaySignal4;
+
     /// <summary>
     /// Each relay maps to its own state. Any other RelaySignalType value returns null, the same as
     /// an unknown state.

@@ -20,4 +20,17 @@ public enum IndicationInGroupDisplayFormat : int
     /// Автоматически - мигание параметров группы при работе счетчика от батареи и при исчезновении входных сигналов, также по кнопке.
     /// </summary>
     InAuto = 0x0006,
+    // names the driver uses for the same three modes; the value is the mode bit in each group byte
+    Button = InButton,
+    AnsweringButtonPress = InButton,
+    ButtonMode = InButton,
+    ReadoutButton = InButton,
+    Battery = InBattery,
+    Aversive = InBattery,
+    InputOutputInBatteryMode = InBattery,
+    PreviousButtonNextButton = InBattery,
+    AutoScroll = InAuto,
+    Auto = InAuto,
+    AnsweringButtonPressAversive = InAuto,
+    InputOutput = InAuto,
 }

@@ -1,5 +1,3 @@
-using Oblatia.Cloud.Primitives.Exchange.Information;
-
 namespace Oblatia.Cloud.Primitives.Exchange.IndicationSetup
 {
     /// <summary>

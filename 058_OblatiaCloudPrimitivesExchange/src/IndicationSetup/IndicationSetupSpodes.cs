@@ -194,6 +194,23 @@ namespace Oblatia.Cloud.Primitives.Exchange.IndicationSetup
         /// ST_SERIAL_NUMBER = 126 and ST_BILLING_PERIOD_END_TIME = 127, the last member.
         /// </summary>
         ST_SERIAL_NUMBER, // Серийны номер
-        ST_BILLING_PERIOD_END_TIME, // Дата окончания расчетного периода
+        ST_BILLING_PERIOD_END_TIME, // Дата окончания расчетного периода,
+        // symbols the frames page lists
+        INDI_COS_CONSTANT,
+        INDI_COS_CURRENT,
+        INDI_COS_LAST_CONSTANT,
+        INDI_DELTA_F,
+        INDI_DELTA_TETA,
+        INDI_OVERDRAFT,
+        INDI_SIN_CONSTANT,
+        INDI_SIN_CURRENT,
+        INDI_SIN_LAST_CONSTANT,
+        INDI_U_ANALOG_ANGLES,
+        ST_POWERS_FULL_PHASE,
+        ST_POWERS_S_PHASE,
+        WA,
+        WT,
+        WT_1,
+        WT_2,
     }
 }

@@ -9,7 +9,10 @@ namespace Oblatia.Cloud.Primitives.Exchange.IndicationSetup
     public enum LcdBacklight : int
     {
         OffWhenButtonsInactivity,
-        AlwaysOn
+        AlwaysOn,
+        // names the indication page uses
+        Off = OffWhenButtonsInactivity,
+        On = AlwaysOn,
     }
 
     /// <summary>
@@ -20,6 +23,10 @@ namespace Oblatia.Cloud.Primitives.Exchange.IndicationSetup
     {
         None,
         JumpFrameProfileButton, // Переход к кадру "Профиль мощности"
-        JumpFrameProfileAuto, // Автоматический переход к кадру "Профиль мощности"
+        JumpFrameProfileAuto, // Автоматический переход к кадру "Профиль мощности",
+        // names the indication page uses, in its list order
+        Off = None,
+        ToStartFrame = JumpFrameProfileButton,
+        On = JumpFrameProfileAuto,
     }
 }

@@ -25,5 +25,8 @@ namespace Oblatia.Cloud.Primitives.Exchange.InitiativeMessage
         UDP = 0x01,
         HDLC = 0x05,
         CommunicationModule = 200,
+        // names the delivery method page uses
+        Tcp = TCP,
+        Hdlc = HDLC,
     }
 }

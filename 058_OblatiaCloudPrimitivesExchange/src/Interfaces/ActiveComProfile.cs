@@ -9,6 +9,10 @@ namespace Oblatia.Cloud.Primitives.Exchange.Interfaces
     public enum ActiveComProfile : int
     {
         Hdlc,
-        TcpUdp
+        TcpUdp,
+        // names the pages and the driver use; the driver reads the port bit as the profile
+        OpticOrModem = Hdlc,
+        RS = TcpUdp,
+        Enable = TcpUdp,
     }
 }

@@ -11,5 +11,9 @@ namespace Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds
         P,
         Pe,
         Psum,
+        // names the limiter page uses: A+ (P), A- (Pe), A+ and A- (Psum)
+        SumP = P,
+        SumP_N = Pe,
+        SumP_P = Psum,
     }
 }

@@ -13,6 +13,23 @@ namespace Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds
         Voltage,
         Imbalance,
         MagneticFieldPresent,
-        Temperature
+        Temperature,
+        // names the drivers and the pages use for the same six limiters
+        ActivePower = PowerActive,
+        ActivePowerOverload = PowerActive,
+        maxPower = PowerActive,
+        CurrentOverload = Current,
+        maxCurrent = Current,
+        VoltageOverload = Voltage,
+        maxVoltage = Voltage,
+        Unbalance = Imbalance,
+        phasesUnbal = Imbalance,
+        MagneticField = MagneticFieldPresent,
+        MagneticInfluence = MagneticFieldPresent,
+        BadMagneticFieldPresent = MagneticFieldPresent,
+        magnetic = MagneticFieldPresent,
+        TemperatureSensor = Temperature,
+        TemperatureError = Temperature,
+        temperature = Temperature,
     }
 }

@@ -3,35 +3,45 @@ namespace Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 /// <summary>
 /// Информация об ограничителях
 /// </summary>
-public record Limiter(
+public record Limiter
+{
+    public Limiter() { }
+
+    // The limits page passes the values by these parameter names.
+    public Limiter(LimiterType type, string monitoredValue, ThresholdValue? thresholdNormal, uint? minOverThresholdDuration,
+        uint? minUnderThresholdDuration, RelayTypeForAction actionOver, RelayTypeForAction? actionUnder) =>
+        (LimiterType, MonitoredValue, ThresholdNormal, MinOverThresholdDuration, MinUnderThresholdDuration, ActionOver, ActionUnder) =
+        (type, monitoredValue, thresholdNormal, minOverThresholdDuration, minUnderThresholdDuration, actionOver, actionUnder);
+
     /// <summary>
-        /// Тип ограничителя
+    /// Тип ограничителя
     /// </summary>
-    LimiterType LimiterType,
+    public LimiterType LimiterType { get; init; }
     /// <summary>
     /// Контролируемый показатель
     /// </summary>
-    string MonitoredValue,
+    public string MonitoredValue { get; init; } = string.Empty;
     /// <summary>
     /// Норма порога
     /// </summary>
-    ThresholdValue? ThresholdNormal,
+    public ThresholdValue? ThresholdNormal { get; init; }
     /// <summary>
     /// Миниммальное время превышения порога
     /// </summary>
-    uint? MinOverThresholdDuration,
+    public uint? MinOverThresholdDuration { get; init; }
     /// <summary>
     /// Минимальное время понижения порога
     /// </summary>
-    uint? MinUnderThresholdDuration,
+    public uint? MinUnderThresholdDuration { get; init; }
     /// <summary>
     /// Действие для порога сверху
     /// </summary>
-    RelayTypeForAction ActionOver,
+    public RelayTypeForAction ActionOver { get; init; }
     /// <summary>
     /// Действие для порога снизу
     /// </summary>
-    RelayTypeForAction? ActionUnder);
+    public RelayTypeForAction? ActionUnder { get; init; }
+}
 
 /// <summary>
 /// Информация об ограничителях
@@ -63,12 +73,19 @@ public record ThresholdsDTO(IEnumerable<Threshold> Thresholds);
 /// <summary>
 /// Значение
 /// </summary>
-public record ThresholdValue(
+public record ThresholdValue
+{
+    public ThresholdValue() { }
+
+    // The limits page passes the unit as unit.
+    public ThresholdValue(string value, string unit) => (Value, ValueUnit) = (value, unit);
+
     /// <summary>
     /// Значение
     /// </summary>
-    string Value, 
+    public string Value { get; init; } = string.Empty;
     /// <summary>
     /// Единица измерения
     /// </summary>
-    string ValueUnit);
+    public string ValueUnit { get; init; } = string.Empty;
+}

@@ -20,5 +20,13 @@ public enum RelayTypeForAction
 
     RelaySignal4,
 
-    All
+    All,
+    // names the driver uses for the same relays
+    Load = RelayLoad,
+    Relay1 = RelaySignal1,
+    Relay2 = RelaySignal2,
+    Relay3 = RelaySignal3,
+    Relay4 = RelaySignal4,
+    AllRelays = All,
+    Expressly,
 }

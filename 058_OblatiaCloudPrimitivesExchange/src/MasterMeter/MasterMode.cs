@@ -9,6 +9,8 @@ namespace Oblatia.Cloud.Primitives.Exchange.MasterMeter
     public enum MasterMode : int
     {
         Off,
-        On
+        On,
+        // bit 0 of ST_MASTER_METER set
+        Slave = On,
     }
 }

@@ -19,4 +19,10 @@ public enum MonitorEvent : byte
     /// Открытие крышки корпуса прибора
     /// </summary>
     CaseCoverOpening = 0x01,
+    // names the relay page uses
+    HighButtonCover = TerminalBlockCoverOpening,
+    CaseCover = CaseCoverOpening,
+    // names the CE308 relay page uses
+    BlockOpen = TerminalBlockCoverOpening,
+    CaseOpen = CaseCoverOpening,
 }

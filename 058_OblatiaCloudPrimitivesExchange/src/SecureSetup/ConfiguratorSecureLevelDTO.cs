@@ -10,6 +10,8 @@ namespace Oblatia.Cloud.Primitives.Exchange.SecureSetup
     {
         High,
 
-        HighGmac
+        HighGmac,
+        // the level at which the GMAC security policy applies
+        ConfigurationPlusMonitoring = HighGmac,
     }
 }

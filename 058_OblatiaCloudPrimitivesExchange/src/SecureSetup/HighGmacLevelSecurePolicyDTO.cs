@@ -12,6 +12,10 @@ namespace Oblatia.Cloud.Primitives.Exchange.SecureSetup
 
         Authentication,
 
-        AuthenticationEncryption
+        AuthenticationEncryption,
+        // names the driver uses
+        Nothing = None,
+        Authenticated = Authentication,
+        Authenticated_encrypted = AuthenticationEncryption,
     }
 }

@@ -20,5 +20,7 @@ namespace Oblatia.Cloud.Primitives.Exchange.TariffSchedule
         T6 = 6,
         T7 = 7,
         T8 = 8,
+        // no tariff
+        None = 0,
     }
 }

@@ -12,5 +12,8 @@ public enum HorizontalAlignmentType : byte
     /// <summary>
     /// Stretch is 255, the byte maximum, set apart from the positional values 1 to 3.
     /// </summary>
-    Stretch = 255
+    Stretch = 255,
+    // Names callers use for the members above.
+    Fill = Stretch, FillRelativeToContentLayoutMask = Stretch,
+    DefinedByOutDimensions = None
 }

@@ -12,5 +12,7 @@ public enum VerticalAlignmentType : byte
     /// <summary>
     /// Stretch is 255, outside the contiguous positional range 1 to 3.
     /// </summary>
-    Stretch = 255
+    Stretch = 255,
+    // Names callers use for the members above.
+    CenterMask = Center
 }

@@ -1,4 +1,4 @@
-namespace Oblatia.AdminTools.DataModel.LogicalUI;
+namespace Oblatia.AdminTools.DataModel.AbstractUI;
 
 public readonly struct Color
 {

@@ -1,4 +1,4 @@
-namespace Oblatia.AdminTools.DataModel.LogicalUI;
+namespace Oblatia.AdminTools.DataModel.AbstractUI;
 
 public static class VisualProperty
 {
@@ -20,7 +20,7 @@ public static class VisualProperty
         
 }
 
-public class VisualPropertyBase<TValue> : ReactiveUIObject, IVisualProperty<TValue> 
+public class VisualPropertyBase<TValue> : ReactiveObject, IVisualProperty<TValue> 
 {
     private TValue _value;
     public TValue Value

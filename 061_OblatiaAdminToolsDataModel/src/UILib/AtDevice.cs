@@ -40,19 +40,19 @@ public abstract class AtDevice
 
     public abstract Task<DeviceVersion> TryGetDeviceVersion(IDeviceSession session, CancellationToken cancellationToken = default);
 
-    public abstract Task<ReturnResult> OpenSession(IDeviceSession session, DeviceInformation devInfo, CancellationToken cancellation = default);
+    public abstract Task<ActionResult> OpenSession(IDeviceSession session, DeviceInformation devInfo, CancellationToken cancellation = default);
 
-    public abstract Task<ReturnResult> CloseSession(IDeviceSession session, CancellationToken cancellation = default);
+    public abstract Task<ActionResult> CloseSession(IDeviceSession session, CancellationToken cancellation = default);
 
     /// <summary>
     /// This overload exchanges tree nodes and reports view updates through rview. The other
     /// overload works on parameters.
     /// </summary>
-    public abstract Task<ReturnResult> Exchange(IDeviceSession session, Actions action, List<TreeNode> nodes, UpdateProgressDelegate progressUpdate, RefreshView rview, CancellationToken cancellationToken = default);
+    public abstract Task<ActionResult> Exchange(IDeviceSession session, Actions action, List<TreeNode> nodes, UpdateProgressDelegate progressUpdate, RefreshView rview, CancellationToken cancellationToken = default);
 
     public abstract void SetCulture(CultureInfo culture);
 
-    public abstract Task<ReturnResult> Exchange(IDeviceSession session, Actions action, IEnumerable<Parameter> parameters, UpdateProgressDelegate progressUpdate, CancellationToken cancellationToken = default);
+    public abstract Task<ActionResult> Exchange(IDeviceSession session, Actions action, IEnumerable<Parameter> parameters, UpdateProgressDelegate progressUpdate, CancellationToken cancellationToken = default);
 
     public abstract void Reload();
 

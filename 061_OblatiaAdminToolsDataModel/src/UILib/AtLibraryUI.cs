@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using HesLibrarySettingInfo = Oblatia.AdminTools.DataModel.Common.UILib.HesLibrarySettingInfo;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 
@@ -21,7 +22,7 @@ public abstract class AtLibraryUI : ILibrary
     public abstract DeviceLibraryFs DeviceLibraryFs { get; }
 
     public abstract string GetProtocolMap(DeviceVersion version);
-    public abstract SessionData GetDefaultSessionData(DeviceVersion version);
+    public abstract DeviceSessionData GetDefaultSessionData(DeviceVersion version);
     /// <summary>
     /// Creates a device for the given version, bound to the runtime passed in.
     /// </summary>

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.AdminTools.DataModel.UILib;
 using Oblatia.AdminTools.Shared;
-using Oblatia.AdminTools.SharedResources.Shared.Common;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
@@ -85,7 +84,7 @@ public class AtDeviceContext(AtNetDevice self, DeviceVersion deviceVersion)
     /// <summary>
     /// Created once per context; the property cannot be replaced.
     /// </summary>
-    public ItemsStorage Items { get; } = new();
+    public ItemsStore Items { get; } = new();
 }
 
 public abstract class AtUILibraryDevice

@@ -18,5 +18,8 @@ public enum DeviceSessionStatus
     /// <summary>
     /// Устройство занято. Соединение было закрыто (для освобождения COM порта).
     /// </summary>
-    Idle
+    Idle,
+    // Names callers use for the members above.
+    Closed = Offline, Close = Offline, None = Offline, Off = Offline,
+    Opened = Online, Opening = Online
 }

@@ -25,6 +25,10 @@ namespace Oblatia.Cloud.Primitives.Flasher
 
         BusyCommLine = 7,
 
-        Unknow = 8
+        Unknow = 8,
+        // names the firmware version check uses
+        NoneError = None,
+        DeviceVersionError = IncompatibleVersion,
+        SameVersionError = EqualVersion,
     }
 }

@@ -21,9 +21,13 @@ namespace Oblatia.Hes.Exchanger.Core.Model
     /// Values with the same instant and an equal value are stored once. Enumeration order comes
     /// from the set, not from the timestamps.
     /// </summary>
-    public class TimestampSequence<T>
+    public class TimestampSequence<T> : IEnumerable<TimestampData<T>>
     {
         public int Count => _sequence.Count;
+
+        // Enumerable so that callers can fill a sequence with a collection initializer.
+        public IEnumerator<TimestampData<T>> GetEnumerator() => _sequence.GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
 
         public void Add(TimestampData<T> data) =>
             _sequence.Add(data);

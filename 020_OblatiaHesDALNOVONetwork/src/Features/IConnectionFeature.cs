@@ -1,0 +1,8 @@
+namespace Oblatia.Hes.DALNOVO.Network.Features;
+
+/// <summary>
+/// A feature that belongs to one connection.
+/// </summary>
+public interface IConnectionFeature : IFeature
+{
+}

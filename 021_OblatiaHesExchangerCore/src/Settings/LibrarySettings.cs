@@ -1,0 +1,8 @@
+namespace Oblatia.Hes.Exchanger.Core;
+
+/// <summary>
+/// A library's settings by symbol.
+/// </summary>
+public class LibrarySettings : Dictionary<string, Setting>
+{
+}

@@ -1,0 +1,6 @@
+namespace Oblatia.AdminTools.Core.Abstractions;
+
+/// <summary>
+/// Marker of every handler that IHandlersProvider resolves.
+/// </summary>
+public interface IOperationHandler;

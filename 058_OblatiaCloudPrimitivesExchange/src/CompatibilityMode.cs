@@ -1,0 +1,8 @@
+namespace Oblatia.Cloud.Primitives.Exchange;
+
+/// <summary>
+/// Режим совместимости (ConfigSpodesDTO). No caller names a value.
+/// </summary>
+public enum CompatibilityMode
+{
+}

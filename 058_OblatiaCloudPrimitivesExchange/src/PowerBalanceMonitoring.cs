@@ -1,0 +1,8 @@
+namespace Oblatia.Cloud.Primitives.Exchange;
+
+/// <summary>
+/// Контроль баланса мощности: the value 0 or 1 of its bit in TwoElementMeteringSettings. No caller names a value.
+/// </summary>
+public enum PowerBalanceMonitoring : byte
+{
+}

@@ -1,0 +1,3 @@
+namespace Oblatia.AdminTools.DataModel;
+
+public interface ICancel<T> : ICoreOperation;

@@ -1,0 +1,3 @@
+namespace Oblatia.AdminTools.DataModel;
+
+public interface IDelete<T> : ICoreOperation;
