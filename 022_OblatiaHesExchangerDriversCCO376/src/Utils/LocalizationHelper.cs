@@ -11,6 +11,14 @@ public static class LocalizationHelper
 {
     private static CultureInfo? _currentCulture;
 
+    public const string ErrorDeviceResponse = "Error_DeviceResponse";
+    public const string ErrorCommunicationMode = "Error_CommunicationMode";
+    public const string ErrorRunningStatus = "Error_RunningStatus";
+    public const string ErrorWorkingStatus = "Error_WorkingStatus";
+    public const string ErrorFrequencyCalculate = "Error_FrequencyCalculate";
+    public const string ErrorFrequencyValue = "Error_FrequencyValue";
+    public const string ErrorResponseFn = "Error_ResponseFn";
+
     /// <summary>
     /// Устанавливает текущую культуру для локализации сообщений.
     /// </summary>

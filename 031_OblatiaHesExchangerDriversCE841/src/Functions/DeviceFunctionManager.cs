@@ -94,14 +94,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
                 if (masterRead == null)
                 {
                     var error = LocalizationHelper.Get("Error_DeviceTimeout");
-                    _runtime.LogError(error, contextMethod: "ExecuteForwardDataAsync");
+                    _runtime.LogError(error, memberName: "ExecuteForwardDataAsync");
 
                     return null;
                 }
 
                 if (!masterRead.IsSuccess)
                 {
-                    _runtime.LogError(masterRead.Error ?? "", contextMethod: "ExecuteForwardDataAsync");
+                    _runtime.LogError(masterRead.Error ?? "", memberName: "ExecuteForwardDataAsync");
                     return null;
                 }
 
@@ -111,7 +111,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
 
                 if (string.IsNullOrWhiteSpace(masterAddress))
                 {
-                    _runtime.LogError(LocalizationHelper.Get("Error_MasterAddress"), contextMethod: "ExecuteForwardDataAsync");
+                    _runtime.LogError(LocalizationHelper.Get("Error_MasterAddress"), memberName: "ExecuteForwardDataAsync");
                     return null;
                 }
 
@@ -144,13 +144,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
                 if (forwardResponse == null)
                 {
                     var error = LocalizationHelper.Get("Error_DeviceTimeout");
-                    _runtime.LogError(error, contextMethod: "ExecuteForwardDataAsync");
+                    _runtime.LogError(error, memberName: "ExecuteForwardDataAsync");
                     return null;
                 }
 
                 if (!forwardResponse.IsSuccess)
                 {
-                    _runtime.LogError(forwardResponse.Error ?? "", contextMethod: "ExecuteForwardDataAsync");
+                    _runtime.LogError(forwardResponse.Error ?? "", memberName: "ExecuteForwardDataAsync");
                     return null;
                 }
 
@@ -171,22 +171,48 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
             catch (OperationCanceledException ex)
             {
                 var error = LocalizationHelper.Get("Error_Cancel");
-                _runtime.LogWarning(error, contextMethod: "ExecuteForwardDataAsync");
+                _runtime.LogWarning(error, memberName: "ExecuteForwardDataAsync");
                 throw new OperationCanceledException(error, ex);
             }
             catch (IOException ex)
             {
                 var error = LocalizationHelper.Get("Error_DeviceTimeout");
-                _runtime.LogError(error, contextMethod: "ExecuteForwardDataAsync");
+                _runtime.LogError(error, memberName: "ExecuteForwardDataAsync");
                 throw new IOException(error, ex);
             }
             catch (Exception)
             {
                 var error = LocalizationHelper.Get("Error_Unexpected");
-                _runtime.LogError(error, contextMethod: "ExecuteForwardDataAsync");
+                _runtime.LogError(error, memberName: "ExecuteForwardDataAsync");
                 // A bare throw keeps the original exception and stack trace after logging.
                 throw;
             }
+        }
+
+        // Эхо-тест узла связи: узел возвращает посланные ему случайные байты (AFN 05H F19).
+        public async Task<bool> ExecutePingEchoAsync(string slaveAddress, long payloadLength, CancellationToken cancellationToken = default)
+        {
+            if (string.IsNullOrWhiteSpace(slaveAddress))
+                throw new ArgumentNullException(nameof(slaveAddress));
+            if (payloadLength is < MinPayload or > MaxPayload)
+                throw new ArgumentOutOfRangeException(nameof(payloadLength), LocalizationHelper.Get("Error_PayloadLength"));
+
+            var masterRead = await _commandExecutor.SendAndReceiveWithRetryAsync(new GetMasterNodeAddressCommand(), cancellationToken).ConfigureAwait(false);
+            var masterAddress = masterRead is { IsSuccess: true } ? masterRead.Data?.ToString() : null;
+            if (string.IsNullOrWhiteSpace(masterAddress))
+            {
+                _runtime.LogError(masterRead?.Error ?? LocalizationHelper.Get("Error_MasterAddress"));
+                return false;
+            }
+
+            byte[] requestData = new byte[payloadLength];
+            System.Security.Cryptography.RandomNumberGenerator.Fill(requestData);
+            string jsonPayload = JsonSerializer.Serialize(new[] { masterAddress, slaveAddress, Convert.ToHexString(requestData) });
+
+            var response = await _commandExecutor.SendAndReceiveWithRetryAsync(new PingEchoCommand(jsonPayload), cancellationToken, _ccoForwardDataWaitTime).ConfigureAwait(false);
+            if (response == null)
+                _runtime.LogError(LocalizationHelper.Get("Error_DeviceTimeout"));
+            return response?.IsSuccess == true;
         }
 
         // Добавляет узлы связи в контроллер.
@@ -241,7 +267,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
             if (invalid.Any())
             {
                 var error = string.Format(LocalizationHelper.Get("Error_InvalidAddresses"), invalid.Count);
-                _runtime.LogError(error, contextMethod: nameof(ProcessBatchesAsync));
+                _runtime.LogError(error, memberName: nameof(ProcessBatchesAsync));
                 throw new ArgumentException(error);
             }
 
@@ -274,7 +300,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
                      if (response == null)
                     {
                         var error = LocalizationHelper.Get("Error_DeviceTimeout");
-                        _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, error), contextMethod: nameof(ProcessBatchesAsync));
+                        _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, error), memberName: nameof(ProcessBatchesAsync));
                         // A batch with no reply is logged and skipped, and the loop moves on to
                         // the next batch. Its addresses are not counted as sent.
                         continue;
@@ -282,7 +308,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
 
                     if (!response.IsSuccess)
                     {
-                        _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, response.Error), contextMethod: nameof(ProcessBatchesAsync));
+                        _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, response.Error), memberName: nameof(ProcessBatchesAsync));
                         continue;
                     }
 
@@ -294,7 +320,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
                 catch (OperationCanceledException ex)
                 {
                     var error = LocalizationHelper.Get("Error_Cancel");
-                    _runtime.LogWarning(error, contextMethod: nameof(ProcessBatchesAsync));
+                    _runtime.LogWarning(error, memberName: nameof(ProcessBatchesAsync));
                     // Cancellation is the only failure that stops the remaining batches. It is
                     // logged as a warning and rethrown with a localized message.
                     throw new OperationCanceledException(error, ex);
@@ -302,11 +328,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
                 catch (IOException)
                 {
                     var error = LocalizationHelper.Get("Error_DeviceTimeout");
-                    _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, error), contextMethod: nameof(ProcessBatchesAsync));
+                    _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, error), memberName: nameof(ProcessBatchesAsync));
                 }
                 catch (Exception ex)
                 {
-                    _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, ex.Message), contextMethod: nameof(ProcessBatchesAsync));
+                    _runtime.LogError(string.Format(LocalizationHelper.Get("Error_BatchSending"), batchIndex, ex.Message), memberName: nameof(ProcessBatchesAsync));
                 }
             }
 
