@@ -7,7 +7,6 @@ using Oblatia.Hes.Exchanger.Drivers.CE901.DTOs;
 using Oblatia.Hes.Exchanger.Drivers.CE901.Errors;
 using Oblatia.Hes.Exchanger.Drivers.CE901.Handlers;
 using Oblatia.Hes.Exchanger.Drivers.CE901.Services;
-using Oblatia.Hes.Exchanger.Drivers.CE901.Parsers;
 using Oblatia.Hes.Exchanger.Drivers.CE901.Validators;
 
 namespace Oblatia.Hes.Exchanger.Drivers.CE901;

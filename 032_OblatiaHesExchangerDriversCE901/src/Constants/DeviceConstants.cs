@@ -11,5 +11,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE901.Constants
         // Carga de identificación del dispositivo y mapeo de comandos de protocolo
         internal const string MapIecPrefix = "PROTO_MAP_IEC_";
 
+        // Frame bytes, as the BCC calculation looks them up in the encoded command.
+        internal const byte SOH = 0x01, STX = 0x02, ETX = 0x03;
+
     }
 }

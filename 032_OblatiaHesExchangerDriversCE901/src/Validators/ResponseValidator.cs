@@ -41,7 +41,7 @@ public class ResponseValidator
 
         if (!_allowedEmptyResponseCommands.Contains(command))
         {
-            if (response == DeviceConstants.NAK.ToString())
+            if (response == LibraryConstants.NAK.ToString())
             {
                 throw new ResponseValidationException(LocalizationHelper.Get("Error_NAKReceived"));
             }

@@ -11,6 +11,16 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Session
         private string _passwordDevice;
         private bool _isHashedPassword;
 
+        /// <summary>
+        /// Sign-on "/?address!" CR LF; the password and hash flag go on to the password step.
+        /// </summary>
+        public Req1_AddressDevice(string addressDevice, string passwordDevice, bool isHashedPassword)
+            : this(System.Text.Encoding.ASCII.GetBytes($"/?{addressDevice}!\r\n"))
+        {
+            _passwordDevice = passwordDevice;
+            _isHashedPassword = isHashedPassword;
+        }
+
         public override bool ParseAnswer(Memory<byte> payload, out ReqStateAuthorizatoionBase nextState)
         {
             // EXAMPLE PROTO FROM DEVICE

@@ -9,7 +9,6 @@ using Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Request;
 using Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Session;
 using System.Globalization;
 using System.Text.Json;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Request;
 using System.Collections.Immutable;
 
 namespace Oblatia.Hes.Exchanger.Drivers.CE100;
