@@ -4,19 +4,13 @@ using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Extensions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Classes.Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Data;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Map;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Packets.Downlink;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Packets.Uplink;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.SmpmAutoGen;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.SmpmMaps;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
@@ -458,6 +452,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
 
         private async Task<string> StartSessionNotUnbBsChannel(CancellationToken cancellationToken)
         {
+            // The channel is opened before the meter is asked for its info.
+            if (!_channel.IsOpen && !_channel.Open(cancellationToken))
+                throw new UnsupportedDataException("Не удалось открыть канал связи", true);
             // The meter info packet is read before the map is known; it supplies both the model
             // number and the firmware version.
             var smpmMeterInfo = await GetMeterInfo(cancellationToken);
@@ -501,7 +498,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         {
             // A single request with packet index 0, stamped with local time, is expected to return
             // the meter info reply or null.
-            return await _smpm.SendAndReceiveSingleAsync<SmpmUl16bMeterInfo>(DateTime.Now, 0, ct);
+            return await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, 0, ct);
         }
 
         private string GetFirmwareVersion(SmpmUl16bMeterInfo smpmMeterInfo, CancellationToken cancellationToken)

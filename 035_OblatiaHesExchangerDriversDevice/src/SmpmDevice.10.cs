@@ -4,15 +4,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Organisation.Builders;
-using Oblatia.Hes.Exchanger.Core.Utils;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.Querying;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.Relay;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Smpm;
-using TimeSpan = Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.TimeSpan;
 #pragma warning disable 1998
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
@@ -212,7 +206,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 var resultPacket =
                     await _smpm.SmpmGetOnePacket<SmpmUl16bLimTemValR>(DateTime.Now, (ushort) SmpmUl16bLimTemValR.ReadParamNum, ct);
 
-                var temp = _smpm.GetThresholdForLimiterTemp(resultPacket);
+                var temp = _smpm.GetThresholdLimiterTemperature(resultPacket);
 
                 return temp.ToString();
             }

@@ -1,33 +1,22 @@
-using Oblatia.Cloud.DuckHelper;
-using Oblatia.Cloud.Primitives.Exchange.Acknowledge;
-using Oblatia.Cloud.Primitives.Exchange.CommandParams.IndividualParams;
-using Oblatia.Cloud.Primitives.Exchange.Push;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Drivers.CommonSmpm.Abstractions;
-using Oblatia.Hes.Exchanger.Drivers.CommonSmpm.Abstractions.Configuration;
-using Oblatia.Hes.Exchanger.Drivers.CommonSmpm.Utilities;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Properties;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Constants.Profiles;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.Others;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters.Common;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters.Common.Parameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.TcPpd;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.TcPpd.Events.Parameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Utilits;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using static Oblatia.Hes.Exchanger.Drivers.CommonSmpm.Utilities.VariousHelper;
+
+using HesObjectStates = Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DevicePacketTypes;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 

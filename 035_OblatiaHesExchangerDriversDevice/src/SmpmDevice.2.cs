@@ -1,16 +1,9 @@
 using System.Text.Json;
-using Oblatia.Cloud.Primitives.Exchange.MeterDataItem;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Enums;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.RuntimeConfig;
-using Oblatia.Hes.Exchanger.Core.RuntimeConfig.Devices.Ports;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common.Models;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Descriptors;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Primitives;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
 
@@ -61,7 +54,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         // count, also ends in UnsupportedDataException instead of an empty string.
         var complexStateWithoutSerialize = stateName switch
         {
-            States.StProfilePeriod => await ReadProfilePeriod(ct),
+            States.StProfilePeriod => (object?)await ReadProfilePeriod(ct),
             States.StDeviceTime => await ReadCurrentDeviceClock(ct),
             States.StAcTime => await ReadSetACTime(ct),
             States.StCurrentTransformationRatio => await ReadCurrentTransformationRatio(ct),
@@ -92,12 +85,14 @@ public partial class SmpmDevice : Device, ISmpmDevice
         throw new UnsupportedDataException($"Объект {stateName} не поддерживается");
     }
     
+#if SMPM_OLDER_PIECES
     private async Task<string?> ReadProfilePeriod(CancellationToken ct)
     {
         var response = await _smpm.ProfilePeriod(ct);
 
         return response.ToString();
     }
+#endif
     
     #region Activity Calendar
 
@@ -107,8 +102,8 @@ public partial class SmpmDevice : Device, ISmpmDevice
     /// </summary>
     private async Task<TariffScheduleFullDTO> ReadFullActivityCalendar(CancellationToken ct)
     {
-        var active = await ReadActivityCalendar(active: true, ct);
-        var passive = await ReadActivityCalendar(active: false, ct);
+        var active = await ReadActivityCalendar(isActive: true, ct);
+        var passive = await ReadActivityCalendar(isActive: false, ct);
 
         var result = new TariffScheduleFullDTO(active, passive);
 
@@ -240,6 +235,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         }
     }
 
+#if SMPM_OLDER_PIECES
     /// <summary>
     /// The value is the activity calendar clock read through CmdTime; ReadState also returns
     /// StDeviceTime, which is read by ReadCurrentDeviceClock.
@@ -258,11 +254,13 @@ public partial class SmpmDevice : Device, ISmpmDevice
             throw new UnsupportedDataException($"Получено неизвестное значение {States.StAcTime}");
         }
     }
+#endif
     
     #endregion
 
     #region Smpm Switches
     
+#if SMPM_OLDER_PIECES
     /// <summary>
     /// Relay readers each send their own command; a failure is logged and rethrown under the state
     /// name.
@@ -284,7 +282,9 @@ public partial class SmpmDevice : Device, ISmpmDevice
             throw new UnsupportedDataException($"Получено неизвестное значение {States.StDioLoadRelay1ControlMode}");
         }
     }
+#endif
 
+#if SMPM_OLDER_PIECES
     /// <summary>
     /// Чтение статуса выключателя
     /// </summary>
@@ -303,7 +303,9 @@ public partial class SmpmDevice : Device, ISmpmDevice
             throw new UnsupportedDataException($"Получено неизвестное значение {States.StDioLoadRelay1ControlState}");
         }
     }
+#endif
 
+#if SMPM_OLDER_PIECES
     /// <summary>
     /// Чтение статуса блокировки выключателя
     /// </summary>
@@ -324,6 +326,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             throw new UnsupportedDataException($"Получено неизвестное значение {States.StRelayBlockerStatus}");
         }
     }
+#endif
     
     #endregion
 
@@ -384,6 +387,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
     
     #region Energy Accounting Settings & Transformation Ratios
     
+#if SMPM_OLDER_PIECES
     /// <summary>
     /// There is no try/catch here, so exchange errors reach the caller unwrapped, unlike the
     /// readers above.
@@ -395,7 +399,9 @@ public partial class SmpmDevice : Device, ISmpmDevice
         var response = _smpm.GetEnergySettingsTransformationCoeff(meterInfo);
         return response;
     }
+#endif
     
+#if SMPM_OLDER_PIECES
     private async Task<int?> ReadEnergySettingsDirectionNumber(CancellationToken ct)
     {
         var meterInfo = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
@@ -403,6 +409,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         var response = _smpm.GetEnergySettingsDirectionNumber(meterInfo);
         return response;
     }
+#endif
 
     #endregion
     

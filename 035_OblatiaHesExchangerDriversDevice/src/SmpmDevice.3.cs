@@ -1,39 +1,21 @@
 using Oblatia.Cloud.Primitives;
 using Oblatia.Cloud.Primitives.Exchange;
-using Oblatia.Cloud.Primitives.Exchange.Actions;
 using Oblatia.Cloud.Primitives.Exchange.BillingPeriod;
-using Oblatia.Cloud.Primitives.Exchange.CaptureConfiguration;
-using Oblatia.Cloud.Primitives.Exchange.Channel;
-using Oblatia.Cloud.Primitives.Exchange.ComChannels;
-using Oblatia.Cloud.Primitives.Exchange.Common;
-using Oblatia.Cloud.Primitives.Exchange.Device;
-using Oblatia.Cloud.Primitives.Exchange.ExchangeSeason;
-using Oblatia.Cloud.Primitives.Exchange.Groups;
-using Oblatia.Cloud.Primitives.Exchange.Journal;
+using Oblatia.Cloud.Primitives.Exchange.IntegrationIntervals;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
-using Oblatia.Cloud.Primitives.Exchange.LogEvents;
-using Oblatia.Cloud.Primitives.Exchange.MandatoryDataProfileConfiguration;
-using Oblatia.Cloud.Primitives.Exchange.MeterOperationalParameters;
-using Oblatia.Cloud.Primitives.Exchange.ProfileConfiguration;
-using Oblatia.Cloud.Primitives.Exchange.State;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
-using Oblatia.Cloud.Primitives.Exchange.Tariffs;
-using Oblatia.Cloud.Primitives.Exchange.Values;
-using Oblatia.Cloud.Primitives.Settings;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.IModes.Abstracts;
+using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Properties;
+using STPointID = Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DevicePacketTypes;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Common;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Service;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
-using StateType = Oblatia.Cloud.Primitives.Exchange.State.StateType;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 
@@ -50,7 +32,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
     {
         try
         {
-            var specialDaysTable = await ReadSpecialDaysTable(ct);
+            var specialDaysTable = await ReadSpecialDays(ct);
             return _smpm.GetSpecialDaysDto(specialDaysTable);
         }
         catch (Exception e)
@@ -62,12 +44,14 @@ public partial class SmpmDevice : Device, ISmpmDevice
         }
     }
 
+#if SMPM_OLDER_PIECES
     /// <summary>
     /// The table can arrive split over several packets, so it is collected as a list through the
     /// multipacket read rather than a single-packet read.
     /// </summary>
     private async Task<List<SpecialDaysTable>> ReadSpecialDaysTable(CancellationToken ct = default) =>
         await _smpm.GetMultipacket<SpecialDaysTable>(ct);
+#endif
 
     #endregion
 
@@ -162,6 +146,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
 
     #region Profile Configuration
 
+#if SMPM_OLDER_PIECES
     private async Task<ProfileAveragingInterval?> ReadProfileAveragingInterval(CancellationToken ct)
     {
         try
@@ -184,11 +169,13 @@ public partial class SmpmDevice : Device, ISmpmDevice
             throw new UnsupportedDataException(Resources.FMT_UNSUPPORTED_DATA_STATE(STPointID.ST_DP_AI_30_15_60), true);
         }
     }
+#endif
 
     #endregion
 
     #region Billing Period
 
+#if SMPM_OLDER_PIECES
     private async Task<BillingPeriodEndTimeDTO> ReadBillingPeriodEndTime(CancellationToken ct)
     {
         // No catch is used here, so packet or conversion errors reach the caller unchanged rather
@@ -197,6 +184,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         var endTime = _smpm.GetBillingPeriodEndTime(meterState);
         return endTime;
     }
+#endif
 
     #endregion
 
@@ -252,15 +240,18 @@ public partial class SmpmDevice : Device, ISmpmDevice
 
     #region Limiters and Thresholds
 
+#if SMPM_OLDER_PIECES
     private async Task<uint?> ReadAgreedVoltagePowerSupply(CancellationToken ct)
     {
         return null;
     }
+#endif
 
     #endregion
 
     #region AuxiliaryPointData
 
+#if SMPM_OLDER_PIECES
     private async Task<string> ReadDevicePointData(CancellationToken ct)
     {
         // The request carries an empty Id and a fresh Guid on every call. The data type and value
@@ -293,6 +284,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         var cc = JsonSerializer.Deserialize<ServiceBaseResponse<string>>(answer)!;
         return cc.Result;
     }
+#endif
 
     #endregion
 
@@ -461,7 +453,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         {
             "LIMITER_MIN_UNDER_TIME_UNBALANS" => await ReadLimiterMinUnderTimeUnbalans(ct),
             "LIMITER_MIN_UNDER_TIME_TEMPERATURE" => await ReadLimiterMinUnderTimeTemperature(ct),
-            "LIMITER_MIN_UNDER_TIME_ACTIV_POWER" => await ReadLimiterMinUnderTimeActivPower(ct),
+            "LIMITER_MIN_UNDER_TIME_ACTIV_POWER" => await ReadLimiterMinUnderTimeActivePower(ct),
             "LIMITER_MIN_UNDER_TIME_CURRENT" => await ReadLimiterMinUnderTimeCurrent(ct),
             "LIMITER_MIN_UNDER_TIME_VOLTAGE" => await ReadLimiterMinUnderTimeVoltage(ct),
             "LIMITER_MIN_UNDER_TIME_MAGNETIC" => await ReadLimiterMinUnderTimeMagnetic(ct),

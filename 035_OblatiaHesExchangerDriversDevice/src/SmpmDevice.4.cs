@@ -138,6 +138,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
 
         private async Task<string> StartSessionNotUnbBsChannel(CancellationToken cancellationToken)
         {
+            // The channel is opened before the meter is asked for its info.
+            if (!_channel.IsOpen && !_channel.Open(cancellationToken))
+                throw new UnsupportedDataException("Не удалось открыть канал связи", true);
             SmpmUl16bMeterInfo? meterInfo = await GetMeterInfo(cancellationToken);
             if (meterInfo == null)
             {
@@ -251,7 +254,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 ? period2
                 : 3600;
             // E.g. 15 minutes gives 900 and 1 day gives 86400 seconds. A period type outside the
-            // four listed gives 0, which never matches a device period and so fails the check.
+            // five listed gives 0, which never matches a device period and so fails the check.
             uint requestCapturePeriod = GetPeriodValueSecods(period, periodValue);
             if (realPeriod != requestCapturePeriod)
             {
@@ -272,6 +275,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
             {
                 Oblatia.Cloud.Primitives.Common.Enums.PeriodType.PERIOD_TYPE_SECONDS => pv,
                 Oblatia.Cloud.Primitives.Common.Enums.PeriodType.PERIOD_TYPE_MINUTES => pv * 60,
+                // The interval descriptors ReadMeasurements takes give their period in minutes.
+                Oblatia.Cloud.Primitives.Common.Enums.PeriodType.PT_FIXED => pv * 60,
                 Oblatia.Cloud.Primitives.Common.Enums.PeriodType.PERIOD_TYPE_HOURS => pv * 60 * 60,
                 Oblatia.Cloud.Primitives.Common.Enums.PeriodType.PERIOD_TYPE_DAYS => pv * 24 * 60 * 60,
                 _ => 0

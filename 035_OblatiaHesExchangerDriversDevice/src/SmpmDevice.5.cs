@@ -4,30 +4,22 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml;
-using Oblatia.Cloud.DuckHelper;
 using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Common.Attributes;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Map;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.ReadingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Load;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingStates;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.WritingParameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.WritingParameters.SetPassword;
 using SpecialDay = Oblatia.Cloud.Primitives.Exchange.TariffSchedule.SpecialDay;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters.HolidayTableCommunication;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
 {
@@ -148,7 +140,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         {
             try
             {
-                var specialDaysTables = await ReadSpecialDaysTable();
+                var specialDaysTables = await ReadSpecialDays(default);
                 if (specialDaysTables == null)
                 {
                     throw new ArgumentNullException(nameof(specialDaysTables));
@@ -459,8 +451,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
             }
             catch (Exception)
             {
-                _runtime.LogError($"Получено неизвестное значение {nameof(SmpmDevice.ST_DEVICE_TIME)}");
-                throw new UnsupportedDataException($"Получено неизвестное значение {nameof(SmpmDevice.ST_DEVICE_TIME)}");
+                _runtime.LogError($"Получено неизвестное значение {States.StDeviceTime}");
+                throw new UnsupportedDataException($"Получено неизвестное значение {States.StDeviceTime}");
             }
         }
 

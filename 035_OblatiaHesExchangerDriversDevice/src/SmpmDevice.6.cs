@@ -1,36 +1,19 @@
-using Oblatia.Cloud.DuckHelper;
 using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.Cloud.Primitives.Common.Models;
-using Oblatia.Cloud.Primitives.Exchange.Tariff;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Data;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters.Common.Parameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Primitives.Enums;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Upling;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Upling.Primitives;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Upling.Primitives.PacketBodyStructures;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Upling.Primitives.PacketBodyStructures.ListMeasurements;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Helpers;
-using Oblatia.Hes.Exchanger.Drivers.SmpmCore.Map;
 using System.Text.Json;
-using Oblatia.Cloud.DuckHelper.JsonConverters;
-using Oblatia.Hes.Exchanger.Bootstrap.Di.KeysNew;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.DataHelpers;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Extensions;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Inner;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Inner.WorkerTasks;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Map;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Readers;
-using ExchangeModels.Base.ProgramLauncher;
-using Object = ExchangeModels.Primitives.ObjectC;
+
+using StateKeys = Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DevicePacketTypes;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 
@@ -247,6 +230,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
         }
     }
     
+#if SMPM_OLDER_PIECES
     /// <summary>
     /// Writes each day profile as its own packet. The input is a list of profiles whose ids are
     /// numbered from 1.
@@ -294,6 +278,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
             throw new UnsupportedDataException($"При выполнении записи {stateName} возникла ошибка {ex.Message}", isLogged: true);
         }
     }
+#endif
 
     #region Записьы пороговов
 

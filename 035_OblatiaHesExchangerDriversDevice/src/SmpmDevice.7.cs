@@ -1,21 +1,14 @@
-using Oblatia.Cloud.DuckHelper;
 using Oblatia.Cloud.Primitives.Common;
 using Oblatia.Cloud.Primitives.Exchange.BillingPeriod;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
-using Oblatia.Cloud.Primitives.Map;
-using Oblatia.Cloud.Primitives.Map.Measurements;
-using Oblatia.Hes.Drones.CommonExchange;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Abstractions.DI;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Map;
-using Oblatia.Hes.Exchanger.Drivers.Drive.Common.Abstract;
-using Oblatia.Hes.Exchanger.Drivers.Drive.Common.Identificators;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
@@ -474,7 +467,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 if (val != null)
                 {
 
-                    if (val.Date.DayOfMonth <= 254 && val.Date.DayOfWeek == 255 && val.Date.MonthOfYear == 255 && val.Date.Year == null && val.Time == null)
+                    if ((byte)val.Date.DayOfMonth <= 254 && (byte)val.Date.DayOfWeek == 255 && (byte)val.Date.MonthOfYear == 255 && val.Date.Year == null && val.Time == null)
                     {
                         // The check above limits the day to 254 or less, so the cast to byte
                         // cannot overflow.

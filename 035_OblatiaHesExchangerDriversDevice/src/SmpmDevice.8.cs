@@ -1,37 +1,20 @@
-using Oblatia.Cloud.DuckHelper;
-using Oblatia.Cloud.Primitives.Enums;
 using Oblatia.Cloud.Primitives.Exchange.BillingPeriod;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Extensions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.AL;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.BO;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.DOMAIN;
 using Oblatia.Hes.Exchanger.Drivers.Smpm;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.HoursOffcet;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.MandatoryMeterNotifications;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.OrganizationNameString;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.QualityCode;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.RemoteDisconectUserAutorization;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.StartMeterPointVal;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.StartMeterValue;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DataTypes.TransformatonValue;
-using Hes.Exchanger.Drivers.Device.SmpmCore.AL;
 using System.Linq.Expressions;
 using System.Net.NetworkInformation;
 using System.Text;
+
 using DevicePacketTypes = Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.DevicePacketTypes;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
-public partial class SmpmDevice(
-    Func<Func<ILogger>?, Task<Stream>> connector,
-    IRuntime? runtime) :
-    Device(connector, runtime),
+public partial class SmpmDevice :
+    Device,
     ISmpmDevice
 {
     public async Task<string> ReadLimiterActionVoltage(CancellationToken ct)
@@ -43,7 +26,7 @@ public partial class SmpmDevice(
         {
             // The request time is the local clock. It is used only to build the request, since a
             // single packet is read.
-            var smpmLimUValR = await _smpm.SmpmGetOnePacket<SmpmUl16bLimUValR>(DateTime.Now, SmpmUl16bLimUValR.ReadParamNum, ct);
+            var smpmLimUValR = await _smpm.SmpmGetOnePacket<SmpmUl16bLimUValR>(DateTime.Now, (ushort)SmpmUl16bLimUValR.ReadParamNum, ct);
             var thresholdVoltage = _smpm.GetThresholdActionVoltage(smpmLimUValR);
             // The threshold voltage is returned as text made by its default ToString, so the
             // format follows the current culture.
@@ -60,7 +43,7 @@ public partial class SmpmDevice(
     {
         try
         {
-            var smpmLimPTimeR = await _smpm.SmpmGetOnePacket<SmpmUl16bLimPTimeR>(DateTime.Now, SmpmUl16bLimPTimeR.ReadParamNum, ct);
+            var smpmLimPTimeR = await _smpm.SmpmGetOnePacket<SmpmUl16bLimPTimeR>(DateTime.Now, (ushort)SmpmUl16bLimPTimeR.ReadParamNum, ct);
             var LimiterMinUnderTimeActivPower = _smpm.GetLimiterMinUnderTimeActivPower(smpmLimPTimeR);
             return LimiterMinUnderTimeActivPower.ToString();
         }
@@ -81,7 +64,7 @@ public partial class SmpmDevice(
             uint voltage = 0;
             var packets = await _smpm.SmpmGetOnePacket<SmpmUl16bAgreedVoltageR>(
                 DateTime.Now,
-                SmpmUl16bAgreedVoltageR.ReadParamNum,
+                (ushort)SmpmUl16bAgreedVoltageR.ReadParamNum,
                 ct);
             voltage = _smpm.GetAgreedVoltagePowerSupply(packets);
             return voltage;
@@ -100,7 +83,7 @@ public partial class SmpmDevice(
             var packets =
             await _smpm.SmpmGetOnePacket<SmpmUl16bPayDayR>(
                     DateTime.Now,
-                    SmpmUl16bPayDayR.ReadParamNum,
+                    (ushort)SmpmUl16bPayDayR.ReadParamNum,
                     ct);
 
             var day = _smpm.GetBillingPeriodEndTime(packets);
@@ -140,7 +123,7 @@ public partial class SmpmDevice(
             {
                 var packets = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterPointIdR>(
                     date,
-                    SmpmUl16bMeterPointIdR.ReadParamNum,
+                    (ushort)SmpmUl16bMeterPointIdR.ReadParamNum,
                     ct);
 
                 var (time, isLastPaket) = _smpm.GetDevicePointData(packets);
@@ -168,7 +151,7 @@ public partial class SmpmDevice(
 
             var packets = await _smpm.SmpmGetOnePacket<SmpmUl16bEneDirCntR>(
                 DateTime.Now,
-                SmpmUl16bEneDirCntR.ReadParamNum,
+                (ushort)SmpmUl16bEneDirCntR.ReadParamNum,
                 ct);
             result = _smpm.GetEnergyDirectionCount(packets);
             return result;
@@ -190,7 +173,7 @@ public partial class SmpmDevice(
             // taken out of that packet, so both settings rest on one parameter.
             var packets = await _smpm.SmpmGetOnePacket<SmpmUl16bEneDirCntR>(
                 DateTime.Now,
-                SmpmUl16bEneDirCntR.ReadParamNum,
+                (ushort)SmpmUl16bEneDirCntR.ReadParamNum,
                 ct);
 
             result = _smpm.GetEnergySettingsTransformationCoeff(packets);

@@ -1,23 +1,19 @@
 using Oblatia.Cloud.DuckTyping;
 using Oblatia.Cloud.Primitives.Common.Enums;
-using Oblatia.Cloud.Primitives.Common.Helpers;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Abstractions.Channel;
-using Oblatia.Hes.Exchanger.Core.Abstractions.Protocol;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
-using Oblatia.Hes.Exchanger.Core.Runtime;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Classes;
+using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Classes.Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Map;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Service;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +31,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
     private Channel _channel;
     private string _deviceType;
     private SmpmHesMap _map;
-    private Classes.DeviceEmbeddedSoftwareVersion _version;
+    private DeviceEmbeddedSoftwareVersion _version;
     private string _protoMapSymbol;
     private SmpmHesVersion _mapVersion;
 
@@ -50,6 +46,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
 
     internal LibMapName LibMapName;
     LibMapName ISmpmDevice.LibMapName => throw new NotImplementedException();
+    SmpmHesMap ISmpmDevice.Map => _map;
 
 
 

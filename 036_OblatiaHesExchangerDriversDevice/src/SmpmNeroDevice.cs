@@ -2,6 +2,9 @@ using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
+using Oblatia.Cloud.Primitives.Common.Enums;
+using Oblatia.Cloud.Primitives.Common.Models;
+using ArchivePeriod = Oblatia.Cloud.Primitives.Common.Enums.PeriodType;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore.Common;
@@ -12,7 +15,7 @@ using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.CurrentEnergy;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.CurrentEnergy.Common;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.Energy;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.Energy.Common;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.SmpmProtocol;
+using static Oblatia.Hes.Exchanger.Drivers.Smpm.SmpmProtocol;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,7 +128,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                             // Only PT_MIN descriptors with a period value and no tags are read.
                             // Other interval descriptors are silently dropped rather than
                             // rejected.
-                            var descriptorByPeriods = descriptorsByDataType.Where(w => w.Period == ArchivePeriod.PT_MIN && w.PeriodValue.HasValue && !w.Tags.Any());
+                            var descriptorByPeriods = descriptorsByDataType.Where(w => w.Period == ArchivePeriod.Minutes && w.PeriodValue.HasValue && !w.Tags.Any());
                             var periodValues = descriptorByPeriods.Select(s => (s.Period, s.PeriodValue)).Distinct().ToList();
                             foreach (var periodValue in periodValues)
                             {
@@ -147,7 +150,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                         {
                             // Only daily or monthly descriptors with period value 1 are read.
                             // Others of this data type are silently skipped.
-                            var descriptorByPeriods = descriptorsByDataType.Where(w => (w.Period == ArchivePeriod.PT_DAY || w.Period == ArchivePeriod.PT_MON) && w.PeriodValue == 1);
+                            var descriptorByPeriods = descriptorsByDataType.Where(w => (w.Period == ArchivePeriod.Days || w.Period == ArchivePeriod.Month) && w.PeriodValue == 1);
                             var periods = descriptorByPeriods.Select(s => s.Period).Distinct().ToList();
                             foreach (var period in periods)
                             {
@@ -215,7 +218,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
         {
             var result = new List<KeyValuePair<MeasurementDescriptor, TimestampSequence<Measurement>>>();
             var measDecr = GetMeasDescr(descriptors);
-            var descriptorsParameters = descriptors.Where(w => w.Period == ArchivePeriod.PT_INSTANT_AVG && !w.PeriodValue.HasValue).ToList();
+            var descriptorsParameters = descriptors.Where(w => w.Period == ArchivePeriod.Instant && !w.PeriodValue.HasValue).ToList();
             var res = GetSmpmObjectsByHesObject(descriptorsParameters, out var smpmObjectCaptureMeasures);
             if (!res)
                 throw new UnsupportedDataException($"Объект {measDecr} не поддерживается", true);
@@ -367,7 +370,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
             var measDecr = GetMeasDescr(descriptors);
             // Only 60-minute interval descriptors are sent to the meter request. The caller may
             // pass other PT_MIN period values, but those are not requested.
-            var descriptorsInterval = descriptors.Where(w => w.PeriodValue == 60 && w.Period == ArchivePeriod.PT_MIN).ToList();
+            var descriptorsInterval = descriptors.Where(w => w.PeriodValue == 60 && w.Period == ArchivePeriod.Minutes).ToList();
             // Map objects are chosen by data type alone here, not by the descriptors, so every
             // mapped interval object is requested.
             var res = SmpmMeasObjectsByHes("DT_INTERVAL", null, out var smpmMeasObjects);
@@ -564,7 +567,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
 
                 switch (period)
                 {
-                    case ArchivePeriod.PT_DAY:
+                    case ArchivePeriod.Days:
                     {
                         var answeredData = answer.Cast<SmpmUl16bDailyEnergy>().ToList();
                         
@@ -666,7 +669,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                         }
                         break;
                     }
-                    case ArchivePeriod.PT_MON:
+                    case ArchivePeriod.Month:
                     {
                         var answeredData = answer.Cast<SmpmUl16bMonthlyEnergy>().ToList();
                         var responseDict = new Dictionary<SmpmUl16bMonthlyEnergy, List<DateTime>>();
@@ -788,7 +791,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
         {
             var result = new List<KeyValuePair<MeasurementDescriptor, TimestampSequence<Measurement>>>();
             var measDecr = GetMeasDescr(descriptors);
-            var descriptorsInstants = descriptors.Where(w => w.Period == ArchivePeriod.PT_INSTANT_AVG && !w.PeriodValue.HasValue).ToList();
+            var descriptorsInstants = descriptors.Where(w => w.Period == ArchivePeriod.Instant && !w.PeriodValue.HasValue).ToList();
             var res = GetSmpmObjectsByHesObject(descriptorsInstants, out var smpmObjectCaptureMeasures);
             if (!res || smpmObjectCaptureMeasures == null)
                 throw new UnsupportedDataException($"Объект {measDecr} не поддерживается", true);

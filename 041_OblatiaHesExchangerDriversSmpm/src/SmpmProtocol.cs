@@ -10,7 +10,7 @@ using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink;
 
 namespace Oblatia.Hes.Exchanger.Drivers.Smpm;
 
-public class SmpmProtocol : Core.Abstractions.Protocol
+public partial class SmpmProtocol : Core.Abstractions.Protocol
 {
     public class RequestedPacket
     {

@@ -38,5 +38,12 @@ internal class SmpmProtocolLib : IProtocolLibrary, IRuntimeRequiredLibrary
         public bool IsClientProtocol { get; } = false;
         public string Symbol { get; } = "PROTO_SMP_M";
         public CeVersion Version { get; } = new CeVersion(1, 0, 0);
-        public IReadOnlyDictionary<string, Setting> Settings { get; } = new LibrarySettings();
+        public IReadOnlyDictionary<string, Setting> Settings { get; } = new LibrarySettings
+        {
+                ["SMPM_WAIT_TIME"] = new Setting(() => StringLocalizer["SMPM_WAIT_TIME"], typeof(TimeSpan), TimeSpan.FromSeconds(30),
+                        SmpmProtocolLibValidators.MinMaxValidator(TimeSpan.FromSeconds(1), TimeSpan.FromMinutes(5), () => StringLocalizer["SMPM_WAIT_TIME"])),
+                ["SMPM_RESEND_COUNT"] = new Setting(() => StringLocalizer["SMPM_RESEND_COUNT"], typeof(int), 3,
+                        SmpmProtocolLibValidators.MinMaxValidator(1, 10, () => StringLocalizer["SMPM_RESEND_COUNT"]))
+        };
+        public SettingsForm Form => new SmpmProtocolSettingsForm(Settings);
 }

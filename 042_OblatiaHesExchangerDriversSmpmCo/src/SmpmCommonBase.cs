@@ -12,6 +12,19 @@ public static class SmpmCommonBase
     /// Максимальная размерность типа uint32 в битах
     /// </summary>
     public const byte SmpmDffValueMaxSizeBits = 32;
+
+    /// <summary>
+    /// Header of every packet: the low 7 bits of the id, the phy-id bit (set, or empty in the
+    /// SetTime header), the high 2 bits of the id; sizes in bytes of the short (8) and long (16) packets.
+    /// </summary>
+    public const uint CmdNumLowerPartLength = 7;
+    public const uint PhyIdLength = 1;
+    public const uint CmdNumHigherPartLength = 2;
+    public const uint HeadTimeEmptyLength = 1;
+    public const int DlShortSize = (int)SmpmPacketsSize.Small;
+    public const int DlTimeSize = (int)SmpmPacketsSize.Small;
+    public const int DlSize = (int)SmpmPacketsSize.Big;
+    public const int UlSize = (int)SmpmPacketsSize.Big;
     public const uint BIT0 = 0x00000001U;        /*!< \brief Бит 0 */
     public const uint BIT1 = 0x00000002U;        /*!< \brief Бит 1 */
     public const uint BIT2 = 0x00000004U;        /*!< \brief Бит 2 */

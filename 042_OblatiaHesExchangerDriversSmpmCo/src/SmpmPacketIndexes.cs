@@ -61,7 +61,11 @@ public enum SmpmEneType
     APlus,
     AMinus,
     RPlus,
-    RMinus
+    RMinus,
+    ENE_T_ACTIVE_IMPORT = APlus,
+    ENE_T_ACTIVE_EXPORT = AMinus,
+    ENE_T_REACTIVE_IMPORT = RPlus,
+    ENE_T_REACTIVE_EXPORT = RMinus
 }
 public enum ProfileInterval : uint
 {
@@ -155,7 +159,11 @@ public enum SmpmPacketsDlId
     /// <summary>
     /// The same number, 479, is used for SmpmUl16bReadingParametersId in the uplink ids.
     /// </summary>
-    SmpmDl16bWritingParametersId = 479
+    SmpmDl16bWritingParametersId = 479,
+    // Names the device core uses for the same commands.
+    GetData = SmpmDl16bGetDataId,
+    SetLCR = SmpmDl8bSetLCRId,
+    SetTime = SmpmDl8bSetTimeId
 }
 public enum SmpmPacketsUlId
 {
@@ -196,6 +204,56 @@ public enum SmpmPacketsUlId
     SmpmUl16bFullJournalExceedTanId = 489,
     SmpmUl16bFullJournalQualityNetworkId = 490,
     SmpmUl16bFullJournalTimeСorrectionId = 491,
+    /// <summary>
+    /// The CE100 packets: total energy (UL500), instant power (UL501) and the network parameters
+    /// (0x1F6) as the CE100 device names them; meter info and version follow.
+    /// </summary>
+    SmpmUl16bCE100TotalEnergyId = 500,
+    SmpmUl8bCE100InstantPowerId = 501,
+    SmpmUl16bCE100PowerSupplyParams1PhaseId = 502,
+    SmpmUl16bCE100PowerSupplyParams3PhaseId = 502,
+    SmpmUl16bCE100MeterInfoId = 503,
+    SmpmUl16bCE100MeterVersionId = 504,
+    // Names the device core uses for the same packets: the answers accepted in any reply, the
+    // integral, current energy and short journal packets (EPZ_GET06..15, 23 in journal order).
+    Undefined = Dummy,
+    Answer = SmpmUl8bNotUnbAnswerId,
+    RftBus = SmpmUl8bUnbAnswerId,
+    MeterInfo = SmpmUl16bMeterInfoId,
+    GetDay = SmpmUl16bDailyEnergyId,
+    GetMonth = SmpmUl16bMonthlyEnergyId,
+    SMPM_PACKET_TYPE_ENERGY_DAYLY = SmpmUl16bDailyEnergyId,
+    SMPM_PACKET_TYPE_ENERGY_MONTHLY = SmpmUl16bMonthlyEnergyId,
+    CurrentEnergyAPlus = SmpmUl16bCurrentEnergyAPlusId,
+    CurrentEnergyAMinus = SmpmUl16bCurrentEnergyAMinusId,
+    CurrentEnergyRPlus = SmpmUl16bCurrentEnergyRPlusId,
+    CurrentEnergyRMinus = SmpmUl16bCurrentEnergyRMinusId,
+    ENERGY_CURR_IMPORT_A_PLUS = SmpmUl16bCurrentEnergyAPlusId,
+    ENERGY_CURR_EXPORT_A_MINUS = SmpmUl16bCurrentEnergyAMinusId,
+    ENERGY_CURR_IMPORT_R_PLUS = SmpmUl16bCurrentEnergyRPlusId,
+    ENERGY_CURR_EXPORT_R_MINUS = SmpmUl16bCurrentEnergyRMinusId,
+    EventU = SmpmUl16bShortJournalUId,
+    EventI = SmpmUl16bShortJournalIId,
+    EventPowerOnOff = SmpmUl16bShortJournalPowerOnOffId,
+    EventDataCorrection = SmpmUl16bShortJournalDataCorrectionId,
+    EventExternalInfluence = SmpmUl16bShortJournalExternalInfluenceId,
+    EventCommunicationEvents = SmpmUl16bShortJournalCommunicationEventsId,
+    EventAccessControl = SmpmUl16bShortJournalAccessControlId,
+    EventSelfDiagnosis = SmpmUl16bShortJournalSelfDiagnosisId,
+    EventExceedTan = SmpmUl16bShortJournalExceedTanId,
+    EventQualityNetworkParameters = SmpmUl16bShortJournalQualityNetworkParametersId,
+    EventTimeСorrection = SmpmUl16bShortJournalTimeСorrectionId,
+    EPZ_GET06 = SmpmUl16bShortJournalUId,
+    EPZ_GET07 = SmpmUl16bShortJournalIId,
+    EPZ_GET08 = SmpmUl16bShortJournalPowerOnOffId,
+    EPZ_GET09 = SmpmUl16bShortJournalDataCorrectionId,
+    EPZ_GET10 = SmpmUl16bShortJournalExternalInfluenceId,
+    EPZ_GET11 = SmpmUl16bShortJournalCommunicationEventsId,
+    EPZ_GET12 = SmpmUl16bShortJournalAccessControlId,
+    EPZ_GET13 = SmpmUl16bShortJournalSelfDiagnosisId,
+    EPZ_GET14 = SmpmUl16bShortJournalExceedTanId,
+    EPZ_GET15 = SmpmUl16bShortJournalQualityNetworkParametersId,
+    EPZ_GET23 = SmpmUl16bShortJournalTimeСorrectionId,
     /// <summary>
     /// 511 is the largest 9-bit value.
     /// </summary>

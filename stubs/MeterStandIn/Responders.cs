@@ -10,5 +10,7 @@ public static class Responders
         ["iec62056"] = IecResponder.Ce100,
         ["ce901"] = IecResponder.Ce901,
         ["cco"] = () => new CcoResponder(),
+        ["smpm"] = () => new SmpmResponder(),
+        ["dlms"] = () => new DlmsResponder(),
     };
 }

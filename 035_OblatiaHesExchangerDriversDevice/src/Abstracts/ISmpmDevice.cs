@@ -1,5 +1,3 @@
-using Oblatia.Cloud.Primitives.Common.Exceptions;
-using Oblatia.Cloud.Primitives.MeasureSet.Enums;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
 
@@ -11,6 +9,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
 public interface ISmpmDevice
 {
     internal LibMapName LibMapName { get; }
+
+    internal Map.SmpmHesMap Map { get; }
 
     public record XmlMapDescription(string xmlMapName, string xmlMapPath);
 }

@@ -19,6 +19,7 @@ using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.CurrentEnergy;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.CurrentEnergy.Common;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Energy.Common;
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.PowerSupplyParams;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ShortJournals;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ShortJournals.Common;
@@ -83,7 +84,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         {
             _smpmConverter = deviceType switch
             {
-                "CE207" =>
+                "CE207" or "CE100" =>
                     new SmpmConverter(new SinglePhaseMeter()),
                 "CE307" =>
                     new SmpmConverter(new ThreePhaseMeter()),
@@ -539,7 +540,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                     while (offset < rd)
                     {
                         var packet = GetDeserialisedUlPacket(tmpBuf, ct);
-                        var expectedPacket = expectedPacketsInfo[expectedPacketsInfoCounter];
+                        var expectedPacket = (ISmpmPacket<SmpmPacketsUlId>)expectedPacketsInfo[expectedPacketsInfoCounter];
                         if (!CheckIsExpectedPacket(packet, expectedPacket))
                             throw new UnsupportedDataException(
                                 $"Пришел неожиданный пакет {packet}",
@@ -639,6 +640,24 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                 };
             }
             return result;
+        }
+
+        /// <summary>
+        /// Add field of a CE100 energy request (UL500): the tariff bits of the descriptor's tags,
+        /// as for the current energies; the map gives the packet of the physical type.
+        /// </summary>
+        public ushort GetUL500AddField(IReadOnlyDictionary<string, string> tags, string physType) => GetInstantAddField(tags);
+
+        /// <summary>
+        /// Add field of a CE100 instant power request (UL501): one bit per power quantity, in the
+        /// order |P|, P+, P-, |Q|, Q+, Q-.
+        /// </summary>
+        public ushort GetUL501AddField(string physType)
+        {
+            var index = Array.IndexOf(new[] { "PHT_p_abs", "PHT_pI", "PHT_pE", "PHT_q_abs", "PHT_qI", "PHT_qE" }, physType);
+            if (index < 0)
+                throw new UnsupportedDataException($"Не удалось получить доп поле GetUL501AddField для {physType}", isActual: true);
+            return (ushort)(1 << index);
         }
 
         #endregion
@@ -1019,7 +1038,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                 while (offset < rd)
                 {
                     var packet = GetDeserialisedUlPacket(tmpBuf, ct);
-                    var expectedPacket = expectedPacketsInfo[expectedPacketsInfoCounter];
+                    var expectedPacket = (ISmpmPacket<SmpmPacketsUlId>)expectedPacketsInfo[expectedPacketsInfoCounter];
                     if (!CheckIsExpectedPacket(packet, expectedPacket))
                         throw new UnsupportedDataException(
                             $"Пришел неожиданный пакет {packet}",
@@ -1040,13 +1059,15 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         /// Expects one supply-parameter packet per description. Only the packet type is compared,
         /// because no fields are set.
         /// </summary>
-        private List<SmpmUl16bPowerSupplyParam> GetExpectedParametersPacketsInfo(DateTime dt, List<SmpmPacketInfo> sendDataInfo, CancellationToken ct)
+        private List<object> GetExpectedParametersPacketsInfo(DateTime dt, List<SmpmPacketInfo> sendDataInfo, CancellationToken ct)
         {
-            var expected = new List<SmpmUl16bPowerSupplyParam>();
+            var expected = new List<object>();
 
             foreach (var packetsInfo in sendDataInfo)
             {
-                var packet = new SmpmUl16bPowerSupplyParam();
+                // The CE100 asks for its network parameters with its own packet.
+                ISmpmPacket<SmpmPacketsUlId> packet = packetsInfo.CmdId == SmpmUl16bCE100PowerSupplyParams1Phase.CmdNum
+                    ? new SmpmUl16bCE100PowerSupplyParams1Phase() : new SmpmUl16bPowerSupplyParam();
         
                 expected.Add(packet);
             }
@@ -1127,7 +1148,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                     while (offset < rd)
                     {
                         var packet = GetDeserialisedUlPacket(tmpBuf, ct);
-                        var expectedPacket = expectedPacketsInfo[expectedPacketsInfoCounter];
+                        var expectedPacket = (ISmpmPacket<SmpmPacketsUlId>)expectedPacketsInfo[expectedPacketsInfoCounter];
                         if (!CheckIsExpectedPacket(packet, expectedPacket))
                             throw new UnsupportedDataException(
                                 $"Пришел неожиданный пакет {packet}",

@@ -3,10 +3,10 @@ using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Abstracts;
-using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Helpers;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.PowerSupplyParams;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.CurrentEnergy;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.CurrentEnergy.Common;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Energy;
@@ -635,6 +635,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             {
                 case SmpmUl16bPowerSupplyParam:
                     SmpmUl16bPowerSupplyParamProc((SmpmUl16bPowerSupplyParam)packet, parametersDescriptors, dt, meas); break;
+                case SmpmUl16bCE100PowerSupplyParams1Phase ce100:
+                    SmpmUl16bPowerSupplyParamProc(new SmpmUl16bPowerSupplyParam { I1 = ce100.I, U1 = ce100.U, CosF1 = ce100.CosF, Freq = ce100.Freq }, parametersDescriptors, dt, meas); break;
                 case SmpmUl8bNotUnbAnswer:
                     SmpmUl8bNotUnbAnswerProc((SmpmUl8bNotUnbAnswer)packet); break;
                 case SmpmUl8bUnbAnswer:
@@ -1160,7 +1162,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             }
 
             //принцип получения профилей недели, выцепляем номер(индекс) дня и его сопоставленный ид дня из взятого массива девайса
-            IDictionary<DayOfWeek, int> schedule = new Dictionary<DayOfWeek, int>();
+            Dictionary<DayOfWeek, int> schedule = new Dictionary<DayOfWeek, int>();
             for (int i = 0; i < weekProf.SmpmWeekProf.DayProfs.Count(); i++)
             {
                 // DayOfWeek counts from Sunday = 0, while the device array starts with Monday. The

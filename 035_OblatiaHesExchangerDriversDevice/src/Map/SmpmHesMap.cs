@@ -35,7 +35,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Map
             {
                 // LoadFrom reads the library from a file path, so mapLib must be a path the
                 // process can open; a bad path throws and is rewrapped below.
-                var assembly = Assembly.LoadFrom(mapLib);
+                // The driver libraries stand flat in one folder, not each in a folder of its own:
+                // then the maps are the ones this core carries under the driver's resource names.
+                var assembly = File.Exists(mapLib) ? Assembly.LoadFrom(mapLib) : typeof(SmpmHesMap).Assembly;
                 // A null stream means no resource by that exact manifest name; control then falls
                 // through to the "missing or empty" exception at the end.
                 using var stream = assembly.GetManifestResourceStream(mapXml);

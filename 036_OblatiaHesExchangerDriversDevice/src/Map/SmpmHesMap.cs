@@ -26,7 +26,9 @@ public class SmpmHesMap
     {
         try
         {
-            var exe = Assembly.LoadFrom(mapLib); 
+            // The driver libraries stand flat in one folder, not each in a folder of its own: then
+            // the maps are the ones this core carries under the driver's resource names.
+            var exe = File.Exists(mapLib) ? Assembly.LoadFrom(mapLib) : typeof(SmpmHesMap).Assembly;
             // Exceptions thrown from here on, including the plain schema exceptions from LoadMap
             // and cancellation, are caught below and rethrown as UnsupportedDataException carrying
             // the full exception text.

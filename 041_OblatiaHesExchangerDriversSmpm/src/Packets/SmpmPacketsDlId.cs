@@ -13,4 +13,9 @@ public enum SmpmPacketsDlId
     SmpmDl8bSetLCRId = 0x0AA,
     SmpmDl16bGetDataId = 0x08C,
     SmpmDl16bWritingParametersId = 0x1DF,
+
+    // Names the Nero device core uses for the same commands: data request, set time, relay.
+    AllProfilesGetIndicatedExt = SmpmDl16bGetDataId,
+    PrecondFrameVoid = SmpmDl8bSetTimeId,
+    RelayPackVoid = SmpmDl8bSetLCRId,
 }

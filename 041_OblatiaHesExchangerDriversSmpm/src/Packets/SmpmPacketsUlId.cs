@@ -56,4 +56,9 @@ public enum SmpmPacketsUlId
     /// 0x1FF is the largest 9-bit id.
     /// </summary>
     DummyLast = 0x1FF,
+
+    /// <summary>
+    /// The Nero device core reads the clock from the meter condition packet under this name.
+    /// </summary>
+    CurrentTime = SmpmUl16bMeterConditionId,
 }

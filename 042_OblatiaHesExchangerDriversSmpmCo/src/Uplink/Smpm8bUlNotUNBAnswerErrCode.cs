@@ -11,5 +11,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink
         SmpmWrongId     = 3,                // Неверный идентификатор ДЛ-сообщений.
         SmpmWrondSett   = 4,                // Неверный код параметра.
         SmpmNoAccess    = 5,                // Функция запрещена.
+        ERR_COM_UL_NOT_UNB_GENERAL = SmpmStatusErr,
+        ERR_COM_UL_NOT_UNB_BUF_OVERFLOW = SmpmBufIsFill,
+        ERR_COM_UL_NOT_UNB_UNKNOWN_CMD = SmpmWrongId,
     }
 }

@@ -8,5 +8,8 @@ public enum Smpm8bUlNotUNBAnswerErrCode
     SmpmStatusOk,
     SmpmStatusErr,
     SmpmBufIsFill,
-    SmpmWrongId
+    SmpmWrongId,
+    GeneralErr = SmpmStatusErr,
+    MaxBufferErr = SmpmBufIsFill,
+    NoCodeErr = SmpmWrongId
 }

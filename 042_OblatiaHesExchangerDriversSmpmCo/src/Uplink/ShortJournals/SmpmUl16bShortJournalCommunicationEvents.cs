@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Common;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ShortJournals.Common;
 
 namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ShortJournals

@@ -1,5 +1,4 @@
 using System;
-using Oblatia.Hes.Exchanger.Core.Data;
 
 namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Energy.Common;
 

@@ -1,5 +1,3 @@
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Common;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.Common.Parameters.Fabric;
 
 namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.Common.Parameters
 {

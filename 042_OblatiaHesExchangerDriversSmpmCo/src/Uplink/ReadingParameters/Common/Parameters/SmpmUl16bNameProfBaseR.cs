@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Common;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.Common.Parameters.Fabric;
 
 namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.Common.Parameters
 {

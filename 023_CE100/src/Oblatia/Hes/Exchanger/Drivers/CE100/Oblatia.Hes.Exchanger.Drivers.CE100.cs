@@ -3,9 +3,7 @@ using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.CE100.Properties;
-#if SMPM
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
-#endif
 using Oblatia.Hes.Exchanger.Drivers.Iec62056_21;
 using System;
 using System.Collections;
@@ -61,12 +59,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE100
             {
                 _device = new IecDevice(_runtime);
             }
-#if SMPM
             else if (protocol.Symbol == "PROTO_SMP_M")
             {
                 _device = new Ce100SmpmDevice(_runtime);
             }
-#endif
             else            
                 throw new NotImplementedException(string.Format(StringLocalizer[Resources.Error_Protocol_Not_Supported], protocol.Symbol));
 

@@ -3,7 +3,6 @@ using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.DlPar
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
-using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Service;
 
 namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 

@@ -1,0 +1,144 @@
+using System.Text.Json;
+using Oblatia.Cloud.Primitives.Common.Enums;
+using Oblatia.Cloud.Primitives.Common.Models;
+using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
+using Oblatia.Hes.Exchanger.Core.Model;
+using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
+using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore;
+
+namespace Smpm.Tests;
+
+/// <summary>
+/// The jobs of the SMP-M device cores as their drivers run them: the CE307 driver (062) makes a
+/// SmpmDevice(runtime, "CE307") for PROTO_SMP_M and a SmpmNeroDevice for PROTO_SMP_M_NERO, the CE100
+/// driver (023) a Ce100SmpmDevice; each is given the configuration and the library stores of a session.
+/// </summary>
+public class DeviceTests
+{
+    private static MeasurementDescriptor Descriptor(string dataType, string physType, string tagCategory, string? tag,
+        PeriodType period, uint? periodValue = null) =>
+        new(dataType, physType, tag == null ? new Dictionary<string, string>() : new Dictionary<string, string> { [tagCategory] = tag },
+            period, periodValue);
+
+    private static double Value(KeyValuePair<MeasurementDescriptor, TimestampSequence<Measurement>>[] read,
+        MeasurementDescriptor descriptor) => read.Single(x => x.Key == descriptor).Value.Single().Value.Value;
+
+    private static async Task<Device> Open(Meter meter, Device device, string protocol, string map)
+    {
+        await device.Init(meter.Configuration(protocol, map), meter.Protocols, meter.Channels);
+        Assert.True(await device.StartSession());
+        return device;
+    }
+
+    [Fact]
+    public async Task A_CE307_session_opens_and_reads_the_meter_states()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new SmpmDevice(meter.Runtime, "CE307"), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+
+        var states = (await device.ReadStates(["ST_SERIAL_NUMBER", "ST_DEVICE_TYPE", "ST_PROFILE_PERIOD"]))
+            .ToDictionary(x => x.Key, x => x.Value);
+        var clock = DateTimeOffset.Parse((await device.ReadState("ST_DEVICE_TIME"))!).DateTime;
+        await device.CompleteSession();
+
+        Assert.Equal("123456789", states["ST_SERIAL_NUMBER"]);
+        Assert.Equal("13070", states["ST_DEVICE_TYPE"]);
+        Assert.Equal("3600", states["ST_PROFILE_PERIOD"]);
+        Assert.InRange(clock, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+    }
+
+    [Fact]
+    public async Task A_CE307_reads_current_energies_network_parameters_daily_energies_and_the_hour_profile()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new SmpmDevice(meter.Runtime, "CE307"), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+        var t0 = Descriptor("DT_CURRENT", "PHT_WAI", "TAG_CAT_TARIFF", "T0", PeriodType.PERIOD_TYPE_NONE);
+        var t2 = Descriptor("DT_CURRENT", "PHT_WAI", "TAG_CAT_TARIFF", "T2", PeriodType.PERIOD_TYPE_NONE);
+        var reactive = Descriptor("DT_CURRENT", "PHT_WRI", "TAG_CAT_TARIFF", "T0", PeriodType.PERIOD_TYPE_NONE);
+        var voltageB = Descriptor("DT_PARAMETERS", "PHT_U", "TAG_CAT_PHASE", "PHASE_B", PeriodType.PERIOD_TYPE_NONE);
+        var frequency = Descriptor("DT_PARAMETERS", "PHT_f", "TAG_CAT_PHASE", null, PeriodType.PERIOD_TYPE_NONE);
+        var daily = Descriptor("DT_INTEGRAL", "PHT_WAI", "TAG_CAT_TARIFF", "T0", PeriodType.PT_TIMECORR, 1);
+        var profile = Descriptor("DT_INTERVAL", "PHT_WAI", "TAG_CAT_TARIFF", null, PeriodType.PT_FIXED, 60);
+
+        var now = DateTime.UtcNow;
+        var read = await device.ReadMeasurements([t0, t2, reactive, voltageB, frequency], now, now);
+        var midnight = DateTime.Now.Date.ToUniversalTime();
+        var days = await device.ReadMeasurements([daily], midnight.AddDays(-2), midnight);
+        var hours = await device.ReadMeasurements([profile], now.AddDays(-1), now);
+        await device.CompleteSession();
+
+        Assert.Equal(12345.67, Value(read, t0));
+        Assert.Equal(4345.55, Value(read, t2));
+        Assert.Equal(2345.6, Value(read, reactive));
+        Assert.Equal(229, Value(read, voltageB));
+        Assert.Equal(50, Value(read, frequency));
+        Assert.Equal([12324.67, 12335.17], days.Where(x => x.Key == daily).SelectMany(x => x.Value).Select(x => x.Value.Value).Order());
+        Assert.All(hours.Single(x => x.Key == profile).Value, x => Assert.Equal(0.44, x.Value.Value));
+        Assert.NotEmpty(hours.Single(x => x.Key == profile).Value);
+    }
+
+    [Fact]
+    public async Task A_CE307_threshold_written_is_read_back_and_the_relay_and_clock_follow_their_commands()
+    {
+        await using var meter = new Meter();
+        var device = (SmpmDevice)await Open(meter, new SmpmDevice(meter.Runtime, "CE307"), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+        string? Temperature(string? json) => JsonSerializer.Deserialize<ThresholdsDTO>(json!)!.Thresholds
+            .Single(x => x.ObjectType == "THR_LIMITER_TEMPERATURE").Value!.Value;
+
+        var before = Temperature(await device.ReadState("ST_THRESHOLDS"));
+        Assert.True(await device.WriteState("THR_LIMITER_TEMPERATURE", "75"));
+        var after = Temperature(await device.ReadState("ST_THRESHOLDS"));
+        await device.FuncRelay("FUNC_RELAY_TURN_OFF", "");
+        var relay = await device.ReadState("ST_DIO_LOADRELAY1");
+        await device.FuncSetTime(DateTime.Now.AddHours(2));
+        var clock = DateTimeOffset.Parse((await device.ReadState("ST_DEVICE_TIME"))!).DateTime;
+        await device.CompleteSession();
+
+        Assert.Equal("70", before);
+        Assert.Equal("75", after);
+        Assert.Equal("False", relay);
+        Assert.InRange(clock, DateTime.Now.AddHours(2).AddMinutes(-1), DateTime.Now.AddHours(2).AddMinutes(1));
+    }
+
+    [Fact]
+    public async Task A_CE100_in_SMP_M_mode_opens_its_session_and_reads_energies_and_network_parameters()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new Ce100SmpmDevice(meter.Runtime), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+        var t0 = Descriptor("DT_CURRENT", "PHT_WAI", "TAG_CAT_TARIFF", "T0", PeriodType.P0);
+        var t1 = Descriptor("DT_CURRENT", "PHT_WAI", "TAG_CAT_TARIFF", "T1", PeriodType.P0);
+        var voltage = Descriptor("DT_PARAMETERS", "PHT_U", "TAG_CAT_PHASE", null, PeriodType.P0);
+        var current = Descriptor("DT_PARAMETERS", "PHT_I", "TAG_CAT_PHASE", null, PeriodType.P0);
+
+        var now = DateTime.UtcNow;
+        var read = await device.ReadMeasurements([t0, t1, voltage, current], now, now);
+        await device.CompleteSession();
+
+        Assert.Equal(12345.67, Value(read, t0));
+        Assert.Equal(8000.12, Value(read, t1));
+        Assert.Equal(230, Value(read, voltage));
+        Assert.Equal(5.12, Value(read, current));
+    }
+
+    [Fact]
+    public async Task A_Nero_device_reads_current_and_daily_energies_and_switches_the_relay()
+    {
+        await using var meter = new Meter();
+        var device = (SmpmNeroDevice)await Open(meter, new SmpmNeroDevice(meter.Runtime), "PROTO_SMP_M_NERO", "PROTO_MAP_SMP_M_NERO_CE307_V1");
+        var total = Descriptor("DT_CURRENT", "PHT_WAE", "TAG_CAT_TARIFF", "T0", PeriodType.Instant);
+        var daily = Descriptor("DT_INTEGRAL", "PHT_WAI", "TAG_CAT_TARIFF", "T0", PeriodType.Days, 1);
+
+        var now = DateTime.Now;
+        var read = await device.ReadMeasurements([total], now, now);
+        var days = await device.ReadMeasurements([daily], now.AddDays(-2), now);
+        await device.FuncRelay("FUNC_RELAY_TURN_OFF", "");
+
+        Assert.Equal(12.34, Value(read, total));
+        Assert.Equal([12324.67, 12335.17, 12345.67], days.Single().Value.Select(x => x.Value.Value).Order());
+        var second = new SmpmDevice(meter.Runtime, "CE307");
+        await Open(meter, second, "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+        Assert.Equal("False", await second.ReadState("ST_DIO_LOADRELAY1"));
+        await second.CompleteSession();
+    }
+}
