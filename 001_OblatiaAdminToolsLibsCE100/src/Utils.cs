@@ -1,4 +1,3 @@
-using Oblatia.AdminTools.DataModel.SharedResources;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.AdminTools.DataModel.Common.UILib;

@@ -28,7 +28,7 @@ namespace Oblatia.AdminTools.Libs.CEDevice
 				var journalDescription = journalPageData.Journals.FirstOrDefault(x => x.Symbol == e.EventTypeSymbol);
 				if (journalDescription is not null)
 				{
-					var rdata = new Dictionary<string, DataModel.JournalRecordValue>();
+					var rdata = new Dictionary<string, DataModel.RecordValue>();
 
 					// Every declared parameter gets a value, so records keep the same shape. For
 					// example, declared A and B with only A sent gives B = "".
@@ -36,14 +36,14 @@ namespace Oblatia.AdminTools.Libs.CEDevice
 					{
 						if (e.EventParameters?.TryGetValue(param.Symbol, out var paramValue) ?? false)
 						{
-							rdata[param.Symbol] = new DataModel.JournalRecordValue
+							rdata[param.Symbol] = new DataModel.RecordValue
 							{
 								Value = paramValue
 							};
 						}
 						else
 						{
-							rdata[param.Symbol] = new DataModel.JournalRecordValue
+							rdata[param.Symbol] = new DataModel.RecordValue
 							{
 								Value = ""
 							};

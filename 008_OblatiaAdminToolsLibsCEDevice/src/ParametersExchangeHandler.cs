@@ -134,13 +134,13 @@ public class ParametersExchangeHandler
             var page = configuration.Pages.Values.FirstOrDefault(x => x.Groups.SelectMany(x => x.Parameters).Any(x => x.Symbol == p.Symbol));
             if (page is not null)
             {
-                // A page is enabled only on its first visit, so requested parameters marked
-                // Excluded earlier on the same page keep that mark.
+                // The page's parameters are cleared only on its first visit, so requested
+                // parameters marked earlier on the same page keep that mark.
                 if (!actionPages.Contains(page))
                 {
                     foreach (var item in page.Groups.SelectMany(x => x.Parameters))
                     {
-                        item.State = ParameterState.Enabled;
+                        item.State = ParameterState.Unchecked;
                     }
                     actionPages.Add(page);
                 }

@@ -4,7 +4,6 @@ using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.AdminTools.DataModel.Exceptions;
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDevice.Common;
 using Oblatia.AdminTools.Libs.CEDevice.Utility;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using Oblatia.Hes.Exchanger.Core;
@@ -254,9 +253,9 @@ internal sealed class CommonDLMSExchangeHandler(
                 //откроем сессию
                 await _session.OpenSoft(cancellationToken).ConfigureAwait(true);
                 var context = new PageExchangeContext(
-                            deviceActionType: _deviceActionType,
-                            deviceSession: _session,
-                            currentPage: node.PageObj,
+                            DeviceActionType: _deviceActionType,
+                            Session: _session,
+                            page: node.PageObj,
                             null);
                 
                 await devicePage.Exchange(context, cancellationToken).ConfigureAwait(true);

@@ -17,28 +17,28 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
         /// does not affect later reads.
         /// </summary>
         public static HesLibrarySettingInfo DefaultDLMSProtocolSettings => new HesLibrarySettingInfo(
-            name: "Default",
-            protocolTypeKey: "PROTO_DLMS",
-            localizedTitleProvider: culture => Resources.ResourceManager.GetString("DefualtProtocol.Dlms.Name") ?? "DLMS",
-            parameters: new Dictionary<string, string>()
+            Symbol: "Default",
+            LibrarySymbol: "PROTO_DLMS",
+            NameProvider: culture => Resources.ResourceManager.GetString("DefualtProtocol.Dlms.Name") ?? "DLMS",
+            Settings: new Dictionary<string, string>()
         {
         });
 
         public static HesLibrarySettingInfo DefaultSMPMProtocolSettings => new HesLibrarySettingInfo(
-            name: "Default SMP_M",
-            protocolTypeKey: "PROTO_SMP_M",
-            localizedTitleProvider: _ => "SMPM Default",
-            parameters: new Dictionary<string, string>
+            Symbol: "Default SMP_M",
+            LibrarySymbol: "PROTO_SMP_M",
+            NameProvider: _ => "SMPM Default",
+            Settings: new Dictionary<string, string>
             {
                 { "SMPM_RESEND_COUNT", "3" },
                 { "SMPM_WAIT_TIME", "00:00:30" }
             });
 
         public static HesLibrarySettingInfo DefaultRS232Settings => new HesLibrarySettingInfo(
-            name: "Default",
+            Symbol: "Default",
             "CHAN_TYPE_RS232",
-            localizedTitleProvider: _ => "RS232 (DLMS)",
-            parameters: new Dictionary<string, string>()
+            NameProvider: _ => "RS232 (DLMS)",
+            Settings: new Dictionary<string, string>()
             {
                 { "PortName", null },
                 { "BaudRate", "9600" },

@@ -3,14 +3,15 @@ using System.Threading.Tasks;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.DataModel.Meters;
 using Oblatia.AdminTools.Libs.CEDevice;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
 
-internal class DlmsParametersExchangeHandler : ParametersExchangeHandler
+internal class DlmsParametersExchangeHandler(IDeviceSession session, CEDeviceConfiguration configuration,
+    DeviceActionType deviceActionType, IEnumerable<Parameter> parameters)
+    : ParametersExchangeHandler(session, configuration, deviceActionType, parameters)
 {
-    private IDeviceSession _session;
+    private IDeviceSession _session = session;
 
     public override async Task<ActionResult> Exchange(CancellationToken cancellationToken)
     {
@@ -31,7 +32,7 @@ internal class DlmsParametersExchangeHandler : ParametersExchangeHandler
             // right after opening; this runs even if opening or the exchange throws.
             if (_session.Status != DeviceSessionStatus.None || forceShoutDown)
             {
-                await _session.CloseSoft();
+                await _session.CloseSoft(CancellationToken.None);
             }
         }
     }

@@ -135,7 +135,7 @@ public static class Helper
                                 .ToDictionary(
                                     parameter => parameter.Key,
                                     parameter =>
-                                        new JournalRecordValue
+                                        new RecordValue
                                         {
                                             Value = parameter.Value.Value,
                                             Caption = paramsMap[parameter.Key].ValueConverter is not null
@@ -294,13 +294,17 @@ public static class Helper
     }
 
     /// <summary>
-    /// Time and None both map to the normal period; an unlisted kind throws.
+    /// Time and None both map to the normal period; current values, minutes (profiles), days and
+    /// months map to the periods the DLMS device reads them by; an unlisted kind throws.
     /// </summary>
     public static PeriodType TimePeriodKindToHesPeriodValue(MeasurementDateTimePeriodKind periodKind)
     {
         return periodKind switch
         {
             MeasurementDateTimePeriodKind.None => PeriodType.Normal,
+            MeasurementDateTimePeriodKind.Current => PeriodType.Instant,
+            MeasurementDateTimePeriodKind.Minutes => PeriodType.Minutes,
+            MeasurementDateTimePeriodKind.Months => PeriodType.Month,
             MeasurementDateTimePeriodKind.DayOfMonth => PeriodType.DailyFirstDayOfMonth,
             MeasurementDateTimePeriodKind.DayOfWeek => PeriodType.DailyFirstDayOfWeek,
             MeasurementDateTimePeriodKind.HourOfDay => PeriodType.DailyFirstHourOfDay,
@@ -309,7 +313,7 @@ public static class Helper
             MeasurementDateTimePeriodKind.QuaterOfDay => PeriodType.DailyFirstQuaterOfDay,
             MeasurementDateTimePeriodKind.Time => PeriodType.Normal,
             MeasurementDateTimePeriodKind.WeakOfMonth => PeriodType.MonthlyFirstWeekOfMonth,
-            MeasurementDateTimePeriodKind.Days => PeriodType.DailyDays,
+            MeasurementDateTimePeriodKind.Days => PeriodType.Days,
             _ => throw new NotImplementedException()
         };
     }

@@ -4,6 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
+using ParValue = Oblatia.AdminTools.DataModel.ParameterValue;
+using ParTypes = Oblatia.AdminTools.DataModel.ParameterAccessLevel;
+using ParStates = Oblatia.AdminTools.DataModel.ParameterState;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
 {
@@ -23,7 +26,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
                 new ParValue(new List<ParValue.ValidationDelegate>(){LenghtLimitValidator(lMin,lMax, () => Resources.ERROR_MSG_MASTER_KEY ) })
                 {
                     Editable = true,
-                    EditorObj = Editor.CreateCommonPasswordEditor(),
+                    Editor = Editor.CreateCommonPasswordEditor(),
                     Value = ""
                 }
             };

@@ -1,5 +1,8 @@
 using Oblatia.AdminTools.DataModel;
 using System.Collections.ObjectModel;
+using ParValue = Oblatia.AdminTools.DataModel.ParameterValue;
+using ParTypes = Oblatia.AdminTools.DataModel.ParameterAccessLevel;
+using ParStates = Oblatia.AdminTools.DataModel.ParameterState;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
 {
@@ -18,7 +21,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
             // Starts as Awaiting until a read fills the text; the value itself is not editable.
             State = ParStates.Awaiting;
 
-            Values = new ObservableCollection<ParValue> { new ParValue() { Value = "", Editable = false, EditorObj = _editor } };
+            Values = new ObservableCollection<ParValue> { new ParValue() { Value = "", Editable = false, Editor = _editor } };
         }
     }
 }

@@ -5,7 +5,6 @@ using Oblatia.Hes.Exchanger.Core.Model;
 using System.Collections.Generic;
 using Oblatia.Hes.Exchanger.Core.Upgrade;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore;
-using Oblatia.Cloud.Primitives.Enums;
 using Oblatia.Cloud.Primitives.Flasher;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
@@ -31,6 +30,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE308
 
         private readonly IEnumerable<Tariff> _supportedTariffs;
         private Device? _device = null;
+
+        public DlmsDevice(Runtime runtime) : base(runtime)
+        {
+            // The commands the pages invoke by name are the FUNC_ and METHOD_ members below.
+            Exports = GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly)
+                .Where(x => x.Name.StartsWith("FUNC_") || x.Name.StartsWith("METHOD_"))
+                .ToDictionary(x => x.Name, x => ExportUtils.CreateDelegate(x, this));
+        }
 
         /// <summary>
         /// The protocol and channel stores are passed unchanged to the inner device, which resolves
@@ -210,7 +217,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE308
         /// The batch state write always throws; write states one at a time with the single-name
         /// overload.
         /// </summary>
-        public override Task WriteState(IEnumerable<(string Name, string Value)> states, CancellationToken cancellationToken = default)
+        public override Task WriteState(IEnumerable<(string name, string value)> states, CancellationToken cancellationToken = default)
         {
             throw new NotImplementedException();
         }

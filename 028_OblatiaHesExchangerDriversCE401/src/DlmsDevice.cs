@@ -21,6 +21,14 @@ public class DlmsDevice : Device, IUpgradable
     private readonly IEnumerable<Tariff> _supportedTariffs;
     private Device _device;
 
+    public DlmsDevice(Runtime runtime) : base(runtime)
+    {
+        // The commands the pages invoke by name are the FUNC_ and METHOD_ members below.
+        Exports = GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly)
+            .Where(x => x.Name.StartsWith("FUNC_") || x.Name.StartsWith("METHOD_"))
+            .ToDictionary(x => x.Name, x => ExportUtils.CreateDelegate(x, this));
+    }
+
     public override async Task Init(
         DeviceConfiguration deviceConfiguration,
         LibraryStoreBase<IProtocolLibrary> protocols,

@@ -5,10 +5,7 @@ using Gurux.DLMS;
 using Gurux.DLMS.Enums;
 using System;
 using System.Runtime.CompilerServices;
-using Oblatia.Cloud.Primitives.Common.Extension;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Extensions;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.AccessMethods;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess;
 
@@ -16,8 +13,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 {
     public partial class DlmsDeviceComm : Core.Abstractions.Device, IDlmsDevice
     {
-        DlmsComm _dlms;
-        internal MapProcess _mapPocess;
 
         /// <summary>
         /// Converts a text value to the CLR type matching the DLMS data type. Bit and octet strings

@@ -4,7 +4,6 @@ using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
@@ -126,7 +125,7 @@ public partial class DlmsDeviceComm : Device, IDlmsDevice
 
 					// Only descriptors with PeriodValue 1 can match; if several share the same
 					// parameter code, the first one wins.
-					var measurementDescriptor = descriptorPhysTypeTags.Where(w => w.ParameterCodeStr == mapCaptObject.SysTagName.ToString()).FirstOrDefault();
+					var measurementDescriptor = descriptorPhysTypeTags.Where(w => w.PhysType == mapCaptObject.SysTagName.PhysType && (string.IsNullOrEmpty(mapCaptObject.SysTagName.TagValue) || w.Tags.FirstOrDefault().Value == mapCaptObject.SysTagName.TagValue)).FirstOrDefault();
 
 					if (measurementDescriptor == null) continue;
 

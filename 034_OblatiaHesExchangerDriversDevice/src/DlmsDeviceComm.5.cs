@@ -1,24 +1,17 @@
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.Arbitrator;
-using Oblatia.Cloud.Primitives.Exchange.Counters;
-using Oblatia.Cloud.Primitives.Exchange.Counters.DateRelations;
-using Oblatia.Cloud.Primitives.Exchange.Counters.RelativeDateRelations;
-using Oblatia.Cloud.Primitives.Exchange.Counters.TariffScheduleProfile;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
-using Oblatia.Cloud.Primitives.Exchange.ReceiverSender;
-using Oblatia.Cloud.Primitives.Functions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Constants;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Meters;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.ProfileComm.Types;
 using Gurux.Common;
 using Gurux.DLMS;
 using Gurux.DLMS.Enums;
@@ -342,7 +335,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
                 "ST_INITIATIVE_EXIT_CURRENT_STATUS_FILTER" => await ReadPushMessagesFilter(cancellationToken),
 
-                "ST_SEALS_CURRENT_STATE" => await ReadSealsCurrentState(cancellationToken, false),
+                "ST_SEALS_CURRENT_STATE" => await ReadSealsCurrentState(cancellationToken),
 
                 "ST_WRITE_WITHOUT_BUTTON_BLOCK" => await ReadBlockWritingWithoutPressingDstpButton(cancellationToken),
 
@@ -371,7 +364,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                 "ST_INDICATION_PARAMETERS_IN_GROUPS_IN_BUTTON_MODE_CEx07"
                     => await ReadIndicationParametersInGroupsCEx07("ST_INDICATION_PARAMETERS_IN_GROUPS_IN_BUTTON_MODE_CEx07", cancellationToken),
 
-                "ST_CURRENT_CONNECTION_INTERFACE_PORT" => await ST_CURRENT_CONNECTION_INTERFACE_PORT(cancellationToken),
+                "ST_CURRENT_CONNECTION_INTERFACE_PORT" => await ReadCurrentConnectionInterface(cancellationToken),
 
                 _ => null,
             };
@@ -432,13 +425,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                 "LIMITER_MONITOR_ACTIV_POWER" => await ReadPowerMonitor(cancellationToken),
 
                 "ST_INDICATION_PARAMETERS_IN_GROUPS_BATTERY_MODE_CEx08"
-                    => await ReadIndicationParametersInGroup(IndicationInGroupDisplayFormat.Battery, "ST_INDICATION_PARAMETERS_IN_GROUPS_BATTERY_MODE_CEx08", cancellationToken),
+                    => await ReadIndicationParametersInGroup("ST_INDICATION_PARAMETERS_IN_GROUPS_BATTERY_MODE_CEx08", IndicationInGroupDisplayFormat.Battery, cancellationToken),
 
                 "ST_INDICATION_PARAMETERS_IN_GROUPS_AUTO_MODE_CEx08"
-                    => await ReadIndicationParametersInGroup(IndicationInGroupDisplayFormat.AutoScroll, "ST_INDICATION_PARAMETERS_IN_GROUPS_AUTO_MODE_CEx08", cancellationToken),
+                    => await ReadIndicationParametersInGroup("ST_INDICATION_PARAMETERS_IN_GROUPS_AUTO_MODE_CEx08", IndicationInGroupDisplayFormat.AutoScroll, cancellationToken),
 
                 "ST_INDICATION_PARAMETERS_IN_GROUPS_BUTTON_MODE_CEx08"
-                    => await ReadIndicationParametersInGroup(IndicationInGroupDisplayFormat.Button, "ST_INDICATION_PARAMETERS_IN_GROUPS_BUTTON_MODE_CEx08", cancellationToken),
+                    => await ReadIndicationParametersInGroup("ST_INDICATION_PARAMETERS_IN_GROUPS_BUTTON_MODE_CEx08", IndicationInGroupDisplayFormat.Button, cancellationToken),
 
                 "ST_HF_OPENING_SENSOR_CURRENT_STATE" => await ReadHfOpeningSensorCurrentState("ST_HF_OPENING_SENSOR_CURRENT_STATE",cancellationToken),
 

@@ -1,10 +1,6 @@
 using Oblatia.Cloud.Functional;
-using Oblatia.Cloud.Functional.Classes;
-using Oblatia.Cloud.Functional.Classes.AppSettings.DeviceComm;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Classes;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Extentions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;
@@ -45,9 +41,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                     // A null result means the name has no dedicated handler; the handlers return
                     // bool, so the boxed true or false is passed straight back, and only unlisted
                     // names continue to the pattern checks and the plain attribute write.
-                    var oldVal = name switch 
+                    bool? oldVal = name switch 
                     {
-                        "ST_CONFIGURATOR_SECURITY_LEVEL" =>                                 await WriteConfiguratorSecureLevel(dlms_obj, value, cancellationToken),
+                        "ST_CONFIGURATOR_SECURITY_LEVEL" =>                                 await WriteConfiguratorSecureLevel(value, dlms_obj, cancellationToken),
                         "ST_DEVICE_POINT_DATA" =>                                           await WriteDevicePointData(dlms_obj, value, cancellationToken),
                         "ST_SETTING_UP_TIME_SYNCHRONIZATION_MODE" =>                        await WriteSettingTimeSynchronizationMode(dlms_obj, value, cancellationToken),
                         "ST_BILLING_PERIOD_END_TIME" =>                                     await WriteBillingPeriodEndTime(dlms_obj, value, cancellationToken),
@@ -81,12 +77,12 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                         "ST_FREEZE_FRAME_SCHEDULE" =>                                       await WriteFreezeFrameCurrentMeasures(name_dlms_obj, value, cancellationToken),
                         "ST_FREEZE_FRAME_SCHEDULE_FLAG" =>                                  await WriteFreezeFrameFlag(name_dlms_obj, value, cancellationToken),
                         "LIMITER_MONITOR_ACTIV_POWER" =>                                    await WritePowerMonitor(name_dlms_obj, value, cancellationToken),
-                        "ST_INDICATION_BACKLIGHT_MODE" =>                                   await WriteIndicationBacklightMode(name_dlms_obj, value, cancellationToken),
+                        "ST_INDICATION_BACKLIGHT_MODE" =>                                   await WriteIndicationBacklightMode(value, name_dlms_obj, cancellationToken),
                         "ST_INDICATION_DISPLAY_TIME" =>                                     await WriteIndicationDisplayTime(name_dlms_obj, value, cancellationToken),
                         "ST_INDICATION_DISPLAY_PARAMETERS_IN_BATTERY_MODE" =>               await WriteIndicationParametersInBatteryMode(name_dlms_obj, value, cancellationToken),
-                        "ST_INDICATION_PARAMETERS_IN_GROUPS_BATTERY_MODE_CEx08" =>          await WriteIndicationParametersInGroup(Cloud.Primitives.Exchange.IndicationSetup.IndicationInGroupDisplayFormat.PreviousButtonNextButton, name_dlms_obj, value, cancellationToken),
-                        "ST_INDICATION_PARAMETERS_IN_GROUPS_AUTO_MODE_CEx08" =>             await WriteIndicationParametersInGroup(Cloud.Primitives.Exchange.IndicationSetup.IndicationInGroupDisplayFormat.Auto, name_dlms_obj, value, cancellationToken),
-                        "ST_INDICATION_PARAMETERS_IN_GROUPS_BUTTON_MODE_CEx08" =>           await WriteIndicationParametersInGroup(Cloud.Primitives.Exchange.IndicationSetup.IndicationInGroupDisplayFormat.ReadoutButton, name_dlms_obj, value, cancellationToken),
+                        "ST_INDICATION_PARAMETERS_IN_GROUPS_BATTERY_MODE_CEx08" =>          await WriteIndicationParametersInGroup(name_dlms_obj, value, Cloud.Primitives.Exchange.IndicationSetup.IndicationInGroupDisplayFormat.PreviousButtonNextButton, cancellationToken),
+                        "ST_INDICATION_PARAMETERS_IN_GROUPS_AUTO_MODE_CEx08" =>             await WriteIndicationParametersInGroup(name_dlms_obj, value, Cloud.Primitives.Exchange.IndicationSetup.IndicationInGroupDisplayFormat.Auto, cancellationToken),
+                        "ST_INDICATION_PARAMETERS_IN_GROUPS_BUTTON_MODE_CEx08" =>           await WriteIndicationParametersInGroup(name_dlms_obj, value, Cloud.Primitives.Exchange.IndicationSetup.IndicationInGroupDisplayFormat.ReadoutButton, cancellationToken),
                         "ST_INDICATION_PARAMETERS_IN_GROUPS_IN_AUTOSCROLL_MODE_CEx07" =>    await WriteIndicationParametersInGroupsCEx07(name_dlms_obj, value, cancellationToken),
                         "ST_INDICATION_PARAMETERS_IN_GROUPS_IN_BUTTON_MODE_CEx07" =>        await WriteIndicationParametersInGroupsCEx07(name_dlms_obj, value, cancellationToken),
                         "ST_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL" =>           await WritePQIMMonitorInterval(name_dlms_obj, value, cancellationToken),
@@ -97,7 +93,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                     // Both true and false are returned here, so a handler that reports failure
                     // does not fall back to a generic write.
                     if (oldVal != null)
-                        return oldVal;
+                        return oldVal.Value;
 
                     // The name switch is checked first, so an explicitly listed name always wins
                     // over the generic "_TELEMETRY_MODE" and "ST_DIO_" pattern routes below;

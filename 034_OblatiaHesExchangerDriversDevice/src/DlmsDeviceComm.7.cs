@@ -1,21 +1,14 @@
-using Oblatia.Cloud.Primitives.Device;
-using Oblatia.Cloud.Primitives.Exchange.Archieve;
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.BillingPeriod;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
-using Oblatia.Cloud.Primitives.Meter;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Abstractions.Engine;
 using Oblatia.Hes.Exchanger.Core.Constants;
-using Oblatia.Hes.Exchanger.Core.Extensions;
-using Oblatia.Hes.Exchanger.Core.Model.Commands;
-using Oblatia.Hes.Exchanger.Core.Model.Events;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process.MapObject;
+using static Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process.MapObject;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using System;
 using System.Collections.Generic;
@@ -29,15 +22,11 @@ using System.Threading.Tasks;
 using Gurux.DLMS;
 using Gurux.DLMS.Enums;
 using Gurux.DLMS.Objects.Enums;
-using CommonEnums = Oblatia.Hes.Exchanger.Core.Protocol.DLMS.Enums;
 using GrxObj = Gurux.DLMS.Objects;
 using Oblatia.Cloud.Functional;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
-using Oblatia.Hes.Exchanger.Core.Protocol.DLMS.Classes;
 
 
-using ProtocolEnums = Oblatia.Hes.Exchanger.Core.Protocol.DLMS.Enums;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes.Managments;
 
 
 
@@ -439,7 +428,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             throw new UnsupportedDataException(error);
         }
 
-        private async Task<bool> WriteFreezeFrameCurrentMeasures(DeviceDlmsCore.Map.Process.MapObject.MapObject dlmsObj, object value, CancellationToken ct = default)
+        private async Task<bool> WriteFreezeFrameCurrentMeasures(MapObject dlmsObj, object value, CancellationToken ct = default)
         {
             string? str = value?.ToString();
             if (str != null)
@@ -535,7 +524,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
             if (result != null)
             {
-                DeviceDlmsCore.Map.Process.MapObject.MapObject dlmsObjMeasCurrent;
+                MapObject dlmsObjMeasCurrent;
                 // If the capture method symbol is missing from the map, this is treated like an
                 // unreadable value and raised.
                 if (_mapPocess.GetDlmsBySymbolObject("METHOD_CURRENT_CAPTURE", out dlmsObjMeasCurrent!))

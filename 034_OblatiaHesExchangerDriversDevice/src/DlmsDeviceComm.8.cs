@@ -124,6 +124,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             }
         }
 
+#if false // nothing calls it; it needs ReadStateSingle and a HighVoltageDeviceStateDTO with ObjectObis/IsSuccessful, which no file holds
         public async Task<HighVoltageDeviceStateDTO> ReadShortCounter(CancellationToken ct)
         {
             var result = new HighVoltageDeviceStateDTO();
@@ -135,5 +136,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
             return result;
         }
+#endif
     }
 }

@@ -1,4 +1,3 @@
-using Oblatia.Cloud.Primitives.Exchange.CommParam;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;

@@ -1,7 +1,6 @@
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts.DlmsInterfaceClass;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Extensions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.STO.CommunicationModules;
@@ -10,7 +9,6 @@ using Gurux.DLMS.Enums;
 using Gurux.DLMS.Objects;
 using System.Globalization;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DeviceCommon;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsEvent;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 {
@@ -140,7 +138,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                                 // With descriptions on, the type parameter becomes a mapped pair
                                 // from the platform number to its description symbol.
                                 if (displayDescription)
-                                    eventParameters.Add("EP_SPODES_" + gsmModuleTypeObj.LogicalName, mp(new() { { gsmModuleStateParser.PlatformNumberExt.ToString(), "EP_SPODES_" + gsmModuleTypeObj.LogicalName + "_" + gsmModuleStateParser.PlatformDescr.ToString() } }));
+                                    eventParameters.Add("EP_SPODES_" + gsmModuleTypeObj.LogicalName, GetProfileSelectorAdditionalInfoToString(new() { { gsmModuleStateParser.PlatformNumberExt.ToString(), "EP_SPODES_" + gsmModuleTypeObj.LogicalName + "_" + gsmModuleStateParser.PlatformDescr.ToString() } }));
                                 else
                                 {
                                     eventParameters.Add("EP_SPODES_" + gsmModuleTypeObj.LogicalName, gsmModuleStateParser.PlatformNumberExt.ToString());
@@ -176,7 +174,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                                             tmp.Add("EP_SPODES_" + gsmModuleStateObj.LogicalName + "_" + ms.Key, s);
                                         }
                                     }
-                                    eventParameters.Add("EP_SPODES_" + gsmModuleStateObj.LogicalName, mp(tmp));
+                                    eventParameters.Add("EP_SPODES_" + gsmModuleStateObj.LogicalName, GetProfileSelectorAdditionalInfoToString(tmp));
                                 }
                                 else
                                 {

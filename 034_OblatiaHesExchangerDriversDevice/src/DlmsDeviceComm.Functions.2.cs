@@ -338,7 +338,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             // The relay state is checked before the device is called, and a failed check throws
             // instead of returning false.
             var checkResult = await CheckDio(GetRelayStateName(relay), cancellationToken);
-            if (!checkResult.isSuccess)
+            if (!checkResult.check)
             {
                 _runtime.LogError(checkResult.mes);
                 throw new CommandCantBeExecutedException(checkResult.mes);

@@ -1,11 +1,9 @@
-using Oblatia.Cloud.Functional;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts.DlmsInterfaceClass;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DeviceCommon;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;

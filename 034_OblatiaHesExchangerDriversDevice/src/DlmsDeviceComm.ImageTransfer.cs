@@ -1,4 +1,3 @@
-using Oblatia.Cloud.Primitives.Attributes;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Flasher;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

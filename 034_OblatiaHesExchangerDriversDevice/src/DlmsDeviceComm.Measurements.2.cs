@@ -4,7 +4,6 @@ using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.ExtensionMethods;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using Gurux.DLMS;
 using Gurux.DLMS.Objects;
@@ -21,7 +20,7 @@ public partial class DlmsDeviceComm
         
         #region Получаем объект из мапы
 
-        if (!this._mapPocess.DlmsMeasObjectByHes("DT_INTERVAL",
+        if (!this._mapPocess.DlmsMeasObjectByHes("DT_INTERVAL", null,
                 out var dlmsMapObject))
         {
             throw new UnsupportedDataException(string.Format(GetLocalizedString("Log_UnsupportedObject"),

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Constants;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Enums;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Enums;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
@@ -16,7 +14,6 @@ using Gurux.DLMS.Enums;
 using Gurux.DLMS.Objects;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Common.Enums;
-using Oblatia.Hes.Exchanger.Core.Implements;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 {

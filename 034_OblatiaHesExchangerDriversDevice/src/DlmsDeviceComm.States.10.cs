@@ -1,8 +1,8 @@
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
+using FreezeFrameCurrentMeasurements = Oblatia.Cloud.Primitives.Exchange.FreezeFrameCurrentMeasurements;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Helper;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DeviceCommon;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
@@ -13,7 +13,6 @@ using Gurux.DLMS.Objects.Enums;
 using System.Net.Security;
 using System.Text.Json;
 using static Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process.MapObject;
-using static Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process.MapaObjectGroup;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore;
 
@@ -260,7 +259,7 @@ public partial class DlmsDeviceComm : Core.Abstractions.Device, Abstracts.IDlmsD
     return false;
   }
 
-  private async Task<(bool, string)> CheckDio(string stateName, CancellationToken ct = default, bool isLogging = true)
+  private async Task<(bool check, string mes)> CheckDio(string stateName, CancellationToken ct = default, bool isLogging = true)
   {
     if (_deviceModel == null)
       await ReadDeviceModel(ct);
@@ -322,7 +321,7 @@ public partial class DlmsDeviceComm : Core.Abstractions.Device, Abstracts.IDlmsD
               {
                 var propVal = Enum.Parse<FreezeFrameCurrentMeasurements.FreezeFrameCurrentMeasurementItem>(obj.Symbol);
 
-                if (propVal == FreezeFrameCurrentMeasurements.FreezeFrameCurrentMeasurementItem.DATE_TIME)
+                if (propVal == FreezeFrameCurrentMeasurements.FreezeFrameCurrentMeasurementItem.ST_DEVICE_TIME)
                 {
                   if ((GXDateTime)val is { } dateTime)
                     datetime = dateTime.Value.DateTime;

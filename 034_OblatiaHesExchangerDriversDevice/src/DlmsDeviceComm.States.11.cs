@@ -1,8 +1,6 @@
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.RegisterMonitor;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Contracts;
-using Oblatia.Hes.Exchanger.Shared.Factories.Resource;
 using Iot.Device.Nmea0183;
 using Iot.Device.Nmea0183.Sentences;
 

@@ -1,9 +1,9 @@
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
 using Oblatia.Cloud.Primitives.Exchange.RegisterMonitor;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Helpers;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Properties;
 using Gurux.DLMS;
 
@@ -232,6 +232,7 @@ public partial class DlmsDeviceComm
 
     #region RegisterMonitorSetup
 
+#if false // nothing calls it; it needs RegistersReadingQuality, Colors and EventSolve, which no file holds
     /// <summary>
     /// Считывания реакции устройства на превышение качества электроэнергии
     /// </summary>
@@ -305,6 +306,7 @@ public partial class DlmsDeviceComm
         var result1 = new MonitorEventsReactionDTO(isSingle, list);
         return result1;
     }
+#endif
 
     #endregion
 }

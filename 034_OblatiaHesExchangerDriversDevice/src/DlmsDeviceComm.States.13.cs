@@ -1,18 +1,16 @@
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Oblatia.Cloud.Primitives.Exchange;
-using Oblatia.Cloud.Primitives.Exchange.FixationParameters;
 using Oblatia.Cloud.Primitives.Exchange.Seal;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Gurux.DLMS.Enums;
 using Oblatia.Cloud.Primitives.Exchange.SecureSetup;
-using Oblatia.Cloud.Primitives.Exchange.EnergyAccountingSetting;
 using System.Text.Json;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
 using Oblatia.Cloud.Primitives.Exchange.RegisterMonitor;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Settings;
 using System.Net.NetworkInformation;
 using Gurux.DLMS.Objects;
 
@@ -62,7 +60,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
                             if (rdc is not null && byte.TryParse(rdc.ToString(), out var rawValue))
                             {
-                                var monitorEvents = ParseMonitorEvents(rawValue);
+                                var monitorEvents = ReadMonitorEventFilter(rawValue);
 
                                 if (monitorEvents is not null)
                                 {
@@ -181,7 +179,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             throw new UnsupportedDataException(error_msg);
         }
 
-        public async Task<bool> WriteConfiguratorSecureLevel(object value, Map.Process.MapObject.DlmsObject dlmsObj, CancellationToken ct)
+        internal async Task<bool> WriteConfiguratorSecureLevel(object value, Map.Process.MapObject.DlmsObject dlmsObj, CancellationToken ct)
         {
             // Names are matched ignoring case, and Enum.TryParse also accepts numeric strings.
             if (Enum.TryParse(value.ToString(), true, out ConfiguratorSecureLevelDTO dto))
@@ -194,7 +192,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             _runtime.LogError(error_msg);
             throw new UnsupportedDataException(error_msg);
         }
-        public async Task<bool> WriteEnergyAccountingState(EnergyAccountingSettingsDTO energyAccountingSettings, Map.Process.MapObject.DlmsObject dlmsObj, CancellationToken ct)
+        internal async Task<bool> WriteEnergyAccountingState(EnergyAccountingSettingsDTO energyAccountingSettings, Map.Process.MapObject.DlmsObject dlmsObj, CancellationToken ct)
         {
             // Bit 0 holds the transformation coefficient flag.
             byte val = 0;
@@ -211,7 +209,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
             return (await _dlms.DlmsWrite(dlmsObj.LogicalName, dlmsObj.Index, dlmsObj.ObjectClass, val, dlmsObj.DataType, ct));
         }
-        public async Task<bool> WriteIndicationBacklightMode(object value, Map.Process.MapObject dlmsObj, CancellationToken ct)
+        internal async Task<bool> WriteIndicationBacklightMode(object value, Map.Process.MapObject dlmsObj, CancellationToken ct)
         {
             if (value.ToString() is not null)
             {
@@ -258,6 +256,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             throw new UnsupportedDataException(error_msg);
         }
 
+#if false // nothing calls it; it needs GetElementState, which no file holds
         public async Task<bool> WriteIndicationConfigurationElement(IndicationInGroupDisplayFormat format, object value, Map.Process.MapObject dlmsObj, CancellationToken ct)
         {
 
@@ -283,5 +282,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             _runtime.LogError(error_msg);
             throw new UnsupportedDataException(error_msg);
         }
+#endif
     }
 }

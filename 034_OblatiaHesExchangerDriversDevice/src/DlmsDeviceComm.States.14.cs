@@ -1,6 +1,4 @@
-using Oblatia.Cloud.Primitives.Exchange.DisplaySetup;
-using Oblatia.Cloud.Primitives.Exchange.ParameterChange;
-using Oblatia.Cloud.Primitives.LF.Diagnostic;
+using LocaleResources = Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Properties.Resources;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
@@ -16,24 +14,12 @@ using System.Linq;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using System.Net.NetworkInformation;
 using static Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsDeviceComm;
-using Oblatia.Cloud.Primitives.Exchange.TrHist;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.STO.ProfileConfig;
 using Oblatia.Cloud.Primitives.Exchange.InitiativeMessage;
-using Oblatia.Cloud.Primitives.Exchange.DateTimeDst;
 using Oblatia.Cloud.Primitives.Exchange;
-using Oblatia.Cloud.Primitives.Exchange.TariffSystem;
-using Oblatia.Cloud.Primitives.Exchange.DemandControl;
-using Oblatia.Cloud.Primitives.Exchange.TimeZone;
-using Oblatia.Cloud.Primitives.Exchange.DayProfile;
-using Oblatia.Cloud.Primitives.Exchange.CommParam;
-using Oblatia.Cloud.Primitives.Exchange.WeekProfile;
-using Oblatia.Cloud.Primitives.Exchange.Calendar;
-using Oblatia.Cloud.Primitives.CommandObject.RelaySetup.OpenLogCloseLog;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Gurux.Serial;
-using Oblatia.Cloud.Primitives.Infra.RelaySetup.RlySetBlinkForFixedControlMask;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
-using Oblatia.Cloud.Primitives.Exchange.LoadProfile;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 {

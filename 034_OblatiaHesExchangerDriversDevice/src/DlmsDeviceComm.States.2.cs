@@ -7,7 +7,6 @@ using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DeviceCommon;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon.Security;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.STO;
 using Gurux.DLMS.Enums;

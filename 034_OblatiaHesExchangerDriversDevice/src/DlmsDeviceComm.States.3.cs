@@ -1,4 +1,5 @@
 #pragma warning disable S125 // Sections of code should not be commented out
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 using System.Text.Json;

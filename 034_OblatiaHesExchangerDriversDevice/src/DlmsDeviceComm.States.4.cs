@@ -7,7 +7,6 @@ using Gurux.DLMS.Objects;
 using Gurux.DLMS.Objects.Enums;
 
 using System.Collections.Generic;
-using Oblatia.Cloud.Primitives.Devices.Enums;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Extensions;
@@ -17,7 +16,6 @@ using System.Linq;
 using Oblatia.Hes.Exchanger.Core.Constants;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.STO.DisplayConditions;
-using Oblatia.Cloud.Primitives.Devices;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map;
 using System;
 using System.Threading.Tasks;
@@ -467,6 +465,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             return new TariffsScheduleExtendedDTO(System.DateTime.Parse(valueActivationTime).ToDateOnly(), seasonProfile, weekProfile, dayProfile);
         }
 
+#if false // shorter repeat of ReadActivityCalendarCurrent in DlmsDeviceComm.8.cs (built)
         /// <summary>
         /// Чтение краткого тарифного расписания
         /// </summary>
@@ -488,6 +487,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             }
             return null;
         }
+#endif
 
         /// <summary>
         /// Запись расширенного тарифного расписания
@@ -588,7 +588,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
         /// </summary>
         private async Task<bool> WriteEnergyAccountingSettings(MapObject.DlmsObject dlmsObj, EnergyAccountingSettingsDTO energyAccountingSettings, CancellationToken ct = default)
         {
-            return await _dlms.WriteEnergyAccountingSettings(energyAccountingSettings, (DataType)dlmsObj.DlmsObjectInfo.DataType, ct);
+            return await WriteEnergyAccountingState(energyAccountingSettings, dlmsObj, ct);
         }
 
 

@@ -1,3 +1,4 @@
+using LocalizeConstants = Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Properties.Resources;
 using System.Text.Json;
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.InitiativeMessage;

@@ -1,12 +1,10 @@
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
-using Oblatia.Cloud.Primitives.Exchange.DisplayManagement;
 using Oblatia.Cloud.Primitives.Exchange.Interfaces;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
 using Oblatia.Cloud.Primitives.Exchange.Seal;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Extensions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Properties;
@@ -300,6 +298,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 			throw new UnsupportedDataException(_logStr);
 		}
 
+#if false // repeat of WriteRelaySignalContactState in DlmsDeviceComm.States.14.cs (built: the DTO the UI writes)
 		/// <summary>
 		/// Метод записи состояния контактов сигнальных реле
 		/// </summary>
@@ -330,7 +329,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 			_runtime.LogError(_logStr);
 			throw new UnsupportedDataException(_logStr);
 		}
+#endif
 
+#if false // older repeat of ReadSealsCurrentState in DlmsDeviceComm.States.13.cs (built: the SealsStateDTO of 058)
 		/// <summary>
 		/// Метод чтения состояния чеков
 		/// </summary>
@@ -370,6 +371,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 			}
 			return null;
 		}
+#endif
 
 		private async Task<double?> ReadRegister(string stateName, CancellationToken ct = default)
 		{

@@ -4,14 +4,12 @@ using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Pollings;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
 using static Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process.MapObject;
 using Gurux.DLMS;
 using Gurux.DLMS.Enums;
 using System.Text.Json;
-using static Oblatia.Cloud.Primitives.Exchange.IndicationSetup.IndicationDisplayParametersDTO;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore;
 

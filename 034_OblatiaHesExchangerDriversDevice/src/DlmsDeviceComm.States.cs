@@ -5,13 +5,9 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using Oblatia.Cloud.Primitives.Exchange.Arbitrator;
-using Oblatia.Hes.Exchanger.Bootstrap.Extensions;
-using Oblatia.Hes.Exchanger.Configs;
-using Oblatia.Hes.Exchanger.Constants;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Extensions;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 {

@@ -6,30 +6,19 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Exchange;
-using Oblatia.Cloud.Primitives.Exchange.Capture;
-using Oblatia.Cloud.Primitives.Exchange.Journals;
-using Oblatia.Cloud.Primitives.Exchange.Register.Command;
-using Oblatia.Cloud.Primitives.Exchange.Tariffs;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
-using Oblatia.Cloud.Primitives.Exchange.TariffsMeasures;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
-using Oblatia.Hes.Exchanger.Core.Implementation;
 using Oblatia.Hes.Exchanger.Core.Model;
-using Oblatia.Hes.Exchanger.Drivers.Device.Common;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Abstracts;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DeviceCommon;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsCommon;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess;
 using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Types;
 using Gurux.DLMS.Enums;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Types.Description;
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Types.Description.Modifiers;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore;
 
@@ -117,7 +106,7 @@ public partial class DlmsDeviceComm : Core.Abstractions.Device, IDlmsDevice
             _runtime.LogInfo(string.Format(GetLocalizedString("Log_AssosiationStartReading"),
                 _mapPocess.ProtoDeviceType + "_V" + _version.Firmware.FirwareShortcut));
             if (!await _dlms.ReadProfileScalers(
-                    _mapPocess.MapObjects.Where(w => w.AttributeIndex == 3).ToList(),
+                    _mapPocess.MapObjects.Where(w => w.DlmsObjectInfo.Index == 3).ToList(),
                     _mapPocess.Pathes.GetRuntimeFullFolder(_runtime.LibFilesDir),
                     _mapPocess.Pathes.GetRuntimeAssociationFullPath(_runtime.LibFilesDir,
                         _version.Firmware.FirwareShortcut), cancellationToken))

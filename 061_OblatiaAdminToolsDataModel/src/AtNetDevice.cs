@@ -43,4 +43,11 @@ public abstract partial class AtNetDevice : ObservableObject, IListItems<AtNetDe
     /// </summary>
     public abstract void Inject(MeasurementDescriptor measurementDescriptor, TimestampSequence<Measurement> dataSequence);
     public abstract void Inject(StateDescriptor state, string value);
+
+    /// <summary>
+    /// Reads or writes the parameters through the device's session (a scenario's exchange step);
+    /// a device that has no session can't.
+    /// </summary>
+    public virtual Task<ActionResult> ExchangeExecute(DeviceActionType action, List<Parameter> parameters, CancellationToken cancellationToken = default) =>
+        throw new NotSupportedException("The device has no session to exchange through");
 }

@@ -36,7 +36,11 @@ public class Editor
 
     public static Editor CreateLabel() => new() { EditorsType = EditorsTypes.Label, EditorValueType = EditorValueType.String };
 
-    public static Editor CreateCommonTextEditor() => new() { EditorsType = EditorsTypes.TextBox, EditorValueType = EditorValueType.String };
+    /// <summary>
+    /// For a text editor the limits are those of the text's length.
+    /// </summary>
+    public static Editor CreateCommonTextEditor(int? minLengthText = null, int? maxLengthText = null)
+        => new() { EditorsType = EditorsTypes.TextBox, EditorValueType = EditorValueType.String, MinLimit = minLengthText, MaxLimit = maxLengthText };
 
     public static Editor CreateTextArea() => new() { EditorsType = EditorsTypes.TextArea, EditorValueType = EditorValueType.String };
 

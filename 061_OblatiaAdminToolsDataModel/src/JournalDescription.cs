@@ -68,12 +68,6 @@ public class JournalParameterDescription
 /// </summary>
 public class JournalRecord
 {
-    public DateTime Fixed { get; set; }
-    public Dictionary<string, JournalRecordValue> Parameters { get; set; } = new();
-}
-
-public class JournalRecordValue
-{
-    public string Value { get; set; } = "";
-    public string Caption { get; set; } = "";
+    public DateTimeOffset? Fixed { get; set; }
+    public Dictionary<string, RecordValue> Parameters { get; set; } = new();
 }

@@ -11,5 +11,5 @@ public class MeasurementData
     public double Value { get; set; }
     public MeasurementPhysType? PhysType { get; set; }
     public MeasurementStatus Status { get; set; }
-    public Dictionary<string, string> Tags { get; set; } = new();
+    public Dictionary<string, MeasurementDataTag> Tags { get; set; } = new();
 }

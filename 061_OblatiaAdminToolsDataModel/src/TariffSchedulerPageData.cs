@@ -39,7 +39,7 @@ public class TariffSchedulerPageData : PageDataBase
 /// </summary>
 public class TariffSchedulerStore
 {
-    public DateTime DataActivate { get; set; }
+    public DateOnly? DataActivate { get; set; }
     public ObservableCollection<SeasonProfilesData> SeasonProfilesData { get; set; } = new();
     public ObservableCollection<WeekProfilesData> WeekProfilesData { get; set; } = new();
     public ObservableCollection<DayProfilesData> DayProfilesData { get; set; } = new();
@@ -69,6 +69,6 @@ public class WeekProfilesData
 public class SeasonProfilesData
 {
     public string Name { get; set; } = "";
-    public DateTime StartDateTime { get; set; }
+    public DateOnly StartDateTime { get; set; }
     public string WeekName { get; set; } = "";
 }

@@ -2,13 +2,11 @@ using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Upgrade;
 using Oblatia.Hes.Exchanger.Core.Model;
-using Oblatia.Cloud.Primitives.Common.Extensions;
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Cloud.Primitives.Flasher;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 using Oblatia.Cloud.Primitives.Exchange.Commands;
-using Oblatia.Cloud.Primitives.Exchange.TimeWindow;
 using Oblatia.Cloud.Primitives.Common.Models;
 using System.Collections.Immutable;
 using System.Security.Cryptography;
@@ -17,7 +15,6 @@ using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Extensions;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore;
 using System.Runtime.CompilerServices;
-using Oblatia.Hes.Exchanger.Core.Concrete;
 
 namespace Oblatia.Hes.Exchanger.Drivers.CE307
 {
@@ -38,6 +35,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE307
         /// checks for null itself.
         /// </summary>
         private Device _device = null!;
+
+        public DlmsDevice(Runtime runtime) : base(runtime)
+        {
+            // The commands the pages invoke by name are the FUNC_ and METHOD_ members below.
+            Exports = GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly)
+                .Where(x => x.Name.StartsWith("FUNC_") || x.Name.StartsWith("METHOD_"))
+                .ToDictionary(x => x.Name, x => ExportUtils.CreateDelegate(x, this));
+        }
 
         public override async Task Init(DeviceConfiguration deviceConfiguration, LibraryStoreBase<IProtocolLibrary> protocols, LibraryStoreBase<IChannelLibrary> channels)
         {

@@ -7,6 +7,7 @@ using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using System.Collections.ObjectModel;
+using System.Reflection;
 
 namespace Oblatia.AdminTools.Libs.CE100.Common
 {
@@ -20,6 +21,13 @@ namespace Oblatia.AdminTools.Libs.CE100.Common
         protected abstract DeviceVersion GetIecDeviceVersion(string deviceType);
         private StringLocalizerComposite _stringLocalizer;
         private Runtime _runtime;
+
+        protected CeUiLibraryMeterIec(Assembly assembly, DeviceVersion version, StringLocalizerComposite stringLocalizer, Runtime runtime)
+            : base(new CEDeviceSettings(assembly, version, stringLocalizer, runtime))
+        {
+            _stringLocalizer = stringLocalizer;
+            _runtime = runtime;
+        }
 
         public override async Task<DeviceVersion> TryGetDeviceVersion(
             IDeviceSession session,

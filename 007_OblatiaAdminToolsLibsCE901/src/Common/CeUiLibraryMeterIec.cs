@@ -7,8 +7,6 @@ using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.AdminTools.DataModel.Exceptions;
 using Oblatia.AdminTools.Libs.CEDevice;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Debug;
-using Oblatia.AdminTools.Resources;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
@@ -18,8 +16,15 @@ namespace Oblatia.AdminTools.Libs.CE901.Common
 {
     public abstract class CeUiLibraryMeterIec : CeUiLibraryDeviceBase
     {
-        readonly StringLocalizerComposite m_localizer = new(CommonResources.ResourceManager, Resources.ResourceManager);
-        readonly Runtime m_runtime = new AtRuntime(AtRuntimeHelper.RuntimeContext);
+        readonly StringLocalizerComposite m_localizer;
+        readonly Runtime m_runtime;
+
+        protected CeUiLibraryMeterIec(System.Reflection.Assembly assembly, DeviceVersion version, StringLocalizerComposite localizer, Runtime runtime)
+            : base(new CEDeviceSettings(assembly, version, localizer, runtime))
+        {
+            m_localizer = localizer;
+            m_runtime = runtime;
+        }
 
         protected abstract DeviceVersion? GetIecDeviceVersion(string deviceType);
 

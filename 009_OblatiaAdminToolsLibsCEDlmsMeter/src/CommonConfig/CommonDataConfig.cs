@@ -1,10 +1,17 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.LogicalUI;
+using Oblatia.AdminTools.DataModel.AbstractUI;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using Oblatia.Hes.Exchanger.Core;
 using System;
 using System.Linq;
 using CommonCfg = Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonConfig.CommonDataConfig;
+using MeasPageData = Oblatia.AdminTools.DataModel.MeasurementPageData;
+using TagCategory = Oblatia.AdminTools.DataModel.MeasurementTagCategory;
+using DataTag = Oblatia.AdminTools.DataModel.MeasurementDataTag;
+using ParValue = Oblatia.AdminTools.DataModel.ParameterValue;
+using PhysType = Oblatia.AdminTools.DataModel.MeasurementPhysType;
+using DateTimePeriodKind = Oblatia.AdminTools.DataModel.MeasurementDateTimePeriodKind;
+using ChartType = Oblatia.AdminTools.DataModel.MeasurementChartType;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonConfig
 {
@@ -122,7 +129,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonConfig
                         new ParValue
                         {
                             Caption = localizer["PhysType"],
-                            EditorObj = Editor.CreateCommonListBoxObjectValue(data.PhysTypes.ToArray()),
+                            Editor = Editor.CreateCommonListBoxObjectValue(data.PhysTypes.ToArray()),
                             Tag = data.PhysTypes,
                             ValueUpdated = (_, val) =>
                             {
@@ -165,7 +172,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonConfig
                         new ParValue
                         {
                             Caption = cat.Caption,
-                            EditorObj = Editor.CreateCommonListBoxObjectValue(cat.Tags.ToArray()),
+                            Editor = Editor.CreateCommonListBoxObjectValue(cat.Tags.ToArray()),
                             Tag = cat,
                             ValueUpdated = (_, val) =>
                             {
@@ -215,7 +222,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonConfig
             ParValue capPV = new ParValue()
             {
                 Value = pv.Caption,
-                EditorObj = Editor.CreateLabel()
+                Editor = Editor.CreateLabel()
             };
             AtStackPanel panel = new AtStackPanel() { Orientation = PanelOrientation.Row };
             panel.Children.Add(capPV);

@@ -3,6 +3,9 @@
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using Oblatia.AdminTools.DataModel;
+using ParValue = Oblatia.AdminTools.DataModel.ParameterValue;
+using ParTypes = Oblatia.AdminTools.DataModel.ParameterAccessLevel;
+using ParStates = Oblatia.AdminTools.DataModel.ParameterState;
 
 #endregion
 
@@ -27,7 +30,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls
                 {
                     Editable = true, 
                     Value = null,
-                    EditorObj = Editor.CreateCommonNumberEditorIntValue(min, max),
+                    Editor = Editor.CreateCommonNumberEditorIntValue(min, max),
                 }
             };
         }

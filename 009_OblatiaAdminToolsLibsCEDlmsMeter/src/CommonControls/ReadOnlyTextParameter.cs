@@ -2,6 +2,9 @@
 
 using System.Collections.ObjectModel;
 using Oblatia.AdminTools.DataModel;
+using ParValue = Oblatia.AdminTools.DataModel.ParameterValue;
+using ParTypes = Oblatia.AdminTools.DataModel.ParameterAccessLevel;
+using ParStates = Oblatia.AdminTools.DataModel.ParameterState;
 
 #endregion
 
@@ -37,7 +40,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls
                     // the start.
                     Value = "",
                     Editable = false,
-                    EditorObj = _editor,
+                    Editor = _editor,
                 }
             };
         }

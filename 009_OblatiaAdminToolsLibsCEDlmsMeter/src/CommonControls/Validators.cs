@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Oblatia.AdminTools.DataModel;
+using ParValue = Oblatia.AdminTools.DataModel.ParameterValue;
 
 #endregion
 

@@ -1,5 +1,5 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.UILib;
+using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Model;
@@ -8,6 +8,8 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
+using Actions = Oblatia.AdminTools.DataModel.DeviceActionType;
+using DateTimePeriodKind = Oblatia.AdminTools.DataModel.MeasurementDateTimePeriodKind;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages
 {

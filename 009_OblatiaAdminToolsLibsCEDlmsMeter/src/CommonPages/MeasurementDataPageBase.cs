@@ -1,5 +1,10 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
+using MeasPageData = Oblatia.AdminTools.DataModel.MeasurementPageData;
+using ParValue = Oblatia.AdminTools.DataModel.ParameterValue;
+using ValueTypes = Oblatia.AdminTools.DataModel.EditorValueType;
+using Actions = Oblatia.AdminTools.DataModel.DeviceActionType;
+using DateTimePeriodKind = Oblatia.AdminTools.DataModel.MeasurementDateTimePeriodKind;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages
 {
@@ -36,7 +41,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages
                 Concat(data.SecondaryLayout.Children).ToArray();
 
             List<ParValue> result = [];
-            WidgetSearch(widgets, result, x => x.EditorObj is
+            WidgetSearch(widgets, result, x => x.Editor is
             {
                 EditorsType: EditorsTypes.Checker,
                 ValueType: ValueTypes.Bool

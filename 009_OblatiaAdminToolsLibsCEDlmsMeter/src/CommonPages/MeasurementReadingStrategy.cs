@@ -1,9 +1,12 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.UILib;
+using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Hes.Exchanger.Core.Model;
+using MeasPageData = Oblatia.AdminTools.DataModel.MeasurementPageData;
+using TagCategory = Oblatia.AdminTools.DataModel.MeasurementTagCategory;
+using DataTag = Oblatia.AdminTools.DataModel.MeasurementDataTag;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages
 {

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.AbstractUI;
+using Group = Oblatia.AdminTools.DataModel.Group;
 
 namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils
 {

@@ -56,6 +56,11 @@ internal class DlmsComm
 
     private Dictionary<string, double> _captureRegisterScalers;
 
+    /// <summary>
+    /// Lowest association level that may read the device information (SPODES version, firmware, type).
+    /// </summary>
+    public const Authentication AuthLevelSimpleRead = Authentication.Low;
+
     public Authentication AuthLevel { get; }
     public InterfaceType InterfaceType { get; }
     public Dictionary<string, double> CaptureRegisterScalers { get => _captureRegisterScalers; }
@@ -1291,7 +1296,7 @@ internal class DlmsComm
                 // The attempt counter starts again for the continuation frames, with the same
                 // DLMS_RESEND_COUNT limit as above.
                 pos = 0;
-                do
+                while (!(bool)ExportUtils.Call(_protocol, "GetData", new object?[] { rd, reply, notify })!)
                 {
                     ct.ThrowIfCancellationRequested();
 
@@ -1341,7 +1346,6 @@ internal class DlmsComm
 
                     rd.Set(p.Reply);
                 }
-                while (!(bool)ExportUtils.Call(_protocol, "GetData", new object?[] { rd, reply, notify })!);
             }
             catch (TargetInvocationException ex)
             {

@@ -16,7 +16,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters;
 /// Maps DLMS security setup attributes to head-end text and back; reading handles attribute 2
 /// (policy), method calls handle 1 (activate policy) and 2 (key transfer).
 /// </summary>
-internal class SecuritySetupConverter : IDlmsStateConverterReaderWriter
+internal class SecuritySetupConverter : IDlmsStateConverterReaderWriter, IDlmsStateConverterMethod
 {
 	private readonly System.Globalization.CultureInfo _cultureInfo;
 

@@ -175,6 +175,24 @@ namespace Oblatia.Hes.Exchanger.Drivers.Dlms.Properties {
             }
         }
         
+        public static string ERROR_VALIDATION_DLMS_AUTHENTICATION {
+            get {
+                return ResourceManager.GetString("ERROR_VALIDATION_DLMS_AUTHENTICATION", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_VALIDATION_DLMS_CLIENT_ADDRESS {
+            get {
+                return ResourceManager.GetString("ERROR_VALIDATION_DLMS_CLIENT_ADDRESS", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_VALIDATION_DLMS_COMMUNICATION_PROFILE {
+            get {
+                return ResourceManager.GetString("ERROR_VALIDATION_DLMS_COMMUNICATION_PROFILE", resourceCulture);
+            }
+        }
+        
         public static string ERROR_VALIDATION_DLMS_INVOCATION_COUNTER_LN {
             get {
                 return ResourceManager.GetString("ERROR_VALIDATION_DLMS_INVOCATION_COUNTER_LN", resourceCulture);
@@ -208,6 +226,12 @@ namespace Oblatia.Hes.Exchanger.Drivers.Dlms.Properties {
         public static string ERROR_VALIDATION_DLMS_RESEND_COUNT {
             get {
                 return ResourceManager.GetString("ERROR_VALIDATION_DLMS_RESEND_COUNT", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_VALIDATION_DLMS_SECURIT {
+            get {
+                return ResourceManager.GetString("ERROR_VALIDATION_DLMS_SECURIT", resourceCulture);
             }
         }
         

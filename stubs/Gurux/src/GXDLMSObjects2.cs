@@ -217,7 +217,7 @@ namespace Gurux.DLMS.Objects
 
     public class GXDLMSImageActivateInfo
     {
-        public ulong Size { get; set; }
+        public uint Size { get; set; }
         public byte[] Identification { get; set; }
         public byte[] Signature { get; set; }
     }
@@ -262,7 +262,7 @@ namespace Gurux.DLMS.Objects
             5 => ImageTransferEnabled = Convert.ToBoolean(value),
             6 => ImageTransferStatus = (ImageTransferStatus)EnumByte(value),
             7 => ImageActivateInfo = Items(value).Select(Items).Where(s => s.Count >= 3)
-                    .Select(s => new GXDLMSImageActivateInfo { Size = Convert.ToUInt64(s[0]), Identification = Bytes(s[1]), Signature = Bytes(s[2]) }).ToArray(),
+                    .Select(s => new GXDLMSImageActivateInfo { Size = Convert.ToUInt32(s[0]), Identification = Bytes(s[1]), Signature = Bytes(s[2]) }).ToArray(),
             _ => base.SetValue(index, value)
         };
     }

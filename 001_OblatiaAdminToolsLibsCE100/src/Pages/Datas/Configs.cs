@@ -1,5 +1,5 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions;
 
 namespace Oblatia.AdminTools.Libs.CE100.Pages.Datas
 {

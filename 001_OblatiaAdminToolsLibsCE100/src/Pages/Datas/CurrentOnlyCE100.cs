@@ -11,9 +11,9 @@ namespace Oblatia.AdminTools.Libs.CE100.Pages.Datas
     {
         public string SelectedPhase { get; set; } = "A+";
         public CurrentOnlyCE100(DeviceVersion version) : base(
-            measureNodeName: "AT_LIB_NODE_CURRENT",
-            allowedGroups: [Configs.PageData.Current],
-            readingStrategy: ReadingStrategies.PhysTypeTagsCombination)
+            "AT_LIB_NODE_CURRENT",
+            Configs.PageData.Current,
+            ReadingStrategies.PhysTypeTagsCombination)
         {
         }
 

@@ -11,9 +11,9 @@ namespace Oblatia.AdminTools.Libs.CE100.Pages.Datas
     {
         public NetworkParametersCE100(DeviceVersion version)
             : base(
-                measureNodeName: "AT_LIB_NODE_PARAMETERS",
-                allowedGroups: [Configs.PageData.Parameters],
-                readingStrategy: ReadingStrategies.Parameters)
+                "AT_LIB_NODE_PARAMETERS",
+                Configs.PageData.Parameters,
+                ReadingStrategies.Parameters)
         {
         }
 

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.DataModel.SharedResources;
 using Oblatia.AdminTools.Libs.CE100.Common;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

@@ -126,11 +126,11 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Utility.EventsReading
                         .Select(record => new JournalRecord()
                         {
                             Fixed = record.Value.FixDt.DateTime,
-                            Parameters = record.Value.EventParameters?.ToDictionary(x => x.Key, x => new JournalRecordValue()
+                            Parameters = record.Value.EventParameters?.ToDictionary(x => x.Key, x => new RecordValue()
                             {
                                 Value = x.Value,
                                 Caption = ResolveParameterValueCaption(journal.Symbol, x.Key, x.Value)
-                            }) ?? new System.Collections.Generic.Dictionary<string, JournalRecordValue>()
+                            }) ?? new System.Collections.Generic.Dictionary<string, RecordValue>()
                         })
                         .OrderByDescending(x => x.Fixed)
                         .ToArray();

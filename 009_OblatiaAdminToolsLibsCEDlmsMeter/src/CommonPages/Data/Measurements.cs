@@ -1,11 +1,9 @@
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.Input;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CEDeviceLib;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Layouts;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions.LcdMeter;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using Oblatia.AdminTools.Shared.Fluent;
 using Oblatia.Cloud.Primitives;

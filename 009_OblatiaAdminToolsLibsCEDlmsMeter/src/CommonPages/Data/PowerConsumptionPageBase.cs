@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.DataModel;
+using Oblatia.Hes.Exchanger.Core;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading.Common;
 using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions.PhysTypes;

@@ -1,8 +1,7 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.Abstractions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Layouts;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils.Definitions;
 using Oblatia.AdminTools.Shared.Fluent;
 using Oblatia.Hes.Exchanger.Core;
 using System.Linq;

@@ -1,4 +1,4 @@
-using Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process.MapObject;
+using static Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process.MapObject;
 using Gurux.DLMS;
 using Gurux.DLMS.Enums;
 using System.Text;

@@ -37,6 +37,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process
             // The device library sits in a sibling folder named like its assembly, e.g.
             // folder/Oblatia.Hes.Exchanger.Drivers.X1/Oblatia.Hes.Exchanger.Drivers.X1.dll.
             LibDevicePath = $"{folder}{folderDevice}/{folderDevice}.dll";
+            // Libraries placed side by side in one folder: the device library is the one loaded under that name.
+            if (!File.Exists(LibDevicePath))
+                LibDevicePath = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(x => x.GetName().Name == folderDevice)?.Location ?? LibDevicePath;
         }
 
         internal string GetXmlMapAssociation(string firware)

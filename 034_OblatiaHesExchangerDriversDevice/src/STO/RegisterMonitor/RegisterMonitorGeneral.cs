@@ -1,4 +1,3 @@
-using Oblatia.Cloud.Primitives.Extensions;
 
 namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.STO.RegisterMonitor;
 

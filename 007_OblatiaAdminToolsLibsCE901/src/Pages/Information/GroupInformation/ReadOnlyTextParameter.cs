@@ -1,6 +1,5 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.Clock;
 using Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General.GroupCommon
     /// </summary>
     [AtCaptionLocalizationKey("CE901_CONNECTED_METER_ADDRESS_PARAMETER_CAPTION")]
     [AtLibraryKey("CE901_CONNECTED_METER_ADDRESS_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_CONNECTED_METER_ADDRESS")]
     public class ConnectedMeterAddressParameter : MeterAddressParameter
     {   
         public ConnectedMeterAddressParameter()

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General.GroupCommon
     /// </summary>
     [AtCaptionLocalizationKey("CE901_CONNECTED_METER_PASSWORD_PARAMETER_CAPTION")]
     [AtLibraryKey("CE901_CONNECTED_METER_PASSWORD_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_CONNECTED_METER_PASSWORD")]
     public class ConnectedMeterPasswordParameter : MeterPasswordParameter
     {
         public ConnectedMeterPasswordParameter()

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General.GroupCommon
     /// </summary>
     [AtCaptionLocalizationKey("CE901_DURATION_OF_DEVICE_OPERATION_PARAMETER_CAPTION")]
     [AtLibraryKey("CE901_DURATION_OF_DEVICE_OPERATION_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DURATION_OF_DEVICE_OPERATION")]
     public class DurationOfDeviceOperationParameter : DurationDeviceParameter
     {
         public DurationOfDeviceOperationParameter()

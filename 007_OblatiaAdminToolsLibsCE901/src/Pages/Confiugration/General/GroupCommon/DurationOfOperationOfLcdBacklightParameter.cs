@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General.GroupCommon
     /// </summary>
     [AtCaptionLocalizationKey("CE901_DURATION_OF_OPERATION_OF_LCD_BACKLIGHT_PARAMETER_CAPTION")]
     [AtLibraryKey("CE901_DURATION_OF_OPERATION_OF_LCD_BACKLIGHT_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DURATION_OF_OPERATION_OF_LCD_BACKLIGHT")]
     public class DurationOfOperationOfLcdBacklightParameter : DurationLcdBacklightParameter
     {
         public DurationOfOperationOfLcdBacklightParameter()

@@ -1,0 +1,73 @@
+namespace Oblatia.Hes.Exchanger.Drivers.CE307.Properties {
+    /// <summary>
+    ///   Класс ресурсов со строгой типизацией для поиска локализованных строк и пр.
+    /// </summary>
+    // Этот класс создан автоматически с помощью такого средства, как ResGen
+    // с параметром /str или средства "Построить" из Visual Studio.
+    // Чтобы добавить или удалить член, измените файл.  ResX и снова запустите ResGen
+    // с параметром /str или перестройте свой проект VS.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
+        }
+        
+        /// <summary>
+        ///   Возвращает кэшированный экземпляр ResourceManager, использованный этим классом.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Oblatia.Hes.Exchanger.Drivers.CE307.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Перезаписывает свойство CurrentUICulture текущего потока для всех
+        ///   обращений к ресурсу с помощью этого класса ресурса со строгой типизацией.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string LibDescription {
+            get {
+                return ResourceManager.GetString("LibDescription", resourceCulture);
+            }
+        }
+        
+        internal static string LibName {
+            get {
+                return ResourceManager.GetString("LibName", resourceCulture);
+            }
+        }
+        
+        internal static string MesDeviceNotInitialize {
+            get {
+                return ResourceManager.GetString("MesDeviceNotInitialize", resourceCulture);
+            }
+        }
+        
+        internal static string MesProtocolNotSupported {
+            get {
+                return ResourceManager.GetString("MesProtocolNotSupported", resourceCulture);
+            }
+        }
+    }
+}

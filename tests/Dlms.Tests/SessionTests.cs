@@ -1,0 +1,96 @@
+using System.Globalization;
+using Oblatia.Cloud.Primitives.Common.Enums;
+using Oblatia.Cloud.Primitives.Common.Models;
+using Oblatia.Hes.Exchanger.Core;
+using Messages = Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Properties.Resources;
+
+namespace Dlms.Tests;
+
+/// <summary>
+/// Sessions of the DLMS meter types through their driver libraries, the DLMS protocol and the TCP channel.
+/// </summary>
+public class SessionTests
+{
+    public static TheoryData<string> Types => new(Meter.Types.Keys);
+
+    [Theory]
+    [MemberData(nameof(Types))]
+    public async Task Session_ReadsClockAndSerial_WritesTimeZoneBack(string type)
+    {
+        await using var meter = new Meter(type);
+
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        var clock = DateTimeOffset.Parse((await meter.Device.ReadState("ST_DEVICE_TIME"))!, CultureInfo.CurrentCulture);
+        Assert.InRange((clock.DateTime - DateTime.Now).TotalMinutes, -1, 1);
+        Assert.Equal(type[2..5] + "000001", await meter.Device.ReadState("ST_SERIAL_NUMBER"));
+
+        Assert.True(await meter.Device.WriteState("ST_DEVICE_TIME_OFFSET", "120"));
+        Assert.Equal("120", await meter.Device.ReadState("ST_DEVICE_TIME_OFFSET"));
+    }
+
+    [Theory]
+    [InlineData("High", "DLMS_PASSWORD", "0000000000000000", nameof(Messages.Log_SessionOpenErrorLoginIncorrect))]
+    [InlineData("HighGMAC", "DLMS_ENCRYPTION_KEY", "00000000000000000000000000000000", nameof(Messages.Log_SessionOpenErrorAuthSettingsIncorrect))]
+    public async Task WrongSecret_FailsAssociation(string authentication, string setting, string value, string error)
+    {
+        await using var meter = new Meter("CE308");
+        meter.Config.ProtocolConfig["DLMS_AUTHENTICATION"] = authentication;
+        meter.Config.ProtocolConfig[setting] = value;
+
+        Assert.False(await meter.OpenAsync());
+        Assert.Contains(meter.Runtime.Log, x => x.Level == CeLogLevel.Error && x.Message == Messages.ResourceManager.GetString(error));
+    }
+
+    [Fact]
+    public async Task Commands_SetTimeAndSwitchLoadRelay()
+    {
+        await using var meter = new Meter("CE308");
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        await Invoke(meter, "FUNC_SET_TIME", new DateTime(2024, 5, 6, 7, 8, 9));
+        var clock = DateTimeOffset.Parse((await meter.Device.ReadState("ST_DEVICE_TIME"))!, CultureInfo.CurrentCulture);
+        Assert.InRange((clock.DateTime - new DateTime(2024, 5, 6, 7, 8, 9)).TotalSeconds, 0, 10);
+
+        await Invoke(meter, "FUNC_RELAY_TURN_OFF", "ST_DIO_LOADRELAY1");
+        Assert.Equal("False", await meter.Device.ReadState("ST_DIO_LOADRELAY1"));
+        await Invoke(meter, "FUNC_RELAY_TURN_ON", "ST_DIO_LOADRELAY1");
+        Assert.Equal("True", await meter.Device.ReadState("ST_DIO_LOADRELAY1"));
+    }
+
+    [Fact]
+    public async Task CurrentEnergies_ReadByTariff()
+    {
+        await using var meter = new Meter("CE308");
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        var result = await meter.Device.ReadMeasurements(
+            new[] { "T0", "T2" }.Select(t => new MeasurementDescriptor("DT_CURRENT", "PHT_WAE", new Dictionary<string, string> { ["TAG_CAT_TARIFF"] = t }, PeriodType.Instant)),
+            DateTime.UtcNow, DateTime.UtcNow);
+
+        Assert.Equal([212345.0, 202000.0], result.Select(x => x.Value.Single().Value.Value));
+    }
+
+    /// <summary>
+    /// Replies longer than the meter's PDU come in blocks and HDLC segments; each part is taken as it
+    /// comes, with one try per exchange.
+    /// </summary>
+    [Fact]
+    public async Task Journal_ReadInBlocksAndSegments()
+    {
+        await using var meter = new Meter("CE207");
+        meter.Responder.MaxPduSize = 40;
+        meter.Responder.MaxInfoLength = 32;
+        meter.Config.ProtocolConfig["DLMS_RESEND_COUNT"] = "1";
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        var events = await meter.Device.ReadEvents("ET_SPODES_0.0.99.98.0.255", DateTime.UtcNow.AddDays(-10), DateTime.UtcNow);
+
+        Assert.Equal(["1", "2"], events.Select(x => x.Value.EventParameters["EP_SPODES_0.0.96.11.0.255"]));
+    }
+
+    private static Task Invoke(Meter meter, string function, object argument) => (Task)meter.Device.Exports[function].DynamicInvoke(argument)!;
+
+    private static string Errors(Meter meter) =>
+        string.Join(Environment.NewLine, meter.Runtime.Log.Where(x => x.Level >= CeLogLevel.Warning).Select(x => x.Message));
+}
