@@ -211,7 +211,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
         //---get/set_cfg_param---//
         public IAsyncEnumerable<GroupAnswer<CEAR_MWDI_PARS47_GR_ANSWER>> ReadGroupParametersSCIAsyncEnum(ushort[] indexes
             , CancellationToken token = default)
-            => _interceptor.Execute(() => _device.ReadGroupParametersSCIAsyncEnum(indexes, token), "");
+            => _interceptor.Execute(() => _device.Pars_CEAR_MWDI_PARS47_GR(indexes, token), "");
         //-----------ACTIONS-----------//
     }
 }

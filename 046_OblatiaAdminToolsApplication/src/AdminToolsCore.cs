@@ -5,6 +5,8 @@ using Oblatia.AdminTools.DataModel.Exceptions;
 using Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Exchange;
 using Oblatia.AdminTools.Application.Shared;
 using Oblatia.AdminTools.Application.Shared.Entities;
+using Oblatia.AdminTools.Application.Shared.Entities.Device;
+using Oblatia.AdminTools.DataModel.Common.UILib.ExtensionPoint;
 using Oblatia.AdminTools.Core.Abstractions;
 using Microsoft.Extensions.Logging;
 using System.Collections.ObjectModel;
@@ -26,7 +28,9 @@ namespace Oblatia.AdminTools.Application
             this.config = config;
         }
 
-        public IAtEventHub EventHub => config.EventHub;
+        public IAdminToolsEventBus EventHub => config.EventHub;
+
+        public IEventBus EventBus => config.EventHub;
 
         public IDeviceLibraryExtensionRegistry ExtensionRegistry => config.DeviceLibraryExtensionRegistry;
 
@@ -83,7 +87,7 @@ namespace Oblatia.AdminTools.Application
             // result.
             try
             {
-                var updatedItem = await config.HandlersProvider.GetHandler<IUpdateOperationHandler<T>>().Update(item);
+                var updatedItem = await config.HandlersProvider.GetHandler<IUpdateOperationHandler<T>>().UpdateAsync(item);
                 EventHub.Emit(this, new CoreOperationCompleteSuccessEvent<T, IUpdate<T>>(updatedItem));
                 return OperationResult<IUpdate<T>, T>.CreateSuccessResult(updatedItem);
             }
@@ -149,9 +153,9 @@ namespace Oblatia.AdminTools.Application
 
         public ReadOnlyObservableCollection<AtJob> Jobs => config.JobsService.Jobs;
 
-        public void ScheduleJob(AtJob job)
+        public Task ScheduleJob(AtJob job)
         {
-            config.JobsService.ScheduleJob(job);
+            return config.JobsService.ScheduleJob(job);
         }
 
         public void RemoveJob(AtJob job)
@@ -163,20 +167,20 @@ namespace Oblatia.AdminTools.Application
         /// The exchange job is only created here. The returned task completes at once, and the
         /// token is not used, so it cannot stop the exchange.
         /// </summary>
-        public Task RunExchangeCommon(Actions action, Func<AtNetDevice, UpdateProgressDelegate>? progressUpdateDelegateFactory = null,
+        public Task RunExchangeCommon(DeviceActionType action, TreeNode rootNode, Func<AtNetDevice, UpdateProgressDelegate>? progressUpdateDelegateFactory = null,
                                                                                                             CancellationToken cancellation = default)
         {
-            var parameters = new CreateExchangeJobRequest(action, progressUpdateDelegateFactory);
+            var parameters = new CreateExchangeJobRequest(action, rootNode, progressUpdateDelegateFactory);
             config.ExchangeJobHandler.CreateExchangeJob(parameters);
             return Task.CompletedTask;
         }
 
         public Task OpenSession(AtNetDevice device, CancellationToken cancellationToken = default)
         {
-            // Devices that are not ApplicationLevelAtNetDevice are skipped without notice. The
+            // Devices that are not AtNetDeviceImpl are skipped without notice. The
             // session opens later as a scheduled job, so the returned task says nothing about its
             // outcome.
-            if (device is not ApplicationLevelAtNetDevice platformDevice) return Task.CompletedTask;
+            if (device is not AtNetDeviceImpl platformDevice) return Task.CompletedTask;
 
             // The title is a delegate, so the localized text is looked up whenever the job reads
             // it, not once here.
@@ -191,7 +195,7 @@ namespace Oblatia.AdminTools.Application
 
         public Task CloseSession(AtNetDevice device, CancellationToken cancellationToken = default)
         {
-            if (device is not ApplicationLevelAtNetDevice platformDevice) return Task.CompletedTask;
+            if (device is not AtNetDeviceImpl platformDevice) return Task.CompletedTask;
 
             // Same pattern as OpenSession, with the close action and the close title.
             var openSessionJob = new AtJob(() => config.LocalizedStringsProvider["SessionCloseText"], platformDevice.CloseSession)
@@ -216,6 +220,16 @@ namespace Oblatia.AdminTools.Application
         public Task ApplicationStateSave(CancellationToken cancellationToken = default)
         {
             return config.ApplicationRootStateService.SaveRootState(cancellationToken);
+        }
+
+        public Task Send<TRequest>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest
+        {
+            return config.HandlersProvider.GetHandler<IHandler<TRequest>>().Handle(request, canellation);
+        }
+
+        public Task<TResponse> Send<TRequest, TResponse>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest<TResponse>
+        {
+            return config.HandlersProvider.GetHandler<IHandler<TRequest, TResponse>>().Handle(request, canellation);
         }
 
         public IKeyValueStore GetStore(string context = "")

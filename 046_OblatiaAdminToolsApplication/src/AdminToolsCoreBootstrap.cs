@@ -2,6 +2,7 @@ using Oblatia.AdminTools.Application.Shared;
 using Oblatia.AdminTools.Core.Abstractions;
 using Oblatia.AdminTools.Core.Shared;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Shared;
 using Microsoft.Extensions.Logging;
 
 namespace Oblatia.AdminTools.Application

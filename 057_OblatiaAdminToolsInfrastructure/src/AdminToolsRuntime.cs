@@ -81,10 +81,13 @@ public class AdminToolsRuntime : Runtime
             CeLogLevel.TraceDeviceToHes => Microsoft.Extensions.Logging.LogLevel.Trace,
             CeLogLevel.TraceLogAppRead => Microsoft.Extensions.Logging.LogLevel.Trace,
             CeLogLevel.TraceLogAppWrite => Microsoft.Extensions.Logging.LogLevel.Trace,
+            CeLogLevel.Trace => Microsoft.Extensions.Logging.LogLevel.Trace,
+            CeLogLevel.Debug => Microsoft.Extensions.Logging.LogLevel.Debug,
             CeLogLevel.Info => Microsoft.Extensions.Logging.LogLevel.Information,
             CeLogLevel.Warning => Microsoft.Extensions.Logging.LogLevel.Warning,
             CeLogLevel.Error => Microsoft.Extensions.Logging.LogLevel.Error,
             CeLogLevel.Exceptions => Microsoft.Extensions.Logging.LogLevel.Critical,
+            CeLogLevel.Always => Microsoft.Extensions.Logging.LogLevel.Critical,
             _ => throw new NotImplementedException()
         };
     }

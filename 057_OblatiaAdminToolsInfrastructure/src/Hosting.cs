@@ -6,7 +6,6 @@ using Oblatia.AdminTools.Core.Models;
 using Oblatia.AdminTools.Infrastructure.LibraryStore;
 using Oblatia.AdminTools.Infrastructure.Ports.Servics;
 using Oblatia.AdminTools.Infrastructure.Storage;
-using Oblatia.AdminTools.Infrastructure.Storage.Models;
 
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
@@ -89,7 +88,7 @@ public static class Hosting
         services.AddDbContext<AdminToolsDbContext>();
         // The factory is singleton for long-lived consumers, while the scoped context serves
         // per-scope storage.
-        services.AddDbContextFactory<AdminToolsDbContext>(ServiceLifetime.Singleton);
+        services.AddDbContextFactory<AdminToolsDbContext>(lifetime: ServiceLifetime.Singleton);
 
         // Реестр спецификаций (EF-спецификации)
         services.AddSingleton<EfSpecificationsRegistry>();
@@ -119,6 +118,7 @@ public static class Hosting
             it.GetCustomAttribute<EfSpecificationAttribute>() != null;
 
         services.AddSingleton<IAdminToolsStorageFactory, EfAdminToolsStorageFactory>();
+        services.AddSingleton<IInitializer, EfAdminToolsStorageInitializer>();
 
         return services;
     }

@@ -12,5 +12,6 @@ public static class Responders
         ["cco"] = () => new CcoResponder(),
         ["smpm"] = () => new SmpmResponder(),
         ["dlms"] = () => new DlmsResponder(),
+        ["bisync"] = () => new BiSyncResponder(),
     };
 }

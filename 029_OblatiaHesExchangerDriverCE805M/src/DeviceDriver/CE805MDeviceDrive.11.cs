@@ -1,33 +1,11 @@
-using Oblatia.Hes.Driver.Client.Net;
-using Oblatia.Hes.Exchanger.Core.Models;
 using Oblatia.Hes.Exchanger.Driver.CE805M.UspdProtocol.UspdLayer.Helper;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Calibrations;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Common;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Configurations;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Meters;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Nics;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.P_Device;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Passwords;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Serials;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Times;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Usps;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.CoefficientCalibrations.VoltageAndCurrentChanel;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Commons;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Configurations;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Dynamic_Ctrl;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Ktr;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Meters;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Nics;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.P_Devices;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Passwords;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_MWDI_PARS47;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_MWDI_PASS_GR;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Serials;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Times;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Usps;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite;
@@ -38,6 +16,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 
 public partial class Ce805MDeviceDrive
 {
+#if CE805M_REPEATS // repeat of GetMeterInfoAsync (.10); the audit is the command CEAC_R_EXCH_RESULTS_AUDIT in 030, no register
     /// <summary>
     /// Answers are streamed batch by batch, so a caller that stops early never sends the remaining
     /// batches, and cancellation is checked at each send.
@@ -66,6 +45,7 @@ public partial class Ce805MDeviceDrive
             }
         }
     }
+#endif
 
     /// <summary>
     /// Same batching and decoding as the audit read, for the PARS47 parameter group.

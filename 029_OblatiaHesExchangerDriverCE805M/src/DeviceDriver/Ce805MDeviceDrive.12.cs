@@ -1,5 +1,5 @@
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_MWDI_PASS_GR;
 using System.Runtime.CompilerServices;
-using Oblatia.Hes.Exchanger.Drivers.BiSync.DeviceDrive;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Passwords;
@@ -7,20 +7,19 @@ using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Tasks;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Passwords;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CEAC_R_SIGNAL_QUALITY_STAT;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAC_R_SIGNAL_QUALITY_STAT;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.GeneralCommands;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_TASKS_GR;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.UspdLayer;
 using Oblatia.Hes.Exchanger.Driver.CE805M.UspdProtocol.UspdLayer.Helper;
 
 namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 
 public partial class Ce805MDeviceDrive
 {
+#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (.11); its parser Pars_CEAR_MWDI_PASS_GR_ANSWER is not in the files
     /// <summary>
     /// чтение статуса(пароли или нет) режима системы учёта
     /// </summary>
@@ -60,6 +59,7 @@ public partial class Ce805MDeviceDrive
             }
         }
     }
+#endif
 
     /// <summary>
     /// Unlike the other reads, the token is marked with EnumeratorCancellation, so a token given to

@@ -1,24 +1,18 @@
 using System.Runtime.CompilerServices;
-using Oblatia.Hes.Exchanger.Drivers.BiSync.Core.Driver;
-using Oblatia.Hes.Exchanger.Drivers.BiSync.Core.PortPrimitives;
 using Oblatia.Hes.Exchanger.Driver.CE805M.UspdProtocol.UspdLayer.Helper;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.CommChannels;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Commands;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Configuration;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Hes.v2_0;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Log;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Meters;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Passwords;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Relay;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Tasks;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.RegisterValues.LoadProfile;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_MWDI_PARS47;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_MWDI_PASS_GR;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_METERS;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_STARTED_TASKS_GR;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.GeneralCommands;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite;
 
@@ -83,6 +77,7 @@ public partial class Ce805MDeviceDrive
         return new CEAC_R_RELAY_CTRL_RES_ANSWER(resultValue);
     }
 
+#if CE805M_REPEATS // repeat of HEL_ReadRelayGroups (.8), which groups the request as 030 models it
     /// <summary>
     /// One request covers the whole index list. The first item yielded has index 0 and wraps the
     /// entire response. After it comes one item per meter record, carrying that meter's index from
@@ -103,6 +98,7 @@ public partial class Ce805MDeviceDrive
             yield return answer4_8;
         }
     }
+#endif
 
     /// <summary>
     /// Splits the group response into fixed 21-byte records, one per requested meter, in request
@@ -147,9 +143,9 @@ public partial class Ce805MDeviceDrive
         ushort metersNumber,
         CancellationToken token = default)
     {
-        // Load relay state is always queried as OutputRelay. Other relay types are read through
+        // Load relay state is always queried as LoadRelay. Other relay types are read through
         // GetSignalRelayState.
-        RelayType tipeRelay = RelayType.OutputRelay;
+        RelayType tipeRelay = RelayType.LoadRelay;
         var cmdModel = new CEAC_R_MWDI_RELAY_ST_FORMAT_2(firstMeterIndex, metersNumber, tipeRelay);
         var cmdBuffer = Protocol.buildCommand(cmdModel);
         var answer = await SendAndReceiveAsync(cmdBuffer, token);
@@ -186,6 +182,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
+#if CE805M_REPEATS // repeat of Get_CEAC_R_MWDI_RELAY_ST_EX (.9); 030's CEAC_R_MWDI_RELAY_ST_EX takes no indexes
     /// <summary>
     /// One request covers all indexes. The first item has index 0 and wraps the whole response,
     /// followed by one item per 5-byte record keyed by the requested index.
@@ -204,6 +201,7 @@ public partial class Ce805MDeviceDrive
             yield return answer4_8;
         }
     }
+#endif
 
     /// <summary>
     /// Same scheme as the v4.8 parser, but with 5-byte records: 4 meters give 20 bytes and four
@@ -310,6 +308,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
+#if CE805M_REPEATS // repeat of GetCEAR_COMM_CHANNELS_GR_ANSWERs (.10); GroupRead<T> and the *_GR_READ registers are of another version
     /// <summary>
     /// Sends one read request per index, one at a time, and yields each answer as soon as it
     /// arrives. Every item carries index 0 rather than the requested group index, so callers must
@@ -329,6 +328,7 @@ public partial class Ce805MDeviceDrive
                 new CEAR_COMM_CHANNELS_GR_ANSWER(answer));
         }
     }
+#endif
 
     /// <summary>
     /// Writes at most 10 groups per request. Chunks are sent one after another, so a failure or
@@ -360,6 +360,7 @@ public partial class Ce805MDeviceDrive
         }
     }
 
+#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PARS47_GR (.11)
     /// <summary>
     /// One read request per index, always for the DisplayDelay register. Items are yielded in
     /// request order, each with index 0.
@@ -379,6 +380,7 @@ public partial class Ce805MDeviceDrive
                 new CEAR_MWDI_PARS47_GR_ANSWER(answer));
         }
     }
+#endif
 
 
     /// <summary>
@@ -411,6 +413,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
+#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (.11)
     /// <summary>
     /// One request per index, always for the UserPassword register. Items come back in request
     /// order, each with index 0.
@@ -429,6 +432,7 @@ public partial class Ce805MDeviceDrive
                 new CEAR_MWDI_PASS_GR_ANSWER(answer));
         }
     }
+#endif
 
     /// <summary>
     /// Writes password records at most 10 groups per request, in order. Earlier chunks stay written
@@ -459,6 +463,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
+#if CE805M_REPEATS // repeat of ReadTasks (.12)
     /// <summary>
     /// One read request per index, sent in order. Each answer is yielded with index 0.
     /// </summary>
@@ -475,4 +480,5 @@ public partial class Ce805MDeviceDrive
                 new CEAR_TASKS_GR_ANSWER(answer));
         }
     }
+#endif
 }

@@ -152,7 +152,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
         public async Task<CEAR_COLLECTED_LOGS_ANSWER> ReadCollectedLogsSettingAsync(CancellationToken ct = default)
         {
             // Index 11 is fixed here; the setting is always read from this register index.
-            var regAccGrRequest = new CEAR_COLLECTED_LOGS(index: 11);
+            var regAccGrRequest = new CEAR_COLLECTED_LOGS(vpo: 11);
             var cmdModel = new CMD_R_REG(regAccGrRequest);
             var requestData = Protocol.buildCommand(cmdModel);
             var answerData = await SendAndReceiveAsync(requestData, ct);

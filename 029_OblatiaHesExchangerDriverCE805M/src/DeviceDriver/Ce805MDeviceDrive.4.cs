@@ -82,7 +82,7 @@ Models.ModelsRequest.Registers.REG_GSMMODULE_WORKMODE.OperatingMode mode, Cancel
     /// </summary>
     public async Task<GPRSAuthType> ReadGsmGprsParametersGPRSAuthType(CancellationToken token = default)
     {
-        CEAR_GSM_GPRS_PARAMETERS registerModel = new CEAR_GSM_GPRS_PARAMETERS(ParameterCode.GPRS_AuthType);
+        CEAR_GSM_GPRS_PARAMETERS registerModel = new CEAR_GSM_GPRS_PARAMETERS(ParameterCode.GPRSAuthType);
         CMD_R_REG cmdModel = new CMD_R_REG(registerModel);
 
         Memory<byte> reqBytes = Protocol.buildCommand(cmdModel);
@@ -245,7 +245,7 @@ Models.ModelsRequest.Registers.REG_GSMMODULE_WORKMODE.OperatingMode mode, Cancel
     /// </summary>
     public async Task<bool> ReadCsdParsRestartOnDisconnect(CancellationToken token = default)
     {
-        CEAR_CSD_PARS registerModel = new CEAR_CSD_PARS(Models.ModelsRequest.Registers.CEAR_CSD_PARS.CsdParameterCode.RestartWhenDisconnect);
+        CEAR_CSD_PARS registerModel = new CEAR_CSD_PARS(Models.ModelsRequest.Registers.CEAR_CSD_PARS.CsdParameterCode.RestartOnDisconnect);
         CMD_R_REG cmdModel = new CMD_R_REG(registerModel);
 
         Memory<byte> reqBytes = Protocol.buildCommand(cmdModel);

@@ -9,11 +9,13 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 
 public partial class Ce805MDeviceDrive
 {
+#if CE805M_REPEATS // repeat of the Protocol field that Ce805MDeviceDrive.cs declares and assigns
     /// <summary>
     /// Shared by every register accessor in this class. Each call builds its frame through it and
     /// then parses the reply through it, so both steps must use the same instance.
     /// </summary>
     public readonly UspdProtocol Protocol;
+#endif
 
 
     /// <summary>

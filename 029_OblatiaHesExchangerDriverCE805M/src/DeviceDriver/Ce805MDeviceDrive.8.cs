@@ -1,4 +1,4 @@
-using Oblatia.Cloud.Primitives.Results;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite;
 using Oblatia.Hes.Exchanger.Drivers.BiSync;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
@@ -9,7 +9,6 @@ using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.Hes.Exchanger.Driver.CE805M.UspdProtocol.UspdLayer.Helper;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.DataTypes.NumericTypes;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.GeneralCommands;
 using System.Runtime.CompilerServices;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;

@@ -1,39 +1,16 @@
 using System.Collections.Concurrent;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
-using Oblatia.Cloud.Modules.Core;
-using Oblatia.Hes.Exchanger.Core.Interfaces;
-using Oblatia.Hes.Exchanger.Core.LoggerService;
-using Oblatia.Hes.Exchanger.Core.Models.MeteringDevices;
-using Oblatia.Hes.Exchanger.Driver.CE805M.UspdProtocol.Layers;
 using Oblatia.Hes.Exchanger.Driver.CE805M.UspdProtocol.UspdLayer.Helper;
-using Oblatia.Hes.Exchanger.Drivers.BiSync.Models;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Alarm;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.AccountingGroups;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.AccountingSystem;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.ActiveEnergyCounter;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.ApparentEnergyCounter;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Authorization;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Relay;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.ResetCounters;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.TimeZonesMeter;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.ActiveEnergyCounter;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.ApparentEnergyCounter;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.AccountingGroups;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.AccountingSystem;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Alarm;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_ACC_GRPS_PARAMETERS;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Relay;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.ResetCounters;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.TimeZonesMeter;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.GeneralCommands;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.MeteringInstrEventLog;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.MeteringInstrEventLog;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.DriverSettings;
 
 namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
 {
@@ -73,6 +50,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
 
         // Реле
 
+#if CE805M_REPEATS // repeat of GetSignalRelayState (.2); its parser Pars_CEAC_R_MWDI_RELAY_ST_FORMAT_2_SIGNAL is not in the files
         /// <summary>
         /// Получить статус реле FORMAT_2
         /// </summary>
@@ -88,6 +66,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
             var answer = Pars_CEAC_R_MWDI_RELAY_ST_FORMAT_2_SIGNAL(@out);
             return answer;
         }
+#endif
 
         /// <summary>
         /// Получить статус реле.

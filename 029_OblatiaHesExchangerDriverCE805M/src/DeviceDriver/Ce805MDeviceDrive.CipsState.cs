@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Core.ComunicationObject;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GeneralCommands.CEAC_R_CIPS_STATE;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;

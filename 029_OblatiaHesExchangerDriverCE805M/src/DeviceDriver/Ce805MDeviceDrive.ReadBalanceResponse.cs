@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Core.ComunicationObject;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CMD_R_GSMGPRS_ST.BalanceResponse;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
@@ -15,7 +14,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
         {
             // Reads the replies to USSD commands, such as balance queries. One request returns a
             // list, which may hold several replies.
-            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.UssdCommandExecutionEnvironmentResponses);
+            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.BalanceResponse);
             var requestBytes = Protocol.buildCommand(cmdModel);
             var responseMemory = await SendAndReceiveAsync(requestBytes, token);
             // The protocol layer strips the reply using the command that was sent, and the answer

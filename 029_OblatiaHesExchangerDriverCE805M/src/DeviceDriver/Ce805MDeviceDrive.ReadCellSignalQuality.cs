@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Core.ComunicationObject;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CMD_R_GSMGPRS_ST.CellSignalQuality;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
@@ -15,7 +14,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
         {
             // A status read through a subcommand, not a register, so the reply goes through
             // ParseToUspdProtocolLayer rather than GetRegisterData.
-            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.GsmModemSignalQuality);
+            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.CellSignalQuality);
             var requestBytes = Protocol.buildCommand(cmdModel);
             var responseMemory = await SendAndReceiveAsync(requestBytes, token);
             // The command model is passed so the protocol layer can check the reply against the

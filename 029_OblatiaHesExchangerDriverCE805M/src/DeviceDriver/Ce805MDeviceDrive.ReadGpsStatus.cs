@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Core.ComunicationObject;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CMD_R_GSMGPRS_ST.GpsStatus;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
@@ -15,7 +14,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
         {
             // Reads the GPS/Glonass module status with the older subcommand. ReadGpsStatusV4_11
             // uses a separate subcommand and a separate result type.
-            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.GpsGlonassModuleStatus);
+            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.GpsStatus);
             var requestBytes = Protocol.buildCommand(cmdModel);
             var responseMemory = await SendAndReceiveAsync(requestBytes, token);
             // The answer type must match the subcommand, because each status subcommand has its

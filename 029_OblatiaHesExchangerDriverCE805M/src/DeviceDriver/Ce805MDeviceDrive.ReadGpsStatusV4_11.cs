@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Core.ComunicationObject;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CMD_R_GSMGPRS_ST.GpsStatusV4_11;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
@@ -16,7 +15,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
         {
             // Uses its own subcommand code and a GpsStatusV4_11 result instead of GpsStatus, so
             // the reply layout differs from ReadGpsStatus.
-            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.GpsGlonassModuleStatusV4_11);
+            var cmdModel = new CMD_R_GSMGPRS_ST(SubcommandCode.GpsStatusV4_11);
             var requestBytes = Protocol.buildCommand(cmdModel);
             var responseMemory = await SendAndReceiveAsync(requestBytes, token);
             // The answer type is tied to this subcommand. Pairing it with the older GPS subcommand

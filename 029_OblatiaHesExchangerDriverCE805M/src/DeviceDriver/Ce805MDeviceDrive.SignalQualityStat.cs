@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Core.ComunicationObject;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CEAC_R_SIGNAL_QUALITY_STAT;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
@@ -8,6 +7,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
 {
     public partial class Ce805MDeviceDrive
     {
+#if CE805M_REPEATS // repeat of ReadSignalQualityStat; the one in .12 builds the group request that 030 models
         /// <summary>
         /// Method for reading 0x1A78: Signal quality between client and USPD
         /// </summary>
@@ -22,6 +22,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
             foreach (var result in Pars_CEAC_R_SIGNAL_QUALITY_STAT_ANSWER(indexes, responseMemory))
                 yield return result;
         }
+#endif
 
         #region SignalQualityStat
 

@@ -13,11 +13,11 @@ using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.GeneralCommands;
 using Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 using Oblatia.Hes.Exchanger.Driver.CE805M.Exceptions;
 using System.Text;
-using static Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_PROF_TIME_PERIOD;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_PROF_TIME_PERIOD;
 
 namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 
-public class Ce805MDeviceDrive
+public partial class Ce805MDeviceDrive
 {
     public Channel Channel;
     internal CE_A_Settings Settings { get; private set; }
@@ -58,6 +58,7 @@ public class Ce805MDeviceDrive
         return result;
     }
 
+#if CE805M_REPEATS // repeat of LoginAsync; the fuller one in .9 fetches a seed when none is given and sends the session timeout
     public async Task<UserPermissions> LoginAsync(
        String username, String password,
        Memory<byte> seedBytes = default, Byte seedReqCount = 1,
@@ -70,6 +71,7 @@ public class Ce805MDeviceDrive
         var result = new CMD_LOGIN_ANSWER(loginLayer).UserPermissions;
         return result;
     }
+#endif
 
     public async Task<bool> LogoutAsync(CancellationToken token = default)
     {

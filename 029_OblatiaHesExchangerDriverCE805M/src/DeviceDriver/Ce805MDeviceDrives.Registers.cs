@@ -8,7 +8,6 @@
 
 
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
-using Oblatia.Hes.Exchanger.Drivers.BiSync.Protocol;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Registers.TcpServerParams;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.DirectAccess;

@@ -1,7 +1,6 @@
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Driver.CE805M.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.AppLayer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.GeneralCommands;
 using System;
 using System.Threading.Tasks;

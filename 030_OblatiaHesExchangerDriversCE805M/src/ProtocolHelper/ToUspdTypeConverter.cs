@@ -14,12 +14,12 @@ public static class ToUspdTypeConverter
     public static byte[] GetDT32Byte(DateTime time) =>
         BitConverter.GetBytes((uint)((time - UspdTypeConverter.USPD_BEGIN_DATE).Ticks / TimeSpan.TicksPerSecond));
 
-    public static byte[] GetBytesCP1251(string text) => UspdTypeConverter.Cp1251.GetBytes(text);
+    public static byte[] GetBytesCP1251(this string text) => UspdTypeConverter.Cp1251.GetBytes(text);
 
     /// <summary>
     /// Pads or truncates ASCII text into exactly size bytes; null or empty gives all zero bytes.
     /// </summary>
-    public static byte[] ToFixedAsciiZ(string? value, int size, bool closingByte = false)
+    public static byte[] ToFixedAsciiZ(this string? value, int size, bool closingByte = false)
     {
         if (size <= 0) return [];
         var buffer = new byte[size];

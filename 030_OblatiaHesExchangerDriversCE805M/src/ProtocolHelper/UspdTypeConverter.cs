@@ -25,7 +25,7 @@ public static class UspdTypeConverter
     }
 
     // 32-битная дата-время
-    public static DateTime GetDT32Date(Span<byte> buff, TimeSpan timeZoneOffset)
+    public static DateTime GetDT32Date(Span<byte> buff, TimeSpan timeZoneOffset = default)
     {
         // Expects at least four bytes; only the first four are read.
         var returnDate = BitConverter.ToUInt32(buff.ToArray());

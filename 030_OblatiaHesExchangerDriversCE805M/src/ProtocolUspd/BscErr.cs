@@ -35,6 +35,7 @@ public enum BscErr
     ER_SESS_ACCESS = 0x24,
     CEAE_INTERFACE_LOCKED = 0x25,
     CEAE_KEY_EXPIRED = 0x26,
+    srvUserNoLongerValid = CEAE_KEY_EXPIRED,
     ER_LEN = 0x30,
     ER_VAL = 0x31,
     ER_OVERFLOW = 0x32,

@@ -3,6 +3,7 @@ using Oblatia.AdminTools.Application.Features.Channels;
 using Oblatia.AdminTools.Application.Features.Devices;
 using Oblatia.AdminTools.Application.Features.Devices.DeviceMode;
 using Oblatia.AdminTools.Application.Features.Devices.Net;
+using Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Exchange;
 using Oblatia.AdminTools.Application.Features.Protocols;
 using Oblatia.AdminTools.Core.Abstractions;
 using Oblatia.AdminTools.DataModel;
@@ -13,7 +14,7 @@ using Microsoft.Extensions.Logging;
 namespace Oblatia.AdminTools.Application.Shared;
 
 /// <summary>
-/// Positional record: each service becomes an init property, and equality compares all twenty
+/// Positional record: each service becomes an init property, and equality compares all twenty-one
 /// members, so configs built with one different service are unequal. Adding or reordering
 /// parameters changes the constructor every creator calls.
 /// </summary>
@@ -37,5 +38,6 @@ record AdminToolsCoreConfig(
     Runtime Runtime,
     IAdminToolsStorageFactory StorageFactory,
     IAdminToolsLibraryStore LibraryStore,
-    AdminToolsScopedRuntimeFactory ScopedRuntimeFactory
+    AdminToolsScopedRuntimeFactory ScopedRuntimeFactory,
+    IExchangeJobHandler ExchangeJobHandler
 ) : IAdminToolsCoreConfig;

@@ -1,5 +1,6 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Events;
+using Oblatia.AdminTools.Core.Abstractions;
 using System.Collections.Concurrent;
 
 namespace Oblatia.AdminTools.Application.Shared
@@ -8,7 +9,7 @@ namespace Oblatia.AdminTools.Application.Shared
     /// Emit only queues an event. One background worker delivers events in queue order, so handlers
     /// always run on that thread, never on the emitter's.
     /// </summary>
-    public class AtEventBus : IAtEventHub
+    public class AtEventBus : IAdminToolsEventBus
     {
         private readonly ConcurrentQueue<(object sender, object evt)> _eventsQueue = new();
 

@@ -241,7 +241,7 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 	}
 
 	/// <summary>
-	/// Only the first value of a parameter is read, which matches the single ParValue that
+	/// Only the first value of a parameter is read, which matches the single ParameterValue that
 	/// CreateAtParameter creates.
 	/// </summary>
 	private Action CreateSetHesSettingsFromParameterHandler(SettingFormDecryption desc, Parameter para)
@@ -264,40 +264,40 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 		};
 	}
 
-	private static object? GetParValueInternalValue(ParValue paraVal)
+	private static object? GetParValueInternalValue(ParameterValue paraVal)
 	{
-		if (paraVal.EditorObj == null)
+		if (paraVal.Editor == null)
 		{
 			return null;
 		}
 
-		var editorType = paraVal.EditorObj.EditorsType;
-		var valueType = paraVal.EditorObj.ValueType;
+		var editorType = paraVal.Editor.EditorsType;
+		var valueType = paraVal.Editor.ValueType;
 
-		if (editorType == EditorsTypes.CheckBox && valueType == ValueTypes.Bool)
+		if (editorType == EditorsTypes.CheckBox && valueType == EditorValueType.Bool)
 		{
 			// A value that is neither a bool nor text that parses as one counts as false.
 			return paraVal.Value is bool boolVal ? boolVal : (bool.TryParse(paraVal.Value?.ToString() ?? false.ToString(), out var b) ? b : false);
 		}
 
-		if (editorType == EditorsTypes.TextSpin && valueType == ValueTypes.TimeSpan)
+		if (editorType == EditorsTypes.TextSpin && valueType == EditorValueType.TimeSpan)
 		{
 			// A valid TimeSpan given as text is returned as that text, not as a TimeSpan; any
 			// other value becomes TimeSpan.Zero.
 			return paraVal.Value is TimeSpan timeSpan ? timeSpan : paraVal.Value as string is string strVal && TimeSpan.TryParse(strVal, out var ts) ? strVal : TimeSpan.Zero;
 		}
 
-		if (editorType == EditorsTypes.ComboBox && valueType == ValueTypes.Int)
+		if (editorType == EditorsTypes.ComboBox && valueType == EditorValueType.Int)
 		{
-			return GetComboBoxValue(paraVal.Value, paraVal.EditorObj);
+			return GetComboBoxValue(paraVal.Value, paraVal.Editor);
 		}
 
-		if (editorType == EditorsTypes.ComboBox && valueType == ValueTypes.Object)
+		if (editorType == EditorsTypes.ComboBox && valueType == EditorValueType.Object)
 		{
 			return paraVal.Value;
 		}
 
-		if (editorType == EditorsTypes.ComboBox && valueType == ValueTypes.String)
+		if (editorType == EditorsTypes.ComboBox && valueType == EditorValueType.String)
 		{
 			return paraVal.Value;
 		}
@@ -305,33 +305,33 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 		return paraVal.Value;
 	}
 
-	private static string? GetParValueInternalValueAsString(ParValue paraVal)
+	private static string? GetParValueInternalValueAsString(ParameterValue paraVal)
 	{
-		if (paraVal.EditorObj == null)
+		if (paraVal.Editor == null)
 		{
 			return null;
 		}
 
-		var editorType = paraVal.EditorObj.EditorsType;
-		var valueType = paraVal.EditorObj.ValueType;
+		var editorType = paraVal.Editor.EditorsType;
+		var valueType = paraVal.Editor.ValueType;
 
-		if (editorType == EditorsTypes.CheckBox && valueType == ValueTypes.Bool)
+		if (editorType == EditorsTypes.CheckBox && valueType == EditorValueType.Bool)
 		{
 			return paraVal.Value is bool boolVal ? boolVal.ToString() : (bool.TryParse(paraVal.Value?.ToString() ?? false.ToString(), out var b) ? b.ToString() : false.ToString());
 		}
-		if (editorType == EditorsTypes.TextSpin && valueType == ValueTypes.TimeSpan)
+		if (editorType == EditorsTypes.TextSpin && valueType == EditorValueType.TimeSpan)
 		{
 			return paraVal.Value is TimeSpan timeSpan ? timeSpan.ToString() : paraVal.Value as string is string strVal && TimeSpan.TryParse(strVal, out var ts) ? strVal : TimeSpan.Zero.ToString();
 		}
-		if (editorType == EditorsTypes.ComboBox && valueType == ValueTypes.Int)
+		if (editorType == EditorsTypes.ComboBox && valueType == EditorValueType.Int)
 		{
-			return GetComboBoxValueAsString(paraVal.Value, paraVal.EditorObj);
+			return GetComboBoxValueAsString(paraVal.Value, paraVal.Editor);
 		}
-		if (editorType == EditorsTypes.ComboBox && valueType == ValueTypes.Object)
+		if (editorType == EditorsTypes.ComboBox && valueType == EditorValueType.Object)
 		{
 			return paraVal.Value?.ToString();
 		}
-		if (editorType == EditorsTypes.ComboBox && valueType == ValueTypes.String)
+		if (editorType == EditorsTypes.ComboBox && valueType == EditorValueType.String)
 		{
 			return paraVal.Value?.ToString();
 		}
@@ -485,7 +485,7 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 			Caption = setting.Name,
 			Editable = true,
 			ImportantFl = description.Setting.ImportantFl,
-			ParType = ParTypes.Parameter,
+			ParType = ParameterAccessLevel.Parameter,
 			Visible = true,
 		};
 
@@ -493,7 +493,7 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 		// validator.
 		param.Values =
 		[
-			new ParValue(
+			new ParameterValue(
 			[
 				setting.IsValidValue
 			])
@@ -501,7 +501,7 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 				Value = null,
 				Editable = description.IsEnabled,
 				Visible = description.IsVisible,
-				EditorObj = CreateEditor(setting),
+				Editor = CreateEditor(setting),
 			}
 		];
 
@@ -578,7 +578,7 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 		return Editor.CreateCommonTextEditor();
 	}
 
-	private DelStateUpdated CreateUpdateDelegate(SettingFormDecryption description, Parameter temp)
+	private ParameterValueUpdatedDelegate CreateUpdateDelegate(SettingFormDecryption description, Parameter temp)
 	{
 		return (_, _) =>
 		{
@@ -632,7 +632,7 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 	private static void ResolveDefaultValue(Setting setting, Parameter temp)
 	{
 		ArgumentNullException.ThrowIfNull(temp.Values, nameof(temp.Values));
-		_ = temp.Values[0].EditorObj;
+		_ = temp.Values[0].Editor;
 		var value = temp.Values[0];
 		ArgumentNullException.ThrowIfNull(value, nameof(value));
 		var deflt = setting.DefaultValue;
@@ -643,19 +643,19 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 		SetParValueValue(setting, value, deflt);
 	}
 
-	private static void SetParValueValue(Setting setting, ParValue value, object? parValueCandidate)
+	private static void SetParValueValue(Setting setting, ParameterValue value, object? parValueCandidate)
 	{
-		var editor = value.EditorObj;
+		var editor = value.Editor;
 		ArgumentNullException.ThrowIfNull(editor, nameof(editor));
 		// Combo boxes with an Int value type hold an index, and those with an Object or String
 		// value type hold the selected text.
 		if (editor.EditorsType == EditorsTypes.ComboBox)
 		{
-			if (editor.ValueType == ValueTypes.Int)
+			if (editor.ValueType == EditorValueType.Int)
 			{
 				value.Value = GetSelectedIndexOfComboBoxValue(setting, parValueCandidate?.ToString() ?? "");
 			}
-			else if (editor.ValueType == ValueTypes.Object || editor.ValueType == ValueTypes.String)
+			else if (editor.ValueType == EditorValueType.Object || editor.ValueType == EditorValueType.String)
 			{
 				value.Value = GetComboBoxSelectedStringValue(setting, parValueCandidate?.ToString() ?? "");
 			}

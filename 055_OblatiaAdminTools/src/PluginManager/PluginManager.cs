@@ -35,6 +35,7 @@ public class PluginManager : ObservableObject, IPluginManager
 
         _plugins = new ObservableCollection<PluginBase>();
         Plugins = new ReadOnlyObservableCollection<PluginBase>(_plugins);
+        _shell.Core.EventBus.Subscribe<CultureChangedEvent>(OnCultureChanged);
     }
 
     public ReadOnlyObservableCollection<PluginBase> Plugins { get; }

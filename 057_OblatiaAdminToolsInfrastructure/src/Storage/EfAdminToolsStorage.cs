@@ -24,8 +24,11 @@ public sealed class EfAdminToolsStorage : IAdminToolsStorage
    ///     <inheritdoc />
    /// </summary>
    public EfAdminToolsStorage(AdminToolsDbContext dbContext, EfSpecificationsRegistry registry,
-      bool ownDbContext = false)
+      bool ownDbContext = false, bool readonlyStorage = false)
    {
+      // A read-only storage tracks nothing it reads, so its queries never turn into writes.
+      if (readonlyStorage)
+         dbContext.ChangeTracker.QueryTrackingBehavior = QueryTrackingBehavior.NoTracking;
       // With ownDbContext false the caller keeps ownership of the context and Dispose leaves it
       // open; the options constructor passes true because it created the context itself.
       Context = dbContext;

@@ -1,7 +1,7 @@
 using System.Buffers.Binary;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 
-using static Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_GSM_GPRS_PARAMETERS;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_GSM_GPRS_PARAMETERS;
 
 namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS
 {

@@ -1,3 +1,5 @@
+using REG_GPRS_APN = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_GPRS_APN;
+using REG_CSD_SIMNUM_CFG = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_CSD_SIMNUM_CFG;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolHelper;
 

@@ -1,3 +1,4 @@
+using CEAR_CSD_PARS = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_CSD_PARS;
 using System;
 using System.Buffers.Binary;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;

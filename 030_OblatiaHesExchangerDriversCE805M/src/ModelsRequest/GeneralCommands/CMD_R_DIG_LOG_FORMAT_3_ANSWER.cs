@@ -1,5 +1,6 @@
 using System.Buffers.Binary;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolHelper;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 
 namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
 
@@ -111,7 +112,7 @@ public class CMD_R_DIG_LOG_FORMAT_3_ANSWER
         byte[] parValueRaw)
     {
         // A None parameter type gives null, whatever its bytes hold.
-        if (paramType == ParameterType.None)
+        if (paramType == ParameterType.NotUsing)
             return null;
 
         if (parValueRaw == null)

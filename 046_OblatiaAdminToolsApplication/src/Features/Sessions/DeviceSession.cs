@@ -1,5 +1,6 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.UILib;
+using Oblatia.AdminTools.DataModel.Common.UILib;
+using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.AdminTools.Application.Shared.Entities;
 using Oblatia.AdminTools.Application.Shared.Proxies;
 using Oblatia.AdminTools.Application.Shared.Proxies.Channels;
@@ -27,13 +28,17 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
         private static readonly DateTime _lowBound = new DateTime(2001, 01, 01, 0, 0, 0, DateTimeKind.Utc);
         private readonly IDeviceConfigurationProvider _deviceConfigurationProvider;
         private readonly IAdminToolsLibraryStore _libraryStore;
-        private readonly Oblatia.Hes.Exchanger.Core.Abstractions.Runtime _runtime;
+        private Oblatia.Hes.Exchanger.Core.Abstractions.Runtime _runtime;
         private ApplicationLevelAtNetCommChanel _channel;
         private Device _device;
         private long _lastActivityTimestamp;
         private Action<IDeviceSession> _sessionClosedCallback;
         private IDisposable _busyMarker;
         private ILogger<DeviceSession> _logger;
+        private Action<DeviceConfiguration> _configHandler;
+        private Action<IDeviceSession> _statusChangedCallback;
+        private DeviceSessionStatus _status;
+        private int _suspendedSecondsToDisconnect;
 
 
         public DeviceSession(ILogger<DeviceSession> logger, Guid id, IAdminToolsLibraryStore libraryStore, IDeviceConfigurationProvider deviceConfigurationProvider, Oblatia.Hes.Exchanger.Core.Abstractions.Runtime runtime)
@@ -60,9 +65,22 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
         /// </summary>
         public Guid Id { get; }
 
-        public AtNetCommChannel Channel => _channel;
+        public IAtNetCommChannel Channel => _channel;
 
-        public DeviceSessionStatus Status { get; private set; }
+        public DeviceSessionStatus Status
+        {
+            get => _status;
+            private set
+            {
+                if (_status == value) return;
+                _status = value;
+                _statusChangedCallback?.Invoke(this);
+            }
+        }
+
+        public string Caption => Id.ToString();
+
+        public DateTime LastOperationTimestamp => new DateTime(Interlocked.Read(ref _lastActivityTimestamp), DateTimeKind.Utc);
 
         public long LastActivityTimestamp => _lastActivityTimestamp;
 
@@ -74,7 +92,7 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
         /// Declared async void: exceptions thrown after the first await cannot be observed by the
         /// caller, and the close may still be running when this method returns.
         /// </summary>
-        public async void BindChannel(AtNetCommChannel commChannel)
+        public async void BindChannel(IAtNetCommChannel commChannel)
         {
             // Null is accepted and unbinds the channel; any other type except
             // ApplicationLevelAtNetCommChanel is rejected.
@@ -594,6 +612,52 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
                 _channel?.UpdateState();
             }, createMethod);
             return _busyMarker;
+        }
+
+        Task IDeviceSession.Open(CancellationToken cancellation) => Open(_configHandler, cancellation);
+
+        public void SetConfigHandler(Action<DeviceConfiguration> config) => _configHandler = config;
+
+        public void SetSessionStatusChangedCallback(Action<IDeviceSession> handler) => _statusChangedCallback = handler;
+
+        public void InstallRuntime(AdminToolsScopedRuntime runtime) => _runtime = runtime;
+
+        /// <summary>
+        /// Ends the device's basic session and marks the session offline, keeping the device.
+        /// </summary>
+        public async Task CloseSoftAndSetOffline(CancellationToken cancellation = default)
+        {
+            using (GetBusyMarker())
+            {
+                await RunCloseSoft(cancellation);
+                Status = DeviceSessionStatus.Offline;
+            }
+        }
+
+        /// <summary>
+        /// Keeps the session open during a long command: the disconnect timeout is off until
+        /// RestoreDisconnectionCheck.
+        /// </summary>
+        public void SuspendDisconnectionCheck()
+        {
+            UpdateLastActivity();
+            _suspendedSecondsToDisconnect = SecondsToDisconnect;
+            SecondsToDisconnect = -1;
+        }
+
+        public void RestoreDisconnectionCheck()
+        {
+            SecondsToDisconnect = _suspendedSecondsToDisconnect;
+            UpdateLastActivity();
+        }
+
+        public async Task<TimestampSequence<Event>> ReadAllEvents(string eventType, CancellationToken cancellation = default)
+        {
+            ThrowIfOffline();
+            using (GetBusyMarker())
+            {
+                return await _device.ReadEvents(eventType, cancellation).ConfigureAwait(false);
+            }
         }
 
         void IDeviceSession.UpdateLastActivity()

@@ -1,7 +1,9 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.UILib;
+using Oblatia.AdminTools.DataModel.Common.UILib;
+using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.AdminTools.Application.Shared.RX;
 using Oblatia.AdminTools.Core.Abstractions;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Microsoft.Extensions.Logging;
 using System.Collections.Concurrent;

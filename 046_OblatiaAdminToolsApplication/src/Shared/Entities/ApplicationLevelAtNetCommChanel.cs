@@ -10,7 +10,7 @@ using Oblatia.AdminTools.Core.Shared;
 
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 
-using CommChannel = AtDataModel.AtNetCommChannel;
+using CommChannel = Oblatia.AdminTools.DataModel.AtNetCommChannel;
 
 namespace Oblatia.AdminTools.Application.Shared.Entities;
 /// <summary>
@@ -18,7 +18,7 @@ namespace Oblatia.AdminTools.Application.Shared.Entities;
 /// </summary>
 internal sealed class ApplicationLevelAtNetCommChanel :
     CommChannel,
-    IApplicationLevelEntity<ApplicationLevelAtNetCommChanel, CommChannel>
+    IApplicationLevelEntity<CommChannel>
 {
     private readonly IChannelLibrary _library;
     private bool _preventUpdate;
@@ -33,7 +33,7 @@ internal sealed class ApplicationLevelAtNetCommChanel :
         SettingsWrapper = new(underlyingLibrary, settingsJson);
         Data = new DirectoryLibData(underlyingLibrary.ToAtDirectoryLibraryFs())
         {
-            SettingsPages = [SettingsWrapper.AdminToolsSettingsPage]
+            SettingsPages = SettingsWrapper.AdminToolsSettingsPages
         };
         // The channel is built here directly, since the SettingsChanged raised during wrapper
         // construction fires before the handler below is subscribed.
@@ -54,7 +54,7 @@ internal sealed class ApplicationLevelAtNetCommChanel :
     public Guid Id { get; }
     public MetaStore Meta { get; }
 
-    public LibTypes LibraryInfoGet() => LibTypes.Li_CommChan;
+    public LibraryType LibraryInfoGet() => LibraryType.Li_CommChan;
 
     public override void LanguageSet(System.Globalization.CultureInfo culture)
     {
@@ -69,7 +69,7 @@ internal sealed class ApplicationLevelAtNetCommChanel :
     {
     }
 
-    public override ReturnResult Connect()
+    public override ActionResult Connect(CancellationToken cancellation = default)
     {
         try
         {
@@ -77,13 +77,13 @@ internal sealed class ApplicationLevelAtNetCommChanel :
             // rebuilds the channel, so Open runs on a fresh channel.
             SettingsWrapper.UpdateSettingsFromEditors();
             if (Channel is null)
-                return ReturnResult.Create(LibErrCodes.AE_NODEVICE, "Can't connect cause underlying channel is null");
-            Channel.Open();
-            return ReturnResult.OK;
+                return ActionResult.Create(ResultCode.AE_NODEVICE, "Can't connect cause underlying channel is null");
+            Channel.Open(cancellation);
+            return ActionResult.OK;
         }
         catch (Exception ex)
         {
-            return ReturnResult.Create(LibErrCodes.AE_NODEVICE, ex.Message);
+            return ActionResult.Create(ResultCode.AE_NODEVICE, ex.Message);
         }
         finally
         {
@@ -93,19 +93,18 @@ internal sealed class ApplicationLevelAtNetCommChanel :
         }
     }
 
-    public override ReturnResult Disconnect()
+    public override ActionResult Disconnect()
     {
         // Offl and Free are treated as already closed, so Close is not called on them.
         switch (ConnectionState)
         {
             // IsClosed:
             case ConnectionStates.Offl:
-            case ConnectionStates.Free:
-                return ReturnResult.OK;
+                return ActionResult.OK;
         }
         Channel?.Close();
         ConnectionState = ConnectionStates.Offl;
-        return ReturnResult.OK;
+        return ActionResult.OK;
     }
 
     public override async ValueTask<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default)

@@ -9,7 +9,7 @@ public static class HelpFunctions
     /// Lazily yields chunks of up to splitCount items and re-enumerates the source for each chunk.
     /// Empty input yields no chunks.
     /// </summary>
-    internal static IEnumerable<IEnumerable<T>> SplitCollection<T>(IEnumerable<T> collection, int splitCount = 10)
+    internal static IEnumerable<IEnumerable<T>> SplitCollection<T>(this IEnumerable<T> collection, int splitCount = 10)
     {
         while (collection.Any())
         {

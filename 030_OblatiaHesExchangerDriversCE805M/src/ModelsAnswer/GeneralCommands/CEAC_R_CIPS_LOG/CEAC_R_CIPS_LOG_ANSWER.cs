@@ -42,7 +42,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GeneralComman
                 var record = bytes.Slice(recordOffset, RECORD_SIZE).Span;
                 // Only the last-records log type carries a line-state byte at record offset 9;
                 // other types leave it null.
-                var lineDefense = type == CipsLogType.LastRecords
+                var lineDefense = type == CipsLogType.CIPS_PROTECTION_LINE
                     ? (ProtectionLineState)(sbyte)record[9]
                     : (ProtectionLineState?)null;
 

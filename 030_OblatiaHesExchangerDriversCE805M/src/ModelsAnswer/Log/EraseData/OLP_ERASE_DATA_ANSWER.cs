@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Log.EraseData;
 
 namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Log.EraseData
 {

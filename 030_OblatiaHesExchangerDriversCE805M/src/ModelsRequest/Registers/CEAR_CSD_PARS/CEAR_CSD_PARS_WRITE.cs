@@ -23,30 +23,27 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CE
         
 
         /// <summary>
-        /// Пауза между вызовами (мин, 10-доп-код)
+        /// Период перезагрузки
         /// </summary>
-        public CEAR_CSD_PARS_WRITE(ushort parameter) : this(CsdParameterCode.CsdCallBreak)
+        public CEAR_CSD_PARS_WRITE(ushort parameter) : this(CsdParameterCode.RestartPeriod)
         {
-            // The call pause is 2 bytes in host byte order. Every other CSD parameter is a single
+            // The restart period is 2 bytes in host byte order. Every other CSD parameter is a single
             // byte.
             RequestParameter = BitConverter.GetBytes(parameter); 
         }
 
         /// <summary>
-        /// Запрещение незащищенного доступа (при значении 0x01)
+        /// Перезагружать при разъединении после сеанса
         /// </summary>
-        public CEAR_CSD_PARS_WRITE(bool parameter) : this(CsdParameterCode.CsdUnsafeAccessing)
+        public CEAR_CSD_PARS_WRITE(bool parameter) : this(CsdParameterCode.RestartOnDisconnect)
         {
             RequestParameter = [ (byte)(parameter ? 0x01: 0x00) ];
         }
 
         /// <summary>
-        /// 0x00-–CSD-соединение к удаленному УСПД не устанавливается без предварительного соединения с системой сбора со стороны УСПД. 
-        /// 0x01–USPD_GR_Block выполняет один сеанс обмена с УСПД, затем прерывает соединение. 
-        /// Более двух – максимальное количество повторов при отсутствии ответа  
-        /// (если параметр транслирован) 
+        /// Таймаут неактивности для перезагрузки
         /// </summary>
-        public CEAR_CSD_PARS_WRITE(byte parameter) : this(CsdParameterCode.EstablishConnectionMode)
+        public CEAR_CSD_PARS_WRITE(byte parameter) : this(CsdParameterCode.InactivityRestartTimeout)
         {
             RequestParameter = [parameter];
         }

@@ -23,11 +23,11 @@ public class CEAR_GSM_GPRS_PARAMETERS_WRITE : RegisterAbstract
 
 
     /// <summary>
-    /// Посылка AT-команды модему (PIN код, INIT, аппаратный сброс модема и т.д.)
+    /// Период запроса качества сигнала
     /// </summary>
-    public CEAR_GSM_GPRS_PARAMETERS_WRITE(ushort parameter) : this(ParameterCode.ModemCommand)
+    public CEAR_GSM_GPRS_PARAMETERS_WRITE(ushort parameter) : this(ParameterCode.SignalQualityRequestPeriod)
     {
-        // The modem command is a 2-byte value in host byte order, low byte first on little-endian
+        // The period is a 2-byte value in host byte order, low byte first on little-endian
         // hosts.
         RequestParameter = BitConverter.GetBytes(parameter);
     }

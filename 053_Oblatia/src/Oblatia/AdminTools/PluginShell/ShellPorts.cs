@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.Core.Abstractions;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.PluginSDK.Abstractions;
 using Oblatia.AdminTools.PluginSDK.Abstractions.Ports;
 using Oblatia.AdminTools.PluginShell.Ports;

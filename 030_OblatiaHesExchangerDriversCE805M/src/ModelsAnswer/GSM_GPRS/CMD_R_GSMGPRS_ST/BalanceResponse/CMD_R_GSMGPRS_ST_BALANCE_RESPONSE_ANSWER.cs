@@ -1,3 +1,4 @@
+using REG_CSD_SIMNUM_CFG = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_CSD_SIMNUM_CFG;
 using System;
 using System.Collections.Generic;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolHelper;

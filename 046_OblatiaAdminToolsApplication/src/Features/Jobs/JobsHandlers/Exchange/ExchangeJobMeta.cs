@@ -18,7 +18,7 @@ public sealed class ExchangeJobMeta : AtJobMetadata
     /// Concurrent, so results for different devices can be recorded in parallel; each device has at
     /// most one entry.
     /// </summary>
-    public ConcurrentDictionary<AtNetDevice, ReturnResult> Results { get; } = new();
+    public ConcurrentDictionary<AtNetDevice, ActionResult> Results { get; } = new();
     public required List<AtNetDevice> Devices { get; init; } = [];
     public required Guid Id { get; init; }
 }

@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.Core.Exceptions;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.Cloud.Primitives;
 using System;
 using System.Collections.Generic;
@@ -54,4 +55,18 @@ public abstract class ActionBase
     abstract public Task<ActionResult> ExecuteAsync(ScenarioContext context, CancellationToken cancellationToken = default);
 
     abstract public ActionBase CloneBase();
+}
+
+/// <summary>
+/// An action that clones to its own type.
+/// </summary>
+public abstract class ActionBase<T> : ActionBase where T : ActionBase<T>
+{
+    protected ActionBase() { }
+
+    protected ActionBase(Guid id) : base(id) { }
+
+    public abstract T Clone();
+
+    public override ActionBase CloneBase() => Clone();
 }

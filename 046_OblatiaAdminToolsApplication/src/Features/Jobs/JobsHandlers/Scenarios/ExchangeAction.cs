@@ -16,18 +16,18 @@ namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 	/// </summary>
 	public class ExchangeAction : ActionBase<ExchangeAction>, IContinueOnErrorHandler
 	{
-		public ExchangeAction(Guid id, Parameter parameter, Actions typeExchange) : base(id)
+		public ExchangeAction(Guid id, Parameter parameter, DeviceActionType typeExchange) : base(id)
 		{
 			Parameter = parameter;
 			Type = typeExchange;
 		}
 
-		public ExchangeAction(Parameter parameter, Actions type) : this(Guid.NewGuid(), parameter, type)
+		public ExchangeAction(Parameter parameter, DeviceActionType type) : this(Guid.NewGuid(), parameter, type)
 		{
 		}
 
 		public Parameter Parameter { get; init; }
-		public Actions Type { get; init; }
+		public DeviceActionType Type { get; init; }
 		/// <summary> action will execute even if error </summary>
 		public bool ContinueOnError { get; set; }
 		public ActionBase? OnErrorAction { get; set; }
@@ -42,13 +42,13 @@ namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 				Type, Parameter.Caption);
 
 			// The parameter goes in a one-item list because the device call takes a batch.
-			ReturnResult result = await context.Device
+			ActionResult result = await context.Device
 				.ExchangeExecute(Type, new List<Parameter> { Parameter }, cancellationToken)
 				.ConfigureAwait(false);
 
 			// Any code other than success is a failure, and the parameter is then not recorded in
 			// the context.
-			if (result.ErrorCode != LibErrCodes.Succsses)
+			if (result.ErrorCode != ResultCode.Succsses)
 			{
 				string message = $"Ошибка действия обмена: '{Type}' с параметром '{Parameter.Caption}' code: '{result.ErrorCode}'";
 

@@ -25,11 +25,11 @@ public sealed class ExchangeActionConverter : ActionConverterBase<ExchangeAction
         var parameter = parameterNode.Deserialize<Parameter>(new JsonSerializerOptions { Converters = { new ParameterJsonConverter() } })
                         ?? throw new JsonException("Failed to deserialize 'parameter'");
         var typeValue = typeElement.GetInt32();
-        if (!Enum.IsDefined(typeof(DataModel.Actions), typeValue))
+        if (!Enum.IsDefined(typeof(DataModel.DeviceActionType), typeValue))
         {
             throw new JsonException($"Invalid value '{typeValue}' for '{_exchangeTypeProperty}'");
         }
-        ExchangeAction exchangeAction = new ExchangeAction(actionId, parameter, (DataModel.Actions)typeValue);
+        ExchangeAction exchangeAction = new ExchangeAction(actionId, parameter, (DataModel.DeviceActionType)typeValue);
         if (data.TryGetProperty(_continueOnErrorProperty, out JsonElement continueOnErrorElement))
         {
             exchangeAction.ContinueOnError = continueOnErrorElement.GetBoolean();

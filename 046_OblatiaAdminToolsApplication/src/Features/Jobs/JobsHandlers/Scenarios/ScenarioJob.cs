@@ -18,5 +18,10 @@ namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 
 		public AtNetDevice Device { get; }
 		public ActionBase StartAction { get; }
+
+		/// <summary>
+		/// The context of the last run, with the results its actions recorded; null before a run.
+		/// </summary>
+		public ScenarioContext? Context { get; internal set; }
 	}
 }

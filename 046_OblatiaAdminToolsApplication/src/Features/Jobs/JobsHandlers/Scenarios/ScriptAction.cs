@@ -5,6 +5,7 @@ using System.Reflection;
 using Microsoft.CodeAnalysis.CSharp.Scripting;
 using Microsoft.CodeAnalysis.Scripting;
 using Microsoft.Extensions.Logging;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
-using Oblatia.AdminTools.Application.Features.Jobs.JobsComponents;
+using Oblatia.AdminTools.DataModel;
 
 namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios;
 

@@ -1,3 +1,5 @@
+using Oblatia.AdminTools.DataModel;
+
 namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 {
 	/// <summary>

@@ -64,9 +64,9 @@ public abstract class CommandPortBase :  ICommandPort
 /// </summary>
 class DeviceLibraryPort : IDeviceLibraryPort
 {
-    private readonly Core.Abstractions.IAdminToolsCore _core;
+    private readonly Oblatia.AdminTools.DataModel.IAdminToolsCore _core;
     
-    public DeviceLibraryPort(Core.Abstractions.IAdminToolsCore core)
+    public DeviceLibraryPort(Oblatia.AdminTools.DataModel.IAdminToolsCore core)
     {
         _core = core;
     }

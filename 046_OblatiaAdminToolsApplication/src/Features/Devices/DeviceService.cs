@@ -1,0 +1,123 @@
+using System.Text.Json;
+using Oblatia.AdminTools.Application.Features.Devices.Net;
+using Oblatia.AdminTools.Application.Shared;
+using Oblatia.AdminTools.Application.Shared.Entities;
+using Oblatia.AdminTools.Application.Shared.Entities.Device;
+using Oblatia.AdminTools.Core.Abstractions;
+using Oblatia.AdminTools.Core.Models;
+using Oblatia.AdminTools.DataModel;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Oblatia.AdminTools.Application.Features.Devices;
+
+/// <summary>
+/// Adds, changes and deletes the devices of the net and the channels and protocols they use; every
+/// change is stored at once.
+/// </summary>
+public sealed class DeviceService(IServiceProvider services) : ICoreService,
+    IHandler<AddNetChannelRequest, AtNetCommChannel>,
+    IHandler<AddNetProtocolRequest, AtNetExchangeProtocol>,
+    IHandler<AddNetDeviceRequest, AtNetDevice>,
+    IHandler<UpdateNetDeviceRequest>,
+    IHandler<DeleteNetDeviceRequest>
+{
+    private IAdminToolsCoreConfig Config => services.GetRequiredService<IAdminToolsCoreConfig>();
+
+    public Task<AtNetCommChannel> Handle(AddNetChannelRequest request, CancellationToken cancellationToken) =>
+        Config.AtNetCommChannelStore.Create(request.LibrarySymbol, request.SettingsJson);
+
+    public Task<AtNetExchangeProtocol> Handle(AddNetProtocolRequest request, CancellationToken cancellationToken) =>
+        Config.AtNetExchangeProtocolLibraryStore.Create(request.LibrarySymbol, request.SettingsJson);
+
+    public async Task<AtNetDevice> Handle(AddNetDeviceRequest request, CancellationToken cancellationToken)
+    {
+        var config = Config;
+        var objectId = config.NetModeStore.GetId(request.NetObject) ?? throw new InvalidOperationException("The object is not in the net");
+        var library = config.LibraryStore.DevicesLibraryUI[request.UILibrarySymbol];
+        var version = library.DeviceLibraryFs.DevVersions.FirstOrDefault(x => x.Symbol == request.DeviceVersionSymbol)
+            ?? throw new InvalidOperationException($"{request.UILibrarySymbol} has no version {request.DeviceVersionSymbol}");
+
+        var channel = request.Channel;
+        if (channel is null && library.GetDefaultChannelSettings(version, out var channelDefaults))
+            channel = await config.AtNetCommChannelStore.Create(channelDefaults.LibrarySymbol, JsonSerializer.Serialize(channelDefaults.Settings));
+        var protocol = request.Protocol;
+        if (protocol is null && library.GetDefaultProtocolSettings(version, out var protocolDefaults))
+            protocol = await config.AtNetExchangeProtocolLibraryStore.Create(protocolDefaults.LibrarySymbol, JsonSerializer.Serialize(protocolDefaults.Settings));
+
+        var stored = new AdminToolsDevice
+        {
+            Id = Guid.NewGuid(),
+            Created = DateTime.Now,
+            Index = request.NetObject.NetDevices.Count,
+            Name = request.Caption,
+            SerialNumber = request.SerialNumber,
+            DeviceVersion = version.Symbol,
+            NetNodeId = objectId,
+            ChannelLibrarySettingsId = (channel as ApplicationLevelAtNetCommChanel)?.Id,
+            ProtocolLibrarySettingsId = (protocol as ApplicationLevelAtLibraryExchangeProtocol)?.Id,
+        };
+        using (var storage = config.StorageFactory.CreateAdminToolsStorage())
+        {
+            stored.UILibrary = StoredLibraries.FindOrAdd(storage, Core.Models.LibraryType.Device_UI, library.Symbol);
+            stored.DeviceLibrarySettings = new LibrarySettings
+            {
+                Id = Guid.NewGuid(),
+                Name = library.HesDeviceLibSymbol,
+                Created = DateTime.Now,
+                Settings = library.GetProtocolMap(version),
+                RefLibrary = StoredLibraries.FindOrAdd(storage, Core.Models.LibraryType.Device, library.HesDeviceLibSymbol),
+            };
+            storage.Devices.Add(stored);
+            await storage.SaveChangesAsync(cancellationToken);
+        }
+
+        var device = new AtNetDeviceImpl(stored.Id, library, version, config) { Caption = request.Caption, SerialNumber = request.SerialNumber, NetObjectId = objectId, Index = stored.Index };
+        device.SetChannel(channel);
+        device.SetProtocol(protocol);
+        config.DeviceModeStore.SetValue(device.Id, device);
+        request.NetObject.NetDevices.Add(device);
+        return device;
+    }
+
+    public async Task Handle(UpdateNetDeviceRequest request, CancellationToken cancellationToken)
+    {
+        var config = Config;
+        if (request.Device is not AtNetDeviceImpl device) throw new InvalidOperationException("The device is not in the net");
+        if (request.Channel != null) await config.AtNetCommChannelStore.Save(request.Channel);
+        if (request.Protocol != null) await config.AtNetExchangeProtocolLibraryStore.Save(request.Protocol);
+        using (var storage = config.StorageFactory.CreateAdminToolsStorage())
+        {
+            var stored = storage.Devices.Values.First(x => x.Id == device.Id);
+            stored.Name = device.Caption ?? string.Empty;
+            stored.SerialNumber = device.SerialNumber;
+            stored.ChannelLibrarySettingsId = (request.Channel as ApplicationLevelAtNetCommChanel)?.Id;
+            stored.ProtocolLibrarySettingsId = (request.Protocol as ApplicationLevelAtLibraryExchangeProtocol)?.Id;
+            await storage.SaveChangesAsync(cancellationToken);
+        }
+        device.SaveSessionData();
+        if (!ReferenceEquals(device.Channel, request.Channel) || !ReferenceEquals(device.Protocol, request.Protocol))
+            await device.CloseSession(_ => { }, cancellationToken);
+        device.SetChannel(request.Channel);
+        device.SetProtocol(request.Protocol);
+    }
+
+    public async Task Handle(DeleteNetDeviceRequest request, CancellationToken cancellationToken)
+    {
+        var config = Config;
+        if (request.Device is not AtNetDeviceImpl device) throw new InvalidOperationException("The device is not in the net");
+        await device.CloseSession(_ => { }, cancellationToken);
+        await config.SessionManager.Detach(device.Id);
+        using (var storage = config.StorageFactory.CreateAdminToolsStorage())
+        {
+            var stored = storage.Devices.Values.FirstOrDefault(x => x.Id == device.Id);
+            if (stored != null)
+            {
+                storage.Devices.Delete(stored);
+                await storage.SaveChangesAsync(cancellationToken);
+            }
+        }
+        config.DeviceModeStore.Remove(device.Id);
+        foreach (var netObject in config.NetModeStore.Net.Objects)
+            netObject.NetDevices.Remove(device);
+    }
+}

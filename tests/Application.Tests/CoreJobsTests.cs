@@ -1,0 +1,270 @@
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json;
+using Microsoft.Extensions.DependencyInjection;
+using Oblatia.AdminTools.Application.Features.Devices.Net;
+using Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios;
+using Oblatia.AdminTools.Application.Features.Notifications;
+using Oblatia.AdminTools.Application.Features.Scenarios.Commands;
+using Oblatia.AdminTools.Application.Features.Scenarios.Queries;
+using Oblatia.AdminTools.Application.Shared.Entities.Device;
+using Oblatia.AdminTools.Core.Abstractions;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Notifications;
+using Oblatia.AdminTools.Infrastructure;
+using Oblatia.AdminTools.PluginManager;
+using Oblatia.AdminTools.PluginSDK.Abstractions;
+using Oblatia.Hes.Exchanger.Core;
+
+namespace Application.Tests;
+
+/// <summary>
+/// One test per job of the core, through IAdminToolsCore as the program joins it.
+/// </summary>
+public class CoreJobsTests
+{
+    [Fact]
+    public async Task MeterAddedToNetIsReadAndStillThereAfterRestart()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
+        dirs.InstallLibrary("039_OblatiaHesExchangerDriversIec620", "PROTO");
+        dirs.InstallLibrary("023_CE100", "DEVICES");
+        dirs.InstallLibrary("001_OblatiaAdminToolsLibsCE100", "DEVICESUI");
+        using var stop = new CancellationTokenSource();
+        var port = FreePort();
+        _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.IecResponder.Ce100()).RunAsync(stop.Token);
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            var core = host.Core;
+            var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE100"].DeviceLibraryFs.DevVersions[0];
+            var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 7"));
+            var channel = await core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
+                new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
+            var meter = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_CE100", version.Symbol, channel));
+            Assert.Equal(15, meter.Data.Session!.Timeout);
+            meter.Data.Session = new DeviceSessionData { DestinationAddr = "1231231", Password = "1231231", Timeout = 15 };
+            await core.Send(new UpdateNetDeviceRequest(meter, channel, ((AtNetDeviceImpl)meter).Protocol));
+
+            await core.OpenSession(meter);
+            var open = core.Jobs.Last();
+            await CoreHost.Until(() => open.Complete != null);
+            Assert.True(open.Status == AtJobStatus.Complete, open.Exception?.ToString());
+
+            var information = meter.AllNodes.First(x => x.Symbol == "CE100_LIB_NODE_INFORMATION");
+            foreach (var parameter in information.AllParameters)
+                parameter.State = ParameterState.Checked;
+            core.RootState.SelectedDevice = meter;
+            await core.RunExchangeCommon(DeviceActionType.Read, information);
+            var read = core.Jobs.Last();
+            await CoreHost.Until(() => read.Complete != null);
+            Assert.True(read.Status == AtJobStatus.Complete, read.Exception?.ToString());
+            Assert.Equal(["010012345", "1.03", "3200"], information.AllParameters.Select(x => x.Values[0].Value));
+        }
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            var netObject = Assert.Single((await host.Core.Get<AtNet>()).Result!.Objects);
+            var meter = Assert.Single(netObject.NetDevices);
+            Assert.Equal("Meter 1", meter.Caption);
+            Assert.Equal("1231231", meter.Data.Session!.Password);
+            Assert.Contains(meter.AllNodes, x => x.Symbol == "CE100_LIB_NODE_INFORMATION");
+        }
+        stop.Cancel();
+    }
+
+    private static int FreePort()
+    {
+        using var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        return ((IPEndPoint)probe.LocalEndpoint).Port;
+    }
+
+    [Fact]
+    public async Task DatabaseBackupIsRestored()
+    {
+        using var dirs = new TestDirs();
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            await host.Core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Before backup"));
+            await host.Services.GetRequiredService<SqliteBackuper>().Backup();
+            await host.Core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("After backup"));
+        }
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            var backuper = host.Services.GetRequiredService<SqliteBackuper>();
+            Assert.Single(backuper.BackupFiles);
+            await host.DisposeAsync();
+            backuper.RestoreBackup(backuper.BackupFiles[0].FullName);
+        }
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            var net = (await host.Core.Get<AtNet>()).Result!;
+            Assert.Equal(["Before backup"], net.Objects.Select(x => x.Caption));
+        }
+    }
+
+    internal const string DoublingScript = """
+        public class Doubling : IScript
+        {
+            public string Name => "Doubling";
+            public IReadOnlyDictionary<string, ParameterDefinition> Parameters { get; } = new Dictionary<string, ParameterDefinition> { ["x"] = new("x", "x", typeof(int)) };
+            public IReadOnlyDictionary<string, ActionSlot> ActionSlots { get; } = new Dictionary<string, ActionSlot>();
+            public Task<ActionResult> ExecuteAsync(ScenarioContext context, IReadOnlyDictionary<string, object> parameters,
+                IReadOnlyDictionary<string, ActionBase> actions, ScriptHostInfo host, System.Threading.CancellationToken cancellationToken)
+            {
+                context.TryAddResult(host.Id, parameters.GetParam<int>("x") * 2);
+                return Task.FromResult(ActionResult.None);
+            }
+        }
+        new Doubling()
+        """;
+
+    [Fact]
+    public async Task ScenarioWithCSharpScriptRunsAndGivesItsResult()
+    {
+        using var dirs = new TestDirs();
+        await using var host = await CoreHost.Start(dirs);
+        var script = new CSharpScriptAction(DoublingScript).AddParameter("x", 21);
+        Assert.True((await host.Core.Add<ScenarioResponse, AddScenarioRequest>(new AddScenarioRequest("Double it", script))).Success);
+
+        var scenario = Assert.Single((await host.Core.List<ScenarioResponse>()).Result!);
+        var job = new ScenarioJob(null!, scenario.RootAction!, () => scenario.Name);
+        await host.Core.ScheduleJob(job);
+
+        Assert.True(job.Status == AtJobStatus.Complete, job.Exception?.ToString());
+        Assert.Contains(job, host.Core.Jobs);
+        Assert.Equal(42, job.Context!.Results[script.Id]);
+    }
+
+    [Fact]
+    public async Task LongTermNotificationIsListedUntilRead()
+    {
+        using var dirs = new TestDirs();
+        async Task<NotificationPublisher> Register(IAdminToolsCore core)
+        {
+            var publisher = (await core.Send<NotificationPublisherRegistrationRequest, NotificationPublisherRegistrationResponse>(
+                new("Tests", new StringLocalizer(Oblatia.AdminTools.SharedResources.Properties.Resources.ResourceManager), new NotificationCommandsRegistry()))).Publisher!;
+            await publisher.DefineNotificationType("Alarm", MessageType.Warning, "Alarm");
+            return publisher;
+        }
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            NewNotificationEventReceived? received = null;
+            using var _ = host.Services.GetRequiredService<IAdminToolsEventBus>()
+                .Subscribe<Oblatia.AdminTools.Core.Events.NewNotificationEvent>((_, e) => received = new(e.Notification));
+            var publisher = await Register(host.Core);
+            await publisher.PublishImportant("Alarm", new NotificationContentBuilder().ConfigureTitle(x => x.Text = "Door open").Build());
+
+            var listed = Assert.Single(await host.Core.Send<GetNotificationsRequest, List<Notification>>(new()));
+            Assert.Equal("Door open", listed.Content!.Title!.Text);
+            await CoreHost.Until(() => received?.Notification == listed);
+        }
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            Assert.Empty(await host.Core.Send<GetNotificationsRequest, List<Notification>>(new()));
+            await Register(host.Core);
+            var listed = Assert.Single(await host.Core.Send<GetNotificationsRequest, List<Notification>>(new()));
+            Assert.Equal("Door open", listed.Content!.Title!.Text);
+            await host.Core.Send(new DeleteNotificationRequest(listed));
+        }
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            await Register(host.Core);
+            Assert.Empty(await host.Core.Send<GetNotificationsRequest, List<Notification>>(new()));
+        }
+    }
+
+    private record NewNotificationEventReceived(Notification Notification);
+
+    [Fact]
+    public async Task LanguageSwitchReachesPluginsAndIsKept()
+    {
+        using var dirs = new TestDirs();
+        File.Copy(typeof(TestPlugin).Assembly.Location, Path.Combine(dirs.Plugins, Path.GetFileName(typeof(TestPlugin).Assembly.Location)));
+        var russian = CultureInfo.GetCultureInfo("ru-RU");
+        try
+        {
+            await using (var host = await CoreHost.Start(dirs))
+            {
+                var plugins = host.Services.GetRequiredService<IPluginManager>();
+                plugins.LoadPlugins(dirs.Plugins);
+                var plugin = Assert.IsType<TestPlugin>(Assert.Single(plugins.Plugins));
+
+                host.Core.RootState.CultureInfo = russian;
+
+                await CoreHost.Until(() => Equals(plugin.Culture, russian));
+                Assert.Equal(russian, CultureInfo.DefaultThreadCurrentUICulture);
+            }
+
+            await using (var host = await CoreHost.Start(dirs))
+                Assert.Equal(russian, host.Core.RootState.CultureInfo);
+        }
+        finally
+        {
+            CultureInfo.DefaultThreadCurrentUICulture = null;
+            CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
+        }
+    }
+
+    [Fact]
+    public async Task ChannelLibraryFromAtlibsOpensTcpChannelThroughCore()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
+        using var echo = new TcpListener(IPAddress.Loopback, 0);
+        echo.Start();
+        var port = ((IPEndPoint)echo.LocalEndpoint).Port;
+        var echoing = Task.Run(async () =>
+        {
+            using var client = await echo.AcceptTcpClientAsync();
+            var stream = client.GetStream();
+            var buffer = new byte[256];
+            int read;
+            while ((read = await stream.ReadAsync(buffer)) > 0)
+                await stream.WriteAsync(buffer.AsMemory(0, read));
+        });
+
+        await using var host = await CoreHost.Start(dirs);
+        var settings = JsonSerializer.Serialize(new Dictionary<string, string>
+        {
+            ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1",
+            ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString(),
+        });
+        var channel = await host.Core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", settings));
+
+        await host.Core.OpenChannel(channel);
+        Assert.Equal(ConnectionStates.Connected, channel.ConnectionState);
+
+        await channel.WriteAsync([1, 2, 3], 0, 3);
+        var answer = new byte[3];
+        var total = 0;
+        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(5));
+        while (total < 3)
+            total += await channel.ReadAsync(answer, total, 3 - total, timeout.Token);
+        Assert.Equal([1, 2, 3], answer);
+
+        await host.Core.CloseChannel(channel);
+        Assert.NotEqual(ConnectionStates.Connected, channel.ConnectionState);
+    }
+}
+
+/// <summary>A plugin that remembers the culture the program gave it.</summary>
+public sealed class TestPlugin : PluginBase
+{
+    public CultureInfo? Culture { get; private set; }
+    public override string Symbol => "TEST_PLUGIN";
+    public override string Name => "Test plugin";
+    public override void Initialize() { }
+    public override void Enable() => IsEnabled = true;
+    public override void Disable() => IsEnabled = false;
+    public override void Destroy() { }
+    public override void SetCultureInfo(CultureInfo culture) => Culture = culture;
+}
