@@ -1,6 +1,3 @@
-using Oblatia.AdminTools.Libs.CE841.Commands;
-using Oblatia.AdminTools.Libs.CE841.Data;
-using Oblatia.AdminTools.Libs.CE841.Pages.Back;
 
 using System;
 

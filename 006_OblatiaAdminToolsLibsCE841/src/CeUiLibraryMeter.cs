@@ -1,9 +1,7 @@
 using Oblatia.AdminTools.Libs.CE841.Common;
 using Oblatia.AdminTools.Libs.CEDevice;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Core.Interface;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.DataModel.DeviceModel;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System.Linq;

@@ -1,8 +1,6 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.DataModel.DeviceModel;
 using Oblatia.AdminTools.Libs.CEDevice;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Core.Interface;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

@@ -1,5 +1,4 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.DeviceModel;
 using SkiaSharp;
 using System.Globalization;
 using System.Reflection;

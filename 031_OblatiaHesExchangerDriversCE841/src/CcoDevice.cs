@@ -79,6 +79,11 @@ public class CcoDevice : Device
         return await Task.FromResult(true);
     }
 
+    /// <summary>
+    /// The pair of StartSessionBasic: the channel stays open for the next page of the session.
+    /// </summary>
+    public override Task<bool> CompleteSessionBasic(CancellationToken cancellationToken) => Task.FromResult(true);
+
     public override async Task<bool> StartSession(CancellationToken cancellationToken)
     {
         try

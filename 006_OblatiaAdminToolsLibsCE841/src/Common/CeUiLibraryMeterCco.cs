@@ -2,7 +2,6 @@ using Oblatia.AdminTools.DataModel.AbstractUI;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.AdminTools.Libs.CEDevice;
-using Oblatia.AdminTools.Libs.CEDevice.UILib;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,8 +17,14 @@ namespace Oblatia.AdminTools.Libs.CE841.Common;
 
 public abstract class CeUiLibraryMeterCco : CeUiLibraryDeviceBase
 {
-    readonly StringLocalizerComposite _localizer = StringLocalizerComposite.Instance;
-    private readonly Runtime _runtime = Main.Send<GetRuntimeRequest, Runtime>(new GetRuntimeRequest());
+    readonly StringLocalizerComposite _localizer = Main.StringLocalizer;
+    private readonly Runtime _runtime;
+
+    protected CeUiLibraryMeterCco(System.Reflection.Assembly assembly, DeviceVersion version, StringLocalizerComposite localizer, Runtime runtime)
+        : base(new CEDeviceSettings(assembly, version, localizer, runtime))
+    {
+        _runtime = runtime;
+    }
 
     /// <summary>
     /// Lookup ignores case, so "hplc_vango" maps the same as "HPLC_Vango". Several detected types

@@ -36,7 +36,7 @@ public static class ConstantsCco
     /// Each pair is an inclusive PAN ID range: 0x01-0xFF, then one 256-value block starting every
     /// 0x400 (1024) up to 0x2400. A value like 0x0300 (768) falls outside all of them.
     /// </summary>
-    public static readonly (int Min, int Max)[] AllowedPanIdRanges =
+    public static readonly (int MinValue, int MaxValue)[] AllowedPanIdRanges =
     {
         (0x01, 0xFF), // 1-255
         (0x0400, 0x04FF), // 1024-1279

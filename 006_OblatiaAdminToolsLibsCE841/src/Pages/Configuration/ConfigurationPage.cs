@@ -14,6 +14,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
+using Group = Oblatia.AdminTools.DataModel.Group;
 
 namespace Oblatia.AdminTools.Libs.CE841.Pages.Configuration;
 

@@ -1,4 +1,3 @@
-using Oblatia.AdminTools.Common.UI.DesktopLib;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Exceptions;

@@ -138,11 +138,11 @@ public class NetworkCommandsPage : Page
     {
         var session = context.Session;
 
-        // Commands run only on a write action; other action types do nothing here.
-        if (context.DeviceActionType == DeviceActionType.Write)
+        // Commands run only on an execute action; other action types do nothing here.
+        if (context.DeviceActionType == DeviceActionType.Execute)
         {
-            // Commands marked Executing run one after another, in collection order.
-            var commands = Commands.Where(x => x.State == AtCommandState.Executing);
+            // Commands selected for execution run one after another, in collection order.
+            var commands = Commands.Where(x => x.State == AtCommandState.Selected);
 
             foreach (var command in commands)
             {

@@ -7,7 +7,6 @@ using Oblatia.AdminTools.Libs.CE841.Pages.Commands.SendingCommands.Enums;
 using Oblatia.AdminTools.Libs.CE841.Pages.Commands.SendingCommands.Parameters;
 using Oblatia.AdminTools.Libs.CE841.Properties;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Shared.Enumerations;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
@@ -111,7 +110,7 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Commands.SendingCommands
 
 
 			foreach (var col in panel.Children)
-				col.SetProperty<Margin, Space>((0, 0, 0, 10));
+				col.SetProperty<Margin, Space>(new Space(0, 0, 0, 10));
 
 			_toolbar.Values.Add(panel);
 
@@ -123,11 +122,11 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Commands.SendingCommands
 		}
 
 		/// <summary>
-		/// Only the Add action is handled; any other action type throws NotSupportedException.
+		/// Only the Execute action is handled; any other action type throws NotSupportedException.
 		/// </summary>
 		public override async Task Exchange(PageExchangeContext context, CancellationToken cancellationToken)
 		{
-			if (context.DeviceActionType == DeviceActionType.Add)
+			if (context.DeviceActionType == DeviceActionType.Execute)
 			{
 				var session = context.Session;
 

@@ -20,7 +20,7 @@ public abstract class MultipleListParameter : Parameter
         Editable = true;
         // Each key is translated once, at construction, so a later language change does not update
         // the list.
-        object[]? editorList = objArr.Select(Language.Main.GetString).ToArray();
+        object[]? editorList = objArr.Select(Main.GetString).ToArray();
         Values = new ObservableCollection<ParameterValue>
         {
             new(null)
@@ -28,7 +28,7 @@ public abstract class MultipleListParameter : Parameter
                 Value = null,
                 Editable = true,
                 Editor = Editor.CreateCommonComboBox(editorList),
-                Hint = HintKey == null ? null : Language.Main.GetString(HintKey)
+                Hint = HintKey == null ? null : Main.GetString(HintKey)
             }
         };
     }

@@ -15,7 +15,7 @@ public class ReadOnlyTextParameter : Parameter
         Visible = true;
         Editable = false;
         ParameterAccessLevel = ParameterAccessLevel.None;
-        State = ParameterState.None;
+        State = ParameterState.Requested;
         // Exactly one value slot, which CountPage writes at index 0; it starts empty and cannot be
         // edited.
         Values = new ObservableCollection<ParameterValue>() {

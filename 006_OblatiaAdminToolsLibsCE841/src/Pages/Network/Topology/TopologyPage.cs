@@ -6,7 +6,6 @@ using Oblatia.AdminTools.DataModel.Requests;
 using Oblatia.AdminTools.Libs.CE841.Pages.Network.Topology.Parameters;
 using Oblatia.AdminTools.Libs.CE841.Properties;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.SharedResources.Translation;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
@@ -141,7 +140,7 @@ public class TopologyPage : Page
 		_btnTest = new AtPushButton() { IsEnabled = true, Caption = Main.GetString("CE841_COMMAND_TEST_ECHO") };
 
 		// The button only queues the first registered command, TestEchoCommand; the ping itself
-		// runs later in Exchange under the Write action.
+		// runs later in Exchange under the Execute action.
 		_btnTestClicked = (s, e) =>
 		{
 			Main.Send(new RunCommandRequest(Commands[0]));
@@ -194,19 +193,19 @@ public class TopologyPage : Page
 
 		actualCountAllNodes.Children.Add(_totalNodes);
 
-		_totalNodes.SetProperty(new Space(All: 0, Top: 10));
+		_totalNodes.SetProperty<Margin, Space>(new Space(0, 10, 0, 0));
 
 		createStackPanelActiveNode.Children.Add(_btnTest);
-		_btnTest.SetProperty(new Space(All: 0, Top: 28, Right: 10));
+		_btnTest.SetProperty<Margin, Space>(new Space(0, 28, 10, 0));
 
 		createStackPanelActiveNode.Children.Add(_pingPayload);
-		_pingPayload.SetProperty(new Space(All: 0, Top: 10));
+		_pingPayload.SetProperty<Margin, Space>(new Space(0, 10, 0, 0));
 
 		createStackPanelActiveNode.Children.Add(_selectPermanentMode);
-		_selectPermanentMode.SetProperty(new Space(All: 0, Left: 10, Top: 29));
+		_selectPermanentMode.SetProperty<Margin, Space>(new Space(10, 29, 0, 0));
 
 		createStackPanelActiveNode.Children.Add(makingTextBoxOneMe);
-		makingTextBoxOneMe.SetProperty(new Space(All: 0, Top: 30));
+		makingTextBoxOneMe.SetProperty<Margin, Space>(new Space(0, 30, 0, 0));
 
 		toolBarCoord.Children.Add(sp);
 		toolBarCoord.Children.Add(createStackPanelActiveNode);
@@ -437,10 +436,10 @@ public class TopologyPage : Page
 				return;
 			}
 		}
-		else if (action == DeviceActionType.Write)
+		else if (action == DeviceActionType.Execute)
 		{
-			// Only commands whose state is Success are run here.
-			foreach (AtCommand command in Commands.Where(x => x.State == AtCommandState.Success))
+			// Only the commands selected for execution are run here.
+			foreach (AtCommand command in Commands.Where(x => x.State == AtCommandState.Selected))
 			{
 				// The switch has no default arm, so any other command type throws
 				// SwitchExpressionException.

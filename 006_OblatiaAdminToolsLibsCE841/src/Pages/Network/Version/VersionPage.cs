@@ -51,7 +51,7 @@ public class VersionPage : Page
         _toolbar = new CommonDataPageZone<IDrawableWidget>();
         _btnTest = new AtPushButton() {IsEnabled = true ,  Caption = Main.GetString("CE841_COMMAND_TEST_ECHO") };
         // The button only queues the first command; the ping itself runs later in Exchange under
-        // the Write action with the session from the context.
+        // the Execute action with the session from the context.
         _btnTestClicked = (s, e) =>
         {
             Main.Send(new RunCommandRequest(Commands[0]));
@@ -202,8 +202,8 @@ public class VersionPage : Page
     }
 
     /// <summary>
-    /// Read parses the node list into the table; Write runs the queued commands that are still in
-    /// the Initial state.
+    /// Read parses the node list into the table; Execute runs the commands selected for
+    /// execution.
     /// </summary>
     public override async Task Exchange(PageExchangeContext context, CancellationToken cancellationToken)
     {
@@ -283,9 +283,9 @@ public class VersionPage : Page
                 return;
             }
         }     
-        if (deviceActionType == DeviceActionType.Write)
+        if (deviceActionType == DeviceActionType.Execute)
         {
-            var selectedCommands = Commands.Where(x => x.State == AtCommandState.Initial);
+            var selectedCommands = Commands.Where(x => x.State == AtCommandState.Selected);
             foreach (var command in selectedCommands)
             {
                 // The switch has no default arm, so any other command type throws

@@ -3,7 +3,6 @@ using Oblatia.AdminTools.DataModel.AbstractUI;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Exceptions;
 using Oblatia.AdminTools.DataModel.Requests;
-using Oblatia.AdminTools.Libs.CE841.Pages.Network.Parameters;
 using Oblatia.AdminTools.Libs.CE841.Pages.Network.Whitelist.Parameters;
 using Oblatia.AdminTools.Libs.CE841.Properties;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
@@ -22,7 +21,7 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Network.Whitelist
     /// address) and adds or removes addresses typed one per line in the text area.
     /// </summary>
     [AtLibraryKey("AT_LIB_NODE_WHITELIST_PAGE")]
-    [AtNode("CE841_LIB_NODE_NETWORK/CE841_WHITELIST", SharedResources.Types.NodeWhitelist)]
+    [AtNode("CE841_LIB_NODE_NETWORK/CE841_WHITELIST", TreeNodesType.CE841_LIB_NODE_NETWORK)]
     public class WhitelistPage : Page
     {
         readonly DeviceVersion _deviceVersion;
@@ -148,9 +147,9 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Network.Whitelist
             Data = new CommonPageData(
                    toolbar: _toolbar,
                    columns: _columns,
-                   items: _tableDatas,
-                   availableActions: new DeviceActionType[1],
-                   canDelete: false
+                   tables: _tableDatas,
+                   actions: new DeviceActionType[1],
+                   showCheckBox: false
                );
         }
         /// <summary>
@@ -305,8 +304,8 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Network.Whitelist
                         // throws SwitchExpressionException.
                         Func<Task> func = command switch
                         {
-                            Commands.AddNodeWhitelist => () => ExecuteNodeCommand(session, "FUNC_ADD_NODE", _inputAddNode?.Value?.ToString(), cancellationToken),
-                            Commands.DeleteNodeWhitelist => () => ExecuteNodeCommand(session, "FUNC_REMOVE_NODE", _inputAddNode?.Value?.ToString(), cancellationToken),
+                            Whitelist.Commands.AddNodeWhitelist => () => ExecuteNodeCommand(session, "FUNC_ADD_NODE", _inputAddNode?.Value?.ToString(), cancellationToken),
+                            Whitelist.Commands.DeleteNodeWhitelist => () => ExecuteNodeCommand(session, "FUNC_REMOVE_NODE", _inputAddNode?.Value?.ToString(), cancellationToken),
                         };
 
                         await func();

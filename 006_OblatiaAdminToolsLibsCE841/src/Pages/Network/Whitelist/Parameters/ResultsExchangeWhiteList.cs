@@ -12,8 +12,8 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Network.Whitelist.Parameters
         ParameterValue _addressesDevice;
         public ResultsExchangeWhiteList()
         {
-            _numberAddress = new ParameterValue { Editable = true, Editor = Editor.CreateCommonTextEditor<long>(), Visible = true };
-            _addressesDevice = new ParameterValue { Editable = true, Editor = Editor.CreateCommonTextEditor<long>(), Visible = true };
+            _numberAddress = new ParameterValue { Editable = true, Editor = Editor.CreateCommonTextEditor(), Visible = true };
+            _addressesDevice = new ParameterValue { Editable = true, Editor = Editor.CreateCommonTextEditor(), Visible = true };
             Values.Add(_numberAddress);
             Values.Add(_addressesDevice);
         }
