@@ -2,12 +2,9 @@ using Avalonia.Controls;
 
 namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
 {
-    public class LoaderView : UserControl
+    public partial class LoaderView : UserControl
     {
         public static readonly Avalonia.StyledProperty<string> ViewHeaderProperty = Avalonia.AvaloniaProperty.Register<global::Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.LoaderView, string>("ViewHeader", "");
-
-        [System.CodeDom.Compiler.GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.3.12.0")]
-        internal UserControl loader;
 
         public string ViewHeader
         {
@@ -24,17 +21,6 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
         public LoaderView()
         {
             InitializeComponent(true);
-        }
-
-        [System.CodeDom.Compiler.GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.3.12.0")]
-        [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public void InitializeComponent(bool loadXaml = true)
-        {
-            if (loadXaml) {
-                global::Avalonia.Markup.Xaml.AvaloniaXamlLoader.Load(this);
-            }
-            var nameScope = this.FindNameScope();
-            this.loader = nameScope != null ? nameScope.Find<UserControl>("loader") : null;
         }
     }
 }

@@ -92,9 +92,10 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.Main
             {
                 // SmsIndex is static, so this reset affects every instance.
                 SmsIndex = 1;
-                // The port must be present in the system list before the connection is created.
-                // Otherwise the method returns an error without opening anything.
-                if (!SerialPort.GetPortNames().Contains(_Settings.ComPort))
+                // The port must be present in the system list (or be a device path, such as a
+                // pseudo-terminal) before the connection is created. Otherwise the method returns an
+                // error without opening anything.
+                if (!SerialPort.GetPortNames().Contains(_Settings.ComPort) && !System.IO.File.Exists(_Settings.ComPort))
                 {
                     _logger.LogError(Resources.Error_Modem_EmptyComPort);
                     return MessagingResult.Error(Resources.Error_Modem_EmptyComPort);

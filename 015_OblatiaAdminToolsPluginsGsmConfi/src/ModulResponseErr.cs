@@ -1,7 +1,8 @@
 namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReference
 {
 /// <summary>
-/// Codes start at 1, so 0 matches no member. The rest follow in order up to 7.
+/// Codes start at 1, so 0 matches no member. The rest follow in order up to 7;
+/// ParamValueWriterErr is WrongParamValue.
 /// </summary>
 public enum ModulResponseErr
     {
@@ -11,6 +12,7 @@ public enum ModulResponseErr
         WrongByteCount,
         WrongParamValue,
         WrongCommand,
-        CheckSumErr
+        CheckSumErr,
+        ParamValueWriterErr = WrongParamValue
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil
 {
@@ -17,6 +18,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil
         /// Passing no list leaves RecivedMessage null, so callers cannot assume a list exists on
         /// success.
         /// </summary>
+        [OverloadResolutionPriority(1)]
         public static MessagingResult Success(List<string> list = null)
         {
             return new MessagingResult { RecivedMessage = list, Result = Results.Success };

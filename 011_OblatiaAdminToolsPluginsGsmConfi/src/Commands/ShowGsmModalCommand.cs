@@ -3,7 +3,6 @@ using Avalonia.Controls.ApplicationLifetimes;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Properties;
 using Oblatia.AdminTools.PluginSDK.Abstractions;
-using Oblatia.AdminTools.PluginSDK.Abstractions.Core;
 using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
@@ -11,7 +10,6 @@ using System.Linq;
 
 using Oblatia.AdminTools.Application.Shared.Entities.Device;
 
-using Oblatia.AdminTools.DataModel.Device;
 using System;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt;
 

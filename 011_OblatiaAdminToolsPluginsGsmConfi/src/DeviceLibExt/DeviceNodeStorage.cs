@@ -13,7 +13,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt;
 public class DeviceNodeStorage
 {
     public List<GsmModel> GsmModels { get; set; } = new List<GsmModel>();
-    public List<(ModuleType,int)> CustomPagesIds { get; set; } = new List<(ModuleType, int)>();
+    public List<(ModuleType,int Id)> CustomPagesIds { get; set; } = new List<(ModuleType, int)>();
     public ModuleType CurrentModuleType { get;   set; } = ModuleType.Nx02;
     public Dictionary<ModuleType, ModuleVers> ModuleTypeAndVers { get; } = new()
    {

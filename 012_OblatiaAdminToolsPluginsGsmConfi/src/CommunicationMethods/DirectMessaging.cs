@@ -121,7 +121,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
             MessagingResult failRes = MessagingResult.Success(null);
             // A fault from OpenDirect is captured through ContinueWith rather than thrown, so it
             // is returned as an error result; cancellation is not turned into an error here.
-            await _mek.OpenDirect("", _Settings.MekPassword, _Settings.DirectPort,timeoutSeconds:20,cancellationToken: token).ContinueWith((Task t) =>
+            await _mek.OpenDirect("", _Settings.MekPassword, _Settings.DirectPort,timeDirect:20,token: token).ContinueWith((Task t) =>
             {
                 if (t.IsFaulted)
                 {

@@ -40,7 +40,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Parsers
         {
         }
 
-        public TextProtocolMessageParser(string[] separators, StringSplitOptions options)
+        public TextProtocolMessageParser(string[] separators, StringSplitOptions options = StringSplitOptions.RemoveEmptyEntries)
         {
             _separators = separators;
             _options = options;

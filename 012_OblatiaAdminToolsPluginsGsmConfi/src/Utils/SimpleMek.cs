@@ -1,6 +1,6 @@
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.CommunicationMethods;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools;
-using Nb02;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReference;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

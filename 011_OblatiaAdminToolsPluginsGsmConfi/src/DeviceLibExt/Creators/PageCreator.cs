@@ -4,7 +4,6 @@ using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.ConfigJsonModel;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils;
 using Oblatia.AdminTools.PluginSDK.Abstractions;
-using Euro.Driver.TransportLib.Transport;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;

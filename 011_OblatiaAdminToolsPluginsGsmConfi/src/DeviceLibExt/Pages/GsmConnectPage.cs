@@ -44,6 +44,8 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Pages
         /// </summary>
         const int _guidIndex = ushort.MaxValue;
         #endregion
+        /// <summary>Shows the page with all groups expanded (until Page itself carries this flag).</summary>
+        public bool ExpandAll { get; set; }
         #region .ctor
         public GsmConnectPage(IShell shell, ILogger logger, Main mainClass, DeviceNodeStorage node)
         {

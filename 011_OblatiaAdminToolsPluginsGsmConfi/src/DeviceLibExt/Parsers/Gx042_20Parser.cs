@@ -1,6 +1,6 @@
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReference;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil;
-using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ModulPackageProvider;
 using System;
 using System.Collections.Generic;
 using System.Linq;

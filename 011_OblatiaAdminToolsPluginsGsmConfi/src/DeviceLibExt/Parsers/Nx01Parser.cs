@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReference;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.Properties;
 using System;

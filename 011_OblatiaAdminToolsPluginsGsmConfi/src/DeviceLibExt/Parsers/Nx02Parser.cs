@@ -1,8 +1,6 @@
-using Oblatia.AdminTools.Application.ViewModels.Devices;
-using Oblatia.AdminTools.Core.Devices;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReference;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil;
-using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Devices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -363,7 +361,7 @@ public class Nx02Parser : IParser
     {
         // Only the text after the last 'v' is handed to Scsd, while the whole token is kept as the
         // module version string.
-        Utils.Scsd scope = Utils.Scsd.CreateScsd(text.Substring((text.LastIndexOf('v') + 1)));
+        Scsd scope = Scsd.CreateScsd(text.Substring((text.LastIndexOf('v') + 1)));
 
         conteiner.ModulVers = text;
         conteiner.Scope = scope;
@@ -769,7 +767,7 @@ public class Nx02Parser : IParser
 
         // A token counts as a version token only if it has a 'v' and Scsd.CreateScsd returns
         // non-null for the rest.
-        var scope = Utils.Scsd.CreateScsd(message[(index + 1)..]);
+        var scope = Scsd.CreateScsd(message[(index + 1)..]);
 
         if (scope == null)
             result = false;

@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReference;
 using System.Text;
 
 namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers

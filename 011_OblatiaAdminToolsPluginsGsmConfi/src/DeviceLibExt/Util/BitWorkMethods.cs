@@ -3,14 +3,14 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Util
 {
-    class BitWorkMethods
+    static class BitWorkMethods
     {
         /// <summary>
         /// Устанавливает указанный бит числа в 1.
         /// </summary>
         /// <param name="bitIndex">Номер бита (0-31).</param>
         /// <returns>Новое значение числа.</returns>
-        public static int SetBit(int number, int bitIndex)
+        public static int SetBit(this int number, int bitIndex)
         {
             // Создаем маску для требуемого бита. 
             // Левый сдвиг 1 на bitIndex позиций дает маску нужного бита.
@@ -80,9 +80,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Util
             }
         }
 
-        public static bool IsBitSet(int b, int pos)
+        public static bool IsBitSet(this int b, int pos)
         {
             return (b & (1 << pos)) != 0;
         }
+
+        public static bool IsBitSet(this byte b, int pos) => IsBitSet((int)b, pos);
+
+        public static bool IsBitSet(this ushort b, int pos) => IsBitSet((int)b, pos);
     }
 }

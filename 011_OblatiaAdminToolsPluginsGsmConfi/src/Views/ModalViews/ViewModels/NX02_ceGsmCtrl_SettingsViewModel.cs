@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Oblatia.AdminTools.Application.Extensions;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.ConfigJsonModel;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Shared;

@@ -2,10 +2,8 @@ using Avalonia;
 using Avalonia.Controls;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Oblatia.AdminTools.Plugins;
-using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Extensions;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.ConfigJsonModel;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Models;
-using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Service;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.Validation;
 using System;
 using System.Collections.Generic;
@@ -22,7 +20,7 @@ public partial class NetChannelsSettings : ModulSettings
     private ModulParameter ipAddressOrDomain = new ModulParameter
     {
         Value = string.Empty,
-        Header = (ushort)GsmConfigHeaders.IpAddressOrDomain,
+        Header = (byte)GsmConfigHeaders.IpAddressOrDomain,
         Index = (int)GsmConfigHeaders.Index_1,
         Name = "Ip адрес/домен сервера",
         Validation = DataValidators.ValidationIpOrDns
@@ -35,7 +33,7 @@ public partial class NetChannelsSettings : ModulSettings
     private ModulParameter port = new ModulParameter
     {
         Value = (UInt16)0,
-        Header = (ushort)GsmConfigHeaders.Port,
+        Header = (byte)GsmConfigHeaders.Port,
         Index = (int)GsmConfigHeaders.Index_1,
         Name = "Порт",
         Validation = o => DataValidators.ValidationInt(o, 0x1, 0xffff)
@@ -47,7 +45,7 @@ public partial class NetChannelsSettings : ModulSettings
     private ModulParameter connectionRetryTime = new ModulParameter
     {
         Value = (UInt16)60,
-        Header = (ushort)GsmConfigHeaders.ConnectionRetryTime,
+        Header = (byte)GsmConfigHeaders.ConnectionRetryTime,
         Index = (int)GsmConfigHeaders.Index_1,
         Name = "Время переподключения,c",
         Validation = o => DataValidators.ValidationInt(o, 60, 0xffff)

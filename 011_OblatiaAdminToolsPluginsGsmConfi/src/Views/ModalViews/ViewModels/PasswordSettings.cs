@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Models;
-using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Service;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.Validation;
 
 namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.ViewModels
@@ -18,7 +17,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
         {
             Hint = "Пароль",
             Name = "Пароль",
-            Header = (ushort)GsmConfigHeaders.Password,
+            Header = (byte)GsmConfigHeaders.Password,
             Index= (int)GsmConfigHeaders.Index_1,
             Validation = DataValidators.ValidationPassword
             

@@ -2,7 +2,6 @@ using Avalonia.Threading;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Config;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.ConfigJsonModel;
 
 namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.ViewModels

@@ -1,0 +1,10 @@
+namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
+{
+    public partial class Gx01WorkingModeView : Avalonia.Controls.UserControl
+    {
+        public Gx01WorkingModeView()
+        {
+            InitializeComponent();
+        }
+    }
+}

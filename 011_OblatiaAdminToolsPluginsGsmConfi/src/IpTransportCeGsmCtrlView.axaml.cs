@@ -1,0 +1,10 @@
+namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
+{
+    public partial class IpTransportCeGsmCtrlView : Avalonia.Controls.UserControl
+    {
+        public IpTransportCeGsmCtrlView()
+        {
+            InitializeComponent();
+        }
+    }
+}

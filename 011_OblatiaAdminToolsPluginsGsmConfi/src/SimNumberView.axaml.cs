@@ -1,0 +1,10 @@
+namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
+{
+    public partial class SimNumberView : Avalonia.Controls.UserControl
+    {
+        public SimNumberView()
+        {
+            InitializeComponent();
+        }
+    }
+}
