@@ -75,7 +75,7 @@ namespace AdminTools.Desktop
 
             // Trace lets every message through to NLog, so nlog.config alone decides what is
             // written.
-            loggingBuilder.SetMinimumLevel(LogLevel.Trace);
+            loggingBuilder.SetMinimumLevel(Microsoft.Extensions.Logging.LogLevel.Trace);
 
             loggingBuilder.AddNLog(NLogConfigTargetPath);
 
@@ -99,6 +99,7 @@ namespace AdminTools.Desktop
             services.UsePlugins();
 
             services.AddDefaultShell("AdminTools", "1.3.0.0");
+            Common.Shell.DesktopServices.AddDesktopServices(services);
 
             services.AddSingleton<AdminToolsScopedRuntimeFactory, AtAvaloniaRuntimeFactory>();
 

@@ -1,0 +1,158 @@
+using System.Collections.Specialized;
+using AdminTools.Common;
+using AdminTools.Panels.DevicePages.Proprietary.Measurement;
+using AdminTools.ViewModels.DevicePages;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Templates;
+using Avalonia.Data;
+using Avalonia.Layout;
+using Avalonia.Media;
+using Oblatia.AdminTools.DataModel;
+
+namespace AdminTools.Panels.DevicePages;
+
+/// <summary>
+/// A device page: its commands, its groups of parameters (a row each: the check that marks it for
+/// writing, the caption, the editors of its values, the state of its last exchange) and, for data
+/// pages, the table of its data.
+/// </summary>
+public class PageView : UserControl
+{
+    public PageView(Page page, Action<AtCommand>? runCommand = null)
+    {
+        var commands = new ItemsControl
+        {
+            ItemsSource = page.Commands,
+            ItemsPanel = new FuncTemplate<Panel?>(() => new WrapPanel()),
+            ItemTemplate = new FuncDataTemplate<AtCommand>((command, _) =>
+            {
+                var button = new Button { Margin = new Thickness(0, 0, 4, 4), [!ContentProperty] = new Binding(nameof(AtCommand.Caption)) };
+                button.Bind(IsEnabledProperty, new Binding(nameof(AtCommand.CanExecute)));
+                button.Bind(IsVisibleProperty, new Binding(nameof(AtCommand.Visible)));
+                button.Click += (_, _) => runCommand?.Invoke(command);
+                return button;
+            })
+        };
+        var groups = new ItemsControl
+        {
+            ItemsSource = page.Groups,
+            ItemTemplate = new FuncDataTemplate<Group>((group, _) => GroupView(group, page))
+        };
+        var panel = new StackPanel { Spacing = 8, Margin = new Thickness(8), Children = { new TextBlock { Text = page is SettingsPage settings ? settings.Caption : page.Caption, FontSize = 16, FontWeight = FontWeight.Bold }, commands, groups } };
+        if (page.Data is { } data && DataView(data) is { } dataView)
+            panel.Children.Add(dataView);
+        Content = new ScrollViewer { Content = panel, HorizontalScrollBarVisibility = Avalonia.Controls.Primitives.ScrollBarVisibility.Auto };
+    }
+
+    private static Control GroupView(Group group, Page page)
+    {
+        var rows = new StackPanel { Spacing = 2 };
+        void Fill()
+        {
+            rows.Children.Clear();
+            if (group.ShowTable && group.ParValueCaptions is { Count: > 0 } captions)
+                rows.Children.Add(Row(new TextBlock { Text = group.ParameterCaptionColumnName ?? "", FontWeight = FontWeight.SemiBold },
+                    captions.Select(x => (Control)new TextBlock { Text = x, MinWidth = 140, FontWeight = FontWeight.SemiBold }), null, null));
+            foreach (var parameter in group.Parameters)
+                rows.Children.Add(ParameterRow(parameter, page, group));
+        }
+        Fill();
+        group.Parameters.CollectionChanged += (_, _) => Fill();
+        var view = new StackPanel();
+        if (group.ShowTitle)
+            view.Children.Add(new TextBlock { FontWeight = FontWeight.SemiBold, Margin = new Thickness(0, 6, 0, 2), [!TextBlock.TextProperty] = new Binding(nameof(Group.Caption)) { Source = group } });
+        view.Children.Add(rows);
+        view.Bind(IsVisibleProperty, new Binding(nameof(Group.Visible)) { Source = group });
+        return view;
+    }
+
+    private static Control ParameterRow(Parameter parameter, Page page, Group group)
+    {
+        CheckBox? check = null;
+        if (group.CheckBoxShow && parameter.Editable && page is not SettingsPage)
+        {
+            check = new CheckBox { MinWidth = 0, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Parameter.State)) { Converter = CheckedConverter, Mode = BindingMode.TwoWay } };
+        }
+        var values = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4 };
+        void Fill()
+        {
+            values.Children.Clear();
+            foreach (var value in parameter.Values)
+                values.Children.Add(ParameterEditors.Create(parameter, value));
+        }
+        Fill();
+        parameter.Values.CollectionChanged += (_, _) => Fill();
+        var state = new Border { Width = 12, Height = 12, CornerRadius = new CornerRadius(6), [!Border.BackgroundProperty] = new Binding(nameof(Parameter.ExecState)) { Converter = ParameterEditors.ExecStateBrush } };
+        var row = Row(new TextBlock { [!TextBlock.TextProperty] = new Binding(nameof(Parameter.Caption)), VerticalAlignment = VerticalAlignment.Center, TextWrapping = TextWrapping.Wrap },
+            [values], check, state);
+        row.DataContext = parameter;
+        row.Bind(IsVisibleProperty, new Binding(nameof(Parameter.Visible)));
+        return row;
+    }
+
+    private static Grid Row(Control caption, IEnumerable<Control> values, Control? check, Control? state)
+    {
+        var grid = new Grid { ColumnDefinitions = new ColumnDefinitions("24,240,*,20") };
+        caption.Margin = new Thickness(0, 0, 8, 0);
+        var valuesPanel = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4 };
+        foreach (var v in values) valuesPanel.Children.Add(v);
+        if (check is not null) grid.Children.Add(check);
+        Grid.SetColumn(caption, 1);
+        Grid.SetColumn(valuesPanel, 2);
+        grid.Children.Add(caption);
+        grid.Children.Add(valuesPanel);
+        if (state is not null)
+        {
+            Grid.SetColumn(state, 3);
+            grid.Children.Add(state);
+        }
+        return grid;
+    }
+
+    private static readonly Avalonia.Data.Converters.IValueConverter CheckedConverter =
+        new Avalonia.Data.Converters.FuncValueConverter<ParameterState, bool?>(
+            state => state == ParameterState.Checked,
+            isChecked => isChecked == true ? ParameterState.Checked : ParameterState.Unchecked);
+
+    /// <summary>
+    /// The table of a data page: measurements by channel and time, the three tables of a tariff
+    /// schedule, the records of the selected journals, the rows of a common data page.
+    /// </summary>
+    private static Control? DataView(PageDataBase data) => data switch
+    {
+        MeasurementPageData measurement => MeasurementTableBuilder.CreateView(measurement),
+        TariffSchedulerPageData tariff => TariffSchedulerPageViewModel.CreateView(tariff),
+        JournalPageData journal => JournalsView(journal),
+        CommonPageData common => CommonDataView(common),
+        _ => null
+    };
+
+    private static Control JournalsView(JournalPageData data)
+    {
+        var panel = new StackPanel { Spacing = 8 };
+        foreach (var journal in data.Journals)
+        {
+            var check = new CheckBox { Content = journal.Caption, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(JournalDescription.IsSelected)) { Source = journal, Mode = BindingMode.TwoWay } };
+            var table = new ContentControl();
+            void Fill() => table.Content = journal.Data.Count == 0 ? null : SimpleTable.Create("", [Strings.Time, .. journal.Parameters.Select(x => x.Caption)],
+                journal.Data.Select(r => new[] { r.Fixed?.LocalDateTime.ToString() ?? "" }.Concat(journal.Parameters.Select(p =>
+                    r.Parameters.TryGetValue(p.Symbol, out var v) ? p.ValueConverter?.Invoke(v.Value) ?? (v.Caption is { Length: > 0 } ? v.Caption : v.Value) : "")).ToArray()));
+            Fill();
+            journal.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(JournalDescription.Data)) Fill(); };
+            journal.Data.CollectionChanged += (_, _) => Fill();
+            panel.Children.Add(new StackPanel { Children = { check, table } });
+        }
+        return panel;
+    }
+
+    private static Control CommonDataView(CommonPageData data)
+    {
+        var table = new ContentControl();
+        void Fill() => table.Content = SimpleTable.Create("", data.Columns.Select(x => x.Caption).ToList(),
+            data.DataSource.Select(p => data.Columns.Select(c => p.Values.ElementAtOrDefault(c.ValueIndex)?.ConvertValueToString() ?? "").ToArray()));
+        Fill();
+        data.DataSource.CollectionChanged += (_, _) => Fill();
+        return table;
+    }
+}
