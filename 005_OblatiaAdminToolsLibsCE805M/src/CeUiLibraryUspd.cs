@@ -9,6 +9,11 @@ namespace Oblatia.AdminTools.Libs.CE805M
     {
         private readonly Runtime mt;
 
+        public CeUiLibraryUspd(DeviceVersion version, Runtime runtime) : base(version, runtime)
+        {
+            mt = runtime;
+        }
+
         /// <summary>
         /// Matches the version whose ScopDescription equals deviceType, with null treated as an
         /// empty string. If nothing matches, it logs and falls back to the "4.16" entry. The result

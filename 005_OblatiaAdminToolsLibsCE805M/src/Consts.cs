@@ -1,4 +1,3 @@
-using Oblatia.AdminTools.Libs.CE805M.Ports;
 
 namespace Oblatia.AdminTools.Libs.CE805M;
 

@@ -6,8 +6,6 @@ using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CE805M.Properties;
 using Oblatia.Cloud.Primitives;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Abstractions.AdminTools.UILib.Enum;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.Bisync;
 using SkiaSharp;
 using System.Globalization;
 using System.Reflection;

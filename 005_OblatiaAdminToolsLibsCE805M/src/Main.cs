@@ -1,7 +1,6 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Dialogs;
-using Oblatia.AdminTools.DataModel.ModuleContract;
 using Oblatia.AdminTools.Libs.CE805M.Common;
 using Oblatia.AdminTools.Libs.CE805M.Properties;
 using Oblatia.AdminTools.Libs.CEDevice;
@@ -192,7 +191,7 @@ public sealed class Main : CELibraryUIBase
                 ["BISYNC_RESEND_COUNT"] = "1",
                 ["BISYNC_PACKET_SIZE"] = "250",
                 ["BISYNC_PASSWORD"] = "",
-                ["BISYNC_USERNAME"] = "",
+                ["BISYNC_USER_NAME"] = "",
 
             }
         );

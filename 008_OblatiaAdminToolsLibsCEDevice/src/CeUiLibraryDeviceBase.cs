@@ -302,10 +302,16 @@ namespace Oblatia.AdminTools.Libs.CEDevice
 				o.AddSingleton<CEDeviceContext>();
 				o.AddSingleton<IDeviceSessionProvider>(SessionProvider);
 				OnConfigureServices(o);
-			}).ResolveDeviceConfigurationFromAssembly(_assembly, Version, _settings.AdditionalAssemblies);
+			}).ResolveDeviceConfigurationFromAssembly(_assembly, Version, AdditionalAssemblies);
 			OnConfigurationResolved(configuration);
 			return configuration;
 		}
+
+		/// <summary>
+		/// Assemblies scanned besides the library's own for parameters, pages and tree nodes (e.g. a
+		/// shared pages set); read while the base constructor resolves the configuration.
+		/// </summary>
+		protected virtual Assembly[] AdditionalAssemblies => _settings.AdditionalAssemblies;
 
 		protected virtual void OnConfigurationResolved(CEDeviceConfiguration config)
 		{

@@ -211,6 +211,12 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
             return result;
         }
 
+        /// <summary>
+        /// A whole journal of the unit (what the program reads when no interval is chosen).
+        /// </summary>
+        public override Task<TimestampSequence<Event>> ReadEvents(string eventType, CancellationToken cancellationToken = default) =>
+            ReadEvents(eventType, DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc), DateTime.SpecifyKind(DateTime.MaxValue, DateTimeKind.Utc), cancellationToken);
+
         private static string Text(string value) => value.TrimEnd('\0');
 
         //-----------EXPORTS-----------//

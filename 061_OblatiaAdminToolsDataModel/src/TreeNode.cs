@@ -43,6 +43,11 @@ public class TreeNode : ObservableObject
     public ObservableCollection<TreeNode>? TreeNodes { get; set; }
 
     /// <summary>
+    /// Commands of the node (run with an Execute exchange of the node).
+    /// </summary>
+    public ObservableCollection<AtCommand> Commands { get; } = [];
+
+    /// <summary>
     /// The node is selected for exchange.
     /// </summary>
     public bool Checked

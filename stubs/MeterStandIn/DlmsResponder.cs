@@ -2,8 +2,8 @@
 // The DLMS meter stand-in (MeterStandIn.Dlms) listens on a loopback port of its own; each connection
 // here is piped to it, so the same meter also answers on the serial line. Its object table holds what
 // the DLMS device drivers read: identification (SPODES version, firmware, type, serial number, model),
-// the clock and its time zone, current values and energies, the load relay (disconnect control) and a
-// voltage events journal. Low password 12345678, High secret 1234567812345678.
+// the clock and its time zone, current values and energies, the load profile's averaging interval, the
+// load relay (disconnect control) and a voltage events journal. Low password 12345678, High secret 1234567812345678.
 //   --mode dlms : the type from METER_DLMS_TYPE (default CE308)
 using System.Net;
 using System.Net.Sockets;
@@ -73,6 +73,8 @@ public sealed class DlmsResponder : IResponder
         Data("0.0.42.0.0.255", "STANDIN" + code + "0001", DataType.OctetString);
         Data("0.0.43.1.0.255", 0u, DataType.UInt32);
         Data("0.0.96.11.0.255", (byte)0, DataType.UInt8);
+        // Profile averaging (recording) interval of the load profile, seconds.
+        Data("1.0.0.8.4.255", 1800u, DataType.UInt32);
         objects.Add(ObjectType.AssociationLogicalName, "0.0.40.0.0.255");
 
         var clock = objects.Add(ObjectType.Clock, "0.0.1.0.0.255");

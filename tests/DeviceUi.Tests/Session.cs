@@ -86,7 +86,7 @@ internal sealed class Session(Runtime runtime, DeviceConfiguration stored, Libra
     public async Task<string> TryDetectMap(CancellationToken cancellation = default)
     {
         await Open(cancellation);
-        try { return await _device!.TryDetectMap(stored, protocols, null!, cancellation); }
+        try { return await _device!.TryDetectMap(stored, protocols, new CachedLibraryStoreProxy<IChannelLibrary>(new SessionChannelLibrary(channelLibrary, _channel!)), cancellation); }
         finally { await Close(); }
     }
 
@@ -113,10 +113,16 @@ internal sealed class Session(Runtime runtime, DeviceConfiguration stored, Libra
     }
 
     public Task<TimestampSequence<Event>> ReadEvents(string eventType, DateTime start, DateTime end, CancellationToken cancellation = default)
-        => throw new NotSupportedException();
+    {
+        ThrowIfOffline();
+        return _device!.ReadEvents(eventType, start, end, cancellation);
+    }
 
     public Task<TimestampSequence<Event>> ReadAllEvents(string eventType, CancellationToken cancellation = default)
-        => throw new NotSupportedException();
+    {
+        ThrowIfOffline();
+        return _device!.ReadEvents(eventType, cancellation);
+    }
 
     public async Task Invoke(string method, params object[] parameters)
     {

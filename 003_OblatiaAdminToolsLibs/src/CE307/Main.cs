@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
+using Microsoft.Extensions.DependencyInjection;
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
@@ -12,8 +13,11 @@ using Oblatia.Hes.Exchanger.Core.Abstractions;
 namespace Oblatia.AdminTools.Libs.CE307;
 
 [SuppressMessage("Style", "IDE1006:Стили именования", Justification = "<ビジー>")]
-internal sealed class CeUiLibraryMeter : CeUiLibraryMeterBase
+internal sealed class CeUiLibraryMeter(CEMeterBaseSettings settings) : CeUiLibraryMeterBase(settings)
 {
+    // Set before the base constructor resolves the pages, which take the core client.
+    private readonly ICoreClient _coreClient = settings.CoreClient;
+
     /// <summary>
     /// Firmware identifier for SPODES 2.0 devices.
     /// </summary>
@@ -26,9 +30,13 @@ internal sealed class CeUiLibraryMeter : CeUiLibraryMeterBase
         "AT_NON_METROLOGICALLY_SIGNIFICANT_PART_CHECKSUM_PARAMETER"
     };
 
-    public CeUiLibraryMeter(CEMeterBaseSettings settings) : base(settings)
-    {
-    }
+    protected override void OnConfigureServices(IServiceCollection serviceCollection) => serviceCollection.AddSingleton(_coreClient);
+
+    /// <summary>
+    /// The shared DLMS pages (CEDLMSMeterShared) are found beside this library's own; they pick
+    /// their versions by [AtDeviceVersion].
+    /// </summary>
+    protected override Assembly[] AdditionalAssemblies => [typeof(CEDLMSMeterShared.Information.InformationPage).Assembly];
 
     /// <summary>
     /// The symbol is built as "CE" + type + " (SPODES v" + version + ")". For example, type "307"

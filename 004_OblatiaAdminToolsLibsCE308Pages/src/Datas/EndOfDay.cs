@@ -1,9 +1,7 @@
-using Oblatia.AdminTools.Libs.CE308.Meters;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading.Common;
-using static Oblatia.AdminTools.Libs.CE308.Meters.Others;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Datas
 {

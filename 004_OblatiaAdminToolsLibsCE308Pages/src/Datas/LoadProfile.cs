@@ -2,11 +2,7 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 using Oblatia.Hes.Exchanger.Core;
-using Oblatia.Hes.Exchanger.Core.Interfaces;
-using Oblatia.AdminTools.Libs.CE308.Meters;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
-using Oblatia.AdminTools.Shared.Localization;
-using Oblatia.AdminTools.DataModel.Attributes;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Datas
 {

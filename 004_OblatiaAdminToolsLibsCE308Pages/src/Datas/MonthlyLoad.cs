@@ -1,7 +1,6 @@
-using Oblatia.AdminTools.Libs.CE308.Meters;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 using static Oblatia.AdminTools.Libs.CE308.Consts.Symbols;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Datas

@@ -1,9 +1,7 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CE308.Meters;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
-using Oblatia.AdminTools.Shared.Localization;
 
 namespace Oblatia.AdminTools.Libs.CE308.Pages.Datas
 {

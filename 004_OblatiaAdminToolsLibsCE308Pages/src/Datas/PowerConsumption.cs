@@ -1,4 +1,3 @@
-using Oblatia.AdminTools.Libs.CE308.Meters;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 using static Oblatia.AdminTools.Libs.CE308.Consts.Symbols;

@@ -2,6 +2,7 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.AdminTools.Libs.CE805M.Exceptions;
+using Attrubutes = Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.Libs.CEDevice.Utility;
 using Oblatia.Hes.Exchanger.Core;

@@ -38,7 +38,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
             return new ParameterValue()
             {
                 Editable = true,
-                Editor = Editor.CreateCommonTextEditor(minLength, maxLength),
+                Editor = Editor.CreateCommonTextEditor((int?)minLength, (int?)maxLength),
                 Visible = true
             };
         }
@@ -57,7 +57,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
         /// defaultIndex is stored as the initial Value, so it must be a valid position in
         /// elementsList.
         /// </summary>
-        public static ParameterValue CreateComboBoxPars(string[] elementsList, int defaultIndex)
+        public static ParameterValue CreateComboBoxPars(string[] elementsList, int defaultIndex = 0)
         {
             return new ParameterValue()
             {

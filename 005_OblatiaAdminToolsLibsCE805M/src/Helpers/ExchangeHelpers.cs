@@ -2,9 +2,7 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
 using Oblatia.AdminTools.Libs.CE805M.Helpers.Parsers;
-using Oblatia.AdminTools.Libs.CE805M.Pages.State.GetMeterSessionData;
 using Oblatia.AdminTools.Libs.CE805M.Pages.State.ResultsOfExchangeMDI;
-using Oblatia.AdminTools.Libs.CE805M.Pages.State.SerialNumber;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Meters;
@@ -159,7 +157,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
         /// <param name="method">Метод для выполнения</param>
         /// <param name="args">Аргументы</param>
         /// <returns>Возвращает метод</returns>
-        public static async Task<T> ExecuteAsync<T>(Parameter parameter, PageExchangeContext context, string method, params object[] args)
+        public static async Task<T> ExecuteAsync<T>(this Parameter parameter, PageExchangeContext context, string method, params object[] args)
         {
             // A timeout is rethrown with a localized message and ExecState left unchanged. Every
             // other failure marks the parameter Error and rethrows the inner exception when one
@@ -191,7 +189,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
         /// <summary>
         /// Вызов с передачей на страницу результата выполнения и ошибки, иначе ошибка будет выведена в лог как PageInternalError
         /// </summary>
-        public static async Task<T> ExecuteAsync<T>(PageExchangeContext context, Group group, string method, params object[] args)
+        public static async Task<T> ExecuteAsync<T>(this PageExchangeContext context, Group group, string method, params object[] args)
         {
             // Group version: only parameters in the Edited state get Result or Error. On a timeout
             // their state is not changed.
@@ -247,7 +245,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
             // An index is kept unless the answer is null, or both type is None and status is
             // NotConfiguredSci.
             return [.. allParameters.Where(item => item.Answer != null &&
-                    (item.Answer.Type != MeterType.None || item.Answer.State != MeterStatus.NotConfiguredSci)).
+                    (item.Answer.Type != MeterType.None || item.Answer.State != MeterStatus.Absent)).
                 Select(item => (ushort)item.IndexDevice)];
         }
 

@@ -12,7 +12,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
         /// Возвращаются массивы локализованных строк
         /// </summary>
         /// <param name="keys">Строковые ключи</param>
-        public static string[] LocalizeStrings(string[] keys) 
+        public static string[] LocalizeStrings(this string[] keys) 
             => keys.Select(key => Main.GetString(key)).ToArray();
     }
 }

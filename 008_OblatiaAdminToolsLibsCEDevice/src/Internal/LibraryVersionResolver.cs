@@ -143,9 +143,12 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
                 }
             }
             var currentAssemblyPages = _serviceProvider.GetRequiredService<DefinitionsCollection<Page>>();
-            // Pages come only from the main assembly, while parameters come from all scanned
-            // assemblies.
-            foreach (Type page in _assembly.GetTypes().Where(x => !x.IsAbstract && x.IsAssignableTo(typeof(Page))))
+            // Pages come from all scanned assemblies (the additional ones hold shared pages that
+            // name their device versions), the main assembly first: a key it holds for this version
+            // is not taken again from another assembly.
+            HashSet<string> pageKeys = [];
+            List<Type> pageTypes = [];
+            foreach (Type page in ScanAssemblies.SelectMany(x => x.GetTypes()).Where(x => !x.IsAbstract && x.IsAssignableTo(typeof(Page))))
             {
                 IEnumerable<AtDeviceVersionAttribute> customAttributes = page.GetCustomAttributes<AtDeviceVersionAttribute>();
                 // A page with no version attributes is taken for every version; otherwise one
@@ -153,9 +156,12 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
                 if ((customAttributes == null || !customAttributes.Any() || customAttributes.Any((AtDeviceVersionAttribute x) => x.Value == _version.Symbol)))
                 {
                     AtLibraryKeyAttribute key = page.GetCustomAttribute<AtLibraryKeyAttribute>();
+                    if (key != null && !pageKeys.Add(key.Value))
+                        continue;
+                    pageTypes.Add(page);
                     if (key != null)
                     {
-                        var definition = currentAssemblyPages.Definitions.FirstOrDefault(x => x.Symbol == key.Value);
+                        var definition = currentAssemblyPages.Definitions.FirstOrDefault(x => x.EntityType == page);
                         if (definition != null)
                         {
                             builder.AddPage(key.Value, (config) =>
@@ -170,15 +176,15 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
             }
             // The tree is added after the pages because its nodes look pages up by key in the
             // built configuration.
-            GetTreeFromAssembly(builder, _assembly, _version);
+            GetTreeFromAssembly(builder, pageTypes, _version);
             var configuration = builder.Build();
             return configuration;
         }
-        private void GetTreeFromAssembly(CEDeviceConfiguration.Builder builder, Assembly assembly, DeviceVersion version)
+        private void GetTreeFromAssembly(CEDeviceConfiguration.Builder builder, IEnumerable<Type> pageTypes, DeviceVersion version)
         {
             // Only pages with at least one node attribute are placed in the tree, filtered by
             // version with the same rule as pages.
-            var pagesFromCurrentAssembly = assembly.GetTypes()
+            var pagesFromCurrentAssembly = pageTypes
                 .Where(x => x.IsAssignableTo(typeof(Page)) && x.GetCustomAttribute<AtNodeAttribute>() != null)
                 .Where(x =>
                 {

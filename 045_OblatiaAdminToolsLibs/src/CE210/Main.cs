@@ -11,6 +11,7 @@ using Oblatia.AdminTools.Libs.CE210.Properties;
 using Oblatia.AdminTools.SharedResources.Properties;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Stubs;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 
 namespace Oblatia.AdminTools.Libs.CE210;
 

@@ -78,8 +78,8 @@ public class MainFs : DeviceLibraryFs
                 Caption = $"CE210 (SPODES v4)",
                 ScopDescription = "14.x.210x.x.x.x",
                 Symbol = $"CE210 (SPODES v4)",
-                RequiredDeviceSessionSettings = Settings.RequiredDeviceSessionSettings,
-                Features = DefaultSettings.DefaultFeatures
+                RequiredDeviceSessionSettings = DeviceSessionRequiredSettings.Timeout | DeviceSessionRequiredSettings.DestinationAddress1 | DeviceSessionRequiredSettings.DevicePassword1,
+                Features = new(DefaultSettings.DefaultFeatures)
             }
         };
         return deviceVersions;

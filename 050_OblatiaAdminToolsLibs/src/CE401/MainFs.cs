@@ -8,8 +8,6 @@ using Oblatia.AdminTools.Libs.CE401.Properties;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
 using Oblatia.AdminTools.SharedResources;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.CommunicationChannels;
-using Oblatia.Hes.Exchanger.Core.ExchangeProtocols;
 
 using SkiaSharp;
 
@@ -56,18 +54,17 @@ namespace Oblatia.AdminTools.Libs.CE401
             DeviceClass = DeviceClasses.Meter;
             Caption = "CE401";
             Description = "CE401";
-            Symbol = SharedStrings.GetDeviceSidebarSymbol(SharedStrings.DeviceLibrarySidebar.AT_DEVICE_LIB_CE_401);
+            Symbol = "AT_DEVICE_LIB_CE_401";
             PanelDevicesImage = GetImage();
-            // Only these three channel identifiers are offered for this model; a channel not
+            // Only these channel identifiers (TCP and RS232; no GSM channel library exists) are offered for this model; a channel not
             // listed here cannot be chosen for it.
             CommChannelsIds = [
-                    CommunicationChannelTCPClient.GetIdentifier,
-                    CommunicationChannelGSM.GetIdentifier,
-                    CommunicationChannelSerialPort4CE.GetIdentifier
+                    "CHAN_TYPE_TCP",
+                    "CHAN_TYPE_RS232"
                     ];
             // DLMS is the only exchange protocol listed.
             ExchProtocolsIds = [
-                    ExchangeProtocolDLMS.GetIdentifier
+                    "PROTO_DLMS"
                    ];
             DevVersions = GetVersions();
         }

@@ -27,7 +27,7 @@ namespace Oblatia.AdminTools.Libs.CE100.Pages.Datas
                     };
 
                     // Single category holding the selected tag T0, with no caption.
-                    var tagCat0 = new MeasurementTagCategory("TAG_CAT_T0")
+                    var tagCat0 = new MeasurementTagCategory("TAG_CAT_TARIFF")
                     {
                         Caption = "",
                         Tags = [tag0]

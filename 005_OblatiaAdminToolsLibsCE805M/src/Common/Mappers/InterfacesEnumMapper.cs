@@ -17,13 +17,13 @@ namespace Oblatia.AdminTools.Libs.CE805M.Common.Mappers
         {
             return interfaceList switch
             {
-                InterfaceType.Rs485_1 =>
+                InterfaceType.RS485_1 =>
                     InterfaceListEnum.Rs485_1,
-                InterfaceType.Rs485_2 =>
+                InterfaceType.RS485_2 =>
                     InterfaceListEnum.Rs485_2,
-                InterfaceType.CommModule =>
+                InterfaceType.MeterCommunicationModule =>
                     InterfaceListEnum.CommModule,
-                InterfaceType.Tcp =>
+                InterfaceType.TCP =>
                     InterfaceListEnum.Tcp,
                 _ => throw new ArgumentOutOfRangeException(nameof(interfaceList)),
             };
@@ -37,13 +37,13 @@ namespace Oblatia.AdminTools.Libs.CE805M.Common.Mappers
             return interfaceTypeList switch
             {
                 InterfaceListEnum.Rs485_1 =>
-                    InterfaceType.Rs485_1,
+                    InterfaceType.RS485_1,
                 InterfaceListEnum.Rs485_2 =>
-                    InterfaceType.Rs485_2,
+                    InterfaceType.RS485_2,
                 InterfaceListEnum.CommModule =>
-                    InterfaceType.CommModule,
+                    InterfaceType.MeterCommunicationModule,
                 InterfaceListEnum.Tcp =>
-                    InterfaceType.Tcp,
+                    InterfaceType.TCP,
                 _ => throw new ArgumentOutOfRangeException(nameof(interfaceTypeList)),
             };
         }

@@ -25,23 +25,23 @@ public static class TaskTypeMapper
         // A task or profile type not listed here throws instead of falling back to None.
         return taskType.TaskType switch
         {
-            TaskType.None => TaskTypesListEnum.None,
-            TaskType.ReadingProfileData => taskType.ProfileCollectionDataType switch
+            TaskType.Absent => TaskTypesListEnum.None,
+            TaskType.ProfileCollection => taskType.ProfileCollectionDataType switch
             {
-                ProfileType.ProfileCommercial => TaskTypesListEnum.CollectingValueEndOfTheMonth,
-                ProfileType.ProfileTechnical => TaskTypesListEnum.CollectingValueEndOfTheDay,
-                ProfileType.CumulativePower => TaskTypesListEnum.CollectingCurrentValuesCumulativeTotal,
-                ProfileType.DataBank => TaskTypesListEnum.CollectingCommercialProfile,
-                ProfileType.PowerMeter => TaskTypesListEnum.CollectionInstantaneousValuesNetworkParameters,
-                ProfileType.ProfileMfr => TaskTypesListEnum.CollectionTechnicalProfile,
-                ProfileType.PowerMaximum => TaskTypesListEnum.CollectingPowerMaxima,
+                ProfileType.TotalEndOfMonth => TaskTypesListEnum.CollectingValueEndOfTheMonth,
+                ProfileType.TotalEndOfDay => TaskTypesListEnum.CollectingValueEndOfTheDay,
+                ProfileType.TotalCurrentValues => TaskTypesListEnum.CollectingCurrentValuesCumulativeTotal,
+                ProfileType.CommercialProfile => TaskTypesListEnum.CollectingCommercialProfile,
+                ProfileType.CircuitParameters => TaskTypesListEnum.CollectionInstantaneousValuesNetworkParameters,
+                ProfileType.TechnicalProfile => TaskTypesListEnum.CollectionTechnicalProfile,
+                ProfileType.PowerMaximums => TaskTypesListEnum.CollectingPowerMaxima,
                 _ => throw new ArgumentOutOfRangeException(nameof(taskType)),
             },
-            TaskType.ReadJournal => TaskTypesListEnum.CollectingLogs,
-            TaskType.JournalEntry => TaskTypesListEnum.SynchronizationMetersTime,
-            TaskType.Autotest => TaskTypesListEnum.SelfTest,
-            TaskType.ReadTimeAndIndex => TaskTypesListEnum.DailyCollection,
-            TaskType.ReadInputOutputStatus => TaskTypesListEnum.ReadingStatesDiscreteIO,
+            TaskType.JournalsCollection => TaskTypesListEnum.CollectingLogs,
+            TaskType.TimeSync => TaskTypesListEnum.SynchronizationMetersTime,
+            TaskType.SelfTest => TaskTypesListEnum.SelfTest,
+            TaskType.DailyDataCollection => TaskTypesListEnum.DailyCollection,
+            TaskType.IDCSState => TaskTypesListEnum.ReadingStatesDiscreteIO,
             _ => throw new ArgumentOutOfRangeException(nameof(taskType))
         };
     }
@@ -58,23 +58,23 @@ public static class TaskTypeMapper
             throw new ArgumentOutOfRangeException(nameof(taskParameters));
         }
         
-        // Non-profile tasks return ProfileType.Off rather than null, even though the tuple allows
+        // Non-profile tasks return default(ProfileType) rather than null, even though the tuple allows
         // null. Codes outside 0 to 12 throw.
         return taskParameters switch
         {
-            0 => (TaskType.None, ProfileType.Off),
-            1 => (TaskType.ReadingProfileData, ProfileType.ProfileCommercial),
-            2 => (TaskType.ReadingProfileData, ProfileType.ProfileTechnical),
-            3 => (TaskType.ReadingProfileData, ProfileType.CumulativePower),
-            4 => (TaskType.ReadingProfileData, ProfileType.DataBank),
-            5 => (TaskType.ReadingProfileData, ProfileType.PowerMeter),
-            6 => (TaskType.ReadingProfileData, ProfileType.ProfileMfr),
-            7 => (TaskType.ReadingProfileData, ProfileType.PowerMaximum),
-            8 => (TaskType.ReadJournal, ProfileType.Off),
-            9 => (TaskType.JournalEntry, ProfileType.Off),
-            10 => (TaskType.Autotest, ProfileType.Off),
-            11 => (TaskType.ReadTimeAndIndex, ProfileType.Off),
-            12 => (TaskType.ReadInputOutputStatus, ProfileType.Off),
+            0 => (TaskType.Absent, default(ProfileType)),
+            1 => (TaskType.ProfileCollection, ProfileType.TotalEndOfMonth),
+            2 => (TaskType.ProfileCollection, ProfileType.TotalEndOfDay),
+            3 => (TaskType.ProfileCollection, ProfileType.TotalCurrentValues),
+            4 => (TaskType.ProfileCollection, ProfileType.CommercialProfile),
+            5 => (TaskType.ProfileCollection, ProfileType.CircuitParameters),
+            6 => (TaskType.ProfileCollection, ProfileType.TechnicalProfile),
+            7 => (TaskType.ProfileCollection, ProfileType.PowerMaximums),
+            8 => (TaskType.JournalsCollection, default(ProfileType)),
+            9 => (TaskType.TimeSync, default(ProfileType)),
+            10 => (TaskType.SelfTest, default(ProfileType)),
+            11 => (TaskType.DailyDataCollection, default(ProfileType)),
+            12 => (TaskType.IDCSState, default(ProfileType)),
             _ => throw new ArgumentOutOfRangeException(nameof(taskParameters))
         };
     }

@@ -17,12 +17,12 @@ public static class TimeUnitEnumMapper
         switch (timeUnit)
         {
             case TimeUnit.Aperiodic: return TimeUnitsListEnum.Aperiodic;
-            case TimeUnit.Seconds: return TimeUnitsListEnum.Seconds;
-            case TimeUnit.Minutes: return TimeUnitsListEnum.Minutes;
-            case TimeUnit.Hours: return TimeUnitsListEnum.Hours;
-            case TimeUnit.Days: return TimeUnitsListEnum.Days;
-            case TimeUnit.Months: return TimeUnitsListEnum.Months;
-            case TimeUnit.Years: return TimeUnitsListEnum.Years;
+            case TimeUnit.Second: return TimeUnitsListEnum.Seconds;
+            case TimeUnit.Minute: return TimeUnitsListEnum.Minutes;
+            case TimeUnit.Hour: return TimeUnitsListEnum.Hours;
+            case TimeUnit.Day: return TimeUnitsListEnum.Days;
+            case TimeUnit.Mounth: return TimeUnitsListEnum.Months;
+            case TimeUnit.Year: return TimeUnitsListEnum.Years;
         }
         
         // Reached only for values not handled above, such as an undefined numeric cast.
@@ -37,12 +37,12 @@ public static class TimeUnitEnumMapper
         switch (timeUnitsListEnum)
         {
              case TimeUnitsListEnum.Aperiodic: return TimeUnit.Aperiodic;
-             case TimeUnitsListEnum.Seconds: return TimeUnit.Seconds;
-             case TimeUnitsListEnum.Minutes: return TimeUnit.Minutes;
-             case TimeUnitsListEnum.Hours: return TimeUnit.Hours;
-             case TimeUnitsListEnum.Days: return TimeUnit.Days;
-             case TimeUnitsListEnum.Months: return TimeUnit.Months;
-             case TimeUnitsListEnum.Years: return TimeUnit.Years;
+             case TimeUnitsListEnum.Seconds: return TimeUnit.Second;
+             case TimeUnitsListEnum.Minutes: return TimeUnit.Minute;
+             case TimeUnitsListEnum.Hours: return TimeUnit.Hour;
+             case TimeUnitsListEnum.Days: return TimeUnit.Day;
+             case TimeUnitsListEnum.Months: return TimeUnit.Mounth;
+             case TimeUnitsListEnum.Years: return TimeUnit.Year;
         }
                 
         // Reached only for list values not handled above.

@@ -1,6 +1,5 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.Libs.CE805M.Connection;
 using Oblatia.AdminTools.Libs.CE805M.Interfaces;
 using Oblatia.AdminTools.Libs.CE805M.Properties;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
@@ -8,6 +7,7 @@ using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using System;
 using System.Threading.Tasks;
+using SubCommands = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Configuration.SubCommands;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration
 {
@@ -27,8 +27,8 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration
         {
             // The apply request goes out before anything is logged or awaited, so if Invoke throws
             // or the token is cancelled, no wait message is written and no OK is returned.
-            await session.Invoke("ActionByConfiguration", Configuration.SubCommands.ApplyConfigurationParametrs, cancellation);
-            runtime.LogInfo(Resources.WaitApplyChanges);
+            await session.Invoke("ActionByConfiguration", SubCommands.ApplyChanges, cancellation);
+            runtime.LogInfo(Main.GetString("WaitApplyChanges"));
             // Fixed 15000 ms pause gives the meter time to finish applying; cancellation ends it
             // early by throwing instead of returning OK.
             await Task.Delay(15000, cancellation);

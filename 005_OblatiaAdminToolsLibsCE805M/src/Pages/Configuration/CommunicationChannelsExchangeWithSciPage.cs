@@ -6,17 +6,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using Oblatia.AdminTools.DataModel.AbstractUI;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.DataModel.DataUtils;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE805M.Common;
 using Oblatia.AdminTools.Libs.CE805M.Common.Enums;
 using Oblatia.AdminTools.Libs.CE805M.Common.Mappers;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
-using Oblatia.AdminTools.Libs.CE805M.Helpers.Notifications;
 using Oblatia.AdminTools.Libs.CE805M.Helpers.Parsers;
 using Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.CommChannelsExchangePage;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Pages.Common;
 using Oblatia.AdminTools.SharedResources;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
@@ -139,13 +136,13 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration
             (
                 toolbar: toolbar,
                 columns: columns,
-                dataSource: tablesDataAccessor?.Getter() ?? [],
-                availableActions: [
+                tables: tablesDataAccessor?.Getter() ?? [],
+                actions: [
                     default(DeviceActionType),
                     DeviceActionType.SetDeviceParameters
                 ],
-                saveAutomatically: true,
-                updatePageAction: (data) =>
+                showCheckBox: true,
+                reconfigure: (data) =>
                 {
                     foreach (var recElem in toolbar.Values)
                     {
@@ -179,7 +176,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration
                         }
                     }
                 },
-                resetPageCommand: () =>
+                recreate: () =>
                  {
                      // The discarded config means the _toolbar, _columns and mainListBox fields
                      // keep the widgets built in the constructor.
@@ -262,11 +259,11 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration
                         // error is logged only once.
                         throw new ArgumentException(Main.GetString("Errors_IncorrectChannels"));
                     }
-                    var tableDatasArray = await session.Invoke<Task<IEnumerable<GroupAnswer<CEAR_COMM_CHANNELS_GR_ANSWER>>>>("ReadCommChannelsGroupAsync", selectedChannels, cancellationToken);
+                    var tableDatasArray = session.Invoke<IAsyncEnumerable<GroupAnswer<CEAR_COMM_CHANNELS_GR_ANSWER>>>("ReadCommChannelsGroupAsync", selectedChannels, cancellationToken);
 
                     List<GroupAnswer<CEAR_COMM_CHANNELS_GR_ANSWER>> tempList = new List<GroupAnswer<CEAR_COMM_CHANNELS_GR_ANSWER>>();
 
-                    foreach (var comm in tableDatasArray)
+                    await foreach (var comm in tableDatasArray)
                     {
                         tempList.Add(comm);
                     }

@@ -31,7 +31,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
             _runtime = runtime;
             // Controls must exist before Callbacks and SyncEvents, which both take it in their
             // constructors.
-            _controls = new(data.TagCategories, data.PhysTypes);
+            _controls = new(data.TagCategories, data.PhysTypes.ToArray());
             _callbacks = new(_observableValue, _runtime, _controls);
             _syncEvents = new(_observableValue, _controls, _callbacks, data.PrimaryLayout);
 
@@ -84,16 +84,16 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
         /// The name providers call into _callbacks when invoked, which ConfigureDataLayoutUSPD sets
         /// only after construction, so they must not be invoked before that call completes.
         /// </summary>
-        public MeasurementPageData CreateMeasPageData(ObservableValue observableValue, Runtime runtime, string dataTypeSymbol, MeasurementDateTimePeriodKind timePeriodKind, int? dateTimePeriodValue, byte fraction, MeasurementChartType chartType, MeasurementPhysType[] physTypes, MeasurementTagCategory[] tags, Action<MeasurementPageData>? config = null)
+        public MeasurementPageData CreateMeasPageData(ObservableValue observableValue, Runtime runtime, string dataType, MeasurementDateTimePeriodKind measurementDateTimePeriodKind, int? dateTimePeriodValue, byte countFractionalDigits, MeasurementChartType chartType, MeasurementPhysType[] physTypeSymbols, MeasurementTagCategory[] otherCats, Action<MeasurementPageData>? config = null)
         {
             MeasurementPageData measurementPageData = new MeasurementPageData(
-                dataTypeSymbol,
-                timePeriodKind,
+                dataType,
+                measurementDateTimePeriodKind,
                 dateTimePeriodValue,
-                fraction,
+                countFractionalDigits,
                 chartType,
-                physTypes,
-                tags)
+                physTypeSymbols,
+                otherCats)
             {
 
                 DataChannelFullNameProvider = (dat, physType, c) => _callbacks.GetDataFullName(dat, physType, c),

@@ -3,8 +3,6 @@ using Oblatia.AdminTools.Libs.CE805M.Ports.Services;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading.ReadingMetrics.V1;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading.ReadingMetrics.V2;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas;

@@ -1,5 +1,4 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.Hes.Exchanger.Core.Abstractions.Components;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas;
 

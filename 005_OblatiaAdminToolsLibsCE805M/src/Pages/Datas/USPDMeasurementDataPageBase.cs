@@ -142,7 +142,7 @@ public class USPDMeasurementDataPageBase : DataPageBase
             mdiParameters.Add(item);
         }
         return mdiParameters
-            .Where(item => item.Answer != null && (item.Answer.Type != MeterType.NotConfigure || item.Answer.State != MeterStatus.Ok))
+            .Where(item => item.Answer != null && (item.Answer.Type != MeterType.None || item.Answer.State != MeterStatus.Absent))
             .Select(item => new MeasurementDataTag(item.IndexDevice.ToString()))
             .ToArray();
     }
@@ -201,7 +201,7 @@ public class USPDMeasurementDataPageBase : DataPageBase
         USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType dataType = GetDataType(data);
         // Instant and end-of-day/month readings have no profile period, so the settings read is
         // skipped for them.
-        if (dataType is USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.InstantaneousPhysQuantity or USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.PowerProfile or USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.ElementValue)
+        if (dataType is USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.CurrentValues or USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.CumulativeEndOfMonth or USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.CumulativeEndOfDay)
         {
             return;
         }
@@ -218,12 +218,10 @@ public class USPDMeasurementDataPageBase : DataPageBase
             USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.NetworkParameters => profTimePeriod.CircuitParameters,
             _ => throw new InvalidDataException(Main.GetString("ExchangeState_InvalidResponse"))
         };
-        // Only minute and second units are accepted. Any other unit is reported as an invalid
-        // response.
+        // Only the minute unit is accepted. Any other unit is reported as an invalid response.
         data.TimePeriodKind = (USPD_Exchange.ModelsAnswer.ProfTimePeriod.ProfTimePeriodUnit)period.TimeUnit switch
         {
-            USPD_Exchange.ModelsAnswer.ProfTimePeriod.ProfTimePeriodUnit.Minutes => MeasurementDateTimePeriodKind.Min,
-            USPD_Exchange.ModelsAnswer.ProfTimePeriod.ProfTimePeriodUnit.Seconds => MeasurementDateTimePeriodKind.Sec,
+            USPD_Exchange.ModelsAnswer.ProfTimePeriod.ProfTimePeriodUnit.Minute => MeasurementDateTimePeriodKind.Min,
             _ => throw new InvalidDataException(Main.GetString("ExchangeState_InvalidResponse"))
         };
        
@@ -240,11 +238,11 @@ public class USPDMeasurementDataPageBase : DataPageBase
     {
         return data.DataType switch
         {
-            "DT_CURRENT" => USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.InstantaneousPhysQuantity,
+            "DT_CURRENT" => USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.CurrentValues,
             "DT_INTEGRAL" when data.TimePeriodKind == MeasurementDateTimePeriodKind.Day =>
-                USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.ElementValue,
+                USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.CumulativeEndOfDay,
             "DT_INTEGRAL" when data.TimePeriodKind == MeasurementDateTimePeriodKind.Month =>
-                USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.PowerProfile,
+                USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.CumulativeEndOfMonth,
             "DT_INTERVAL" => USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.CommercialProfile,
             "DT_PARAMETERS" => USPD_Exchange.ModelsRequest.ReadDataV2_2.DataType.NetworkParameters,
             _ => throw new ArgumentException()

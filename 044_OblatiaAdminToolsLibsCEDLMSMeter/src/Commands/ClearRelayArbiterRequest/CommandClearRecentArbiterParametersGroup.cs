@@ -36,7 +36,7 @@ public class CommandClearRecentArbiterParametersGroup : GroupEx
         Visible = true;
         // Row symbols are built as COMMAND_CLEAR_RECENT_ARBITER_REQUESTS_<RelayType>, which Handle
         // later strips back to the enum name.
-        foreach (var par in Enum.GetValues<RelayType>())
+        foreach (var par in Enum.GetValues<RelayType>().Distinct())
         {
             var symbol = $"{_symbol}_{par}";
             // Each row is bound to the ST_ARBITRATOR_<RELAY TYPE in upper case> tag, and the same

@@ -1,6 +1,5 @@
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
-using Oblatia.AdminTools.Shared.Interface;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.Hes.Exchanger.Core;
 
@@ -55,6 +54,9 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.RelayAndTelemetry
 
     [AtLibraryKey("AT_COMMAND_DIRECT_LOAD_RELAY")]
     [AtCaptionLocalizationKey("RELAY_DIRECT_CONTROL_LOAD")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_LOADRELAY1")]
+    [AtMeta<string>("0", "FUNC_RELAY_TURN_ON")]
+    [AtMeta<string>("1", "FUNC_RELAY_TURN_OFF")]
     public class DirectLoadRelayControlParameter : DirectRelayControlParameter
     {
         public DirectLoadRelayControlParameter(ICEStringLocalizer localizer) : base(localizer, "RELAY_DIRECT_CONTROL_LOAD")
@@ -64,6 +66,11 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.RelayAndTelemetry
 
     [AtLibraryKey("AT_COMMAND_DIRECT_SIGNAL1_RELAY")]
     [AtCaptionLocalizationKey("RELAY_DIRECT_CONTROL_SIGNAL_1")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_SIGNALRELAY1")]
+    [AtMeta<string>("0", "FUNC_RELAY_TURN_ON")]
+    [AtMeta<string>("1", "FUNC_RELAY_TURN_OFF")]
+    [AtMeta<string>("2", "FUNC_RELAY_CLOSE_CONTACTS")]
+    [AtMeta<string>("3", "FUNC_RELAY_OPEN_CONTACTS")]
     public class DirectSignal1RelayControlParameter : DirectRelayControlParameter
     {
         public DirectSignal1RelayControlParameter(ICEStringLocalizer localizer) : base(localizer, "RELAY_DIRECT_CONTROL_SIGNAL_1")
@@ -73,6 +80,11 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.RelayAndTelemetry
 
     [AtLibraryKey("AT_COMMAND_DIRECT_SIGNAL2_RELAY")]
     [AtCaptionLocalizationKey("RELAY_DIRECT_CONTROL_SIGNAL_2")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_SIGNALRELAY2")]
+    [AtMeta<string>("0", "FUNC_RELAY_TURN_ON")]
+    [AtMeta<string>("1", "FUNC_RELAY_TURN_OFF")]
+    [AtMeta<string>("2", "FUNC_RELAY_CLOSE_CONTACTS")]
+    [AtMeta<string>("3", "FUNC_RELAY_OPEN_CONTACTS")]
     public class DirectSignal2RelayControlParameter : DirectRelayControlParameter
     {
         public DirectSignal2RelayControlParameter(ICEStringLocalizer localizer) : base(localizer, "RELAY_DIRECT_CONTROL_SIGNAL_2")
@@ -82,6 +94,11 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.RelayAndTelemetry
 
     [AtLibraryKey("AT_COMMAND_DIRECT_SIGNAL3_RELAY")]
     [AtCaptionLocalizationKey("RELAY_DIRECT_CONTROL_SIGNAL_3")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_SIGNALRELAY3")]
+    [AtMeta<string>("0", "FUNC_RELAY_TURN_ON")]
+    [AtMeta<string>("1", "FUNC_RELAY_TURN_OFF")]
+    [AtMeta<string>("2", "FUNC_RELAY_CLOSE_CONTACTS")]
+    [AtMeta<string>("3", "FUNC_RELAY_OPEN_CONTACTS")]
     public class DirectSignal3RelayControlParameter : DirectRelayControlParameter
     {
         public DirectSignal3RelayControlParameter(ICEStringLocalizer localizer) : base(localizer, "RELAY_DIRECT_CONTROL_SIGNAL_3")

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
-using Oblatia.AdminTools.Shared.Interface;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.Hes.Exchanger.Core;

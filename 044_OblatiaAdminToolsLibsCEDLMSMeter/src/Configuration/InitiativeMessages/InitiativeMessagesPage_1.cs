@@ -2,7 +2,6 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMessages.Common;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMessages_1;
-using Oblatia.AdminTools.Libs.CEResources;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMessages

@@ -2,7 +2,6 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Validations;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 

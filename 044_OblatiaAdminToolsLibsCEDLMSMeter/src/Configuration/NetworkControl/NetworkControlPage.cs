@@ -219,8 +219,8 @@ public class CurrentImbalanceParametersGroup : ParametersGroup
 {
 	public CurrentImbalanceParametersGroup(ICEStringLocalizer localizer, Runtime runtime, DeviceVersion version, DifferentialCurrentThresholdParameter differentialCurrentThresholdParameter, DifferentialCurrentFiltrationTimedParameter differentialCurrentFiltrationTimedParameter)
 		: base(localizer, runtime, version, localizer["AT_CURRENT_IMBALANCE_FIXATION"],
-			  differentialCurrentThresholdParameter,
-			  differentialCurrentFiltrationTimedParameter)
+			  [differentialCurrentThresholdParameter,
+			  differentialCurrentFiltrationTimedParameter])
 	{ }
 }
 

@@ -3,13 +3,9 @@ using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Abstractions.Data;
-using Oblatia.Hes.Exchanger.Core.Options;
 using CoreException = Oblatia.Hes.Exchanger.Core.Exceptions;
-using DAL = Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Dal;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using System.Runtime.CompilerServices;
 

@@ -3,7 +3,6 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Abstractions.Data;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -7,7 +7,6 @@ using System.Reflection;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using CoreException = Oblatia.Hes.Exchanger.Core.Exceptions;
 using Abstractions = Oblatia.Hes.Exchanger.Core.Abstractions;
-using SharedResources = Oblatia.AdminTools.SharedResources.Resources;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,11 +1,8 @@
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Abstractions.Data;
-using Oblatia.Hes.Exchanger.Core.Options;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityControl;
 

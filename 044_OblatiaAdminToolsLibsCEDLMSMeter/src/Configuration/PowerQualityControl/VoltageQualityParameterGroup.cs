@@ -1,9 +1,7 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityControl.VoltageQualityControl;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Validations;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System;

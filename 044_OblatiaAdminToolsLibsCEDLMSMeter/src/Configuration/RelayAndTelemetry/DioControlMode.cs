@@ -16,7 +16,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTeleme
     public class RelayControlMode : CommonReadWriteParameter
     {
         public RelayControlMode(ICEStringLocalizer localizer, string relay)
-                    : base(tags: new[] { CommonMethods.GetTagObis("ST_DIO_{RELAY}_CONTROL_MODE", relay: relay) })
+                    : base(tags: new[] { CommonMethods.GetTagObis("ST_DIO_{RELAY}_CONTROL_MODE", null, "RELAY", relay) })
         {
             State = ParameterState.Init;
             ParameterAccessLevel = ParameterAccessLevel.ReadWrite;
@@ -85,7 +85,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTeleme
     public class RelaySignalMode : CommonReadWriteParameter
     {
         public RelaySignalMode(ICEStringLocalizer localizer, string relay, bool onlyRead = false)
-                       : base(tags: new[] { CommonMethods.GetTagObis("ST_{RELAY}_TELEMETRY_MODE", relay: relay) })
+                       : base(tags: new[] { CommonMethods.GetTagObis("ST_{RELAY}_TELEMETRY_MODE", null, "RELAY", relay) })
         {
             State = ParameterState.Init;
             ParameterAccessLevel = onlyRead ? ParameterAccessLevel.ReadOnly : ParameterAccessLevel.ReadWrite;

@@ -1,5 +1,4 @@
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDevice.Interfaces.Enums;
 using Oblatia.Hes.Exchanger.Core;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time

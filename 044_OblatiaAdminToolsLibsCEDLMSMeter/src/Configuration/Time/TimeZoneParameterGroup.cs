@@ -3,13 +3,10 @@ using System.Reflection;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.DataExchanger;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
-using Oblatia.AdminTools.Libs.IEC1107.CommonHelper;
 using Oblatia.AdminTools.SharedResources;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using DLMS.HDLC.Structures;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time
 {

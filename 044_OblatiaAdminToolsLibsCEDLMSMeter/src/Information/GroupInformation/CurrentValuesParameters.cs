@@ -8,6 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// own library key, and its label comes from the caption key.
     /// </summary>
     [AtLibraryKey("AT_MAXIMUM_CURRENT_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_MAXIMUM_CURRENT")]
     [AtCaptionLocalizationKey("AT_MAXIMUM_CURRENT_PARAMETER_CAPTION")]
     public class MaximumCurrentParameter : TextBoxEditorReadOnlyParameter
     {
@@ -17,6 +18,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     }
 
     [AtLibraryKey("AT_NOMINAL_CURRENT_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_NOMINAL_CURRENT")]
     [AtCaptionLocalizationKey("AT_NOMINAL_CURRENT_PARAMETER_CAPTION")]
     public class NominalCurrentParameter : TextBoxEditorReadOnlyParameter
     {
@@ -29,6 +31,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// Nominal voltage follows the same pattern as the two current fields above.
     /// </summary>
     [AtLibraryKey("AT_NOMINAL_VOLTAGE_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_NOMINAL_VOLTAGE")]
     [AtCaptionLocalizationKey("AT_NOMINAL_VOLTAGE_PARAMETER_CAPTION")]
     public class NominalVoltageParameter : TextBoxEditorReadOnlyParameter
     {

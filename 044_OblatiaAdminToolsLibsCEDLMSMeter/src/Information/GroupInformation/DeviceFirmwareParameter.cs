@@ -7,6 +7,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// Read-only text field that shows the meter firmware.
     /// </summary>
     [AtLibraryKey("AT_FIRMWARE_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_FIRMWARE")]
     [AtCaptionLocalizationKey("AT_FIRMWARE_PARAMETER_CAPTION")]
     public class DeviceFirmwareParameter : TextBoxEditorReadOnlyParameter
     {

@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
 /// Kept visible on "(SMPM v1)" meters; caption key uses a different prefix from its library key.
 /// </summary>
 [AtLibraryKey("AT_DEVICE_TYPE_PARAMETER")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TYPE")]
 [AtCaptionLocalizationKey("ST_DEVICE_TYPE_CAPTION")]
 
 public class DeviceTypeParameter : TextBoxEditorReadOnlyParameter

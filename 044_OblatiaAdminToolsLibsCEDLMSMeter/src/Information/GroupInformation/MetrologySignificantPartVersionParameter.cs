@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
 /// this key.
 /// </summary>
 [AtLibraryKey("AT_METROLOGICALLY_SIGNIFICANT_PART_VERSION_PARAMETER")]
+[AtMeta<string>("HES_STATE_KEY", "ST_METROLOGICALLY_SIGNIFICANT_PART_VERSION")]
 [AtCaptionLocalizationKey("AT_METROLOGICALLY_SIGNIFICANT_PART_VERSION_PARAMETER_CAPTION")]
 public class MetrologySignificantPartVersionParameter : TextBoxEditorReadOnlyParameter
 {

@@ -1,8 +1,4 @@
-using Oblatia.AdminTools.DataModel.EventArguments;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDevice.Interfaces;
-using Oblatia.AdminTools.Libs.CEDevice.Interfaces.Common;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Interfaces;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 
@@ -13,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// from its keys.
     /// </summary>
     [AtLibraryKey("AT_NOMINAL_FREQUENCY")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_NOMINAL_FREQUENCY")]
     [AtCaptionLocalizationKey("AT_NOMINAL_FREQUENCY_CAPTION")]
     public class NominalFrequencyParameter : TextBoxEditorReadOnlyParameter
     {

@@ -1,7 +1,5 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.EventArguments;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDevice.Interfaces.Common;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.KTR;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

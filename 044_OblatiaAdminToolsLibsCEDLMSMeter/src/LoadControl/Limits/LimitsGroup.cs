@@ -1,5 +1,4 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.Abstract;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;

@@ -138,7 +138,7 @@ public class CurrentTariffParameter : TextBoxEditorReadOnlyCommonParameter
 		}
 		else
 		{
-			SetState(isSuccess: false);
+			SetState(state: false);
 		}
 	}
 

@@ -138,12 +138,12 @@ public class FreezeFrameCurrentMeasParametersGroup : GroupEx
 								}
 								else
 								{
-									item.SetState(isSuccess: false);
+									item.SetState(state: false);
 								}
 							}
 							else
 							{
-								item.SetState(isSuccess: false);
+								item.SetState(state: false);
 							}
 						}
 						// Returning here skips the blanket failure below, which otherwise covers a

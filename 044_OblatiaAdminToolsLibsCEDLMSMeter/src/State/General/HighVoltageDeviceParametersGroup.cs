@@ -23,6 +23,15 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
         HighVoltageDeviceMM2StateParameter _highVoltageDeviceMM2StateParameter;
         HighVoltageDeviceSinchronizationStateParameter _highVoltageDeviceSinchronizationStateParameter;
 
+        public HighVoltageDeviceParametersGroup(Runtime runtime, DeviceVersion version, ICEStringLocalizer localizer,
+            HighVoltageDeviceMM1StateParameter mm1, HighVoltageDeviceMM2StateParameter mm2, HighVoltageDeviceSinchronizationStateParameter sinchronization)
+            : base(runtime, version, localizer, localizer["HighVoltageDeviceState"], mm1, mm2, sinchronization)
+        {
+            _highVoltageDeviceMM1StateParameter = mm1;
+            _highVoltageDeviceMM2StateParameter = mm2;
+            _highVoltageDeviceSinchronizationStateParameter = sinchronization;
+        }
+
         public async override Task Handle(PageExchangeContext context, CancellationToken cancellationToken)
         {
             if (context.DeviceActionType == DeviceActionType.Read)
@@ -56,12 +65,12 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
                             {
                                 // A null deserialization result marks only the MM parameters as
                                 // failed; the loop below still runs for the rest.
-                                Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(parametersMM, result: false);
+                                Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(parametersMM, isSuccess: false);
                             }
                         }
                         else
                         {
-                            Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(parametersMM, result: false);
+                            Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(parametersMM, isSuccess: false);
                         }
                     }
 

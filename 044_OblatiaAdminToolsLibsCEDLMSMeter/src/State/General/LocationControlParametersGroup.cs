@@ -88,12 +88,12 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
                         {
                             // A null result from JSON, for example the literal "null", marks all
                             // location parameters as failed without throwing.
-                            Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(this.Parameters, result: false);
+                            Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(this.Parameters, isSuccess: false);
                         }
                     }
                     else
                     {
-                        Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(this.Parameters, result: false);
+                        Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(this.Parameters, isSuccess: false);
                     }
                 }
                 catch (OperationCanceledException)
@@ -105,7 +105,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
                 {
                     // All five parameters share one read, so one failure marks all of them as
                     // errors before rethrowing.
-                    Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(this.Parameters, result: false);
+                    Oblatia.AdminTools.Libs.CEDevice.Helpers.ParametersEx.SetExecutionResultState(this.Parameters, isSuccess: false);
                     throw;
                 }
             }

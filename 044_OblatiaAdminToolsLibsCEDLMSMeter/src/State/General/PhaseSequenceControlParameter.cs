@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
 {

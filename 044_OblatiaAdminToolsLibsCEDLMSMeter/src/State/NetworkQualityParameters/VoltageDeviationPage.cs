@@ -3,6 +3,7 @@ using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.Hes.Exchanger.Core;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;

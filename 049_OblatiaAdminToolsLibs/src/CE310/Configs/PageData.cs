@@ -1,9 +1,8 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading.Common;
 using Oblatia.AdminTools.Libs.CE310.Consts;
-using Oblatia.AdminTools.DataModel.Frames;
 using Oblatia.AdminTools.Libs.CEDevice;
 using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements.ThreePhasesMetersFactories;
 

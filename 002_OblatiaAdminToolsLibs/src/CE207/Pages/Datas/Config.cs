@@ -1,6 +1,6 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,6 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonConfig;
+using MeasPageData = Oblatia.AdminTools.DataModel.MeasurementPageData;
 
 namespace Oblatia.AdminTools.Libs.CE207.Pages.Datas;
 

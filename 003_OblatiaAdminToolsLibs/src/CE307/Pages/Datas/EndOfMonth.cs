@@ -2,7 +2,7 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading.Common;
 

@@ -36,21 +36,21 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.DeleteData
         /// </summary>
         private static readonly EraseOption[] EraseToEnum = new[]
         {
-            EraseOption.EraseMonthlyTotals,
-            EraseOption.EraseDailyTotals,
-            EraseOption.EraseCurrentTotals,
-            EraseOption.EraseCommercialLoadProfile,
-            EraseOption.EraseCircuitParameters,
-            EraseOption.EraseTechnicalLoadProfile,
-            EraseOption.EraseMaximumPower,
-            EraseOption.EraseFreezeFrame,
-            EraseOption.EraseAllData,
-            EraseOption.EraseAllProfiles,
-            EraseOption.EraseOwnUSPDLog,
-            EraseOption.EraseConnectedDeviceLogs,
-            EraseOption.EraseMeterReplacementData,
-            EraseOption.EraseMeterLogs,
-            EraseOption.ErasePlugAndPlayLog
+            EraseOption.DeleteTotalsEndMonth,
+            EraseOption.DeleteTotalsEndDay,
+            EraseOption.DeleteCurrentTotals,
+            EraseOption.DeleteCommercialLoadProfile,
+            EraseOption.DeleteCircuitParameters,
+            EraseOption.DeleteTechnicalLoadProfile,
+            EraseOption.DeleteMaximumPower,
+            EraseOption.DeleteFreezeFrame,
+            EraseOption.DeleteData,
+            EraseOption.DeleteAllProfiles,
+            EraseOption.DeleteOwnJournal,
+            EraseOption.DeleteJournalConnectDevice,
+            EraseOption.DeleteDataReplaceMeter,
+            EraseOption.DeleteJournalEventMeters,
+            EraseOption.DeleteDataPlugPlay
         };
 
         public DeleteDataPage(Runtime runtime) : base()
@@ -174,14 +174,14 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.DeleteData
             {
                 switch (EraseToEnum[selectedValue])
                 {
-                    case EraseOption.EraseCommercialLoadProfile:
-                    case EraseOption.EraseTechnicalLoadProfile:
-                    case EraseOption.EraseCircuitParameters:
-                    case EraseOption.EraseMaximumPower:
-                    case EraseOption.EraseFreezeFrame:
-                    case EraseOption.EraseCurrentTotals:
-                    case EraseOption.EraseMonthlyTotals:
-                    case EraseOption.EraseDailyTotals:
+                    case EraseOption.DeleteCommercialLoadProfile:
+                    case EraseOption.DeleteTechnicalLoadProfile:
+                    case EraseOption.DeleteCircuitParameters:
+                    case EraseOption.DeleteMaximumPower:
+                    case EraseOption.DeleteFreezeFrame:
+                    case EraseOption.DeleteCurrentTotals:
+                    case EraseOption.DeleteTotalsEndMonth:
+                    case EraseOption.DeleteTotalsEndDay:
                         removeType.Visible = true;
 
                         // Removal type 0 is "Selective", the first combo item. Only that choice
@@ -200,13 +200,13 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.DeleteData
                         }
                         break;
 
-                    case EraseOption.EraseAllData:
-                    case EraseOption.EraseAllProfiles:
-                    case EraseOption.ErasePlugAndPlayLog:
-                    case EraseOption.EraseOwnUSPDLog:
-                    case EraseOption.EraseConnectedDeviceLogs:
-                    case EraseOption.EraseMeterReplacementData:
-                    case EraseOption.EraseMeterLogs:
+                    case EraseOption.DeleteData:
+                    case EraseOption.DeleteAllProfiles:
+                    case EraseOption.DeleteDataPlugPlay:
+                    case EraseOption.DeleteOwnJournal:
+                    case EraseOption.DeleteJournalConnectDevice:
+                    case EraseOption.DeleteDataReplaceMeter:
+                    case EraseOption.DeleteJournalEventMeters:
                         removeType.Visible = false;
                         firstDateTimeSelectors.Visible = false;
                         lastDateTimeSelectors.Visible = false;
@@ -395,21 +395,21 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.DeleteData
             // even when nothing would be written.
             var eraseValue = _parameterCommand.Value switch
             {
-                0 => EraseOption.EraseMonthlyTotals,
-                1 => EraseOption.EraseDailyTotals,
-                2 => EraseOption.EraseCurrentTotals,
-                3 => EraseOption.EraseCommercialLoadProfile,
-                4 => EraseOption.EraseCircuitParameters,
-                5 => EraseOption.EraseTechnicalLoadProfile,
-                6 => EraseOption.EraseMaximumPower,
-                7 => EraseOption.EraseFreezeFrame,
-                8 => EraseOption.EraseAllData,
-                9 => EraseOption.EraseAllProfiles,
-                10 => EraseOption.EraseOwnUSPDLog,
-                11 => EraseOption.EraseConnectedDeviceLogs,
-                12 => EraseOption.EraseMeterReplacementData,
-                13 => EraseOption.EraseMeterLogs,
-                14 => EraseOption.ErasePlugAndPlayLog,
+                0 => EraseOption.DeleteTotalsEndMonth,
+                1 => EraseOption.DeleteTotalsEndDay,
+                2 => EraseOption.DeleteCurrentTotals,
+                3 => EraseOption.DeleteCommercialLoadProfile,
+                4 => EraseOption.DeleteCircuitParameters,
+                5 => EraseOption.DeleteTechnicalLoadProfile,
+                6 => EraseOption.DeleteMaximumPower,
+                7 => EraseOption.DeleteFreezeFrame,
+                8 => EraseOption.DeleteData,
+                9 => EraseOption.DeleteAllProfiles,
+                10 => EraseOption.DeleteOwnJournal,
+                11 => EraseOption.DeleteJournalConnectDevice,
+                12 => EraseOption.DeleteDataReplaceMeter,
+                13 => EraseOption.DeleteJournalEventMeters,
+                14 => EraseOption.DeleteDataPlugPlay,
                 _ => throw new Exception("error")
             };
 

@@ -278,7 +278,7 @@ public class ReadRelayStatePage : Page
                         await foreach (var group in session.Invoke<IAsyncEnumerable<GroupAnswer<CEAC_R_MWDI_RELAY_ST_EX_ANSWER>>>(
                             "CEAC_R_MWDI_RELAY_ST_EX",
                             indexDevice,
-                            RelayType.Electromechanical,
+                            RelayType.LoadRelay,
                             cancellationToken
                         ))
                         {
@@ -337,7 +337,7 @@ public class ReadRelayStatePage : Page
                         await foreach (var group in session.Invoke<IAsyncEnumerable<GroupAnswer<CEAC_R_MWDI_RELAY_ST_EX_ANSWER>>>(
                             "CEAC_R_MWDI_RELAY_ST_EX",
                             indexDeviceToRead,
-                            RelayType.Electromechanical,
+                            RelayType.LoadRelay,
                             ct
                         ))
                         {

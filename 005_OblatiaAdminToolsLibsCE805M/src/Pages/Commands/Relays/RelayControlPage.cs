@@ -4,7 +4,6 @@ using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Requests;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
-using Oblatia.AdminTools.Libs.CE805M.Helpers.CommonCommands;
 using static Oblatia.AdminTools.Libs.CE805M.Helpers.ExchangeHelpers;
 using Oblatia.AdminTools.Libs.CE805M.Helpers.Parsers;
 using Oblatia.AdminTools.Libs.CE805M.Pages.State.ResultsOfExchangeMDI;
@@ -61,15 +60,15 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
             // member.
             _relayCommandsList =
             [
-                Main.GetString($"relayCommands_{CeaRelayAction.DoNotUseForControl}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.TurnOnAltitudeCompensation}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.TurnOffAltitudeCompensation}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.TurnModeOnFullEnergy}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.TurnOffFullEnergyMode}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.TurnOnReportingEvents}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.TurnOffReportingEvents}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.OpenRelayBasedOnContinuousOutputs}"),
-                Main.GetString($"relayCommands_{CeaRelayAction.CloseRelayBasedOnContinuousOutputs}")
+                Main.GetString($"relayCommands_{CeaRelayAction.CancelPreviousCommand}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOffRelay2}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOnPermitTurnOnRelay2}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOnPermitTurnOnRelay1}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOffRelay1}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOffLoadRelay}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOnLoadRelay}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOffSignalingRelay}"),
+                Main.GetString($"relayCommands_{CeaRelayAction.TurnOnSignalingRelay}")
             ];
 
             _serialNumbersSci = storageSerialNumbersSci;
@@ -433,6 +432,17 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
         public class ExecuteControlRelay : AtCommand
         {
             public ExecuteControlRelay() : base("USPD_EXECUTE_CONTROL_RELAY")
+            {
+                ShowInCommandPalette = false;
+            }
+        }
+
+        /// <summary>
+        /// Reads the meters' serial numbers (run from the toolbar button, kept out of the palette).
+        /// </summary>
+        public class ReadLastConfiguredMeter : AtCommand
+        {
+            public ReadLastConfiguredMeter() : base("USPD_READ_LAST_CONFIG_METER")
             {
                 ShowInCommandPalette = false;
             }

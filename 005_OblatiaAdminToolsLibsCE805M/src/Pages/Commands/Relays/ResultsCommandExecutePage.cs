@@ -1,5 +1,6 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.AbstractUI;
+using Oblatia.AdminTools.Libs.CE805M.Common.Enums;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Requests;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
@@ -10,7 +11,6 @@ using Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays.ResultsCommandExecute
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.Cloud.Primitives;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.Enums;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Relay;
 using System.Collections.ObjectModel;
@@ -135,10 +135,10 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
                 new() { Caption = Main.GetString("ActivePower"), ValueIndex = 4 }
             };
 
-            SciChoserCreator.CreateSciChosePanel(out var mainComboBox, out var slaveTextBox, out var slaveComboBox, out var slaveComboBoxWithSn, out var btnReadSn, out var toolbarMainLayout, out var inputWithButtonStackPanel, forCommand: true);
+            SciChoserCreator.CreateSciChosePanel(out var mainComboBox, out var slaveTextBox, out var slaveComboBox, out var slaveComboBoxWithSn, out var btnReadSn, out var toolbarMainLayout, out var inputWithButtonStackPanel, needAll: true);
 
-            toolbarMainLayout.HorizontalAlignment = HorizontalAlignmentType.Stretch;
-            toolbarMainLayout.Margin = new Space(5, 5, 5, 10);
+            toolbarMainLayout.SetProperty<HorizontalAlignment, HorizontalAlignmentType>(HorizontalAlignmentType.Stretch);
+            toolbarMainLayout.SetProperty<Margin, Space>(new Space(5, 5, 5, 10));
 
             var _updatedMainComboBox = new ParameterValueUpdatedDelegate((r, v) =>
             {
@@ -154,8 +154,8 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
             Main.Send(new RunCommandRequest(commands[0]))
             );
             btnReadSn.Clicked += _btnReadSnHandler;
-            btnReadSn.VerticalAlignment = VerticalAlignmentType.Bottom;
-            btnReadSn.Margin = 5;
+            btnReadSn.SetProperty<VerticalAlignment, VerticalAlignmentType>(VerticalAlignmentType.Bottom);
+            btnReadSn.SetProperty<Margin, Space>(5);
 
 
             var _slaveTextBoxHandler = new ParameterValueUpdatedDelegate((sender, e) =>
@@ -225,7 +225,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
 
             #region MVVM?
             foreach(var c in toolbarMainLayout.Children)
-                c.Margin = 5;
+                c.SetProperty<Margin, Space>(5);
 
             toolbarMainLayout.Tag = "MyPageLayout";
 
@@ -247,7 +247,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
                         columns: columns,
                         tables: tablesDataAccessor?.Getter() ?? new ObservableCollection<Parameter>(),
                         actions: new[] { DeviceActionType.Read },
-                        refreshRequired: false,
+                        showCheckBox: false,
                         reconfigure: data =>
                         {
                             // Toolbars are matched by Tag and exact type. The values of this
@@ -315,7 +315,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
                             var indexDevice = this._selectedDevices;
                             // "All configured" ignores any manual selection and asks the device
                             // for its own list of configured meters.
-                            if ((SciSelect)mainComboBox.Value == SciSelect.ReadFromAllConfiguredMeters)
+                            if (mainComboBox.Value is (int)InputTypes.ReadAll)
                             {
                                 await ReadFromAllConfiguredMeters(session, cancellationToken);
                                 return;

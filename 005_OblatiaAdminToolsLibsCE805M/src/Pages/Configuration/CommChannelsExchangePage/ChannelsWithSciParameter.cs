@@ -47,7 +47,7 @@ public class ChannelsWithSciParameter : Parameter
     /// such as "Interfaces_" followed by the enum member name, in enum declaration order.
     /// </summary>
     private string[] InterfacesList = [..Enum.GetValues(typeof(InterfaceListEnum)).Cast<InterfaceListEnum>().Select(e => Main.GetString($"{nameof(Interfaces)}_{e.ToString()}"))];
-    private string[] ModemTypeList = [..Enum.GetValues(typeof(ModemTypeListEnum)).Cast<ModemTypeListEnum>().Select(e => Main.GetString($"{nameof(ModemTypes)}_{e.ToString()}"))];
+    private string[] ModemTypeList = [..Enum.GetValues(typeof(ModemTypeListEnum)).Cast<ModemTypeListEnum>().Select(e => Main.GetString($"ModemTypes_{e.ToString()}"))];
     private string[] SpeedList = [..Enum.GetValues(typeof(ExchangeSpeedEnum)).Cast<ExchangeSpeedEnum>().Select(e => Main.GetString($"{nameof(ExchangeSpeed)}_{e.ToString()}"))];
 
     private string[] AddressingMethodList =

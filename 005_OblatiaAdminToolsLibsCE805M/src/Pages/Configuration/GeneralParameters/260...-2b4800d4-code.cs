@@ -1,3 +1,4 @@
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
@@ -15,7 +16,7 @@ public class ServerSshGroup : GroupWrapperBase
     private Parameter? _tcpPortParameter { get; set; }
     private Parameter? _addressesParameter { get; set; }
 
-    public ServerSshGroup(Core.Abstractions.Runtime runtime)
+    public ServerSshGroup(Hes.Exchanger.Core.Abstractions.Runtime runtime)
     {
         _runtime = runtime;
 
@@ -29,13 +30,13 @@ public class ServerSshGroup : GroupWrapperBase
                     new ReadWriteRelationParameter(
                         "CEAR_SSH_SERVER_PARAMS_TCP_PORT",
                         nameof(ServerSshGroup),
-                        Editor.CreateCommonNumberEditorIntValue(minimum: 1, maximum: ushort.MaxValue),
+                        Editor.CreateCommonNumberEditorIntValue(min: 1, max: ushort.MaxValue),
                         null)),
                 (Parameter)(_addressesParameter =
                     new ReadWriteRelationParameter(
                         "CEAR_SSH_SERVER_PARAMS_ADDRESSES",
                         nameof(ServerSshGroup),
-                        Editor.CreateCommonTextEditor(minimum: 0, maximum: 500),
+                        Editor.CreateCommonTextEditor(minLengthText: 0, maxLengthText: 500),
                         null))
             ]
         };

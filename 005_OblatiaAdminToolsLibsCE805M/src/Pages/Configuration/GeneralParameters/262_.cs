@@ -1,3 +1,4 @@
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Registers.TcpServerParams;
@@ -25,7 +26,7 @@ public class TсpServerGroup : GroupWrapperBase
     /// </summary>
     private static readonly string[] TcpServerProtocolValue = Enum.GetNames<TcpServerProtocol>();
 
-    public TсpServerGroup(Core.Abstractions.Runtime runtime)
+    public TсpServerGroup(Hes.Exchanger.Core.Abstractions.Runtime runtime)
     {
         _runtime = runtime;
 
@@ -36,7 +37,7 @@ public class TсpServerGroup : GroupWrapperBase
             {
                 (Parameter)(_portParameter =
                     new ReadWriteParameter("TcpPort",
-                        Editor.CreateCommonNumberEditorIntValue(minimum: 0, maximum: ushort.MaxValue))),
+                        Editor.CreateCommonNumberEditorIntValue(min: 0, max: ushort.MaxValue))),
                 (Parameter)(_protocolParameter =
                     new ReadWriteParameter("TspCommunicationProtocol",
                         Editor.CreateCommonComboBox(LocalizeStrings(TcpServerProtocolValue)))),

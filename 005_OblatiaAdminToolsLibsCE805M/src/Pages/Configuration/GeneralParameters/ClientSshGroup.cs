@@ -1,3 +1,8 @@
+using System.Collections.ObjectModel;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CE805M.Abstractions;
+using Oblatia.AdminTools.Libs.CE805M.Helpers;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.GeneralParameters;
 
 public class ClientSshGroup : GroupWrapperBase
@@ -103,7 +108,7 @@ public class ClientSshGroup : GroupWrapperBase
             Parameters = new ObservableCollection<Parameter>()
             {
                 (_ipAddressParameter = new ReadWriteRelationParameterWithIP("CEAR_SSH_CLIENT_PARAMS_IP_ADDRESS","ClientSshGroup",
-                    editor: Editor.CreateCommonTextEditor(),validator:Common.Validators.ValidateNullableIpv4Address(Main.GetString("ErrorIpAddressWrongFormat") ))),
+                    editor: Editor.CreateCommonTextEditor(),validation:Common.Validators.ValidateNullableIpv4Address(Main.GetString("ErrorIpAddressWrongFormat") ))),
                 (_serverPortParameter = new ReadWriteRelationParameter("CEAR_SSH_CLIENT_PARAMS_PORT_SERVER","ClientSshGroup",editor:Editor.CreateCommonNumberEditorIntValue(1, 65535))),
                 (_remoteServerPortParameter = new ReadWriteRelationParameter("CEAR_SSH_CLIENT_PARAMS_PORT_REMOTE_SERVER","ClientSshGroup",editor:Editor.CreateCommonNumberEditorIntValue(1, 65535))),
                 (_usernameParameter = new ReadWriteRelationParameter("CEAR_SSH_CLIENT_PARAMS_USERNAME","ClientSshGroup",editor:Editor.CreateCommonTextEditor(0,32))),
@@ -122,40 +127,31 @@ public class ClientSshGroup : GroupWrapperBase
 
 
     /// <summary>
-    /// Only reads from the device and fills the parameters; for any device type other than Ce805
-    /// nothing is read and the values stay unchanged.
+    /// Only reads from the device and fills the parameters.
     /// </summary>
     public override async Task Exchange(PageExchangeContext context, CancellationToken ct)
     {
-        var deviceType = context.MeterIdentify.DeviceType;
-        switch (deviceType)
-        {
-            case DeviceType.Ce805:
-                {
-                    //прочитать параметры с устройства
-                    var resultFromDevice = await context.Meter.CE805M.ReadSshClientParameters(ct);
+        //прочитать параметры с устройства
+        var resultFromDevice = await context.ExecuteAsync<SshClientParameters>(group, "ReadSshClientParams", ct);
 
-                    //обновить значение в параметрах
-                    _ipAddressParameter.Values[0].Value = resultFromDevice.IpAddress.ToString();
+        //обновить значение в параметрах
+                    _ipAddressParameter.Values[0].Value = resultFromDevice.IPAddress.ToString();
                     // Ports, hours, dates and text go in as the device returns them, while the
                     // three combo-box parameters receive an item index instead.
-                    _serverPortParameter.Values[0].Value = resultFromDevice.ServerPort;
-                    _remoteServerPortParameter.Values[0].Value = resultFromDevice.RemoteServerPort;
+                    _serverPortParameter.Values[0].Value = resultFromDevice.Port;
+                    _remoteServerPortParameter.Values[0].Value = resultFromDevice.SshPort;
                     _usernameParameter.Values[0].Value = resultFromDevice.Username;
-                    _userPasswordParameter.Values[0].Value = resultFromDevice.UserPassword;
-                    _logPostingEndDateParameter.Values[0].Value = resultFromDevice.LogPostingEndDate;
-                    _hourSendingLogsParameter.Values[0].Value = resultFromDevice.HourSendingLogs;
+                    _userPasswordParameter.Values[0].Value = resultFromDevice.Password;
+                    _logPostingEndDateParameter.Values[0].Value = resultFromDevice.LogsUploadExpirationDate;
+                    _hourSendingLogsParameter.Values[0].Value = resultFromDevice.LogsUploadHourUtc;
                     // A duration missing from MaxDurationValue, such as 45, gives -1, so the combo
                     // box shows no selection rather than raising an error.
-                    _maxDurationSendingLogsParameter.Values[0].Value = Array.IndexOf(MaxDurationValue, resultFromDevice.MaxDurationSendingLogs.ToString());
+                    _maxDurationSendingLogsParameter.Values[0].Value = Array.IndexOf(MaxDurationValue, resultFromDevice.MaxLogsUploadDurationMinutes.ToString());
                     // Matching uses the text of the device's enum value, so it works only while
                     // that enum's names equal the names of SshUpdateModeLocalize.
-                    _downloadingFirmwareParameter.Values[0].Value = Array.IndexOf(SshUpdateModeValue, resultFromDevice.DownloadingFirmware.ToString());
-                    _hourFirmwareCheckingParameter.Values[0].Value = resultFromDevice.HourFirmwareChecking;
-                    _maxDurationFirmwareDownloadingParameter.Values[0].Value = Array.IndexOf(MaxDurationValue, resultFromDevice.MaxDurationFirmwareDownloading.ToString());
-                    break;
-                }
-        }
+                    _downloadingFirmwareParameter.Values[0].Value = Array.IndexOf(SshUpdateModeValue, resultFromDevice.UpdateMode.ToString());
+                    _hourFirmwareCheckingParameter.Values[0].Value = resultFromDevice.UpdateCheckHourUtc;
+                    _maxDurationFirmwareDownloadingParameter.Values[0].Value = Array.IndexOf(MaxDurationValue, resultFromDevice.MaxUpdateDownloadDurationMinutes.ToString());
     }
 
     #endregion

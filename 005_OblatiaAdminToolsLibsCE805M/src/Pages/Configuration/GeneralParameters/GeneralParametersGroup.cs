@@ -1,6 +1,11 @@
+using System.Collections.ObjectModel;
+using Oblatia.AdminTools.DataModel.Exceptions;
+using Oblatia.AdminTools.Libs.CE805M.Abstractions;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.DirectAccess;
+using ICE805M = Oblatia.Hes.Exchanger.Driver.CE805M.BiSyncCe805M;
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.GeneralParameters;
 
 public class GeneralParametersGroup : GroupWrapperBase
@@ -59,7 +64,7 @@ public class GeneralParametersGroup : GroupWrapperBase
     /// The only two direct-access values offered; combo-box index 0 is command and 1 is
     /// commandAndTcp, matching the order of DirectAccessValue.
     /// </summary>
-    private static readonly DirectInterfaceAccess[] _directInterfaceAccessesFiltered = [DirectInterfaceAccess.command, DirectInterfaceAccess.commandAndTcp];
+    private static readonly DirectInterfaceAccess[] _directInterfaceAccessesFiltered = [DirectInterfaceAccess.Disabled, DirectInterfaceAccess.CommandAndTcp];
 
     
     
@@ -82,27 +87,27 @@ public class GeneralParametersGroup : GroupWrapperBase
                         // second; the helpers choose between them by the action type.
                         readValue = await ExchangeHelpers.TypeExchange<string>(new[]
                         {
-                            nameof(IDevice.DeviceControl.WriteObjectId),
-                            nameof(IDevice.DeviceControl.ReadObjectId)
+                            nameof(ICE805M.WriteObjectId),
+                            nameof(ICE805M.ReadObjectId)
                         }, parameter, context, ct);
                         break;
                     case "REG_USPD_ID":
                         readValue = await ExchangeHelpers.TypeExchange<string>(new[]
                         {
-                            nameof(IDevice.DeviceControl.WriteUspdId), nameof(IDevice.DeviceControl.ReadUspdId)
+                            nameof(ICE805M.WriteUspdId), nameof(ICE805M.ReadUspdId)
                         }, parameter, context, ct);
                         break;
                     case "REG_USPD_ADDR":
                         readValue = await ExchangeHelpers.TypeExchange<byte>(new[]
                         {
-                            nameof(IDevice.DeviceControl.WriteUspdAddr), nameof(IDevice.DeviceControl.ReadUspdAddr)
+                            nameof(ICE805M.WriteUspdAddr), nameof(ICE805M.ReadUspdAddr)
                         }, parameter, context, ct);
                         break;
                     case "REG_SESSION_TIMEOUT":
                         readValue = await ExchangeHelpers.TypeExchange<ushort>(new[]
                         {
-                            nameof(IDevice.DeviceControl.WriteSessionTimeout),
-                            nameof(IDevice.DeviceControl.ReadSessionTimeout)
+                            nameof(ICE805M.WriteSessionTimeout),
+                            nameof(ICE805M.ReadSessionTimeout)
                         }, parameter, context, ct);
                         break;
                     case "REG_DIRECT_ACCESS":
@@ -110,29 +115,29 @@ public class GeneralParametersGroup : GroupWrapperBase
                         // part of the device's value set.
                         readValue = await REG_DIRECT_ACCESS_Exchange(new[]
                         {
-                            nameof(IDevice.DeviceControl.WriteDirectAccess),
-                            nameof(IDevice.DeviceControl.ReadDirectAccess)
+                            nameof(ICE805M.WriteDirectAccess),
+                            nameof(ICE805M.ReadDirectAccess)
                         }, parameter, context, ct);
                         break;
                     case "REG_MWDI_MAX_TIME_DIFF":
                         readValue = await ExchangeHelpers.TypeExchange<byte>(new[]
                         {
-                            nameof(IDevice.DeviceControl.WriteMwdiMaxTimeDiff),
-                            nameof(IDevice.DeviceControl.ReadMwdiMaxTimeDiff)
+                            nameof(ICE805M.WriteMwdiMaxTimeDiff),
+                            nameof(ICE805M.ReadMwdiMaxTimeDiff)
                         }, parameter, context, ct);
 
                         break;
                     case "REG_PRIORITY_INTERFACE":
                         readValue = await ByteTypesForComboBoxExchange<InterfacesPriorityEnum>(new[]
                         {
-                             nameof(IDevice.DeviceControl.WriteInterfacesPriority), nameof(IDevice.DeviceControl.ReadInterfacesPriority)
+                             nameof(ICE805M.WriteInterfacesPriority), nameof(ICE805M.ReadInterfacesPriority)
                         },PriorityInterfaceValue, parameter, context, ct);
                         break;
                     // Reached when a parameter is added to the group without a matching case here.
                     default:
                         throw new ArgumentOutOfRangeException(
                             string.Format(Main.GetString("ParameterNotImplemented"),
-                                parameter.Caption), new AtException(MessageType.ImmediateAttention));
+                                parameter.Caption), new AtException(MessageType.Error));
                 }
 
                 // Both reading and writing store the value the device returns, so after a write

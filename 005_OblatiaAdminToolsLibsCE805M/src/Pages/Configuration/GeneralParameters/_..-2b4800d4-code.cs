@@ -17,7 +17,7 @@ public class LoggingGroup : GroupWrapperBase
     private Parameter? _firmwareExchangeParameter { get; set; }
     private Parameter? _dateTimeOffParameter { get; set; }
 
-    public LoggingGroup(Core.Abstractions.Runtime runtime)
+    public LoggingGroup(Hes.Exchanger.Core.Abstractions.Runtime runtime)
     {
         _runtime = runtime;
 

@@ -26,8 +26,8 @@ public class DisablingSynchronizationRtcMetersGroup : GroupWrapperBase
             Symbol = "SpecialParametersPage_DisablingSynchronizationRtcMetersGroup",
             Parameters = new ObservableCollection<Parameter>
             {
-                _NoSyncParameter = new ReadWriteRelationParameter("CEAR_DIMS_RTC_SYNC_PARS_NO_SYNC", "DisablingSynchronizationRtcMetersGroup", Editor.CreateCheckbox()),
-                _batteryDischargedParameter= new ReadWriteRelationParameter("CEAR_DIMS_RTC_SYNC_PARS_BATTERY_DISCHARGED", "DisablingSynchronizationRtcMetersGroup", Editor.CreateCheckbox())
+                (_NoSyncParameter = new ReadWriteRelationParameter("CEAR_DIMS_RTC_SYNC_PARS_NO_SYNC", "DisablingSynchronizationRtcMetersGroup", Editor.CreateCheckbox())),
+                (_batteryDischargedParameter= new ReadWriteRelationParameter("CEAR_DIMS_RTC_SYNC_PARS_BATTERY_DISCHARGED", "DisablingSynchronizationRtcMetersGroup", Editor.CreateCheckbox()))
             }
         };
     }

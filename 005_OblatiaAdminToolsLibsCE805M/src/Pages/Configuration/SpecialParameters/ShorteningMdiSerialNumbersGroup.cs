@@ -27,9 +27,9 @@ public class ShorteningMdiSerialNumbersGroup : GroupWrapperBase
             Symbol = "SpecialParametersPage_ShorteningMdiSerialNumbersGroup",
             Parameters = new ObservableCollection<Parameter>
             {
-                _usageParameter = new ReadWriteRelationParameter("CEAR_MWDIS_SNS_TRUNCATE_USAGE", "ShorteningMdiSerialNumbersGroup", Editor.CreateCheckbox()),
-                _startParameter = new ReadWriteRelationParameter("CEAR_MWDIS_SNS_TRUNCATE_START", "ShorteningMdiSerialNumbersGroup", Editor.CreateCommonTextEditor(0,20)),
-                _endParameter = new ReadWriteRelationParameter("CEAR_MWDIS_SNS_TRUNCATE_END", "ShorteningMdiSerialNumbersGroup", Editor.CreateCommonTextEditor(0, 20)),
+                (_usageParameter = new ReadWriteRelationParameter("CEAR_MWDIS_SNS_TRUNCATE_USAGE", "ShorteningMdiSerialNumbersGroup", Editor.CreateCheckbox())),
+                (_startParameter = new ReadWriteRelationParameter("CEAR_MWDIS_SNS_TRUNCATE_START", "ShorteningMdiSerialNumbersGroup", Editor.CreateCommonTextEditor(0,20))),
+                (_endParameter = new ReadWriteRelationParameter("CEAR_MWDIS_SNS_TRUNCATE_END", "ShorteningMdiSerialNumbersGroup", Editor.CreateCommonTextEditor(0, 20))),
             }
         };
     }

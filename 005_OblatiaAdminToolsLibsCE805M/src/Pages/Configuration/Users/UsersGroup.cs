@@ -23,7 +23,7 @@ public class UsersGroup : GroupWrapperBase
     private static readonly (string, Editor)[] _fields =
     [
         ("USERS_USER_TYPE", Editor.CreateCommonComboBox(UserTypeValue.LocalizeStrings())),
-        ("USERS_USER_NAME", Editor.CreateCommonTextEditor(minLength: 0, maxLength: 20)),
+        ("USERS_USER_NAME", Editor.CreateCommonTextEditor(minLengthText: 0, maxLengthText: 20)),
         ("USERS_USER_PASSWORD", Editor.CreateCommonPasswordEditor()),
     ];
 

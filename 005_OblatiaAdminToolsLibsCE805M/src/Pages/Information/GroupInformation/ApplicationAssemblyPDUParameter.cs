@@ -9,5 +9,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information.GroupInformation
     /// </summary>
     [AtLibraryKey("AT_APPLICATION_ASSEMBLY_PDU_PARAMETER")]
     [AtCaptionLocalizationKey("AT_APPLICATION_ASSEMBLY_PDU_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_FIRMWARE_BUILD")]
     public class ApplicationAssemblyPDUParameter : ReadOnlyTextParameter { }
 }

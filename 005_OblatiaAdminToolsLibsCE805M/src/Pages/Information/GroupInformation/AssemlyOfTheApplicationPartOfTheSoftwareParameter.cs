@@ -9,5 +9,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information.GroupInformation
     /// </summary>
     [AtLibraryKey("AT_ASSEMBLY_OF_THE_APPLICATION_PART_OF_THE_SOFTWARE_PARAMETER")]
     [AtCaptionLocalizationKey("AT_ASSEMBLY_OF_THE_APPLICATION_PART_OF_THE_SOFTWARE_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_APPLICATION_BUILD")]
     public class AssemlyOfTheApplicationPartOfTheSoftwareParameter : ReadOnlyTextParameter { }
 }

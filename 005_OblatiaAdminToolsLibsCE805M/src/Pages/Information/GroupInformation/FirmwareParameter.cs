@@ -8,5 +8,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information.GroupInformation
     /// </summary>
     [AtLibraryKey("AT_FIRMWARE_PARAMETER")]
     [AtCaptionLocalizationKey("AT_FIRMWARE_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_FIRMWARE")]
     public class FirmwareParameter : ReadOnlyTextParameter { }
 }

@@ -8,5 +8,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information.GroupInformation
     /// </summary>
     [AtLibraryKey("AT_LAST_CONFIGURED_METER_PARAMETER")]
     [AtCaptionLocalizationKey("AT_LAST_CONFIGURED_METER_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LAST_CONFIGURED_METER")]
     public class NumberOfMetersParameter : ReadOnlyTextParameter { }
 }

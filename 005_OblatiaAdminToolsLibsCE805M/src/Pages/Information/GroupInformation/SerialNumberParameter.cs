@@ -9,5 +9,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information.GroupInformation
     /// </summary>
     [AtLibraryKey("AT_SERIAL_NUMBER_PARAMETER")]
     [AtCaptionLocalizationKey("AT_SERIAL_NUMBER_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_SERIAL_NUMBER")]
     public class SerialNumberParameter : ReadOnlyTextParameter { }
 }

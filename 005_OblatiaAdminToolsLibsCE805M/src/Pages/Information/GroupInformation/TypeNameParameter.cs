@@ -8,5 +8,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information.GroupInformation
     /// </summary>
     [AtLibraryKey("AT_TYPE_NAME_PARAMETER")]
     [AtCaptionLocalizationKey("AT_TYPE_NAME_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TYPE")]
     public class TypeNameParameter : ReadOnlyTextParameter { }
 }

@@ -1,11 +1,8 @@
-using CESiimpMetersAdmin.Pages.ReadoutDataPage;
-using CESiimpMetersAdmin.Pages.ReadoutDataPage.DataStorages;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.AbstractUI;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Requests;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
-using Oblatia.AdminTools.Libs.CE805M.Factories;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
 using static Oblatia.AdminTools.Libs.CE805M.Helpers.ExchangeHelpers;
 using Oblatia.AdminTools.Libs.CE805M.Helpers.Parsers;
@@ -247,7 +244,7 @@ public class AccessPasswordsPage : Page
                                  tablesDataAccessor?.Getter() ?? new ObservableCollection<Parameter> { },
                                  new DeviceActionType[] { DeviceActionType.Read, DeviceActionType.Write },
                                  true,
-                                 dataSetter: (data) =>
+                                 reconfigure: (data) =>
                                  {
                                      // Copies toolbar state from incoming data into this toolbar,
                                      // matching top-level widgets by Tag and only when both have
@@ -259,7 +256,7 @@ public class AccessPasswordsPage : Page
                                              Recursive(ei, i);
                                      }
                                  },
-                                 dataFactory: () => createData(storageSerialNumbersSci, tablesDataAccessor, selectedDeviceFieldAccessor, listForComboBoxWithSnAccessor, defaultComboboxSNFactory, out _)
+                                 recreate: () => createData(storageSerialNumbersSci, tablesDataAccessor, selectedDeviceFieldAccessor, listForComboBoxWithSnAccessor, defaultComboboxSNFactory, out _)
         );
 
         // Walks two widget trees in step: leaf values are copied and their ValueUpdated is raised,

@@ -10,7 +10,6 @@ using Oblatia.AdminTools.DataModel.AbstractUI;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Requests;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
-using Oblatia.AdminTools.Libs.CE805M.Enums;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
 using Oblatia.AdminTools.Libs.CE805M.Helpers.Parsers;
 using Oblatia.AdminTools.Libs.CE805M.Pages.State.ResultsOfExchangeMDI;
@@ -18,11 +17,8 @@ using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Meters;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAC_R_EXCH_RESULTS_AUDIT;
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAC_R_EXCH_RESULTS_AUDIT.SubTypes;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_MWDI_PARS47;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite;
-using Main = Oblatia.AdminTools.SharedResources.Main;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Meters.MetersListPage;
 
@@ -263,10 +259,10 @@ public class MetersListPage : Page
         return new CommonPageData(
             toolbar: toolbar,
             columns: columns,
-            tablesData: tablesDataAccessor?.Getter() ?? [],
-            supportedDeviceActions: [DeviceActionType.Read, DeviceActionType.Write],
-            showEditDialog: true,
-            onUpdaterCallback: (CommonPageData data) =>
+            tables: tablesDataAccessor?.Getter() ?? [],
+            actions: [DeviceActionType.Read, DeviceActionType.Write],
+            showCheckBox: true,
+            reconfigure: (CommonPageData data) =>
     {
                 // After the page data is rebuilt, values from the old toolbar are copied onto the
                 // new widgets by matching Tag and type.
@@ -280,7 +276,7 @@ public class MetersListPage : Page
                     }
                 }
     },
-            onSessionUpdateCommunicationChannel: () =>
+            recreate: () =>
     {
                 // This rebuilds the page for a new channel with the same accessors, so the table
                 // and the selection fields carry over.
@@ -458,7 +454,7 @@ public class MetersListPage : Page
             var result = await ExchangeHelpers.ReadAllMeterParameter(session, indexDevice, cancellationToken);
             // A slot counts as configured if it returned an answer whose type is defined or whose
             // status is not Cleared. Only a slot that is both NotDefined and Cleared is dropped.
-            var configuredMeters = result.Where(item => item.Answer != null && (item.Answer.Type != MeterType.NotDefined || item.Answer.State != MeterStatus.Cleared)).ToArray();
+            var configuredMeters = result.Where(item => item.Answer != null && (item.Answer.Type != MeterType.None || item.Answer.State != MeterStatus.Absent)).ToArray();
             // The index array is rebuilt from the filtered answers so it stays aligned one-to-one
             // with configuredMeters. For example, slots 0 to 4 with 1 and 3 empty give [0, 2, 4].
             indexDevice = [.. configuredMeters.Select(item => (ushort)item.IndexDevice)];
@@ -504,18 +500,18 @@ public class MetersListPage : Page
             // looked up by declaration position in MeterStatus, so reordering that enum changes
             // what gets written.
             var cEAR_MWDI_PARS47_GR_CONTROL = new CEAR_MWDI_PARS47_GR_CONTROL(
-                Numerator: SciDevNum!,
-                MeterType: (MeterType)(byte)SimpleEnumMapper.IndexToValue(meterParam.MeterTypes!.Value),
-                DeviceVersion: meterParam.Version!,
-                NetworkAddress: meterParam.Address!,
-                ChanelUspd: (byte)meterParam.ChannelNumber!,
-                AbonentUspd: (ushort)(meterParam.AbonentNumber! + 1),
-                Status: (MeterStatus)Enum.GetValues(typeof(MeterStatus)).GetValue(meterParam.CurrentStatus!.Value)!,
-                EventsFlags: createEventsFlags(meterParam.Export, meterParam.RequestEvents, meterParam.SendingEvents, meterParam.ReadStatement),
-                GroupOfMeasurementPointThreshold: (ThresholdGroup)Enum.GetValues(typeof(ThresholdGroup)).GetValue(meterParam.GroupOfMeasurementPointThreshold!.Value+1)!,
-                AccountingGroup: (byte)(meterParam.AccountingGroup!+1),
-                TariffGroup: (byte)(meterParam.TariffGroup!+1),
-                TCPPort: (ushort)meterParam.TcpPort!
+                serial: SciDevNum!,
+                type: UserDataHelper.ParseEnumByIndex<MeterType>(meterParam.MeterTypes!.Value),
+                version: meterParam.Version!,
+                address: meterParam.Address!,
+                channelNumber: (byte)meterParam.ChannelNumber!,
+                abonentNumber: (ushort)(meterParam.AbonentNumber! + 1),
+                state: (MeterStatus)Enum.GetValues(typeof(MeterStatus)).GetValue(meterParam.CurrentStatus!.Value)!,
+                eventBottomInit: createEventsFlags(meterParam.Export, meterParam.RequestEvents, meterParam.SendingEvents, meterParam.ReadStatement),
+                thresholds: (ThresholdGroup)Enum.GetValues(typeof(ThresholdGroup)).GetValue(meterParam.GroupOfMeasurementPointThreshold!.Value+1)!,
+                accountingGroup: (byte)(meterParam.AccountingGroup!+1),
+                tariffGroup: (byte)(meterParam.TariffGroup!+1),
+                portTCP: (ushort)meterParam.TcpPort!
             );
             // The target device index comes from the row name, not from the serial number.
             var SingleGroupRequest = new SingleGroupRequest<CEAR_MWDI_PARS47_GR_CONTROL>(ExtractNumber(meterParam.Name), cEAR_MWDI_PARS47_GR_CONTROL);
@@ -674,19 +670,19 @@ public class MetersListPage : Page
     }
     /// <summary>
     /// Each checkbox maps to one flag, and the names differ, for example Export sets
-    /// MeterEventSending. Keep this mapping in step with the columns.
+    /// EnergyExport. Keep this mapping in step with the columns.
     /// </summary>
     private EventInitiativeBottomFlags createEventsFlags(bool Export, bool RequestEvents, bool SendingEvents, bool ReadStatement)
     {
-        var eventsFlags = EventInitiativeBottomFlags.NoEvents;
+        var eventsFlags = EventInitiativeBottomFlags.None;
         if (Export)
-            eventsFlags |= EventInitiativeBottomFlags.MeterEventSending;
+            eventsFlags |= EventInitiativeBottomFlags.EnergyExport;
         if (RequestEvents)
-            eventsFlags |= EventInitiativeBottomFlags.AllowMeterAccessRequest;
+            eventsFlags |= EventInitiativeBottomFlags.ReadEvents;
         if (SendingEvents)
-            eventsFlags |= EventInitiativeBottomFlags.AutoReadingStatementStatus;
+            eventsFlags |= EventInitiativeBottomFlags.BottomInitiatedEvents;
         if (ReadStatement)
-            eventsFlags |= EventInitiativeBottomFlags.ReadStatement;
+            eventsFlags |= EventInitiativeBottomFlags.ReadStates;
 
         return eventsFlags;
     }

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Text.Json;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.AbstractUI;
+using Oblatia.AdminTools.Libs.CE805M.Common.Enums;
 using Oblatia.AdminTools.DataModel.Common;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Requests;
@@ -401,7 +402,7 @@ public class ResultsOfExchangeMdiPage : Oblatia.AdminTools.DataModel.Page
                 // alter the indices later used to build the table.
                 ushort[] indexDevice = _selectedDevices;
 
-                if (mainComboBox.Value is SciSelectionMode.AllConfiguredSci)
+                if (mainComboBox.Value is (int)InputTypes.ReadAll)
                 {
                     await ReadFromAllConfiguredMeters(session, cancellationToken);
                 }

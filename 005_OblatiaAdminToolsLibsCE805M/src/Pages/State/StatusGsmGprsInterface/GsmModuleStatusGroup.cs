@@ -1,16 +1,12 @@
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
-using Oblatia.AdminTools.Libs.CedLib.CKE.ModelsAnswer;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.Cloud;
-using Oblatia.AdminTools.DataModel.Cloud.Commands;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.Cloud.Primitives;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.Context.Models.Device;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.State.StatusGsmGprsInterface;
 

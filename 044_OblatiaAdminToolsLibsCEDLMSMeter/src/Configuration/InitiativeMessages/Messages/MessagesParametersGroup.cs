@@ -46,7 +46,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
             Parameters.Clear();
             // One parameter per enum member, so adding a member to the enum adds a row here and
             // needs a matching INITIATIVE_MESSAGE_ localization key.
-            foreach (InitiativeOutputCurrentState at in Enum.GetValues<InitiativeOutputCurrentState>())
+            foreach (InitiativeOutputCurrentState at in Enum.GetValues<InitiativeOutputCurrentState>().Distinct())
             {
                 OutputMessageParameter parameter = new(at) { Caption = localizer[$"INITIATIVE_MESSAGE_{at}"], GroupObj = this };
                 Parameters.Add(parameter);

@@ -1,6 +1,5 @@
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.InterfaceExchange.Common;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Commands.Specifics.Parameters.Enums;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.InterfaceExchange
 {

@@ -7,7 +7,6 @@ using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 

@@ -3,7 +3,6 @@ using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Passwords

@@ -8,7 +8,6 @@ using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Passwords

@@ -5,8 +5,6 @@ using System.Threading.Tasks;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Extensions;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.UtilityPage;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

@@ -2,10 +2,8 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Slip;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
-using Oblatia.Cloud.Primitives.Metrology;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationOrder.DisplayByFrames;

@@ -1,8 +1,6 @@
 using System.Linq;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.Tags;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Common.ListCheckBoxCommon;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Interfaces.Value;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

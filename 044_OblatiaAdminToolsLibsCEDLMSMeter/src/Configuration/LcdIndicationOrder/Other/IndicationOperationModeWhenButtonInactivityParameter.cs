@@ -22,12 +22,11 @@ public class IndicationOperationModeWhenButtonInactivityParameter : ComboBoxComm
     /// </summary>
     public IndicationOperationModeWhenButtonInactivityParameter(ICEStringLocalizer localizer) :
         base(
-            parameterValues: [
+            values: [
                 new(LcdOperationModeWhenButtonsInactivity.Off.ToString(), "0", localizer["INDICATION_BACKLIGHT_MODE_Disable"]),
                 new(LcdOperationModeWhenButtonsInactivity.ToStartFrame.ToString(), "1", localizer["INDICATION_BACKLIGHT_MODE_ToStartFrame"]),
                 new(LcdOperationModeWhenButtonsInactivity.On.ToString(), "2", localizer["INDICATION_BACKLIGHT_MODE_Enable"]),
-            ],
-            isEditable: false)
+            ])
     { 
     
     }

@@ -18,7 +18,7 @@ public class IndicationProhibitedAllowCommonParameter : ComboBoxCommonParameter<
     /// All subclasses share the JSON name DISPLAY_CONDITION and are told apart only by the
     /// condition item they pack.
     /// </summary>
-    public IndicationProhibitedAllowCommonParameter(ICEStringLocalizer localizer, DisplayConditionItem displayConditionItem, IdicationParameterValuesType parameterValuesType) : base(GetParameterValuesByType(parameterValuesType, localizer), isEditable: false, jsonName: "DISPLAY_CONDITION")
+    public IndicationProhibitedAllowCommonParameter(ICEStringLocalizer localizer, DisplayConditionItem displayConditionItem, IdicationParameterValuesType parameterValuesType) : base(GetParameterValuesByType(parameterValuesType, localizer))
     {
         _displayConditionItem = displayConditionItem;
     }

@@ -22,11 +22,10 @@ public class IndicatorBacklightParameter : ComboBoxCommonParameter<LcdBacklight>
     /// </summary>
     public IndicatorBacklightParameter(ICEStringLocalizer localizer) :
         base(
-            parameterValues: [
+            values: [
                 new(LcdBacklight.Off.ToString(), "0", localizer["INDICATOR_BACKLIGHT_OffWhenButtonsInactivity"]),
                 new(LcdBacklight.On.ToString(), "1", localizer["INDICATOR_BACKLIGHT_AlwaysOn"]),
-            ],
-            isEditable:false)
+            ])
     {
     }
 

@@ -97,7 +97,7 @@ public class AccountingParametersGroup : GroupEx
 					{
 						// A value that cannot be converted is reported as failed without sending
 						// anything to the device.
-						readParameter.SetState(result: false);
+						readParameter.SetState(state: false);
 						break;
 					}
 					bool result = await context.Session.WriteState(stateKey, @value, cancellationToken);

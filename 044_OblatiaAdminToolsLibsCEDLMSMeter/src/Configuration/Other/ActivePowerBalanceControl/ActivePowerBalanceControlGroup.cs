@@ -5,7 +5,6 @@ using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.Abstractions;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
@@ -109,7 +108,7 @@ public class ActivePowerBalanceControlGroup : GroupEx
 				if (Setts == null)
 				{
 					// A missing or empty state marks every parameter in the group as failed.
-					ParametersEx.SetExecutionResultState(base.Parameters, result: false);
+					ParametersEx.SetExecutionResultState(base.Parameters, isSuccess: false);
 				}
 				else
 				{
@@ -131,7 +130,7 @@ public class ActivePowerBalanceControlGroup : GroupEx
 			{
 				_runtime.HandleException(e);
 				_runtime.LogError(_localizer["Log_FailedReadFromDevice"] + ": " + e.Message);
-				ParametersEx.SetExecutionResultState(base.Parameters, result: false);
+				ParametersEx.SetExecutionResultState(base.Parameters, isSuccess: false);
 				throw;
 			}
 			break;
@@ -175,7 +174,7 @@ public class ActivePowerBalanceControlGroup : GroupEx
 			{
 				// The failure is recorded on the parameters before rethrowing, so the UI shows it
 				// even when the caller stops.
-				ParametersEx.SetExecutionResultState(base.Parameters, result: false);
+				ParametersEx.SetExecutionResultState(base.Parameters, isSuccess: false);
 				_runtime.HandleException(e2);
 				_runtime.LogError("Log_FailedWriteToDevice: " + e2.Message);
 				throw;

@@ -57,7 +57,7 @@ public class CommonParameters : CommonReadParameter
 	/// <param name="localizer">The ICEStringLocalizer instance used for localizing string resources. Cannot be null.</param>
 	/// <param name="values">An array of values representing resource keys. Each value must correspond to a valid resource key; values
 	/// that do not have a corresponding resource will be ignored.</param>
-	public CommonParameters(ICEStringLocalizer localizer, object[] values)
+	public CommonParameters(ICEStringLocalizer localizer, params object[] values)
 		: base(null)
 	{
 		// Collects only the captions that resolve in the current culture; the editor gets an empty

@@ -1,4 +1,3 @@
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonBase;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common;

@@ -21,8 +21,9 @@ public class FreezeFrameScheduleFlagParameter : CommonReadWriteParameter
 
         Values = new ObservableCollection<ParameterValue>
         {
-            new("OPERAND_CBP_FREEZE_FRAME_SCHEDULE_FILTER_CAPTION")
+            new()
             {
+                Caption = "OPERAND_CBP_FREEZE_FRAME_SCHEDULE_FILTER_CAPTION",
                 Editable = true,
                 Editor = Editor.CreateCheckbox(),
                 Value = null

@@ -240,7 +240,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
             }
 
             // Day of week is always sent as ignored; this page only edits day-of-month schedules.
-            return JsonSerializer.Serialize(new BillingPeriodEndTimeDateDTO(ignoreYear == true ? 0 : year, month.Value, billingDay.Value, BillingDayOfWeek.Ignored, time));
+            return JsonSerializer.Serialize(new BillingPeriodEndTimeDateDTO(ignoreYear == true ? (ushort)0 : year, month.Value, billingDay.Value, BillingDayOfWeek.Ignored, time));
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.TiltSens
 
 [AtLibraryKey("AT_TILT_SENSOR_ANGEL_MAX_PARAMETER")]
 [AtCaptionLocalizationKey("ST_TILT_SENSOR_ANGEL_MAX_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_TILT_SENSOR_ANGEL_MAX")]
 public class TiltSensorAngelMaxParameter : ValueControlCommonParameter
 {
     /// <summary>
@@ -21,6 +22,7 @@ public class TiltSensorAngelMaxParameter : ValueControlCommonParameter
 
 [AtLibraryKey("AT_TILT_SENSOR_BLOCKING_EVENTS_CURRENT_STATE_PARAMETER")]
 [AtCaptionLocalizationKey("ST_TILT_SENSOR_BLOCKING_EVENTS_CURRENT_STATE_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_TILT_SENSOR_BLOCKING_EVENTS_CURRENT_STATE")]
 public class TiltSensorBlokingEventsCurrentStateParameter: NumberEditorReadOnlyCommonParameter
 {
     /// <summary>

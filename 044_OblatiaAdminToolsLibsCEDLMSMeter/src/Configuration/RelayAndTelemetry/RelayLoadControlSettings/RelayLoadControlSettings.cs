@@ -100,7 +100,7 @@ public class RelayUnsuccessfullTriggeringCurrentNumberParameter() : NumberEditor
 [AtLibraryKey("ST_LOADRELAY1_AUTO_TRIGGERING_LIMITER_PARAMETER")]
 [AtCaptionLocalizationKey("ST_LOADRELAY1_AUTO_TRIGGERING_LIMITER_CAPTION")]
 public class RelayAutoTriggeringLimiterParameter(ICEStringLocalizer localizer) : ValueControlCommonParameter(
-    localizer, typeof(byte), minValue: 0f, maxValue: 255f, buildMinMaxInToolTip: true);
+    localizer, typeof(byte), 0f, 255f);
 
 #endregion
 
@@ -264,7 +264,7 @@ public class RelayLoadControlModeGroup : GroupEx
                 // group's relay ("LOADRELAY1"). This lets the shared control-mode parameter serve
                 // several relays. An empty or null key becomes null and is reported as a failed
                 // parameter below instead of being sent.
-                stateName = string.IsNullOrEmpty(stateName) ? null : stateName.GetHesSymbolByPrefix("RELAY", _relay);
+                stateName = string.IsNullOrEmpty(stateName) ? null : CommonMethods.GetHesSymbolByPrefix(stateName, "RELAY", _relay);
 
                 if (stateName is null)
                 {

@@ -2,7 +2,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.ObisAttribute;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Oblatia.Hes.Exchanger.Core;
 

@@ -1,10 +1,8 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.ObisAttribute;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Oblatia.Hes.Exchanger.Core;
-using Oblatia.Hes.Exchanger.Core.Common.Enums;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTelemetry.TelemetryAndSignalRelay3ControlSettings
 {

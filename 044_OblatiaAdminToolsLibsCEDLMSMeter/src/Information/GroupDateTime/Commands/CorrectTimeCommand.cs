@@ -1,4 +1,3 @@
-using Oblatia.AdminTools.Resources;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.AdminTools.DataModel;
 

@@ -8,7 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.RelayCurrentState.Comm
     /// <summary>
     /// Shows the relay arbitrator's last result as a read-only byte.
     /// </summary>
-    [AtCaptionLocalizationKey(nameof(Resources.AT_DIO_RELAY_ARBITRATOR_LAST_RESULT_PARAMETER_CAPTION))]
+    [AtCaptionLocalizationKey("AT_DIO_RELAY_ARBITRATOR_LAST_RESULT_PARAMETER_CAPTION")]
     public class RelayArbitrLastResult : NumberEditorReadOnlyCommonParameter
     {
         /// <summary>

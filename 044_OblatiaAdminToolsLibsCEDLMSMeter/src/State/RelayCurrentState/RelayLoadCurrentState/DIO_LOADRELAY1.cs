@@ -16,6 +16,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.RelayCurrentState.Rela
     /// </summary>
     [AtLibraryKey("AT_DIO_LOADRELAY1_STATE_PARAMETER")]
     [AtCaptionLocalizationKey("AT_DIO_LOADRELAY1_STATE_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_{RELAY}")]
 
     public class DIO_LOADRELAY1 : RelayState
     {
@@ -25,6 +26,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.RelayCurrentState.Rela
 
     [AtLibraryKey("AT_DIO_LOADRELAY1_CONTROLSTATE_PARAMETER")]
     [AtCaptionLocalizationKey("AT_DIO_LOADRELAY1_CONTROLSTATE_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_{RELAY}_CONTROLSTATE")]
 
     public class DIO_LOADRELAY1_CONTROLSTATE : RelayControlState
     {

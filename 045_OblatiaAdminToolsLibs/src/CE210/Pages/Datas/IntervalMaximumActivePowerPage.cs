@@ -1,11 +1,10 @@
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CE210.Pages.Datas;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Reading;
-using Oblatia.AdminTools.Shared.Localization;
 
 #pragma warning disable IDE0130
 namespace Oblatia.AdminTools.Libs.CE210.Pages.Datas;

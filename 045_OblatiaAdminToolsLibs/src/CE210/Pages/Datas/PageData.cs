@@ -1,8 +1,6 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CEDevice.Extensions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
-using Oblatia.AdminTools.Shared.Localization;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 
 #pragma warning disable IDE0130
 namespace Oblatia.AdminTools.Libs.CE210.Pages.Datas;

@@ -1,6 +1,5 @@
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.NodeLink;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CE310.Configs;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;

@@ -2,7 +2,6 @@
 
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.NodeLink;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CE310.Consts;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;

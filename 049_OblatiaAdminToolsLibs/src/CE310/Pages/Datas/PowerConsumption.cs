@@ -2,9 +2,7 @@ using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
-using Oblatia.AdminTools.SharedResources.StringLocalizer;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.NodeLink;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.AdminTools.Libs.CE310.Consts;
 

@@ -3,10 +3,8 @@ using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.SharedResources.StringLocalizer;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.AdminTools.Libs.CE310.Consts;
-using Oblatia.AdminTools.DataModel.NodeLink;
 
 
 namespace Oblatia.AdminTools.Libs.CE310.Pages.Datas

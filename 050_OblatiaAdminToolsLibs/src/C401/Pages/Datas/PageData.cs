@@ -1,9 +1,6 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE401;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Measurements;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Tarification.TariffCounters;
-using Oblatia.Hes.Exchanger.Core.ExchangeProtocols;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 
 namespace Oblatia.AdminTools.Libs.C401.Pages.Datas
 {

@@ -1,7 +1,6 @@
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 
-using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Measurements.ActiveImportExportCounterByPhase;
 
 namespace Oblatia.AdminTools.Libs.CE401.Pages.Datas
 {
@@ -17,9 +16,9 @@ namespace Oblatia.AdminTools.Libs.CE401.Pages.Datas
 	public class SpecificEnergy : SpecificEnergyPageBase
 	{
 		/// <summary>
-		/// The base receives the Current control type as an int, selecting current values.
+		/// The base receives the tariffs amount, 4 as in the other DLMS libraries.
 		/// </summary>
-		public SpecificEnergy() : base(Main.StringLocalizer, (int)ControlTypes.Current)
+		public SpecificEnergy() : base(Main.StringLocalizer, 4)
 		{
 		}
 	}

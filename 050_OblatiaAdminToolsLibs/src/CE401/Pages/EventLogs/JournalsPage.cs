@@ -2,10 +2,6 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Core.ExchangePacket.MeterData.MeterRequest;
-using Oblatia.Hes.Exchanger.Core.ExchangePacket.MeterData.MeterRequest.DetailsMeterRequest;
-using Oblatia.Hes.Exchanger.Core.ExchangeProtocols.ExchangeProtocolDLMS.Abstractions.COSEM.CosemAttributes;
-using Oblatia.Hes.Exchanger.Core.ExchangeProtocols.ExchangeProtocolDLMS.Abstractions.COSEM.Enums;
 
 namespace Oblatia.AdminTools.Libs.CE401.Pages.EventLogs
 {

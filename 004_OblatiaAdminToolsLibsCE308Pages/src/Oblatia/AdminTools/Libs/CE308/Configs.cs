@@ -1,6 +1,5 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CE308.Meters;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
+using static Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data.Measurements;
 
 namespace Oblatia.AdminTools.Libs.CE308
 {

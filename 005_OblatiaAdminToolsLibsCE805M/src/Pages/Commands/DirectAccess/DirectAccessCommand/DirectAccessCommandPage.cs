@@ -8,6 +8,7 @@ using Oblatia.AdminTools.Libs.CE805M.Properties;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.DirectAccessControll;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.DirectAccess.DirectAccessCommand;
 
@@ -121,7 +122,7 @@ public class DirectAccessCommandPage : DataModel.Page
         {
             // Closing sends only the action; slave interface and timeouts keep their defaults in
             // the request.
-            commandRequestDirectAccess.Action = InterfaceAction.CloseDirectAccess;
+            commandRequestDirectAccess.Action = InterfaceAction.Close;
             var xmlText = JsonSerializer.Serialize(commandRequestDirectAccess);
             try
             {
@@ -133,7 +134,7 @@ public class DirectAccessCommandPage : DataModel.Page
             {
                 // These three device errors are logged as warnings; any other device error is
                 // recorded only as a String result, with no log.
-                if (ex.ErrorCode is DeviceDataCollectionRequestError.InvalidAccessPeriodValue or DeviceDataCollectionRequestError.AccessIntervalNotFound or DeviceDataCollectionRequestError.WriteLimitExceeded)
+                if (ex.ErrorCode is BscErr.ER_VAL or BscErr.ER_REG or BscErr.ER_OVERFLOW)
                     _runtime.LogWarning(ex.message);
                 pars.ExecState = ParameterExecutionState.String;
                 return;
@@ -147,7 +148,7 @@ public class DirectAccessCommandPage : DataModel.Page
             }
             catch (Exception ex) when (ex is not (OperationCanceledException))
             {
-                _runtime.LogError(string.Format(Main.GetString(Resources.Log_CommandError), ex.Message));
+                _runtime.LogError(string.Format(Main.GetString("Log_CommandError"), ex.Message));
                 pars.ExecState = ParameterExecutionState.Error;
                 throw;
             }
@@ -156,7 +157,7 @@ public class DirectAccessCommandPage : DataModel.Page
         //Открыть прямой доступ
         if (action is 0)
         {
-            commandRequestDirectAccess.Action = InterfaceAction.OpenDirectAccess;
+            commandRequestDirectAccess.Action = InterfaceAction.Open;
         }
 
         var slaveInterface = _DIRECT_ACCESS_ACTION.Values[1].Value;
@@ -166,13 +167,13 @@ public class DirectAccessCommandPage : DataModel.Page
         switch (slaveInterface)
         {
             case 0:
-                commandRequestDirectAccess.SlaveInterface = SlaveInterfaceType.Rs485_1;
+                commandRequestDirectAccess.SlaveInterface = SlaveInterfaceType.RS485_1;
                 break;
             case 1:
-                commandRequestDirectAccess.SlaveInterface = SlaveInterfaceType.Rs485_2;
+                commandRequestDirectAccess.SlaveInterface = SlaveInterfaceType.RS485_2;
                 break;
             case 2:
-                commandRequestDirectAccess.SlaveInterface = SlaveInterfaceType.CommModule;
+                commandRequestDirectAccess.SlaveInterface = SlaveInterfaceType.Communication_Module;
                 break;
         }
 
@@ -195,7 +196,7 @@ public class DirectAccessCommandPage : DataModel.Page
         }
         catch (Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.InnerUSPDErrorException ex)
         {
-            if (ex.ErrorCode is DeviceDataCollectionRequestError.InvalidAccessPeriodValue or DeviceDataCollectionRequestError.AccessIntervalNotFound or DeviceDataCollectionRequestError.WriteLimitExceeded)
+            if (ex.ErrorCode is BscErr.ER_VAL or BscErr.ER_REG or BscErr.ER_OVERFLOW)
                 _runtime.LogWarning(ex.message);
             pars.ExecState = ParameterExecutionState.String;
         }

@@ -1,4 +1,3 @@
-using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Relays;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays.ResultsCommandExecute;
 

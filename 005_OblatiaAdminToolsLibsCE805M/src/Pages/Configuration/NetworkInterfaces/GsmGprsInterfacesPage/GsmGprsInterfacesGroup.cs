@@ -8,6 +8,8 @@ using Oblatia.AdminTools.Libs.CE805M.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
+using REG_GSMMODULE_WORKMODE = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_GSMMODULE_WORKMODE;
+using CEAR_GSM_GPRS_PARAMETERS = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_GSM_GPRS_PARAMETERS;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.NetworkInterfaces.GsmGprsInterfacesPage;
 

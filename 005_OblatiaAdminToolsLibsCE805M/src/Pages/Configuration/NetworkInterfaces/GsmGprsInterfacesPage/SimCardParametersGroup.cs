@@ -8,6 +8,8 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE805M.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
+using REG_CSD_SIMNUM_CFG = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_CSD_SIMNUM_CFG;
+using REG_GPRS_APN = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_GPRS_APN;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.NetworkInterfaces.GsmGprsInterfacesPage;
 
@@ -93,7 +95,7 @@ public class SimCardParametersGroup : GroupWrapperBase
                 {
                     methodName = "ReadGprsApn";
                     // Reads always request the new-firmware layout.
-                    args = [simSlot, REG_GPRS_APN.UspdFirmwareVersion.NewVersion, ct];
+                    args = [simSlot, REG_GPRS_APN.UspdFirmwareVersion.V4_7, ct];
                 }
 
                 try

@@ -3,13 +3,8 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.DataTypesPage;
-using Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Services;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Drivers.Models;
-using Oblatia.Cloud.Primitives.Client;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
-using Oblatia.Hes.Exchanger.Drivers.Cosem;
-using Oblatia.Hes.Exchanger.Drivers.CosemXds;
 using System.Text.Json;
 
 namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.DataTypesPage;

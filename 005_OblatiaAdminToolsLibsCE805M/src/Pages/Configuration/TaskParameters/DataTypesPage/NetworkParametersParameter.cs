@@ -1,7 +1,5 @@
 using System.Collections.ObjectModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.AdminTools.Libs.CEDevice.UI;
-using Oblatia.AdminTools.Libs.CEDevice.UI.Extensions;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CE805M.Helpers.Parsers;
 using Oblatia.AdminTools.Libs.CEDevice;

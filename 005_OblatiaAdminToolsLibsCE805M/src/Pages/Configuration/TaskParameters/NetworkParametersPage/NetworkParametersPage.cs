@@ -163,7 +163,7 @@ public class NetworkParametersPage : Page
         {
             try
             {
-                var responseMeter =  await session.Invoke<Task<Oblatia.Hes.Exchanger.Drivers.CE805M.Models.AdminToolsHelpers.AссountingGroupsMeasurementFlags>>("ReadAccountingGroupsMeasurementsKinds", cancellationToken);
+                var responseMeter = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.AdminToolsHelpers.AссountingGroupsMeasurementFlags.ConvertBack(await session.Invoke<Task<Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.AccountingGroups.AccountingGroupMeasurementKinds[]>>("ReadAccountingGroupsMeasurementsKinds", cancellationToken));
                 
                 var parameterList = Parsers.ParseNetworkParameterFromObject(responseMeter, _runtime);
                             
@@ -203,7 +203,7 @@ public class NetworkParametersPage : Page
 
             try
             {
-                await session.Invoke<Task<Oblatia.Hes.Exchanger.Drivers.CE805M.Models.AdminToolsHelpers.AссountingGroupsMeasurementFlags>>("WriteAccountingGroupsMeasurementsKindsAsync", unionParameters, cancellationToken);
+                await session.Invoke<Task<Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.AccountingGroups.AccountingGroupMeasurementKinds[]>>("WriteAccountingGroupsMeasurementsKindsAsync", unionParameters.Convert(), cancellationToken);
                 _tableDatas.SetExecStateForWriting(ParameterExecutionState.Success);
             }
             catch (TimeoutException)

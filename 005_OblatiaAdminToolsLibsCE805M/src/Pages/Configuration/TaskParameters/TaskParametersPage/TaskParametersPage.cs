@@ -1,14 +1,11 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.AbstractUI;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.DataModel.Drivers.Requests;
-using Oblatia.AdminTools.DataModel.Drivers.Responses;
 using Oblatia.AdminTools.Libs.CE805M.Common.Enums;
 using Oblatia.AdminTools.Libs.CE805M.Common.Mappers;
 using Oblatia.AdminTools.Libs.CE805M.Helpers;
 using Oblatia.AdminTools.Libs.CE805M.Helpers.Parsers;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
-using Oblatia.Cloud.Primitives.Collections;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Tasks;
@@ -169,7 +166,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Task
                 tablesDataAccessor?.Getter.Invoke() ?? new ObservableCollection<Parameter>(),
                 [DeviceActionType.Read, DeviceActionType.Write],
                 true,
-                setConfigFromDeviceAction: data =>
+                reconfigure: data =>
                 {
                     // Copy toolbar values into the other instance, pairing items by Tag and only
                     // when both have the same runtime type, so that of() can assume matching
@@ -208,7 +205,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Task
                         }
                     }
                 },
-                createData: () => createData(tablesDataAccessor, selectedTasksFieldAccessor, out var _)
+                recreate: () => createData(tablesDataAccessor, selectedTasksFieldAccessor, out var _)
             );
             return returnData;
         
@@ -334,16 +331,16 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Task
                             var ceArTasksGrWrite = new CEAR_TASKS_GR_WRITE(
                                 taskType: taskTypes.Item1,
                                 taskPriority: (byte)par.Priority.Value,
-                                profileFlags: flags,
-                                channelReqPeriodicity: timeunits,
-                                channelReqNumPeriodicity: (byte)par.NumberOfUnits.Value, //кол-во единиц времени
-                                charReqPeriodicity: timeunits,        //смзадержки = единица времени
-                                charReqNumPeriodicity: (byte)par.StartDelay.Value,    //задержка
-                                taskExecLimitUnit: timeunits,         //Единица ограничения выполнения задачи
-                                taskExecLimitVal: (byte)par.ExecutionLimit.Value,     //Ограничение выполнения задачи
+                                units: flags,
+                                periodUnit: timeunits,
+                                period: (byte)par.NumberOfUnits.Value, //кол-во единиц времени
+                                startPauseUnit: timeunits,        //смзадержки = единица времени
+                                startDelay: (byte)par.StartDelay.Value,    //задержка
+                                executionLimitUnit: timeunits,         //Единица ограничения выполнения задачи
+                                executionLimit: (byte)par.ExecutionLimit.Value,     //Ограничение выполнения задачи
                                 accountingGroups: GetAccountingGroupFlags(par.AccountingGroups),
-                                CEA_REQ_CALC_TYPE: taskTypes.Item2,
-                                CEA_REQ_PREDEF_VALS: (ushort)par.CollectionDepth.Value
+                                profileCollectionDataType: taskTypes.Item2,
+                                profileCollectionDepth: (ushort)par.CollectionDepth.Value
                             );
                             writeparameters.Add(new SingleGroupRequest<CEAR_TASKS_GR_WRITE>(indexTask, ceArTasksGrWrite));
                         }
@@ -385,8 +382,8 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Task
         }
         /// <summary>
         /// Maps the selected quantity positions (boxed ints 0..4) to flags; other values add
-        /// nothing. The relay flag adds AUXILIARY_FLAGS, including when nothing is selected.
-        /// Example: [0, 2] with relay gives CUMULATIVE_PULS_RATE | CURRENT | AUXILIARY_FLAGS. Null
+        /// nothing. The relay flag adds Relay, including when nothing is selected.
+        /// Example: [0, 2] with relay gives WAI | U_I_P | Relay. Null
         /// or empty without relay gives None.
         /// </summary>
         public static TaskValueCollectionFlags GetTaskValueCollectionFlags(object[] timeUnitsListEnum, bool relay)
@@ -399,7 +396,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Task
             }
             if ((timeUnitsListEnum == null || timeUnitsListEnum.Length == 0) && relay)
             {
-                result |= TaskValueCollectionFlags.AUXILIARY_FLAGS;
+                result |= TaskValueCollectionFlags.Relay;
                 return result;
             }
             foreach (var item in timeUnitsListEnum)
@@ -407,77 +404,77 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Task
                 // A non-int element throws InvalidCastException here.
                 if ((int)item == 0)
                 {
-                    result |= TaskValueCollectionFlags.CUMULATIVE_PULS_RATE;
+                    result |= TaskValueCollectionFlags.WAI;
                 }
                 if ((int)item == 1)
                 {
-                    result |= TaskValueCollectionFlags.VOLTAGE_FREQUENCY;
+                    result |= TaskValueCollectionFlags.WAE_WRI_WRE;
                 }
                 if ((int)item == 2)
                 {
-                    result |= TaskValueCollectionFlags.CURRENT;
+                    result |= TaskValueCollectionFlags.U_I_P;
                 }
                     
                 if ((int)item == 3)
                 {
-                    result |= TaskValueCollectionFlags.VOLTAGE_POWER;
+                    result |= TaskValueCollectionFlags.Pp;
                 }
                     
                 if ((int)item == 4)
                 {
-                    result |= TaskValueCollectionFlags.DELIVERED_POWER;
+                    result |= TaskValueCollectionFlags.Pm_Qp_Qm;
                 }
                 if (relay)
                 {
-                    result |= TaskValueCollectionFlags.AUXILIARY_FLAGS;
+                    result |= TaskValueCollectionFlags.Relay;
                 }
             }
             return result;
         }
         /// <summary>
-        /// Maps accounting group positions 0..7 to flags; an empty array gives NoGroups. Example:
-        /// [1, 3] gives BEZOTCHETNOY_GROUP | TIME_SEGMENT_GROUP. A null array throws in the
+        /// Maps accounting group positions 0..7 to flags; an empty array gives None. Example:
+        /// [1, 3] gives AG2 | AG4. A null array throws in the
         /// foreach.
         /// </summary>
         public static AccountingGroupFlags GetAccountingGroupFlags(object[] accGroups)
         {
-            AccountingGroupFlags result = AccountingGroupFlags.NoGroups;
+            AccountingGroupFlags result = AccountingGroupFlags.None;
             foreach (var item in accGroups)
             {
                 if ((int)item == 0)
                 {
-                    result |= AccountingGroupFlags.DATE_GROUP_OR_BILLING_PERIOD;
+                    result |= AccountingGroupFlags.AG1;
                 }
                     
                 if ((int)item == 1)
                 {
-                    result |= AccountingGroupFlags.BEZOTCHETNOY_GROUP;
+                    result |= AccountingGroupFlags.AG2;
                 }
                     
                 if ((int)item == 2)
                 {
-                    result |= AccountingGroupFlags.TARIF_GROUP;
+                    result |= AccountingGroupFlags.AG3;
                 }
                     
                 if ((int)item == 3)
                 {
-                    result |= AccountingGroupFlags.TIME_SEGMENT_GROUP;
+                    result |= AccountingGroupFlags.AG4;
                 }
                 if ((int)item == 4)
                 {
-                    result |= AccountingGroupFlags.CURRENT_DIRECTION_GROUP;
+                    result |= AccountingGroupFlags.AG5;
                 }
                 if ((int)item == 5)
                 {
-                    result |= AccountingGroupFlags.HARMONIC_GROUP;
+                    result |= AccountingGroupFlags.AG6;
                 }
                 if ((int)item == 6)
                 {
-                    result |= AccountingGroupFlags.ENERGEY_QUADRANT_GROUP;
+                    result |= AccountingGroupFlags.AG7;
                 }
                 if ((int)item == 7)
                 {
-                    result |= AccountingGroupFlags.THIRD_QUADRANT_GROUP;
+                    result |= AccountingGroupFlags.AG8;
                 }
             }
             return result;

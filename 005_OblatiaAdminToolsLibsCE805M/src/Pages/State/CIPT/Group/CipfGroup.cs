@@ -62,7 +62,7 @@ public class CipfGroup : Abstractions.GroupWrapperBase
 
         // The group has no check boxes and no title and cannot be edited, so the page only ever
         // shows values read from the device.
-        group = new Oblatia.AdminTools.DataModel.Common.UILib.Group
+        group = new Oblatia.AdminTools.DataModel.Group
         {
             Caption = Main.GetString(nameof(CipfGroup)),
             Editable = false,

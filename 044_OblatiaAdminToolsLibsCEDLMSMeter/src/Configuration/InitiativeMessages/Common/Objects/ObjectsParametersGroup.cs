@@ -51,7 +51,7 @@ public class ObjectsParametersGroup : GroupEx
 
     // One checkbox is added for each InitiativeMessageObjects member, so adding a member to the
     // enum adds a row.
-    foreach (var initiativeMessageObjects in Enum.GetValues<InitiativeMessageObjects>())
+    foreach (var initiativeMessageObjects in Enum.GetValues<InitiativeMessageObjects>().Distinct())
     {
       // ObjectSecondJ and ObjectFourthJ take a tag prefixed with pushNumber, while every other
       // object uses the shared "PUSH" prefix.

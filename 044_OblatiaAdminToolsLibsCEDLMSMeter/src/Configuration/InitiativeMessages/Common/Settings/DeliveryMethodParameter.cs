@@ -29,7 +29,7 @@ public class DeliveryMethodParameter : ComboBoxCommonParameter<TransportServiceT
                 TransportServiceType.CommunicationModule.ToString(),
                 ((int)TransportServiceType.CommunicationModule).ToString(),
                 localizer["DELIVERY_METHOD_CommunicationModule"])],
-            tags: [CommonMethods.GetTagObis("ST_{PUSH}_DELIVERY_METHOD", PUSH: pushNumber)])
+            tags: [CommonMethods.GetTagObis("ST_{PUSH}_DELIVERY_METHOD", null, "PUSH", pushNumber)])
     {
     }
 }

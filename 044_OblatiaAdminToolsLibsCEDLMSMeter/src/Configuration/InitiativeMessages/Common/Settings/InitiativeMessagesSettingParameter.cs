@@ -15,8 +15,8 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 public class InitiativeMessagesSettingParameter : CommonReadWriteParameter
 {
     public InitiativeMessagesSettingParameter(ICEStringLocalizer localizer, DeviceVersion version, string pushNumber) :
-        base(symbol: null,
-        tags: [CommonMethods.GetTagObis("ST_{PUSH}_MESSAGE_OUTPUT_PORT", PUSH: pushNumber)])
+        base(relaytionKey: null,
+        tags: [CommonMethods.GetTagObis("ST_{PUSH}_MESSAGE_OUTPUT_PORT", null, "PUSH", pushNumber)])
     {
         var ports = version.Symbol.Contains("CE401")
             ? Editor.CreateCommonComboBox([

@@ -16,8 +16,8 @@ public class RandomOutputDelayIntervalParameter : CommonOperationParameter
     /// The tag is built from a template in which {PUSH} is replaced by pushNumber, so each push
     /// channel gets its own interval parameter.
     /// </summary>
-    public RandomOutputDelayIntervalParameter(string pushNumber) : base(symbol: null,
-        tags: [CommonMethods.GetTagObis("ST_{PUSH}_PSEUDO_RANDOM_OUTPUT_DELAY_INTERVAL", PUSH: pushNumber)])
+    public RandomOutputDelayIntervalParameter(string pushNumber) : base(relaytionKey: null,
+        tags: [CommonMethods.GetTagObis("ST_{PUSH}_PSEUDO_RANDOM_OUTPUT_DELAY_INTERVAL", null, "PUSH", pushNumber)])
     {
         Visible = true;
         ParameterAccessLevel = ParameterAccessLevel.ReadWrite;

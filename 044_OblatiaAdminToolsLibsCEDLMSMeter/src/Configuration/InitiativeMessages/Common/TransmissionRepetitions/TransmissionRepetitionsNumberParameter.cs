@@ -14,7 +14,7 @@ public class TransmissionRepetitionsNumberParameter : CommonOperationParameter
 {
 
     public TransmissionRepetitionsNumberParameter(string pushNumber)
-        : base(null, CommonMethods.GetTagObis("ST_{PUSH}_TRANSMISSION_REPETITIONS_NUMBER", null, "PUSH", pushNumber))
+        : base(null, [CommonMethods.GetTagObis("ST_{PUSH}_TRANSMISSION_REPETITIONS_NUMBER", null, "PUSH", pushNumber)])
     {
         Visible = true;
         ParameterAccessLevel = ParameterAccessLevel.ReadWrite;
@@ -38,7 +38,7 @@ public class RepetitionDelayMinParameter : CommonParameter
 {
 
     public RepetitionDelayMinParameter(string pushNumber)
-        : base(null, CommonMethods.GetTagObis("ST_{PUSH}_REPETITION_DELAY", null, "PUSH", pushNumber))
+        : base(null, [CommonMethods.GetTagObis("ST_{PUSH}_REPETITION_DELAY", null, "PUSH", pushNumber)])
     {
         Visible = true;
         ParameterAccessLevel = ParameterAccessLevel.ReadWrite;
@@ -62,7 +62,7 @@ public class RepetitionDelayExponentaParameter : CommonParameter
 {
 
     public RepetitionDelayExponentaParameter(string pushNumber)
-        : base(null, CommonMethods.GetTagObis("ST_{PUSH}_REPETITION_DELAY", null, "PUSH", pushNumber))
+        : base(null, [CommonMethods.GetTagObis("ST_{PUSH}_REPETITION_DELAY", null, "PUSH", pushNumber)])
     {
         Visible = true;
         ParameterAccessLevel = ParameterAccessLevel.ReadWrite;
@@ -82,7 +82,7 @@ public class RepetitionDelayMaxParameter : CommonParameter
 {
 
     public RepetitionDelayMaxParameter(string pushNumber)
-        : base(null, CommonMethods.GetTagObis("ST_{PUSH}_REPETITION_DELAY", null, "PUSH", pushNumber))
+        : base(null, [CommonMethods.GetTagObis("ST_{PUSH}_REPETITION_DELAY", null, "PUSH", pushNumber)])
     {
         Visible = true;
         ParameterAccessLevel = ParameterAccessLevel.ReadWrite;

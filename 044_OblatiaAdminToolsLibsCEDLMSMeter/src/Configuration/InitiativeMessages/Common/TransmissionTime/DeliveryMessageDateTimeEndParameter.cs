@@ -5,7 +5,6 @@ using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
-using Oblatia.AdminTools.Libs.CEResources;
 using Oblatia.Hes.Exchanger.Core;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMessages.Common.TransmissionTime

@@ -3,7 +3,6 @@ using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
-using Oblatia.AdminTools.Libs.CEResources;
 using Oblatia.Hes.Exchanger.Core;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMessages.Common.TransmissionTime

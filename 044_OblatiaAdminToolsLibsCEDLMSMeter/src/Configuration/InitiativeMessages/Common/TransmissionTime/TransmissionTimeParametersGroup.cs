@@ -1,5 +1,4 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.Common.Session;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;

@@ -6,7 +6,6 @@ using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.AdminTools.SharedResources;
-using Oblatia.AdminTools.Shared.Helpers;
 using Oblatia.Cloud.Primitives.Exchange.Interfaces;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;

@@ -1,5 +1,4 @@
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Helpers;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;

@@ -18,7 +18,7 @@ public class DisplayByGroupsParameter<T> : CommonParameter
     /// Конструктор.
     /// </summary>
     public DisplayByGroupsParameter(T itemSymbol, string listSymbol, string hesSymbolForTag, string caption, bool editable = true)
-        : base(null, CommonMethods.GetTagObis(hesSymbolForTag))
+        : base(null, [CommonMethods.GetTagObis(hesSymbolForTag)])
     {
         ItemSymbol = itemSymbol;
         Visible = true;

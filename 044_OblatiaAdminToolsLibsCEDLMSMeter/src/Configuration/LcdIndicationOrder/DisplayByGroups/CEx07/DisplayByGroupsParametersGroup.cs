@@ -2,7 +2,6 @@ using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.Cloud.Primitives.Exchange.IndicationSetup;
-using Oblatia.Cloud.Primitives.Metrology;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.Hes.Exchanger.Core;
 using Runtime = Oblatia.Hes.Exchanger.Core.Abstractions.Runtime;

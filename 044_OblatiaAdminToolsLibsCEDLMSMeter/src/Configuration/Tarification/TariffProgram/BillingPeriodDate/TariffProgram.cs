@@ -1,14 +1,9 @@
 #nullable disable
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonAttributes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.DataModel_Meters_SCME3T;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.DLMS_Meters_SPODES;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Grids;
 using Oblatia.Cloud.Primitives.Exchange.BillingPeriod;
-using Oblatia.Cloud.Primitives.Exchange.Schedule;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using System.Collections.ObjectModel;

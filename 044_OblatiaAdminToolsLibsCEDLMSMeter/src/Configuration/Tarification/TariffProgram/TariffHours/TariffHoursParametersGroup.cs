@@ -3,7 +3,6 @@ using System.Text.Json;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
-using Oblatia.AdminTools.DataModel.Tags;
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;

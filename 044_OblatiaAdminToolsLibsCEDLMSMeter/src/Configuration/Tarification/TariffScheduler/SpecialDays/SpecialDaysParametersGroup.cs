@@ -1,12 +1,10 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.AbstractUI;
-using Oblatia.AdminTools.DataModel.Classes;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.Properties;
-using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.TariffScheduler.SpecialDays.Commands;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions;
 using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core;
@@ -118,7 +116,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.T
             _version = version;
             _localizer = localizer;
 
-            _buttonAdd = CreateButton("Add", localizer["SPECIAL_DAYS_Add"], Resources.Add);
+            _buttonAdd = CreateButton("Add", localizer["SPECIAL_DAYS_Add"], Resources.ResourceManager.GetObject("Add") as byte[]);
             _buttonDel = CreateButton("Del", localizer["SPECIAL_DAYS_Delete"], Resources.Delete);
 
             Toolbar = new AtStackPanel()

@@ -1,11 +1,9 @@
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.Libs.CEDevice;
-using Oblatia.AdminTools.Libs.CEDevice.Log;
 using Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
-using Oblatia.Cloud.Primitives.Deviceless;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using SkiaSharp;

@@ -80,7 +80,7 @@ namespace Oblatia.AdminTools.Libs.CE208
                     ScopDescription = "10.x.208x.x.x.x",
                     Symbol = "CE208 (SPODES v2)",
                     RequiredDeviceSessionSettings = DataModel.DeviceSessionRequiredSettings.Timeout | DataModel.DeviceSessionRequiredSettings.DestinationAddress1 | DataModel.DeviceSessionRequiredSettings.DevicePassword1,
-                    Features = DefaultSettings.DefaultFeatures
+                    Features = new(DefaultSettings.DefaultFeatures)
                 },
                 new DeviceVersion(this)
                 {
@@ -88,7 +88,7 @@ namespace Oblatia.AdminTools.Libs.CE208
                     ScopDescription = "12.x.208x.x.x.x",
                     Symbol = "CE208 (SPODES v4)",
                     RequiredDeviceSessionSettings = DataModel.DeviceSessionRequiredSettings.Timeout | DataModel.DeviceSessionRequiredSettings.DestinationAddress1 | DataModel.DeviceSessionRequiredSettings.DevicePassword1,
-                    Features = DefaultSettings.DefaultFeatures
+                    Features = new(DefaultSettings.DefaultFeatures)
                 }
             };
         }

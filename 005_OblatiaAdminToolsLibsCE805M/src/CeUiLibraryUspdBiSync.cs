@@ -1,0 +1,97 @@
+using System.Collections.ObjectModel;
+using System.Reflection;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Common.UILib;
+using Oblatia.AdminTools.DataModel.Contracts;
+using Oblatia.AdminTools.Libs.CE805M.Common;
+using Oblatia.AdminTools.Libs.CEDevice;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
+using Oblatia.Hes.Exchanger.Core.Exceptions;
+using Oblatia.Hes.Exchanger.Core.Model;
+
+namespace Oblatia.AdminTools.Libs.CE805M
+{
+    /// <summary>
+    /// The CE805M device over BiSync: the version from the firmware the unit reports, the session's
+    /// user and password handed to the protocol, the pages exchanged through ExchangeProcess and the
+    /// selected node commands (APPLY_CONFIGURATION_CMD) run through CommandsManager.
+    /// </summary>
+    internal abstract class CeUiLibraryUspdBiSync : CeUiLibraryDeviceBase
+    {
+        private readonly Runtime _runtime;
+        private readonly CommandsManager _commands = new();
+
+        protected CeUiLibraryUspdBiSync(DeviceVersion version, Runtime runtime)
+            : base(new CEDeviceSettings(Assembly.GetExecutingAssembly(), version, Main.StringLocalizer, runtime))
+        {
+            _runtime = runtime;
+        }
+
+        /// <summary>The device version whose ScopDescription is the firmware "major.minor" (e.g. "4.17").</summary>
+        protected abstract DeviceVersion GetBiSyncDeviceVersion(string deviceType);
+
+        public override async Task<DeviceVersion> TryGetDeviceVersion(IDeviceSession session, CancellationToken cancellationToken = default)
+            => GetBiSyncDeviceVersion(await session.TryDetectMap(cancellationToken));
+
+        protected override void OnSessionOpeningCallback(DeviceConfiguration config)
+        {
+            config.ProtocolConfig["BISYNC_USER_NAME"] = DeviceData?.Session?.UserName ?? "";
+            config.ProtocolConfig["BISYNC_PASSWORD"] = DeviceData?.Session?.Password ?? "";
+        }
+
+        protected override void SortRootNodes(ObservableCollection<TreeNode> nodes)
+        {
+            DefaultLibraryTreeSceleton.Skeleton.SortDataModelNodes(nodes);
+        }
+
+        public sealed override async Task<ActionResult> Exchange(IDeviceSession session, DeviceActionType deviceActionType,
+            List<TreeNode> nodes, UpdateProgressDelegate progressUpdate, ParameterValueUpdatedArg rview,
+            CancellationToken cancellationToken = default)
+        {
+            var exchange = new ExchangeProcess(Configuration, Store, session, deviceActionType, nodes, progressUpdate, Main.StringLocalizer, _runtime);
+            try
+            {
+                await Task.Run(() => exchange.RunExchange(cancellationToken), cancellationToken);
+                if (deviceActionType == DeviceActionType.Execute)
+                    foreach (var command in nodes.SelectMany(x => x.Commands).Where(x => x.State == AtCommandState.SelectedExecution).ToArray())
+                    {
+                        command.State = AtCommandState.Processing;
+                        try
+                        {
+                            await _commands.Handle(command, session, _runtime, cancellationToken);
+                        }
+                        finally
+                        {
+                            command.State = AtCommandState.Default;
+                        }
+                    }
+            }
+            catch (OperationCanceledException)
+            {
+                throw;
+            }
+            catch (UnsupportedDataException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                try
+                {
+                    await CloseSessionSoft(session, CancellationToken.None);
+                }
+                catch (Exception)
+                {
+                }
+                return new ActionResult { ResultCode = ResultCode.Error, ErrorDescription = ex.Message ?? "" };
+            }
+            finally
+            {
+                foreach (var node in nodes.Distinct())
+                    node.ExchangeCallbackObj?.Callback?.Invoke();
+                progressUpdate(new RunningOperationData(100));
+            }
+            return new ActionResult { ResultCode = ResultCode.OK, ErrorDescription = "" };
+        }
+    }
+}

@@ -1,0 +1,215 @@
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using MeterStandIn;
+using Microsoft.Extensions.DependencyInjection;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Common.UILib;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
+using Oblatia.Hes.Exchanger.Core.Loader;
+using Oblatia.Hes.Exchanger.Core.Model;
+
+namespace DeviceUi.Tests;
+
+/// <summary>
+/// The CE805M jobs through its device UI library (005) over BiSync (051) on a TCP channel, with the
+/// device driver (029), against the concentrator stand-in (mode bisync: admin/12345678, three meters).
+/// The session is the test's Session as the window holds it: its channel reports the link.
+/// </summary>
+public sealed class Ce805mTests : IAsyncLifetime
+{
+    private readonly CancellationTokenSource _stop = new();
+    private readonly TestRuntime _runtime = new();
+    private readonly AtLibraryUI _library;
+    private readonly Session _session;
+    private readonly IDeviceSession _window;
+
+    public Ce805mTests()
+    {
+        int port;
+        using (var probe = new TcpListener(IPAddress.Loopback, 0))
+        {
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        }
+        _ = new TcpHost(new IPEndPoint(IPAddress.Loopback, port), new BiSyncResponder()).RunAsync(_stop.Token);
+
+        var services = new ServiceCollection().AddSingleton<ICoreClient, CoreClient>().BuildServiceProvider();
+        _library = Load<AtLibraryUI>("005_OblatiaAdminToolsLibsCE805M", services)["DL_UI_CE805M"];
+        var channels = Load<IChannelLibrary>("043_OblatiaHesExchangerDriversTCP");
+        var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("051_OblatiaHesExchangerDriversBiSync"));
+        var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>("029_OblatiaHesExchangerDriverCE805M"));
+        _library.GetDefaultProtocolSettings(null!, out var protocol);
+        var config = new DeviceConfiguration
+        {
+            DeviceLibrary = _library.HesDeviceLibSymbol,
+            ProtocolMapSymbol = _library.GetProtocolMap(null!),
+            ChannelSymbol = "CHAN_TYPE_TCP",
+            ChannelConfig = Defaults(channels["CHAN_TYPE_TCP"], new Dictionary<string, string>()),
+            ProtocolSymbol = protocol!.LibrarySymbol,
+            ProtocolConfig = Defaults(protocols[protocol.LibrarySymbol], protocol.Settings),
+        };
+        config.ChannelConfig["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1";
+        config.ChannelConfig["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString();
+        // The version is detected with the stored protocol settings (the user and password the user
+        // entered), as the program does.
+        config.ProtocolConfig["BISYNC_USER_NAME"] = "admin";
+        config.ProtocolConfig["BISYNC_PASSWORD"] = "12345678";
+        _session = new Session(_runtime, config, devices, protocols, channels[config.ChannelSymbol]);
+        _window = OnlineSession.Wrap(_session);
+    }
+
+    [Fact]
+    public async Task The_version_is_detected_and_the_information_page_is_read()
+    {
+        var version = await _library.CreateDevice(_library.DeviceLibraryFs.DevVersions[0], _runtime).TryGetDeviceVersion(_window);
+        Assert.Equal("CE805M v4.17", version.Symbol);
+        var device = await LoggedIn(version);
+
+        var page = await Exchange(device, "AT_LIB_NODE_INFORMATION", DeviceActionType.Read);
+
+        Assert.Equal(["CE805M", "805000123", "4.17.2", "2024-03-15", "2024-04-02", "3"], page.Groups[1].Parameters.Select(x => x.Values[0].Value));
+        Assert.IsType<DateTime>(page.Groups[0].Parameters[1].Values[1].Value);
+    }
+
+    [Fact]
+    public async Task The_meters_list_shows_the_configured_meters()
+    {
+        var device = await LoggedIn();
+
+        var page = await Exchange(device, "AT_LIB_NODE_METERS_LIST_PAGE", DeviceActionType.Read);
+
+        var rows = ((CommonPageData)page.Data!).DataSource.Cast<dynamic>().ToArray();
+        Assert.Equal(["011234567", "011234568", "011234569"], rows.Select(x => (string)x.SerialNumber));
+        Assert.Equal("4.1", (string)rows[0].Version);
+    }
+
+    [Fact]
+    public async Task A_data_type_period_is_written_and_read_back()
+    {
+        var device = await LoggedIn();
+        var page = await Exchange(device, "5AT_LIB_NODE_DATA_TYPES_PAGE", DeviceActionType.Read);
+        var commercial = page.Groups[0].Parameters[1];
+        Assert.Equal([0, 10], commercial.Values.Select(x => x.Value)); // 30 minutes
+
+        commercial.Values[1].Value = 8; // 15 minutes
+        await Exchange(device, "5AT_LIB_NODE_DATA_TYPES_PAGE", DeviceActionType.Write);
+        commercial.Values[1].Value = null;
+        await Exchange(device, "5AT_LIB_NODE_DATA_TYPES_PAGE", DeviceActionType.Read);
+
+        Assert.Equal(8, commercial.Values[1].Value);
+    }
+
+    [Fact]
+    public async Task The_access_journal_holds_the_login()
+    {
+        var device = await LoggedIn();
+
+        var page = await Exchange(device, "AT_LIB_JOURNALS", DeviceActionType.Read);
+
+        var access = ((JournalPageData)page.Data!).Journals.Single(x => x.Symbol == "OLP_ACCESS");
+        for (var i = 0; i < 100 && access.Data.Count == 0; i++)
+            await Task.Delay(50);
+        Assert.Equal(ParameterExecutionState.Success, access.ExecState);
+        Assert.Equal("1", Assert.Single(access.Data).Parameters["UserNumber"].Value);
+    }
+
+    [Fact]
+    public async Task A_wrong_password_is_refused()
+    {
+        var device = _library.CreateDevice(_library.DeviceLibraryFs.DevVersions[1], _runtime);
+        device.DeviceData.Session = new DeviceSessionData { UserName = "admin", Password = "87654321", Timeout = 120 };
+
+        Assert.NotEqual(ResultCode.Ok, (await device.OpenSession(_window)).ResultCode);
+        Assert.Equal(DeviceSessionStatus.Offline, _session.Status);
+        Assert.Contains(_runtime.Log, x => x.Message.Contains("ER_SESS_LOGIN"));
+    }
+
+    private async Task<AtUILibraryDevice> LoggedIn(DeviceVersion? version = null)
+    {
+        var device = _library.CreateDevice(version ?? _library.DeviceLibraryFs.DevVersions[1], _runtime);
+        device.DeviceData.Session = new DeviceSessionData { UserName = "admin", Password = "12345678", Timeout = 120 };
+        Assert.Equal(ResultCode.Ok, (await device.OpenSession(_window)).ResultCode);
+        return device;
+    }
+
+    /// <summary>Ticks the node's parameters, as the user does, and runs the action on it.</summary>
+    private async Task<Page> Exchange(AtUILibraryDevice device, string symbol, DeviceActionType action)
+    {
+        var node = device.DeviceData.TreeNodes.SelectMany(x => x.Flatten).First(x => x.Symbol == symbol);
+        foreach (var parameter in node.AllParameters)
+            parameter.State = ParameterState.Checked;
+        var result = await device.Exchange(_window, action, [node], _ => { }, null!);
+        Assert.True(result.ResultCode == ResultCode.Ok, result.ErrorDescription + "\n" + _runtime);
+        return node.PageObj!;
+    }
+
+    private Dictionary<string, T> Load<T>(string folder, IServiceProvider? services = null) where T : class
+        => LibraryLoader.LoadDrivers<T>(Path.Combine(Metadata("RepositoryRoot"), folder, Metadata("LibraryOutput")), _runtime, services, desearilizeIfNotFoundFile: true);
+
+    private static Dictionary<string, string> Defaults(IHasSettings library, IReadOnlyDictionary<string, string> values)
+    {
+        var settings = library.Settings.ToDictionary(x => x.Key, x => Convert.ToString(x.Value.DefaultValue, CultureInfo.InvariantCulture) ?? "");
+        foreach (var (key, value) in values)
+            settings[key] = value;
+        return settings;
+    }
+
+    private static string Metadata(string key)
+        => typeof(Ce805mTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == key).Value!;
+
+    public Task InitializeAsync() => Task.CompletedTask;
+
+    public async Task DisposeAsync()
+    {
+        await _session.Close();
+        _stop.Cancel();
+    }
+
+    private sealed class CoreClient : ICoreClient
+    {
+        public void Emit<T>(object source, T @event) where T : IAtEvent { }
+        public Task Send<TRequest>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest => Task.CompletedTask;
+        public Task<TResponse> Send<TRequest, TResponse>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest<TResponse>
+            => Task.FromResult<TResponse>(default!);
+    }
+
+    /// <summary>The session with the channel the window's session has: connected while the session is online.</summary>
+    public class OnlineSession : DispatchProxy
+    {
+        private Session _inner = null!;
+
+        internal static IDeviceSession Wrap(Session inner)
+        {
+            var proxy = Create<IDeviceSession, OnlineSession>();
+            ((OnlineSession)(object)proxy)._inner = inner;
+            return proxy;
+        }
+
+        protected override object? Invoke(MethodInfo? method, object?[]? args)
+        {
+            if (method!.Name == "get_Channel")
+                return new Link(_inner);
+            try
+            {
+                return method.Invoke(_inner, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                ExceptionDispatchInfo.Throw(ex.InnerException!);
+                throw;
+            }
+        }
+
+        private sealed class Link(Session session) : IAtNetCommChannel
+        {
+            public ConnectionStates ConnectionState => session.Status == DeviceSessionStatus.Online ? ConnectionStates.Connected : ConnectionStates.Disconnected;
+            public ActionResult Connect(CancellationToken cancellation = default) => throw new NotSupportedException();
+            public ActionResult Disconnect() => throw new NotSupportedException();
+            public ValueTask<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => throw new NotSupportedException();
+            public ValueTask<int> WriteAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => throw new NotSupportedException();
+        }
+    }
+}

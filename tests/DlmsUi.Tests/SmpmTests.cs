@@ -1,0 +1,78 @@
+using MeterStandIn;
+using Oblatia.AdminTools.DataModel;
+
+namespace DlmsUi.Tests;
+
+/// <summary>
+/// A CE100 (001) and a CE307 (003) set to SMP-M, as a user picks that protocol from the library's
+/// list, through their device UI libraries and drivers (023, 062) on a TCP channel to the meter
+/// stand-in in mode smpm (a CE307, serial 123456789).
+/// </summary>
+public class SmpmTests
+{
+    private const string Smpm = "041_OblatiaHesExchangerDriversSmpm";
+
+    private static double Value(TreeNode node, string physType, int index = 0)
+        => ((MeasurementPageData)node.PageObj!.Data!).Store.Where(x => x.PhysType!.Symbol == physType).ElementAt(index).Value;
+
+    /// <summary>
+    /// An SMP-M device closes its channel at the end of every exchange, and the TCP channel finishes a
+    /// close after returning: the next exchange waits for it, as a user's next click comes later.
+    /// </summary>
+    private static async Task Settled(VersionHost host)
+    {
+        int Count(string key) { lock (host.Runtime.Log) return host.Runtime.Log.Count(x => x.Message.Contains(key)); }
+        for (var i = 0; i < 40 && Count("TryCloseChannel") > Count("ChannelIsCloseNow"); i++)
+            await Task.Delay(50);
+    }
+
+    [Fact]
+    public async Task A_CE100_set_to_SMP_M_opens_its_session_and_reads_the_network_parameters()
+    {
+        await using var host = new VersionHost("001_OblatiaAdminToolsLibsCE100", "DL_UI_CE100", "CE100 (103)", new SmpmResponder(),
+            "023_CE100", Smpm, "PROTO_SMP_M");
+        var meter = host.CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+
+        var parameters = meter.Node("AT_LIB_NODE_PARAMETERS_CE100");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(parameters, DeviceActionType.Read)).ResultCode);
+
+        Assert.Equal(230, Value(parameters, "PHT_U"));
+        Assert.Equal(5.12, Value(parameters, "PHT_I"));
+        Assert.Equal(50, Value(parameters, "PHT_f"));
+    }
+
+    [Fact]
+    public async Task A_CE307_set_to_SMP_M_reads_its_pages_and_switches_the_relay_read_back_after()
+    {
+        await using var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
+            "062_OblatiaHesExchangerDriversCE307", Smpm);
+        Assert.Equal("PROTO_SMP_M", host.Session.Stored.ProtocolSymbol);
+        var meter = host.CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+
+        await Settled(host);
+        var information = meter.Node("AT_LIB_NODE_INFORMATION");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(information, DeviceActionType.Read)).ResultCode);
+        Assert.Equal("123456789", meter.Parameter(information, "AT_SERIAL_NUMBER_PARAMETER").Values[0].Value);
+        Assert.Equal("13070", meter.Parameter(information, "AT_DEVICE_TYPE_PARAMETER").Values[0].Value);
+
+        await Settled(host);
+        var parameters = meter.Node("AT_LIB_NODE_PARAMETERS");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(parameters, DeviceActionType.Read)).ResultCode);
+        Assert.Equal(229, Value(parameters, "PHT_U", 1));
+        Assert.Equal(50, Value(parameters, "PHT_f"));
+
+        await Settled(host);
+        var commands = meter.Node("AT_LIB_NODE_COMMANDS");
+        var load = meter.Parameter(commands, "AT_COMMAND_DIRECT_LOAD_RELAY");
+        load.Values[0].Value = 1; // turn off
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(commands, DeviceActionType.Execute, load)).ResultCode);
+        Assert.Equal(ParameterExecutionState.Success, load.ExecState);
+
+        await Settled(host);
+        await host.Session.OpenSoft(default);
+        Assert.Equal("False", await host.Session.ReadState("ST_DIO_LOADRELAY1"));
+        await host.Session.CloseSoft(default);
+    }
+}
