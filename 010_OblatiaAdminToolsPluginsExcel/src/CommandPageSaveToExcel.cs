@@ -24,6 +24,8 @@ public class CommandPageSaveToExcel : PluginCommandBase
 
   private ILogger Logger => PluginMain.Logger;
 
+  public string Description { get; set; } = "";
+
   public CommandPageSaveToExcel(ExcelMain plugin, PageSaveToExcelTypes type) : base(plugin)
   {
     PluginMain = plugin;

@@ -838,7 +838,7 @@ namespace Oblatia.AdminTools.Plugins.Excel
 		/// channel. When updateParsFl is set to true, the caller writes the row's values into the
 		/// channel it got back.
 		/// </summary>
-		private IAtNetCommChannel? CurDevCommChannelIsEqual(DeviceData devData, AtNetDevice dev, List<IAtNetCommChannel> commChans, ref bool updateParsFl)
+		private AtNetCommChannel? CurDevCommChannelIsEqual(DeviceData devData, AtNetDevice dev, List<AtNetCommChannel> commChans, ref bool updateParsFl)
 		{
 			var typeCaption = devData.DeviceParamData[(byte)ColTypes.CommChanType].Data;
 			var nameData = devData.DeviceParamData[(byte)ColTypes.CommChanName];

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ClosedXML.Excel;
-using Oblatia.AdminTools.PluginSDK.Reports;
 
 namespace Oblatia.AdminTools.Plugins.Excel;
 

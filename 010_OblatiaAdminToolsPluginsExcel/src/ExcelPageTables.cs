@@ -8,9 +8,9 @@ using ClosedXML.Excel;
 using ClosedXML.Excel.Drawings;
 using Oblatia.AdminTools.Core;
 using Oblatia.AdminTools.DataModel.AbstractUI;
-using Oblatia.AdminTools.DataModel.Infrastructure;
+using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.AdminTools.DataModel;
-using Oblatia.AdminTools.DataModel.Request;
+using Oblatia.AdminTools.DataModel.Requests;
 using Oblatia.AdminTools.Shared;
 using static AdminTools.Panels.DevicePages.Pages.Measurement.Consts;
 using static AdminTools.Panels.DevicePages.Proprietary.Measurement.MeasurementTableBuilder;
@@ -106,7 +106,7 @@ namespace Oblatia.AdminTools.Plugins.Excel
                 // The matching node is found per device by Symbol, because the selected trNode
                 // belongs to one device's tree only. Devices without that symbol are skipped and
                 // get no file.
-                TreeNode? node = dev.TreeNodes.LinearizeTreeDirectOrder(x => x.TreeNodes ?? []).ToHashSet().FirstOrDefault(x => x.Symbol == trNode.Symbol);
+                TreeNode? node = dev.TreeNodes.LinearizeTree(x => x.TreeNodes ?? []).ToHashSet().FirstOrDefault(x => x.Symbol == trNode.Symbol);
                 if (node != null)
                 {
                     // This must run before the export, so the other devices mark the same

@@ -6,5 +6,6 @@ namespace Oblatia.AdminTools.Plugins.Excel;
 public enum PageSaveToExcelTypes
 {
     SaveAll,
-    SaveSelected
+    SaveSelected,
+    All
 }

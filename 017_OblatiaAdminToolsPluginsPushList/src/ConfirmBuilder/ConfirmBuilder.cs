@@ -75,8 +75,8 @@ internal static class confirmBuilder
             ..frameHeader,
             (byte)(crc1 & 0xFF), (byte)(crc1 >> 8), .. infoField
         ];
-        // The second CRC is computed over the header bytes plus the information field.
-        List<byte> checkStr = [.. hsc, ..infoField];
+        // The frame CRC covers the header, the header CRC and the information field.
+        List<byte> checkStr = [.. hsc, (byte)(crc1 & 0xFF), (byte)(crc1 >> 8), ..infoField];
         ushort crc2 = CalculateCrc([.. checkStr]);
 
         fullFrame.Add((byte)(crc2 & 0xFF));

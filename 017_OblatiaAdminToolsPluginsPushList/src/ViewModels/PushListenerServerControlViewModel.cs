@@ -125,7 +125,7 @@ namespace Oblatia.AdminTools.Plugins.PushListener.ViewModels
             if (overlayManager == null)
                 return;
             var settingVM = new SettingsViewModel(overlayManager, this);
-            var settingsView = new Views.SettingsView
+            var settingsView = new SettingsView
             {
                 DataContext = settingVM
             };

@@ -30,4 +30,8 @@ public enum MeasurementStatus
     Missed,
     /// <summary>Значение с признаком ошибки</summary>
     Sustenance,
+    /// <summary>Нет связи с устройством</summary>
+    ConnectionError,
+    // Names the measurement table export uses for the members above.
+    Error = VS_DATAERR, NoDataInDevice = Missed
 }

@@ -1,0 +1,7 @@
+namespace Oblatia.AdminTools.Plugins.PushListener.Models;
+
+public enum PushListenerServerType
+{
+    Tcp,
+    Udp
+}
