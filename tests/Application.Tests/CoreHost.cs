@@ -38,14 +38,17 @@ internal sealed class TestDirs : IApplicationDirectories, IDisposable
     public string Data => Path.Combine(_root, "data");
     public string DatabaseFile => Path.Combine(Data, "app.db");
 
-    /// <summary>Copies a library's build folder to where the program loads that kind of library.</summary>
+    /// <summary>Copies a library's build folder to where the program loads that kind of library (or plugin).</summary>
     public void InstallLibrary(string folder, string kind)
     {
         var source = Path.Combine(Metadata("RepositoryRoot"), folder, Metadata("LibraryOutput"));
-        var target = Path.Combine(Static, "ATLIBS", kind);
-        Directory.CreateDirectory(target);
-        foreach (var file in Directory.GetFiles(source))
-            File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
+        var target = kind == "Plugins" ? Plugins : Path.Combine(Static, "ATLIBS", kind);
+        foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+        {
+            var to = Path.Combine(target, Path.GetRelativePath(source, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to)!);
+            File.Copy(file, to, true);
+        }
     }
 
     private static string Metadata(string key)

@@ -75,6 +75,74 @@ public class CoreJobsTests
         stop.Cancel();
     }
 
+    [Fact]
+    public async Task GsmPluginShowsModulePagesInMetersTree()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
+        dirs.InstallLibrary("039_OblatiaHesExchangerDriversIec620", "PROTO");
+        dirs.InstallLibrary("023_CE100", "DEVICES");
+        dirs.InstallLibrary("001_OblatiaAdminToolsLibsCE100", "DEVICESUI");
+        dirs.InstallLibrary("011_OblatiaAdminToolsPluginsGsmConfi", "Plugins");
+        await using var host = await CoreHost.Start(dirs);
+        var core = host.Core;
+        var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE100"].DeviceLibraryFs.DevVersions[0];
+        var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 9"));
+        Task<AtNetDevice> AddMeter(string caption) => core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, caption, "DL_UI_CE100", version.Symbol));
+        static TreeNode? Module(AtNetDevice meter) => meter.Data.TreeNodes.ToList().SelectMany(x => x.TreeNodes ?? []).FirstOrDefault(x => x.Symbol == "GsmConfigurator_RootNode");
+
+        // The meter's tree exists before the plugin extends it.
+        var first = await AddMeter("Meter 1");
+        var plugins = host.Services.GetRequiredService<IPluginManager>();
+        plugins.LoadPlugins(dirs.Plugins);
+        plugins.EnablePlugin(Assert.Single(plugins.Plugins));
+
+        await CoreHost.Until(() => Module(first) != null);
+        Assert.Contains(Module(first)!.TreeNodes!, x => x.Caption == "General settings" && x.PageObj is not null);
+        Assert.Contains(first.Data.TreeNodes, x => x.TreeNodes?.Contains(Module(first)!) == true && x.IsExternal);
+        // A meter added afterwards has the pages in its tree from the start.
+        Assert.NotNull(Module(await AddMeter("Meter 2")));
+    }
+
+    [Fact]
+    public async Task Ce841PageButtonRunsItsCommand()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
+        dirs.InstallLibrary("022_OblatiaHesExchangerDriversCCO376", "PROTO");
+        dirs.InstallLibrary("031_OblatiaHesExchangerDriversCE841", "DEVICES");
+        dirs.InstallLibrary("006_OblatiaAdminToolsLibsCE841", "DEVICESUI");
+        using var stop = new CancellationTokenSource();
+        var port = FreePort();
+        _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), new MeterStandIn.CcoResponder()).RunAsync(stop.Token);
+
+        await using var host = await CoreHost.Start(dirs);
+        var core = host.Core;
+        var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE841"].DeviceLibraryFs.DevVersions[0];
+        var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 3"));
+        var channel = await core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
+            new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
+        var coordinator = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Coordinator", "DL_UI_CE841", version.Symbol, channel));
+        core.RootState.SelectedDevice = coordinator;
+        async Task Complete(AtJob job)
+        {
+            await CoreHost.Until(() => job.Complete != null);
+            Assert.True(job.Status == AtJobStatus.Complete, job.Exception?.ToString());
+        }
+
+        var page = coordinator.AllNodes.First(x => x.Symbol == "CE841_NETWORK_COMMANDS").PageObj!;
+        var clear = ((AtStackPanel)((CommonPageData)page.Data!).Toolbar.Values[0]).Children.OfType<AtPushButton>().First();
+        clear.Clicked!(clear, EventArgs.Empty);
+        await Complete(Assert.Single(core.Jobs));
+        Assert.Equal(AtCommandState.Init, page.Commands[0].State);
+
+        var count = coordinator.AllNodes.First(x => x.Symbol == "CE841_COUNT");
+        await core.RunExchangeCommon(DeviceActionType.Read, count);
+        await Complete(core.Jobs.Last());
+        Assert.Equal(["0", "64"], count.AllParameters.Select(x => x.Values[0].Value?.ToString()));
+        stop.Cancel();
+    }
+
     private static int FreePort()
     {
         using var probe = new TcpListener(IPAddress.Loopback, 0);

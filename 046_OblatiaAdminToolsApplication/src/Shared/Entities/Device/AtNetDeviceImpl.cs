@@ -1,12 +1,16 @@
 using System.Globalization;
 using System.Text.Json;
 using Oblatia.AdminTools.Core.Abstractions;
+using Oblatia.AdminTools.Core.Events;
 using Oblatia.AdminTools.Core.Models;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
+using Oblatia.AdminTools.DataModel.Common.UILib.ExtensionPoint;
 using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Hes.Exchanger.Core.Model;
+using Microsoft.Extensions.Logging;
+using Resources = Oblatia.AdminTools.Application.Properties.Resources;
 
 namespace Oblatia.AdminTools.Application.Shared.Entities.Device;
 
@@ -20,6 +24,12 @@ public sealed class AtNetDeviceImpl : AtNetDevice, IDisposable
     private const string SessionDataKey = "DeviceSessionData";
     private readonly IAdminToolsCoreConfig _config;
     private readonly IKeyValueStore _store;
+    private readonly IDisposable[] _subscriptions;
+    private readonly Dictionary<DevicesLibExtensionPoint, TreeNode> _extensions = new()
+    {
+        [DevicesLibExtensionPoint.CommunicationModule] = new TreeNode { TreeNodesType = TreeNodesType.ExtensionNode, Icon = Resources.ExtensionNodeIcon_CommunicationModule, IsExternal = true },
+        [DevicesLibExtensionPoint.Service] = new TreeNode { TreeNodesType = TreeNodesType.DevicesCategory },
+    };
 
     public AtNetDeviceImpl(Guid id, AtLibraryUI library, DeviceVersion version, IAdminToolsCoreConfig config)
     {
@@ -35,6 +45,12 @@ public sealed class AtNetDeviceImpl : AtNetDevice, IDisposable
         // The session data the user entered (address, password, timeout), else the library's defaults.
         var sessionData = _store.Load(SessionDataKey);
         LibraryDevice.DeviceData.Session = sessionData is null ? library.GetDefaultSessionData(version) : JsonSerializer.Deserialize<DeviceSessionData>(sessionData);
+        // The plugins' tree extensions of this library version; later ones come by the bus.
+        SyncExtensionNodes();
+        _subscriptions = [
+            config.EventHub.Subscribe<ExtensionAdded>((_, e) => OnExtensionChanged(e.DeviceLibraryExtensionDescription)),
+            config.EventHub.Subscribe<ExtensionRemoved>((_, e) => OnExtensionChanged(e.DeviceLibraryExtensionDescription)),
+        ];
     }
 
     public Guid Id { get; }
@@ -114,12 +130,21 @@ public sealed class AtNetDeviceImpl : AtNetDevice, IDisposable
 
     /// <summary>
     /// Reads or writes the nodes through the device library, opening the session first when it is
-    /// not open.
+    /// not open. After an Execute the commands of the nodes' pages return to their initial state.
     /// </summary>
     public async Task<ActionResult> Exchange(DeviceActionType action, List<TreeNode> nodes, UpdateProgressDelegate progress, CancellationToken cancellationToken = default)
     {
-        var session = await OpenedSession(progress, cancellationToken);
-        return await LibraryDevice.Exchange(session, action, nodes, progress, new ParameterValueUpdatedArg(), cancellationToken);
+        try
+        {
+            var session = await OpenedSession(progress, cancellationToken);
+            return await LibraryDevice.Exchange(session, action, nodes, progress, new ParameterValueUpdatedArg(), cancellationToken);
+        }
+        finally
+        {
+            if (action == DeviceActionType.Execute)
+                foreach (var command in nodes.Where(x => x.PageObj != null).SelectMany(x => x.PageObj!.Commands))
+                    command.State = AtCommandState.Init;
+        }
     }
 
     public override async Task<ActionResult> ExchangeExecute(DeviceActionType action, List<Parameter> parameters, CancellationToken cancellationToken = default)
@@ -133,9 +158,75 @@ public sealed class AtNetDeviceImpl : AtNetDevice, IDisposable
 
     public override void Inject(StateDescriptor state, string value) => LibraryDevice.Inject(state, value);
 
-    public void LanguageSet(CultureInfo culture) => LibraryDevice.SetCulture(culture);
+    public void LanguageSet(CultureInfo culture)
+    {
+        LibraryDevice.SetCulture(culture);
+        SyncExtensionNodes();
+    }
 
-    public void Dispose() => _config.SessionManager.Detach(Id).GetAwaiter().GetResult();
+    public void Dispose()
+    {
+        foreach (var subscription in _subscriptions)
+            subscription.Dispose();
+        _config.SessionManager.Detach(Id).GetAwaiter().GetResult();
+    }
+
+    /// <summary>
+    /// Removes extension nodes whose extension is no longer registered, detaches empty roots from
+    /// the device tree, adds new extensions, then attaches roots that gained children; one failing
+    /// extension is logged and does not stop the others.
+    /// </summary>
+    private void SyncExtensionNodes()
+    {
+        foreach (var (point, root) in _extensions)
+            root.Caption = _config.LocalizedStringsProvider[$"ExtensionNodeCaption_{point}"];
+        var extensions = _config.DeviceLibraryExtensionRegistry.GetExtensions(Data.DeviceVersion.DeviceLibrary.Symbol, Data.DeviceVersion.Symbol)
+            .OfType<DeviceLibraryTreeExtensionDescription>().ToArray();
+        foreach (var root in _extensions.Values)
+        {
+            foreach (var node in (root.TreeNodes ?? []).Where(x => !extensions.Contains(x.SourceTag)).ToList())
+                root.TreeNodes!.Remove(node);
+            if ((root.TreeNodes?.Count ?? 0) == 0)
+                Data.TreeNodes.Remove(root);
+        }
+        foreach (var extension in extensions)
+        {
+            try
+            {
+                AddExtensionNode(extension);
+            }
+            catch (Exception ex)
+            {
+                _config.LoggerFactory.CreateLogger<AtNetDeviceImpl>().LogError(ex, "Error while handling extension node; Error: {@ex}", ex);
+            }
+        }
+        foreach (var root in _extensions.Values.Where(x => x.TreeNodes?.Count > 0 && !Data.TreeNodes.Contains(x)))
+            Data.TreeNodes.Add(root);
+    }
+
+    private void AddExtensionNode(DeviceLibraryTreeExtensionDescription extension)
+    {
+        var root = _extensions[extension.ExtensionPoint];
+        // An extension already present under its root is skipped, so repeated syncs add no duplicates.
+        if (root.Flatten.Any(x => x.SourceTag == extension))
+            return;
+        var node = extension.RootNodeFactory(Id.ToString(), this, _config.Runtime);
+        foreach (var element in node.Flatten.ToHashSet())
+        {
+            element.IsExternal = true;
+            element.SourceTag = extension;
+            element.TreeNodesType = root.TreeNodesType;
+            element.PageObj?.Load(_store);
+        }
+        (root.TreeNodes ??= []).Add(node);
+    }
+
+    private void OnExtensionChanged(DeviceLibraryExtensionDescription extension)
+    {
+        // Events for other device library versions are ignored.
+        if (extension is DeviceLibraryTreeExtensionDescription && extension.DeviceLibraryVersion == Data.DeviceVersion.Symbol)
+            SyncExtensionNodes();
+    }
 
     private async Task<IDeviceSession> OpenedSession(UpdateProgressDelegate progress, CancellationToken cancellationToken)
     {
