@@ -97,7 +97,7 @@ public class DlmsDevice : Device, IUpgradable
     public override Task<TimestampSequence<Event>> ReadEvents(string eventType,
         CancellationToken cancellationToken = default)
     {
-        throw new NotImplementedException();
+        return _device.ReadEvents(eventType, cancellationToken);
     }
 
     public override async Task<TimestampSequence<Event>> ReadEvents(string eventType, int index = 0,

@@ -525,9 +525,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         private async Task<IEnumerable<KeyValuePair<MeasurementDescriptor, TimestampSequence<Measurement>>>>
             ReadMeasInstants(List<MeasurementDescriptor> descriptors, CancellationToken ct)
         {
-            // Only descriptors with period P0 and no period value count as instant readings.
-            // ToList never returns null, so an empty selection passes through here.
-            var instantDescriptors = descriptors.Where(w => w.Period == PeriodType.P0 &&
+            // Only descriptors with period P0 (or what the pages send for it: Instant, and Days from
+            // the CE100 current page's MainPartInDays) and no period value count as instant
+            // readings. ToList never returns null, so an empty selection passes through here.
+            var instantDescriptors = descriptors.Where(w => w.Period is PeriodType.P0 or PeriodType.Instant or PeriodType.Days &&
                 w.PeriodValue == null)
             .ToList();
             if (instantDescriptors == null)

@@ -305,7 +305,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         {
             string measDecr = GetMeasDescr(descriptors);
             var instantDescriptors = descriptors.
-                    Where(w => w.Period == Oblatia.Cloud.Primitives.Common.Enums.PeriodType.PERIOD_TYPE_NONE &&
+                    Where(w => SmpmPeriod(w.Period) == Oblatia.Cloud.Primitives.Common.Enums.PeriodType.PERIOD_TYPE_NONE &&
                                !w.PeriodValue.HasValue)
                                     .ToList();
             // ToList never returns null, so this branch is never taken; an empty filter result

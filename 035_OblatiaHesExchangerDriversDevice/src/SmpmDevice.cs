@@ -182,6 +182,19 @@ public partial class SmpmDevice : Device, ISmpmDevice
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// The SMP-M period of a descriptor's period: the pages send the generic ones (those the DLMS and
+    /// SMP-M Nero cores read) for the current values, the daily and monthly energies and the profile.
+    /// </summary>
+    private static PeriodType SmpmPeriod(PeriodType period) => period switch
+    {
+        PeriodType.Instant => PeriodType.PERIOD_TYPE_NONE,
+        PeriodType.Days => PeriodType.PT_TIMECORR,
+        PeriodType.Month => PeriodType.PT_INSTANT,
+        PeriodType.Minutes => PeriodType.PT_FIXED,
+        _ => period,
+    };
+
     public List<SmpmPacketsUlId> GetPacketsCmdIds(IEnumerable<SmpmObjectInfo> smpmObjectInfos, CancellationToken ct = default)
     {
         // A null entry maps to the default id, so null infos and infos whose Id already equals the
@@ -224,15 +237,15 @@ public partial class SmpmDevice : Device, ISmpmDevice
                 // Only fixed-period descriptors that carry a period value and no tags are read;
                 // any other interval descriptor is dropped silently and yields no entry in the
                 // result rather than an error.
-                var descriptorByPeriods = descriptorsByDataType.Where(w => w.Period == PeriodType.PT_FIXED && w.PeriodValue.HasValue
+                var descriptorByPeriods = descriptorsByDataType.Where(w => SmpmPeriod(w.Period) == PeriodType.PT_FIXED && w.PeriodValue.HasValue
              && !w.Tags.Any());
 
                 //для одного типа данных может быть несколько способов измерения
-                var periodValues = descriptorByPeriods.Select(s => new { s.Period, s.PeriodValue }).Distinct().ToList();
+                var periodValues = descriptorByPeriods.Select(s => new { Period = SmpmPeriod(s.Period), s.PeriodValue }).Distinct().ToList();
                 foreach (var periodValue in periodValues)
                 {
                     //используем замыкание для Where к descriptorByPeriods
-                    rInterval = await ReadMeasInterval(descriptorByPeriods.Where(x => x.Period == periodValue.Period && x.PeriodValue == periodValue.PeriodValue), periodValue.Period, (uint)periodValue.PeriodValue.Value, dtStartLocal, dtEndLocal, cancellationToken);
+                    rInterval = await ReadMeasInterval(descriptorByPeriods.Where(x => SmpmPeriod(x.Period) == periodValue.Period && x.PeriodValue == periodValue.PeriodValue), periodValue.Period, (uint)periodValue.PeriodValue.Value, dtStartLocal, dtEndLocal, cancellationToken);
                     if (rInterval != null && rInterval.Any())
                         result.AddRange(rInterval);
                 }
@@ -243,16 +256,16 @@ public partial class SmpmDevice : Device, ISmpmDevice
                 // Integral readings are taken only for time-corrected or instant periods whose
                 // PeriodValue equals 1; every other integral descriptor is skipped without an
                 // error.
-                var descriptorByPeriods = descriptorsByDataType.Where(w => (w.Period == PeriodType.PT_TIMECORR
-                                                                           || w.Period == PeriodType.PT_INSTANT) && w.PeriodValue == 1);
+                var descriptorByPeriods = descriptorsByDataType.Where(w => (SmpmPeriod(w.Period) == PeriodType.PT_TIMECORR
+                                                                           || SmpmPeriod(w.Period) == PeriodType.PT_INSTANT) && w.PeriodValue == 1);
 
                 //для какого типа данных может быть несколько способов измерения (часовой, профиль нагрузки)) 
-                var periods = descriptorByPeriods.Select(s => s.Period).Distinct().ToList();
+                var periods = descriptorByPeriods.Select(s => SmpmPeriod(s.Period)).Distinct().ToList();
 
                 foreach (var period in periods)
                 {
                     List<KeyValuePair<MeasurementDescriptor, TimestampSequence<Measurement>>>? rIntegral
-                      = await ReadMeasIntegral(descriptorByPeriods.Where(w => w.Period == period),
+                      = await ReadMeasIntegral(descriptorByPeriods.Where(w => SmpmPeriod(w.Period) == period),
                         period,
                         dtStartLocal, dtEndLocal, cancellationToken);
                     if (rIntegral != null && rIntegral.Any())

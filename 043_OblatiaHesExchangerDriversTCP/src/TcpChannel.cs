@@ -138,21 +138,20 @@ public class TcpChannel : Channel
                 }
             }
 
-            if (_socketClientConnection != null)
+            if (_socketClientConnection is { } connection)
             {
+                // The field is cleared before the disposal is awaited, so an Open right after this
+                // Close starts a fresh connection that the disposal leaves alone.
+                _socketClientConnection = null;
                 try
                 {
                     using var cts = new CancellationTokenSource(TimeSpan.FromSeconds(10));
-                    await CloseAndDisposeConnectionSync(_socketClientConnection, cts.Token).ConfigureAwait(false);
+                    await CloseAndDisposeConnectionSync(connection, cts.Token).ConfigureAwait(false);
                 }
                 catch
                 {
                     // ignored
                 }
-
-                // The field is cleared even if disposal failed or timed out, so a later Open
-                // starts a fresh connection.
-                _socketClientConnection = null;
             }
 
             if (msgRequired) Runtime.LogLocalizedInfo(nameof(Resources.LogMessage_ChannelIsCloseNow), _serverEndPoint);

@@ -115,7 +115,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE307
 
         public override Task<TimestampSequence<Event>> ReadEvents(string eventType, CancellationToken cancellationToken = default)
         {
-            throw new NotImplementedException();
+            return _device.ReadEvents(eventType, cancellationToken);
         }
 
         public override async Task<TimestampSequence<Event>> ReadEvents(string eventType, int index = 0, CancellationToken cancellationToken = default)

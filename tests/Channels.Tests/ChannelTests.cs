@@ -34,6 +34,29 @@ public class TcpChannelTests
     }
 
     [Fact]
+    public async Task A_channel_opened_again_right_after_its_close_stays_open_and_exchanges()
+    {
+        await using var echo = new EchoListener();
+        var library = Drivers.Load(TcpFolder, "CHAN_TYPE_TCP", new TestRuntime());
+        using var channel = Drivers.CreateChannel(library,
+            ("CHAN_TYPE_TCP_OP_IP_ADDRESS", "127.0.0.1"), ("CHAN_TYPE_TCP_OP_IP_PORT", echo.EndPoint.Port.ToString()));
+        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+
+        Assert.True(channel.Open(timeout.Token));
+        // As a device closes and opens its channel between two pages, a few times over: the close
+        // still finishing in the background must not drop the new connection.
+        for (byte i = 0; i < 20; i++)
+        {
+            channel.Close();
+            Assert.True(channel.Open(timeout.Token));
+            await Task.Delay(20);
+            Assert.True(channel.IsOpen);
+            await channel.WriteAsync([i], timeout.Token);
+            Assert.Equal([i], await Drivers.ReadAsync(channel, 1, timeout.Token));
+        }
+    }
+
+    [Fact]
     public async Task With_7E1_the_wire_carries_even_parity_and_reads_come_back_without_it()
     {
         await using var echo = new EchoListener();

@@ -15,24 +15,17 @@ public class SmpmTests
     private static double Value(TreeNode node, string physType, int index = 0)
         => ((MeasurementPageData)node.PageObj!.Data!).Store.Where(x => x.PhysType!.Symbol == physType).ElementAt(index).Value;
 
-    /// <summary>
-    /// An SMP-M device closes its channel at the end of every exchange, and the TCP channel finishes a
-    /// close after returning: the next exchange waits for it, as a user's next click comes later.
-    /// </summary>
-    private static async Task Settled(VersionHost host)
-    {
-        int Count(string key) { lock (host.Runtime.Log) return host.Runtime.Log.Count(x => x.Message.Contains(key)); }
-        for (var i = 0; i < 40 && Count("TryCloseChannel") > Count("ChannelIsCloseNow"); i++)
-            await Task.Delay(50);
-    }
-
     [Fact]
-    public async Task A_CE100_set_to_SMP_M_opens_its_session_and_reads_the_network_parameters()
+    public async Task A_CE100_set_to_SMP_M_opens_its_session_and_reads_the_current_energy_and_the_network_parameters()
     {
         await using var host = new VersionHost("001_OblatiaAdminToolsLibsCE100", "DL_UI_CE100", "CE100 (103)", new SmpmResponder(),
             "023_CE100", Smpm, "PROTO_SMP_M");
         var meter = host.CreateDevice();
         Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+
+        var current = meter.Node("AT_LIB_NODE_CURRENT_CE100");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(current, DeviceActionType.Read)).ResultCode);
+        Assert.Equal(12345.67, Value(current, "PHT_WAI"));
 
         var parameters = meter.Node("AT_LIB_NODE_PARAMETERS_CE100");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(parameters, DeviceActionType.Read)).ResultCode);
@@ -51,26 +44,34 @@ public class SmpmTests
         var meter = host.CreateDevice();
         Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
 
-        await Settled(host);
         var information = meter.Node("AT_LIB_NODE_INFORMATION");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(information, DeviceActionType.Read)).ResultCode);
         Assert.Equal("123456789", meter.Parameter(information, "AT_SERIAL_NUMBER_PARAMETER").Values[0].Value);
         Assert.Equal("13070", meter.Parameter(information, "AT_DEVICE_TYPE_PARAMETER").Values[0].Value);
 
-        await Settled(host);
         var parameters = meter.Node("AT_LIB_NODE_PARAMETERS");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(parameters, DeviceActionType.Read)).ResultCode);
         Assert.Equal(229, Value(parameters, "PHT_U", 1));
         Assert.Equal(50, Value(parameters, "PHT_f"));
 
-        await Settled(host);
+        var current = meter.Node("AT_LIB_NODE_CURRENT");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(current, DeviceActionType.Read)).ResultCode);
+        Assert.Equal(12345.67, Value(current, "PHT_WAI"));
+        Assert.Equal(12.34, Value(current, "PHT_WAE"));
+
+        // The daily energies: today's total, and yesterday's less one day's growth (10.5 kWh).
+        var endOfDay = meter.Node("AT_LIB_NODE_END_OF_DAY");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(endOfDay, DeviceActionType.Read)).ResultCode);
+        var daily = ((MeasurementPageData)endOfDay.PageObj!.Data!).Store.Where(x => x.PhysType!.Symbol == "PHT_WAI").Select(x => x.Value).ToList();
+        Assert.Contains(12345.67, daily);
+        Assert.Contains(12335.17, daily);
+
         var commands = meter.Node("AT_LIB_NODE_COMMANDS");
         var load = meter.Parameter(commands, "AT_COMMAND_DIRECT_LOAD_RELAY");
         load.Values[0].Value = 1; // turn off
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(commands, DeviceActionType.Execute, load)).ResultCode);
         Assert.Equal(ParameterExecutionState.Success, load.ExecState);
 
-        await Settled(host);
         await host.Session.OpenSoft(default);
         Assert.Equal("False", await host.Session.ReadState("ST_DIO_LOADRELAY1"));
         await host.Session.CloseSoft(default);

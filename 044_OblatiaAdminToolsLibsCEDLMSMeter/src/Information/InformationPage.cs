@@ -121,9 +121,10 @@ public class InformationPage : Page
 
 
 
-        else if (adt == DeviceActionType.Write)
+        else if (adt is DeviceActionType.Write or DeviceActionType.Execute)
         {
-            // Only commands the user marked as edited run; an untouched command sends nothing.
+            // Only commands the user marked as edited run; an untouched command sends nothing. The
+            // window runs a page's command button with Execute.
             var toExecute = Commands.Where(x => x.State == AtCommandState.Edited);
             foreach (var cmd in toExecute)
             {

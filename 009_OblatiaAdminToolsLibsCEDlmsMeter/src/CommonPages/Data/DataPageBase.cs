@@ -117,19 +117,17 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data
             // visible.
             data.ExecState = ParameterExecutionState.None;
             // The strategy works on a copy so that the UTC conversion below does not change the
-            // period the user sees.
+            // period the user sees. Its bounds start empty: the property keeps an equal value, and
+            // DateTime equality ignores Kind, so a local bound would stay local on a UTC machine.
             var copy = new MeasurementPageData(data.DataType, data.TimePeriodKind, data.DateTimePeriodValue, data.Fraction, data.ChartType,
-                data.PhysTypes.ToArray(), data.TagCategories.ToArray())
-            {
-                From = data.From, To = data.To
-            };
+                data.PhysTypes.ToArray(), data.TagCategories.ToArray());
 
             // The wall clock of the meter is used when known, otherwise the offset of this
             // computer.
             var tz = this.DeviceContext?.TimeZoneOffset ?? DateTimeOffset.Now.Offset;
             // An unset bound falls back to the present moment.
-            var from = DateTime.SpecifyKind(copy.From ?? DateTime.Now, DateTimeKind.Local);
-            var to = DateTime.SpecifyKind(copy.To ?? DateTime.Now, DateTimeKind.Local);
+            var from = DateTime.SpecifyKind(data.From ?? DateTime.Now, DateTimeKind.Local);
+            var to = DateTime.SpecifyKind(data.To ?? DateTime.Now, DateTimeKind.Local);
             // The picked time is read as meter local time. Example: 10:00 with offset +03:00
             // becomes 07:00 UTC.
             var dto1 = new DateTimeOffset(DateOnly.FromDateTime(@from), TimeOnly.FromTimeSpan(@from.TimeOfDay), tz);

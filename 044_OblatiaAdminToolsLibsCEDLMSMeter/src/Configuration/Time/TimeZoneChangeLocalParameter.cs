@@ -4,6 +4,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time;
 
 [AtLibraryKey("AT_TIME_TIMEZONE_CHANGE_LOCALE")]
 [AtCaptionLocalizationKey("AT_TIME_TIMEZONE_CHANGE_LOCALE_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TIME_OFFSET_AS_SERVER")]
 public class TimeZoneChangeLocalParameter: TimeZoneCommonParameter
 {
     /// <summary>

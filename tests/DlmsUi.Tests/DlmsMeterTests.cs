@@ -1,0 +1,210 @@
+using System.Globalization;
+using MeterStandIn;
+using Oblatia.AdminTools.DataModel;
+
+namespace DlmsUi.Tests;
+
+/// <summary>
+/// The jobs of the seven DLMS meters through their device UI libraries (their own pages and the shared
+/// DLMS pages of 044) as the program loads them, each device in its SPODES v4 version on a TCP channel
+/// to the meter stand-in (mode dlms) of its type. A CE310 is polled by the CE308 driver, so its stand-in
+/// is a CE308.
+/// </summary>
+public class DlmsMeterTests
+{
+    /// <summary>Device -> UI library folder, stand-in type, and a profile interval of its list other than the stand-in's 1800 s.</summary>
+    private static readonly Dictionary<string, (string Folder, string MeterType, int Interval)> Devices = new()
+    {
+        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207", 300),
+        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", 900),
+        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210", 600),
+        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307", 300),
+        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308", 600),
+        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308", 300),
+        ["CE401"] = ("050_OblatiaAdminToolsLibs", "CE401", 600),
+    };
+
+    private static VersionHost Meter(string device, out DlmsResponder stand)
+    {
+        var (folder, type, _) = Devices[device];
+        stand = new DlmsResponder(type);
+        return new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+    }
+
+    private static async Task<UiDevice> Open(VersionHost host)
+    {
+        var meter = host.CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        return meter;
+    }
+
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
+    public async Task The_information_and_current_data_pages_show_the_meters_values(string device)
+    {
+        await using var host = Meter(device, out _);
+        var meter = await Open(host);
+        var type = Devices[device].MeterType;
+
+        var information = meter.Node("AT_LIB_NODE_INFORMATION");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(information, DeviceActionType.Read)).ResultCode);
+        Assert.Equal(type[2..] + "000001", meter.Parameter(information, "AT_SERIAL_NUMBER_PARAMETER").Values[0].Value);
+        Assert.Equal(type + ".1", meter.Parameter(information, "AT_DEVICE_TYPE_PARAMETER").Values[0].Value);
+        Assert.Equal($"11.1.{type[2..]}1.1.0.0", meter.Parameter(information, "AT_FIRMWARE_PARAMETER").Values[0].Value);
+        Assert.Equal("230", meter.Parameter(information, "AT_NOMINAL_VOLTAGE_PARAMETER").Values[0].Value);
+
+        var current = meter.Node("AT_LIB_NODE_CURRENT");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(current, DeviceActionType.Read)).ResultCode);
+        var store = ((MeasurementPageData)current.PageObj!.Data!).Store;
+        Assert.Equal(112345d, store.Single(x => x.PhysType!.Symbol == "PHT_WAI").Value);
+        Assert.Equal(212345d, store.Single(x => x.PhysType!.Symbol == "PHT_WAE").Value);
+    }
+
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
+    public async Task The_journal_read_whole_and_for_the_last_days_shows_the_meters_entries(string device)
+    {
+        await using var host = Meter(device, out _);
+        var meter = await Open(host);
+        var node = meter.Node("AT_LIB_JOURNALS");
+        var data = (JournalPageData)node.PageObj!.Data!;
+        var journal = Assert.Single(data.Journals);
+        Assert.Equal("ET_SPODES_0.0.99.98.0.255", journal.Symbol);
+
+        // The page's default strategy reads the whole journal.
+        Assert.Equal(ReadDataStrategy.All, data.ReadDataStrategy);
+        Assert.Equal(["2", "1"], await Read(meter, node, journal));
+
+        data.ReadDataStrategy = ReadDataStrategy.Depth;
+        ((ReadDataStrategySettingDepth)data.ReadSettings[ReadDataStrategy.Depth]).Depth = 3;
+        Assert.Equal(["2", "1"], await Read(meter, node, journal));
+    }
+
+    /// <summary>The journal's event codes after a read; the reader puts the records in on a thread of its own.</summary>
+    private static async Task<string?[]> Read(UiDevice meter, TreeNode node, JournalDescription journal)
+    {
+        var before = journal.Data;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(node, DeviceActionType.Read)).ResultCode);
+        for (var i = 0; i < 50 && ReferenceEquals(journal.Data, before); i++)
+            await Task.Delay(100);
+        return journal.Data.Select(x => x.Parameters["EP_SPODES_0.0.96.11.0.255"].Value).ToArray();
+    }
+
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
+    public async Task The_profile_interval_is_written_and_read_back(string device)
+    {
+        await using var host = Meter(device, out var stand);
+        var meter = await Open(host);
+        var other = meter.Node("AT_LIB_NODE_OTHER");
+        var interval = meter.Parameter(other, "AT_PROFILE_CONFIG_INTERVAL");
+        var seconds = Devices[device].Interval;
+
+        await meter.Exchange(other, DeviceActionType.Read, interval);
+        Assert.Equal("Interval_1800", ((ParameterItem)interval.Values[0].Value!).Symbol);
+
+        interval.Values[0].Value = interval.Values[0].Editor!.ValidValues!.OfType<ParameterItem>().Single(x => x.Symbol == $"Interval_{seconds}");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(other, DeviceActionType.Write, interval)).ResultCode);
+        interval.Values[0].Value = null;
+        await meter.Exchange(other, DeviceActionType.Read, interval);
+
+        Assert.Equal($"Interval_{seconds}", ((ParameterItem)interval.Values[0].Value!).Symbol);
+        Assert.Equal((uint)seconds, stand.Meter.Objects.Find("1.0.0.8.4.255").Get(2));
+    }
+
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
+    public async Task A_profile_interval_the_meter_has_not_is_refused_before_anything_is_sent(string device)
+    {
+        await using var host = Meter(device, out var stand);
+        var meter = await Open(host);
+        var other = meter.Node("AT_LIB_NODE_OTHER");
+        var interval = meter.Parameter(other, "AT_PROFILE_CONFIG_INTERVAL");
+
+        interval.Values[0].Value = new ParameterItem("Interval_45", "45", "45 s");
+        await meter.Exchange(other, DeviceActionType.Write, interval);
+
+        Assert.Equal(ParameterExecutionState.Invalid, interval.ExecState);
+        Assert.Empty(host.Session.Written);
+        Assert.Equal(1800u, stand.Meter.Objects.Find("1.0.0.8.4.255").Get(2));
+    }
+
+    /// <summary>The devices whose commands page holds the load relay (CE401's holds the registration commands instead).</summary>
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310")]
+    public async Task The_load_relay_is_turned_off_and_on_from_the_commands_page(string device)
+    {
+        await using var host = Meter(device, out var stand);
+        var meter = await Open(host);
+        var commands = meter.Node("AT_LIB_NODE_COMMANDS");
+        var load = meter.Parameter(commands, "AT_COMMAND_DIRECT_LOAD_RELAY");
+        var relay = stand.Meter.Objects.Find("0.0.96.3.10.255");
+
+        load.Values[0].Value = 1; // turn off
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(commands, DeviceActionType.Execute, load)).ResultCode);
+        Assert.Equal(false, relay.Get(2));
+        load.Values[0].Value = 0; // turn on
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(commands, DeviceActionType.Execute, load)).ResultCode);
+        Assert.Equal(true, relay.Get(2));
+        Assert.Equal(ParameterExecutionState.Success, load.ExecState);
+    }
+
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
+    public async Task The_set_time_button_of_the_information_page_sets_the_meters_clock(string device)
+    {
+        await using var host = Meter(device, out _);
+        var meter = await Open(host);
+        var information = meter.Node("AT_LIB_NODE_INFORMATION");
+        // The meter's clock is put years back first, in a soft session of its own as a page exchange opens one.
+        await host.Session.OpenSoft(default);
+        await host.Session.Invoke("FUNC_SET_TIME", new DateTime(2020, 1, 2, 3, 4, 5));
+        await host.Session.CloseSoft(default);
+        await meter.Exchange(information, DeviceActionType.Read);
+        Assert.True(Delta(meter, information).TotalDays > 365);
+
+        // The window runs a page's command button: the command selected, the page executed.
+        information.PageObj!.Commands.Single(x => x.Symbol == "SetTimeCommand").State = AtCommandState.SelectedExecution;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(information, DeviceActionType.Execute)).ResultCode);
+        await meter.Exchange(information, DeviceActionType.Read);
+
+        Assert.InRange(Delta(meter, information).TotalSeconds, 0, 30);
+    }
+
+    /// <summary>The meter's time less the host's as instants (the page shows it without its sign); Values[1] compares wall clocks.</summary>
+    private static TimeSpan Delta(UiDevice meter, TreeNode information)
+        => TimeSpan.Parse(meter.Parameter(information, "AT_DATE_TIME_DELTA").Values[3].Value!.ToString()!, CultureInfo.InvariantCulture);
+
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
+    public async Task The_time_page_reads_the_time_zone_writes_another_and_reads_it_back(string device)
+    {
+        await using var host = Meter(device, out var stand);
+        var meter = await Open(host);
+        var time = meter.Node("AT_LIB_NODE_TIME");
+        var zone = meter.Parameter(time, "AT_TIME_TIMEZONE");
+
+        // The stand-in's clock deviation is -180 min: UTC+3.
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(time, DeviceActionType.Read, zone)).ResultCode);
+        Assert.Equal(3, zone.Values[0].Value);
+
+        zone.Values[0].Value = 5;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(time, DeviceActionType.Write, zone)).ResultCode);
+        zone.Values[0].Value = null;
+        await meter.Exchange(time, DeviceActionType.Read, zone);
+
+        Assert.Equal(5, zone.Values[0].Value);
+        Assert.Equal((short)-300, stand.Meter.Objects.Find("0.0.1.0.0.255").Get(3));
+    }
+
+    [Fact]
+    public async Task The_tree_holds_the_shared_pages_of_the_devices_version()
+    {
+        await using var host = new Host("044_OblatiaAdminToolsLibsCEDLMSMeter", "DL_UI_CE208", "CE208");
+        TreeNode[] Nodes(string version) => host.CreateDevice(version).Device.DeviceData.TreeNodes.SelectMany(x => x.Flatten).ToArray();
+
+        var v4 = Nodes("CE208 (SPODES v4)");
+        var v2 = Nodes("CE208 (SPODES v2)");
+
+        // Shared pages without versions, shared pages naming CE208, and the library's own pages.
+        Assert.All(["AT_LIB_NODE_INFORMATION", "AT_LIB_NODE_COMMANDS", "AT_LIB_NODE_TIME", "AT_LIB_NODE_DISPLAY_BY_GROUPS", "AT_LIB_JOURNALS"],
+            symbol => Assert.NotNull(v4.Single(x => x.Symbol == symbol).PageObj));
+        // Pages of SPODES v4 only, and of CE401 only.
+        Assert.Contains(v4, x => x.Symbol == "AT_LIB_NODE_INITIATIVE_MESSAGES_1");
+        Assert.DoesNotContain(v2, x => x.Symbol == "AT_LIB_NODE_INITIATIVE_MESSAGES_1");
+        Assert.DoesNotContain(v4, x => x.Symbol == "AT_LIB_NODE_TELEMETRY");
+    }
+}
