@@ -136,8 +136,9 @@ internal sealed class CommonDLMSExchangeHandler(
 
                     _runtime.LogWarning(ex.Message);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    exceptions.Add(ex);
                 }
                 finally
                 {

@@ -13,5 +13,6 @@ public static class Responders
         ["smpm"] = () => new SmpmResponder(),
         ["dlms"] = () => new DlmsResponder(),
         ["bisync"] = () => new BiSyncResponder(),
+        ["ce100gsm"] = () => new GsmModuleResponder(IecResponder.Ce100()),
     };
 }

@@ -105,9 +105,9 @@ internal sealed class CoreHost : IAsyncDisposable
         SqliteConnection.ClearAllPools();
     }
 
-    public static async Task Until(Func<bool> condition, [CallerArgumentExpression(nameof(condition))] string? what = null)
+    public static async Task Until(Func<bool> condition, int seconds = 5, [CallerArgumentExpression(nameof(condition))] string? what = null)
     {
-        for (var i = 0; i < 200 && !condition(); i++)
+        for (var i = 0; i < seconds * 40 && !condition(); i++)
             await Task.Delay(25);
         Assert.True(condition(), what);
     }

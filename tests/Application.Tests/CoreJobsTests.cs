@@ -84,6 +84,9 @@ public class CoreJobsTests
         dirs.InstallLibrary("023_CE100", "DEVICES");
         dirs.InstallLibrary("001_OblatiaAdminToolsLibsCE100", "DEVICESUI");
         dirs.InstallLibrary("011_OblatiaAdminToolsPluginsGsmConfi", "Plugins");
+        using var stop = new CancellationTokenSource();
+        var port = FreePort();
+        _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.Responders.All["ce100gsm"]()).RunAsync(stop.Token);
         await using var host = await CoreHost.Start(dirs);
         var core = host.Core;
         var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE100"].DeviceLibraryFs.DevVersions[0];
@@ -91,17 +94,51 @@ public class CoreJobsTests
         Task<AtNetDevice> AddMeter(string caption) => core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, caption, "DL_UI_CE100", version.Symbol));
         static TreeNode? Module(AtNetDevice meter) => meter.Data.TreeNodes.ToList().SelectMany(x => x.TreeNodes ?? []).FirstOrDefault(x => x.Symbol == "GsmConfigurator_RootNode");
 
-        // The meter's tree exists before the plugin extends it.
-        var first = await AddMeter("Meter 1");
+        // The meter's tree exists before the plugin extends it; the meter is on a TCP channel to the stand-in.
+        var channel = await core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
+            new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
+        var first = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_CE100", version.Symbol, channel));
+        first.Data.Session = new DeviceSessionData { DestinationAddr = "1231231", Password = "1231231", Timeout = 15 };
+        await core.Send(new UpdateNetDeviceRequest(first, channel, ((AtNetDeviceImpl)first).Protocol));
         var plugins = host.Services.GetRequiredService<IPluginManager>();
         plugins.LoadPlugins(dirs.Plugins);
         plugins.EnablePlugin(Assert.Single(plugins.Plugins));
 
         await CoreHost.Until(() => Module(first) != null);
-        Assert.Contains(Module(first)!.TreeNodes!, x => x.Caption == "General settings" && x.PageObj is not null);
         Assert.Contains(first.Data.TreeNodes, x => x.TreeNodes?.Contains(Module(first)!) == true && x.IsExternal);
+        var settings = Assert.Single(Module(first)!.TreeNodes!, x => x.Caption == "General settings");
+        var apn = settings.PageObj!.Groups.SelectMany(x => x.Parameters).Single(x => x.Caption == "APN");
+        // What the user enters: the meter's password for the module port, then a new APN.
+        static void Enter(Parameter parameter, object value)
+        {
+            parameter.Values[0].Value = value;
+            parameter.Values[0].TriggerValueUpdated(new ParameterValueUpdatedArg { IsUserValueUpdate = true });
+            parameter.State = ParameterState.Checked;
+        }
+        core.RootState.SelectedDevice = first;
+        async Task Exchange(DeviceActionType action)
+        {
+            await core.RunExchangeCommon(action, settings);
+            var job = core.Jobs.Last();
+            await CoreHost.Until(() => job.Complete != null, 60);
+            Assert.True(job.Status == AtJobStatus.Complete, job.Exception?.ToString());
+        }
+        // The meter refuses its module port to a wrong password (the default one): nothing is read.
+        await Exchange(DeviceActionType.Read);
+        Assert.Equal("internet", apn.Values[0].Value);
+        // The page reads and writes the module behind the meter's port.
+        Enter(Module(first)!.TreeNodes![0].PageObj!.Groups[0].Parameters.Single(x => x.Caption == "PasswordMek"), "1231231");
+        await Exchange(DeviceActionType.Read);
+        Assert.Equal("iot.meter", apn.Values[0].Value);
+        Enter(apn, "m2m.test");
+        await Exchange(DeviceActionType.Write);
+        apn.Values[0].Value = "";
+        await Exchange(DeviceActionType.Read);
+        Assert.Equal("m2m.test", apn.Values[0].Value);
+
         // A meter added afterwards has the pages in its tree from the start.
         Assert.NotNull(Module(await AddMeter("Meter 2")));
+        stop.Cancel();
     }
 
     [Fact]

@@ -166,3 +166,21 @@ public class MainWindowTests
         parameters.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)((IPEndPoint)meter.LocalEndpoint).Port;
     }
 }
+
+public class ParameterEditorTests
+{
+    [AvaloniaFact]
+    public void TypingInAnEditorMarksTheParameterAndTellsTheValuesOwner()
+    {
+        var value = new ParameterValue { Editor = Editor.CreateCommonTextEditor(), Editable = true, Value = "old" };
+        var parameter = new Parameter { Symbol = "P", Editable = true, Values = [value] };
+        object? heard = null;
+        value.ValueUpdated += (arg, v) => heard = arg.IsUserValueUpdate ? v.Value : null;
+        var window = new Window { Content = AdminTools.Panels.DevicePages.ParameterEditors.Create(parameter, value) };
+        window.Show();
+        ((TextBox)window.Content!).Text = "new";
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        Assert.Equal(ParameterState.Checked, parameter.State);
+        Assert.Equal("new", heard);
+    }
+}

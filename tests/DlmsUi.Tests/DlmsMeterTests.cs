@@ -1,6 +1,7 @@
 using System.Globalization;
 using MeterStandIn;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.Hes.Exchanger.Core;
 
 namespace DlmsUi.Tests;
 
@@ -163,6 +164,42 @@ public class DlmsMeterTests
         await meter.Exchange(information, DeviceActionType.Read);
 
         Assert.InRange(Delta(meter, information).TotalSeconds, 0, 30);
+    }
+
+    [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
+    public async Task The_correct_time_button_shifts_a_clock_up_to_900_s_off_and_refuses_one_further_off(string device)
+    {
+        await using var host = Meter(device, out _);
+        var meter = await Open(host);
+        var information = meter.Node("AT_LIB_NODE_INFORMATION");
+        async Task<TimeSpan> ClockOff(int seconds)
+        {
+            await host.Session.OpenSoft(default);
+            await host.Session.Invoke("FUNC_SET_TIME", DateTime.Now.AddSeconds(seconds));
+            await host.Session.CloseSoft(default);
+            await meter.Exchange(information, DeviceActionType.Read);
+            return Delta(meter, information);
+        }
+        Task<ActionResult> CorrectTime()
+        {
+            information.PageObj!.Commands.Single(x => x.Symbol == "CorrectTimeCommand").State = AtCommandState.SelectedExecution;
+            return meter.Exchange(information, DeviceActionType.Execute);
+        }
+
+        // Beyond 900 s the driver refuses: its error is logged, the exchange fails and the clock stays.
+        Assert.InRange((await ClockOff(1000)).TotalSeconds, 990, 1010);
+        var logged = host.Runtime.Log.Count;
+        Assert.NotEqual(ResultCode.Ok, (await CorrectTime()).ResultCode);
+        Assert.Contains((CeLogLevel.Error, "Log_TimeSynchronizationMaxRealError"), host.Runtime.Log.Skip(logged));
+        await meter.Exchange(information, DeviceActionType.Read);
+        Assert.InRange(Delta(meter, information).TotalSeconds, 990, 1010);
+
+        Assert.InRange((await ClockOff(100)).TotalSeconds, 90, 110);
+        logged = host.Runtime.Log.Count;
+        Assert.Equal(ResultCode.Ok, (await CorrectTime()).ResultCode);
+        Assert.DoesNotContain(host.Runtime.Log.Skip(logged), x => x.Level == CeLogLevel.Error);
+        await meter.Exchange(information, DeviceActionType.Read);
+        Assert.InRange(Delta(meter, information).TotalSeconds, 0, 3);
     }
 
     /// <summary>The meter's time less the host's as instants (the page shows it without its sign); Values[1] compares wall clocks.</summary>

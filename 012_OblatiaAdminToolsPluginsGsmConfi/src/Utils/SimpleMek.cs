@@ -34,7 +34,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils
         const byte ETX = 0x03;
 
         const byte ACK = 0x06;
-        const byte NAK = 0x0F;
+        const byte NAK = 0x15;
 
         const byte CR = 0x0D;
         const byte LF = 0x0A;

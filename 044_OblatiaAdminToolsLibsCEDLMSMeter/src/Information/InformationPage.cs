@@ -136,8 +136,8 @@ public class InformationPage : Page
                 }
                 else if (cmd is CorrectTimeCommand)
                 {
-                    // Correction takes no arguments; the meter adjusts from its own logic.
-                    var (method, param) = new Tuple<string, object[]>("FUNC_CORRECT_TIME", null);
+                    // Correction takes no arguments; the driver shifts the meter's clock by its difference from the PC's.
+                    var (method, param) = new Tuple<string, object[]>("METHOD_CLOCK_SHIFT_TIME", null);
                     await session.Invoke(method, param);
                 }
                 else

@@ -597,6 +597,9 @@ public sealed class DlmsMeterResponder : IDisposable
                     o.Set(2, method == 2, DataType.Boolean);
                     o.Set(3, new GXEnum((byte)(method == 2 ? 1 : 0)), DataType.Enum);
                     break;
+                case ObjectType.Clock when method == 6:
+                    o.ClockOffset += TimeSpan.FromSeconds(Convert.ToInt32(parameter));
+                    break;
             }
             return Ok();
         }

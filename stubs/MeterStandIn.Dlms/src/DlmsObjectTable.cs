@@ -23,7 +23,7 @@ public sealed class DlmsObject
 
     public int Version { get; }
 
-    /// <summary>A clock's time runs from the machine clock plus this offset (set by writing attribute 2).</summary>
+    /// <summary>A clock's time runs from the machine clock plus this offset (set by writing attribute 2, moved by method 6 shift_time).</summary>
     internal TimeSpan ClockOffset { get; set; }
 
     /// <summary>Sets an attribute; DataType.None takes the type from the value (GXStructure, GXArray, GXDateTime, numbers, strings, byte[]).</summary>

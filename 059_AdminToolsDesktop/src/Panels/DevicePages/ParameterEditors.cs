@@ -20,7 +20,12 @@ public static class ParameterEditors
     public static Control Create(Parameter parameter, ParameterValue value)
     {
         var editor = value.Editor;
-        Action onInput = () => parameter.State = ParameterState.Checked;
+        // After the binding has stored the entered value, its owner (a page or plugin) hears of it.
+        Action onInput = () =>
+        {
+            parameter.State = ParameterState.Checked;
+            Avalonia.Threading.Dispatcher.UIThread.Post(() => value.TriggerValueUpdated(new() { IsUserValueUpdate = true }));
+        };
         var converter = new EditorValueConverter(editor, onInput);
         Control control = editor?.EditorsType switch
         {

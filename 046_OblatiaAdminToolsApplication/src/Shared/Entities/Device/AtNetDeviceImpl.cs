@@ -137,6 +137,12 @@ public sealed class AtNetDeviceImpl : AtNetDevice, IDisposable
         try
         {
             var session = await OpenedSession(progress, cancellationToken);
+            // The plugins' (external) pages exchange themselves and are saved; the library skips them.
+            foreach (var page in nodes.SelectMany(x => x.Flatten).Where(x => x.IsExternal).Select(x => x.PageObj).OfType<Page>().Distinct())
+            {
+                await page.Exchange(new PageExchangeContext(action, session), cancellationToken);
+                page.Save(_store);
+            }
             return await LibraryDevice.Exchange(session, action, nodes, progress, new ParameterValueUpdatedArg(), cancellationToken);
         }
         finally
