@@ -176,11 +176,40 @@ public class ParameterEditorTests
         var parameter = new Parameter { Symbol = "P", Editable = true, Values = [value] };
         object? heard = null;
         value.ValueUpdated += (arg, v) => heard = arg.IsUserValueUpdate ? v.Value : null;
-        var window = new Window { Content = AdminTools.Panels.DevicePages.ParameterEditors.Create(parameter, value) };
-        window.Show();
-        ((TextBox)window.Content!).Text = "new";
+        var box = (TextBox)AdminTools.Panels.DevicePages.ParameterEditors.Create(parameter, value);
+        var other = new Button();
+        new Window { Content = new StackPanel { Children = { box, other } } }.Show();
+        box.Focus();
+        box.Text = "new";
+        other.Focus();
         Avalonia.Threading.Dispatcher.UIThread.RunJobs();
         Assert.Equal(ParameterState.Checked, parameter.State);
         Assert.Equal("new", heard);
+    }
+
+    [AvaloniaFact]
+    public async Task AnAddressTypedKeyByKeyIntoAChannelsSettingsStaysAsTyped()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var channels = host.Vm.Channels;
+        channels.NewLibrary = channels.Libraries.Single(x => x.Symbol == "CHAN_TYPE_DALNOVO");
+        await channels.Add();
+        var parameter = channels.Pages.SelectMany(x => x.Parameters).Single(x => x.Symbol == "CHAN_TYPE_DALNOVO_OP_IP_ADDRESS");
+        var box = (TextBox)AdminTools.Panels.DevicePages.ParameterEditors.Create(parameter, parameter.Values[0]);
+        var other = new Button();
+        var window = new Window { Content = new StackPanel { Children = { box, other } } };
+        window.Show();
+        box.Focus();
+        box.SelectAll();
+        foreach (var key in "127.0.0.1")
+        {
+            Avalonia.Headless.HeadlessWindowExtensions.KeyTextInput(window, key.ToString());
+            Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        }
+        other.Focus();
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        Assert.Equal("127.0.0.1", box.Text);
+        Assert.Equal("127.0.0.1", parameter.Values[0].Value?.ToString());
     }
 }

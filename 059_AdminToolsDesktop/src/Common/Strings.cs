@@ -65,6 +65,7 @@ public static class Strings
     public static string Read => T("Read", "Чтение");
     public static string Write => T("Write", "Запись");
     public static string Commands => T("Commands", "Команды");
+    public static string SelectAll => T("Select all", "Выбрать всё");
 
     public static string Jobs => T("Jobs", "Задания");
     public static string Scenarios => T("Scenarios", "Сценарии");

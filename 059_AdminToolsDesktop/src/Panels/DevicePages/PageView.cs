@@ -62,6 +62,12 @@ public class PageView : UserControl
         var view = new StackPanel();
         if (group.ShowTitle)
             view.Children.Add(new TextBlock { FontWeight = FontWeight.SemiBold, Margin = new Thickness(0, 6, 0, 2), [!TextBlock.TextProperty] = new Binding(nameof(Group.Caption)) { Source = group } });
+        // The group's "select all" (CheckAll, which a page may set too) ticks all its parameters for the exchange.
+        if (page is not SettingsPage)
+            view.Children.Add(new CheckBox { Content = Strings.SelectAll, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Group.CheckAll)) { Source = group, Mode = BindingMode.TwoWay } });
+        void TickAll() { foreach (var p in group.Parameters) p.State = group.CheckAll ? ParameterState.Checked : ParameterState.Unchecked; }
+        if (group.CheckAll) TickAll();
+        group.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(Group.CheckAll)) TickAll(); };
         view.Children.Add(rows);
         view.Bind(IsVisibleProperty, new Binding(nameof(Group.Visible)) { Source = group });
         return view;
@@ -75,11 +81,17 @@ public class PageView : UserControl
             check = new CheckBox { MinWidth = 0, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Parameter.State)) { Converter = CheckedConverter, Mode = BindingMode.TwoWay } };
         }
         var values = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 4 };
+        // A page may give a value another editor (another list of items): its control is made anew.
+        void EditorChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e) { if (e.PropertyName == nameof(ParameterValue.Editor)) Avalonia.Threading.Dispatcher.UIThread.Post(Fill); }
         void Fill()
         {
             values.Children.Clear();
             foreach (var value in parameter.Values)
+            {
                 values.Children.Add(ParameterEditors.Create(parameter, value));
+                value.PropertyChanged -= EditorChanged;
+                value.PropertyChanged += EditorChanged;
+            }
         }
         Fill();
         parameter.Values.CollectionChanged += (_, _) => Fill();
@@ -139,8 +151,8 @@ public class PageView : UserControl
                 journal.Data.Select(r => new[] { r.Fixed?.LocalDateTime.ToString() ?? "" }.Concat(journal.Parameters.Select(p =>
                     r.Parameters.TryGetValue(p.Symbol, out var v) ? p.ValueConverter?.Invoke(v.Value) ?? (v.Caption is { Length: > 0 } ? v.Caption : v.Value) : "")).ToArray()));
             Fill();
-            journal.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(JournalDescription.Data)) Fill(); };
-            journal.Data.CollectionChanged += (_, _) => Fill();
+            journal.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(JournalDescription.Data)) Avalonia.Threading.Dispatcher.UIThread.Post(Fill); };
+            journal.Data.CollectionChanged += (_, _) => Avalonia.Threading.Dispatcher.UIThread.Post(Fill);
             panel.Children.Add(new StackPanel { Children = { check, table } });
         }
         return panel;
@@ -149,10 +161,18 @@ public class PageView : UserControl
     private static Control CommonDataView(CommonPageData data)
     {
         var table = new ContentControl();
-        void Fill() => table.Content = SimpleTable.Create("", data.Columns.Select(x => x.Caption).ToList(),
-            data.DataSource.Select(p => data.Columns.Select(c => p.Values.ElementAtOrDefault(c.ValueIndex)?.ConvertValueToString() ?? "").ToArray()));
+        void Fill()
+        {
+            try
+            {
+                table.Content = SimpleTable.Create("", data.Columns.Select(x => x.Caption).ToList(),
+                    data.DataSource.Select(p => data.Columns.Select(c => p.Values.ElementAtOrDefault(c.ValueIndex)?.ConvertValueToString() ?? "").ToArray()));
+            }
+            catch (InvalidOperationException) { } // the exchange changed the rows meanwhile: its change brings another fill
+        }
         Fill();
-        data.DataSource.CollectionChanged += (_, _) => Fill();
+        // The page's exchange fills its rows on its own thread: the table follows on the UI thread.
+        data.DataSource.CollectionChanged += (_, _) => Avalonia.Threading.Dispatcher.UIThread.Post(Fill);
         return table;
     }
 }

@@ -20,13 +20,18 @@ public static class ParameterEditors
     public static Control Create(Parameter parameter, ParameterValue value)
     {
         var editor = value.Editor;
-        // After the binding has stored the entered value, its owner (a page or plugin) hears of it.
+        // After the binding has stored the entered value, its owner (a page or plugin) hears of it;
+        // of a text box when the entry is done (focus leaves), as the owner may rewrite the value.
+        Action tell = () => Avalonia.Threading.Dispatcher.UIThread.Post(() => value.TriggerValueUpdated(new() { IsUserValueUpdate = true }));
+        TextBox? typing = null;
+        var typed = false;
         Action onInput = () =>
         {
             parameter.State = ParameterState.Checked;
-            Avalonia.Threading.Dispatcher.UIThread.Post(() => value.TriggerValueUpdated(new() { IsUserValueUpdate = true }));
+            if (typing is null) tell(); else typed = true;
         };
-        var converter = new EditorValueConverter(editor, onInput);
+        // A control also hands back a value the page has just set (a combo's index): only a change is input.
+        var converter = new EditorValueConverter(editor, entered => { if (!Equals(entered, value.Value)) onInput(); });
         Control control = editor?.EditorsType switch
         {
             EditorsTypes.TextBox or EditorsTypes.TimeSpan or EditorsTypes.DateSelector or EditorsTypes.DateTimeSelector
@@ -44,6 +49,8 @@ public static class ParameterEditors
         var fixedEditable = parameter.Editable;
         if (control is TextBox text)
         {
+            typing = text;
+            text.LostFocus += (_, _) => { if (typed) { typed = false; tell(); } };
             if (fixedEditable) text.Bind(TextBox.IsReadOnlyProperty, new Binding(nameof(ParameterValue.Editable)) { Converter = Not });
             else text.IsReadOnly = true;
         }
@@ -109,7 +116,7 @@ public static class ParameterEditors
             if (updating) return;
             var items = list.SelectedItems?.Cast<object>() ?? [];
             updating = true;
-            value.Value = byIndex ? items.Select(x => (object?)(long)valid.IndexOf(x)).ToArray() : items.ToArray<object?>();
+            value.Value = byIndex ? items.Select(x => (object?)valid.IndexOf(x)).ToArray() : items.ToArray<object?>();
             updating = false;
             onInput();
         };
@@ -133,7 +140,7 @@ public static class ParameterEditors
 /// Between a parameter value and its control: to text (combo indexes as their items' captions) and
 /// back to the editor's value type; text that does not parse is refused and leaves the value.
 /// </summary>
-public class EditorValueConverter(Editor? editor, Action? onInput = null) : IValueConverter
+public class EditorValueConverter(Editor? editor, Action<object?>? onInput = null) : IValueConverter
 {
     public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture)
     {
@@ -163,13 +170,16 @@ public class EditorValueConverter(Editor? editor, Action? onInput = null) : IVal
 
     public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture)
     {
+        // A combo hands back no choice (-1) when its value is not among its items yet: the value stays.
+        if (value is int and < 0)
+            return BindingOperations.DoNothing;
         object? result;
         try
         {
             result = value switch
             {
                 bool b => b,
-                int index when editor?.EditorValueType == EditorValueType.Int64 => index < 0 ? null : (long)index,
+                int index when editor?.EditorValueType == EditorValueType.Int64 => index < 0 ? null : index,
                 string text => Parse(text, culture),
                 _ => value
             };
@@ -178,7 +188,7 @@ public class EditorValueConverter(Editor? editor, Action? onInput = null) : IVal
         {
             return new BindingNotification(ex, BindingErrorType.DataValidationError);
         }
-        onInput?.Invoke();
+        onInput?.Invoke(result);
         return result;
     }
 

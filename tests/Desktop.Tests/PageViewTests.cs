@@ -1,0 +1,114 @@
+using System.Collections.ObjectModel;
+using AdminTools.Panels.DevicePages;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.VisualTree;
+using Oblatia.AdminTools.DataModel;
+
+namespace Desktop.Tests;
+
+public class PageViewTests
+{
+    /// <summary>
+    /// A page's exchange fills its table rows and journal records on its own thread (CE805M meters
+    /// list, journals reader): the page shows them, and the exchange does not fail.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task RowsAndRecordsFilledOffTheUiThreadShowInThePage()
+    {
+        var rows = new ObservableCollection<Parameter>();
+        var table = new Page { Caption = "Meters", Data = new CommonPageData(new(), [new AtDataColumn { Caption = "Serial", ValueIndex = 0 }], rows) };
+        var journal = new JournalDescription { Symbol = "J", Caption = "Access", Parameters = [new() { Symbol = "U", Caption = "User" }] };
+        var journals = new Page { Caption = "Journals", Data = new JournalPageData { Journals = [journal] } };
+        var window = new Window { Content = new StackPanel { Children = { new PageView(table), new PageView(journals) } } };
+        window.Show();
+
+        await Task.Run(() =>
+        {
+            rows.Add(new Parameter { Values = [new ParameterValue { Value = "0112345678" }] });
+            journal.Data = [new JournalRecord { Fixed = DateTimeOffset.Now, Parameters = { ["U"] = new RecordValue { Value = "admin" } } }];
+        });
+
+        Assert.True(await DesktopHost.Until(() =>
+        {
+            window.UpdateLayout();
+            var texts = window.GetVisualDescendants().OfType<TextBlock>().Select(x => x.Text).ToList();
+            return texts.Contains("0112345678") && texts.Contains("admin");
+        }, 5));
+    }
+}
+
+public class ReplacedEditorTests
+{
+    /// <summary>
+    /// A page's read gives a combo another list of items, then an index in it (CE805M data types,
+    /// hours to minutes): the row shows the item and the value stays.
+    /// </summary>
+    [AvaloniaFact]
+    public void AComboGivenAnotherListShowsTheIndexSetInIt()
+    {
+        var value = new ParameterValue { Editor = Editor.CreateCommonComboBox("1"), Editable = true, Value = 0 };
+        var group = new Group { Parameters = [new Parameter { Symbol = "P", Editable = true, Values = [value] }] };
+        var window = new Window { Content = new PageView(new Page { Caption = "Data types", Groups = [group] }) };
+        window.Show();
+
+        value.Editor = Editor.CreateCommonComboBox("1", "2", "30");
+        value.Value = 2;
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+
+        Assert.Equal(2, value.Value);
+        Assert.Equal("30", window.GetVisualDescendants().OfType<ComboBox>().Single().SelectedItem);
+    }
+}
+
+public class GroupSelectAllTests
+{
+    /// <summary>
+    /// A group without row check boxes (CE805M data types) is exchanged once its "select all" is
+    /// ticked, by the user or by the page when a value changes.
+    /// </summary>
+    [AvaloniaFact]
+    public void SelectAllTicksTheGroupsParametersForTheExchange()
+    {
+        var group = new Group { CheckBoxShow = false, Parameters = [new Parameter { Symbol = "A", Editable = true }, new Parameter { Symbol = "B", Editable = true }] };
+        var restored = new Group { CheckAll = true, Parameters = [new Parameter { Symbol = "C" }] };
+        var window = new Window { Content = new PageView(new Page { Caption = "Data types", Groups = [group, restored] }) };
+        window.Show();
+        Assert.Equal(ParameterState.Checked, restored.Parameters[0].State);
+
+        window.GetVisualDescendants().OfType<CheckBox>().First().IsChecked = true;
+        Assert.All(group.Parameters, x => Assert.Equal(ParameterState.Checked, x.State));
+        group.CheckAll = false;
+        Assert.All(group.Parameters, x => Assert.Equal(ParameterState.Unchecked, x.State));
+        group.CheckAll = true;
+        Assert.All(group.Parameters, x => Assert.Equal(ParameterState.Checked, x.State));
+    }
+}
+
+public class ComboEditorTests
+{
+    /// <summary>
+    /// A page's read sets a combo's index (an int, as the pages keep it): that is no input of the
+    /// user; the user's choice reaches the page as an int index too (CE805M data types page).
+    /// </summary>
+    [AvaloniaFact]
+    public void AReadIndexIsNoInputAndAChosenIndexReachesThePageAsAnInt()
+    {
+        var value = new ParameterValue { Editor = Editor.CreateCommonComboBox("Minutes", "Hours"), Editable = true };
+        var parameter = new Parameter { Symbol = "P", Editable = true, Values = [value] };
+        var heard = new List<object?>();
+        value.ValueUpdated += (arg, v) => heard.Add(v.Value);
+        var window = new Window { Content = ParameterEditors.Create(parameter, value) };
+        window.Show();
+
+        value.Value = 1;
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        Assert.Empty(heard);
+        Assert.NotEqual(ParameterState.Checked, parameter.State);
+
+        ((ComboBox)window.Content!).SelectedIndex = 0;
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        Assert.Equal([0], heard);
+        Assert.Equal(ParameterState.Checked, parameter.State);
+    }
+}
