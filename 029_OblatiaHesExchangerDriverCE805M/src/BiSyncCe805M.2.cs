@@ -203,7 +203,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
                         FixDt = record.FixDt,
                         EventParameters = record.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
                             .Where(x => x.DeclaringType != typeof(LogRecord))
-                            .ToDictionary(x => x.Name, x => Convert.ToString(x.GetValue(record), CultureInfo.InvariantCulture) ?? string.Empty)
+                            .ToDictionary(x => x.Name, x => Convert.ToString(x.GetValue(record) is PhysicalInterface i ? i.GetCE805M : x.GetValue(record), CultureInfo.InvariantCulture) ?? string.Empty)
                     }));
                 if (records.Count < JournalPageSize)
                     break;

@@ -442,10 +442,10 @@ public partial class DlmsDeviceComm
     private async Task<string> ReadSpodesVersion(CancellationToken ct = default)
     {
         var obj = await ReadStateDlms("ST_SPODES_SPECIFICATION_VERSION", ct);
-        // Only GXByteBuffer is accepted here, so a plain byte array is reported as unknown.
-        if (obj is GXByteBuffer)
+        // The octet string comes as a GXByteBuffer or a plain byte array.
+        if (obj is GXByteBuffer or byte[])
         {
-            string asString = Encoding.UTF8.GetString(((GXByteBuffer)obj).Data);
+            string asString = Encoding.UTF8.GetString(obj as byte[] ?? ((GXByteBuffer)obj).Data);
             return asString.Replace("\0", "");
         }
 

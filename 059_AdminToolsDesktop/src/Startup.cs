@@ -133,7 +133,7 @@ namespace AdminTools.Desktop
             }
             else
             {
-                services.AddSingleton(sp => sp.GetRequiredService<AdminToolsScopedRuntimeFactory>()
+                services.AddSingleton<Oblatia.Hes.Exchanger.Core.Abstractions.Runtime>(sp => sp.GetRequiredService<AdminToolsScopedRuntimeFactory>()
                 .CreateRuntime(scope: null));
             }
 

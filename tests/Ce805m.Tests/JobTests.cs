@@ -89,6 +89,17 @@ public class JobTests
     }
 
     [Fact]
+    public async Task The_access_journal_names_the_interface_of_the_login()
+    {
+        await using var uspd = Start();
+        var device = await uspd.Open();
+
+        var record = (await device.ReadEvents("OLP_ACCESS", DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow.AddMinutes(1))).Last().Value;
+
+        Assert.Equal("TCP_port_5205", record.EventParameters!["PhysicalInterface"]);
+    }
+
+    [Fact]
     public async Task A_wrong_password_is_refused()
     {
         await using var uspd = Start();

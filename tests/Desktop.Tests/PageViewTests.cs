@@ -112,3 +112,32 @@ public class ComboEditorTests
         Assert.Equal(ParameterState.Checked, parameter.State);
     }
 }
+
+public class NumberEditorTests
+{
+    /// <summary>
+    /// A number typed outside the editor's limits (a DLMS meter's time zone, -12..12 h) is refused:
+    /// the value stays, so a write sends nothing of it; one inside them is taken.
+    /// </summary>
+    [AvaloniaFact]
+    public void ANumberOutsideTheEditorsLimitsIsRefused()
+    {
+        var value = new ParameterValue { Editor = Editor.CreateCommonNumberEditorIntValue(-12, 12), Editable = true, Value = 3 };
+        var box = (TextBox)ParameterEditors.Create(new Parameter { Symbol = "P", Editable = true, Values = [value] }, value);
+        var other = new Button();
+        new Window { Content = new StackPanel { Children = { box, other } } }.Show();
+        void Type(string text)
+        {
+            box.Focus();
+            box.Text = text;
+            other.Focus();
+            Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        }
+
+        Type("20");
+        Assert.Equal("3", value.Value?.ToString());
+
+        Type("-5");
+        Assert.Equal(-5L, value.Value);
+    }
+}

@@ -29,4 +29,22 @@ public class Ce901Tests
 
         Assert.Equal("000054321", parameters[0].Values[0].Value);
     }
+
+    [Fact]
+    public async Task An_address_from_the_number_editor_is_written_with_its_leading_zeros()
+    {
+        await using var host = new Host("007_OblatiaAdminToolsLibsCE901", "DL_UI_CE901", IecResponder.Ce901(),
+            "032_OblatiaHesExchangerDriversCE901", "DL_CE_901", "038_OblatiaHesExchangerDriversIec", "PROTO_IEC");
+        var meter = host.CreateDevice(null, "123456");
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        var general = meter.Node("AT_LIB_NODE_CONFIGURATION");
+        var address = general.AllParameters.First();
+
+        address.Values[0].Value = 54321L;
+        await meter.Exchange(general, DeviceActionType.Write);
+        address.Values[0].Value = null;
+        await meter.Exchange(general, DeviceActionType.Read);
+
+        Assert.Equal("000054321", address.Values[0].Value);
+    }
 }

@@ -58,6 +58,16 @@ public class SessionTests
         Assert.Equal("True", await meter.Device.ReadState("ST_DIO_LOADRELAY1"));
     }
 
+    /// <summary>The SPODES version (an octet string) is read as its text (in JSON, as this driver's table of states gives them).</summary>
+    [Fact]
+    public async Task SpodesVersion_ReadAsText()
+    {
+        await using var meter = new Meter("CE207");
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        Assert.Equal("4.0", System.Text.Json.JsonSerializer.Deserialize<string>((await meter.Device.ReadState("ST_SPODES_SPECIFICATION_VERSION"))!));
+    }
+
     [Fact]
     public async Task CurrentEnergies_ReadByTariff()
     {

@@ -110,7 +110,7 @@ public class PluginJobsTests
         await server.ToggleServerCommand.ExecuteAsync(null);
 
         Assert.False(server.IsServerRunning);
-        Assert.Contains($"Port {port} is already in use", host.Logged.Messages.SelectMany(x => x.Split('\n')).Select(x => x.Trim()));
+        Assert.Contains(host.Logged.Messages, x => x.Contains($"Port {port} is already in use"));
     }
 
     private static DlmsMeterResponder Ce208Meter()

@@ -64,6 +64,7 @@ public static class Strings
     public static string CloseSession => T("Close session", "Закрыть сеанс");
     public static string Read => T("Read", "Чтение");
     public static string Write => T("Write", "Запись");
+    public static string Execute => T("Execute", "Выполнить");
     public static string Commands => T("Commands", "Команды");
     public static string SelectAll => T("Select all", "Выбрать всё");
 

@@ -164,6 +164,7 @@ public static class MainPanels
                 Button(Strings.CloseSession, device.CloseSessionCommand),
                 Button(Strings.Read, device.ReadCommand),
                 Button(Strings.Write, device.WriteCommand),
+                Button(Strings.Execute, device.ExecuteCommand),
                 PortCommands(vm, vm.Ports.TreeNodeTopLevelCommands, () => device.SelectedNode),
             }
         };

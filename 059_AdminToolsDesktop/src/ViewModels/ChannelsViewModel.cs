@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using AdminTools.Common;
+using AdminTools.Common.Shell;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Oblatia.AdminTools.Application.Features.Channels;
@@ -63,16 +64,21 @@ public partial class ChannelsViewModel(IAdminToolsCore core, AtNetCommChannelSto
     public async Task Open()
     {
         if (Selected is not { } channel) return;
+        statusBar.SetMessage("", MessageType.Information);
         await Try(() => core.OpenChannel(channel));
-        statusBar.SetMessage($"{channel.Caption}: {ConnectionText(channel.ConnectionState)}",
-            channel.ConnectionState == ConnectionStates.Connected ? MessageType.Information : MessageType.Warning);
+        await Avalonia.Threading.Dispatcher.UIThread.InvokeAsync(() => { }, Avalonia.Threading.DispatcherPriority.Background);
+        // The channel's own error, shown while it opened, stays in place of the state.
+        if (channel.ConnectionState == ConnectionStates.Connected || statusBar is not StatusBarAccessor { MessageType: MessageType.Error })
+            statusBar.SetMessage($"{channel.Caption}: {ConnectionText(channel.ConnectionState)}",
+                channel.ConnectionState == ConnectionStates.Connected ? MessageType.Information : MessageType.Warning);
     }
 
     [RelayCommand]
     public async Task Close()
     {
-        if (Selected is { } channel)
-            await Try(() => core.CloseChannel(channel));
+        if (Selected is not { } channel) return;
+        await Try(() => core.CloseChannel(channel));
+        statusBar.SetMessage($"{channel.Caption}: {ConnectionText(channel.ConnectionState)}", MessageType.Information);
     }
 
     public static string ConnectionText(ConnectionStates state) => state == ConnectionStates.Connected ? Strings.Connected : Strings.Disconnected;

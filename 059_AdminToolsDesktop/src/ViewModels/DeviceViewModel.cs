@@ -39,6 +39,10 @@ public partial class DeviceViewModel(AtNetDevice device, IAdminToolsCore core, I
     [RelayCommand]
     private Task Write() => Exchange(DeviceActionType.Write);
 
+    /// <summary>The checked commands of the chosen node (a commands page's relay or other commands) are run.</summary>
+    [RelayCommand]
+    private Task Execute() => Exchange(DeviceActionType.Execute);
+
     /// <summary>
     /// The command is selected for execution and the page's node is exchanged with Execute, which
     /// runs the selected commands.

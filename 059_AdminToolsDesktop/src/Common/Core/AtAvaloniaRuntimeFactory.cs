@@ -50,7 +50,12 @@ public class AtAvaloniaRuntimeFactory(ILoggerFactory loggerFactory, ISynchronize
 
         public override void LogMessage(CeLogLevel logLevel, string message, [CallerMemberName] string memberName = "",
             [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
-            => _logger.Log(ToLogLevel(logLevel), "[{Level}] {Message}", logLevel, message);
+        {
+            _logger.Log(ToLogLevel(logLevel), "[{Level}] {Message}", logLevel, message);
+            // An error a library logs (a channel that does not open) is shown to the user too.
+            if (logLevel == CeLogLevel.Error)
+                Dispatcher.UIThread.Post(() => _statusBar.SetMessage(message, MessageType.Error));
+        }
 
         public override void OnDataReceived(in ReadOnlyMemory<byte> rawData)
         {

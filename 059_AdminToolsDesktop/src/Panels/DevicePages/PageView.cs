@@ -165,14 +165,48 @@ public class PageView : UserControl
         {
             try
             {
+                var rows = data.DataSource.ToList();
+                // A page that asks for row checks (CE841 topology echo test) acts on the rows ticked.
                 table.Content = SimpleTable.Create("", data.Columns.Select(x => x.Caption).ToList(),
-                    data.DataSource.Select(p => data.Columns.Select(c => p.Values.ElementAtOrDefault(c.ValueIndex)?.ConvertValueToString() ?? "").ToArray()));
+                    rows.Select(p => data.Columns.Select(c => p.Values.ElementAtOrDefault(c.ValueIndex)?.ConvertValueToString() ?? "").ToArray()),
+                    rowChecks: data.ShowCheckBox ? rows.Select(p => (Control)new CheckBox { MinWidth = 0, DataContext = p,
+                        [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Parameter.State)) { Converter = CheckedConverter, Mode = BindingMode.TwoWay } }).ToList() : null);
             }
             catch (InvalidOperationException) { } // the exchange changed the rows meanwhile: its change brings another fill
         }
         Fill();
         // The page's exchange fills its rows on its own thread: the table follows on the UI thread.
         data.DataSource.CollectionChanged += (_, _) => Avalonia.Threading.Dispatcher.UIThread.Post(Fill);
-        return table;
+        return data.Toolbar?.Values is { Count: > 0 } widgets ? new StackPanel { Spacing = 8, Children = { Widgets(widgets, Orientation.Vertical), table } } : table;
+    }
+
+    /// <summary>
+    /// The widgets a data page draws above its table (CE841 commands, whitelist): panels of buttons
+    /// that ask for the page's commands, and values with their captions.
+    /// </summary>
+    private static Control Widgets(IEnumerable<IDrawableWidget> widgets, Orientation orientation)
+    {
+        var panel = new StackPanel { Orientation = orientation, Spacing = 8 };
+        foreach (var widget in widgets)
+        {
+            Control control = widget switch
+            {
+                AtStackPanel stack => Widgets(stack.Children, stack.Orientation == PanelOrientation.Horizontal ? Orientation.Horizontal : Orientation.Vertical),
+                AtPushButton button => new Button { Content = new TextBlock { [!TextBlock.TextProperty] = new Binding(nameof(AtPushButton.Caption)) { Source = button } } },
+                ParameterValueWithCaption value => new StackPanel
+                {
+                    Orientation = value.Orientation == PanelOrientation.Horizontal ? Orientation.Horizontal : Orientation.Vertical, Spacing = 4,
+                    Children = { new TextBlock { VerticalAlignment = VerticalAlignment.Center, [!TextBlock.TextProperty] = new Binding(nameof(ParameterValue.Caption)) { Source = value } },
+                        value.Editor is null ? new Panel() : ParameterEditors.Create(new Parameter { Editable = true }, value) }
+                },
+                _ => new Panel()
+            };
+            if (control is Button pushed && widget is AtPushButton clicked)
+                pushed.Click += (_, _) => clicked.Clicked?.Invoke(clicked, EventArgs.Empty);
+            control.Bind(IsVisibleProperty, new Binding(nameof(IDrawableWidget.Visible)) { Source = widget });
+            control.Bind(IsEnabledProperty, new Binding(nameof(IDrawableWidget.IsEnabled)) { Source = widget });
+            panel.Children.Add(control);
+        }
+        return panel;
     }
 }

@@ -31,7 +31,8 @@ public static class ParameterEditors
             if (typing is null) tell(); else typed = true;
         };
         // A control also hands back a value the page has just set (a combo's index): only a change is input.
-        var converter = new EditorValueConverter(editor, entered => { if (!Equals(entered, value.Value)) onInput(); });
+        var converter = new EditorValueConverter(editor, entered => { if (!Equals(entered, value.Value)) onInput(); },
+            error => { if (typing is { IsReadOnly: false }) DataValidationErrors.SetErrors(typing, error is null ? null : [error.Message]); });
         Control control = editor?.EditorsType switch
         {
             EditorsTypes.TextBox or EditorsTypes.TimeSpan or EditorsTypes.DateSelector or EditorsTypes.DateTimeSelector
@@ -73,7 +74,8 @@ public static class ParameterEditors
 
     private static TextBox Text(IValueConverter converter, bool multiline = false, bool password = false)
     {
-        var box = new TextBox { [!TextBox.TextProperty] = Bind(converter), AcceptsReturn = multiline };
+        // The entry is taken when it is done (focus leaves): a number refused whole is not taken by its first digits.
+        var box = new TextBox { [!TextBox.TextProperty] = new Binding(nameof(ParameterValue.Value)) { Converter = converter, UpdateSourceTrigger = UpdateSourceTrigger.LostFocus }, AcceptsReturn = multiline };
         if (multiline) box.MinHeight = 60;
         if (password) box.PasswordChar = '*';
         return box;
@@ -140,7 +142,7 @@ public static class ParameterEditors
 /// Between a parameter value and its control: to text (combo indexes as their items' captions) and
 /// back to the editor's value type; text that does not parse is refused and leaves the value.
 /// </summary>
-public class EditorValueConverter(Editor? editor, Action<object?>? onInput = null) : IValueConverter
+public class EditorValueConverter(Editor? editor, Action<object?>? onInput = null, Action<Exception?>? onError = null) : IValueConverter
 {
     public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture)
     {
@@ -186,19 +188,26 @@ public class EditorValueConverter(Editor? editor, Action<object?>? onInput = nul
         }
         catch (Exception ex) when (ex is FormatException or OverflowException)
         {
-            return new BindingNotification(ex, BindingErrorType.DataValidationError);
+            // The value stays (a notification returned here would be stored in it); the control shows the error.
+            onError?.Invoke(ex);
+            return BindingOperations.DoNothing;
         }
+        onError?.Invoke(null);
         onInput?.Invoke(result);
         return result;
     }
 
     private object? Parse(string text, CultureInfo culture) => editor?.EditorValueType switch
     {
-        EditorValueType.Int64 => string.IsNullOrWhiteSpace(text) ? null : long.Parse(text, culture),
-        EditorValueType.Double => string.IsNullOrWhiteSpace(text) ? null : double.Parse(text.Replace(',', '.'), CultureInfo.InvariantCulture),
+        EditorValueType.Int64 => string.IsNullOrWhiteSpace(text) ? null : InLimits(long.Parse(text, culture)),
+        EditorValueType.Double => string.IsNullOrWhiteSpace(text) ? null : InLimits(double.Parse(text.Replace(',', '.'), CultureInfo.InvariantCulture)),
         EditorValueType.DateTime => DateTime.Parse(text, culture),
         EditorValueType.TimeSpan => TimeSpan.Parse(text, culture),
         EditorValueType.Boolean => bool.Parse(text),
         _ => text
     };
+
+    /// <summary>A number outside the editor's limits (e.g. a time zone of -12..12 h) is refused.</summary>
+    private object InLimits(object number) => System.Convert.ToDecimal(number) is var d && (d < editor?.MinLimit || d > editor?.MaxLimit)
+        ? throw new OverflowException($"{editor?.MinLimit}..{editor?.MaxLimit}") : number;
 }

@@ -10,14 +10,22 @@ namespace AdminTools.Panels.DevicePages;
 /// </summary>
 public static class SimpleTable
 {
-    public static Control Create(string caption, IReadOnlyList<string> header, IEnumerable<string[]> rows, Func<string, string>? cellColor = null)
+    public static Control Create(string caption, IReadOnlyList<string> header, IEnumerable<string[]> rows, Func<string, string>? cellColor = null, IReadOnlyList<Control>? rowChecks = null)
     {
         var grid = new Grid();
+        // Row checks stand in a first column of their own.
+        var first = rowChecks is null ? 0 : 1;
+        if (rowChecks is not null) grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
         foreach (var _ in header) grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
         var all = rows.Prepend(header.ToArray()).ToList();
         for (var r = 0; r < all.Count; r++)
         {
             grid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
+            if (r > 0 && rowChecks?.ElementAtOrDefault(r - 1) is { } check)
+            {
+                Grid.SetRow(check, r);
+                grid.Children.Add(check);
+            }
             for (var c = 0; c < all[r].Length && c < header.Count; c++)
             {
                 var text = all[r][c];
@@ -31,7 +39,7 @@ public static class SimpleTable
                     Child = new TextBlock { Text = text, FontWeight = r == 0 ? FontWeight.SemiBold : FontWeight.Normal }
                 };
                 Grid.SetRow(cell, r);
-                Grid.SetColumn(cell, c);
+                Grid.SetColumn(cell, c + first);
                 grid.Children.Add(cell);
             }
         }

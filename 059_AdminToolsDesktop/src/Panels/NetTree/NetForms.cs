@@ -37,7 +37,7 @@ public static class NetForms
             Field(Strings.Name, new TextBox { [!TextBox.TextProperty] = new Binding(nameof(form.Caption)) { Mode = BindingMode.TwoWay } }),
             Field(Strings.SerialNumber, new TextBox { [!TextBox.TextProperty] = new Binding(nameof(form.SerialNumber)) { Mode = BindingMode.TwoWay } }),
             Field(Strings.DeviceLibrary, Combo(nameof(form.Libraries), nameof(form.SelectedLibrary), form.IsNew,
-                new FuncDataTemplate<Oblatia.AdminTools.DataModel.UILib.AtLibraryUI>((x, _) => new TextBlock { Text = x?.Name }))),
+                new FuncDataTemplate<Oblatia.AdminTools.DataModel.Common.UILib.AtLibraryUI>((x, _) => new TextBlock { Text = $"{x?.Name} ({x?.Symbol})" }))),
             Field(Strings.DeviceVersion, Combo(nameof(form.Versions), nameof(form.SelectedVersion), form.IsNew)),
             Session(Strings.Address, nameof(form.SessionAddress)),
             Session(Strings.UserName, nameof(form.SessionUserName)),

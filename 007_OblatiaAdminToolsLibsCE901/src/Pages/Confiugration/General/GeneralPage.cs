@@ -219,6 +219,9 @@ namespace Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General
                             // The trimmed text is what gets validated and written, so " 123456 "
                             // is sent as "123456".
                             string trimmedValue = valueStr.Trim();
+                            // The address editor holds a number: the meter takes it with its leading zeros.
+                            if (para.Symbol == "CE901_CONNECTED_METER_ADDRESS_PARAMETER" && trimmedValue.All(char.IsDigit))
+                                trimmedValue = trimmedValue.PadLeft(Common.DeviceConstants.IDPAS_LENGTH, '0');
 
                             if (!ValidateParameterForWrite(para, trimmedValue))
                             {

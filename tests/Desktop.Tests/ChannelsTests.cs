@@ -1,0 +1,49 @@
+using System.Net;
+using System.Net.Sockets;
+using AdminTools.Common.Shell;
+using Avalonia.Headless.XUnit;
+using Microsoft.Extensions.DependencyInjection;
+using Oblatia.AdminTools.PluginShell;
+
+namespace Desktop.Tests;
+
+public class ChannelsTests
+{
+    [AvaloniaFact]
+    public async Task TheStatusBarTellsAClosedChannelIsDisconnected()
+    {
+        using var meter = new TcpListener(IPAddress.Loopback, 0);
+        meter.Start();
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var channels = host.Vm.Channels;
+        channels.NewLibrary = channels.Libraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        await channels.Add();
+        var parameters = channels.Pages.SelectMany(x => x.Parameters).ToList();
+        parameters.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.1";
+        parameters.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)((IPEndPoint)meter.LocalEndpoint).Port;
+        await channels.Open();
+        var status = (StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>();
+
+        await channels.Close();
+
+        Assert.Equal($"{channels.Selected!.Caption}: {AdminTools.Common.Strings.Disconnected}", status.Message);
+    }
+
+    [AvaloniaFact]
+    public async Task AChannelThatDoesNotOpenShowsItsErrorInTheStatusBar()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var channels = host.Vm.Channels;
+        channels.NewLibrary = channels.Libraries.Single(x => x.Symbol == "CHAN_TYPE_RS232");
+        await channels.Add();
+        channels.Pages.SelectMany(x => x.Parameters).Single(x => x.Symbol == "PortName").Values[0].Value = "/dev/no-such-port";
+        var status = (StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>();
+
+        await channels.Open();
+
+        Assert.Equal(Oblatia.AdminTools.DataModel.MessageType.Error, status.MessageType);
+        Assert.Contains("/dev/no-such-port", status.Message);
+    }
+}
