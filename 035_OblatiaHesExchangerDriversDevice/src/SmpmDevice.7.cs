@@ -498,8 +498,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
 
 
         /// <summary>
-        /// A null table skips the write and returns true. Any value other than SpecialDaysDTO makes
-        /// the cast throw, which ends up as UnsupportedDataException.
+        /// A null table skips the write and returns true. The session hands the table as its JSON
+        /// text (as ReadState gives it); any value other than that or a SpecialDaysDTO throws, which
+        /// ends up as UnsupportedDataException.
         /// </summary>
         private async Task<bool> WriteSetSpecialTable(string stateName, object value, CancellationToken ct)
         {
@@ -512,7 +513,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 if (value == null)
                     val = null;
                 else
-                    val = (SpecialDaysDTO)value;
+                    val = value is string json ? JsonSerializer.Deserialize<SpecialDaysDTO>(json) : (SpecialDaysDTO)value;
 
                 if (val != null)
                 {

@@ -29,12 +29,17 @@ public enum DeviceActionType
     /// Чтение всей доступной информации у единицы устройства.
     /// </summary>
     ReadAll,
+
+    /// <summary>
+    /// Exchange write: a page may leave it out (the special days page does).
+    /// </summary>
+    ExchangeWrite,
     // Names callers use for the members above.
     READ = Read, ReadData = Read, ReadDevice = Read, ReadFromDevice = Read, Reading = Read, Get = Read,
     GetValues = Read, GetSetting = Read, ReadTags = Read, Refresh = Read, Meas = Read, RequestProfile = Read,
     None = Read, READ_CNTR = Read, Exchange = Read,
     WRITE = Write, WriteData = Write, WriteToDevice = Write, WriteFromDevice = Write, Writing = Write,
-    ExchangeWrite = Write, SetDeviceParameters = Write, SetProfile = Write, Set = Write, Add = Write,
+    SetDeviceParameters = Write, SetProfile = Write, Set = Write, Add = Write,
     Clone = Write, WriteAllData = Write,
     Command = Execute, CommandExecution = Execute, Exec = Execute, ExecCommand = Execute,
     ExecuteCommand = Execute, CustomCommand = Execute, Run = Execute, RUN = Execute,

@@ -7,19 +7,22 @@
 // error code: 0 done, 3 unknown id, 4 unknown parameter. A written parameter is what a later read of it
 // returns; SetTime moves the clock, SetLCR (and parameter 21) switches the relay. A current energy
 // packet carries the total and, of the tariffs its add field names (bit 0 = T1), the odd one (T1, T3)
-// in its first field and the even one (T2, T4) in its second.
+// in its first field and the even one (T2, T4) in its second. Parameter 43 is the special days table:
+// a write inserts (method 1) or removes (method 2) the row at an index; a read dated year 2000+N gives
+// three rows from the Nth, the row after the last one being the end mark (index 0, 2012-01-01, day 0).
 //   --mode smpm : a three-phase meter of type 13070 (CE307), SMP-M version 1
 namespace MeterStandIn;
 
 public sealed class SmpmResponder : IResponder
 {
     private const int SetTime = 2, GetData = 140, SetLcr = 170, Parameters = 479, Status = 509;
-    private const int ErrOk = 0, ErrWrongId = 3, ErrWrongSetting = 4, RelayLoadState = 21;
+    private const int ErrOk = 0, ErrWrongId = 3, ErrWrongSetting = 4, RelayLoadState = 21, SpecialDays = 43;
     private static readonly DateTime ClockEpoch = new(2012, 1, 1), SetTimeEpoch = new(2020, 1, 1);
 
     private readonly object _sync = new();
     private TimeSpan _clockShift = TimeSpan.Zero;
     private bool _relayOn = true;
+    private readonly SortedDictionary<int, (ulong Year, ulong Month, ulong Day, ulong DayId)> _specialDays = new();
 
     // Current energy totals (kWh) by kind (A+, A-, R+, R-) and tariff T0..T4, the daily growth of
     // each, the profile value of one hour, and the network: current, voltage, cos per phase and
@@ -103,6 +106,15 @@ public sealed class SmpmResponder : IResponder
                     var number = (int)reader.Read(9);
                     if (!Writable.Contains(number))
                         return StatusPacket(id, ErrWrongSetting);
+                    if (number == SpecialDays)
+                    {
+                        var (method, index) = (reader.Read(2), (int)reader.Read(6));
+                        if (method == 1)
+                            _specialDays[index] = (reader.Read(12), reader.Read(4), reader.Read(6), reader.Read(6));
+                        else
+                            _specialDays.Remove(index);
+                        return StatusPacket(id, ErrOk);
+                    }
                     _parameters[number] = reader.Rest();
                     if (number == RelayLoadState)
                         _relayOn = (_parameters[number][0] & 1) == 1;
@@ -154,6 +166,13 @@ public sealed class SmpmResponder : IResponder
                 double Field(int parity) => tariffs.Where(t => t % 2 == parity).Select(t => totals[t]).FirstOrDefault();
                 return Packet(cmd, 16, [(0, 1), .. Enumerable.Range(0, 8).Select(b => ((ulong)((addField >> b) & 1), 1)),
                     (Hundredths(totals[0]), 27), (Hundredths(Field(1)), 27), (Hundredths(Field(0)), 27), (0, 27)]);
+            case Parameters when addField == SpecialDays:
+                var rows = _specialDays.Select(x => ((ulong)x.Key, x.Value.Year, x.Value.Month, x.Value.Day, x.Value.DayId))
+                    .Append((0UL, 2012UL, 1UL, 1UL, 0UL)).Skip(date.Year - 2000).Take(3).ToList();
+                while (rows.Count < 3)
+                    rows.Add(default);
+                return Packet(cmd, 16, [((ulong)addField, 9), ((ulong)_specialDays.Count, 6),
+                    .. rows.SelectMany(r => new (ulong, int)[] { (r.Item1, 6), (r.Item2, 12), (r.Item3, 4), (r.Item4, 6), (r.Item5, 6) })]);
             case Parameters:
                 if (addField == RelayLoadState)
                     _parameters[addField] = Bits((_relayOn ? 1UL : 0, 1));

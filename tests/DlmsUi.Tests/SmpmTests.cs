@@ -76,4 +76,26 @@ public class SmpmTests
         Assert.Equal("False", await host.Session.ReadState("ST_DIO_LOADRELAY1"));
         await host.Session.CloseSoft(default);
     }
+
+    [Fact]
+    public async Task A_CE307_set_to_SMP_M_writes_a_special_day_from_its_page_and_reads_it_back()
+    {
+        await using var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
+            "062_OblatiaHesExchangerDriversCE307", Smpm);
+        var meter = host.CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        var page = meter.Node("AT_LIB_NODE_SPECIAL_DAYS");
+        var row = page.PageObj!.Groups.Single().Parameters.Single();
+        row.Values[0].Value = 8;
+        row.Values[1].Value = 2; // March
+        row.Values[2].Value = 2027;
+        row.Values[4].Value = 2;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write, row)).ResultCode);
+
+        row.Values[0].Value = 9;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, row)).ResultCode);
+
+        var read = page.PageObj!.Groups.Single().Parameters.Single();
+        Assert.Equal([8, 2, 2027, 2], new[] { 0, 1, 2, 4 }.Select(i => Convert.ToInt32(read.Values[i].Value)));
+    }
 }

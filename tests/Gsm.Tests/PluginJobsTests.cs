@@ -88,6 +88,25 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
     }
 
     [Fact]
+    public void Module_settings_read_by_sms_fill_the_shown_settings_page()
+    {
+        var window = new MainModalViewModel(Plugin.Logger, false);
+        var settings = window.Settings;
+        (settings.ComPort, settings.Password, settings.Subscribers.WaitingTime) = (_modem.Port, ModemFixture.Password, 20);
+        settings.CurrentModuleModel = settings.ModuleModels.Single(x => x.ModulName == "GSM 2G + NB-IoT").GsmModel;
+        settings.Subscribers.Subscribers.Add(new Subscriber { PhoneNumber = "+79990000014" });
+        _modem.Network.Module("+79990000014").Settings[35] = Encoding.ASCII.GetBytes("module.apn\0");
+
+        window.StateReading.StateCommands.Single(x => x.Value == 5).GetStatusCommand.Execute(null);
+        WaitWhileInProgress(settings);
+        Thread.Sleep(200);
+        Dispatcher.UIThread.RunJobs();
+
+        Assert.Equal("OK", settings.Subscribers.Subscribers[0].Status);
+        Assert.Equal("module.apn", Assert.IsType<NB02_SettingsViewModel>(window.ModulSettings).ApnSettings.AccessPoint.Value);
+    }
+
+    [Fact]
     public void Settings_written_to_the_sim_are_read_back_into_the_page()
     {
         var settings = Settings("GSM 2G + NB-IoT", null);

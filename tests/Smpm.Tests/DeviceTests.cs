@@ -2,6 +2,7 @@ using System.Text.Json;
 using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
+using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
@@ -99,6 +100,21 @@ public class DeviceTests
         Assert.Equal("75", after);
         Assert.Equal("False", relay);
         Assert.InRange(clock, DateTime.Now.AddHours(2).AddMinutes(-1), DateTime.Now.AddHours(2).AddMinutes(1));
+    }
+
+    [Fact]
+    public async Task A_CE307_special_days_table_written_as_the_page_sends_it_is_read_back()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new SmpmDevice(meter.Runtime, "CE307"), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+        var table = JsonSerializer.Serialize(new SpecialDaysDTO([new SpecialDay(new DateOnly(2027, 3, 8), 2), new SpecialDay(new DateOnly(2027, 5, 9), 3)]));
+
+        Assert.True(await device.WriteState("ST_SPECIAL_DAYS_TABLE", table));
+        var read = JsonSerializer.Deserialize<SpecialDaysDTO>((await device.ReadState("ST_SPECIAL_DAYS_TABLE"))!)!;
+        await device.CompleteSession();
+
+        Assert.Equal([(new DateOnly(2027, 3, 8), (byte)2), (new DateOnly(2027, 5, 9), (byte)3)],
+            read.SpecialDays.Select(x => (x.Date, x.DayId)).Order());
     }
 
     [Fact]

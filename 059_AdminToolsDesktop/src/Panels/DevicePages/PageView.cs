@@ -58,10 +58,14 @@ public class PageView : UserControl
                 rows.Children.Add(ParameterRow(parameter, page, group));
         }
         Fill();
-        group.Parameters.CollectionChanged += (_, _) => Fill();
+        // A read may refill the rows on the exchange thread: the view follows on the UI thread.
+        group.Parameters.CollectionChanged += (_, _) => Avalonia.Threading.Dispatcher.UIThread.Post(Fill);
         var view = new StackPanel();
         if (group.ShowTitle)
             view.Children.Add(new TextBlock { FontWeight = FontWeight.SemiBold, Margin = new Thickness(0, 6, 0, 2), [!TextBlock.TextProperty] = new Binding(nameof(Group.Caption)) { Source = group } });
+        // The group's own buttons (special days: add, delete rows).
+        if (group.Toolbar is { } toolbar)
+            view.Children.Add(Widgets([toolbar], Orientation.Horizontal));
         // The group's "select all" (CheckAll, which a page may set too) ticks all its parameters for the exchange.
         if (page is not SettingsPage)
             view.Children.Add(new CheckBox { Content = Strings.SelectAll, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Group.CheckAll)) { Source = group, Mode = BindingMode.TwoWay } });

@@ -3,6 +3,7 @@ using Avalonia.Threading;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreate;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.MainCommunicationMethods;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.Properties;
@@ -71,11 +72,19 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
             Settings.Cts = new CancellationTokenSource();
             Settings.Status.SetStatus(StatusPanelViewModel.Statuses.INFO, Resources.Lng_ExchangeSubs);
             var subscribers = Settings.Subscribers.Subscribers.ToList();
+            var versions = new[] { model }.Concat(Settings.SelectedModule?.AdditionalVersionsModels ?? []).ToList();
+            bool settingsRead = false;
             Task.Run(() =>
             {
                 var exchange = new GsmUsbModemMain(parameters, Settings.Logger);
                 exchange.OnOnceSendMessage += (phoneNumber, responce, platform) =>
                 {
+                    if (responce.StartsWith("01"))
+                    {
+                        versions.ForEach(x => TextCreator.SetTextFromSms(x, responce));
+                        settingsRead = true;
+                        return MessagingResult.Success();
+                    }
                     var result = _parser.ParseResponce(responce, phoneNumber);
                     var state = _parser.StatusDiscCollection.FirstOrDefault(x => x.PhoneNumber == phoneNumber);
                     if (state != null)
@@ -100,6 +109,8 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
                 }
                 exchange.Close();
                 Settings.InProgress = false;
+                if (settingsRead) // the module's settings reply: its page is filled again as when the module is chosen
+                    Dispatcher.UIThread.Post(() => { Settings.CurrentModuleModel = null; Settings.CurrentModuleModel = model; });
                 Settings.Status.SetStatus(open.Result == Results.Success ? StatusPanelViewModel.Statuses.INFO : StatusPanelViewModel.Statuses.ERROR,
                     open.Result == Results.Success ? Resources.Lng_ExchangeEnd : open.Message);
             });

@@ -54,8 +54,7 @@ public class SpecialDaysPage : Page
     }
 
     /// <summary>
-    /// Write requests are dropped here, so this page only reads or otherwise acts on the device,
-    /// never writes.
+    /// Exchange-write requests are dropped here; reads and writes go to the page's group.
     /// </summary>
     public override async Task Exchange(PageExchangeContext context, CancellationToken cancellationToken)
     {
