@@ -147,7 +147,7 @@ public sealed class Ce805mTests : IAsyncLifetime
     }
 
     private Dictionary<string, T> Load<T>(string folder, IServiceProvider? services = null) where T : class
-        => LibraryLoader.LoadDrivers<T>(Path.Combine(Metadata("RepositoryRoot"), folder, Metadata("LibraryOutput")), _runtime, services, desearilizeIfNotFoundFile: true);
+        => Host.LoadFrom<T>(folder, _runtime, services);
 
     private static Dictionary<string, string> Defaults(IHasSettings library, IReadOnlyDictionary<string, string> values)
     {
@@ -157,8 +157,6 @@ public sealed class Ce805mTests : IAsyncLifetime
         return settings;
     }
 
-    private static string Metadata(string key)
-        => typeof(Ce805mTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == key).Value!;
 
     public Task InitializeAsync() => Task.CompletedTask;
 
@@ -168,13 +166,6 @@ public sealed class Ce805mTests : IAsyncLifetime
         _stop.Cancel();
     }
 
-    private sealed class CoreClient : ICoreClient
-    {
-        public void Emit<T>(object source, T @event) where T : IAtEvent { }
-        public Task Send<TRequest>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest => Task.CompletedTask;
-        public Task<TResponse> Send<TRequest, TResponse>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest<TResponse>
-            => Task.FromResult<TResponse>(default!);
-    }
 
     /// <summary>The session with the channel the window's session has: connected while the session is online.</summary>
     public class OnlineSession : DispatchProxy

@@ -158,7 +158,7 @@ public sealed class Ce841Tests : IAsyncLifetime
         => ((CommonPageData)page.Data).DataSource.Select(x => x.Values.Select(v => v.Value?.ToString()).ToArray()).ToArray();
 
     private Dictionary<string, T> Load<T>(string folder, IServiceProvider? services = null) where T : class
-        => LibraryLoader.LoadDrivers<T>(Path.Combine(Metadata("RepositoryRoot"), folder, Metadata("LibraryOutput")), _runtime, services, desearilizeIfNotFoundFile: true);
+        => Host.LoadFrom<T>(folder, _runtime, services);
 
     private static Dictionary<string, string> Defaults(IHasSettings library, IReadOnlyDictionary<string, string> values)
     {
@@ -168,8 +168,6 @@ public sealed class Ce841Tests : IAsyncLifetime
         return settings;
     }
 
-    private static string Metadata(string key)
-        => typeof(Ce841Tests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == key).Value!;
 
     public Task InitializeAsync() => Task.CompletedTask;
 
@@ -179,12 +177,4 @@ public sealed class Ce841Tests : IAsyncLifetime
         _stop.Cancel();
     }
 
-    /// <summary>What the loader hands the library; the window's side of its requests is played by the tests.</summary>
-    private sealed class CoreClient : ICoreClient
-    {
-        public void Emit<T>(object source, T @event) where T : IAtEvent { }
-        public Task Send<TRequest>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest => Task.CompletedTask;
-        public Task<TResponse> Send<TRequest, TResponse>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest<TResponse>
-            => Task.FromResult<TResponse>(default!);
-    }
 }

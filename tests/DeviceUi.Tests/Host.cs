@@ -70,8 +70,11 @@ internal sealed class Host : IAsyncDisposable
         return new CeUiDevice(device, Session);
     }
 
-    private Dictionary<string, T> Load<T>(string folder, IServiceProvider? services = null) where T : class
-        => LibraryLoader.LoadDrivers<T>(Path.Combine(Metadata("RepositoryRoot"), folder, Metadata("LibraryOutput")), Runtime, services, desearilizeIfNotFoundFile: true);
+    private Dictionary<string, T> Load<T>(string folder, IServiceProvider? services = null) where T : class => LoadFrom<T>(folder, Runtime, services);
+
+    /// <summary>The libraries of a part's build folder, as the program loads ATLIBS/*.</summary>
+    internal static Dictionary<string, T> LoadFrom<T>(string folder, Runtime runtime, IServiceProvider? services = null) where T : class
+        => LibraryLoader.LoadDrivers<T>(Path.Combine(Metadata("RepositoryRoot"), folder, Metadata("LibraryOutput")), runtime, services, desearilizeIfNotFoundFile: true);
 
     /// <summary>The library's settings as text, with the UI library's defaults over them.</summary>
     private static Dictionary<string, string> Defaults(IHasSettings library, IReadOnlyDictionary<string, string> values)
@@ -91,14 +94,15 @@ internal sealed class Host : IAsyncDisposable
         _stop.Cancel();
     }
 
-    /// <summary>What the loader hands the library; its jobs here send nothing.</summary>
-    private sealed class CoreClient : ICoreClient
-    {
-        public void Emit<T>(object source, T @event) where T : IAtEvent { }
-        public Task Send<TRequest>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest => Task.CompletedTask;
-        public Task<TResponse> Send<TRequest, TResponse>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest<TResponse>
-            => Task.FromResult<TResponse>(default!);
-    }
+}
+
+/// <summary>What the loader hands the library; its jobs here send nothing.</summary>
+internal sealed class CoreClient : ICoreClient
+{
+    public void Emit<T>(object source, T @event) where T : IAtEvent { }
+    public Task Send<TRequest>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest => Task.CompletedTask;
+    public Task<TResponse> Send<TRequest, TResponse>(TRequest request, CancellationToken canellation = default) where TRequest : IRequest<TResponse>
+        => Task.FromResult<TResponse>(default!);
 }
 
 /// <summary>A UI library's device and the session it works through, as a device node of the window holds them.</summary>

@@ -13,7 +13,8 @@ namespace DeviceUi.Tests;
 /// A device session as the program's DeviceSession runs it: Open connects the channel, lets the UI
 /// library's config handler fill the stored configuration, creates the device from its library,
 /// Inits it with the protocol store and the session's channel, and starts its session (a failure
-/// leaves it Offline); reads, writes and exported functions go to that device.
+/// leaves it Offline); reads, writes, journals and exported functions go to that device. Its channel
+/// reports the connection state the journal reader checks.
 /// </summary>
 internal sealed class Session(Runtime runtime, DeviceConfiguration stored, LibraryStore<IDeviceLibrary> devices,
     LibraryStore<IProtocolLibrary> protocols, IChannelLibrary channelLibrary) : IDeviceSession
@@ -31,7 +32,7 @@ internal sealed class Session(Runtime runtime, DeviceConfiguration stored, Libra
     public int SecondsToIdle { get; set; } = 60;
     public int SecondsToDisconnect { get; set; } = -1;
     public DeviceSessionStatus Status { get; private set; }
-    public IAtNetCommChannel Channel => null!;
+    public IAtNetCommChannel Channel => new ChannelState(Status == DeviceSessionStatus.Online ? ConnectionStates.Connected : ConnectionStates.Disconnected);
 
     public void SetConfigHandler(Action<DeviceConfiguration> config) => _configHandler = config;
 
@@ -99,9 +100,13 @@ internal sealed class Session(Runtime runtime, DeviceConfiguration stored, Libra
     public async Task<T> ReadState<T>(string state, CancellationToken cancellation = default)
         => await ReadState(state, cancellation) is { } text ? JsonSerializer.Deserialize<T>(text)! : default!;
 
+    /// <summary>The states written to the device so far.</summary>
+    public List<string> Written { get; } = [];
+
     public Task<bool> WriteState(string state, string value, CancellationToken cancellation = default)
     {
         ThrowIfOffline();
+        Written.Add(state);
         return _device!.WriteState(state, value, cancellation);
     }
 
@@ -156,6 +161,16 @@ internal sealed class Session(Runtime runtime, DeviceConfiguration stored, Libra
         ChannelSymbol = x.ChannelSymbol, ChannelConfig = new(x.ChannelConfig),
         ProtocolSymbol = x.ProtocolSymbol, ProtocolConfig = new(x.ProtocolConfig),
     };
+
+    /// <summary>The session's channel as the journal reader sees it: only its state.</summary>
+    private sealed class ChannelState(ConnectionStates state) : IAtNetCommChannel
+    {
+        public ConnectionStates ConnectionState => state;
+        public ActionResult Connect(CancellationToken cancellation = default) => throw new NotSupportedException();
+        public ActionResult Disconnect() => throw new NotSupportedException();
+        public ValueTask<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => throw new NotSupportedException();
+        public ValueTask<int> WriteAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => throw new NotSupportedException();
+    }
 
     /// <summary>
     /// The channel library as the session hands it to a device: its factory gives the session's
