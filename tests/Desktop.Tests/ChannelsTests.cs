@@ -4,6 +4,7 @@ using AdminTools.Common.Shell;
 using Avalonia.Headless.XUnit;
 using Microsoft.Extensions.DependencyInjection;
 using Oblatia.AdminTools.PluginShell;
+using Oblatia.Hes.Exchanger.Core.Abstractions;
 
 namespace Desktop.Tests;
 
@@ -45,5 +46,21 @@ public class ChannelsTests
 
         Assert.Equal(Oblatia.AdminTools.DataModel.MessageType.Error, status.MessageType);
         Assert.Contains("/dev/no-such-port", status.Message);
+    }
+
+    /// <summary>
+    /// Information a library logs through the program's runtime (a CE841 node's answer) shows in
+    /// the status bar, as its errors do.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task InformationALibraryLogsShowsInTheStatusBar()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var status = (StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>();
+
+        host.Services.GetRequiredService<Runtime>().LogInfo("Node 000000000001: 0102");
+
+        Assert.True(await DesktopHost.Until(() => status.Message == "Node 000000000001: 0102", 5));
     }
 }

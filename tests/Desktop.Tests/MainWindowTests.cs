@@ -108,6 +108,26 @@ public class MainWindowTests
         Assert.True(await DesktopHost.Until(() => host.Vm.Notifications.Items.Any(x => x.Text == "Door open")));
     }
 
+    /// <summary>
+    /// Two pushes of one meter (the push listener: the same title, the readings and alarms in the
+    /// text) are told apart in the Notifications tab by their texts.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task ANotificationsRowShowsItsText()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var publisher = (await host.Vm.Core.Send<NotificationPublisherRegistrationRequest, NotificationPublisherRegistrationResponse>(
+            new("Tests", new StringLocalizer(Oblatia.AdminTools.SharedResources.Properties.Resources.ResourceManager), new NotificationCommandsRegistry()))).Publisher!;
+        await publisher.DefineNotificationType("Push", MessageType.Warning, "Push");
+        foreach (var text in new[] { "A+: 1.5 kWh", "Cover opened" })
+            await publisher.Publish("Push", new NotificationContentBuilder().ConfigureTitle(x => x.Text = "Push 208000001")
+                .ConfigureBody(x => x.Content = new NotificationTextContentElement { TextKey = text }).Build());
+        host.Window.GetVisualDescendants().OfType<TabItem>().Single(x => (string?)x.Header == AdminTools.Common.Strings.Notifications).IsSelected = true;
+
+        Assert.True(await DesktopHost.Until(() => host.Texts().Contains("A+: 1.5 kWh") && host.Texts().Contains("Cover opened")));
+    }
+
     [AvaloniaFact]
     public async Task TcpChannelOpensToTheMeter()
     {

@@ -36,6 +36,20 @@ public class PageViewTests
             return texts.Contains("0112345678") && texts.Contains("admin");
         }, 5));
     }
+
+    /// <summary>
+    /// A command kept out of the palette (CE841 send, clear) runs from the page's own widgets: the
+    /// page draws no button for it.
+    /// </summary>
+    [AvaloniaFact]
+    public void ACommandKeptOutOfThePaletteDrawsNoButton()
+    {
+        var page = new Page { Caption = "Commands", Commands = [new AtCommand("Read") { Caption = "Read" }, new AtCommand("SendCommand") { ShowInCommandPalette = false }] };
+        var window = new Window { Content = new PageView(page) };
+        window.Show();
+
+        Assert.Equal("Read", Assert.Single(window.GetVisualDescendants().OfType<Button>()).Content);
+    }
 }
 
 public class ReplacedEditorTests

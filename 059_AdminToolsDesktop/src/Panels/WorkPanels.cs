@@ -148,7 +148,8 @@ public static class WorkPanels
             {
                 var grid = new Grid { ColumnDefinitions = new ColumnDefinitions("140,*,Auto,Auto"), Margin = new Thickness(2) };
                 Add(grid, 0, new TextBlock { Text = n?.Received });
-                Add(grid, 1, new TextBlock { Text = n?.Text, TextWrapping = TextWrapping.Wrap });
+                Add(grid, 1, new StackPanel { Children = { new TextBlock { Text = n?.Text, TextWrapping = TextWrapping.Wrap },
+                    new TextBlock { Text = n?.Body, TextWrapping = TextWrapping.Wrap, IsVisible = n?.Body is not null } } });
                 Add(grid, 2, new TextBlock { Text = n?.Source, Margin = new Thickness(6, 0) });
                 Add(grid, 3, new Button { Content = Strings.MarkRead, Command = notifications.MarkReadCommand, CommandParameter = n });
                 return grid;

@@ -9,15 +9,17 @@ using Oblatia.AdminTools.DataModel.Notifications;
 namespace AdminTools.ViewModels;
 
 /// <summary>
-/// A notification as the list shows it: when it came, its text and where from.
+/// A notification as the list shows it: when it came, its title and text, and where from.
 /// </summary>
 public record NotificationItem(Notification Notification)
 {
-    public string Text => Notification.Content?.Title?.Text
-        ?? (Notification.Content?.Title?.TextKey is { } key ? Notification.Type.Localizer?[key] : null)
-        ?? Notification.Type.Name ?? Notification.Type.Symbol;
+    public string Text => TextOf(Notification.Content?.Title) ?? Notification.Type.Name ?? Notification.Type.Symbol;
+    public string? Body => TextOf(Notification.Content?.Body?.Content as NotificationTextContentElement);
     public string Source => Notification.SourceId ?? "";
     public string Received => Notification.ReceivedAt.ToString("g");
+
+    private string? TextOf(NotificationTextContentElement? element)
+        => element?.Text ?? (element?.TextKey is { } key ? Notification.Type.Localizer?[key] : null);
 }
 
 /// <summary>

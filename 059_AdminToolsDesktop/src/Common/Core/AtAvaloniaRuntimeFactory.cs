@@ -52,9 +52,9 @@ public class AtAvaloniaRuntimeFactory(ILoggerFactory loggerFactory, ISynchronize
             [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
         {
             _logger.Log(ToLogLevel(logLevel), "[{Level}] {Message}", logLevel, message);
-            // An error a library logs (a channel that does not open) is shown to the user too.
-            if (logLevel == CeLogLevel.Error)
-                Dispatcher.UIThread.Post(() => _statusBar.SetMessage(message, MessageType.Error));
+            // An error or information a library logs (a channel that does not open, a node's answer) is shown too.
+            if (logLevel is CeLogLevel.Error or CeLogLevel.Info)
+                Dispatcher.UIThread.Post(() => _statusBar.SetMessage(message, logLevel == CeLogLevel.Error ? MessageType.Error : MessageType.Information));
         }
 
         public override void OnDataReceived(in ReadOnlyMemory<byte> rawData)

@@ -27,6 +27,9 @@ public class PageView : UserControl
             ItemsPanel = new FuncTemplate<Panel?>(() => new WrapPanel()),
             ItemTemplate = new FuncDataTemplate<AtCommand>((command, _) =>
             {
+                // A command kept out of the palette runs from the page's toolbar widgets: no button.
+                if (command is { ShowInCommandPalette: false })
+                    return new Panel();
                 var button = new Button { Margin = new Thickness(0, 0, 4, 4), [!ContentProperty] = new Binding(nameof(AtCommand.Caption)) };
                 button.Bind(IsEnabledProperty, new Binding(nameof(AtCommand.CanExecute)));
                 button.Bind(IsVisibleProperty, new Binding(nameof(AtCommand.Visible)));
