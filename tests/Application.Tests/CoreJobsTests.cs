@@ -76,6 +76,33 @@ public class CoreJobsTests
     }
 
     [Fact]
+    public async Task OpenSessionCancelledWhileTheMeterIsSilentEndsCancelled()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
+        dirs.InstallLibrary("039_OblatiaHesExchangerDriversIec620", "PROTO");
+        dirs.InstallLibrary("023_CE100", "DEVICES");
+        dirs.InstallLibrary("001_OblatiaAdminToolsLibsCE100", "DEVICESUI");
+        using var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        await using var host = await CoreHost.Start(dirs);
+        var core = host.Core;
+        var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE100"].DeviceLibraryFs.DevVersions[0];
+        var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 5"));
+        var channel = await core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
+            new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = ((IPEndPoint)silent.LocalEndpoint).Port.ToString() })));
+        var meter = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_CE100", version.Symbol, channel));
+
+        await core.OpenSession(meter);
+        var open = core.Jobs.Last();
+        using var client = await silent.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(10));
+        open.Cancel();
+
+        await CoreHost.Until(() => open.Complete != null, 30);
+        Assert.True(open.Status == AtJobStatus.Cancelled, $"{open.Status} {open.Exception}");
+    }
+
+    [Fact]
     public async Task GsmPluginShowsModulePagesInMetersTree()
     {
         using var dirs = new TestDirs();

@@ -3,6 +3,7 @@ using System.Net.Sockets;
 using AdminTools.Common.Shell;
 using Avalonia.Headless.XUnit;
 using Microsoft.Extensions.DependencyInjection;
+using Oblatia.AdminTools.Core.Abstractions;
 using Oblatia.AdminTools.PluginShell;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 
@@ -62,5 +63,23 @@ public class ChannelsTests
         host.Services.GetRequiredService<Runtime>().LogInfo("Node 000000000001: 0102");
 
         Assert.True(await DesktopHost.Until(() => status.Message == "Node 000000000001: 0102", 5));
+    }
+
+    [AvaloniaFact]
+    public async Task SaveRefusesASettingThatFailsItsCheckAndStoresNothing()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var channels = host.Vm.Channels;
+        channels.NewLibrary = channels.Libraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        await channels.Add();
+        channels.Pages.SelectMany(x => x.Parameters).Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "300.1.1";
+        var status = (StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>();
+
+        await channels.Save();
+
+        Assert.Equal("Parameters with errors: SettingIPAddress", status.Message);
+        using var storage = host.Services.GetRequiredService<IAdminToolsStorageFactory>().CreateAdminToolsStorage();
+        Assert.Contains("192.168.2.1", storage.Settings.Values.Single().Settings);
     }
 }

@@ -1,8 +1,11 @@
+using AdminTools.Common.Shell;
 using AdminTools.Panels.NetTree;
 using AdminTools.ViewModels;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
+using Microsoft.Extensions.DependencyInjection;
+using Oblatia.AdminTools.PluginShell;
 
 namespace Desktop.Tests;
 
@@ -23,5 +26,25 @@ public class DeviceFormTests
         var combo = window.GetVisualDescendants().OfType<ComboBox>().First(x => x.SelectedItem == form.SelectedLibrary);
         var shown = combo.GetVisualDescendants().OfType<TextBlock>().Select(x => x.Text).ToList();
         Assert.Contains($"{form.SelectedLibrary.Name} (DL_UI_CE100)", shown);
+    }
+
+    [AvaloniaFact]
+    public async Task SaveRefusesChannelSettingsThatFailTheirChecksAndNamesThem()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var netObject = await host.Vm.Net.AddObject("Substation");
+        var form = new DeviceFormViewModel(host.Vm.Net, netObject!, null);
+        form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == "DL_UI_CE100");
+        form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        Assert.True(await DesktopHost.Until(() => form.Channel != null));
+        var settings = form.ChannelPages.SelectMany(x => x.Parameters).ToList();
+        settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.256";
+        settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = 99999L;
+
+        Assert.False(await form.Save());
+
+        Assert.Empty(netObject!.NetDevices);
+        Assert.Equal("Parameters with errors: SettingIPAddress, SettingPort", ((StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>()).Message);
     }
 }

@@ -6,6 +6,7 @@ using System.Text.Json;
 
 using Oblatia.AdminTools.Core.Shared;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Exceptions;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 
@@ -63,6 +64,18 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 	}
 
 	public Dictionary<string, string?> HesSettings { get; }
+
+	/// <summary>
+	/// Runs each setting's check on the value its editor holds; the settings that fail are named in
+	/// the exception.
+	/// </summary>
+	public static void ThrowIfInvalid(params AtLibrarySettingsWrapper?[] wrappers)
+	{
+		var invalid = wrappers.SelectMany(x => x?.AdminToolsSettingsPages ?? []).SelectMany(x => x.Groups).SelectMany(x => x.Parameters)
+			.Where(x => !x.IsValid(out _)).Select(x => x.Caption).ToList();
+		if (invalid.Count > 0)
+			throw new AtValidationException(string.Format(Properties.Resources.VALIDATION_ERROR_PREFIX, string.Join(", ", invalid)));
+	}
 
 	public void Dispose()
 	{

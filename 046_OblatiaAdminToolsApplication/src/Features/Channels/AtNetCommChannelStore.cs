@@ -35,11 +35,13 @@ public sealed class AtNetCommChannelStore(IAdminToolsStorageFactory storageFacto
     }
 
     /// <summary>
-    /// Takes the values of the channel's settings editors and stores them.
+    /// Takes the values of the channel's settings editors and stores them; a value that fails its
+    /// setting's check stores nothing.
     /// </summary>
     public async Task Save(AtNetCommChannel channel)
     {
         if (channel is not ApplicationLevelAtNetCommChanel stored) return;
+        AtLibrarySettingsWrapper.ThrowIfInvalid(stored.SettingsWrapper);
         stored.SettingsWrapper.UpdateSettingsFromEditors();
         using var storage = storageFactory.CreateAdminToolsStorage();
         var settings = storage.Settings.Values.FirstOrDefault(x => x.Id == stored.Id);

@@ -32,6 +32,7 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
     public async Task<AtNetDevice> Handle(AddNetDeviceRequest request, CancellationToken cancellationToken)
     {
         var config = Config;
+        ThrowIfInvalid(request.Channel, request.Protocol);
         var objectId = config.NetModeStore.GetId(request.NetObject) ?? throw new InvalidOperationException("The object is not in the net");
         var library = config.LibraryStore.DevicesLibraryUI[request.UILibrarySymbol];
         var version = library.DeviceLibraryFs.DevVersions.FirstOrDefault(x => x.Symbol == request.DeviceVersionSymbol)
@@ -83,6 +84,7 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
     {
         var config = Config;
         if (request.Device is not AtNetDeviceImpl device) throw new InvalidOperationException("The device is not in the net");
+        ThrowIfInvalid(request.Channel, request.Protocol);
         if (request.Channel != null) await config.AtNetCommChannelStore.Save(request.Channel);
         if (request.Protocol != null) await config.AtNetExchangeProtocolLibraryStore.Save(request.Protocol);
         using (var storage = config.StorageFactory.CreateAdminToolsStorage())
@@ -100,6 +102,12 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
         device.SetChannel(request.Channel);
         device.SetProtocol(request.Protocol);
     }
+
+    /// <summary>
+    /// The channel's and the protocol's settings are checked together, before either is stored.
+    /// </summary>
+    private static void ThrowIfInvalid(AtNetCommChannel? channel, AtNetExchangeProtocol? protocol) => AtLibrarySettingsWrapper.ThrowIfInvalid(
+        (channel as ApplicationLevelAtNetCommChanel)?.SettingsWrapper, (protocol as ApplicationLevelAtLibraryExchangeProtocol)?.SettingsWrapper);
 
     public async Task Handle(DeleteNetDeviceRequest request, CancellationToken cancellationToken)
     {

@@ -247,14 +247,15 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
                 }
                 catch (Exception ex)
                 {
-                    // Open failures are never rethrown. They only force Offline and soft-close the
-                    // channel if it is still connected.
+                    // Open failures force Offline and soft-close the channel if it is still
+                    // connected; only a cancellation is then rethrown.
                     _ = ex;
                     Status = DeviceSessionStatus.Offline;
                     if (_channel?.ConnectionState == ConnectionStates.Connected)
                     {
                         await RunCloseSoft(CancellationToken.None);
                     }
+                    cancellation.ThrowIfCancellationRequested();
                 }
             }
         }
