@@ -2,8 +2,9 @@
 // The DLMS meter stand-in (MeterStandIn.Dlms) listens on a loopback port of its own; each connection
 // here is piped to it, so the same meter also answers on the serial line. Its object table holds what
 // the DLMS device drivers read: identification (SPODES version, firmware, type, serial number, model),
-// the clock and its time zone, current values and energies, the load profile's averaging interval, the
-// load relay (disconnect control) and a voltage events journal. Low password 12345678, High secret 1234567812345678.
+// the clock and its time zone (the host's; the clock runs in it), the time offset as the server's, current
+// values and energies, the load profile's averaging interval, the load relay (disconnect control) and its
+// switch position, and a voltage events journal. Low password 12345678, High secret 1234567812345678.
 //   --mode dlms : the type from METER_DLMS_TYPE (default CE308)
 using System.Net;
 using System.Net.Sockets;
@@ -78,10 +79,13 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.AssociationLogicalName, "0.0.40.0.0.255");
 
         var clock = objects.Add(ObjectType.Clock, "0.0.1.0.0.255");
-        clock.Set(3, (short)-180, DataType.Int16);
+        // Time zone (deviation, minutes from local time to UTC): the host's, as for a meter set up where the host is.
+        clock.Set(3, (short)-DateTimeOffset.Now.Offset.TotalMinutes, DataType.Int16);
         clock.Set(4, (byte)0, DataType.UInt8);
         clock.Set(8, false, DataType.Boolean);
         clock.Set(9, new GXEnum(1), DataType.Enum);
+        // Time zone offset as the server's (the "change locale" row of the Time page), minutes.
+        Data("0.0.15.1.0.255", (short)180, DataType.Int16);
 
         Register("1.0.0.6.0.255", (ushort)2300, DataType.UInt16, -1, 35);
         Register("1.0.0.6.1.255", (ushort)5000, DataType.UInt16, -3, 33);
@@ -103,6 +107,8 @@ public sealed class DlmsResponder : IResponder
         relay.Set(2, true, DataType.Boolean);
         relay.Set(3, new GXEnum(1), DataType.Enum);
         relay.Set(4, new GXEnum(4), DataType.Enum);
+        // Position of the relay's hardware switch: 0, auto (the relay follows the commands).
+        Data("0.0.96.63.8.255", (byte)0, DataType.UInt8);
 
         // Voltage events journal: time and event code of each entry.
         var journal = objects.Add(ObjectType.ProfileGeneric, "0.0.99.98.0.255", 1);

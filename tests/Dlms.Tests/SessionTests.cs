@@ -81,6 +81,21 @@ public class SessionTests
         Assert.Equal([212345.0, 202000.0], result.Select(x => x.Value.Single().Value.Value));
     }
 
+    /// <summary>Current values are stamped with the meter's clock in the zone its clock states, so with the real time in any zone.</summary>
+    [Fact]
+    public async Task CurrentEnergies_StampedWithTheRealTime_InTheMetersZone()
+    {
+        await using var meter = new Meter("CE308");
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+        Assert.True(await meter.Device.WriteState("ST_DEVICE_TIME_OFFSET", "300"));
+
+        var result = await meter.Device.ReadMeasurements(
+            [new MeasurementDescriptor("DT_CURRENT", "PHT_WAE", new Dictionary<string, string> { ["TAG_CAT_TARIFF"] = "T0" }, PeriodType.Instant)],
+            DateTime.UtcNow, DateTime.UtcNow);
+
+        Assert.InRange((result.Single().Value.Single().Timestamp - DateTimeOffset.Now).TotalMinutes, -1, 1);
+    }
+
     /// <summary>
     /// Replies longer than the meter's PDU come in blocks and HDLC segments; each part is taken as it
     /// comes, with one try per exchange.

@@ -1,6 +1,7 @@
 using System.Globalization;
 using MeterStandIn;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Oblatia.Hes.Exchanger.Core;
 
 namespace DlmsUi.Tests;
@@ -214,9 +215,9 @@ public class DlmsMeterTests
         var time = meter.Node("AT_LIB_NODE_TIME");
         var zone = meter.Parameter(time, "AT_TIME_TIMEZONE");
 
-        // The stand-in's clock deviation is -180 min: UTC+3.
+        // The stand-in's clock is in the host's zone.
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(time, DeviceActionType.Read, zone)).ResultCode);
-        Assert.Equal(3, zone.Values[0].Value);
+        Assert.Equal((int)DateTimeOffset.Now.Offset.TotalHours, zone.Values[0].Value);
 
         zone.Values[0].Value = 5;
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(time, DeviceActionType.Write, zone)).ResultCode);
@@ -225,6 +226,39 @@ public class DlmsMeterTests
 
         Assert.Equal(5, zone.Values[0].Value);
         Assert.Equal((short)-300, stand.Meter.Objects.Find("0.0.1.0.0.255").Get(3));
+    }
+
+    /// <summary>A SPODES v2 meter's Time page also holds the "change locale" offset (the time offset as the server's).</summary>
+    [Fact]
+    public async Task The_time_page_of_a_SPODES_v2_meter_reads_whole_and_writes_the_change_locale_offset()
+    {
+        var stand = new DlmsResponder("CE208");
+        await using var host = new VersionHost("044_OblatiaAdminToolsLibsCEDLMSMeter", "DL_UI_CE208", "CE208 (SPODES v2)", stand, Host.Drivers["CE208"].Folder, "037_OblatiaHesExchangerDriversDlms");
+        var meter = await Open(host);
+        var time = meter.Node("AT_LIB_NODE_TIME");
+        var locale = meter.Parameter(time, "AT_TIME_TIMEZONE_CHANGE_LOCALE");
+
+        await meter.Exchange(time, DeviceActionType.Read);
+        Assert.Equal(3, locale.Values[0].Value);
+        Assert.NotNull(meter.Parameter(time, "AT_TIME_TIMEZONE").Values[0].Value);
+
+        locale.Values[0].Value = -2;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(time, DeviceActionType.Write, locale)).ResultCode);
+        Assert.Equal((short)-120, stand.Meter.Objects.Find("0.0.15.1.0.255").Get(2));
+    }
+
+    [Theory, InlineData("CE208"), InlineData("CE308")]
+    public async Task The_load_relay_state_shows_the_switch_position(string device)
+    {
+        await using var host = Meter(device, out _);
+        var meter = await Open(host);
+        var page = meter.Node("AT_LIB_NODE_LOAD_MANAGEMENT");
+        var position = meter.Parameter(page, "AT_DIO_LOADRELAY1_SWITCH_POSITION_PARAMETER");
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, position)).ResultCode);
+
+        Assert.Equal((int)SwitchPositionRelay.Unknown, position.Values[0].Value);
+        Assert.DoesNotContain((CeLogLevel.Warning, "Log_UnsupportedObject"), host.Runtime.Log);
     }
 
     [Fact]

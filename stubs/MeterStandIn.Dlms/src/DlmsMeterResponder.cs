@@ -383,7 +383,8 @@ public sealed class DlmsMeterResponder : IDisposable
             if (index == 1) { GXDataCodec.SetData(bb, DataType.OctetString, o.LogicalName.Split('.').Select(byte.Parse).ToArray()); return bb.Data; }
             if (o.ClassId == ObjectType.Clock && index == 2)
             {
-                var now = new GXDateTime(DateTimeOffset.Now + o.ClockOffset);
+                // The local time of the zone attribute 3 states (its deviation: minutes from local time to UTC).
+                var now = new GXDateTime((DateTimeOffset.Now + o.ClockOffset).ToOffset(TimeSpan.FromMinutes(-Convert.ToInt32(o.Get(3) ?? 0))));
                 GXDataCodec.SetData(bb, DataType.OctetString, now);
                 return bb.Data;
             }

@@ -41,6 +41,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.RelayCurrentState.Rela
 
     [AtLibraryKey("AT_DIO_LOADRELAY1_SWITCH_POSITION_PARAMETER")]
     [AtCaptionLocalizationKey("AT_DIO_LOADRELAY1_SWITCH_POSITION_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_HW_SWITCH_POSITION_RELAY")]
 
     public class DIO_HW_SWITCH_POSITION_RELAY : RelaySwitchPosition
     {
