@@ -4,6 +4,7 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.AdminTools.Libs.CE805M.Common;
+using Oblatia.AdminTools.Libs.CE805M.Exceptions;
 using Oblatia.AdminTools.Libs.CEDevice;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
@@ -78,7 +79,9 @@ namespace Oblatia.AdminTools.Libs.CE805M
             {
                 try
                 {
-                    await CloseSessionSoft(session, CancellationToken.None);
+                    // Only a fatal page error (the session or the channel is lost) closes the session.
+                    if (ex is UspdException { IsFatal: true })
+                        await CloseSessionSoft(session, CancellationToken.None);
                 }
                 catch (Exception)
                 {

@@ -24,6 +24,7 @@ using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CMD_R_GS
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CMD_R_GSMGPRS_ST.GpsStatusV4_11;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.GSM_GPRS.CMD_R_GSMGPRS_ST.NetworkRegistrationStatus;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Log;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Log.OnOff;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Meters;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Passwords;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.ProfTimePeriod;
@@ -183,7 +184,8 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
 
         /// <summary>
         /// A journal of the unit by its page name (e.g. OLP_ACCESS, OLP_ON_OFF): its records from
-        /// dtStart to dtEnd, with each record's own fields as the event's parameters.
+        /// dtStart to dtEnd, with each record's own fields as the event's parameters (an on/off
+        /// record's as OnOffParameters gives them).
         /// </summary>
         public override async Task<TimestampSequence<Event>> ReadEvents(string eventType, DateTime dtStart, DateTime dtEnd,
             CancellationToken cancellationToken = default)
@@ -201,7 +203,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
                     {
                         EventTypeSymbol = eventType,
                         FixDt = record.FixDt,
-                        EventParameters = record.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                        EventParameters = record is OLP_ON_OFF_ANSWER onOff ? OnOffParameters(onOff) : record.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
                             .Where(x => x.DeclaringType != typeof(LogRecord))
                             .ToDictionary(x => x.Name, x => Convert.ToString(x.GetValue(record) is PhysicalInterface i ? i.GetCE805M : x.GetValue(record), CultureInfo.InvariantCulture) ?? string.Empty)
                     }));
@@ -218,6 +220,18 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
             ReadEvents(eventType, DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc), DateTime.SpecifyKind(DateTime.MaxValue, DateTimeKind.Utc), cancellationToken);
 
         private static string Text(string value) => value.TrimEnd('\0');
+
+        /// <summary>
+        /// An on/off record under the journal's parameter symbols: its event type, an on record's
+        /// flags (a number the journal shows bit by bit) and an off record's program version.
+        /// </summary>
+        private static Dictionary<string, string> OnOffParameters(OLP_ON_OFF_ANSWER record) => new()
+        {
+            ["EP_CEA_OLP_ON_OFF_EVENT_TYPE"] = record.EventType.ToString(),
+            ["EP_CEA_OLP_ON_OFF_ON_FLAGS"] = record.OnRecord?.Flags.ToString(CultureInfo.InvariantCulture) ?? string.Empty,
+            ["EP_CEA_OLP_ON_OFF_VERSION"] = record.OffRecord is { } off
+                ? $"{off.MajorVersionNumber}.{off.MinorVersionNumber}{off.SubversionLetter}{off.SubversionNumber}" : string.Empty,
+        };
 
         //-----------EXPORTS-----------//
         public Task<CMD_R_USPD_LOG_ANSWER> CMD_R_USPD_LOG(USPD_LOG_RequestFormatAbstract format, CancellationToken token = default)

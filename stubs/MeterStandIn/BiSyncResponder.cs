@@ -6,7 +6,8 @@
 // MD5(seed + user name + MD5(password)) for the seed the unit gave; a wrong one is refused (0x23),
 // and every command but seed and login needs a session (else 0x24). Each login attempt is written to
 // the access journal. The unit keeps registers (a write changes what a later read returns), 64
-// meter places (register 27, three meters configured) and the exchange results of the meters.
+// meter places (register 27, three meters configured), the exchange results of the meters, five
+// channels (0x63), two accounting groups (182) and the on/off journal (an off, then an on).
 using System.Buffers.Binary;
 using System.Security.Cryptography;
 using System.Text;
@@ -32,7 +33,8 @@ public sealed class BiSyncResponder : IResponder
         [4] = (1, true), [0x50] = (1, true), [85] = (1, false), [101] = (1, false),
     };
 
-    // Group registers: record length, and whether elements are numbered by one byte.
+    // Group registers: record length, and whether elements are numbered by one byte in a write (a read
+    // numbers them by two).
     private static readonly Dictionary<byte, (int Record, bool ByteIndex)> Groups = new()
     {
         [MetersRegister] = (48, false), [ChannelsRegister] = (12, false), [TasksRegister] = (14, false), [AccountingGroupsRegister] = (2, true),
@@ -60,6 +62,7 @@ public sealed class BiSyncResponder : IResponder
         Set("51", [60]);
         Set("53", [30]);
         Set("87", [10]);
+        Set("B8", [0, 0x0E, .. new byte[70]]); // measurement kinds of the 8 accounting groups: group 1 the phase voltages
         Set("B9", U16(1024));
         Set("C4", [0x09, 0xF1, 0x51, 0x09]); // 1 min, 30 min, 10 min, 1 min
         Set("F3", [1]);
@@ -85,7 +88,17 @@ public sealed class BiSyncResponder : IResponder
         _groups[(MetersRegister, 0)] = Meter("011234567", 0x05, 401, "1");
         _groups[(MetersRegister, 1)] = Meter("011234568", 0x07, 402, "2");
         _groups[(MetersRegister, 2)] = Meter("011234569", 0x09, 100, "3");
-        _journal.Add((OnOffJournal, Record(DateTime.UtcNow.AddHours(-1), 0)));
+        // Channels 1-5: interface | speed | modem type | version | address | addressing | tries.
+        _groups[(ChannelsRegister, 0)] = Channel(1, 9600, 0, 0, 3);
+        _groups[(ChannelsRegister, 1)] = Channel(2, 19200, 0, 0, 3);
+        _groups[(ChannelsRegister, 2)] = Channel(3, 9600, 8, 1, 2);
+        _groups[(ChannelsRegister, 3)] = Channel(4, 115200, 1, 2, 1);
+        _groups[(ChannelsRegister, 4)] = Channel(1, 2400, 11, 0, 5);
+        _groups[(AccountingGroupsRegister, 0)] = [4, 0x05]; // 4 tariffs, journals and time written
+        _groups[(AccountingGroupsRegister, 1)] = [2, 0x10]; // 2 tariffs, session mode
+        // Off at version 4.17 (major in bits 11-15, minor in bits 20-23 and 8-10), then on after a restart (bit 14).
+        _journal.Add((OnOffJournal, Record(DateTime.UtcNow.AddHours(-1.5), 1u | 4u << 11 | 2u << 20 | 1u << 8)));
+        _journal.Add((OnOffJournal, Record(DateTime.UtcNow.AddHours(-1), 1u << 14)));
     }
 
     public async Task RunAsync(Stream stream, string peer, CancellationToken cancellationToken)
@@ -176,7 +189,7 @@ public sealed class BiSyncResponder : IResponder
         var register = data[0];
         if (Groups.TryGetValue(register, out var group))
         {
-            return Group(command, [register], data[1..], group.Record, group.ByteIndex,
+            return Group(command, [register], data[1..], group.Record, false,
                 index => _groups.GetValueOrDefault((register, index)) ?? new byte[group.Record]);
         }
         if (!_registers.TryGetValue(Convert.ToHexString(data), out var value))
@@ -261,6 +274,9 @@ public sealed class BiSyncResponder : IResponder
 
     private static byte[] Meter(string serial, byte type, ushort version, string address) =>
         [.. Fixed(serial, 16), type, .. U16(version), .. Fixed(address, 20), 1, .. U16(0), 0x08, 0, 1, 1, .. U16(0)];
+
+    private static byte[] Channel(byte @interface, uint speed, byte modem, byte addressing, byte tries) =>
+        [@interface, .. BitConverter.GetBytes(speed), modem, .. U16(0), .. U16(0), addressing, tries];
 
     private static byte[] Record(DateTime utc, uint flags) => [.. Dt32(utc), .. BitConverter.GetBytes(flags)];
 

@@ -117,6 +117,102 @@ public sealed class Ce805mTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task The_time_commands_run_from_their_buttons_and_the_time_reads_back()
+    {
+        var device = await LoggedIn();
+        var commands = Node(device, "AT_LIB_NODE_INFORMATION").PageObj!.Commands;
+
+        foreach (var (command, behind) in new[] { ("SetTimeCommand", 3600), ("CorrectTimeCommand", 10) })
+        {
+            await _window.Invoke("FUNC_SET_TIME", DateTime.UtcNow.AddSeconds(-behind), CancellationToken.None);
+            commands.Single(x => x.Symbol == command).State = AtCommandState.SelectedExecution; // as the button sets it
+            await Exchange(device, "AT_LIB_NODE_INFORMATION", DeviceActionType.Execute);
+            commands.Single(x => x.Symbol == command).State = AtCommandState.Init;
+            var page = await Exchange(device, "AT_LIB_NODE_INFORMATION", DeviceActionType.Read);
+
+            Assert.StartsWith("0.00:00:0", (string)page.Groups[0].Parameters[2].Values[3].Value!); // device minus computer, UTC
+        }
+    }
+
+    [Fact]
+    public async Task A_page_error_keeps_the_session_and_gives_its_message()
+    {
+        var device = await LoggedIn();
+
+        // No accounting group picked.
+        var result = await device.Exchange(_window, DeviceActionType.Read, [Node(device, "2AT_LIB_NODE_ACCOUNTING_GROUPS_PAGE")], _ => { }, null!);
+
+        Assert.Equal((ResultCode.Error, "Errors_IncorrectGroups"), (result.ResultCode, result.ErrorDescription));
+        Assert.Contains(_runtime.Log, x => x.Message.EndsWith(": Errors_IncorrectGroups"));
+        await Exchange(device, "AT_LIB_NODE_INFORMATION", DeviceActionType.Read);
+    }
+
+    [Fact]
+    public async Task The_on_off_journal_shows_the_event_type_flags_and_version()
+    {
+        var device = await LoggedIn();
+
+        var page = await Exchange(device, "AT_LIB_JOURNALS", DeviceActionType.Read);
+
+        var onOff = ((JournalPageData)page.Data!).Journals.Single(x => x.Symbol == "OLP_ON_OFF");
+        for (var i = 0; i < 100 && onOff.Data.Count == 0; i++)
+            await Task.Delay(50);
+        Assert.Equal([["EPV_CEA_OLP_ON_OFF_EVENT_TYPE_On", "FirstStart", ""], ["EPV_CEA_OLP_ON_OFF_EVENT_TYPE_Off", "", "4.17a"]],
+            onOff.Data.Select(record => onOff.Parameters.Select(x => record.Parameters[x.Symbol].Caption).ToArray()));
+    }
+
+    [Fact]
+    public async Task An_accounting_group_is_written_and_read_back()
+    {
+        var device = await LoggedIn();
+        var data = (CommonPageData)Node(device, "2AT_LIB_NODE_ACCOUNTING_GROUPS_PAGE").PageObj!.Data!;
+        var groups = data.Toolbar.Values.OfType<ParameterValue>().Single();
+        groups.ValueUpdated!(new ParameterValueUpdatedArg(), groups); // groups 1-8 picked, as the list box reports them
+        await Exchange(device, "2AT_LIB_NODE_ACCOUNTING_GROUPS_PAGE", DeviceActionType.Read);
+        Assert.Equal([4, 2, 0], data.DataSource.Take(3).Select(x => (int)((dynamic)x).NumberOfTariffs));
+
+        ((dynamic)data.DataSource[1]).NumberOfTariffs = (byte)3;
+        data.DataSource[1].State = ParameterState.Checked;
+        await Exchange(device, "2AT_LIB_NODE_ACCOUNTING_GROUPS_PAGE", DeviceActionType.Write);
+        await Exchange(device, "2AT_LIB_NODE_ACCOUNTING_GROUPS_PAGE", DeviceActionType.Read);
+
+        Assert.Equal([4, 3, 0], data.DataSource.Take(3).Select(x => (int)((dynamic)x).NumberOfTariffs));
+    }
+
+    [Fact]
+    public async Task A_measurement_kind_of_an_accounting_group_is_written_and_read_back()
+    {
+        var device = await LoggedIn();
+        var data = (CommonPageData)(await Exchange(device, "3AT_LIB_NODE_NETWORK_PARAMETERS_PAGE", DeviceActionType.Read)).Data!;
+        Assert.Equal([true, true, true, false], data.DataSource.Take(4).Select(x => (bool)((dynamic)x).AccGroup1)); // phase voltages
+
+        ((dynamic)data.DataSource[3]).AccGroup2 = true;
+        await Exchange(device, "3AT_LIB_NODE_NETWORK_PARAMETERS_PAGE", DeviceActionType.Write);
+        await Exchange(device, "3AT_LIB_NODE_NETWORK_PARAMETERS_PAGE", DeviceActionType.Read);
+
+        dynamic angle = data.DataSource[3];
+        Assert.Equal((false, true), ((bool)angle.AccGroup1, (bool)angle.AccGroup2));
+    }
+
+    [Fact]
+    public async Task A_channel_exchange_setting_is_written_and_read_back()
+    {
+        var device = await LoggedIn();
+        var data = (CommonPageData)Node(device, "AT_LIB_NODE_COMMUNICATION_CHANNELS_EXCHANGE_WITH_SCI_PAGE").PageObj!.Data!;
+        var channels = data.Toolbar.Values.OfType<ParameterValue>().Single();
+        channels.ValueUpdated!(new ParameterValueUpdatedArg(), channels); // channels 1-5 picked
+        await Exchange(device, "AT_LIB_NODE_COMMUNICATION_CHANNELS_EXCHANGE_WITH_SCI_PAGE", DeviceActionType.Read);
+        Assert.Equal([3, 3, 2, 1, 5], data.DataSource.Select(x => (int)((dynamic)x).NumberAttemptsPerRequestToSci));
+
+        data.DataSource[2].Values[5].Value = 7;
+        data.DataSource[2].State = ParameterState.Checked;
+        await Exchange(device, "AT_LIB_NODE_COMMUNICATION_CHANNELS_EXCHANGE_WITH_SCI_PAGE", DeviceActionType.Write);
+        await Exchange(device, "AT_LIB_NODE_COMMUNICATION_CHANNELS_EXCHANGE_WITH_SCI_PAGE", DeviceActionType.Read);
+
+        Assert.Equal([3, 3, 7, 1, 5], data.DataSource.Select(x => (int)((dynamic)x).NumberAttemptsPerRequestToSci));
+    }
+
+    [Fact]
     public async Task A_wrong_password_is_refused()
     {
         var device = _library.CreateDevice(_library.DeviceLibraryFs.DevVersions[1], _runtime);
@@ -135,10 +231,12 @@ public sealed class Ce805mTests : IAsyncLifetime
         return device;
     }
 
+    private static TreeNode Node(AtUILibraryDevice device, string symbol) => device.DeviceData.TreeNodes.SelectMany(x => x.Flatten).First(x => x.Symbol == symbol);
+
     /// <summary>Ticks the node's parameters, as the user does, and runs the action on it.</summary>
     private async Task<Page> Exchange(AtUILibraryDevice device, string symbol, DeviceActionType action)
     {
-        var node = device.DeviceData.TreeNodes.SelectMany(x => x.Flatten).First(x => x.Symbol == symbol);
+        var node = Node(device, symbol);
         foreach (var parameter in node.AllParameters)
             parameter.State = ParameterState.Checked;
         var result = await device.Exchange(_window, action, [node], _ => { }, null!);

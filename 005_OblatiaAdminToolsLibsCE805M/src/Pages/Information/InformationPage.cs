@@ -284,10 +284,10 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information
                     }
                 }
             }
-            else if (context.DeviceActionType == DeviceActionType.Write)
+            else if (context.DeviceActionType is DeviceActionType.Write or DeviceActionType.Execute)
             {
                 // Enabled commands run in collection order, so correction comes before setting
-                // when both are enabled.
+                // when both are enabled. The window runs a page's command button with Execute.
                 var commands = Commands.Where(x => x.State == AtCommandState.Enabled);
                 foreach (var cmd in commands)
                 {
@@ -322,7 +322,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information
                 }
             }else
             {
-                // Only None (read) and Write are handled here; any other action type fails.
+                // Only None (read), Write and Execute are handled here; any other action type fails.
                 throw new Exception("Unsupported");
             }
         }
