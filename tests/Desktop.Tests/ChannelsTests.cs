@@ -50,11 +50,11 @@ public class ChannelsTests
     }
 
     /// <summary>
-    /// Information a library logs through the program's runtime (a CE841 node's answer) shows in
-    /// the status bar, as its errors do.
+    /// Information and warnings a library logs through the program's runtime (a CE841 node's
+    /// answer, a CE805M page that failed) show in the status bar, as its errors do.
     /// </summary>
     [AvaloniaFact]
-    public async Task InformationALibraryLogsShowsInTheStatusBar()
+    public async Task InformationAndWarningsALibraryLogsShowInTheStatusBar()
     {
         using var data = new DesktopHost.DataDir();
         await using var host = await DesktopHost.Start(data.Path);
@@ -63,6 +63,11 @@ public class ChannelsTests
         host.Services.GetRequiredService<Runtime>().LogInfo("Node 000000000001: 0102");
 
         Assert.True(await DesktopHost.Until(() => status.Message == "Node 000000000001: 0102", 5));
+
+        host.Services.GetRequiredService<Runtime>().LogWarning("ErrorReadingPage Meters: Errors_IncorrectNumbersSci");
+
+        Assert.True(await DesktopHost.Until(() => status.Message == "ErrorReadingPage Meters: Errors_IncorrectNumbersSci"
+            && status.MessageType == Oblatia.AdminTools.DataModel.MessageType.Warning, 5));
     }
 
     [AvaloniaFact]

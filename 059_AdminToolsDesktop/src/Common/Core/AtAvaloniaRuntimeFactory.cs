@@ -52,9 +52,15 @@ public class AtAvaloniaRuntimeFactory(ILoggerFactory loggerFactory, ISynchronize
             [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
         {
             _logger.Log(ToLogLevel(logLevel), "[{Level}] {Message}", logLevel, message);
-            // An error or information a library logs (a channel that does not open, a node's answer) is shown too.
-            if (logLevel is CeLogLevel.Error or CeLogLevel.Info)
-                Dispatcher.UIThread.Post(() => _statusBar.SetMessage(message, logLevel == CeLogLevel.Error ? MessageType.Error : MessageType.Information));
+            // An error, warning or information a library logs (a channel that does not open, a page that
+            // failed, a node's answer) is shown too.
+            if (logLevel is CeLogLevel.Error or CeLogLevel.Warning or CeLogLevel.Info)
+                Dispatcher.UIThread.Post(() => _statusBar.SetMessage(message, logLevel switch
+                {
+                    CeLogLevel.Error => MessageType.Error,
+                    CeLogLevel.Warning => MessageType.Warning,
+                    _ => MessageType.Information
+                }));
         }
 
         public override void OnDataReceived(in ReadOnlyMemory<byte> rawData)
