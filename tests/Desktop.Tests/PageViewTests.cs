@@ -38,6 +38,29 @@ public class PageViewTests
     }
 
     /// <summary>
+    /// A configuration table's row that can be changed (CE805M accounting groups, channels) holds its
+    /// editors: a value typed in goes to the row, and the row is marked for the write.
+    /// </summary>
+    [AvaloniaFact]
+    public void AnEditableRowOfATableIsChangedInItsCell()
+    {
+        var row = new Parameter { Editable = true, Values = [new ParameterValue { Value = "1" }, new ParameterValue { Editor = Editor.CreateCommonTextEditor(), Editable = true, Value = "4" }] };
+        var page = new Page { Caption = "Groups", Data = new CommonPageData(new(), [new AtDataColumn { Caption = "Group", ValueIndex = 0 }, new AtDataColumn { Caption = "Tariffs", ValueIndex = 1 }], [row]) };
+        var other = new Button();
+        var window = new Window { Content = new StackPanel { Children = { new PageView(page), other } } };
+        window.Show();
+
+        var box = Assert.Single(window.GetVisualDescendants().OfType<TextBox>());
+        box.Focus();
+        box.Text = "2";
+        other.Focus();
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+
+        Assert.Equal("2", row.Values[1].Value);
+        Assert.Equal(ParameterState.Checked, row.State);
+    }
+
+    /// <summary>
     /// A command kept out of the palette (CE841 send, clear) runs from the page's own widgets: the
     /// page draws no button for it.
     /// </summary>

@@ -177,7 +177,9 @@ public class PageView : UserControl
                 table.Content = SimpleTable.Create("", data.Columns.Select(x => x.Caption).ToList(),
                     rows.Select(p => data.Columns.Select(c => p.Values.ElementAtOrDefault(c.ValueIndex)?.ConvertValueToString() ?? "").ToArray()),
                     rowChecks: data.ShowCheckBox ? rows.Select(p => (Control)new CheckBox { MinWidth = 0, DataContext = p,
-                        [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Parameter.State)) { Converter = CheckedConverter, Mode = BindingMode.TwoWay } }).ToList() : null);
+                        [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Parameter.State)) { Converter = CheckedConverter, Mode = BindingMode.TwoWay } }).ToList() : null,
+                    cellEditor: (r, c) => rows[r] is { Editable: true } row && row.Values.ElementAtOrDefault(data.Columns[c].ValueIndex) is { Editable: true, Editor: not null } value
+                        ? ParameterEditors.Create(row, value) : null);
             }
             catch (InvalidOperationException) { } // the exchange changed the rows meanwhile: its change brings another fill
         }

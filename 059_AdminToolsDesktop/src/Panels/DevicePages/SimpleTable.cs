@@ -10,7 +10,8 @@ namespace AdminTools.Panels.DevicePages;
 /// </summary>
 public static class SimpleTable
 {
-    public static Control Create(string caption, IReadOnlyList<string> header, IEnumerable<string[]> rows, Func<string, string>? cellColor = null, IReadOnlyList<Control>? rowChecks = null)
+    public static Control Create(string caption, IReadOnlyList<string> header, IEnumerable<string[]> rows, Func<string, string>? cellColor = null, IReadOnlyList<Control>? rowChecks = null,
+        Func<int, int, Control?>? cellEditor = null)
     {
         var grid = new Grid();
         // Row checks stand in a first column of their own.
@@ -36,7 +37,8 @@ public static class SimpleTable
                     BorderThickness = new Thickness(0.5),
                     Padding = new Thickness(4, 1),
                     Background = color == "" ? null : Brush.Parse(color),
-                    Child = new TextBlock { Text = text, FontWeight = r == 0 ? FontWeight.SemiBold : FontWeight.Normal }
+                    // A cell that can be changed (a row of a configuration table) holds its editor.
+                    Child = (r > 0 ? cellEditor?.Invoke(r - 1, c) : null) ?? new TextBlock { Text = text, FontWeight = r == 0 ? FontWeight.SemiBold : FontWeight.Normal }
                 };
                 Grid.SetRow(cell, r);
                 Grid.SetColumn(cell, c + first);
