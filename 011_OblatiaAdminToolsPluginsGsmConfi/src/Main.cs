@@ -217,15 +217,12 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
                 };
                 var open = await messaging.Open(token);
                 if (open.Result != Results.Success)
-                {
-                    Logger.LogError("GSM module exchange: {Message}", open.Message);
-                    return;
-                }
+                    Fail(open.Message);
                 try
                 {
                     var res = await messaging.Send(messages, model.Platforms.FirstOrDefault(), token, null);
                     if (res.Result != Results.Success)
-                        Logger.LogError("GSM module exchange: {Message}", res.Message);
+                        Fail(res.Message);
                 }
                 finally
                 {
@@ -237,6 +234,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
                 _IsExecute = false;
                 SubExchangeStarted = false;
             }
+        }
+
+        /// <summary>A module error fails the page's exchange (the job) and shows in the status bar, as a device page's error does.</summary>
+        private void Fail(string message)
+        {
+            Shell.SetStatusBarMessage(message, MessageType.Error);
+            throw new InvalidOperationException(message);
         }
 
         private async Task ExtendKnownDevicesAsync()

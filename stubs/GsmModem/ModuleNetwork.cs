@@ -1,7 +1,7 @@
 // GSM modem stand-in: the GSM modules reached by SMS. Each number is one module with its own
 // settings table; a legacy module takes binary settings SMS (01 password 02 parameters 03), a
-// ceGSMctrl module takes text ("*$password$", then "NAME=value" writes or "NAME#" reads). A write
-// changes what a later read returns; a wrong password is refused.
+// ceGSMctrl module takes text ("*$password$", then "NAME=value" writes or "NAME#" reads; IMEI# and
+// ICCID# read the module's own). A write changes what a later read returns; a wrong password is refused.
 using System.Text;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.PduConverter;
 
@@ -114,7 +114,7 @@ public sealed class SimulatedModule(string password, int platform, string versio
                     replies.Add("OK");
                 }
                 else if (hash > 0)
-                    replies.Add(CtrlSettings.TryGetValue(line[..hash], out var value) ? value : CtrlErrorCodes[3]);
+                    replies.Add(line[..hash] switch { "IMEI" => Imei, "ICCID" => Iccid, var name => CtrlSettings.GetValueOrDefault(name, CtrlErrorCodes[3]) });
                 else
                     replies.Add(CtrlErrorCodes[1]);
             }

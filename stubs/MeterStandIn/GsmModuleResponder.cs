@@ -7,24 +7,35 @@
 // "!!!!" or until that many seconds pass without traffic. The module speaks the legacy settings
 // text: hex of 01, password, 02, body, 03. Body 2F 05 FF FF 17 reads the settings (the reply is
 // "0102", header value 17 per setting, "03"); header value 17 ... writes them (the reply is its IMEI
-// line and OK); a wrong password gets ERR_02.
-//   --mode ce100gsm : the CE100 in IEC mode (iec62056) with a module (password 12345678)
+// line and OK); a wrong password gets ERR_02. A DLMS meter (CE208, CE307: their SCSD_ type tells
+// the configurator to read MODEL and pick the port) gets its HDLC frames passed to its own responder,
+// the rest of the line as above to its IEC 62056-21 side (password 12345678).
+//   --mode ce100gsm : the CE100 in IEC mode (iec62056) with a module (password 12345678); with
+//                     METER_DLMS_TYPE set (e.g. CE208) that DLMS meter with the module instead
 using System.Text;
 using System.Threading.Channels;
 
 namespace MeterStandIn;
 
-public sealed class GsmModuleResponder(IResponder meter) : IResponder
+public sealed class GsmModuleResponder(IResponder meter, IResponder? dlmsMeter = null, string meterType = "1000") : IResponder
 {
     private const byte SOH = 0x01, STX = 0x02, ETX = 0x03, ACK = 0x06, NAK = 0x15, EOP = 0x17;
     private const string Password = "12345678", Imei = "861234567890123";
-    private readonly Dictionary<string, string> _port = new() { ["SCSD_"] = "1,0,1000,1,0,1", ["MODEL"] = "0" };
+    private readonly Dictionary<string, string> _port = new() { ["SCSD_"] = $"1,0,{meterType},1,0,1", ["MODEL"] = "0" };
     private readonly Dictionary<byte, byte[]> _settings = new() { [0x22] = [1], [0x23] = [.. "iot.meter"u8, 0] };
+
+    /// <summary>The meter of --mode ce100gsm: the CE100, or the DLMS meter of METER_DLMS_TYPE.</summary>
+    public static GsmModuleResponder Create() => Environment.GetEnvironmentVariable("METER_DLMS_TYPE") is { Length: > 2 } type
+        ? new(new IecResponder($"OBL5{type}", "12345678", null, null, new()), new DlmsResponder(type), type[2..] + "1")
+        : new(IecResponder.Ce100());
 
     public async Task RunAsync(Stream stream, string peer, CancellationToken cancellationToken)
     {
         var line = new MeterLine(stream);
         var meterRun = meter.RunAsync(line, peer, cancellationToken);
+        var dlmsLine = new MeterLine(stream);
+        var dlmsRun = dlmsMeter?.RunAsync(dlmsLine, peer, cancellationToken) ?? Task.CompletedTask;
+        var hdlc = false;
         var chunk = new byte[512];
         var frame = new List<byte>();
         var module = new StringBuilder();
@@ -34,6 +45,12 @@ public sealed class GsmModuleResponder(IResponder meter) : IResponder
         int read;
         while ((read = await stream.ReadAsync(chunk, cancellationToken)) > 0)
         {
+            if (dlmsMeter != null && !direct && frame.Count == 0 && (hdlc || chunk[0] == 0x7E))
+            {
+                hdlc = chunk[read - 1] != 0x7E; // an HDLC frame ends with its flag
+                dlmsLine.Feed(chunk[..read]);
+                continue;
+            }
             var toMeter = new List<byte>();
             for (var i = 0; i < read; i++)
             {
@@ -101,7 +118,8 @@ public sealed class GsmModuleResponder(IResponder meter) : IResponder
             line.Feed([.. toMeter]);
         }
         line.End();
-        await meterRun;
+        dlmsLine.End();
+        await Task.WhenAll(meterRun, dlmsRun);
     }
 
     /// <summary>The module's reply to one settings message (hex text).</summary>

@@ -13,6 +13,6 @@ public static class Responders
         ["smpm"] = () => new SmpmResponder(),
         ["dlms"] = () => new DlmsResponder(),
         ["bisync"] = () => new BiSyncResponder(),
-        ["ce100gsm"] = () => new GsmModuleResponder(IecResponder.Ce100()),
+        ["ce100gsm"] = GsmModuleResponder.Create,
     };
 }

@@ -143,15 +143,15 @@ public class CoreJobsTests
             parameter.State = ParameterState.Checked;
         }
         core.RootState.SelectedDevice = first;
-        async Task Exchange(DeviceActionType action)
+        async Task Exchange(DeviceActionType action, AtJobStatus status = AtJobStatus.Complete)
         {
             await core.RunExchangeCommon(action, settings);
             var job = core.Jobs.Last();
             await CoreHost.Until(() => job.Complete != null, 60);
-            Assert.True(job.Status == AtJobStatus.Complete, job.Exception?.ToString());
+            Assert.True(job.Status == status, job.Exception?.ToString());
         }
-        // The meter refuses its module port to a wrong password (the default one): nothing is read.
-        await Exchange(DeviceActionType.Read);
+        // The meter refuses its module port to a wrong password (the default one): the exchange fails, nothing is read.
+        await Exchange(DeviceActionType.Read, AtJobStatus.Error);
         Assert.Equal("internet", apn.Values[0].Value);
         // The page reads and writes the module behind the meter's port.
         Enter(Module(first)!.TreeNodes![0].PageObj!.Groups[0].Parameters.Single(x => x.Caption == "PasswordMek"), "1231231");

@@ -25,6 +25,8 @@ public sealed class PluginHost
     public Dictionary<string, string> Store { get; } = new();
     public AtApplicationState RootState { get; } = new();
     public List<AtNetDevice> Devices { get; } = new();
+    public IAtNetCommChannel Channel { get; set; }
+    public string StatusBarMessage { get; private set; }
 
     public Main LoadPlugin()
     {
@@ -47,6 +49,8 @@ public sealed class PluginHost
         "ExtendDeviceNodesTree" => Add(TreeExtensions, (DeviceLibraryTreeExtensionDescription)args[0]),
         "get_Core" => Proxy<IAdminToolsCore>.Create(this),
         "get_RootState" => RootState,
+        "get_Channel" => Channel,
+        "SetStatusBarMessage" => StatusBarMessage = (string)args[0],
         "List" => Task.FromResult(OperationResult<IListItems<AtNetDevice>, List<AtNetDevice>>.CreateSuccessResult(Devices)),
         "GetKeyValueStore" => Proxy<IKeyValueStore>.Create(this),
         "Save" => Store[(string)args[0]] = (string)args[1],
@@ -81,4 +85,15 @@ public sealed class Meter(DeviceVersion version) : AtNetDevice
     public override DeviceData Data { get; } = new(version);
     public override void Inject(MeasurementDescriptor measurementDescriptor, TimestampSequence<Measurement> dataSequence) { }
     public override void Inject(StateDescriptor state, string value) { }
+}
+
+/// <summary>A meter's TCP channel as a device session hands it to the plugin (the program wraps the library's channel so).</summary>
+public sealed class TcpLink(System.Net.IPEndPoint endPoint) : IAtNetCommChannel
+{
+    private readonly Oblatia.Hes.Exchanger.Drivers.TCP.TcpChannel _channel = new(StubRuntime.Instance, endPoint);
+    public ConnectionStates ConnectionState => _channel.IsOpen ? ConnectionStates.Onl : ConnectionStates.Offl;
+    public ActionResult Connect(CancellationToken cancellation = default) => _channel.Open(cancellation) ? ActionResult.OK : ActionResult.FromError("not open");
+    public ActionResult Disconnect() { _channel.Close(); return ActionResult.OK; }
+    public ValueTask<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => _channel.ReadAsync(buffer, offset, count, cancellation);
+    public ValueTask<int> WriteAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => _channel.WriteAsync(buffer, offset, count, cancellation);
 }

@@ -1,8 +1,16 @@
+extern alias standin;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using Avalonia.Threading;
 using Microsoft.Extensions.Logging.Abstractions;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.DataModel.Common.UILib.ExtensionPoint;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.CommunicationMethods;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.ViewModels;
 using Oblatia.Hes.Exchanger.Core.Stubs;
 
@@ -139,9 +147,48 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
         Assert.Equal("1", _modem.Network.Module("+79990000013").CtrlSettings["MODE"]);
 
         _modem.Network.Module("+79990000013").CtrlSettings["MODE"] = "client1";
+        settings.SelectedTabIndex = 2; // the read tab: the module state too
+        (page.Imei.IsToSend, page.Iccid.IsToSend) = (true, true);
         page.SendSms(true);
         WaitWhileInProgress(settings);
         Assert.Equal("OK", settings.Subscribers.Subscribers[0].Status);
         Assert.Equal(2, settings.CurrentModuleModel.GetValueCtrl("MODE", 1));
+        Assert.Equal("861234567890123", settings.CurrentModuleModel.GetValueCtrl("IMEI", 1));
+        Assert.Equal("89701010012345678901", settings.CurrentModuleModel.GetValueCtrl("ICCID", 1));
+    }
+
+    [Fact]
+    public async Task A_module_error_read_through_the_meter_fails_the_pages_exchange()
+    {
+        using var stop = new CancellationTokenSource();
+        using var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var meter = (IPEndPoint)probe.LocalEndpoint;
+        probe.Stop();
+        _ = new standin::MeterStandIn.TcpHost(meter, standin::MeterStandIn.Responders.All["ce100gsm"]()).RunAsync(stop.Token);
+        Host.Channel = new TcpLink(meter);
+        var root = Plugin.CreateRootNode("meter-gsm", "AT_DEVICE_LIB_CE_100", "CE100", "CE100");
+        var node = Main.DeviceNodeStorages.Single(x => x.GUID == "meter-gsm");
+        (node.MekPassword, node.DevicePassword) = ("1231231", "87654321");
+        var page = (Page)root.TreeNodes.Single(x => x.Caption == "General settings").PageObj;
+
+        var error = await Assert.ThrowsAsync<InvalidOperationException>(() => page.Exchange(new PageExchangeContext(DeviceActionType.Read, PluginHost.Proxy<IDeviceSession>.Create(Host)), CancellationToken.None));
+        Assert.Equal(Main.GetString("Lang_ERR02", ResourceSource.UsbGsmTools), error.Message);
+        Assert.Equal(error.Message, Host.StatusBarMessage);
+        stop.Cancel();
+    }
+
+    [Fact]
+    public async Task A_module_read_through_a_silent_meter_ends_with_the_timeout()
+    {
+        using var silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        var messaging = new DirectMessaging(new DirectSettings { Channel = new TcpLink((IPEndPoint)silent.LocalEndpoint), MekPassword = "1231231" });
+        (SimpleMek.TimeOut, SimpleMek.RequeryAttemptCount) = (500, 1);
+
+        var open = await messaging.Open(CancellationToken.None).WaitAsync(TimeSpan.FromSeconds(30));
+
+        Assert.Equal(Results.Error, open.Result);
+        Assert.Equal(Main.GetString("TIME_OUT", ResourceSource.UsbGsmTools), open.Message);
     }
 }

@@ -57,15 +57,18 @@ public class SerialInterface
         {
             byte[] receivingByte = new byte[READ_BUFFER_LENGTH];
             OpenChannel();
-            var lenReaded = await _Channel.ReadAsync(receivingByte, 0, 1, token);
-            if (lenReaded == 1)
-            {
-                result.Result = true;
-                result.ReadedByte = receivingByte[0];
-            }
+            // As in GetString, a read waits at most 1 second: a channel gives 0 bytes (or is
+            // cancelled) when nothing came, which is a timeout here.
+            using var timeout = CancellationTokenSource.CreateLinkedTokenSource(token);
+            timeout.CancelAfter(TimeSpan.FromSeconds(1));
+            var lenReaded = await _Channel.ReadAsync(receivingByte, 0, 1, timeout.Token);
+            if (lenReaded != 1)
+                throw new TimeoutException();
+            result.Result = true;
+            result.ReadedByte = receivingByte[0];
             return RESIVE_RESULTS.OK;
         }
-        catch (TimeoutException)
+        catch (Exception ex) when (ex is TimeoutException or OperationCanceledException)
         {
             result.Result = false;
             return RESIVE_RESULTS.TIME_OUT;

@@ -31,7 +31,7 @@ public class TreeNodeCreator
         pageFromGsm.ExchangeDel = async (context, token) =>
         {
             // The exchange runs only while Main._IsExecute is false; SubExchangeStarted is cleared
-            // here only when the exchange throws.
+            // here only when the exchange throws, and the fault goes on to the page's exchange.
             if (!Main._IsExecute)
             {
                 Main.SubExchangeStarted = true;
@@ -42,6 +42,7 @@ public class TreeNodeCreator
                 catch
                 {
                     Main.SubExchangeStarted = false;
+                    throw;
                 }
             }
         };
