@@ -58,7 +58,7 @@ public class SerialInterface
             byte[] receivingByte = new byte[READ_BUFFER_LENGTH];
             OpenChannel();
             // As in GetString, a read waits at most 1 second: a channel gives 0 bytes (or is
-            // cancelled) when nothing came, which is a timeout here.
+            // cancelled by that wait) when nothing came, which is a timeout here.
             using var timeout = CancellationTokenSource.CreateLinkedTokenSource(token);
             timeout.CancelAfter(TimeSpan.FromSeconds(1));
             var lenReaded = await _Channel.ReadAsync(receivingByte, 0, 1, timeout.Token);
@@ -68,7 +68,7 @@ public class SerialInterface
             result.ReadedByte = receivingByte[0];
             return RESIVE_RESULTS.OK;
         }
-        catch (Exception ex) when (ex is TimeoutException or OperationCanceledException)
+        catch (Exception ex) when (ex is TimeoutException || ex is OperationCanceledException && !token.IsCancellationRequested)
         {
             result.Result = false;
             return RESIVE_RESULTS.TIME_OUT;
