@@ -2,7 +2,7 @@
 // The DLMS meter stand-in (MeterStandIn.Dlms) listens on a loopback port of its own; each connection
 // here is piped to it, so the same meter also answers on the serial line. Its object table holds what
 // the DLMS device drivers read: identification (SPODES version, firmware, type, serial number, model),
-// the clock and its time zone (the host's; the clock runs in it), the time offset as the server's, current
+// the clock, its time zone (the host's; the clock runs in it) and daylight saving, the time offset as the server's, current
 // values and energies, the load profile's averaging interval, the load relay (disconnect control) and its
 // switch position, and a voltage events journal. Low password 12345678, High secret 1234567812345678.
 //   --mode dlms : the type from METER_DLMS_TYPE (default CE308)
@@ -82,6 +82,11 @@ public sealed class DlmsResponder : IResponder
         // Time zone (deviation, minutes from local time to UTC): the host's, as for a meter set up where the host is.
         clock.Set(3, (short)-DateTimeOffset.Now.Offset.TotalMinutes, DataType.Int16);
         clock.Set(4, (byte)0, DataType.UInt8);
+        // Daylight saving begins and ends (each year: the last Sunday of March 2:00, of October 3:00).
+        GXDateTime LastSunday(int month, int hour) => new(new DateTime(2000, month, 1, hour, 0, 0))
+        { Extra = DateTimeExtraInfo.LastDay, DayOfWeek = 7, Skip = DateTimeSkips.Year | DateTimeSkips.Minute | DateTimeSkips.Ms | DateTimeSkips.Deviation, Status = ClockStatus.Skipped };
+        clock.Set(5, LastSunday(3, 2), DataType.OctetString);
+        clock.Set(6, LastSunday(10, 3), DataType.OctetString);
         clock.Set(8, false, DataType.Boolean);
         clock.Set(9, new GXEnum(1), DataType.Enum);
         // Time zone offset as the server's (the "change locale" row of the Time page), minutes.

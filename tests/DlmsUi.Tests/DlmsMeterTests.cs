@@ -228,23 +228,34 @@ public class DlmsMeterTests
         Assert.Equal((short)-300, stand.Meter.Objects.Find("0.0.1.0.0.255").Get(3));
     }
 
-    /// <summary>A SPODES v2 meter's Time page also holds the "change locale" offset (the time offset as the server's).</summary>
+    /// <summary>A SPODES v2 meter's Time page also holds the "change locale" offset (the time offset as the server's) and daylight saving.</summary>
     [Fact]
-    public async Task The_time_page_of_a_SPODES_v2_meter_reads_whole_and_writes_the_change_locale_offset()
+    public async Task The_time_page_of_a_SPODES_v2_meter_reads_whole_and_writes_the_change_locale_offset_and_daylight_saving()
     {
         var stand = new DlmsResponder("CE208");
         await using var host = new VersionHost("044_OblatiaAdminToolsLibsCEDLMSMeter", "DL_UI_CE208", "CE208 (SPODES v2)", stand, Host.Drivers["CE208"].Folder, "037_OblatiaHesExchangerDriversDlms");
         var meter = await Open(host);
         var time = meter.Node("AT_LIB_NODE_TIME");
         var locale = meter.Parameter(time, "AT_TIME_TIMEZONE_CHANGE_LOCALE");
+        var summer = meter.Parameter(time, "AT_TIME_TRANSITION_SUMMER");
 
         await meter.Exchange(time, DeviceActionType.Read);
         Assert.Equal(3, locale.Values[0].Value);
         Assert.NotNull(meter.Parameter(time, "AT_TIME_TIMEZONE").Values[0].Value);
+        // The stand-in's summer time begins on the last Sunday of March (month index 2).
+        Assert.Equal(2, summer.Values[0].Value);
+        Assert.Equal(true, summer.Values[2].Value);
+        Assert.Equal(false, meter.Parameter(time, "AT_TIME_TRANSITION_PERMISSION").Values[0].Value);
 
         locale.Values[0].Value = -2;
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(time, DeviceActionType.Write, locale)).ResultCode);
         Assert.Equal((short)-120, stand.Meter.Objects.Find("0.0.15.1.0.255").Get(2));
+
+        summer.Values[0].Value = 3;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(time, DeviceActionType.Write, summer)).ResultCode);
+        summer.Values[0].Value = null;
+        await meter.Exchange(time, DeviceActionType.Read, summer);
+        Assert.Equal(3, summer.Values[0].Value);
     }
 
     [Theory, InlineData("CE208"), InlineData("CE308")]

@@ -8,6 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time
     /// </summary>
     [AtLibraryKey("AT_TIME_TRANSITION_SUMMER")]
     [AtCaptionLocalizationKey("DATE_TIME_TRANSITION_Summer")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TIME_SUMMER_TIME")]
     public class SummerClockTransitionParameter : ClockTransitionParameter
     {
         /// <summary>
@@ -21,6 +22,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time
 
     [AtLibraryKey("AT_TIME_TRANSITION_WINTER")]
     [AtCaptionLocalizationKey("DATE_TIME_TRANSITION_Winter")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TIME_WINTER_TIME")]
     public class WinterClockTransitionParameter : ClockTransitionParameter
     {
         /// <summary>

@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time
 {
     [AtLibraryKey("AT_TIME_TRANSITION_PERMISSION")]
     [AtCaptionLocalizationKey(nameof(SharedConstClockTransition.DATE_TIME_TRANSITION_PERMISSION))]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TIME_PERMISSION")]
     public class TransitionPermissionParameter : CommonReadWriteParameter
     {
 
