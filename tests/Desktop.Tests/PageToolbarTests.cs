@@ -41,4 +41,22 @@ public class PageToolbarTests
         Assert.Equal("000000000011", address.Value);
         Assert.Equal(ParameterState.Checked, row.State);
     }
+
+    /// <summary>
+    /// A list in a page's toolbar that first shows a selection (CE805M accounting groups: all
+    /// chosen) tells the page of it, so a read without a change of the selection reads those.
+    /// </summary>
+    [AvaloniaFact]
+    public void AListTellsThePageTheSelectionItFirstShows()
+    {
+        object? heard = null;
+        var groups = new ParameterValueWithCaption { Caption = "Groups", Editor = Editor.CreateCommonListBox(1, 2, 3), Value = new object[] { 0, 1, 2 } };
+        groups.ValueUpdated += (_, v) => heard = v.Value;
+        var toolbar = new CommonDataPageZone<IDrawableWidget>();
+        toolbar.Values.Add(groups);
+        new Window { Content = new PageView(new Page { Caption = "Groups", Data = new CommonPageData(toolbar, [], []) }) }.Show();
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+
+        Assert.Equal(new object[] { 0, 1, 2 }, heard);
+    }
 }

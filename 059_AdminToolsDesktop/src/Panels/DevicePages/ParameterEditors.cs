@@ -112,6 +112,9 @@ public static class ParameterEditors
             updating = false;
         }
         FromValue();
+        // The owner hears of the selection the list first shows (CE805M groups and channels: all
+        // chosen), as it does of a later one.
+        if (list.SelectedItems?.Count > 0) Avalonia.Threading.Dispatcher.UIThread.Post(() => value.TriggerValueUpdated());
         value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Value) && !updating) FromValue(); };
         list.SelectionChanged += (_, _) =>
         {
