@@ -314,6 +314,31 @@ public class CoreJobsTests
         }
     }
 
+    [Fact]
+    public async Task LongTermNotificationKeepsItsTitleKeyAndBodyAfterRestart()
+    {
+        using var dirs = new TestDirs();
+        async Task<NotificationPublisher> Register(IAdminToolsCore core)
+        {
+            var publisher = (await core.Send<NotificationPublisherRegistrationRequest, NotificationPublisherRegistrationResponse>(
+                new("Tests", new StringLocalizer(Oblatia.AdminTools.SharedResources.Properties.Resources.ResourceManager), new NotificationCommandsRegistry()))).Publisher!;
+            await publisher.DefineNotificationType("Push", MessageType.Information, "Push");
+            return publisher;
+        }
+
+        await using (var host = await CoreHost.Start(dirs))
+            await (await Register(host.Core)).PublishImportant("Push", new NotificationContentBuilder().ConfigureTitle(x => x.TextKey = "Push 208000001")
+                .ConfigureBody(x => x.Content = new NotificationTextContentElement { TextKey = "Energy 123456" }).Build());
+
+        await using (var host = await CoreHost.Start(dirs))
+        {
+            await Register(host.Core);
+            var listed = Assert.Single(await host.Core.Send<GetNotificationsRequest, List<Notification>>(new()));
+            Assert.Equal("Push 208000001", listed.Content!.Title!.TextKey);
+            Assert.Equal("Energy 123456", Assert.IsType<NotificationTextContentElement>(listed.Content.Body!.Content).TextKey);
+        }
+    }
+
     private record NewNotificationEventReceived(Notification Notification);
 
     [Fact]

@@ -21,7 +21,7 @@ public sealed class NotificationsService(IAdminToolsStorageFactory storageFactor
 {
     private readonly List<Notification> _notifications = [];
 
-    private record StoredContent(string PublisherSymbol, string TypeSymbol, string? Text);
+    private record StoredContent(string PublisherSymbol, string TypeSymbol, string? Text, NotificationTitle? Title = null, NotificationBody? Body = null);
 
     public async Task<NotificationPublisherRegistrationResponse> Handle(NotificationPublisherRegistrationRequest request, CancellationToken cancellationToken)
     {
@@ -63,7 +63,7 @@ public sealed class NotificationsService(IAdminToolsStorageFactory storageFactor
                         ReceivedAt = record.ReceivedAt,
                         ExpiredAt = record.ExpiredAt,
                         RequiredLongTermStorage = true,
-                        Content = new NotificationContentBuilder().ConfigureTitle(x => x.Text = content?.Text).Build(),
+                        Content = new NotificationContent { Title = content?.Title ?? new NotificationTitle { Text = content?.Text }, Body = content?.Body },
                     });
                 }
             }
@@ -88,7 +88,7 @@ public sealed class NotificationsService(IAdminToolsStorageFactory storageFactor
                 ExpiredAt = notification.ExpiredAt,
                 SourceType = notification.SourceType,
                 SourceId = notification.SourceId,
-                Serialized = JsonSerializer.Serialize(new StoredContent(notification.Type.Publisher.Symbol, notification.Type.Symbol, notification.Content?.Title?.Text)),
+                Serialized = JsonSerializer.Serialize(new StoredContent(notification.Type.Publisher.Symbol, notification.Type.Symbol, notification.Content?.Title?.Text, notification.Content?.Title, notification.Content?.Body)),
                 Type = await FindOrAddType(storage, notification.Type, cancellationToken),
             };
             storage.Notifications.Add(record);
