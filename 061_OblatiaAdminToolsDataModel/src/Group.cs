@@ -15,6 +15,7 @@ public class Group : ObservableObject
     private bool _checkAll;
     private bool _expanded = true;
     private ObservableCollection<Parameter> _parameters = new();
+    private IReadOnlyList<string> _errors = [];
 
     public string Symbol { get; set; } = "";
 
@@ -82,6 +83,14 @@ public class Group : ObservableObject
     /// Tags linking the group to device objects (e.g. the OBIS of the state it reads).
     /// </summary>
     public ObservableCollection<Tag> Tags { get; set; } = new();
+
+    /// <summary>
+    /// The group's current input errors (e.g. duplicate table rows), replaced on each check; the
+    /// page shows them under the group.
+    /// </summary>
+    public IReadOnlyList<string> Errors => _errors;
+
+    public void SetErrors(params string[] errors) => SetProperty(ref _errors, errors, nameof(Errors));
 
     public ObservableCollection<Parameter> Parameters
     {

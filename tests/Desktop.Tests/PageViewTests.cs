@@ -73,6 +73,27 @@ public class PageViewTests
 
         Assert.Equal("Read", Assert.Single(window.GetVisualDescendants().OfType<Button>()).Content);
     }
+
+    /// <summary>
+    /// A group's own check of its rows (DLMS special days: duplicate or blank rows) shows its errors
+    /// under the group, and they go when the rows are put right.
+    /// </summary>
+    [AvaloniaFact]
+    public void AGroupsErrorsShowUnderItAndGoWhenPutRight()
+    {
+        var group = new Group { Parameters = [new Parameter { Symbol = "A" }] };
+        var window = new Window { Content = new PageView(new Page { Caption = "Special days", Groups = [group] }) };
+        window.Show();
+        bool Shown() => window.GetVisualDescendants().OfType<TextBlock>().Any(x => x.IsEffectivelyVisible && x.Text == "Duplicate rows");
+
+        group.SetErrors("Duplicate rows");
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        Assert.True(Shown());
+
+        group.SetErrors();
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        Assert.False(Shown());
+    }
 }
 
 public class ReplacedEditorTests

@@ -21,13 +21,6 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Extensions
         }
 
         /// <summary>
-        /// The group's current input errors (e.g. duplicate table rows), replaced on each check.
-        /// </summary>
-        public IReadOnlyList<string> Errors { get; private set; } = [];
-
-        public void SetErrors(params string[] errors) => Errors = errors;
-
-        /// <summary>
         /// Exceptions from Handle, including cancellation, never reach the caller of HandleAction.
         /// </summary>
         public virtual async Task HandleAction(PageExchangeContext context, CancellationToken cancellationToken)

@@ -74,8 +74,14 @@ public class PageView : UserControl
             view.Children.Add(new CheckBox { Content = Strings.SelectAll, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Group.CheckAll)) { Source = group, Mode = BindingMode.TwoWay } });
         void TickAll() { foreach (var p in group.Parameters) p.State = group.CheckAll ? ParameterState.Checked : ParameterState.Unchecked; }
         if (group.CheckAll) TickAll();
-        group.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(Group.CheckAll)) TickAll(); };
+        // The group's own check of its rows (special days: duplicate or blank rows) shows its errors
+        // in red under the rows until they are put right.
+        var errors = new TextBlock { Foreground = Brushes.Red, TextWrapping = TextWrapping.Wrap };
+        void ShowErrors() { errors.Text = string.Join(Environment.NewLine, group.Errors); errors.IsVisible = group.Errors.Count > 0; }
+        ShowErrors();
+        group.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(Group.CheckAll)) TickAll(); else if (e.PropertyName == nameof(Group.Errors)) Avalonia.Threading.Dispatcher.UIThread.Post(ShowErrors); };
         view.Children.Add(rows);
+        view.Children.Add(errors);
         view.Bind(IsVisibleProperty, new Binding(nameof(Group.Visible)) { Source = group });
         return view;
     }
