@@ -1,7 +1,8 @@
 // GSM modem stand-in: the GSM modules reached by SMS. Each number is one module with its own
 // settings table; a legacy module takes binary settings SMS (01 password 02 parameters 03), a
-// ceGSMctrl module takes text ("*$password$", then "NAME=value" writes or "NAME#" reads; IMEI# and
-// ICCID# read the module's own). A write changes what a later read returns; a wrong password is refused.
+// ceGSMctrl module takes text ("*$password$", then "NAME=value" writes or "NAME#" reads; IMEI#, ICCID#
+// and the state reads IMSI#, RSSI#, NetType#, STSIM#, MStatCheck#, DCell#, D47# read the module's own).
+// A write changes what a later read returns; a wrong password is refused.
 using System.Text;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.PduConverter;
 
@@ -56,7 +57,15 @@ public sealed class SimulatedModule(string password, int platform, string versio
 
     public string Imei { get; set; } = "861234567890123";
     public string Iccid { get; set; } = "89701010012345678901";
+    public string Imsi { get; set; } = "001010123456789";
     public string Ip { get; set; } = "10.0.0.5";
+
+    /// <summary>ceGSMctrl state (short, so all state reads answer in one 160-character SMS): signal in dBm,
+    /// network type, SIM state and the serving cell (cell ID, area code, CSQ, BER, MCC, MNC, channel).</summary>
+    public string Rssi { get; set; } = "-73";
+    public string NetType { get; set; } = "GSM";
+    public string SimState { get; set; } = "READY";
+    public string Cell { get; set; } = "101,7,20,0,1,1,62";
 
     private string Scsd => $"SCSDv{version}.{platform}.1.0.1";
 
@@ -114,7 +123,14 @@ public sealed class SimulatedModule(string password, int platform, string versio
                     replies.Add("OK");
                 }
                 else if (hash > 0)
-                    replies.Add(line[..hash] switch { "IMEI" => Imei, "ICCID" => Iccid, var name => CtrlSettings.GetValueOrDefault(name, CtrlErrorCodes[3]) });
+                    replies.Add(line[..hash] switch
+                    {
+                        "IMEI" => Imei, "ICCID" => Iccid, "IMSI" => Imsi, "RSSI" => Rssi, "NetType" => NetType, "STSIM" => SimState,
+                        "MStatCheck" => $"FW:{version},1 HW:{platform} Test:OK Date:240520",
+                        "DCell" => Cell,
+                        "D47" => $"1,Test,0,1,<{Cell}>", // registered home, operator, no call, GPRS, the cell
+                        var name => CtrlSettings.GetValueOrDefault(name, CtrlErrorCodes[3])
+                    });
                 else
                     replies.Add(CtrlErrorCodes[1]);
             }
