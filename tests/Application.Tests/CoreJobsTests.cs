@@ -386,6 +386,26 @@ public class CoreJobsTests
         await host.Core.CloseChannel(channel);
         Assert.NotEqual(ConnectionStates.Connected, channel.ConnectionState);
     }
+
+    /// <summary>
+    /// Open with a setting that fails its check (a DALNOVO channel's system address left empty, not
+    /// saved) tells which setting, as Save does, instead of only leaving the channel closed.
+    /// </summary>
+    [Fact]
+    public async Task OpenWithASettingThatFailsItsCheckTellsIt()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("033_OblatiaHesExchangerDriversDALNOV", "CHANNELS");
+        await using var host = await CoreHost.Start(dirs);
+        var channel = await host.Core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_DALNOVO"));
+        var address = channel.Data!.SettingsPages.SelectMany(x => x.Groups).SelectMany(x => x.Parameters)
+            .Single(x => x.Symbol == "CHAN_TYPE_DALNOVO_OP_DEVICE_SYSTEM_ADDRESS");
+        address.Values[0].Value = "";
+
+        var error = await Assert.ThrowsAsync<Oblatia.AdminTools.DataModel.Exceptions.AtValidationException>(() => host.Core.OpenChannel(channel));
+
+        Assert.Contains(address.Caption, error.Message);
+    }
 }
 
 /// <summary>A plugin that remembers the culture the program gave it.</summary>

@@ -70,6 +70,25 @@ public class ChannelsTests
             && status.MessageType == Oblatia.AdminTools.DataModel.MessageType.Warning, 5));
     }
 
+    /// <summary>
+    /// An error a library logs stays readable after it: the information it logs in the same moment
+    /// (a CE805M whose login failed closes its channel) does not replace it.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task AnErrorALibraryLogsStaysInPlaceOfItsLaterInformation()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var status = (StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>();
+
+        host.Services.GetRequiredService<Runtime>().LogError("StartSession: ER_SESS_LOGIN");
+        host.Services.GetRequiredService<Runtime>().LogInfo("LogMessage_ChannelIsCloseNow");
+        await Avalonia.Threading.Dispatcher.UIThread.InvokeAsync(() => { }, Avalonia.Threading.DispatcherPriority.Background);
+
+        Assert.Equal("StartSession: ER_SESS_LOGIN", status.Message);
+        Assert.Equal(Oblatia.AdminTools.DataModel.MessageType.Error, status.MessageType);
+    }
+
     [AvaloniaFact]
     public async Task SaveRefusesASettingThatFailsItsCheckAndStoresNothing()
     {

@@ -1,4 +1,5 @@
 using Oblatia.AdminTools.Application.Shared;
+using Oblatia.AdminTools.Application.Shared.Entities;
 using Oblatia.AdminTools.DataModel;
 using Microsoft.Extensions.Logging;
 
@@ -12,6 +13,8 @@ public sealed class AtNetChannelService(ILogger<AtNetChannelService> logger, ILo
 {
     public async Task OpenChannel(AtNetCommChannel channel, CancellationToken cancellationToken = default)
     {
+        // A setting that fails its check is told, as Save tells it (the channel would only stay closed).
+        if (channel is ApplicationLevelAtNetCommChanel stored) AtLibrarySettingsWrapper.ThrowIfInvalid(stored.SettingsWrapper);
         var result = await Task.Run(() => channel.Connect(cancellationToken), cancellationToken);
         if (result.ResultCode == ResultCode.Ok && channel.ConnectionState == ConnectionStates.Connected)
             logger.LogInformation("{Message}: {Channel}", strings["CHANNEL_CONNECTION_MESSAGE_SUCCESS"], channel.Caption);

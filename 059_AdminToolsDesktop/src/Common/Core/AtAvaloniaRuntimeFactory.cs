@@ -53,14 +53,19 @@ public class AtAvaloniaRuntimeFactory(ILoggerFactory loggerFactory, ISynchronize
         {
             _logger.Log(ToLogLevel(logLevel), "[{Level}] {Message}", logLevel, message);
             // An error, warning or information a library logs (a channel that does not open, a page that
-            // failed, a node's answer) is shown too.
+            // failed, a node's answer) is shown too; an error shown stays in place of a later warning or
+            // information, so the reason of a failure stays readable (the program's own messages replace it).
             if (logLevel is CeLogLevel.Error or CeLogLevel.Warning or CeLogLevel.Info)
-                Dispatcher.UIThread.Post(() => _statusBar.SetMessage(message, logLevel switch
+                Dispatcher.UIThread.Post(() =>
                 {
-                    CeLogLevel.Error => MessageType.Error,
-                    CeLogLevel.Warning => MessageType.Warning,
-                    _ => MessageType.Information
-                }));
+                    if (logLevel == CeLogLevel.Error || _statusBar is not StatusBarAccessor { MessageType: MessageType.Error })
+                        _statusBar.SetMessage(message, logLevel switch
+                        {
+                            CeLogLevel.Error => MessageType.Error,
+                            CeLogLevel.Warning => MessageType.Warning,
+                            _ => MessageType.Information
+                        });
+                });
         }
 
         public override void OnDataReceived(in ReadOnlyMemory<byte> rawData)
