@@ -47,4 +47,30 @@ public class DeviceFormTests
         Assert.Empty(netObject!.NetDevices);
         Assert.Equal("Parameters with errors: SettingIPAddress, SettingPort", ((StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>()).Message);
     }
+
+    [AvaloniaFact]
+    public async Task CancelAfterARefusedSaveLeavesTheDeviceAndItsChannelAsStored()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var netObject = await host.Vm.Net.AddObject("Substation");
+        var add = new DeviceFormViewModel(host.Vm.Net, netObject!, null);
+        add.SelectedLibrary = add.Libraries.Single(x => x.Symbol == "DL_UI_CE100");
+        add.SelectedChannelLibrary = add.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        Assert.True(await DesktopHost.Until(() => add.Channel != null));
+        add.Caption = "Meter";
+        Assert.True(await add.Save());
+        var device = netObject!.NetDevices.Single();
+        var form = new DeviceFormViewModel(host.Vm.Net, netObject, device) { Caption = "Renamed", SessionPassword = "0" };
+        var address = form.ChannelPages.SelectMany(x => x.Parameters).Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0];
+        var stored = (address.Value, device.Data.Session!.Password);
+        address.Value = "300.1.1";
+        address.TriggerValueUpdated(new() { IsUserValueUpdate = true });
+
+        Assert.False(await form.Save());
+        await form.Cancel();
+
+        Assert.Equal("Meter", device.Caption);
+        Assert.Equal(stored, (address.Value, device.Data.Session!.Password));
+    }
 }

@@ -180,17 +180,25 @@ public partial class DeviceFormViewModel : ObservableObject
                 Channel ??= impl?.Channel;
                 Protocol ??= impl?.Protocol;
             }
+            var stored = (Device.Caption, Device.SerialNumber, Device.Data.Session);
             Device.Caption = Caption;
             Device.SerialNumber = SerialNumber;
-            var session = Device.Data.Session ??= new DeviceSessionData();
+            var session = Device.Data.Session = new DeviceSessionData();
             session.DestinationAddr = SessionAddress;
             session.UserName = SessionUserName;
             session.Password = SessionPassword;
             session.Timeout = SessionTimeout;
-            await _net.Core.Send(new UpdateNetDeviceRequest(Device, Channel, Protocol));
+            // A refused save leaves the device as stored.
+            try { await _net.Core.Send(new UpdateNetDeviceRequest(Device, Channel, Protocol)); }
+            catch { (Device.Caption, Device.SerialNumber, Device.Data.Session) = stored; throw; }
             return true;
         });
         if (saved && Device is not null) _net.Select(Device);
         return saved;
     }
+
+    /// <summary>
+    /// Drops the edits: the device's channel and protocol settings editors take the stored values again.
+    /// </summary>
+    public Task Cancel() => Device is null ? Task.CompletedTask : Make(() => _net.Core.Send(new CancelNetDeviceEditRequest(Device)));
 }

@@ -19,6 +19,7 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
     IHandler<AddNetProtocolRequest, AtNetExchangeProtocol>,
     IHandler<AddNetDeviceRequest, AtNetDevice>,
     IHandler<UpdateNetDeviceRequest>,
+    IHandler<CancelNetDeviceEditRequest>,
     IHandler<DeleteNetDeviceRequest>
 {
     private IAdminToolsCoreConfig Config => services.GetRequiredService<IAdminToolsCoreConfig>();
@@ -101,6 +102,26 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
             await device.CloseSession(_ => { }, cancellationToken);
         device.SetChannel(request.Channel);
         device.SetProtocol(request.Protocol);
+    }
+
+    /// <summary>
+    /// An edited value is already in the settings (the editors write through), so the stored settings are read again.
+    /// </summary>
+    public Task Handle(CancelNetDeviceEditRequest request, CancellationToken cancellationToken)
+    {
+        var device = request.Device as AtNetDeviceImpl;
+        using var storage = Config.StorageFactory.CreateAdminToolsStorage();
+        if (device?.Channel is ApplicationLevelAtNetCommChanel channel) Reset(channel.Id, channel.SettingsWrapper);
+        if (device?.Protocol is ApplicationLevelAtLibraryExchangeProtocol protocol) Reset(protocol.Id, protocol.SettingsWrapper);
+        return Task.CompletedTask;
+
+        void Reset(Guid id, AtLibrarySettingsWrapper wrapper)
+        {
+            var stored = storage.Settings.Values.FirstOrDefault(x => x.Id == id)?.Settings;
+            foreach (var (symbol, value) in JsonSerializer.Deserialize<Dictionary<string, string?>>(stored ?? "{}") ?? [])
+                wrapper.HesSettings[symbol] = value;
+            wrapper.UpdateEditorsFromHesSettings();
+        }
     }
 
     /// <summary>

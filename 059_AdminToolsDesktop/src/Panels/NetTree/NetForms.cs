@@ -27,13 +27,13 @@ public static class NetForms
             else await net.RenameObject(netObject, caption.Text ?? "");
             net.CloseForm();
         };
-        return Form(netObject is null ? Strings.AddObject : Strings.Edit, net, ok, Field(Strings.Name, caption));
+        return Form(netObject is null ? Strings.AddObject : Strings.Edit, net.CloseForm, ok, Field(Strings.Name, caption));
     }
 
     public static Control DeviceForm(DeviceFormViewModel form)
     {
         var ok = new Button { Content = Strings.Save, IsDefault = true };
-        var view = Form(form.IsNew ? Strings.AddDevice : Strings.Edit, form.Net, ok,
+        var view = Form(form.IsNew ? Strings.AddDevice : Strings.Edit, async () => { form.Net.CloseForm(); await form.Cancel(); }, ok,
             Field(Strings.Name, new TextBox { [!TextBox.TextProperty] = new Binding(nameof(form.Caption)) { Mode = BindingMode.TwoWay } }),
             Field(Strings.SerialNumber, new TextBox { [!TextBox.TextProperty] = new Binding(nameof(form.SerialNumber)) { Mode = BindingMode.TwoWay } }),
             Field(Strings.DeviceLibrary, Combo(nameof(form.Libraries), nameof(form.SelectedLibrary), form.IsNew,
@@ -81,14 +81,14 @@ public static class NetForms
         return grid;
     }
 
-    private static Control Form(string title, NetTreeViewModel net, Button ok, params Control[] fields)
+    private static Control Form(string title, Action cancelled, Button ok, params Control[] fields)
     {
         var cancel = new Button { Content = Strings.Cancel, IsCancel = true };
         var panel = new StackPanel { Spacing = 6, MinWidth = 480 };
         panel.Children.Add(new TextBlock { Text = title, FontSize = 16, FontWeight = FontWeight.Bold });
         foreach (var f in fields) panel.Children.Add(f);
         panel.Children.Add(new StackPanel { Orientation = Orientation.Horizontal, Spacing = 8, HorizontalAlignment = HorizontalAlignment.Right, Children = { ok, cancel } });
-        cancel.Click += (_, _) => net.CloseForm();
+        cancel.Click += (_, _) => cancelled();
         return new ScrollViewer { Content = panel, MaxHeight = 640 };
     }
 }

@@ -38,5 +38,8 @@ public record AddNetDeviceRequest(
 /// </summary>
 public record UpdateNetDeviceRequest(AtNetDevice Device, AtNetCommChannel? Channel, AtNetExchangeProtocol? Protocol) : IRequest;
 
+/// <summary>Drops unsaved edits of the device's channel and protocol settings: their editors take the stored values again.</summary>
+public record CancelNetDeviceEditRequest(AtNetDevice Device) : IRequest;
+
 /// <summary>Deletes the device (its session is closed first).</summary>
 public record DeleteNetDeviceRequest(AtNetDevice Device) : IRequest;
