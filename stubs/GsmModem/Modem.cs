@@ -144,7 +144,8 @@ public sealed class Modem : IDisposable
             string reply = _network.Handle(pdu);
             if (reply == null) return;
             await Task.Delay(300);
-            Deliver(pdu.DestinationAddress, reply);
+            try { Deliver(pdu.DestinationAddress, reply); }
+            catch (Exception ex) { Log($"Reply from {pdu.DestinationAddress} not sent: {ex.Message}"); } // e.g. longer than one SMS
         });
     }
 

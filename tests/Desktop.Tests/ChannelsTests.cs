@@ -72,10 +72,10 @@ public class ChannelsTests
 
     /// <summary>
     /// An error a library logs stays readable after it: the information it logs in the same moment
-    /// (a CE805M whose login failed closes its channel) does not replace it.
+    /// (a CE805M whose login failed closes its channel) does not replace it; a later job's does.
     /// </summary>
     [AvaloniaFact]
-    public async Task AnErrorALibraryLogsStaysInPlaceOfItsLaterInformation()
+    public async Task AnErrorALibraryLogsStaysInPlaceOfItsLaterInformationUntilAnotherJob()
     {
         using var data = new DesktopHost.DataDir();
         await using var host = await DesktopHost.Start(data.Path);
@@ -87,6 +87,15 @@ public class ChannelsTests
 
         Assert.Equal("StartSession: ER_SESS_LOGIN", status.Message);
         Assert.Equal(Oblatia.AdminTools.DataModel.MessageType.Error, status.MessageType);
+
+        // A later job's own information replaces it.
+        await host.Vm.Core.ScheduleJob(new Oblatia.AdminTools.DataModel.AtJob(() => "Open session", (_, _) =>
+        {
+            host.Services.GetRequiredService<Runtime>().LogInfo("LogMessage_ChannelIsOpenNow");
+            return Task.CompletedTask;
+        }));
+        await Avalonia.Threading.Dispatcher.UIThread.InvokeAsync(() => { }, Avalonia.Threading.DispatcherPriority.Background);
+        Assert.Equal("LogMessage_ChannelIsOpenNow", status.Message);
     }
 
     [AvaloniaFact]

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using AdminTools.Common.Shell;
 using AdminTools.Panels.NetTree;
 using AdminTools.ViewModels;
@@ -5,6 +7,8 @@ using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
 using Microsoft.Extensions.DependencyInjection;
+using Oblatia.AdminTools.Application.Shared.Entities.Device;
+using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.PluginShell;
 
 namespace Desktop.Tests;
@@ -72,5 +76,30 @@ public class DeviceFormTests
 
         Assert.Equal("Meter", device.Caption);
         Assert.Equal(stored, (address.Value, device.Data.Session!.Password));
+    }
+
+    [AvaloniaFact]
+    public async Task CancelWithNothingChangedKeepsTheOpenChannelOpen()
+    {
+        using var meter = new TcpListener(IPAddress.Loopback, 0);
+        meter.Start();
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var netObject = await host.Vm.Net.AddObject("Substation");
+        var add = new DeviceFormViewModel(host.Vm.Net, netObject!, null);
+        add.SelectedLibrary = add.Libraries.Single(x => x.Symbol == "DL_UI_CE100");
+        add.SelectedChannelLibrary = add.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        Assert.True(await DesktopHost.Until(() => add.Channel != null));
+        var settings = add.ChannelPages.SelectMany(x => x.Parameters).ToList();
+        settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.1";
+        settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)((IPEndPoint)meter.LocalEndpoint).Port;
+        Assert.True(await add.Save());
+        var channel = ((AtNetDeviceImpl)netObject!.NetDevices.Single()).Channel!;
+        await host.Vm.Core.OpenChannel(channel);
+        Assert.Equal(ConnectionStates.Connected, channel.ConnectionState);
+
+        await new DeviceFormViewModel(host.Vm.Net, netObject, netObject.NetDevices.Single()).Cancel();
+
+        Assert.Equal(ConnectionStates.Connected, channel.ConnectionState);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using AdminTools.Common.Overlay;
 using AdminTools.Common.Shell;
 using Avalonia.Threading;
@@ -30,6 +31,11 @@ public partial class MainViewModel : ObservableObject
         Notifications = ActivatorUtilities.CreateInstance<NotificationsViewModel>(services);
         Channels = ActivatorUtilities.CreateInstance<ChannelsViewModel>(services);
         Scenarios.DeviceProvider = () => Net.SelectedDevice;
+        // A new job's messages take the status bar: an error shown before no longer holds it.
+        ((INotifyCollectionChanged)Core.Jobs).CollectionChanged += (_, e) =>
+        {
+            if (e.Action == NotifyCollectionChangedAction.Add) StatusBar.SetMessage("", MessageType.Information);
+        };
         Net.PropertyChanged += (_, e) =>
         {
             if (e.PropertyName == nameof(NetTreeViewModel.SelectedDevice))

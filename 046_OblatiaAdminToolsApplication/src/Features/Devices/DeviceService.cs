@@ -117,8 +117,10 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
 
         void Reset(Guid id, AtLibrarySettingsWrapper wrapper)
         {
-            var stored = storage.Settings.Values.FirstOrDefault(x => x.Id == id)?.Settings;
-            foreach (var (symbol, value) in JsonSerializer.Deserialize<Dictionary<string, string?>>(stored ?? "{}") ?? [])
+            var stored = JsonSerializer.Deserialize<Dictionary<string, string?>>(storage.Settings.Values.FirstOrDefault(x => x.Id == id)?.Settings ?? "{}") ?? [];
+            // Settings as stored are left alone: a reset rebuilds the channel, which would close an open session.
+            if (stored.All(x => wrapper.HesSettings.GetValueOrDefault(x.Key) == x.Value)) return;
+            foreach (var (symbol, value) in stored)
                 wrapper.HesSettings[symbol] = value;
             wrapper.UpdateEditorsFromHesSettings();
         }
