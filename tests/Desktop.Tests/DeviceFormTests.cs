@@ -37,18 +37,14 @@ public class DeviceFormTests
     {
         using var data = new DesktopHost.DataDir();
         await using var host = await DesktopHost.Start(data.Path);
-        var netObject = await host.Vm.Net.AddObject("Substation");
-        var form = new DeviceFormViewModel(host.Vm.Net, netObject!, null);
-        form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == "DL_UI_CE100");
-        form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
-        Assert.True(await DesktopHost.Until(() => form.Channel != null));
+        var (netObject, form) = await NewCe100OnTcp(host);
         var settings = form.ChannelPages.SelectMany(x => x.Parameters).ToList();
         settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.256";
         settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = 99999L;
 
         Assert.False(await form.Save());
 
-        Assert.Empty(netObject!.NetDevices);
+        Assert.Empty(netObject.NetDevices);
         Assert.Equal("Parameters with errors: SettingIPAddress, SettingPort", ((StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>()).Message);
     }
 
@@ -57,14 +53,10 @@ public class DeviceFormTests
     {
         using var data = new DesktopHost.DataDir();
         await using var host = await DesktopHost.Start(data.Path);
-        var netObject = await host.Vm.Net.AddObject("Substation");
-        var add = new DeviceFormViewModel(host.Vm.Net, netObject!, null);
-        add.SelectedLibrary = add.Libraries.Single(x => x.Symbol == "DL_UI_CE100");
-        add.SelectedChannelLibrary = add.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
-        Assert.True(await DesktopHost.Until(() => add.Channel != null));
+        var (netObject, add) = await NewCe100OnTcp(host);
         add.Caption = "Meter";
         Assert.True(await add.Save());
-        var device = netObject!.NetDevices.Single();
+        var device = netObject.NetDevices.Single();
         var form = new DeviceFormViewModel(host.Vm.Net, netObject, device) { Caption = "Renamed", SessionPassword = "0" };
         var address = form.ChannelPages.SelectMany(x => x.Parameters).Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0];
         var stored = (address.Value, device.Data.Session!.Password);
@@ -85,21 +77,28 @@ public class DeviceFormTests
         meter.Start();
         using var data = new DesktopHost.DataDir();
         await using var host = await DesktopHost.Start(data.Path);
-        var netObject = await host.Vm.Net.AddObject("Substation");
-        var add = new DeviceFormViewModel(host.Vm.Net, netObject!, null);
-        add.SelectedLibrary = add.Libraries.Single(x => x.Symbol == "DL_UI_CE100");
-        add.SelectedChannelLibrary = add.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
-        Assert.True(await DesktopHost.Until(() => add.Channel != null));
+        var (netObject, add) = await NewCe100OnTcp(host);
         var settings = add.ChannelPages.SelectMany(x => x.Parameters).ToList();
         settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.1";
         settings.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)((IPEndPoint)meter.LocalEndpoint).Port;
         Assert.True(await add.Save());
-        var channel = ((AtNetDeviceImpl)netObject!.NetDevices.Single()).Channel!;
+        var channel = ((AtNetDeviceImpl)netObject.NetDevices.Single()).Channel!;
         await host.Vm.Core.OpenChannel(channel);
         Assert.Equal(ConnectionStates.Connected, channel.ConnectionState);
 
         await new DeviceFormViewModel(host.Vm.Net, netObject, netObject.NetDevices.Single()).Cancel();
 
         Assert.Equal(ConnectionStates.Connected, channel.ConnectionState);
+    }
+
+    /// <summary>The form of a new CE100 on a TCP channel, in a new object.</summary>
+    private static async Task<(AtNetObject, DeviceFormViewModel)> NewCe100OnTcp(DesktopHost host)
+    {
+        var netObject = (await host.Vm.Net.AddObject("Substation"))!;
+        var form = new DeviceFormViewModel(host.Vm.Net, netObject, null);
+        form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == "DL_UI_CE100");
+        form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        Assert.True(await DesktopHost.Until(() => form.Channel != null));
+        return (netObject, form);
     }
 }
