@@ -9,6 +9,7 @@ using Avalonia.VisualTree;
 using Microsoft.Extensions.DependencyInjection;
 using Oblatia.AdminTools.Application.Shared.Entities.Device;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Common.UILib;
 using Oblatia.AdminTools.PluginShell;
 
 namespace Desktop.Tests;
@@ -89,6 +90,54 @@ public class DeviceFormTests
         await new DeviceFormViewModel(host.Vm.Net, netObject, netObject.NetDevices.Single()).Cancel();
 
         Assert.Equal(ConnectionStates.Connected, channel.ConnectionState);
+    }
+
+    [AvaloniaFact]
+    public async Task ASaveOrCancelThatRebuildsTheChannelOfADeviceInSessionClosesTheSession()
+    {
+        using var stop = new CancellationTokenSource();
+        var port = FreePort();
+        _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.IecResponder.Ce100()).RunAsync(stop.Token);
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var (netObject, add) = await NewCe100OnTcp(host);
+        Tcp(add, "127.0.0.1", port);
+        add.SessionPassword = "1231231";
+        Assert.True(await add.Save());
+        var device = (AtNetDeviceImpl)netObject.NetDevices.Single();
+
+        await host.Vm.Core.OpenSession(device);
+        Assert.True(await DesktopHost.Until(() => device.Session?.Status == DeviceSessionStatus.Online));
+        var form = new DeviceFormViewModel(host.Vm.Net, netObject, device);
+        Tcp(form, "300.1.1", port);
+        Assert.False(await form.Save());
+        await form.Cancel();
+        Assert.Equal(DeviceSessionStatus.Offline, device.Session!.Status);
+
+        await host.Vm.Core.OpenSession(device);
+        Assert.True(await DesktopHost.Until(() => device.Session?.Status == DeviceSessionStatus.Online));
+        form = new DeviceFormViewModel(host.Vm.Net, netObject, device);
+        Tcp(form, "127.0.0.1", FreePort());
+        Assert.True(await form.Save());
+        Assert.Equal(DeviceSessionStatus.Offline, device.Session!.Status);
+    }
+
+    private static void Tcp(DeviceFormViewModel form, string address, int port)
+    {
+        var settings = form.ChannelPages.SelectMany(x => x.Parameters).ToList();
+        foreach (var (symbol, value) in new (string, object)[] { ("CHAN_TYPE_TCP_OP_IP_ADDRESS", address), ("CHAN_TYPE_TCP_OP_IP_PORT", (long)port) })
+        {
+            var setting = settings.Single(x => x.Symbol == symbol).Values[0];
+            setting.Value = value;
+            setting.TriggerValueUpdated(new() { IsUserValueUpdate = true });
+        }
+    }
+
+    private static int FreePort()
+    {
+        using var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
     /// <summary>The form of a new CE100 on a TCP channel, in a new object.</summary>

@@ -86,6 +86,9 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
         var config = Config;
         if (request.Device is not AtNetDeviceImpl device) throw new InvalidOperationException("The device is not in the net");
         ThrowIfInvalid(request.Channel, request.Protocol);
+        // Storing the channel rebuilds it, so the session on it is closed first.
+        if (request.Channel != null || !ReferenceEquals(device.Channel, request.Channel) || !ReferenceEquals(device.Protocol, request.Protocol))
+            await device.CloseSession(_ => { }, cancellationToken);
         if (request.Channel != null) await config.AtNetCommChannelStore.Save(request.Channel);
         if (request.Protocol != null) await config.AtNetExchangeProtocolLibraryStore.Save(request.Protocol);
         using (var storage = config.StorageFactory.CreateAdminToolsStorage())
@@ -98,8 +101,6 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
             await storage.SaveChangesAsync(cancellationToken);
         }
         device.SaveSessionData();
-        if (!ReferenceEquals(device.Channel, request.Channel) || !ReferenceEquals(device.Protocol, request.Protocol))
-            await device.CloseSession(_ => { }, cancellationToken);
         device.SetChannel(request.Channel);
         device.SetProtocol(request.Protocol);
     }
@@ -107,19 +108,20 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
     /// <summary>
     /// An edited value is already in the settings (the editors write through), so the stored settings are read again.
     /// </summary>
-    public Task Handle(CancelNetDeviceEditRequest request, CancellationToken cancellationToken)
+    public async Task Handle(CancelNetDeviceEditRequest request, CancellationToken cancellationToken)
     {
         var device = request.Device as AtNetDeviceImpl;
         using var storage = Config.StorageFactory.CreateAdminToolsStorage();
-        if (device?.Channel is ApplicationLevelAtNetCommChanel channel) Reset(channel.Id, channel.SettingsWrapper);
-        if (device?.Protocol is ApplicationLevelAtLibraryExchangeProtocol protocol) Reset(protocol.Id, protocol.SettingsWrapper);
-        return Task.CompletedTask;
+        if (device?.Channel is ApplicationLevelAtNetCommChanel channel) await Reset(channel.Id, channel.SettingsWrapper, true);
+        if (device?.Protocol is ApplicationLevelAtLibraryExchangeProtocol protocol) await Reset(protocol.Id, protocol.SettingsWrapper, false);
 
-        void Reset(Guid id, AtLibrarySettingsWrapper wrapper)
+        async Task Reset(Guid id, AtLibrarySettingsWrapper wrapper, bool rebuildsChannel)
         {
             var stored = JsonSerializer.Deserialize<Dictionary<string, string?>>(storage.Settings.Values.FirstOrDefault(x => x.Id == id)?.Settings ?? "{}") ?? [];
             // Settings as stored are left alone: a reset rebuilds the channel, which would close an open session.
             if (stored.All(x => wrapper.HesSettings.GetValueOrDefault(x.Key) == x.Value)) return;
+            // The session on a channel to be rebuilt is closed first, as a Save closes it.
+            if (rebuildsChannel) await device!.CloseSession(_ => { }, cancellationToken);
             foreach (var (symbol, value) in stored)
                 wrapper.HesSettings[symbol] = value;
             wrapper.UpdateEditorsFromHesSettings();
