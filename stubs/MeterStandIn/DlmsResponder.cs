@@ -129,7 +129,55 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillTarification(objects, deviceType);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
+
+    /// <summary>
+    /// Tarification: the activity calendar (active and passive seasons, weeks and days, the passive one's activation
+    /// time), the special days, the billing period's end (single action schedule), tariffing by the schedule, the
+    /// emergency tariff (zero-based) and the hours of big loads and of the morning and evening maxima.
+    /// </summary>
+    private static void FillTarification(DlmsObjectTable objects, string deviceType)
+    {
+        byte[] Text(string s) => System.Text.Encoding.ASCII.GetBytes(s);
+        var script = Ln("0.0.10.0.100.255");
+        GXStructure Switch(int hour, ushort tariff) => new() { new GXTime(hour, 0, 0, 0), script, tariff };
+        GXStructure Season(string name, string week) => new()
+        {
+            Text(name),
+            new GXDateTime(new DateTime(2000, 1, 1)) { Skip = DateTimeSkips.Year | DateTimeSkips.Hour | DateTimeSkips.Minute | DateTimeSkips.Second | DateTimeSkips.Ms | DateTimeSkips.DayOfWeek | DateTimeSkips.Deviation | DateTimeSkips.Status },
+            Text(week),
+        };
+        var calendar = objects.Add(ObjectType.ActivityCalendar, "0.0.13.0.0.255");
+        calendar.Set(3, new GXArray { Season("S1", "W1") });
+        calendar.Set(4, new GXArray { new GXStructure { Text("W1"), (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)1 } });
+        calendar.Set(5, new GXArray { new GXStructure { (byte)1, new GXArray { Switch(0, 1), Switch(7, 2), Switch(23, 1) } } });
+        calendar.Set(7, new GXArray { Season("S2", "W2") });
+        calendar.Set(8, new GXArray { new GXStructure { Text("W2"), (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)2, (byte)2 } });
+        calendar.Set(9, new GXArray
+        {
+            new GXStructure { (byte)1, new GXArray { Switch(0, 1), Switch(8, 2) } },
+            new GXStructure { (byte)2, new GXArray { Switch(0, 3) } },
+        });
+        calendar.Set(10, new GXDateTime(new DateTime(2030, 1, 1)), DataType.OctetString);
+
+        // Special days: January 7 of every year and March 9, 2026, both on day profile 2.
+        objects.Add(ObjectType.SpecialDaysTable, "0.0.11.0.0.255").Set(2, new GXArray
+        {
+            new GXStructure { (ushort)1, new GXDate(0xFFFF, 1, 7), (byte)2 },
+            new GXStructure { (ushort)2, new GXDate(2026, 3, 9), (byte)2 },
+        });
+
+        // The billing period ends on the 1st of every month at 00:00 (type 1: one execution time).
+        var billing = objects.Add(ObjectType.ActionSchedule, "0.0.15.0.0.255");
+        billing.Set(3, new GXEnum(1), DataType.Enum);
+        billing.Set(4, new GXArray { new GXStructure { new byte[] { 0, 0, 0, 0 }, new byte[] { 0xFF, 0xFF, 0xFF, 1, 0xFF } } });
+
+        objects.Add(ObjectType.Data, "0.0.164.180.4.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.5.131.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.128.1.0.255").Set(2, new GXStructure { (byte)8, (byte)20 });
+        objects.Add(ObjectType.Data, "0.0.128.2.0.255").Set(2, new GXArray { new GXStructure { (byte)7, (byte)10 }, new GXStructure { (byte)18, (byte)21 } });
+    }
 }

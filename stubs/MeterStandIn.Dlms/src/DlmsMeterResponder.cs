@@ -601,6 +601,10 @@ public sealed class DlmsMeterResponder : IDisposable
                 case ObjectType.Clock when method == 6:
                     o.ClockOffset += TimeSpan.FromSeconds(Convert.ToInt32(parameter));
                     break;
+                // tarification: activate_passive_calendar copies the passive seasons, weeks and days into the active ones.
+                case ObjectType.ActivityCalendar when method == 1:
+                    for (var i = 3; i <= 5; i++) o.SetRaw(i, o.GetRaw(i + 4));
+                    break;
             }
             return Ok();
         }
