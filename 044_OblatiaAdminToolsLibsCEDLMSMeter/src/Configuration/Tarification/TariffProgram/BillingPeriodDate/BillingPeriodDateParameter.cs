@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.T
 /// </summary>
 [AtLibraryKey("AT_BILLING_PERIOD_DAY")]
 [AtCaptionLocalizationKey("AT_BILLING_PERIOD_DAY_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_BILLING_PERIOD_END_TIME")]
 public class BillingPeriodDateParameter : 
     BillingPeriodDate
 {

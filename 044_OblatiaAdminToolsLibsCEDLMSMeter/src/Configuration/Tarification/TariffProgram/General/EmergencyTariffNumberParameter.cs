@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.T
 
 [AtLibraryKey("AT_EMERGENCY_TARIFF_NUMBER")]
 [AtCaptionLocalizationKey("AT_EMERGENCY_TARIFF_NUMBER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_EMERGENCY_TARIFF_NUMBER")]
 public class EmergencyTariffNumberParameter : 
     CommonReadWriteParameter
 {

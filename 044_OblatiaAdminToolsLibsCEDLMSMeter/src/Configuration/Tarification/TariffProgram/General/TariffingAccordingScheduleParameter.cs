@@ -8,6 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.T
 
 [AtLibraryKey("AT_TARIFFING_ACCORDING_SCHEDULE")]
 [AtCaptionLocalizationKey("AT_TARIFFING_ACCORDING_SCHEDULE_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_TARIFFING_ACCORDING_SCHEDULE")]
 public class TariffingAccordingScheduleParameter : 
     CommonReadWriteParameter
 {

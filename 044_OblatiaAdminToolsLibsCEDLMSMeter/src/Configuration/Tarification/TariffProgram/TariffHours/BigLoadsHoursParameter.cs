@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.T
     /// </summary>
     [AtLibraryKey("AT_BIG_LOADS_HOURS")]
     [AtCaptionLocalizationKey("BIG_LOADS_HOURS_BigLoads")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_BIG_LOADS_HOURS")]
     public class BigLoadsHoursParameter : TariffingHoursParameter
     {
         public BigLoadsHoursParameter(ICEStringLocalizer localizer) :
