@@ -67,8 +67,8 @@ public sealed class DlmsResponder : IResponder
         Data("0.0.96.1.8.255", $"11.1.{code}.1.0.0", DataType.OctetString);
         Data("0.0.96.1.1.255", deviceType + ".1", DataType.OctetString);
         Data("0.0.96.1.0.255", code[..3] + "000001", DataType.OctetString);
-        // Connection type 5 (230 V, 5(100) A) with the load relay, the optical port and RS-485 1.
-        Data("0.0.96.1.9.255", 0x8305u, DataType.UInt32);
+        // Connection type 5 (230 V, 5(100) A) with signal relays 1-3 and the load relay, the optical port and RS-485 1.
+        Data("0.0.96.1.9.255", 0xF305u, DataType.UInt32);
         Data("0.0.96.1.3.255", "Meter stand-in", DataType.OctetString);
         Data("0.0.96.1.2.255", "1.0", DataType.OctetString);
         Data("0.0.42.0.0.255", "STANDIN" + code + "0001", DataType.OctetString);
@@ -129,7 +129,210 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillTarification(objects, deviceType);
+        FillRelayAndTelemetry(objects, deviceType);
+        FillLoadLimits(objects, deviceType);
+        FillInterfacesPasswords(objects, deviceType);
+        FillIndicationInitiative(objects, deviceType);
+        FillOtherConfig(objects, deviceType);
+        FillState(objects, deviceType);
+    }
+
+    /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
+    /// arbitrator, register monitor and disconnection events filter of the load relay and of signal relays 1-3.</summary>
+    private static void FillRelayAndTelemetry(DlmsObjectTable objects, string deviceType)
+    {
+        // Telemetry modes: 9 constant (contacts are closed and opened by command), 10 random delay (turned on and off), 1 active power A.
+        byte[] modes = [9, 10, 1];
+        for (var n = 1; n <= 3; n++)
+        {
+            var relay = objects.Add(ObjectType.DisconnectControl, $"0.{n}.96.3.10.255");
+            relay.Set(2, true, DataType.Boolean);
+            relay.Set(3, new GXEnum(1), DataType.Enum);
+            relay.Set(4, new GXEnum(4), DataType.Enum);
+            objects.Add(ObjectType.Data, $"0.{n - 1}.96.4.2.255").Set(2, modes[n - 1], DataType.UInt8);
+        }
+        // Contacts state and discrete output: bit n-1 is signal relay n.
+        objects.Add(ObjectType.Data, "0.0.96.4.4.255").Set(2, (byte)0b010, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.3.2.255").Set(2, (byte)0b000, DataType.UInt8);
+        for (var b = 0; b <= 3; b++)
+        {
+            // The load relay (b 0) reacts to both cover openings (threshold 0, filter bits 0 and 1); the signal relays to none.
+            objects.Add(ObjectType.RegisterMonitor, $"0.{b}.16.1.1.255").Set(2, new GXArray { b == 0 ? 0u : 0x80000000u });
+            objects.Add(ObjectType.Data, $"0.{b}.97.98.11.255").Set(2, (byte)(b == 0 ? 3 : 0), DataType.UInt8);
+            // Arbitrator: actions disconnect (1) and connect (2); per control source (manual, local 1-7) the permissions,
+            // weights and most recent requests of both actions; the last outcome (the action last taken).
+            var arbitrator = objects.Add(ObjectType.Arbitrator, $"0.{b}.96.3.20.255");
+            arbitrator.Set(2, new GXArray { new GXStructure { Ln($"0.{b}.10.0.0.255"), (ushort)1 }, new GXStructure { Ln($"0.{b}.10.0.0.255"), (ushort)2 } });
+            GXArray Rows(Func<int, object> row) { var a = new GXArray(); for (var i = 0; i < 8; i++) a.Add(row(i)); return a; }
+            arbitrator.Set(3, Rows(i => new GXBitString(i < 2 ? "11" : "10")));
+            arbitrator.Set(4, Rows(i => new GXArray { (ushort)(1 << i), (ushort)(1 << i) }));
+            arbitrator.Set(5, Rows(i => new GXBitString(i == 0 ? "10" : "00")));
+            arbitrator.Set(6, (byte)1, DataType.UInt8);
+        }
+    }
+
+    /// <summary>
+    /// The state pages' objects: the energy registers of tariffs 3 and 4 (1 and 2 stand above), the voltage
+    /// deviations' duration (s) and count of the month (SPODES 2.0 and 4.0 names; reset by method 1), the high
+    /// voltage synchronisation block (capacitor charging), the location (an NMEA GGA sentence) and the tilt
+    /// sensor's blocking events.
+    /// </summary>
+    private static void FillState(DlmsObjectTable objects, string deviceType)
+    {
+        void Register(string ln, uint value, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, DataType.UInt32);
+            register.Set(3, new GXStructure { (sbyte)0, new GXEnum(unit) });
+        }
+
+        Register("1.0.1.8.3.255", 103000u, 30);
+        Register("1.0.1.8.4.255", 104000u, 30);
+        Register("0.0.135.21.1.255", 3723u, 7);
+        Register("0.0.135.21.2.255", 5u, 255);
+        Register("1.0.147.133.0.255", 90061u, 7);
+        Register("1.0.148.36.0.255", 7u, 255);
+        objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
+        objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
+        objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
+
+    /// <summary>
+    /// Tarification: the activity calendar (active and passive seasons, weeks and days, the passive one's activation
+    /// time), the special days, the billing period's end (single action schedule), tariffing by the schedule, the
+    /// emergency tariff (zero-based) and the hours of big loads and of the morning and evening maxima.
+    /// </summary>
+    private static void FillTarification(DlmsObjectTable objects, string deviceType)
+    {
+        byte[] Text(string s) => System.Text.Encoding.ASCII.GetBytes(s);
+        var script = Ln("0.0.10.0.100.255");
+        GXStructure Switch(int hour, ushort tariff) => new() { new GXTime(hour, 0, 0, 0), script, tariff };
+        GXStructure Season(string name, string week) => new()
+        {
+            Text(name),
+            new GXDateTime(new DateTime(2000, 1, 1)) { Skip = DateTimeSkips.Year | DateTimeSkips.Hour | DateTimeSkips.Minute | DateTimeSkips.Second | DateTimeSkips.Ms | DateTimeSkips.DayOfWeek | DateTimeSkips.Deviation | DateTimeSkips.Status },
+            Text(week),
+        };
+        var calendar = objects.Add(ObjectType.ActivityCalendar, "0.0.13.0.0.255");
+        calendar.Set(3, new GXArray { Season("S1", "W1") });
+        calendar.Set(4, new GXArray { new GXStructure { Text("W1"), (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)1 } });
+        calendar.Set(5, new GXArray { new GXStructure { (byte)1, new GXArray { Switch(0, 1), Switch(7, 2), Switch(23, 1) } } });
+        calendar.Set(7, new GXArray { Season("S2", "W2") });
+        calendar.Set(8, new GXArray { new GXStructure { Text("W2"), (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)2, (byte)2 } });
+        calendar.Set(9, new GXArray
+        {
+            new GXStructure { (byte)1, new GXArray { Switch(0, 1), Switch(8, 2) } },
+            new GXStructure { (byte)2, new GXArray { Switch(0, 3) } },
+        });
+        calendar.Set(10, new GXDateTime(new DateTime(2030, 1, 1)), DataType.OctetString);
+
+        // Special days: January 7 of every year and March 9, 2026, both on day profile 2.
+        objects.Add(ObjectType.SpecialDaysTable, "0.0.11.0.0.255").Set(2, new GXArray
+        {
+            new GXStructure { (ushort)1, new GXDate(0xFFFF, 1, 7), (byte)2 },
+            new GXStructure { (ushort)2, new GXDate(2026, 3, 9), (byte)2 },
+        });
+
+        // The billing period ends on the 1st of every month at 00:00 (type 1: one execution time).
+        var billing = objects.Add(ObjectType.ActionSchedule, "0.0.15.0.0.255");
+        billing.Set(3, new GXEnum(1), DataType.Enum);
+        billing.Set(4, new GXArray { new GXStructure { new byte[] { 0, 0, 0, 0 }, new byte[] { 0xFF, 0xFF, 0xFF, 1, 0xFF } } });
+
+        objects.Add(ObjectType.Data, "0.0.164.180.4.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.5.131.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.128.1.0.255").Set(2, new GXStructure { (byte)8, (byte)20 });
+        objects.Add(ObjectType.Data, "0.0.128.2.0.255").Set(2, new GXArray { new GXStructure { (byte)7, (byte)10 }, new GXStructure { (byte)18, (byte)21 } });
+    }
+
+    /// <summary>
+    /// The limiters 0.0.17.0.0..5.255 (active power, current, voltage, magnetic field, imbalance, temperature):
+    /// normal threshold, minimum over and under durations (s), actions over and under (script of the load
+    /// relay's table, selector 1 and 2; selector 0 no action); the load relay's auto reactivation settings of a CE210/CE308.
+    /// </summary>
+    private static void FillLoadLimits(DlmsObjectTable objects, string deviceType)
+    {
+        float?[] thresholds = [6000f, 90f, 115f, null, null, 70f];
+        for (var n = 0; n < thresholds.Length; n++)
+        {
+            var limiter = objects.Add(ObjectType.Limiter, $"0.0.17.0.{n}.255");
+            if (thresholds[n] is float threshold)
+                limiter.Set(4, threshold, DataType.Float32);
+            limiter.Set(6, 10u + (uint)n, DataType.UInt32);
+            limiter.Set(7, 20u + (uint)n, DataType.UInt32);
+            limiter.Set(11, new GXStructure
+            {
+                new GXStructure { Ln("0.0.10.0.106.255"), (ushort)1 },
+                new GXStructure { Ln("0.9.10.0.106.255"), (ushort)0 },
+            });
+        }
+        if (deviceType is "CE210" or "CE308")
+        {
+            objects.Add(ObjectType.Data, "0.0.164.172.4.255").Set(2, (byte)3, DataType.UInt8);
+            objects.Add(ObjectType.Data, "0.0.164.173.4.255").Set(2, (byte)1, DataType.UInt8);
+        }
+    }
+
+    /// <summary>
+    /// The Interfaces and Passwords pages: active communication profile (bit per port: COM1 on), master/slave
+    /// mode (on, master port 1, slave port 2), write without the button blocked on the optical port, the
+    /// configurator's security level (HighGmac), the message protection policy (authenticated), the display
+    /// password, and the reader (Low, client 32) and configurator (High, client 48) associations, each
+    /// naming its mechanism in attribute 6.
+    /// </summary>
+    private static void FillInterfacesPasswords(DlmsObjectTable objects, string deviceType)
+    {
+        objects.Add(ObjectType.Data, "0.0.135.210.0.255").Set(2, (byte)0b0010, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.4.1.255").Set(2, (byte)0x23, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.1.0.255").Set(2, (byte)0b0001, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.0.2.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.11.0.255").Set(2, 4321u, DataType.UInt32);
+        objects.Add(ObjectType.SecuritySetup, "0.0.43.0.2.255").Set(2, new GXEnum(0x24), DataType.Enum);
+        objects.Add(ObjectType.AssociationLogicalName, "0.0.40.0.2.255").Set(6, new byte[] { 0x60, 0x85, 0x74, 5, 8, 2, 1 }, DataType.OctetString);
+        objects.Add(ObjectType.AssociationLogicalName, "0.0.40.0.3.255").Set(6, new byte[] { 0x60, 0x85, 0x74, 5, 8, 2, 2 }, DataType.OctetString);
+    }
+
+    /// <summary>LCD display lists (SPODES indication setup: autoscroll, button groups 1-4), the battery-mode display set of the CEx07 types and the push status filter.</summary>
+    private static void FillIndicationInitiative(DlmsObjectTable objects, string deviceType)
+    {
+        GXStructure Capture(ObjectType type, string ln) => new() { (ushort)type, Ln(ln), (sbyte)2, (ushort)0 };
+        void List(int n, params GXStructure[] captures)
+        {
+            var list = new GXArray();
+            list.AddRange(captures);
+            objects.Add(ObjectType.ProfileGeneric, $"0.0.21.0.{n}.255", 1).Set(3, list);
+        }
+
+        if (deviceType != "CE401")
+            List(1, Capture(ObjectType.Clock, "0.0.1.0.0.255"), Capture(ObjectType.Data, "0.0.96.1.0.255"));
+        List(2, Capture(ObjectType.Data, "0.0.96.1.0.255"), Capture(ObjectType.Data, "0.0.96.1.8.255"));
+        if (deviceType is "CE210" or "CE308")
+            for (var n = 3; n <= 5; n++)
+                List(n, Capture(ObjectType.Clock, "0.0.1.0.0.255"));
+        // Battery mode display set (CEx07): A+ energy, date and time.
+        if (deviceType is "CE207" or "CE307")
+            objects.Add(ObjectType.Data, "0.0.164.10.3.255").Set(2, (ushort)0x11, DataType.UInt16);
+        // Current status filter of push messages: self-diagnostic log event, terminal cover and case opened.
+        objects.Add(ObjectType.Data, "0.0.97.98.10.255").Set(2, 0x31u, DataType.UInt32);
+    }
+
+    /// <summary>The Other configuration page's objects: load profile captures, self-diagnostic log, two-element metering, tilt sensor.</summary>
+    private static void FillOtherConfig(DlmsObjectTable objects, string deviceType)
+    {
+        // Load profile: the clock and the active energy import and export of the period.
+        objects.Add(ObjectType.ProfileGeneric, "1.0.99.1.0.255", 1).Set(3, new GXArray
+        {
+            new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.29.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.2.29.0.255"), (sbyte)2, (ushort)0 },
+        });
+        // Self-diagnostic log settings: bit 2 clear, data fixed every day.
+        objects.Add(ObjectType.Data, "0.0.164.200.1.255").Set(2, (ushort)0x0003, DataType.UInt16);
+        // Two-element metering: range (bit 0), balance monitoring (bit 2) and load-disconnected metering (bit 4) on.
+        objects.Add(ObjectType.Data, "0.0.164.180.2.255").Set(2, (byte)0x15, DataType.UInt8);
+        // Tilt sensor angle limit, degrees.
+        objects.Add(ObjectType.Data, "0.0.164.10.14.255").Set(2, (byte)30, DataType.UInt8);
+    }
 }

@@ -521,8 +521,10 @@ public sealed class DlmsMeterResponder : IDisposable
             }
             else if (o.ClassId == ObjectType.AssociationLogicalName && index == 7 && value is byte[] secret)
             {
-                if (_mechanism == Mechanism.Low) _meter.LowPassword = secret;
-                else if (_mechanism != Mechanism.None) _meter.HighSecret = secret;
+                // The association's own mechanism (the last byte of its mechanism name, attribute 6) when it names one, else the session's.
+                var mechanism = o.Get(6) is byte[] name && name.Length > 0 ? (Mechanism)name[^1] : _mechanism;
+                if (mechanism == Mechanism.Low) _meter.LowPassword = secret;
+                else if (mechanism != Mechanism.None) _meter.HighSecret = secret;
                 o.SetRaw(index, raw);
             }
             else o.SetRaw(index, raw);
@@ -598,9 +600,34 @@ public sealed class DlmsMeterResponder : IDisposable
                     o.Set(2, method == 2, DataType.Boolean);
                     o.Set(3, new GXEnum((byte)(method == 2 ? 1 : 0)), DataType.Enum);
                     break;
+                // InterfacesPasswords: security_activate sets the security policy.
+                case ObjectType.SecuritySetup when method == 1:
+                    o.Set(2, parameter is GXEnum policy ? policy : new GXEnum(Convert.ToByte(parameter)), DataType.Enum);
+                    break;
                 case ObjectType.Clock when method == 6:
                     o.ClockOffset += TimeSpan.FromSeconds(Convert.ToInt32(parameter));
                     break;
+                // tarification: activate_passive_calendar copies the passive seasons, weeks and days into the active ones.
+                case ObjectType.ActivityCalendar when method == 1:
+                    for (var i = 3; i <= 5; i++) o.SetRaw(i, o.GetRaw(i + 4));
+                    break;
+                // relays: reset clears the arbitrator's most recent requests and last outcome.
+                case ObjectType.Arbitrator when method == 2:
+                    {
+                        var requests = new GXArray();
+                        requests.AddRange((o.Get(5) as GXArray ?? new GXArray()).Select(x => new GXBitString("00")));
+                        o.Set(5, requests);
+                    }
+                    o.Set(6, (byte)0, DataType.UInt8);
+                    break;
+                // state:
+                case ObjectType.Register when method == 1:
+                    {
+                        // reset: the value to 0 in its own type
+                        var raw = o.GetRaw(2);
+                        o.SetRaw(2, raw.Take(1).Concat(new byte[raw.Length - 1]).ToArray());
+                        break;
+                    }
             }
             return Ok();
         }
