@@ -67,8 +67,8 @@ public sealed class DlmsResponder : IResponder
         Data("0.0.96.1.8.255", $"11.1.{code}.1.0.0", DataType.OctetString);
         Data("0.0.96.1.1.255", deviceType + ".1", DataType.OctetString);
         Data("0.0.96.1.0.255", code[..3] + "000001", DataType.OctetString);
-        // Connection type 5 (230 V, 5(100) A) with the load relay, the optical port and RS-485 1.
-        Data("0.0.96.1.9.255", 0x8305u, DataType.UInt32);
+        // Connection type 5 (230 V, 5(100) A) with signal relays 1-3 and the load relay, the optical port and RS-485 1.
+        Data("0.0.96.1.9.255", 0xF305u, DataType.UInt32);
         Data("0.0.96.1.3.255", "Meter stand-in", DataType.OctetString);
         Data("0.0.96.1.2.255", "1.0", DataType.OctetString);
         Data("0.0.42.0.0.255", "STANDIN" + code + "0001", DataType.OctetString);
@@ -129,6 +129,41 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillRelayAndTelemetry(objects, deviceType);
+    }
+
+    /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
+    /// arbitrator, register monitor and disconnection events filter of the load relay and of signal relays 1-3.</summary>
+    private static void FillRelayAndTelemetry(DlmsObjectTable objects, string deviceType)
+    {
+        // Telemetry modes: 9 constant (contacts are closed and opened by command), 10 random delay (turned on and off), 1 active power A.
+        byte[] modes = [9, 10, 1];
+        for (var n = 1; n <= 3; n++)
+        {
+            var relay = objects.Add(ObjectType.DisconnectControl, $"0.{n}.96.3.10.255");
+            relay.Set(2, true, DataType.Boolean);
+            relay.Set(3, new GXEnum(1), DataType.Enum);
+            relay.Set(4, new GXEnum(4), DataType.Enum);
+            objects.Add(ObjectType.Data, $"0.{n - 1}.96.4.2.255").Set(2, modes[n - 1], DataType.UInt8);
+        }
+        // Contacts state and discrete output: bit n-1 is signal relay n.
+        objects.Add(ObjectType.Data, "0.0.96.4.4.255").Set(2, (byte)0b010, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.3.2.255").Set(2, (byte)0b000, DataType.UInt8);
+        for (var b = 0; b <= 3; b++)
+        {
+            // The load relay (b 0) reacts to both cover openings (threshold 0, filter bits 0 and 1); the signal relays to none.
+            objects.Add(ObjectType.RegisterMonitor, $"0.{b}.16.1.1.255").Set(2, new GXArray { b == 0 ? 0u : 0x80000000u });
+            objects.Add(ObjectType.Data, $"0.{b}.97.98.11.255").Set(2, (byte)(b == 0 ? 3 : 0), DataType.UInt8);
+            // Arbitrator: actions disconnect (1) and connect (2); per control source (manual, local 1-7) the permissions,
+            // weights and most recent requests of both actions; the last outcome (the action last taken).
+            var arbitrator = objects.Add(ObjectType.Arbitrator, $"0.{b}.96.3.20.255");
+            arbitrator.Set(2, new GXArray { new GXStructure { Ln($"0.{b}.10.0.0.255"), (ushort)1 }, new GXStructure { Ln($"0.{b}.10.0.0.255"), (ushort)2 } });
+            GXArray Rows(Func<int, object> row) { var a = new GXArray(); for (var i = 0; i < 8; i++) a.Add(row(i)); return a; }
+            arbitrator.Set(3, Rows(i => new GXBitString(i < 2 ? "11" : "10")));
+            arbitrator.Set(4, Rows(i => new GXArray { (ushort)(1 << i), (ushort)(1 << i) }));
+            arbitrator.Set(5, Rows(i => new GXBitString(i == 0 ? "10" : "00")));
+            arbitrator.Set(6, (byte)1, DataType.UInt8);
+        }
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

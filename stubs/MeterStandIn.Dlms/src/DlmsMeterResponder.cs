@@ -601,6 +601,15 @@ public sealed class DlmsMeterResponder : IDisposable
                 case ObjectType.Clock when method == 6:
                     o.ClockOffset += TimeSpan.FromSeconds(Convert.ToInt32(parameter));
                     break;
+                // relays: reset clears the arbitrator's most recent requests and last outcome.
+                case ObjectType.Arbitrator when method == 2:
+                    {
+                        var requests = new GXArray();
+                        requests.AddRange((o.Get(5) as GXArray ?? new GXArray()).Select(x => new GXBitString("00")));
+                        o.Set(5, requests);
+                    }
+                    o.Set(6, (byte)0, DataType.UInt8);
+                    break;
             }
             return Ok();
         }
