@@ -129,7 +129,36 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillLoadLimits(objects, deviceType);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
+
+    /// <summary>
+    /// The limiters 0.0.17.0.0..5.255 (active power, current, voltage, magnetic field, imbalance, temperature):
+    /// normal threshold, minimum over and under durations (s), actions over and under (script of the load
+    /// relay's table, selector 1 and 2; selector 0 no action); the load relay's auto reactivation settings of a CE210/CE308.
+    /// </summary>
+    private static void FillLoadLimits(DlmsObjectTable objects, string deviceType)
+    {
+        float?[] thresholds = [6000f, 90f, 115f, null, null, 70f];
+        for (var n = 0; n < thresholds.Length; n++)
+        {
+            var limiter = objects.Add(ObjectType.Limiter, $"0.0.17.0.{n}.255");
+            if (thresholds[n] is float threshold)
+                limiter.Set(4, threshold, DataType.Float32);
+            limiter.Set(6, 10u + (uint)n, DataType.UInt32);
+            limiter.Set(7, 20u + (uint)n, DataType.UInt32);
+            limiter.Set(11, new GXStructure
+            {
+                new GXStructure { Ln("0.0.10.0.106.255"), (ushort)1 },
+                new GXStructure { Ln("0.9.10.0.106.255"), (ushort)0 },
+            });
+        }
+        if (deviceType is "CE210" or "CE308")
+        {
+            objects.Add(ObjectType.Data, "0.0.164.172.4.255").Set(2, (byte)3, DataType.UInt8);
+            objects.Add(ObjectType.Data, "0.0.164.173.4.255").Set(2, (byte)1, DataType.UInt8);
+        }
+    }
 }

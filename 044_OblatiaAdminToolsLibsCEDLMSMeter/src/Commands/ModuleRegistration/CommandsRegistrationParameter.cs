@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.ModuleRegistration
     /// editable.
     /// </summary>
     [AtLibraryKey("AT_COMMAND_MEASURING_MODULES_REGISTRATION")]
+    [AtMeta<string>("HES_STATE_KEY", "FUNC_MEASURING_MODULES_REGISTRATION")]
     [AtCaptionLocalizationKey("COMMAND_MeasuringModulesRegistration")]
     public class CommandsRegistrationParameter : CommonParameter
     {

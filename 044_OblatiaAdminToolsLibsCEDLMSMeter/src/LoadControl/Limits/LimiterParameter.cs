@@ -130,6 +130,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.LoadControl.Limits
     }
 
     [AtLibraryKey("LimiterPowerActiveParameter")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LIMITER_ACTIVE_POWER")]
     public class LimiterPowerActiveParameter:LimiterParameter
     {
         public LimiterPowerActiveParameter(ICEStringLocalizer localizer) : base(localizer, "PowerActive")
@@ -138,6 +139,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.LoadControl.Limits
     }
 
     [AtLibraryKey("LimiterCurrentParameter")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LIMITER_CURRENT")]
     public class LimiterCurrentParameter:LimiterParameter
     {
         public LimiterCurrentParameter(ICEStringLocalizer localizer) : base(localizer, "Current")
@@ -146,6 +148,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.LoadControl.Limits
     }
     
     [AtLibraryKey("LimiterVoltageParameter")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LIMITER_VOLTAGE")]
     public class LimiterVoltageParameter:LimiterParameter
     {
         public LimiterVoltageParameter(ICEStringLocalizer localizer) : base(localizer, "Voltage")
@@ -154,6 +157,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.LoadControl.Limits
     }
 
     [AtLibraryKey("LimitImbalanceParameter")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LIMITER_IMBALANCE")]
     public class LimitImbalanceParameter : LimiterParameter
     {
         public LimitImbalanceParameter(ICEStringLocalizer localizer) : base(localizer, "Imbalance", false)
@@ -162,6 +166,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.LoadControl.Limits
     }
 
     [AtLibraryKey("LimitMagneticFieldPresentParameter")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LIMITER_MAGNETIC_FILED_PRESENT")]
     public class LimitMagneticFieldPresentParameter : LimiterParameter
     {
         public LimitMagneticFieldPresentParameter(ICEStringLocalizer localizer) : base(localizer, "MagneticFieldPresent", false)
@@ -170,6 +175,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.LoadControl.Limits
     }
 
     [AtLibraryKey("LimitTemperatureParameter")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LIMITER_TEMPERATURE")]
     public class LimitTemperatureParameter : LimiterParameter
     {
         public LimitTemperatureParameter(ICEStringLocalizer localizer) : base(localizer, "Temperature")

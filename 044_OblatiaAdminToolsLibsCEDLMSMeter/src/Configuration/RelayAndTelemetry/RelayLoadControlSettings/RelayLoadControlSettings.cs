@@ -91,6 +91,7 @@ public class RelayControlModeParameter(ICEStringLocalizer localizer) : RelayCont
 /// Выбор параметра "Текущее число срабатываний"
 /// </summary>
 [AtLibraryKey("ST_LOADRELAY1_UNSUCCESSFUL_TRIGGERING_CURRENT_NUMBER_PARAMETER")]
+[AtMeta<string>("HES_STATE_KEY", "ST_LOADRELAY1_UNSUCCESSFUL_TRIGGERING_CURRENT_NUMBER")]
 [AtCaptionLocalizationKey("ST_LOADRELAY1_UNSUCCESSFUL_TRIGGERING_CURRENT_NUMBER_CAPTION")]
 public class RelayUnsuccessfullTriggeringCurrentNumberParameter() : NumberEditorReadOnlyCommonParameter(typeof(byte));
 
@@ -98,6 +99,7 @@ public class RelayUnsuccessfullTriggeringCurrentNumberParameter() : NumberEditor
 ///  Выбор параметра "Число срабатываний лимитера, не более"
 /// </summary>
 [AtLibraryKey("ST_LOADRELAY1_AUTO_TRIGGERING_LIMITER_PARAMETER")]
+[AtMeta<string>("HES_STATE_KEY", "ST_LOADRELAY1_AUTO_TRIGGERING_LIMITER")]
 [AtCaptionLocalizationKey("ST_LOADRELAY1_AUTO_TRIGGERING_LIMITER_CAPTION")]
 public class RelayAutoTriggeringLimiterParameter(ICEStringLocalizer localizer) : ValueControlCommonParameter(
     localizer, typeof(byte), 0f, 255f);
