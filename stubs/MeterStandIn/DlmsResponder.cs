@@ -129,7 +129,27 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillInterfacesPasswords(objects, deviceType);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
+
+    /// <summary>
+    /// The Interfaces and Passwords pages: active communication profile (bit per port: COM1 on), master/slave
+    /// mode (on, master port 1, slave port 2), write without the button blocked on the optical port, the
+    /// configurator's security level (HighGmac), the message protection policy (authenticated), the display
+    /// password, and the reader (Low, client 32) and configurator (High, client 48) associations, each
+    /// naming its mechanism in attribute 6.
+    /// </summary>
+    private static void FillInterfacesPasswords(DlmsObjectTable objects, string deviceType)
+    {
+        objects.Add(ObjectType.Data, "0.0.135.210.0.255").Set(2, (byte)0b0010, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.4.1.255").Set(2, (byte)0x23, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.1.0.255").Set(2, (byte)0b0001, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.0.2.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.11.0.255").Set(2, 4321u, DataType.UInt32);
+        objects.Add(ObjectType.SecuritySetup, "0.0.43.0.2.255").Set(2, new GXEnum(0x24), DataType.Enum);
+        objects.Add(ObjectType.AssociationLogicalName, "0.0.40.0.2.255").Set(6, new byte[] { 0x60, 0x85, 0x74, 5, 8, 2, 1 }, DataType.OctetString);
+        objects.Add(ObjectType.AssociationLogicalName, "0.0.40.0.3.255").Set(6, new byte[] { 0x60, 0x85, 0x74, 5, 8, 2, 2 }, DataType.OctetString);
+    }
 }

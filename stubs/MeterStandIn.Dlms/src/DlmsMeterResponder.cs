@@ -521,8 +521,10 @@ public sealed class DlmsMeterResponder : IDisposable
             }
             else if (o.ClassId == ObjectType.AssociationLogicalName && index == 7 && value is byte[] secret)
             {
-                if (_mechanism == Mechanism.Low) _meter.LowPassword = secret;
-                else if (_mechanism != Mechanism.None) _meter.HighSecret = secret;
+                // The association's own mechanism (the last byte of its mechanism name, attribute 6) when it names one, else the session's.
+                var mechanism = o.Get(6) is byte[] name && name.Length > 0 ? (Mechanism)name[^1] : _mechanism;
+                if (mechanism == Mechanism.Low) _meter.LowPassword = secret;
+                else if (mechanism != Mechanism.None) _meter.HighSecret = secret;
                 o.SetRaw(index, raw);
             }
             else o.SetRaw(index, raw);
@@ -597,6 +599,10 @@ public sealed class DlmsMeterResponder : IDisposable
                 case ObjectType.DisconnectControl when method == 1 || method == 2:
                     o.Set(2, method == 2, DataType.Boolean);
                     o.Set(3, new GXEnum((byte)(method == 2 ? 1 : 0)), DataType.Enum);
+                    break;
+                // InterfacesPasswords: security_activate sets the security policy.
+                case ObjectType.SecuritySetup when method == 1:
+                    o.Set(2, parameter is GXEnum policy ? policy : new GXEnum(Convert.ToByte(parameter)), DataType.Enum);
                     break;
                 case ObjectType.Clock when method == 6:
                     o.ClockOffset += TimeSpan.FromSeconds(Convert.ToInt32(parameter));

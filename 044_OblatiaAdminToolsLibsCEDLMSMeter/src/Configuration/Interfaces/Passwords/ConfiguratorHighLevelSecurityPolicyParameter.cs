@@ -11,6 +11,7 @@ using Oblatia.Hes.Exchanger.Core;
 /// </summary>
 [AtLibraryKey(@"AT_DEVICE_CONFIGURATOR_HIGH_LEVEL_GMAC_SECURITY_POLICY")]
 [AtCaptionLocalizationKey(@"AT_DEVICE_CONFIGURATOR_HIGH_LEVEL_GMAC_SECURITY_POLICY_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_HIGH_GMAC_LEVEL_SECURITY_POLICY")]
 public class ConfiguratorHighLevelSecurityPolicyParameter : Parameter
 {
     /// <summary>

@@ -11,6 +11,7 @@ using Oblatia.Hes.Exchanger.Core;
 /// </summary>
 [AtLibraryKey(@"AT_DEVICE_CONFIGURATOR_SECURITY_LEVEL")]
 [AtCaptionLocalizationKey(@"AT_DEVICE_CONFIGURATOR_SECURITY_LEVEL_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_CONFIGURATOR_SECURITY_LEVEL")]
 public class ConfiguratorSecurityLevelParameter : Parameter
 {
     /// <summary>

@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Pas
     /// </summary>
     [AtLibraryKeyAttribute(@"AT_DEVICE_ENCRYPTION_KEY")]
     [AtCaptionLocalizationKeyAttribute(@"AT_DEVICE_ENCRYPTION_KEY_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_ENCRYPTION_KEY")]
     public class EncriptionKeyParameter : PasswordTemplateParameter
     {
         /// <summary>

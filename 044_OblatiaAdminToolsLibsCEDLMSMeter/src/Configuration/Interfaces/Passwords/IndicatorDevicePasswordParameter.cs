@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Pas
     /// Добавлено для CE208
     /// </summary>
     [AtLibraryKeyAttribute(@"AT_INDICATOR_DEVICE_PASSWORD")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_INDICATOR_DEVICE_PASSWORD")]
     public class IndicatorDevicePasswordParameter : PasswordTemplateParameter
     {
         /// <summary>

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Pas
     /// </summary>
     [AtLibraryKeyAttribute(@"AT_DEVICE_MASTER_KEY")]
     [AtCaptionLocalizationKeyAttribute(@"AT_DEVICE_MASTER_KEY_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_MASTER_KEY")]
     public class MasterKeyParameter : PasswordTemplateParameter
     {
         /// <summary>

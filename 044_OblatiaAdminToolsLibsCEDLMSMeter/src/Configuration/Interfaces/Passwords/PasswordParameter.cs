@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Pas
     /// </summary>
     [AtLibraryKey("AT_DEVICE_READER_PASSWORD")]
     [AtCaptionLocalizationKey("AT_DEVICE_READER_PASSWORD_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_ACCESS_PASSWORD_LEVEL_READER")]
     public class PasswordParameter : PasswordTemplateParameter
     {
         public PasswordParameter(ICEStringLocalizer local) : base(@"^([A-Za-z0-9_:;,.@&$\\-]{8,8})$",
@@ -28,6 +29,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Pas
 
     [AtLibraryKey("AT_DEVICE_CONFIGURATOR_PASSWORD")]
     [AtCaptionLocalizationKey("AT_DEVICE_CONFIGURATOR_PASSWORD_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_ACCESS_PASSWORD_LEVEL_CONFIGURATOR")]
     public class ConfiguratorPasswordParameter : PasswordTemplateParameter
     {
         /// <summary>
@@ -47,6 +49,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Pas
 
     [AtLibraryKey("AT_DEVICE_AUTHENTICATION_KEY")]
     [AtCaptionLocalizationKey("AT_DEVICE_AUTHENTICATION_KEY_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_AUTHENTICATION_KEY")]
     public class AuthenticationKeyParameter : PasswordTemplateParameter
     {
         /// <summary>

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Int
 /// comes from elsewhere, and the device value is a JSON envelope that covers every port.
 /// </summary>
 [AtCaptionLocalizationKey("ST_WRITE_WITHOUT_BUTTON_BLOCK")]
+[AtMeta<string>("HES_STATE_KEY", "ST_WRITE_WITHOUT_BUTTON_BLOCK")]
 public class WriteWithoutButtonLockParameter : CommonReadWriteParameter
 {
     public string Port { get; }

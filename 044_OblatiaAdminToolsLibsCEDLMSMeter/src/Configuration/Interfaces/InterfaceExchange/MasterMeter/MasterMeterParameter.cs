@@ -10,6 +10,7 @@ using System.Text.Json;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.InterfaceExchange.MasterMeter
 {
     [AtLibraryKey("AT_MASTER_METER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_MASTER_METER")]
     public class MasterMeterParameter : CommonReadWriteParameter
     {
         /// <summary>
