@@ -129,7 +129,32 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillIndicationInitiative(objects, deviceType);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
+
+    /// <summary>LCD display lists (SPODES indication setup: autoscroll, button groups 1-4), the battery-mode display set of the CEx07 types and the push status filter.</summary>
+    private static void FillIndicationInitiative(DlmsObjectTable objects, string deviceType)
+    {
+        GXStructure Capture(ObjectType type, string ln) => new() { (ushort)type, Ln(ln), (sbyte)2, (ushort)0 };
+        void List(int n, params GXStructure[] captures)
+        {
+            var list = new GXArray();
+            list.AddRange(captures);
+            objects.Add(ObjectType.ProfileGeneric, $"0.0.21.0.{n}.255", 1).Set(3, list);
+        }
+
+        if (deviceType != "CE401")
+            List(1, Capture(ObjectType.Clock, "0.0.1.0.0.255"), Capture(ObjectType.Data, "0.0.96.1.0.255"));
+        List(2, Capture(ObjectType.Data, "0.0.96.1.0.255"), Capture(ObjectType.Data, "0.0.96.1.8.255"));
+        if (deviceType is "CE210" or "CE308")
+            for (var n = 3; n <= 5; n++)
+                List(n, Capture(ObjectType.Clock, "0.0.1.0.0.255"));
+        // Battery mode display set (CEx07): A+ energy, date and time.
+        if (deviceType is "CE207" or "CE307")
+            objects.Add(ObjectType.Data, "0.0.164.10.3.255").Set(2, (ushort)0x11, DataType.UInt16);
+        // Current status filter of push messages: self-diagnostic log event, terminal cover and case opened.
+        objects.Add(ObjectType.Data, "0.0.97.98.10.255").Set(2, 0x31u, DataType.UInt32);
+    }
 }

@@ -1,0 +1,101 @@
+using Gurux.DLMS;
+using MeterStandIn;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.Cloud.Primitives.Exchange;
+
+namespace DlmsUi.Tests;
+
+/// <summary>
+/// The LCD indication order pages (display by frames, the battery-mode display set) and the initiative
+/// messages' current status filter, each device in its SPODES v4 version on a TCP channel to the meter
+/// stand-in of its type (a CE310's is a CE308).
+/// </summary>
+public class IndicationInitiativeTests
+{
+    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
+    {
+        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207"),
+        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
+        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
+        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
+        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308"),
+    };
+
+    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string device)
+    {
+        var (folder, type) = Devices[device];
+        var stand = new DlmsResponder(type);
+        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+        var meter = host.CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        return (host, meter, stand);
+    }
+
+    /// <summary>
+    /// The SPODES display lists (button group 1, autoscroll, and a CE210's and CE310's button groups 2-4) as
+    /// the frames page reads and writes them through the session: Data and Clock captures read as their
+    /// states, a list written back as captures. (The page's own rows carry a new symbol in each page
+    /// instance, so its exchange does not reach the device's page; see the report.)
+    /// </summary>
+    [Theory, InlineData("CE208", "AUTO"), InlineData("CE210", "BUTTON_GROUP_4"), InlineData("CE310", "BUTTON_GROUP_2")]
+    public async Task The_display_lists_are_read_and_a_written_list_reads_back(string device, string other)
+    {
+        var (host, _, stand) = await Open(device);
+        await using var _h = host;
+        await host.Session.OpenSoft(default);
+        Task<string> Read(string list) => host.Session.ReadState("ST_INDICATION_SETUP_SPODES_" + list);
+
+        Assert.Equal("""["ST_SERIAL_NUMBER","ST_FIRMWARE"]""", await Read("BUTTON_GROUP_1"));
+        Assert.Contains("ST_DEVICE_TIME", await Read(other));
+
+        Assert.True(await host.Session.WriteState("ST_INDICATION_SETUP_SPODES_BUTTON_GROUP_1", """["ST_SERIAL_NUMBER","ST_DEVICE_TIME"]"""));
+        Assert.Equal("""["ST_SERIAL_NUMBER","ST_DEVICE_TIME"]""", await Read("BUTTON_GROUP_1"));
+        await host.Session.CloseSoft(default);
+        var captures = (GXArray)stand.Meter.Objects.Find("0.0.21.0.2.255").Get(3);
+        Assert.Equal([1, 8], captures.Cast<GXStructure>().Select(x => Convert.ToInt32(x[0])));
+    }
+
+    [Fact]
+    public async Task The_battery_mode_display_set_of_a_CEx07_meter_is_read_and_a_changed_set_reads_back()
+    {
+        var (host, meter, stand) = await Open("CE207");
+        await using var _ = host;
+        var page = meter.Node("AT_LIB_NODE_INDICATION_OTHER");
+        var set = page.AllParameters.Where(x => x.Symbol.StartsWith("AT_INDICATION_IN_BATTERY_MODE_x07_")).ToArray();
+        bool? Shown(string item) => (bool?)set.Single(x => x.Symbol.EndsWith("_" + item)).Values[0].Value;
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, set)).ResultCode);
+        Assert.Equal([true, true, false], [Shown("Wai"), Shown("ClockDateTime"), Shown("MeterSerialNumber")]);
+
+        set.Single(x => x.Symbol.EndsWith("_Wai")).Values[0].Value = false;
+        set.Single(x => x.Symbol.EndsWith("_MeterSerialNumber")).Values[0].Value = true;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write, set)).ResultCode);
+        foreach (var p in set) p.Values[0].Value = null;
+        await meter.Exchange(page, DeviceActionType.Read, set);
+
+        Assert.Equal([false, true, true], [Shown("Wai"), Shown("ClockDateTime"), Shown("MeterSerialNumber")]);
+        Assert.Equal((ushort)0x50, stand.Meter.Objects.Find("0.0.164.10.3.255").Get(2));
+    }
+
+    [Fact]
+    public async Task The_current_status_filter_of_initiative_messages_is_read_and_a_changed_filter_reads_back()
+    {
+        var (host, meter, stand) = await Open("CE308");
+        await using var _ = host;
+        var page = meter.Node("AT_LIB_NODE_INITIATIVE_OUTPUT_FILTER");
+        // The rows' symbols carry the event's name as the page spells it.
+        Parameter Message(string name) => meter.Parameter(page, $"AT_PUSH_MESS_{Enum.Parse<InitiativeOutputCurrentState>(name)}");
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
+        Assert.Equal([true, true, true, false], new[] { "SELF_DIAGNOSTIC_LOG_EVENT", "TERMINAL_COVER_OPEN", "CASE_OPEN", "VOLTAGE_INTERRUPTION" }.Select(x => Message(x).Values[0].Value));
+
+        Message("CASE_OPEN").Values[0].Value = false;
+        Message("VOLTAGE_INTERRUPTION").Values[0].Value = true;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write)).ResultCode);
+        Message("VOLTAGE_INTERRUPTION").Values[0].Value = null;
+        await meter.Exchange(page, DeviceActionType.Read);
+
+        Assert.Equal([false, true], new[] { "CASE_OPEN", "VOLTAGE_INTERRUPTION" }.Select(x => Message(x).Values[0].Value));
+        Assert.Equal(0x13u, stand.Meter.Objects.Find("0.0.97.98.10.255").Get(2));
+    }
+}
