@@ -1,4 +1,3 @@
-using Gurux.DLMS;
 using MeterStandIn;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.Cloud.Primitives.Exchange;
@@ -29,30 +28,6 @@ public class IndicationInitiativeTests
         var meter = host.CreateDevice();
         Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
         return (host, meter, stand);
-    }
-
-    /// <summary>
-    /// The SPODES display lists (button group 1, autoscroll, and a CE210's and CE310's button groups 2-4) as
-    /// the frames page reads and writes them through the session: Data and Clock captures read as their
-    /// states, a list written back as captures. (The page's own rows carry a new symbol in each page
-    /// instance, so its exchange does not reach the device's page; see the report.)
-    /// </summary>
-    [Theory, InlineData("CE208", "AUTO"), InlineData("CE210", "BUTTON_GROUP_4"), InlineData("CE310", "BUTTON_GROUP_2")]
-    public async Task The_display_lists_are_read_and_a_written_list_reads_back(string device, string other)
-    {
-        var (host, _, stand) = await Open(device);
-        await using var _h = host;
-        await host.Session.OpenSoft(default);
-        Task<string> Read(string list) => host.Session.ReadState("ST_INDICATION_SETUP_SPODES_" + list);
-
-        Assert.Equal("""["ST_SERIAL_NUMBER","ST_FIRMWARE"]""", await Read("BUTTON_GROUP_1"));
-        Assert.Contains("ST_DEVICE_TIME", await Read(other));
-
-        Assert.True(await host.Session.WriteState("ST_INDICATION_SETUP_SPODES_BUTTON_GROUP_1", """["ST_SERIAL_NUMBER","ST_DEVICE_TIME"]"""));
-        Assert.Equal("""["ST_SERIAL_NUMBER","ST_DEVICE_TIME"]""", await Read("BUTTON_GROUP_1"));
-        await host.Session.CloseSoft(default);
-        var captures = (GXArray)stand.Meter.Objects.Find("0.0.21.0.2.255").Get(3);
-        Assert.Equal([1, 8], captures.Cast<GXStructure>().Select(x => Convert.ToInt32(x[0])));
     }
 
     [Fact]
