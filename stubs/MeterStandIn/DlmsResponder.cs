@@ -129,7 +129,26 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillOtherConfig(objects, deviceType);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
+
+    /// <summary>The Other configuration page's objects: load profile captures, self-diagnostic log, two-element metering, tilt sensor.</summary>
+    private static void FillOtherConfig(DlmsObjectTable objects, string deviceType)
+    {
+        // Load profile: the clock and the active energy import and export of the period.
+        objects.Add(ObjectType.ProfileGeneric, "1.0.99.1.0.255", 1).Set(3, new GXArray
+        {
+            new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.29.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.2.29.0.255"), (sbyte)2, (ushort)0 },
+        });
+        // Self-diagnostic log settings: bit 2 clear, data fixed every day.
+        objects.Add(ObjectType.Data, "0.0.164.200.1.255").Set(2, (ushort)0x0003, DataType.UInt16);
+        // Two-element metering: range (bit 0), balance monitoring (bit 2) and load-disconnected metering (bit 4) on.
+        objects.Add(ObjectType.Data, "0.0.164.180.2.255").Set(2, (byte)0x15, DataType.UInt8);
+        // Tilt sensor angle limit, degrees.
+        objects.Add(ObjectType.Data, "0.0.164.10.14.255").Set(2, (byte)30, DataType.UInt8);
+    }
 }
