@@ -129,6 +129,33 @@ public sealed class DlmsResponder : IResponder
             new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
         });
         journal.Set(7, 2u, DataType.UInt32);
+        FillState(objects, deviceType);
+    }
+
+    /// <summary>
+    /// The state pages' objects: the energy registers of tariffs 3 and 4 (1 and 2 stand above), the voltage
+    /// deviations' duration (s) and count of the month (SPODES 2.0 and 4.0 names; reset by method 1), the high
+    /// voltage synchronisation block (capacitor charging), the location (an NMEA GGA sentence) and the tilt
+    /// sensor's blocking events.
+    /// </summary>
+    private static void FillState(DlmsObjectTable objects, string deviceType)
+    {
+        void Register(string ln, uint value, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, DataType.UInt32);
+            register.Set(3, new GXStructure { (sbyte)0, new GXEnum(unit) });
+        }
+
+        Register("1.0.1.8.3.255", 103000u, 30);
+        Register("1.0.1.8.4.255", 104000u, 30);
+        Register("0.0.135.21.1.255", 3723u, 7);
+        Register("0.0.135.21.2.255", 5u, 255);
+        Register("1.0.147.133.0.255", 90061u, 7);
+        Register("1.0.148.36.0.255", 7u, 255);
+        objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
+        objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
+        objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

@@ -601,6 +601,14 @@ public sealed class DlmsMeterResponder : IDisposable
                 case ObjectType.Clock when method == 6:
                     o.ClockOffset += TimeSpan.FromSeconds(Convert.ToInt32(parameter));
                     break;
+                // state:
+                case ObjectType.Register when method == 1:
+                    {
+                        // reset: the value to 0 in its own type
+                        var raw = o.GetRaw(2);
+                        o.SetRaw(2, raw.Take(1).Concat(new byte[raw.Length - 1]).ToArray());
+                        break;
+                    }
             }
             return Ok();
         }

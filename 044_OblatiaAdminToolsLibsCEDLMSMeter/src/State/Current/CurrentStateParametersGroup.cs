@@ -222,6 +222,7 @@ public class TemperatureIntoDeviceParameter : TextBoxEditorReadOnlyCommonParamet
 }
 
 [AtLibraryKeyAttribute("AT_STATE_PHT_WAI_T0")]
+[AtMeta<string>("HES_STATE_KEY", "PHT_WAI_T0")]
 public class MeasWaiT0Parameter : MeasParameterCommon
 {
 	public MeasWaiT0Parameter(ICEStringLocalizer local)
@@ -231,6 +232,7 @@ public class MeasWaiT0Parameter : MeasParameterCommon
 }
 
 [AtLibraryKeyAttribute("AT_STATE_PHT_WAI_T1")]
+[AtMeta<string>("HES_STATE_KEY", "PHT_WAI_T1")]
 public class MeasWaiT1Parameter : MeasParameterCommon
 {
 	public MeasWaiT1Parameter(ICEStringLocalizer local)
@@ -240,6 +242,7 @@ public class MeasWaiT1Parameter : MeasParameterCommon
 }
 
 [AtLibraryKeyAttribute("AT_STATE_PHT_WAI_T2")]
+[AtMeta<string>("HES_STATE_KEY", "PHT_WAI_T2")]
 public class MeasWaiT2Parameter : MeasParameterCommon
 {
 	public MeasWaiT2Parameter(ICEStringLocalizer local)
@@ -249,6 +252,7 @@ public class MeasWaiT2Parameter : MeasParameterCommon
 }
 
 [AtLibraryKeyAttribute("AT_STATE_PHT_WAI_T3")]
+[AtMeta<string>("HES_STATE_KEY", "PHT_WAI_T3")]
 public class MeasWaiT3Parameter : MeasParameterCommon
 {
 	public MeasWaiT3Parameter(ICEStringLocalizer local)
@@ -258,6 +262,7 @@ public class MeasWaiT3Parameter : MeasParameterCommon
 }
 
 [AtLibraryKeyAttribute("AT_STATE_PHT_WAI_T4")]
+[AtMeta<string>("HES_STATE_KEY", "PHT_WAI_T4")]
 public class MeasWaiT4Parameter : MeasParameterCommon
 {
 	public MeasWaiT4Parameter(ICEStringLocalizer local)

@@ -7,6 +7,7 @@ using System;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParameters
 {
     [AtLibraryKey("AT_BREACH_DURATION_DURING_MONTH_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVIATIONS_VOLTAGE_DURING_MONTH_DURATION")]
     [AtCaptionLocalizationKey("VIOLATION_COUNER_RESET_Duration")]
     public class BreachDurationParameter : TextBoxEditorReadOnlyCommonParameter
     {
@@ -31,6 +32,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     }
 
     [AtLibraryKey("AT_BREACH_COUNT_DURING_MONTH_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVIATIONS_VOLTAGE_DURING_MONTH_COUNT")]
     [AtCaptionLocalizationKey("COMMAND_VIOLATION_COUNER_RESET_Count")]
     public class BreachCount : TextBoxEditorReadOnlyCommonParameter
     {

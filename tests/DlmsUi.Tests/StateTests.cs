@@ -1,0 +1,98 @@
+using MeterStandIn;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.Hes.Exchanger.Core;
+
+namespace DlmsUi.Tests;
+
+/// <summary>
+/// The State pages (current state, voltage deviations, general) and the violation counters' reset of
+/// Commands > other, read and run through the device UI libraries against the DLMS stand-in.
+/// </summary>
+public class StateTests
+{
+    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string folder, string device, string version, string type)
+    {
+        var stand = new DlmsResponder(type);
+        // A meter of a SPODES v2 version answers so; the driver picks the map's objects by it.
+        if (version.Contains("SPODES v2"))
+            stand.Meter.Objects.Find("0.0.96.1.6.255").Set(2, "2.0", Gurux.DLMS.Enums.DataType.OctetString);
+        var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+        var meter = host.CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        return (host, meter, stand);
+    }
+
+    [Fact]
+    public async Task The_current_state_page_shows_the_tariff_energies()
+    {
+        var (host, meter, _) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308");
+        await using var _h = host;
+        var page = meter.Node("AT_LIB_NODE_STATE_CURRENT");
+        var rows = Enumerable.Range(1, 4).Select(t => meter.Parameter(page, $"AT_STATE_PHT_WAI_T{t}")).ToArray();
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, rows)).ResultCode);
+
+        Assert.Equal([101000d, 102000d, 103000d, 104000d], rows.Select(x => Convert.ToDouble(x.Values[0].Value)));
+        Assert.DoesNotContain(host.Runtime.Log, x => x.Message.Contains("Log_UnsupportedObject"));
+    }
+
+    /// <summary>SPODES v2 and v4 keep the deviations in objects of their own.</summary>
+    [Theory]
+    [InlineData("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", "CE208 (SPODES v2)", "0.0.135.21.1.255", "0.0.135.21.2.255", "00 01:02:03", "5")]
+    [InlineData("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "1.0.147.133.0.255", "1.0.148.36.0.255", "01 01:01:01", "7")]
+    public async Task The_voltage_deviations_read_and_the_reset_command_clears_them(string folder, string device, string version,
+        string durationLn, string countLn, string duration, string count)
+    {
+        var (host, meter, stand) = await Open(folder, device, version, device);
+        await using var _h = host;
+        var page = meter.Node("AT_LIB_NODE_STATE_NETWORK_QUALITY_PARAMETERS");
+        var rows = new[] { meter.Parameter(page, "AT_BREACH_DURATION_DURING_MONTH_PARAMETER"), meter.Parameter(page, "AT_BREACH_COUNT_DURING_MONTH_PARAMETER") };
+
+        await meter.Exchange(page, DeviceActionType.Read, rows);
+        Assert.Equal([duration, count], rows.Select(x => x.Values[0].Value));
+
+        // The window's list box gives the indexes chosen: duration (0) and count (1).
+        var commands = meter.Node("AT_LIB_NODE_COMMANDS");
+        var reset = meter.Parameter(commands, "AT_COMMAND_VIOLATION_COUNER_RESET");
+        reset.Values[0].Value = new object[] { 0, 1 };
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(commands, DeviceActionType.Execute, reset)).ResultCode);
+        Assert.Equal(ParameterExecutionState.Success, reset.ExecState);
+        Assert.Equal(0u, stand.Meter.Objects.Find(durationLn).Get(2));
+        Assert.Equal(0u, stand.Meter.Objects.Find(countLn).Get(2));
+
+        await meter.Exchange(page, DeviceActionType.Read, rows);
+        Assert.Equal(["00 00:00:00", "0"], rows.Select(x => x.Values[0].Value));
+    }
+
+    [Fact]
+    public async Task The_general_state_page_of_a_CE401_shows_the_synchronisation_block_and_the_location()
+    {
+        var (host, meter, _) = await Open("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401");
+        await using var _h = host;
+        var page = meter.Node("AT_LIB_NODE_STATE_GENERAL");
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
+
+        // Flag 1 (capacitor charging): synchronisation from phase A; no module flags.
+        Assert.Equal("1", ((ParameterItem)meter.Parameter(page, "AT_HIGH_VOLTAGE_DEVICE_SINCHRONIZATION_STATE").Values[0].Value!).Value);
+        Assert.Equal(ParameterExecutionState.Success, meter.Parameter(page, "AT_HIGH_VOLTAGE_DEVICE_MM1_STATE").ExecState);
+        // The GGA sentence: GNSS source, valid data, 55°45.1234' N, 37°36.5678' E, 150 m.
+        Assert.Equal("GN", ((ParameterItem)meter.Parameter(page, "AT_STATE_LOCATION_CONTROL_SOURCE").Values[0].Value!).Value);
+        Assert.StartsWith("55°45.1234'", meter.Parameter(page, "AT_STATE_LOCATION_LATITUDE_LONGITUDE_CONTROL").Values[0].Value!.ToString());
+        Assert.Contains("37°36.5678'", meter.Parameter(page, "AT_STATE_LOCATION_LATITUDE_LONGITUDE_CONTROL").Values[0].Value!.ToString());
+        Assert.StartsWith("150 ", meter.Parameter(page, "AT_STATE_LOCATION_ALTIDUTE_CONTROL").Values[0].Value!.ToString());
+    }
+
+    [Fact]
+    public async Task The_tilt_sensor_shows_its_blocking_events_state()
+    {
+        var (host, meter, _) = await Open("045_OblatiaAdminToolsLibs", "CE210", "CE210 (SPODES v4)", "CE210");
+        await using var _h = host;
+        var page = meter.Node("AT_LIB_NODE_OTHER");
+        var state = meter.Parameter(page, "AT_TILT_SENSOR_BLOCKING_EVENTS_CURRENT_STATE_PARAMETER");
+
+        await meter.Exchange(page, DeviceActionType.Read, state);
+
+        Assert.Equal((byte)1, Convert.ToByte(state.Values[0].Value));
+    }
+}
