@@ -136,6 +136,7 @@ public sealed class DlmsResponder : IResponder
         FillIndicationInitiative(objects, deviceType);
         FillOtherConfig(objects, deviceType);
         FillState(objects, deviceType);
+        FillNetworkQualityState(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -196,6 +197,66 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
         objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
         objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// Network quality (voltage deviations: the sum on single-phase meters, phases on three-phase ones, lines on SPODES
+    /// 4.0 three-phase ones and CE401; the powers of the integration interval, the daily powers, the reactive power
+    /// factor, the quality status) and the current state's operation time, temperature, battery, tariff, exchange
+    /// port and high-frequency field sensor.
+    /// </summary>
+    private static void FillNetworkQualityState(DlmsObjectTable objects, string deviceType)
+    {
+        void Register(string ln, object value, DataType type, sbyte scaler, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, type);
+            register.Set(3, new GXStructure { scaler, new GXEnum(unit) });
+        }
+        void Deviation(int c, ushort positive, ushort negative)
+        {
+            Register($"1.0.{c}.128.0.255", positive, DataType.UInt16, -2, 56);
+            Register($"1.0.{c}.129.0.255", negative, DataType.UInt16, -2, 56);
+        }
+
+        if (deviceType is "CE207" or "CE208" or "CE210")
+            Deviation(12, 150, 250);
+        if (deviceType is "CE307" or "CE308")
+        {
+            Deviation(32, 101, 201);
+            Deviation(52, 102, 202);
+            Deviation(72, 103, 203);
+        }
+        if (deviceType is "CE307" or "CE308" or "CE401")
+        {
+            Deviation(124, 111, 211);
+            Deviation(125, 112, 212);
+            Deviation(126, 113, 213);
+        }
+        foreach (var (c, unit) in new[] { (15, (byte)27), (137, (byte)29), (9, (byte)28) })
+        {
+            Register($"1.0.{c}.3.128.255", (uint)(c * 10), DataType.UInt32, 0, unit);
+            Register($"1.0.{c}.6.128.255", (uint)(c * 100), DataType.UInt32, 0, unit);
+        }
+        Register("1.0.15.16.0.255", 4100u, DataType.UInt32, 0, 27);
+        Register("1.0.15.16.1.255", 4200u, DataType.UInt32, 0, 27);
+        Register("1.0.15.6.129.255", 4300u, DataType.UInt32, 0, 27);
+        Register("1.0.15.6.130.255", 4400u, DataType.UInt32, 0, 27);
+        Register("1.0.131.27.0.255", 35u, DataType.UInt32, -2, 255);
+        Register("1.0.131.38.0.255", 45u, DataType.UInt32, -2, 255);
+        Register("1.0.131.6.128.255", 45u, DataType.UInt32, -2, 255);
+        // Status: voltage increase over 10 % now; voltage deviation over 10 % today.
+        objects.Add(ObjectType.Data, "0.0.96.5.4.255").Set(2, (ushort)2, DataType.UInt16);
+        objects.Add(ObjectType.Data, "0.0.96.5.1.255").Set(2, (ushort)1, DataType.UInt16);
+
+        objects.Add(ObjectType.Data, "0.0.96.8.0.255").Set(2, 90061u, DataType.UInt32);
+        Register("0.0.96.9.0.255", (short)27, DataType.Int16, 0, 9);
+        objects.Add(ObjectType.Data, "0.0.96.6.1.255").Set(2, (byte)1, DataType.UInt8);
+        Register("0.0.96.6.3.255", (ushort)312, DataType.UInt16, -2, 35);
+        objects.Add(ObjectType.Data, "0.0.96.14.0.255").Set(2, (byte)2, DataType.UInt8);
+        // Channel COM1 (bits 0-2), interface number 0 (bits 3-7).
+        objects.Add(ObjectType.Data, "0.0.96.12.4.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.51.4.255").Set(2, (byte)1, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.Current;
 /// The port is shown by matching its name against the OPTO and COM1 to COM3 values.
 /// </summary>
 [AtLibraryKey("AT_CURRENT_EXCHANGE_PORT")]
+[AtMeta<string>("HES_STATE_KEY", "ST_CURRENT_CONNECTION_INTERFACE_PORT")]
 [AtCaptionLocalizationKey("AT_CURRENT_EXCHANGE_PORT_CAPTION")]
 public class CurrentExchangePortParameter(ICEStringLocalizer localizer
     ) : ComboBoxReadOnlyCommonParameter([new ParameterItem("", "OPTO", localizer["PORT_OPTO"]),

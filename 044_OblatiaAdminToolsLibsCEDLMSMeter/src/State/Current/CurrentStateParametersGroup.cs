@@ -51,6 +51,7 @@ public class DeviceTurnOffDateTimeParameter : TextBoxEditorReadOnlyCommonParamet
 }
 
 [AtLibraryKeyAttribute("AT_STATE_DATE_TIME_STATUS")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TIME_STATUS")]
 [AtCaptionLocalizationKeyAttribute("AT_STATE_DATE_TIME_CURRENT_STATUS_CAPTION")]
 public class ClockCurrentStatusParameter : ComboBoxReadOnlyCommonParameter
 {
@@ -74,6 +75,7 @@ public class ClockCurrentStatusParameter : ComboBoxReadOnlyCommonParameter
 }
 
 [AtLibraryKeyAttribute("AT_STATE_DATE_TIME_SOURCE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TIME_SOURCE")]
 [AtCaptionLocalizationKeyAttribute("AT_STATE_DATE_TIME_SOURCE_CAPTION")]
 public class ClockSourceParameter : ComboBoxReadOnlyCommonParameter
 {
@@ -95,6 +97,7 @@ public class ClockSourceParameter : ComboBoxReadOnlyCommonParameter
 }
 
 [AtLibraryKeyAttribute("AT_LITHIUM_BATTERY_STATUS")]
+[AtMeta<string>("HES_STATE_KEY", "ST_LITHIUM_BATTERY_STATUS")]
 [AtCaptionLocalizationKeyAttribute("AT_LITHIUM_BATTERY_STATUS_CAPTION")]
 public class LithiumBatteryStatusParameter : ComboBoxReadOnlyCommonParameter
 {
@@ -113,6 +116,7 @@ public class LithiumBatteryStatusParameter : ComboBoxReadOnlyCommonParameter
 }
 
 [AtLibraryKeyAttribute("AT_LITHIUM_BATTERY_VOLTAGE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_LITHIUM_BATTERY_VOLTAGE")]
 [AtCaptionLocalizationKeyAttribute("AT_LITHIUM_BATTERY_VOLTAGE_CAPTION")]
 public class LithiumBatteryVoltageParameter : NumberEditorReadOnlyCommonParameter
 {
@@ -123,6 +127,7 @@ public class LithiumBatteryVoltageParameter : NumberEditorReadOnlyCommonParamete
 }
 
 [AtLibraryKeyAttribute("AT_STATE_CURRENT_TARIFF")]
+[AtMeta<string>("HES_STATE_KEY", "ST_CURRENT_TARIFF")]
 [AtCaptionLocalizationKeyAttribute("AT_CURRENT_TARIFF_CAPTION")]
 public class CurrentTariffParameter : TextBoxEditorReadOnlyCommonParameter
 {
@@ -193,6 +198,7 @@ public class CurrentTariffT4Parameter : TextBoxEditorReadOnlyCommonParameter
 }
 
 [AtLibraryKeyAttribute("AT_TEMPERATURE_INTO_ENCLOSURE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_TEMPERATURE_INTO_ENCLOSURE")]
 [AtCaptionLocalizationKeyAttribute("AT_TEMPERATURE_INTO_ENCLOSURE_CAPTION")]
 public class TemperatureIntoDeviceParameter : TextBoxEditorReadOnlyCommonParameter
 {
@@ -283,6 +289,7 @@ public class MeasParameterCommon : NumberEditorReadOnlyCommonParameter
 }
 
 [AtLibraryKeyAttribute("AT_STATE_OPERATION_TIME")]
+[AtMeta<string>("HES_STATE_KEY", "ST_OPERATION_TIME")]
 [AtCaptionLocalizationKeyAttribute("AT_STATE_OPERATION_TIME_CAPTION")]
 public class OperationTimeParameter : TextBoxEditorReadOnlyCommonParameter
 {

@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.ExternalInfluences;
 /// renaming keys must keep it as is.
 /// </summary>
 [AtLibraryKey("AT_HF_OPEN_SENSOR_CURRENT_STATE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_HF_OPENING_SENSOR_CURRENT_STATE")]
 [AtCaptionLocalizationKey("ST_HF_OPENING_SENSOR_CURRENT_STATE")]
 public class HFOpenSensorCurrentStateParameter(ICEStringLocalizer localizer
     ) : OpenSensorCurrentStateParameterCommon([new ParameterItem("", "0", localizer["HF_FIELD_OPEN_SENSOR_STATE_NotFixed"]),

@@ -133,7 +133,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.ExternalInfluences
                     if (path == null)
                         continue;
 
-                    if (para.State != ParameterState.Normal)
+                    if (para.State != ParameterState.Checked)
                         continue;
 
                     // Each row is a separate awaited request on the shared session, made in row

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     /// meter tag in its constructor.
     /// </summary>
     [AtLibraryKey("AT_DAILY_ACTIVE_POWER_BY_DAY_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "PHT_PmaxDay")]
     [AtCaptionLocalizationKey("AT_DAILY_ACTIVE_POWER_BY_DAY_PARAMETER_CAPTION")]
     public class DailyActivePowerByDayParameter : TextBoxEditorReadOnlyCommonParameter
     {
@@ -19,6 +20,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     }
 
     [AtLibraryKey("AT_DAILY_ACTIVE_POWER_BY_DAY_PEAK_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "PHT_PmaxDayPeak")]
     [AtCaptionLocalizationKey("AT_DAILY_ACTIVE_POWER_BY_DAY_PEAK_PARAMETER_CAPTION")]
     public class DailyActivePowerByDayPeakParameter : TextBoxEditorReadOnlyCommonParameter
     {
@@ -29,6 +31,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     }
 
     [AtLibraryKey("AT_DAILY_ACTIVE_POWER_AVG_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "PHT_PavgMonth")]
     [AtCaptionLocalizationKey("AT_DAILY_ACTIVE_POWER_AVG_PARAMETER_CAPTION")]
     public class DailyActivePowerAvgParameter : TextBoxEditorReadOnlyCommonParameter
     {
@@ -39,6 +42,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     }
 
     [AtLibraryKey("AT_DAILY_ACTIVE_POWER_AVG_PEAK_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "PHT_PavgMonthPeak")]
     [AtCaptionLocalizationKey("AT_DAILY_ACTIVE_POWER_AVG_PEAK_PARAMETER_CAPTION")]
     public class DailyActivePowerAvgPeakParameter : TextBoxEditorReadOnlyCommonParameter
     {

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     /// parameter below.
     /// </summary>
     [AtLibraryKey("AT_NETWORK_QUALITY_STATUS_FOR_CURRENT_DAY")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_NETWORK_QUALITY_STATUS_FOR_CURRENT_DAY")]
     [AtCaptionLocalizationKey("AT_NETWORK_QUALITY_STATUS_FOR_CURRENT_DAY_CAPTION")]
     public class NetworkQualityStatusForDayParameter : TextBoxEditorReadOnlyCommonParameter
     {
@@ -19,6 +20,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     }
 
     [AtLibraryKey("AT_NETWORK_QUALITY_STATUS")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_NETWORK_QUALITY_STATUS")]
     [AtCaptionLocalizationKey("AT_NETWORK_QUALITY_STATUS_CAPTION")]
     public class NetworkQualityStatusParameter : TextBoxEditorReadOnlyCommonParameter
     {

@@ -6,6 +6,7 @@ using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParameters
 {
     [AtLibraryKey("AT_REACTIVE_POWER_FACTOR_AVG_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "PHT_tgAvg")]
     [AtCaptionLocalizationKey("AT_REACTIVE_POWER_FACTOR_AVG_PARAMETER_CAPTION")]
     public class ReactivePowerFactorAvgParameter : TextBoxEditorReadOnlyCommonParameter
     {
@@ -19,6 +20,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.NetworkQualityParamete
     }
 
     [AtLibraryKey("AT_REACTIVE_POWER_FACTOR_MAX_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "PHT_tgMax")]
     [AtCaptionLocalizationKey("AT_REACTIVE_POWER_FACTOR_MAX_PARAMETER_CAPTION")]
     public class ReactivePowerFactorMaxParameter : TextBoxEditorReadOnlyCommonParameter
     {
