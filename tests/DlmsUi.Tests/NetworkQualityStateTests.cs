@@ -26,11 +26,11 @@ public class NetworkQualityStateTests
 
     /// <summary>The deviations shown: the sum (single-phase), phases (three-phase v2), phases and lines (v4), lines (CE401).</summary>
     [Theory]
-    [InlineData("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", "CE208 (SPODES v2)", "CE208", "AT_LINE_VOLTAGE_DEVIATION=1.5/2.5", "0.45")]
-    [InlineData("003_OblatiaAdminToolsLibs", "CE307", "CE307 (SPODES v2)", "CE307", "AT_LINE_VOLTAGE_DEVIATION_PHASE_C=1.03/2.03", "0.45")]
-    [InlineData("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308", "AT_LINE_VOLTAGE_DEVIATION_PHASE_A=1.01/2.01,AT_LINE_VOLTAGE_DEVIATION_CA=1.13/2.13", "0.45")]
-    [InlineData("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401", "AT_LINE_VOLTAGE_DEVIATION_AB=1.11/2.11", "0.45")]
-    public async Task The_network_quality_page_shows_the_deviations_and_powers(string folder, string device, string version, string type, string deviations, string tgMax)
+    [InlineData("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", "CE208 (SPODES v2)", "CE208", "AT_LINE_VOLTAGE_DEVIATION=1.5/2.5")]
+    [InlineData("003_OblatiaAdminToolsLibs", "CE307", "CE307 (SPODES v2)", "CE307", "AT_LINE_VOLTAGE_DEVIATION_PHASE_C=1.03/2.03")]
+    [InlineData("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308", "AT_LINE_VOLTAGE_DEVIATION_PHASE_A=1.01/2.01,AT_LINE_VOLTAGE_DEVIATION_CA=1.13/2.13")]
+    [InlineData("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401", "AT_LINE_VOLTAGE_DEVIATION_AB=1.11/2.11")]
+    public async Task The_network_quality_page_shows_the_deviations_and_powers(string folder, string device, string version, string type, string deviations)
     {
         var (host, meter) = await Open(folder, device, version, type);
         await using var _h = host;
@@ -45,7 +45,7 @@ public class NetworkQualityStateTests
         Assert.Equal("90/900", Row(meter.Parameter(page, "AT_POWER_FULL_ON_INTEGRATION_INTERVAL")));
         Assert.Equal("4100", meter.Parameter(page, "AT_DAILY_ACTIVE_POWER_BY_DAY_PARAMETER").Values[0].Value?.ToString());
         Assert.Equal("4400", meter.Parameter(page, "AT_DAILY_ACTIVE_POWER_AVG_PEAK_PARAMETER").Values[0].Value?.ToString());
-        Assert.Equal(tgMax, meter.Parameter(page, "AT_REACTIVE_POWER_FACTOR_MAX_PARAMETER").Values[0].Value?.ToString());
+        Assert.Equal("0.45", meter.Parameter(page, "AT_REACTIVE_POWER_FACTOR_MAX_PARAMETER").Values[0].Value?.ToString());
         Assert.Contains("VoltageIncreaseMore10Persent", meter.Parameter(page, "AT_NETWORK_QUALITY_STATUS").Values[0].Value?.ToString());
         Assert.DoesNotContain(host.Runtime.Log, x => x.Message.Contains("Log_UnsupportedObject"));
     }
