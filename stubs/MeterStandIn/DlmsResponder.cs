@@ -136,6 +136,11 @@ public sealed class DlmsResponder : IResponder
         FillIndicationInitiative(objects, deviceType);
         FillOtherConfig(objects, deviceType);
         FillState(objects, deviceType);
+        FillNetworkQualityState(objects, deviceType);
+        FillNetworkControl(objects, deviceType);
+        FillInitiativeMessages(objects, deviceType);
+        FillLcdIndication(objects, deviceType);
+        FillOtherCommands(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -196,6 +201,179 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
         objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
         objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// Network quality (voltage deviations: the sum on single-phase meters, phases on three-phase ones, lines on SPODES
+    /// 4.0 three-phase ones and CE401; the powers of the integration interval, the daily powers, the reactive power
+    /// factor, the quality status) and the current state's operation time, temperature, battery, tariff, exchange
+    /// port and high-frequency field sensor.
+    /// </summary>
+    private static void FillNetworkQualityState(DlmsObjectTable objects, string deviceType)
+    {
+        void Register(string ln, object value, DataType type, sbyte scaler, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, type);
+            register.Set(3, new GXStructure { scaler, new GXEnum(unit) });
+        }
+        void Deviation(int c, ushort positive, ushort negative)
+        {
+            Register($"1.0.{c}.128.0.255", positive, DataType.UInt16, -2, 56);
+            Register($"1.0.{c}.129.0.255", negative, DataType.UInt16, -2, 56);
+        }
+
+        if (deviceType is "CE207" or "CE208" or "CE210")
+            Deviation(12, 150, 250);
+        if (deviceType is "CE307" or "CE308")
+        {
+            Deviation(32, 101, 201);
+            Deviation(52, 102, 202);
+            Deviation(72, 103, 203);
+        }
+        if (deviceType is "CE307" or "CE308" or "CE401")
+        {
+            Deviation(124, 111, 211);
+            Deviation(125, 112, 212);
+            Deviation(126, 113, 213);
+        }
+        foreach (var (c, unit) in new[] { (15, (byte)27), (137, (byte)29), (9, (byte)28) })
+        {
+            Register($"1.0.{c}.3.128.255", (uint)(c * 10), DataType.UInt32, 0, unit);
+            Register($"1.0.{c}.6.128.255", (uint)(c * 100), DataType.UInt32, 0, unit);
+        }
+        Register("1.0.15.16.0.255", 4100u, DataType.UInt32, 0, 27);
+        Register("1.0.15.16.1.255", 4200u, DataType.UInt32, 0, 27);
+        Register("1.0.15.6.129.255", 4300u, DataType.UInt32, 0, 27);
+        Register("1.0.15.6.130.255", 4400u, DataType.UInt32, 0, 27);
+        Register("1.0.131.27.0.255", 35u, DataType.UInt32, -2, 255);
+        Register("1.0.131.38.0.255", 45u, DataType.UInt32, -2, 255);
+        Register("1.0.131.6.128.255", 45u, DataType.UInt32, -2, 255);
+        // Status: voltage increase over 10 % now; voltage deviation over 10 % today.
+        objects.Add(ObjectType.Data, "0.0.96.5.4.255").Set(2, (ushort)2, DataType.UInt16);
+        objects.Add(ObjectType.Data, "0.0.96.5.1.255").Set(2, (ushort)1, DataType.UInt16);
+
+        objects.Add(ObjectType.Data, "0.0.96.8.0.255").Set(2, 90061u, DataType.UInt32);
+        Register("0.0.96.9.0.255", (short)27, DataType.Int16, 0, 9);
+        objects.Add(ObjectType.Data, "0.0.96.6.1.255").Set(2, (byte)1, DataType.UInt8);
+        Register("0.0.96.6.3.255", (ushort)312, DataType.UInt16, -2, 35);
+        objects.Add(ObjectType.Data, "0.0.96.14.0.255").Set(2, (byte)2, DataType.UInt8);
+        // Channel COM1 (bits 0-2), interface number 0 (bits 3-7).
+        objects.Add(ObjectType.Data, "0.0.96.12.4.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.51.4.255").Set(2, (byte)1, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// The Network control and Power quality control pages and the Other page's transformation ratios: reactive power
+    /// factor, active power and differential current thresholds and their times, the parameters' write period, the
+    /// maximum power's integration period (demand register), the 30-second current threshold (CEx10), the agreed supply
+    /// voltage and the voltage missing, sag and swell, frequency deviation and asymmetry (three-phase) thresholds, the
+    /// quality meter's monitoring interval (CEx10), the energy accounting settings (transformation ratios used) and the
+    /// current and voltage transformation ratios.
+    /// </summary>
+    private static void FillNetworkControl(DlmsObjectTable objects, string deviceType)
+    {
+        void Register(string ln, object value, DataType type, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, type);
+            register.Set(3, new GXStructure { (sbyte)0, new GXEnum(unit) });
+        }
+
+        Register("1.0.131.35.0.255", 0.5f, DataType.Float32, 255);
+        Register("1.0.131.44.0.255", (byte)60, DataType.UInt8, 7);
+        Register("1.0.15.35.128.255", 5000f, DataType.Float32, 27);
+        Register("1.0.15.35.130.255", 4000f, DataType.Float32, 27);
+        Register("1.0.0.6.4.255", 230f, DataType.Float32, 35);
+        Register("1.0.12.35.0.255", (byte)50, DataType.UInt8, 56);
+        Register("1.0.12.31.0.255", (byte)90, DataType.UInt8, 56);
+        Register("1.0.12.39.0.255", (byte)110, DataType.UInt8, 56);
+        Register("1.0.145.35.0.255", 0.2f, DataType.Float32, 44);
+        objects.Add(ObjectType.Data, "1.0.0.8.5.255").Set(2, 1800u, DataType.UInt32);
+        // Transformation ratios used (bit 0), active energy in one direction (bit 1 clear).
+        objects.Add(ObjectType.Data, "0.0.135.220.0.255").Set(2, (byte)0x01, DataType.UInt8);
+        objects.Add(ObjectType.Data, "1.0.0.4.2.255").Set(2, (ushort)100, DataType.UInt16);
+        objects.Add(ObjectType.Data, "1.0.0.4.3.255").Set(2, (ushort)100, DataType.UInt16);
+        if (deviceType != "CE401")
+        {
+            objects.Find("0.0.17.0.4.255").Set(4, 5f, DataType.Float32);
+            Register("1.0.91.44.132.255", (byte)30, DataType.UInt8, 7);
+            objects.Add(ObjectType.DemandRegister, "1.0.1.4.0.255").Set(8, 1800u, DataType.UInt32);
+        }
+        if (deviceType is "CE307" or "CE308")
+        {
+            Register("1.0.133.35.0.255", 2f, DataType.Float32, 56);
+            Register("1.0.133.44.0.255", (byte)60, DataType.UInt8, 7);
+        }
+        if (deviceType is "CE210" or "CE308")
+        {
+            Register("1.0.11.35.0.255", 70f, DataType.Float32, 33);
+            objects.Add(ObjectType.Data, "1.0.0.8.128.255").Set(2, (ushort)10, DataType.UInt16);
+        }
+    }
+
+    /// <summary>
+    /// Push setups 1-3 (0.b.25.9.0.255) and their output causes (0.b.96.5.134.255): the objects list (the push setup's own
+    /// list, the serial number and the output cause), the delivery method (CEx10: HDLC), the transmission window (every
+    /// day 8:00-20:00), the random delay interval, the retries, the repetition delay (min, exponent, max) and the client.
+    /// </summary>
+    private static void FillInitiativeMessages(DlmsObjectTable objects, string deviceType)
+    {
+        GXStructure Entry(ObjectType type, string ln) => new() { (ushort)type, Ln(ln), (sbyte)2, (ushort)0 };
+        GXDateTime Daily(int hour) => new(new DateTime(2000, 1, 1, hour, 0, 0))
+        { Skip = DateTimeSkips.Year | DateTimeSkips.Month | DateTimeSkips.Day | DateTimeSkips.DayOfWeek | DateTimeSkips.Deviation | DateTimeSkips.Status };
+        for (var b = 0; b <= 2; b++)
+        {
+            var push = objects.Add(ObjectType.PushSetup, $"0.{b}.25.9.0.255", 2);
+            push.Set(2, new GXArray { Entry(ObjectType.PushSetup, $"0.{b}.25.9.0.255"), Entry(ObjectType.Data, "0.0.96.1.0.255"), Entry(ObjectType.Data, $"0.{b}.96.5.134.255") });
+            if (deviceType is "CE210" or "CE308")
+                push.Set(3, new GXStructure { new GXEnum(5), new byte[0], new GXEnum(0) });
+            push.Set(4, new GXArray { new GXStructure { Daily(8), Daily(20) } });
+            push.Set(5, (ushort)(30 * (b + 1)), DataType.UInt16);
+            push.Set(6, (byte)(b + 3), DataType.UInt8);
+            push.Set(7, new GXStructure { (ushort)10, (byte)2, (ushort)600 });
+            push.Set(9, (sbyte)0x40, DataType.Int8);
+            objects.Add(ObjectType.Data, $"0.{b}.96.5.134.255").Set(2, new GXEnum((byte)(b + 1)), DataType.Enum);
+        }
+    }
+
+    /// <summary>Display by groups of the CEx08 and CEx10 types: one byte per group (bits 0-3 group number, 4 GroupN, 5 Group1, 6 autoscroll, 7 battery mode).</summary>
+    private static void FillLcdIndication(DlmsObjectTable objects, string deviceType)
+    {
+        if (deviceType is not ("CE208" or "CE308" or "CE210"))
+            return;
+        // Current measurings: battery mode, autoscroll, Group1, group 1; clock measurings: autoscroll, group 2.
+        var groups = new GXStructure();
+        groups.AddRange(Enumerable.Range(1, 0x30).Select(n => (object)(byte)(n switch { 1 => 0xE1, 0x0A => 0x42, _ => 0 })));
+        objects.Add(ObjectType.Data, "0.0.164.10.1.255").Set(2, groups);
+    }
+
+    /// <summary>
+    /// The objects of Commands > other: the current values capture profile (clock, voltage and current of phase A; captured
+    /// by method 2), the seals command (none given), the magnetic field flag (set), the initiative messages reset (no flags);
+    /// of a CE308 also the savings block reset (none given) and the register monitor's request to disconnect the load relay
+    /// (its arbitrator's row 8, withdrawn by request_action).
+    /// </summary>
+    private static void FillOtherCommands(DlmsObjectTable objects, string deviceType)
+    {
+        var capture = objects.Add(ObjectType.ProfileGeneric, "1.0.94.7.0.255", 1);
+        capture.Set(3, new GXArray
+        {
+            new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.32.7.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.31.7.0.255"), (sbyte)2, (ushort)0 },
+        });
+        capture.Set(2, new GXArray(), DataType.Array);
+        objects.Add(ObjectType.Data, "0.0.96.51.6.255").Set(2, (byte)0, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.51.7.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.97.98.20.255").Set(2, 0u, DataType.UInt32);
+        if (deviceType != "CE308")
+            return;
+        objects.Add(ObjectType.Data, "0.0.164.10.7.255").Set(2, (byte)0, DataType.UInt8);
+        var arbitrator = objects.Find("0.0.96.3.20.255");
+        var requests = (GXArray)arbitrator.Get(5);
+        requests[7] = new GXBitString("10");
+        arbitrator.Set(5, requests);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
