@@ -216,7 +216,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
                 // Read-modify-write: only the bit for the chosen relay changes, the other relay
                 // bits keep their current state.
-                var readResult = await ReadStateDlms(mapObject.DlmsObjectInfo.LogicalName, ct);
+                var readResult = await ReadStateDlms(mapObject.Symbol, ct);
 
                 // If the read result does not parse as a byte, nothing is written and the
                 // invalid-value error is raised.

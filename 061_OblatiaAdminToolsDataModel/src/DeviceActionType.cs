@@ -40,9 +40,9 @@ public enum DeviceActionType
     None = Read, READ_CNTR = Read, Exchange = Read,
     WRITE = Write, WriteData = Write, WriteToDevice = Write, WriteFromDevice = Write, Writing = Write,
     SetDeviceParameters = Write, SetProfile = Write, Set = Write, Add = Write,
-    Clone = Write, WriteAllData = Write,
+    Clone = Write, WriteAllData = Write, ReadAllData = Read,
     Command = Execute, CommandExecution = Execute, Exec = Execute, ExecCommand = Execute,
     ExecuteCommand = Execute, CustomCommand = Execute, Run = Execute, RUN = Execute,
     ManualActiveSelection = Execute, Recalc = Execute, Exam = Execute,
-    ReadAllData = ReadAll, ReadAllDevices = ReadAll, UpdateState = ReadAll
+    ReadAllDevices = ReadAll, UpdateState = ReadAll
 }

@@ -1,15 +1,15 @@
 namespace Oblatia.Cloud.Primitives.Exchange.DioControl;
 
 /// <summary>
-/// Сигнальное реле. Numbers match RelayType; the pages parse relay names such as "SIGNAL1"
+/// Сигнальное реле. The number is the relay's bit in the contacts state (bit 0: relay 1); the pages parse relay names such as "SIGNAL1"
 /// ignoring case, the device names the relay by the first name.
 /// </summary>
 public enum RelaySignalType
 {
-    SIGNALRELAY1 = 1,
-    SIGNALRELAY2 = 2,
-    SIGNALRELAY3 = 3,
-    SIGNALRELAY4 = 4,
+    SIGNALRELAY1 = 0,
+    SIGNALRELAY2 = 1,
+    SIGNALRELAY3 = 2,
+    SIGNALRELAY4 = 3,
     SignalRelay1 = SIGNALRELAY1,
     SignalRelay2 = SIGNALRELAY2,
     SignalRelay3 = SIGNALRELAY3,

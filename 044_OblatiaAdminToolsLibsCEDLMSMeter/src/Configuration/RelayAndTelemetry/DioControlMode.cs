@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTeleme
     /// <summary>
     /// Relay control mode, exchanged with the device as the DioControlMode member name.
     /// </summary>
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_{RELAY}_CONTROL_MODE")]
     public class RelayControlMode : CommonReadWriteParameter
     {
         public RelayControlMode(ICEStringLocalizer localizer, string relay)
@@ -82,6 +83,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTeleme
     /// RelaySignalOperationDTO.
     /// </summary>
     [AtCaptionLocalizationKeyAttribute("AT_SIGNALRELAY_OPERATION_MODE_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_{RELAY}_TELEMETRY_MODE")]
     public class RelaySignalMode : CommonReadWriteParameter
     {
         public RelaySignalMode(ICEStringLocalizer localizer, string relay, bool onlyRead = false)

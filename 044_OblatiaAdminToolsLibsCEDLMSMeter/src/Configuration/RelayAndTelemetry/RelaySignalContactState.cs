@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Text.Json;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
@@ -12,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTeleme
 /// Holds one relay's contact state as a combo box index, 0 for disconnected and 1 for connected,
 /// and exchanges it with the meter as JSON.
 /// </summary>
+[AtMeta<string>("HES_STATE_KEY", "ST_DIO_SIGNALRELAY_CONTACTS_STATE")]
 public class RelaySignalContactState : CommonReadWriteParameter
 {
     private string _relay;
