@@ -136,6 +136,7 @@ public sealed class DlmsResponder : IResponder
         FillIndicationInitiative(objects, deviceType);
         FillOtherConfig(objects, deviceType);
         FillState(objects, deviceType);
+        FillNetworkControl(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -196,6 +197,55 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
         objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
         objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// The Network control and Power quality control pages and the Other page's transformation ratios: reactive power
+    /// factor, active power and differential current thresholds and their times, the parameters' write period, the
+    /// maximum power's integration period (demand register), the 30-second current threshold (CEx10), the agreed supply
+    /// voltage and the voltage missing, sag and swell, frequency deviation and asymmetry (three-phase) thresholds, the
+    /// quality meter's monitoring interval (CEx10), the energy accounting settings (transformation ratios used) and the
+    /// current and voltage transformation ratios.
+    /// </summary>
+    private static void FillNetworkControl(DlmsObjectTable objects, string deviceType)
+    {
+        void Register(string ln, object value, DataType type, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, type);
+            register.Set(3, new GXStructure { (sbyte)0, new GXEnum(unit) });
+        }
+
+        Register("1.0.131.35.0.255", 0.5f, DataType.Float32, 255);
+        Register("1.0.131.44.0.255", (byte)60, DataType.UInt8, 7);
+        Register("1.0.15.35.128.255", 5000f, DataType.Float32, 27);
+        Register("1.0.15.35.130.255", 4000f, DataType.Float32, 27);
+        Register("1.0.0.6.4.255", 230f, DataType.Float32, 35);
+        Register("1.0.12.35.0.255", (byte)50, DataType.UInt8, 56);
+        Register("1.0.12.31.0.255", (byte)90, DataType.UInt8, 56);
+        Register("1.0.12.39.0.255", (byte)110, DataType.UInt8, 56);
+        Register("1.0.145.35.0.255", 0.2f, DataType.Float32, 44);
+        objects.Add(ObjectType.Data, "1.0.0.8.5.255").Set(2, 1800u, DataType.UInt32);
+        // Transformation ratios used (bit 0), active energy in one direction (bit 1 clear).
+        objects.Add(ObjectType.Data, "0.0.135.220.0.255").Set(2, (byte)0x01, DataType.UInt8);
+        objects.Add(ObjectType.Data, "1.0.0.4.2.255").Set(2, (ushort)100, DataType.UInt16);
+        objects.Add(ObjectType.Data, "1.0.0.4.3.255").Set(2, (ushort)100, DataType.UInt16);
+        if (deviceType != "CE401")
+        {
+            objects.Find("0.0.17.0.4.255").Set(4, 5f, DataType.Float32);
+            Register("1.0.91.44.132.255", (byte)30, DataType.UInt8, 7);
+            objects.Add(ObjectType.DemandRegister, "1.0.1.4.0.255").Set(8, 1800u, DataType.UInt32);
+        }
+        if (deviceType is "CE307" or "CE308")
+        {
+            Register("1.0.133.35.0.255", 2f, DataType.Float32, 56);
+            Register("1.0.133.44.0.255", (byte)60, DataType.UInt8, 7);
+        }
+        if (deviceType is "CE210" or "CE308")
+        {
+            Register("1.0.11.35.0.255", 70f, DataType.Float32, 33);
+            objects.Add(ObjectType.Data, "1.0.0.8.128.255").Set(2, (ushort)10, DataType.UInt16);
+        }
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.NetworkControl
     /// </summary>
     [AtLibraryKey("AT_DIFFERENTIAL_CURRENT_FILTRATION_TIME")]
     [AtCaptionLocalizationKey("AT_DIFFERENTIAL_CURRENT_FILTRATION_TIME_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "THR_OVER_DIFF_CURRENT_TIME")]
     public class DifferentialCurrentFiltrationTimedParameter : NumberEditorCommonParameter
     {
         public DifferentialCurrentFiltrationTimedParameter()

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.NetworkControl
     /// </summary>
     [AtLibraryKey("AT_DIFFERENTIAL_CURRENT_THRESHOLD")]
     [AtCaptionLocalizationKey("AT_DIFFERENTIAL_CURRENT_THRESHOLD_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "THR_OVER_DIFF_CURRENT_VALUE")]
     public class DifferentialCurrentThresholdParameter : NumberEditorCommonParameter
     {
         public DifferentialCurrentThresholdParameter() 

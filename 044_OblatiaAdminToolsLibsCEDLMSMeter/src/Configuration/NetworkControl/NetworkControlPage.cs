@@ -36,10 +36,12 @@ public class ActivePowerThreshold(Tag[]? tags = null) : NumberEditorCommonParame
 }
 [AtLibraryKey("AT_ACTIVE_POWER_THRESHOLD")]
 [AtCaptionLocalizationKey("AT_ACTIVE_POWER_THRESHOLD_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "THR_OVER_ACTIVE_POWER_ON_INTERVAL")]
 public class ActivePowerThresholdParameter() : ActivePowerThreshold();
 
 [AtLibraryKey("AT_ACTIVE_POWER_THRESHOLD_PEAK_LOAD")]
 [AtCaptionLocalizationKey("AT_ACTIVE_POWER_THRESHOLD_PEAK_LOAD_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "THR_OVER_ACTIVE_POWER_ON_INTERVAL_DURING_PEAK")]
 public class ActivePowerThresholdPeakLoadParameter() : ActivePowerThreshold();
 
 [AtLibraryKey("AT_CURRENT_THRESHOLD_PERSENT_OF_NOMINAL_PARAMETER")]
@@ -121,6 +123,7 @@ public class ActivePowerLimitValueParameter() : NumberEditorCommonParameter(type
 
 [AtLibraryKey("AT_INTEGRATION_INTERVAL_NETWORK")]
 [AtCaptionLocalizationKey("AT_INTEGRATION_INTERVAL_NETWORK_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_PARAMETERS_WRITE_PERIOD")]
 public class IntegrationIntervalNetworkParameter : ComboBoxCommonParameter<IntegrationIntervals>
 {
 	/// <summary>
@@ -160,6 +163,7 @@ public class IntegrationIntervalNetworkParameter : ComboBoxCommonParameter<Integ
 
 [AtLibraryKey("AT_MAXIMUM_POWER_INTEGRATION_PERIOD")]
 [AtCaptionLocalizationKey("AT_MAXIMUM_POWER_INTEGRATION_PERIOD_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_MAXIMUM_POWER_INTEGRATION_PERIOD")]
 public class MaximumPowerIntegrationPeriodParameter : ComboBoxCommonParameter<IntegrationIntervals>
 {
 	/// <summary>
@@ -205,6 +209,7 @@ public class PowerLimitFilteringTimeParameter() : NumberEditorCommonParameter(ty
 
 [AtLibraryKey("ST_CURRENT_THRESHOLD_TO_EXCEED_WITHIN_30_SECOND")]
 [AtCaptionLocalizationKey("ST_CURRENT_THRESHOLD_TO_EXCEED_WITHIN_30_SECOND")]
+[AtMeta<string>("HES_STATE_KEY", "ST_CURRENT_THRESHOLD_TO_EXCEED_WITHIN_30_SECOND")]
 public class CurrentThresholdToExceedWithin30SecParameters : NumberEditorCommonParameter
 {
 	public CurrentThresholdToExceedWithin30SecParameters() : base(typeof(double), 0, 120)

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.NetworkControl
     /// </summary>
     [AtLibraryKey("AT_REACTIVE_POWER_FACTOR_FILTRATION_TIME")]
     [AtCaptionLocalizationKey("AT_REACTIVE_POWER_FACTOR_FILTRATION_TIME_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "THR_OVER_REACTIVE_POWER_FACTOR_TIME")]
     public class ReactivePowerFactorFiltrationTimeParameter : NumberEditorCommonParameter
     {
         public ReactivePowerFactorFiltrationTimeParameter() : base(typeof(int), 0, 255,

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.NetworkControl
     /// </summary>
     [AtLibraryKey("AT_REACTIVE_POWER_FACTOR_THRESHOLD")]
     [AtCaptionLocalizationKey("AT_REACTIVE_POWER_FACTOR_THRESHOLD_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "THR_OVER_REACTIVE_POWER_FACTOR_VALUE")]
     public class ReactivePowerFactorThresholdParameter : NumberEditorCommonParameter
     {
         public ReactivePowerFactorThresholdParameter() : base(

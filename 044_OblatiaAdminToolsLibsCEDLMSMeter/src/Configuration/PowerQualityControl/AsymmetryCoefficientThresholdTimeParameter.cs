@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 /// </summary>
 [AtLibraryKey("AT_TIME_ASYMMETRY_COEFFICIENT_THRESHOLD")]
 [AtCaptionLocalizationKey("AT_POWER_QUALITY_TIME_ASYMMETRY_COEFFICIENT_THRESHOLD")]
+[AtMeta<string>("HES_STATE_KEY", "ST_TIME_ASYMMETRY_COEFFICIENT_THRESHOLD")]
 public class AsymmetryCoefficientThresholdTimeParameter : ValueControlCommonParameter
 {
     public AsymmetryCoefficientThresholdTimeParameter(

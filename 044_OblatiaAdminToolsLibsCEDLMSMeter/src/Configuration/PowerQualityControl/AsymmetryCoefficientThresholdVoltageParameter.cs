@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 /// </summary>
 [AtLibraryKey("AT_VOLTAGE_ASYMMETRY_COEFFICIENT_THRESHOLD")]
 [AtCaptionLocalizationKey("AT_POWER_QUALITY_VOLTAGE_ASYMMETRY_COEFFICIENT_THRESHOLD")]
+[AtMeta<string>("HES_STATE_KEY", "ST_VOLTAGE_ASYMMETRY_COEFFICIENT_THRESHOLD")]
 public class AsymmetryCoefficientThresholdVoltageParameter : ValueControlCommonParameter
 {
     public AsymmetryCoefficientThresholdVoltageParameter(

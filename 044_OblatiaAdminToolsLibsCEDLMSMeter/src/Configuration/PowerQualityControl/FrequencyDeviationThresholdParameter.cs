@@ -17,6 +17,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 /// </summary>
 [AtLibraryKey("AT_POWER_QUALITY_FREQUENCY_DEVIATION_THRESHOLD")]
 [AtCaptionLocalizationKey("AT_POWER_QUALITY_FREQUENCY_DEVIATION_THRESHOLD")]
+[AtMeta<string>("HES_STATE_KEY", "ST_FREQUENCY_DEVIATION_THRESHOLD")]
 public class FrequencyDeviationThresholdParameter : ValueControlCommonParameter
 {
     public FrequencyDeviationThresholdParameter(

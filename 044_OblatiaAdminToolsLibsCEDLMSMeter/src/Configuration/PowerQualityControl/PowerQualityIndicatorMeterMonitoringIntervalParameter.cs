@@ -5,6 +5,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 
 [AtLibraryKey("AT_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL")]
 [AtCaptionLocalizationKey("ST_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL_IntegrationTime")]
+[AtMeta<string>("HES_STATE_KEY", "ST_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL")]
 public class PowerQualityIndicatorMeterMonitoringIntervalParameter : ValueControlCommonParameter
 {
     /// <summary>

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 
 [AtLibraryKey("AT_POWER_QUALITY_VOLTAGE_DIP")]
 [AtCaptionLocalizationKey("AT_POWER_QUALITY_VOLTAGE_DIP")]
+[AtMeta<string>("HES_STATE_KEY", "ST_VOLTAGE_SAG_THRESHOLD")]
 public class VoltageDipParameter : ValueControlCommonParameter
 {
     /// <summary>

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 /// <summary> Краткоременное прерывание напряжения питания </summary>
 [AtLibraryKey("AT_POWER_QUALITY_VOLTAGE_INTERRUPTION")]
 [AtCaptionLocalizationKey("AT_POWER_QUALITY_VOLTAGE_INTERRUPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_VOLTAGE_MISSING_THRESHOLD")]
 public class VoltageInterruptionParameter : ValueControlCommonParameter
 {
     /// <summary>

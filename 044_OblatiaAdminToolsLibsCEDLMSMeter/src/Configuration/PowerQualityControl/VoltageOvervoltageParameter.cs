@@ -8,6 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 
 [AtLibraryKey("AT_POWER_QUALITY_VOLTAGE_OVERVOLTAGE")]
 [AtCaptionLocalizationKey("AT_POWER_QUALITY_VOLTAGE_OVERVOLTAGE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_VOLTAGE_SWELL_THRESHOLD")]
 public class VoltageOvervoltageParameter : ValueControlCommonParameter
 {
     /// <summary>

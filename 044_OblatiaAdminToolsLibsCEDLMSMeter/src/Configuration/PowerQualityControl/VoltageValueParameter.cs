@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.PowerQualityCo
 
 [AtLibraryKey("AT_POWER_QUALITY_AGREED_VOLTAGE_POWER_SUPPLY")]
 [AtCaptionLocalizationKey("AT_POWER_QUALITY_AGREED_VOLTAGE_POWER_SUPPLY")]
+[AtMeta<string>("HES_STATE_KEY", "ST_AGREED_VOLTAGE_POWER_SUPPLY")]
 public class VoltageValueParameter : ValueControlCommonParameter
 {
     /// <summary>

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.KTR;
 /// </summary>
 [AtLibraryKey("AT_DEVICE_KTT")]
 [AtCaptionLocalizationKey("AT_DEVICE_KTT_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_CURRENT_TRANSFORMATION_RATIO")]
 public class CurrentTransformationRatioParameter : TransformationRatioCommonParameter
 {
     public CurrentTransformationRatioParameter()
@@ -25,6 +26,7 @@ public class CurrentTransformationRatioParameter : TransformationRatioCommonPara
 /// </summary>
 [AtLibraryKey("AT_DEVICE_KTN")]
 [AtCaptionLocalizationKey("AT_DEVICE_KTN_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_VOLTAGE_TRANSFORMATION_RATIO")]
 public class VoltageTransformationRatioParameter : TransformationRatioCommonParameter
 {
     public VoltageTransformationRatioParameter()

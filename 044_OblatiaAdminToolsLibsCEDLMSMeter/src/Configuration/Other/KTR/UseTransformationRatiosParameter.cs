@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.KTR;
 
 [AtLibraryKey("AT_DEVICE_USING_KTR")]
 [AtCaptionLocalizationKey("AT_DEVICE_USING_KTR_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_ENERGY_SETTINGS_TRANSFORMATION_COEFFICIENTS")]
 public class UseTransformationRatiosParameter : CommonReadWriteParameter
 {
     public UseTransformationRatiosParameter()
