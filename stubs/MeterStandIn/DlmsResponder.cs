@@ -136,6 +136,7 @@ public sealed class DlmsResponder : IResponder
         FillIndicationInitiative(objects, deviceType);
         FillOtherConfig(objects, deviceType);
         FillState(objects, deviceType);
+        FillInitiativeMessages(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -196,6 +197,31 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
         objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
         objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// Push setups 1-3 (0.b.25.9.0.255) and their output causes (0.b.96.5.134.255): the objects list (the push setup's own
+    /// list, the serial number and the output cause), the delivery method (CEx10: HDLC), the transmission window (every
+    /// day 8:00-20:00), the random delay interval, the retries, the repetition delay (min, exponent, max) and the client.
+    /// </summary>
+    private static void FillInitiativeMessages(DlmsObjectTable objects, string deviceType)
+    {
+        GXStructure Entry(ObjectType type, string ln) => new() { (ushort)type, Ln(ln), (sbyte)2, (ushort)0 };
+        GXDateTime Daily(int hour) => new(new DateTime(2000, 1, 1, hour, 0, 0))
+        { Skip = DateTimeSkips.Year | DateTimeSkips.Month | DateTimeSkips.Day | DateTimeSkips.DayOfWeek | DateTimeSkips.Deviation | DateTimeSkips.Status };
+        for (var b = 0; b <= 2; b++)
+        {
+            var push = objects.Add(ObjectType.PushSetup, $"0.{b}.25.9.0.255", 2);
+            push.Set(2, new GXArray { Entry(ObjectType.PushSetup, $"0.{b}.25.9.0.255"), Entry(ObjectType.Data, "0.0.96.1.0.255"), Entry(ObjectType.Data, $"0.{b}.96.5.134.255") });
+            if (deviceType is "CE210" or "CE308")
+                push.Set(3, new GXStructure { new GXEnum(5), new byte[0], new GXEnum(0) });
+            push.Set(4, new GXArray { new GXStructure { Daily(8), Daily(20) } });
+            push.Set(5, (ushort)(30 * (b + 1)), DataType.UInt16);
+            push.Set(6, (byte)(b + 3), DataType.UInt8);
+            push.Set(7, new GXStructure { (ushort)10, (byte)2, (ushort)600 });
+            push.Set(9, (sbyte)0x40, DataType.Int8);
+            objects.Add(ObjectType.Data, $"0.{b}.96.5.134.255").Set(2, new GXEnum((byte)(b + 1)), DataType.Enum);
+        }
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

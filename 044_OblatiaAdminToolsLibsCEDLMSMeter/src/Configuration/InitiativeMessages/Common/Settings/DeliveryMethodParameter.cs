@@ -14,6 +14,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 /// enum name, its integer value as text and a localized caption.
 /// </summary>
 [AtCaptionLocalizationKey("AT_PUSH_DELIVERY_METHOD_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_{PUSH}_DELIVERY_METHOD")]
 public class DeliveryMethodParameter : ComboBoxCommonParameter<TransportServiceType>
 {
     public DeliveryMethodParameter(ICEStringLocalizer localizer, string pushNumber) : base(values: [

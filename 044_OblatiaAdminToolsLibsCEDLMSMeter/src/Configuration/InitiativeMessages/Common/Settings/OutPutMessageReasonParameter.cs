@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 /// Переменная в посылке.
 /// </summary>
 [AtCaptionLocalizationKey("AT_PUSH_OUTPUT_MESSAGE_REASON_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_{PUSH}_EVENT_SOURCE")]
 public class OutPutMessageReasonParameter : CommonReadWriteParameter
 {
   #region Overrides of AbstractParameter

@@ -15,6 +15,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 /// Имя клиента.
 /// </summary>
 [AtCaptionLocalizationKey("AT_PUSH_CLIENT_NAME_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_{PUSH}_CLIENT_NAME")]
 public class PushClientNameParameter : CommonReadWriteParameter
 {
   #region Overrides of AbstractParameter

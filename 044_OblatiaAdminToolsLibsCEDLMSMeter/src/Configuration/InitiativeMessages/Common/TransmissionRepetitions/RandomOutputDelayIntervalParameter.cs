@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 /// Параметр интервала псевдослучайной задержки выдачи push-сообщений
 /// </summary>
 [AtCaptionLocalizationKey("AT_PUSH_PSEUDO_RANDOM_OUTPUT_DELAY_INTERVAL_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_{PUSH}_PSEUDO_RANDOM_OUTPUT_DELAY_INTERVAL")]
 public class RandomOutputDelayIntervalParameter : CommonOperationParameter
 {
     /// <summary>

@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 /// delay parameters.
 /// </summary>
 [AtCaptionLocalizationKey("AT_PUSH_TRANSMISSION_REPETITIONS_NUMBER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_{PUSH}_TRANSMISSION_REPETITIONS_NUMBER")]
 public class TransmissionRepetitionsNumberParameter : CommonOperationParameter
 {
 

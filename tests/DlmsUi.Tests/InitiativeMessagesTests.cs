@@ -1,0 +1,86 @@
+using MeterStandIn;
+using Oblatia.AdminTools.DataModel;
+using Oblatia.Cloud.Primitives.Exchange;
+using Oblatia.Cloud.Primitives.Exchange.InitiativeMessage;
+
+namespace DlmsUi.Tests;
+
+/// <summary>
+/// The initiative messages pages 1-3 (push setups 0.b.25.9.0.255 and their output causes), each device in its SPODES v4
+/// version on a TCP channel to the meter stand-in of its type (a CE210 also shows the delivery method).
+/// </summary>
+public class InitiativeMessagesTests
+{
+    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
+    {
+        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
+        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
+        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307"),
+    };
+
+    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string device)
+    {
+        var (folder, type) = Devices[device];
+        var stand = new DlmsResponder(type);
+        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+        var meter = host.CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        return (host, meter, stand);
+    }
+
+    private static object? Value(UiDevice meter, TreeNode page, string key, int index = 0) => meter.Parameter(page, key).Values[index].Value;
+
+    private static Parameter[] Objects(TreeNode page, int push) => page.AllParameters.Where(x => x.RelationKey == $"AT_PUSH_{push}_OBJECTS").ToArray();
+
+    private static Parameter Object(TreeNode page, int push, InitiativeMessageObjects flag) => page.AllParameters.Single(x => x.Symbol == $"AT_PUSH_{push}_{flag}");
+
+    [Theory, InlineData("CE208"), InlineData("CE210")]
+    public async Task A_push_page_reads_the_meters_settings_objects_repetitions_and_window(string device)
+    {
+        var (host, meter, _) = await Open(device);
+        await using var __ = host;
+        var page = meter.Node("AT_LIB_NODE_INITIATIVE_MESSAGES_1");
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
+
+        Assert.Equal((int)InitiativeMessagesOutputCause.EmergencySituation, Value(meter, page, "AT_PUSH_1_OUTPUT_MESSAGE_REASON"));
+        Assert.Equal(3, Value(meter, page, "AT_PUSH_1_CLIENT_NAME"));
+        if (device == "CE210")
+            Assert.Equal(((int)TransportServiceType.Hdlc).ToString(), (Value(meter, page, "AT_PUSH_1_DELIVERY_METHOD") as ParameterItem)?.Value);
+        Assert.Equal([(ushort)3, (ushort)30, (ushort)10, (ushort)2, (ushort)600],
+            new[] { "TRANSMISSION_REPETITIONS_NUMBER", "PSEUDO_RANDOM_OUTPUT_DELAY_INTERVAL", "REPETITION_DELAY_MIN", "REPETITION_DELAY_EXPONENTA", "REPETITION_DELAY_MAX" }
+                .Select(x => Value(meter, page, "AT_PUSH_1_" + x)));
+        Assert.Equal(new TimeOnly(8, 0), Value(meter, page, "AT_PUSH_1_DELIVERY_MESSAGE_TIME_START", 6));
+        Assert.Equal(new TimeOnly(20, 0), Value(meter, page, "AT_PUSH_1_DELIVERY_MESSAGE_TIME_END", 6));
+        var ticked = Objects(page, 1).Where(x => x.Values[0].Value is true).Select(x => x.Symbol).Order();
+        Assert.Equal(new[] { InitiativeMessageObjects.ObjectList, InitiativeMessageObjects.EventSource, InitiativeMessageObjects.SerialNumber }
+            .Select(x => $"AT_PUSH_1_{x}").Order(), ticked);
+    }
+
+    [Fact]
+    public async Task Changed_objects_list_cause_repetitions_and_delay_of_push_2_read_back()
+    {
+        var (host, meter, stand) = await Open("CE307");
+        await using var __ = host;
+        var page = meter.Node("AT_LIB_NODE_INITIATIVE_MESSAGES_2");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
+
+        Object(page, 2, InitiativeMessageObjects.EventSource).Values[0].Value = false;
+        Object(page, 2, InitiativeMessageObjects.DeviceType).Values[0].Value = true;
+        meter.Parameter(page, "AT_PUSH_2_OUTPUT_MESSAGE_REASON").Values[0].Value = (int)InitiativeMessagesOutputCause.PowerInterruption;
+        meter.Parameter(page, "AT_PUSH_2_TRANSMISSION_REPETITIONS_NUMBER").Values[0].Value = 7;
+        meter.Parameter(page, "AT_PUSH_2_REPETITION_DELAY_MAX").Values[0].Value = 900;
+        var written = new[] { "AT_PUSH_2_OUTPUT_MESSAGE_REASON", "AT_PUSH_2_TRANSMISSION_REPETITIONS_NUMBER", "AT_PUSH_2_REPETITION_DELAY_MIN",
+            "AT_PUSH_2_REPETITION_DELAY_EXPONENTA", "AT_PUSH_2_REPETITION_DELAY_MAX" }.Select(x => meter.Parameter(page, x)).Concat(Objects(page, 2)).ToArray();
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write, written)).ResultCode);
+        foreach (var p in written) p.Values[0].Value = null;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
+
+        Assert.Equal((int)InitiativeMessagesOutputCause.PowerInterruption, Value(meter, page, "AT_PUSH_2_OUTPUT_MESSAGE_REASON"));
+        Assert.Equal([(ushort)7, (ushort)10, (ushort)900], new[] { "TRANSMISSION_REPETITIONS_NUMBER", "REPETITION_DELAY_MIN", "REPETITION_DELAY_MAX" }.Select(x => Value(meter, page, "AT_PUSH_2_" + x)));
+        var ticked = Objects(page, 2).Where(x => x.Values[0].Value is true).Select(x => x.Symbol).Order();
+        Assert.Equal(new[] { InitiativeMessageObjects.ObjectList, InitiativeMessageObjects.SerialNumber, InitiativeMessageObjects.DeviceType }
+            .Select(x => $"AT_PUSH_2_{x}").Order(), ticked);
+        Assert.Equal(3, ((Gurux.DLMS.GXArray)stand.Meter.Objects.Find("0.1.25.9.0.255").Get(2)).Count);
+    }
+}
