@@ -136,6 +136,7 @@ public sealed class DlmsResponder : IResponder
         FillIndicationInitiative(objects, deviceType);
         FillOtherConfig(objects, deviceType);
         FillState(objects, deviceType);
+        FillLcdIndication(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -196,6 +197,17 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
         objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
         objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
+    }
+
+    /// <summary>Display by groups of the CEx08 and CEx10 types: one byte per group (bits 0-3 group number, 4 GroupN, 5 Group1, 6 autoscroll, 7 battery mode).</summary>
+    private static void FillLcdIndication(DlmsObjectTable objects, string deviceType)
+    {
+        if (deviceType is not ("CE208" or "CE308" or "CE210"))
+            return;
+        // Current measurings: battery mode, autoscroll, Group1, group 1; clock measurings: autoscroll, group 2.
+        var groups = new GXStructure();
+        groups.AddRange(Enumerable.Range(1, 0x30).Select(n => (object)(byte)(n switch { 1 => 0xE1, 0x0A => 0x42, _ => 0 })));
+        objects.Add(ObjectType.Data, "0.0.164.10.1.255").Set(2, groups);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
