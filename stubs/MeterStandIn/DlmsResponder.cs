@@ -136,6 +136,7 @@ public sealed class DlmsResponder : IResponder
         FillIndicationInitiative(objects, deviceType);
         FillOtherConfig(objects, deviceType);
         FillState(objects, deviceType);
+        FillOtherCommands(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -196,6 +197,34 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
         objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
         objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// The objects of Commands > other: the current values capture profile (clock, voltage and current of phase A; captured
+    /// by method 2), the seals command (none given), the magnetic field flag (set), the initiative messages reset (no flags);
+    /// of a CE308 also the savings block reset (none given) and the register monitor's request to disconnect the load relay
+    /// (its arbitrator's row 8, withdrawn by request_action).
+    /// </summary>
+    private static void FillOtherCommands(DlmsObjectTable objects, string deviceType)
+    {
+        var capture = objects.Add(ObjectType.ProfileGeneric, "1.0.94.7.0.255", 1);
+        capture.Set(3, new GXArray
+        {
+            new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.32.7.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.31.7.0.255"), (sbyte)2, (ushort)0 },
+        });
+        capture.Set(2, new GXArray(), DataType.Array);
+        objects.Add(ObjectType.Data, "0.0.96.51.6.255").Set(2, (byte)0, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.96.51.7.255").Set(2, (byte)1, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.97.98.20.255").Set(2, 0u, DataType.UInt32);
+        if (deviceType != "CE308")
+            return;
+        objects.Add(ObjectType.Data, "0.0.164.10.7.255").Set(2, (byte)0, DataType.UInt8);
+        var arbitrator = objects.Find("0.0.96.3.20.255");
+        var requests = (GXArray)arbitrator.Get(5);
+        requests[7] = new GXBitString("10");
+        arbitrator.Set(5, requests);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

@@ -628,6 +628,14 @@ public sealed class DlmsMeterResponder : IDisposable
                         o.SetRaw(2, raw.Take(1).Concat(new byte[raw.Length - 1]).ToArray());
                         break;
                     }
+                // other commands: request_action puts the requestor's (1-based) actions in its row of the most recent requests.
+                case ObjectType.Arbitrator when method == 1 && parameter is GXStructure request:
+                    {
+                        var requests = o.Get(5) as GXArray ?? new GXArray();
+                        requests[Convert.ToInt32(request[0]) - 1] = request[1];
+                        o.Set(5, requests);
+                        break;
+                    }
             }
             return Ok();
         }

@@ -7,6 +7,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.Other
     /// editor.
     /// </summary>
     [AtLibraryKey("AT_COMMAND_REGISTER_MONITOR_EVENTS_RESET")]
+    [AtMeta<string>("HES_STATE_KEY", "FUNC_REGISTER_MONITOR_EVENTS_RESET")]
     public class CommandRegisterMonitorEventsResetParameter : CommandsOtherParameter
     {
         public CommandRegisterMonitorEventsResetParameter(Hes.Exchanger.Core.ICEStringLocalizer localizer, DataModel.DeviceVersion version)

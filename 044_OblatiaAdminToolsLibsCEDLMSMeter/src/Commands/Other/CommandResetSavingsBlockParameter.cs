@@ -6,6 +6,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Commands.Other
     /// Savings block reset maps to no editor in the base switch.
     /// </summary>
     [AtLibraryKey("AT_COMMAND_RESET_SAVINGS_BLOCK")]
+    [AtMeta<string>("HES_STATE_KEY", "FUNC_RESET_SAVINGS_BLOCK")]
     public class CommandResetSavingsBlockParameter : CommandsOtherParameter
     {
         public CommandResetSavingsBlockParameter(Hes.Exchanger.Core.ICEStringLocalizer localizer, DataModel.DeviceVersion version)
