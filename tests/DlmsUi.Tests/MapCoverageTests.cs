@@ -4,6 +4,7 @@ using Gurux.DLMS.Enums;
 using MeterStandIn;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
+using Oblatia.Hes.Exchanger.Core.Exceptions;
 
 namespace DlmsUi.Tests;
 
@@ -114,6 +115,9 @@ public class MapCoverageTests
 
         private void Note(string? symbol, int logged, Exception? error)
         {
+            // A soft refusal is the driver's own word that this meter's firmware or model lacks the object, not a map gap.
+            if (error is UnsupportedDataException { ExeptionType: ExeptionType.Soft })
+                return;
             bool refused;
             lock (Runtime.Log)
                 refused = Runtime.Log.Skip(logged).Any(x => x.Message.Contains("Log_UnsupportedObject"))
