@@ -141,6 +141,7 @@ public sealed class DlmsResponder : IResponder
         FillInitiativeMessages(objects, deviceType);
         FillLcdIndication(objects, deviceType);
         FillOtherCommands(objects, deviceType);
+        FillInterfacePorts(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -374,6 +375,24 @@ public sealed class DlmsResponder : IResponder
         var requests = (GXArray)arbitrator.Get(5);
         requests[7] = new GXBitString("10");
         arbitrator.Set(5, requests);
+    }
+
+    /// <summary>
+    /// The ports of the model word (optical port and RS-485 1): protocol mode (IEC local port setup), HDLC setup
+    /// (9600 baud, intercharacter and inactivity timeouts, device address) and TCP/UDP setup (inactivity timeout).
+    /// </summary>
+    private static void FillInterfacePorts(DlmsObjectTable objects, string deviceType)
+    {
+        for (var b = 0; b <= 1; b++)
+        {
+            objects.Add(ObjectType.IecLocalPortSetup, $"0.0.20.0.{b}.255").Set(2, new GXEnum((byte)(b + 1)), DataType.Enum);
+            var hdlc = objects.Add(ObjectType.IecHdlcSetup, $"0.{b}.22.0.0.255", 1);
+            hdlc.Set(2, new GXEnum(5), DataType.Enum);
+            hdlc.Set(7, (ushort)(25 + b), DataType.UInt16);
+            hdlc.Set(8, (ushort)(60 + b), DataType.UInt16);
+            hdlc.Set(9, (ushort)(16 + b), DataType.UInt16);
+            objects.Add(ObjectType.TcpUdpSetup, $"0.{b}.25.0.0.255").Set(6, (ushort)(180 + b), DataType.UInt16);
+        }
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

@@ -27,22 +27,33 @@ namespace Oblatia.Cloud.Primitives.Exchange.Interfaces
         COM1,
         COM2,
         COM3,
-        // names of the same ports in the driver and the pages; the value is the port bit
-        Opto = OPTO,
-        Com1 = COM1,
-        Com2 = COM2,
-        Com3 = COM3,
-        Port1 = COM1,
-        Port2 = COM2,
-        Local = OPTO,
-        Optical = OPTO,
-        Rs485 = COM1,
-        Gsm = COM2,
-        DLT645_485 = OPTO,
-        DLMS_485 = COM1,
-        DLMS_BT = COM2,
-        DLMS_USB = COM3,
         Null = 4,
-        Port3 = COM3,
+    }
+
+    /// <summary>
+    /// Names of the same ports in the driver and the pages; the value is the port bit. They are not
+    /// enum members, so ToString, GetNames and JSON give only OPTO, COM1, COM2, COM3 (the names the
+    /// ST_PORT_* state keys and the port checks use).
+    /// </summary>
+    public static class PortNames
+    {
+        extension(Port)
+        {
+            public static Port Opto => Port.OPTO;
+            public static Port Com1 => Port.COM1;
+            public static Port Com2 => Port.COM2;
+            public static Port Com3 => Port.COM3;
+            public static Port Port1 => Port.COM1;
+            public static Port Port2 => Port.COM2;
+            public static Port Port3 => Port.COM3;
+            public static Port Local => Port.OPTO;
+            public static Port Optical => Port.OPTO;
+            public static Port Rs485 => Port.COM1;
+            public static Port Gsm => Port.COM2;
+            public static Port DLT645_485 => Port.OPTO;
+            public static Port DLMS_485 => Port.COM1;
+            public static Port DLMS_BT => Port.COM2;
+            public static Port DLMS_USB => Port.COM3;
+        }
     }
 }

@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.InterfaceExchange.Common
 {
     [AtCaptionLocalizationKey("AT_INTERFACES_DLMS_ADDRESS_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_PORT_{PORT}_ADDRESS")]
     public class DlmsAddressParameter : CommonReadWriteParameter
     {
         public string Port { get; }

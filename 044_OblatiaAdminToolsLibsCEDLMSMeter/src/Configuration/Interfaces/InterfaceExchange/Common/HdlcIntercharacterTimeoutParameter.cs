@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Int
 /// ushort, which is what SetValue and GetValue parse.
 /// </summary>
 [AtCaptionLocalizationKey("AT_INTERFACES_HDLC_INTERCHARACTER_TIMEOUT_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_PORT_{PORT}_HDLC_INTERCHARACTER_TIMEOUT")]
 public class HdlcIntercharacterTimeoutParameter : CommonReadWriteParameter
 {
     public string Port { get; }

@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Int
 /// accept any ushort, so values read from the meter outside that range still load.
 /// </summary>
 [AtCaptionLocalizationKey("AT_INTERFACES_HDLC_TIMEOUT_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_PORT_{PORT}_HDLC_INACTIVITY_TIMEOUT")]
 public class HdlcTimeoutParameter : CommonReadWriteParameter
 {
     public string Port { get; }

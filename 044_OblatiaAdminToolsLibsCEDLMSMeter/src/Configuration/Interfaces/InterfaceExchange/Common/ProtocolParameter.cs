@@ -10,6 +10,7 @@ using System.Collections.ObjectModel;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.InterfaceExchange.Common
 {
     [AtCaptionLocalizationKey("AT_INTERFACES_PROTOCOL_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_PORT_{PORT}_PROTOCOL")]
     public class ProtocolParameter : CommonReadWriteParameter
     {
         public string Port { get; }

@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.InterfaceExchange.Common
 {
     [AtCaptionLocalizationKey("AT_INTERFACES_COMM_SPEED_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_PORT_{PORT}_COMM_SPEED")]
     public class SpeedParameter : CommonReadWriteParameter
     {
         public string Port { get; }

@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.Int
 /// so the whole editor range round-trips through ushort parsing.
 /// </summary>
 [AtCaptionLocalizationKey("AT_INTERFACES_TCP_UPD_TIMEOUT_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_PORT_{PORT}_TCP_UDP_INACTIVITY_TIMEOUT")]
 public class TcpUdpTimeoutParameter : CommonReadWriteParameter
 {
     public string Port { get; }
