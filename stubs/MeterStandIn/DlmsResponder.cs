@@ -141,6 +141,9 @@ public sealed class DlmsResponder : IResponder
         FillInitiativeMessages(objects, deviceType);
         FillLcdIndication(objects, deviceType);
         FillOtherCommands(objects, deviceType);
+        FillInterfacePorts(objects, deviceType);
+        FillStateRows(objects, deviceType);
+        FillLcdOther(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -374,6 +377,91 @@ public sealed class DlmsResponder : IResponder
         var requests = (GXArray)arbitrator.Get(5);
         requests[7] = new GXBitString("10");
         arbitrator.Set(5, requests);
+    }
+
+    /// <summary>
+    /// The ports of the model word (optical port and RS-485 1): protocol mode (IEC local port setup), HDLC setup
+    /// (9600 baud, intercharacter and inactivity timeouts, device address) and TCP/UDP setup (inactivity timeout).
+    /// </summary>
+    private static void FillInterfacePorts(DlmsObjectTable objects, string deviceType)
+    {
+        for (var b = 0; b <= 1; b++)
+        {
+            objects.Add(ObjectType.IecLocalPortSetup, $"0.0.20.0.{b}.255").Set(2, new GXEnum((byte)(b + 1)), DataType.Enum);
+            var hdlc = objects.Add(ObjectType.IecHdlcSetup, $"0.{b}.22.0.0.255", 1);
+            hdlc.Set(2, new GXEnum(5), DataType.Enum);
+            hdlc.Set(7, (ushort)(25 + b), DataType.UInt16);
+            hdlc.Set(8, (ushort)(60 + b), DataType.UInt16);
+            hdlc.Set(9, (ushort)(16 + b), DataType.UInt16);
+            objects.Add(ObjectType.TcpUdpSetup, $"0.{b}.25.0.0.255").Set(6, (ushort)(180 + b), DataType.UInt16);
+        }
+    }
+
+    /// <summary>
+    /// The current state page's turn-on and turn-off times and the external influences page's rows: the openings
+    /// (counter, last opening's time and duration, total time open) of the case, terminal cover and magnetic field (and the
+    /// communication module's, CEx10), the opening sensors, the seals' state (bits 0-1 case, 2-3 terminal cover) and the
+    /// seals' opening and last crimping times; the network control page's absence-voltage threshold and CE401's
+    /// instantaneous power limit.
+    /// </summary>
+    private static void FillStateRows(DlmsObjectTable objects, string deviceType)
+    {
+        void Data(string ln, object value, DataType type) => objects.Add(ObjectType.Data, ln).Set(2, value, type);
+        void Time(string ln, DateTime time) => Data(ln, new GXDateTime(time), DataType.OctetString);
+        void Register(string ln, object value, DataType type, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, type);
+            register.Set(3, new GXStructure { (sbyte)0, new GXEnum(unit) });
+        }
+        void Openings(string counter, string last, string duration, string total, ushort count, DateTime time, uint seconds)
+        {
+            Data(counter, count, DataType.UInt16);
+            Time(last, time);
+            Data(duration, seconds, DataType.UInt32);
+            Data(total, seconds * count, DataType.UInt32);
+        }
+
+        Time("0.0.96.50.11.255", new DateTime(2026, 1, 10, 8, 0, 0));
+        Time("0.0.96.50.6.255", new DateTime(2026, 1, 9, 20, 0, 0));
+        Openings("0.0.96.20.0.255", "0.0.96.20.1.255", "0.0.96.20.2.255", "0.0.96.20.3.255", 3, new DateTime(2026, 1, 5, 10, 15, 0), 90061);
+        Openings("0.0.96.20.5.255", "0.0.96.20.6.255", "0.0.96.20.7.255", "0.0.96.20.8.255", 1, new DateTime(2026, 1, 6, 11, 30, 0), 120);
+        Openings("0.0.96.20.15.255", "0.0.96.20.16.255", "0.0.96.20.17.255", "0.0.96.20.18.255", 2, new DateTime(2026, 1, 7, 12, 45, 0), 60);
+        Data("0.0.96.51.0.255", (byte)1, DataType.UInt8);
+        Data("0.0.96.51.1.255", (byte)0, DataType.UInt8);
+        Data("0.0.96.51.3.255", (byte)1, DataType.UInt8);
+        Data("0.0.96.51.5.255", (byte)0b0110, DataType.UInt8);
+        Time("0.0.96.51.8.255", new DateTime(2026, 1, 5, 10, 15, 0));
+        Time("0.0.96.51.9.255", new DateTime(2026, 1, 6, 11, 30, 0));
+        Time("0.0.96.51.10.255", new DateTime(2025, 12, 1, 9, 0, 0));
+        Time("0.0.96.51.11.255", new DateTime(2025, 12, 2, 9, 0, 0));
+        if (deviceType is "CE210" or "CE308")
+            Openings("0.0.96.50.45.255", "0.0.96.50.46.255", "0.0.96.50.47.255", "0.0.96.50.48.255", 4, new DateTime(2026, 1, 8, 14, 0, 0), 30);
+
+        // Network control: the current threshold (% of nominal) of consumption fixed while the voltage is absent; CE401's
+        // instantaneous power limit: its source (the active power limiter monitors A+ power) and filtering time.
+        if (deviceType != "CE401")
+            Register("1.0.141.35.0.255", (byte)10, DataType.UInt8, 56);
+        else
+        {
+            objects.Find("0.0.17.0.0.255").Set(2, new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.7.0.255"), (sbyte)2 });
+            Register("1.0.164.44.0.255", (byte)5, DataType.UInt8, 7);
+        }
+    }
+
+    /// <summary>
+    /// The LCD "Other" page of all types but CE401: display conditions (bit 5 autoscroll by list, bit 7 poor network quality
+    /// sign allowed), backlight mode (idle buttons: to start frame, backlight always on), display times (autoscroll 10 s,
+    /// battery mode 15 s), button inactivity time 60 s.
+    /// </summary>
+    private static void FillLcdOther(DlmsObjectTable objects, string deviceType)
+    {
+        if (deviceType == "CE401")
+            return;
+        objects.Add(ObjectType.Data, "0.0.164.10.6.255").Set(2, (ushort)0xA0, DataType.UInt16);
+        objects.Add(ObjectType.Data, "0.0.96.4.1.255").Set(2, (byte)0x05, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.10.4.255").Set(2, new GXStructure { (byte)10, (byte)15 });
+        objects.Add(ObjectType.Data, "0.0.96.5.133.255").Set(2, (byte)60, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
