@@ -141,6 +141,7 @@ public sealed class DlmsResponder : IResponder
         FillInitiativeMessages(objects, deviceType);
         FillLcdIndication(objects, deviceType);
         FillOtherCommands(objects, deviceType);
+        FillStateRows(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -374,6 +375,41 @@ public sealed class DlmsResponder : IResponder
         var requests = (GXArray)arbitrator.Get(5);
         requests[7] = new GXBitString("10");
         arbitrator.Set(5, requests);
+    }
+
+    /// <summary>
+    /// The current state page's turn-on and turn-off times and the external influences page's rows: the openings
+    /// (counter, last opening's time and duration, total time open) of the case, terminal cover and magnetic field (and the
+    /// communication module's, CEx10), the opening sensors, the seals' state (bits 0-1 case, 2-3 terminal cover) and the
+    /// seals' opening and last crimping times.
+    /// </summary>
+    private static void FillStateRows(DlmsObjectTable objects, string deviceType)
+    {
+        void Data(string ln, object value, DataType type) => objects.Add(ObjectType.Data, ln).Set(2, value, type);
+        void Time(string ln, DateTime time) => Data(ln, new GXDateTime(time), DataType.OctetString);
+        void Openings(string counter, string last, string duration, string total, ushort count, DateTime time, uint seconds)
+        {
+            Data(counter, count, DataType.UInt16);
+            Time(last, time);
+            Data(duration, seconds, DataType.UInt32);
+            Data(total, seconds * count, DataType.UInt32);
+        }
+
+        Time("0.0.96.50.11.255", new DateTime(2026, 1, 10, 8, 0, 0));
+        Time("0.0.96.50.6.255", new DateTime(2026, 1, 9, 20, 0, 0));
+        Openings("0.0.96.20.0.255", "0.0.96.20.1.255", "0.0.96.20.2.255", "0.0.96.20.3.255", 3, new DateTime(2026, 1, 5, 10, 15, 0), 90061);
+        Openings("0.0.96.20.5.255", "0.0.96.20.6.255", "0.0.96.20.7.255", "0.0.96.20.8.255", 1, new DateTime(2026, 1, 6, 11, 30, 0), 120);
+        Openings("0.0.96.20.15.255", "0.0.96.20.16.255", "0.0.96.20.17.255", "0.0.96.20.18.255", 2, new DateTime(2026, 1, 7, 12, 45, 0), 60);
+        Data("0.0.96.51.0.255", (byte)1, DataType.UInt8);
+        Data("0.0.96.51.1.255", (byte)0, DataType.UInt8);
+        Data("0.0.96.51.3.255", (byte)1, DataType.UInt8);
+        Data("0.0.96.51.5.255", (byte)0b0110, DataType.UInt8);
+        Time("0.0.96.51.8.255", new DateTime(2026, 1, 5, 10, 15, 0));
+        Time("0.0.96.51.9.255", new DateTime(2026, 1, 6, 11, 30, 0));
+        Time("0.0.96.51.10.255", new DateTime(2025, 12, 1, 9, 0, 0));
+        Time("0.0.96.51.11.255", new DateTime(2025, 12, 2, 9, 0, 0));
+        if (deviceType is "CE210" or "CE308")
+            Openings("0.0.96.50.45.255", "0.0.96.50.46.255", "0.0.96.50.47.255", "0.0.96.50.48.255", 4, new DateTime(2026, 1, 8, 14, 0, 0), 30);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

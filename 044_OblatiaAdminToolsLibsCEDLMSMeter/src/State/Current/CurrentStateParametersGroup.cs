@@ -21,6 +21,7 @@ public class CurrentStateParametersGroup : StateGroupCommon
 }
 
 [AtLibraryKeyAttribute("AT_STATE_DATE_TIME")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TIME")]
 [AtCaptionLocalizationKeyAttribute("DATE_TIME_DateTime")]
 public class DateTimeParameter : TextBoxEditorReadOnlyCommonParameter
 {
@@ -31,6 +32,7 @@ public class DateTimeParameter : TextBoxEditorReadOnlyCommonParameter
 }
 
 [AtLibraryKeyAttribute("AT_STATE_DEVICE_TURN_ON_DATE_TIME")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TURN_ON_DATE_TIME")]
 [AtCaptionLocalizationKeyAttribute("AT_STATE_DEVICE_TURN_ON_DATE_TIME_CAPTION")]
 public class DeviceTurnOnDateTimeParameter : TextBoxEditorReadOnlyCommonParameter
 {
@@ -41,6 +43,7 @@ public class DeviceTurnOnDateTimeParameter : TextBoxEditorReadOnlyCommonParamete
 }
 
 [AtLibraryKeyAttribute("AT_STATE_DEVICE_TURN_OFF_DATE_TIME")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_TURN_OFF_DATE_TIME")]
 [AtCaptionLocalizationKeyAttribute("AT_STATE_DEVICE_TURN_OFF_DATE_TIME_CAPTION")]
 public class DeviceTurnOffDateTimeParameter : TextBoxEditorReadOnlyCommonParameter
 {

@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.ExternalInfluences;
 /// listed item.
 /// </summary>
 [AtLibraryKey("AT_CASE_OPEN_SENSOR_CURRENT_STATE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_CASE_OPENING_SENSOR_CURRENT_STATE")]
 [AtCaptionLocalizationKey("AT_CASE_OPEN_SENSOR_CURRENT_STATE_CAPTION")]
 public class CaseOpenSensorCurrentStateParameter(ICEStringLocalizer localizer
     ) : OpenSensorCurrentStateParameterCommon([new ParameterItem("", "0", localizer["CASE_OPEN_SENSOR_STATE_NotOpened"]),

@@ -8,6 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.ExternalInfluences;
 /// the library and caption keys.
 /// </summary>
 [AtLibraryKey("AT_CASE_OPEN_SEAL_CURRENT_STATE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_SEALS_CURRENT_STATE")]
 [AtCaptionLocalizationKey("AT_CASE_OPEN_SEAL_CURRENT_STATE_CAPTION")]
 public class CaseSealCurrentStateParameter(ICEStringLocalizer localizer
     ) : SealCurrentStateParameterCommon(localizer)

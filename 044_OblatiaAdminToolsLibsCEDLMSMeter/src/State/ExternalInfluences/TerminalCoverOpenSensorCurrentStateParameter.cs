@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.ExternalInfluences;
 /// from the case sensor.
 /// </summary>
 [AtLibraryKey("AT_TERMINAL_COVER_OPEN_SENSOR_CURRENT_STATE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_TERMINAL_COVER_OPENING_SENSOR_CURRENT_STATE")]
 [AtCaptionLocalizationKey("AT_TERMINAL_COVER_OPEN_SENSOR_CURRENT_STATE_CAPTION")]
 public class TerminalCoverOpenSensorCurrentStateParameter(ICEStringLocalizer localizer
     ) : OpenSensorCurrentStateParameterCommon([new ParameterItem("", "0", localizer["TERMINAL_COVER_OPEN_SENSOR_STATE_NotOpened"]),
