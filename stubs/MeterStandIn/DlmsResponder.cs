@@ -381,12 +381,19 @@ public sealed class DlmsResponder : IResponder
     /// The current state page's turn-on and turn-off times and the external influences page's rows: the openings
     /// (counter, last opening's time and duration, total time open) of the case, terminal cover and magnetic field (and the
     /// communication module's, CEx10), the opening sensors, the seals' state (bits 0-1 case, 2-3 terminal cover) and the
-    /// seals' opening and last crimping times.
+    /// seals' opening and last crimping times; the network control page's absence-voltage threshold and CE401's
+    /// instantaneous power limit.
     /// </summary>
     private static void FillStateRows(DlmsObjectTable objects, string deviceType)
     {
         void Data(string ln, object value, DataType type) => objects.Add(ObjectType.Data, ln).Set(2, value, type);
         void Time(string ln, DateTime time) => Data(ln, new GXDateTime(time), DataType.OctetString);
+        void Register(string ln, object value, DataType type, byte unit)
+        {
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, type);
+            register.Set(3, new GXStructure { (sbyte)0, new GXEnum(unit) });
+        }
         void Openings(string counter, string last, string duration, string total, ushort count, DateTime time, uint seconds)
         {
             Data(counter, count, DataType.UInt16);
@@ -410,6 +417,16 @@ public sealed class DlmsResponder : IResponder
         Time("0.0.96.51.11.255", new DateTime(2025, 12, 2, 9, 0, 0));
         if (deviceType is "CE210" or "CE308")
             Openings("0.0.96.50.45.255", "0.0.96.50.46.255", "0.0.96.50.47.255", "0.0.96.50.48.255", 4, new DateTime(2026, 1, 8, 14, 0, 0), 30);
+
+        // Network control: the current threshold (% of nominal) of consumption fixed while the voltage is absent; CE401's
+        // instantaneous power limit: its source (the active power limiter monitors A+ power) and filtering time.
+        if (deviceType != "CE401")
+            Register("1.0.141.35.0.255", (byte)10, DataType.UInt8, 56);
+        else
+        {
+            objects.Find("0.0.17.0.0.255").Set(2, new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.7.0.255"), (sbyte)2 });
+            Register("1.0.164.44.0.255", (byte)5, DataType.UInt8, 7);
+        }
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

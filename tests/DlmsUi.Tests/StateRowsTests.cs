@@ -1,5 +1,6 @@
 using MeterStandIn;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 using Oblatia.Hes.Exchanger.Core;
 
 namespace DlmsUi.Tests;
@@ -78,5 +79,45 @@ public class StateRowsTests
             Assert.Equal(new DateTime(2026, 1, 8, 14, 0, 0).ToString(), Row("AT_COMMUNICATION_MODULE_OPENING_LAST_DATE"));
         }
         Assert.DoesNotContain(host.Runtime.Log, x => x.Message.Contains("Log_UnsupportedObject"));
+    }
+
+    /// <summary>The consumption fixed while the voltage is absent: the thresholds shown are the percent of the nominal current and voltage.</summary>
+    [Fact]
+    public async Task The_absence_voltage_threshold_is_read_as_a_percent_of_the_nominals_and_written_reads_back()
+    {
+        var (host, meter) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308");
+        await using var _h = host;
+        var page = meter.Node("AT_LIB_NOTE_NETWORK_AND_CONSUMPTION_MODE_CONTROL_PAGE");
+        var rows = new[] { "AT_CURRENT_THRESHOLD_PERSENT_OF_NOMINAL_PARAMETER", "AT_NOMINAL_CURRENT_CALCULATED_PARAMETER", "AT_NOMINAL_VOLTAGE_CALCULATED_PARAMETER" }.Select(x => meter.Parameter(page, x)).ToArray();
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, rows)).ResultCode);
+        Assert.Equal([10d, 0.5, 23d], rows.Select(x => Convert.ToDouble(x.Values[0].Value)));
+
+        rows[0].Values[0].Value = 20;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write, rows[0])).ResultCode);
+        await meter.Exchange(page, DeviceActionType.Read, rows);
+
+        Assert.Equal([20d, 1d, 46d], rows.Select(x => Convert.ToDouble(x.Values[0].Value)));
+    }
+
+    /// <summary>CE401's instantaneous power limit: the source (the power the limiter monitors), the limit (kW) and the filtering time.</summary>
+    [Fact]
+    public async Task The_instantaneous_power_limit_is_read_and_written_reads_back()
+    {
+        var (host, meter) = await Open("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401");
+        await using var _h = host;
+        var page = meter.Node("AT_LIB_NOTE_NETWORK_AND_CONSUMPTION_MODE_CONTROL_PAGE");
+        var rows = new[] { "AT_ACTIVE_POWER_LIMIT_SOURCE", "AT_ACTIVE_POWER_LIMIT_VALUE_PARAMETER", "AT_INSTANTANEOUS_POWER_LIMIT_CONTROL_FILTERING_TIME_PARAMETER" }.Select(x => meter.Parameter(page, x)).ToArray();
+
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, rows)).ResultCode);
+        Assert.Equal([LimiterPowerMonitoredValue.SumP.ToString(), "6", "5"], rows.Select(Shown));
+
+        rows[0].Values[0].Value = rows[0].Values[0].Editor!.ValidValues!.OfType<ParameterItem>().Single(x => x.Symbol == LimiterPowerMonitoredValue.SumP_N.ToString());
+        rows[1].Values[0].Value = 4.5;
+        rows[2].Values[0].Value = 10;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write, rows)).ResultCode);
+        await meter.Exchange(page, DeviceActionType.Read, rows);
+
+        Assert.Equal([LimiterPowerMonitoredValue.SumP_N.ToString(), "4.5", "10"], rows.Select(Shown));
     }
 }

@@ -46,6 +46,7 @@ public class ActivePowerThresholdPeakLoadParameter() : ActivePowerThreshold();
 
 [AtLibraryKey("AT_CURRENT_THRESHOLD_PERSENT_OF_NOMINAL_PARAMETER")]
 [AtCaptionLocalizationKey("AT_CURRENT_THRESHOLD_PERSENT_OF_NOMINAL_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_CURRENT_THRESHOLD_PERSENT_OF_NOMINAL")]
 public class CurrentThresholdPersentOfNominalParameter() : NumberEditorCommonParameter(typeof(byte), 0, byte.MaxValue);
 
 public class ThresholdCalculating : NumberEditorReadOnlyCommonParameter
@@ -74,14 +75,17 @@ public class ThresholdCalculating : NumberEditorReadOnlyCommonParameter
 
 [AtLibraryKey("AT_NOMINAL_CURRENT_CALCULATED_PARAMETER")]
 [AtCaptionLocalizationKey("AT_CURRENT_THRESHOLD_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_NOMINAL_CURRENT")]
 public class NominalCurrentParameter() : ThresholdCalculating();
 
 [AtLibraryKey("AT_NOMINAL_VOLTAGE_CALCULATED_PARAMETER")]
 [AtCaptionLocalizationKey("AT_VOLTAGE_THRESHOLD_FOR_DETECTING_ABSENCE_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_NOMINAL_VOLTAGE")]
 public class NominalVoltageParameter() : ThresholdCalculating();
 
 [AtLibraryKey("AT_ACTIVE_POWER_LIMIT_SOURCE")]
 [AtCaptionLocalizationKey("AT_POWER_LIMIT_SOURCE_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "LIMITER_MONITOR_ACTIV_POWER")]
 public class ActivePowerLimitSourceParameter : ComboBoxCommonParameter<LimiterPowerMonitoredValue>
 {
 	public ActivePowerLimitSourceParameter(ICEStringLocalizer localizer) : base([
@@ -93,6 +97,7 @@ public class ActivePowerLimitSourceParameter : ComboBoxCommonParameter<LimiterPo
 
 [AtLibraryKey("AT_ACTIVE_POWER_LIMIT_VALUE_PARAMETER")]
 [AtCaptionLocalizationKey("LIMITER_TYPE_PowerActive")]
+[AtMeta<string>("HES_STATE_KEY", "THR_LIMITER_ACTIV_POWER_VALUE")]
 public class ActivePowerLimitValueParameter() : NumberEditorCommonParameter(typeof(double), 0, 1000)
 {
 	public override void SetValue(string val, bool setState = true)
@@ -205,6 +210,7 @@ public class MaximumPowerIntegrationPeriodParameter : ComboBoxCommonParameter<In
 
 [AtLibraryKey("AT_INSTANTANEOUS_POWER_LIMIT_CONTROL_FILTERING_TIME_PARAMETER")]
 [AtCaptionLocalizationKey("AT_POWER_LIMIT_FILTERING_TIME_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_POWER_LIMIT_FILTERING_TIME")]
 public class PowerLimitFilteringTimeParameter() : NumberEditorCommonParameter(typeof(byte), 0, 30);
 
 [AtLibraryKey("ST_CURRENT_THRESHOLD_TO_EXCEED_WITHIN_30_SECOND")]
