@@ -141,6 +141,7 @@ public sealed class DlmsResponder : IResponder
         FillInitiativeMessages(objects, deviceType);
         FillLcdIndication(objects, deviceType);
         FillOtherCommands(objects, deviceType);
+        FillLcdOther(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -374,6 +375,21 @@ public sealed class DlmsResponder : IResponder
         var requests = (GXArray)arbitrator.Get(5);
         requests[7] = new GXBitString("10");
         arbitrator.Set(5, requests);
+    }
+
+    /// <summary>
+    /// The LCD "Other" page of all types but CE401: display conditions (bit 5 autoscroll by list, bit 7 poor network quality
+    /// sign allowed), backlight mode (idle buttons: to start frame, backlight always on), display times (autoscroll 10 s,
+    /// battery mode 15 s), button inactivity time 60 s.
+    /// </summary>
+    private static void FillLcdOther(DlmsObjectTable objects, string deviceType)
+    {
+        if (deviceType == "CE401")
+            return;
+        objects.Add(ObjectType.Data, "0.0.164.10.6.255").Set(2, (ushort)0xA0, DataType.UInt16);
+        objects.Add(ObjectType.Data, "0.0.96.4.1.255").Set(2, (byte)0x05, DataType.UInt8);
+        objects.Add(ObjectType.Data, "0.0.164.10.4.255").Set(2, new GXStructure { (byte)10, (byte)15 });
+        objects.Add(ObjectType.Data, "0.0.96.5.133.255").Set(2, (byte)60, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_ALL_PARAMETERS_BY_BUTTON_DISPLAY_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_ALL_PARAMETERS_BY_BUTTON_DISPLAY_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DISPLAY_CONDITION_ALL_PARAMETERS_BY_BUTTON_DISPLAY")]
 public class AllParametersByButtonsDisplayParameter : IndicationProhibitedAllowCommonParameter
 {
     public AllParametersByButtonsDisplayParameter(ICEStringLocalizer localizer) : base(localizer, DisplayConditionItem.AllParameters, IdicationParameterValuesType.ProhibitedAllow)

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_BUTTON_INACTIVITY_TIME_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_BUTTON_INACTIVITY_TIME_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_INDICATION_BUTTON_INACTIVITY_TIME")]
 public class IndicationInactivityTimeParameter : NumberEditorCommonParameter
 {
     public IndicationInactivityTimeParameter() : base(typeof(byte), 10, 255)

@@ -14,6 +14,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_OPERATION_MODE_WHEN_BUTTON_INACTIVITY_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_OPERATION_MODE_WHEN_BUTTON_INACTIVITY_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_INDICATION_BACKLIGHT_MODE")]
 public class IndicationOperationModeWhenButtonInactivityParameter : ComboBoxCommonParameter<LcdOperationModeWhenButtonsInactivity>
 {
     /// <summary>

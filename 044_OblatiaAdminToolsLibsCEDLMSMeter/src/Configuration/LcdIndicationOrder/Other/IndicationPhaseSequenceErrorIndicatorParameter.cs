@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_PHASE_SEQUENCE_ERROR_INDICATOR_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_PHASE_SEQUENCE_ERROR_INDICATOR_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DISPLAY_CONDITION_INCORRECT_PHASE_ROTATION")]
 public class IndicationPhaseSequenceErrorIndicatorParameter : IndicationProhibitedAllowCommonParameter
 {
     public IndicationPhaseSequenceErrorIndicatorParameter(ICEStringLocalizer localizer) : base(localizer, DisplayConditionItem.PhaseSequenceError, IdicationParameterValuesType.ProhibitedAllow)

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_POWER_QUALITY_INDICATOR_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_POWER_QUALITY_INDICATOR_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DISPLAY_CONDITION_POWER_QUALITY_INDICATOR")]
 public class IndicationPoorNetworkQualitySignParameter : IndicationProhibitedAllowCommonParameter
 {
     public IndicationPoorNetworkQualitySignParameter(ICEStringLocalizer localizer) : base(localizer, DisplayConditionItem.PoorNetworkQuality, IdicationParameterValuesType.ProhibitedAllow)

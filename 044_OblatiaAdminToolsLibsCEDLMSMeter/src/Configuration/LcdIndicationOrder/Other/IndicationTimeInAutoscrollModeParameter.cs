@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_TIME_IN_AUTOSCROLL_MODE_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_TIME_IN_AUTOSCROLL_MODE_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_INDICATION_DISPLAY_TIME")]
 public class IndicationTimeInAutoscrollModeParameter : NumberEditorCommonParameter
 {
     public IndicationTimeInAutoscrollModeParameter() : base(typeof(byte), 5, 30)

@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_TIME_WITHOUT_POWER_MODE_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_TIME_WITHOUT_POWER_MODE_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_INDICATION_DISPLAY_TIME")]
 public class IndicationTimeWithoutPowerModeParameter : NumberEditorCommonParameter
 {
     public IndicationTimeWithoutPowerModeParameter() : base(typeof(byte), 5, 30)

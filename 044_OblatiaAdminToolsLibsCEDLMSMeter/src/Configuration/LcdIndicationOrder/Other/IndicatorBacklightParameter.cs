@@ -15,6 +15,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_INDICATOR_BACKLIGHT_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_INDICATOR_BACKLIGHT_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_INDICATION_BACKLIGHT_MODE")]
 public class IndicatorBacklightParameter : ComboBoxCommonParameter<LcdBacklight>
 {
     /// <summary>

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_ENGLISH_LANGUAGE_TURN_ON_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_ENGLISH_LANGUAGE_TURN_ON_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DISPLAY_CONDITION_ENGLISH_LANGUAGE_TURN_ON")]
 public class LanguageTurnOnParameter : IndicationProhibitedAllowCommonParameter
 {
     public LanguageTurnOnParameter(ICEStringLocalizer localizer) : base(localizer, DisplayConditionItem.ByLanguage, IdicationParameterValuesType.Language)

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
 /// </summary>
 [AtLibraryKey("AT_INDICATION_SYNCHRONIZATION_TIME_FROM_BUTTON_PARAMETER")]
 [AtCaptionLocalizationKey("AT_INDICATION_SYNCHRONIZATION_TIME_FROM_BUTTON_PARAMETER_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_DISPLAY_CONDITION_SYNCHRONIZATION_TIME_FROM_BUTTON")]
 public class SynchronizationTimeFromButtonsParameter : IndicationProhibitedAllowCommonParameter
 {
     public SynchronizationTimeFromButtonsParameter(ICEStringLocalizer localizer) : base(localizer, DisplayConditionItem.ByTimeSynchronization, IdicationParameterValuesType.ProhibitedAllow)
