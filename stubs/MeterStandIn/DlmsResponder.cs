@@ -4,7 +4,9 @@
 // the DLMS device drivers read: identification (SPODES version, firmware, type, serial number, model),
 // the clock, its time zone (the host's; the clock runs in it) and daylight saving, the time offset as the server's, current
 // values and energies, the load profile's averaging interval, the load relay (disconnect control) and its
-// switch position, and a voltage events journal. Low password 12345678, High secret 1234567812345678.
+// switch position, and a voltage events journal; and the objects of the configuration, state and command pages (one
+// Fill method each below), with the methods they call. Low password 12345678, High secret 1234567812345678 (a
+// password written to an association changes them).
 //   --mode dlms : the type from METER_DLMS_TYPE (default CE308)
 using System.Net;
 using System.Net.Sockets;
@@ -438,15 +440,13 @@ public sealed class DlmsResponder : IResponder
         if (deviceType is "CE210" or "CE308")
             Openings("0.0.96.50.45.255", "0.0.96.50.46.255", "0.0.96.50.47.255", "0.0.96.50.48.255", 4, new DateTime(2026, 1, 8, 14, 0, 0), 30);
 
-        // Network control: the current threshold (% of nominal) of consumption fixed while the voltage is absent; CE401's
-        // instantaneous power limit: its source (the active power limiter monitors A+ power) and filtering time.
+        // Network control: the current threshold (% of nominal) of consumption fixed while the voltage is absent; the
+        // active power limiter monitors A+ power; CE401's instantaneous power limit: its filtering time.
+        objects.Find("0.0.17.0.0.255").Set(2, new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.7.0.255"), (sbyte)2 });
         if (deviceType != "CE401")
             Register("1.0.141.35.0.255", (byte)10, DataType.UInt8, 56);
         else
-        {
-            objects.Find("0.0.17.0.0.255").Set(2, new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.7.0.255"), (sbyte)2 });
             Register("1.0.164.44.0.255", (byte)5, DataType.UInt8, 7);
-        }
     }
 
     /// <summary>
