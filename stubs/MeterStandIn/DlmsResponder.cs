@@ -337,6 +337,7 @@ public sealed class DlmsResponder : IResponder
             push.Set(5, (ushort)(30 * (b + 1)), DataType.UInt16);
             push.Set(6, (byte)(b + 3), DataType.UInt8);
             push.Set(7, new GXStructure { (ushort)10, (byte)2, (ushort)600 });
+            push.Set(8, Ln("0.1.22.0.0.255"), DataType.OctetString);
             push.Set(9, (sbyte)0x40, DataType.Int8);
             objects.Add(ObjectType.Data, $"0.{b}.96.5.134.255").Set(2, new GXEnum((byte)(b + 1)), DataType.Enum);
         }

@@ -2,6 +2,7 @@ using MeterStandIn;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.Cloud.Primitives.Exchange;
 using Oblatia.Cloud.Primitives.Exchange.InitiativeMessage;
+using Oblatia.Cloud.Primitives.Exchange.Interfaces;
 
 namespace DlmsUi.Tests;
 
@@ -82,5 +83,25 @@ public class InitiativeMessagesTests
         Assert.Equal(new[] { InitiativeMessageObjects.ObjectList, InitiativeMessageObjects.SerialNumber, InitiativeMessageObjects.DeviceType }
             .Select(x => $"AT_PUSH_2_{x}").Order(), ticked);
         Assert.Equal(3, ((Gurux.DLMS.GXArray)stand.Meter.Objects.Find("0.1.25.9.0.255").Get(2)).Count);
+    }
+
+    /// <summary>The push's port reference (attribute 8) reads as the port whose HDLC setup it names; a port written sets it.</summary>
+    [Fact]
+    public async Task The_output_port_reads_the_meters_port_and_a_changed_port_reads_back()
+    {
+        var (host, meter, stand) = await Open("CE307");
+        await using var __ = host;
+        var page = meter.Node("AT_LIB_NODE_INITIATIVE_MESSAGES_1");
+        var port = meter.Parameter(page, "AT_PUSH_1_OUTPUT_MESSAGE_PORT");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, port)).ResultCode);
+        Assert.Equal((int)Port.COM1, port.Values[0].Value);
+
+        port.Values[0].Value = (int)Port.OPTO;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write, port)).ResultCode);
+        port.Values[0].Value = null;
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, port)).ResultCode);
+
+        Assert.Equal((int)Port.OPTO, port.Values[0].Value);
+        Assert.Equal(new byte[] { 0, 0, 22, 0, 0, 255 }, stand.Meter.Objects.Find("0.0.25.9.0.255").Get(8));
     }
 }

@@ -12,6 +12,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 /// Output port for push messages; the combo box items differ for CE401 meters and for others.
 /// </summary>
 [AtCaptionLocalizationKey("AT_PUSH_OUTPUT_MESSAGE_PORT_CAPTION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_{PUSH}_MESSAGE_OUTPUT_PORT")]
 public class InitiativeMessagesSettingParameter : CommonReadWriteParameter
 {
     public InitiativeMessagesSettingParameter(ICEStringLocalizer localizer, DeviceVersion version, string pushNumber) :
