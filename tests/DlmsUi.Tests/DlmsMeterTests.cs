@@ -14,38 +14,18 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class DlmsMeterTests
 {
-    /// <summary>Device -> UI library folder, stand-in type, and a profile interval of its list other than the stand-in's 1800 s.</summary>
-    private static readonly Dictionary<string, (string Folder, string MeterType, int Interval)> Devices = new()
+    /// <summary>Device -> a profile interval of its list other than the stand-in's 1800 s.</summary>
+    private static readonly Dictionary<string, int> Intervals = new()
     {
-        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207", 300),
-        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", 900),
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210", 600),
-        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307", 300),
-        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308", 600),
-        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308", 300),
-        ["CE401"] = ("050_OblatiaAdminToolsLibs", "CE401", 600),
+        ["CE207"] = 300, ["CE208"] = 900, ["CE210"] = 600, ["CE307"] = 300, ["CE308"] = 600, ["CE310"] = 300, ["CE401"] = 600,
     };
-
-    private static VersionHost Meter(string device, out DlmsResponder stand)
-    {
-        var (folder, type, _) = Devices[device];
-        stand = new DlmsResponder(type);
-        return new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-    }
-
-    private static async Task<UiDevice> Open(VersionHost host)
-    {
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return meter;
-    }
 
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task The_information_and_current_data_pages_show_the_meters_values(string device)
     {
-        await using var host = Meter(device, out _);
-        var meter = await Open(host);
-        var type = Devices[device].MeterType;
+        await using var host = VersionHost.Dlms(device, out _);
+        var meter = await host.Open();
+        var type = VersionHost.Folders[device].MeterType;
 
         var information = meter.Node("AT_LIB_NODE_INFORMATION");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(information, DeviceActionType.Read)).ResultCode);
@@ -64,8 +44,8 @@ public class DlmsMeterTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task The_journal_read_whole_and_for_the_last_days_shows_the_meters_entries(string device)
     {
-        await using var host = Meter(device, out _);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out _);
+        var meter = await host.Open();
         var node = meter.Node("AT_LIB_JOURNALS");
         var data = (JournalPageData)node.PageObj!.Data!;
         var journal = Assert.Single(data.Journals);
@@ -93,11 +73,11 @@ public class DlmsMeterTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task The_profile_interval_is_written_and_read_back(string device)
     {
-        await using var host = Meter(device, out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out var stand);
+        var meter = await host.Open();
         var other = meter.Node("AT_LIB_NODE_OTHER");
         var interval = meter.Parameter(other, "AT_PROFILE_CONFIG_INTERVAL");
-        var seconds = Devices[device].Interval;
+        var seconds = Intervals[device];
 
         await meter.Exchange(other, DeviceActionType.Read, interval);
         Assert.Equal("Interval_1800", ((ParameterItem)interval.Values[0].Value!).Symbol);
@@ -114,8 +94,8 @@ public class DlmsMeterTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task A_profile_interval_the_meter_has_not_is_refused_before_anything_is_sent(string device)
     {
-        await using var host = Meter(device, out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out var stand);
+        var meter = await host.Open();
         var other = meter.Node("AT_LIB_NODE_OTHER");
         var interval = meter.Parameter(other, "AT_PROFILE_CONFIG_INTERVAL");
 
@@ -131,8 +111,8 @@ public class DlmsMeterTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310")]
     public async Task The_load_relay_is_turned_off_and_on_from_the_commands_page(string device)
     {
-        await using var host = Meter(device, out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out var stand);
+        var meter = await host.Open();
         var commands = meter.Node("AT_LIB_NODE_COMMANDS");
         var load = meter.Parameter(commands, "AT_COMMAND_DIRECT_LOAD_RELAY");
         var relay = stand.Meter.Objects.Find("0.0.96.3.10.255");
@@ -149,8 +129,8 @@ public class DlmsMeterTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task The_set_time_button_of_the_information_page_sets_the_meters_clock(string device)
     {
-        await using var host = Meter(device, out _);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out _);
+        var meter = await host.Open();
         var information = meter.Node("AT_LIB_NODE_INFORMATION");
         // The meter's clock is put years back first, in a soft session of its own as a page exchange opens one.
         await host.Session.OpenSoft(default);
@@ -170,8 +150,8 @@ public class DlmsMeterTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task The_correct_time_button_shifts_a_clock_up_to_900_s_off_and_refuses_one_further_off(string device)
     {
-        await using var host = Meter(device, out _);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out _);
+        var meter = await host.Open();
         var information = meter.Node("AT_LIB_NODE_INFORMATION");
         async Task<TimeSpan> ClockOff(int seconds)
         {
@@ -210,8 +190,8 @@ public class DlmsMeterTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task The_time_page_reads_the_time_zone_writes_another_and_reads_it_back(string device)
     {
-        await using var host = Meter(device, out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out var stand);
+        var meter = await host.Open();
         var time = meter.Node("AT_LIB_NODE_TIME");
         var zone = meter.Parameter(time, "AT_TIME_TIMEZONE");
 
@@ -232,9 +212,8 @@ public class DlmsMeterTests
     [Fact]
     public async Task The_time_page_of_a_SPODES_v2_meter_reads_whole_and_writes_the_change_locale_offset_and_daylight_saving()
     {
-        var stand = new DlmsResponder("CE208");
-        await using var host = new VersionHost("044_OblatiaAdminToolsLibsCEDLMSMeter", "DL_UI_CE208", "CE208 (SPODES v2)", stand, Host.Drivers["CE208"].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms("CE208", out var stand, "v2");
+        var meter = await host.Open();
         var time = meter.Node("AT_LIB_NODE_TIME");
         var locale = meter.Parameter(time, "AT_TIME_TIMEZONE_CHANGE_LOCALE");
         var summer = meter.Parameter(time, "AT_TIME_TRANSITION_SUMMER");
@@ -261,8 +240,8 @@ public class DlmsMeterTests
     [Theory, InlineData("CE208"), InlineData("CE308")]
     public async Task The_load_relay_state_shows_the_switch_position(string device)
     {
-        await using var host = Meter(device, out _);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out _);
+        var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_LOAD_MANAGEMENT");
         var position = meter.Parameter(page, "AT_DIO_LOADRELAY1_SWITCH_POSITION_PARAMETER");
 

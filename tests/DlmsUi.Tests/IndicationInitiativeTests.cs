@@ -11,29 +11,10 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class IndicationInitiativeTests
 {
-    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
-    {
-        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207"),
-        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
-        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
-        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308"),
-    };
-
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string device)
-    {
-        var (folder, type) = Devices[device];
-        var stand = new DlmsResponder(type);
-        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     [Fact]
     public async Task The_battery_mode_display_set_of_a_CEx07_meter_is_read_and_a_changed_set_reads_back()
     {
-        var (host, meter, stand) = await Open("CE207");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE207");
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_INDICATION_OTHER");
         var set = page.AllParameters.Where(x => x.Symbol.StartsWith("AT_INDICATION_IN_BATTERY_MODE_x07_")).ToArray();
@@ -55,7 +36,7 @@ public class IndicationInitiativeTests
     [Fact]
     public async Task The_current_status_filter_of_initiative_messages_is_read_and_a_changed_filter_reads_back()
     {
-        var (host, meter, stand) = await Open("CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_INITIATIVE_OUTPUT_FILTER");
         // The rows' symbols carry the event's name as the page spells it.

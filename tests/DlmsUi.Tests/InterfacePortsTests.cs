@@ -9,30 +9,15 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class InterfacePortsTests
 {
-    private static readonly Dictionary<string, string> Folders = new()
-    {
-        ["CE208"] = "044_OblatiaAdminToolsLibsCEDLMSMeter",
-        ["CE308"] = "004_OblatiaAdminToolsLibsCE308Pages",
-        ["CE401"] = "050_OblatiaAdminToolsLibs",
-    };
-
     private static readonly string[] Rows = ["PROTOCOL", "DLMS_ADDRESS", "SPEED", "HDLC_TIMEOUT", "HDLC_INTERCHARACTER_TIMEOUT", "TCP_UDP_TIMEOUT"];
-
-    private static async Task<(VersionHost Host, UiDevice Meter, TreeNode Page, DlmsResponder Stand)> Open(string device)
-    {
-        var stand = new DlmsResponder(device);
-        var host = new VersionHost(Folders[device], $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[device].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, meter.Node("AT_LIB_NODE_INTERFACES"), stand);
-    }
 
     /// <summary>The drivers of CE208 (CE307's device), CE308 and CE401 each with their own object list.</summary>
     [Theory, InlineData("CE208"), InlineData("CE308"), InlineData("CE401")]
     public async Task The_port_rows_of_the_optical_port_and_RS485_1_show_the_meters_values(string device)
     {
-        var (host, meter, page, _) = await Open(device);
+        var (host, meter, _) = await VersionHost.OpenDlms(device);
         await using var _ = host;
+        var page = meter.Node("AT_LIB_NODE_INTERFACES");
         var rows = new[] { "OPTO", "COM1" }.SelectMany(p => Rows.Select(r => meter.Parameter(page, $"AT_INTERFACES_{p}_{r}"))).ToArray();
 
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, rows)).ResultCode);
@@ -44,8 +29,9 @@ public class InterfacePortsTests
     [Fact]
     public async Task A_speed_and_timeouts_written_to_RS485_1_read_back()
     {
-        var (host, meter, page, stand) = await Open("CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _ = host;
+        var page = meter.Node("AT_LIB_NODE_INTERFACES");
         var speed = meter.Parameter(page, "AT_INTERFACES_COM1_SPEED");
         var hdlc = meter.Parameter(page, "AT_INTERFACES_COM1_HDLC_TIMEOUT");
         var tcp = meter.Parameter(page, "AT_INTERFACES_COM1_TCP_UDP_TIMEOUT");

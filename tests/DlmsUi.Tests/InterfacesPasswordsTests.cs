@@ -10,32 +10,12 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class InterfacesPasswordsTests
 {
-    private static readonly Dictionary<string, string> Folders = new()
-    {
-        ["CE208"] = "044_OblatiaAdminToolsLibsCEDLMSMeter",
-        ["CE308"] = "004_OblatiaAdminToolsLibsCE308Pages",
-        ["CE401"] = "050_OblatiaAdminToolsLibs",
-    };
-
-    private static VersionHost Meter(string device, out DlmsResponder stand)
-    {
-        stand = new DlmsResponder(device);
-        return new VersionHost(Folders[device], $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[device].Folder, "037_OblatiaHesExchangerDriversDlms");
-    }
-
-    private static async Task<UiDevice> Open(VersionHost host)
-    {
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return meter;
-    }
-
     /// <summary>The drivers of CE208 (CE307's device), CE308 and CE401 each list the meter's ports.</summary>
     [Theory, InlineData("CE208"), InlineData("CE308"), InlineData("CE401")]
     public async Task The_interfaces_page_shows_the_active_profile_of_each_port_of_the_meter(string device)
     {
-        await using var host = Meter(device, out _);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out _);
+        var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_INTERFACES");
         var opto = meter.Parameter(page, "AT_INTERFACES_OPTO_ACTIVE_COM_PORT");
         var com1 = meter.Parameter(page, "AT_INTERFACES_COM1_ACTIVE_COM_PORT");
@@ -50,8 +30,8 @@ public class InterfacesPasswordsTests
     [Fact]
     public async Task The_master_meter_mode_and_the_write_without_button_permission_are_read_written_and_read_back()
     {
-        await using var host = Meter("CE308", out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms("CE308", out var stand);
+        var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_INTERFACES");
         var master = meter.Parameter(page, "AT_MASTER_METER");
         var button = meter.Parameter(page, "AT_INTERFACES_COM1_WRITE_WITHOUT_BUTTON_LOCK");
@@ -77,8 +57,8 @@ public class InterfacesPasswordsTests
     [Theory, InlineData("CE208"), InlineData("CE308")]
     public async Task The_passwords_page_reads_the_security_level_policy_and_display_password_and_writes_them_back(string device)
     {
-        await using var host = Meter(device, out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms(device, out var stand);
+        var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_SECURITY_SETTINGS");
         var level = meter.Parameter(page, "AT_DEVICE_CONFIGURATOR_SECURITY_LEVEL");
         var policy = meter.Parameter(page, "AT_DEVICE_CONFIGURATOR_HIGH_LEVEL_GMAC_SECURITY_POLICY");
@@ -110,8 +90,8 @@ public class InterfacesPasswordsTests
     [InlineData("AT_DEVICE_CONFIGURATOR_PASSWORD", "8765432187654321", "High", "48", "1234567812345678")]
     public async Task A_password_written_from_the_passwords_page_opens_the_next_session(string symbol, string password, string authentication, string client, string old)
     {
-        await using var host = Meter("CE308", out _);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms("CE308", out _);
+        var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_SECURITY_SETTINGS");
         var parameter = meter.Parameter(page, symbol);
 

@@ -13,25 +13,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class LcdIndicationTests
 {
-    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
-    {
-        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207"),
-        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
-        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307"),
-        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
-    };
-
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string device)
-    {
-        var (folder, type) = Devices[device];
-        var stand = new DlmsResponder(type);
-        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     /// <summary>
     /// The frames page reads each display list of the type (each driver's object list names them) and a
     /// changed button group 1 reaches the meter as captures and reads back.
@@ -39,7 +20,7 @@ public class LcdIndicationTests
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308")]
     public async Task The_display_lists_of_the_frames_page_are_read_and_a_changed_list_reads_back(string device)
     {
-        var (host, meter, stand) = await Open(device);
+        var (host, meter, stand) = await VersionHost.OpenDlms(device);
         await using var _ = host;
         var node = meter.Node("AT_LIB_NODE_DISPLAY_BY_FRAMES");
         string[] Rows(Group group) => group.Parameters.Select(x => (x.Values[0].Value as ParameterItem)?.Symbol).OfType<string>().Where(x => x != "None").ToArray();
@@ -66,7 +47,7 @@ public class LcdIndicationTests
     [Fact]
     public async Task The_groups_in_autoscroll_and_button_mode_are_read_and_changed_values_read_back()
     {
-        var (host, meter, stand) = await Open("CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _ = host;
         var node = meter.Node("AT_LIB_NODE_DISPLAY_BY_GROUPS");
         Parameter Row(string list, string item) => meter.Parameter(node, $"AT_INDICATION_IN_GROUP_{list}_{item}");
@@ -93,7 +74,7 @@ public class LcdIndicationTests
     [Theory, InlineData("CE208"), InlineData("CE210")]
     public async Task The_battery_mode_groups_of_a_CEx08_meter_are_read_and_a_changed_set_reads_back(string device)
     {
-        var (host, meter, stand) = await Open(device);
+        var (host, meter, stand) = await VersionHost.OpenDlms(device);
         await using var _ = host;
         var node = meter.Node("AT_LIB_NODE_INDICATION_OTHER");
         var set = node.AllParameters.Where(x => x.Symbol.StartsWith("AT_INDICATION_IN_BATTERY_MODE_x08_")).ToArray();

@@ -11,13 +11,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class LcdOtherTests
 {
-    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
-    {
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
-        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307"),
-        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
-    };
-
     /// <summary>
     /// Every row of the page reads the stand-in's values (display conditions decoded by the type's own bit list;
     /// CE210 has no scroll conditions, CE307 the phase sequence sign) and changed rows reach the meter and read back.
@@ -25,11 +18,8 @@ public class LcdOtherTests
     [Theory, InlineData("CE210", (ushort)0x20), InlineData("CE307", (ushort)0x140), InlineData("CE308", (ushort)0x40)]
     public async Task The_rows_of_the_other_page_are_read_and_changed_rows_read_back(string device, ushort conditions)
     {
-        var (folder, type) = Devices[device];
-        var stand = new DlmsResponder(type);
-        await using var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        await using var host = VersionHost.Dlms(device, out var stand);
+        var meter = await host.Open();
         var node = meter.Node("AT_LIB_NODE_INDICATION_OTHER");
         var rows = node.AllParameters.Where(x => !x.Symbol.StartsWith("AT_INDICATION_IN_BATTERY_MODE_")).ToArray();
         object? Shown(Parameter row) => row.Values[0].Value is ParameterItem item ? item.Value : row.Values[0].Value?.ToString();

@@ -12,30 +12,11 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class LoadLimitsTests
 {
-    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
-    {
-        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
-        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
-        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308"),
-        ["CE401"] = ("050_OblatiaAdminToolsLibs", "CE401"),
-    };
-
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string device)
-    {
-        var (folder, type) = Devices[device];
-        var stand = new DlmsResponder(type);
-        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     /// <summary>Each limiter is read as its own state (ST_LIMITER_*): threshold, durations and actions; the active power one shown in kW.</summary>
     [Theory, InlineData("CE208"), InlineData("CE308")]
     public async Task The_limits_group_shows_every_limiter_of_the_meter(string device)
     {
-        var (host, meter, _) = await Open(device);
+        var (host, meter, _) = await VersionHost.OpenDlms(device);
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_LOAD_MANAGEMENT");
         var limiters = new[] { "LimiterPowerActiveParameter", "LimiterCurrentParameter", "LimiterVoltageParameter", "LimitImbalanceParameter", "LimitMagneticFieldPresentParameter", "LimitTemperatureParameter" }
@@ -56,7 +37,7 @@ public class LoadLimitsTests
     [Fact]
     public async Task A_limiter_written_reads_back_and_a_threshold_not_a_number_is_refused_before_anything_is_sent()
     {
-        var (host, meter, stand) = await Open("CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_LOAD_MANAGEMENT");
         var current = meter.Parameter(page, "LimiterCurrentParameter");
@@ -85,7 +66,7 @@ public class LoadLimitsTests
     [Theory, InlineData("CE310")]
     public async Task The_auto_reactivation_limit_written_reads_back(string device)
     {
-        var (host, meter, stand) = await Open(device);
+        var (host, meter, stand) = await VersionHost.OpenDlms(device);
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_RELAY_LOAD");
         var limit = meter.Parameter(page, "ST_LOADRELAY1_AUTO_TRIGGERING_LIMITER_PARAMETER");
@@ -112,7 +93,7 @@ public class LoadLimitsTests
     [Fact]
     public async Task The_CE401_measuring_modules_registration_runs_in_the_driver_and_its_outcome_is_shown()
     {
-        var (host, meter, _) = await Open("CE401");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE401");
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_COMMANDS");
         var registration = meter.Parameter(page, "AT_COMMAND_MEASURING_MODULES_REGISTRATION");

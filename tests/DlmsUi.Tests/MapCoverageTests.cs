@@ -17,17 +17,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class MapCoverageTests
 {
-    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
-    {
-        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207"),
-        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
-        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307"),
-        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
-        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308"),
-        ["CE401"] = ("050_OblatiaAdminToolsLibs", "CE401"),
-    };
-
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task Every_symbol_a_page_exchanges_has_a_map_unit_for_the_meters_type_and_version(string device)
     {
@@ -35,14 +24,12 @@ public class MapCoverageTests
         var offered = new[] { $"{device} (SPODES v4)" };
         foreach (var spodes in new[] { "4", "2" })
         {
-            var (folder, type) = Devices[device];
             var version = $"{device} (SPODES v{spodes})";
             if (!offered.Contains(version))
                 continue;
             // The driver narrows its map to the SPODES version the meter reports.
-            var stand = new DlmsResponder(type);
-            stand.Meter.Objects.Find("0.0.96.1.6.255").Set(2, spodes + ".0", DataType.OctetString);
-            await using var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+            var stand = VersionHost.DlmsStand(VersionHost.Folders[device].MeterType, "v" + spodes);
+            await using var host = VersionHost.Dlms(device, stand, "v" + spodes);
             offered = host.Library.DeviceLibraryFs.DevVersions.Select(x => x.Symbol).ToArray();
             var meter = host.CreateDevice().Device;
             var session = DispatchProxy.Create<IDeviceSession, Recorder>();

@@ -10,22 +10,13 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class NetworkControlTests
 {
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string folder, string device)
-    {
-        var stand = new DlmsResponder(device);
-        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[device].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     private static ParameterItem Item(Parameter parameter, string symbol) =>
         parameter.Values[0].Editor!.ValidValues!.OfType<ParameterItem>().Single(x => x.Symbol == symbol);
 
     [Fact]
     public async Task The_network_control_page_reads_the_meter_and_written_intervals_and_thresholds_read_back()
     {
-        var (host, meter, stand) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var h = host;
         var page = meter.Node("AT_LIB_NOTE_NETWORK_AND_CONSUMPTION_MODE_CONTROL_PAGE");
         var interval = meter.Parameter(page, "AT_INTEGRATION_INTERVAL_NETWORK");
@@ -58,7 +49,7 @@ public class NetworkControlTests
     [Fact]
     public async Task The_30_second_current_threshold_written_reads_back_and_one_over_120_percent_of_the_maximum_current_is_refused()
     {
-        var (host, meter, stand) = await Open("045_OblatiaAdminToolsLibs", "CE210");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE210");
         await using var h = host;
         var page = meter.Node("AT_LIB_NOTE_NETWORK_AND_CONSUMPTION_MODE_CONTROL_PAGE");
         var threshold = meter.Parameter(page, "ST_CURRENT_THRESHOLD_TO_EXCEED_WITHIN_30_SECOND");
@@ -85,7 +76,7 @@ public class NetworkControlTests
     [Fact]
     public async Task The_power_quality_page_reads_the_meter_and_a_written_dip_threshold_reads_back_unless_at_the_interruption_threshold()
     {
-        var (host, meter, stand) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var h = host;
         var page = meter.Node("AT_LIB_NODE_POWER_QUALITY_CONTROL_PAGE");
         var agreed = meter.Parameter(page, "AT_POWER_QUALITY_AGREED_VOLTAGE_POWER_SUPPLY");
@@ -118,7 +109,7 @@ public class NetworkControlTests
     [Fact]
     public async Task The_transformation_ratios_read_and_written_read_back_on_a_10_A_meter()
     {
-        var (host, meter, stand) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var h = host;
         stand.Meter.Objects.Find("1.0.0.6.3.255").Set(2, (ushort)10000, Gurux.DLMS.Enums.DataType.UInt16);
         stand.Meter.Objects.Find("0.0.135.220.0.255").Set(2, (byte)0x03, Gurux.DLMS.Enums.DataType.UInt8);

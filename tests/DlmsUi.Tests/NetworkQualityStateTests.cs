@@ -11,17 +11,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class NetworkQualityStateTests
 {
-    private static async Task<(VersionHost Host, UiDevice Meter)> Open(string folder, string device, string version, string type)
-    {
-        var stand = new DlmsResponder(type);
-        if (version.Contains("SPODES v2"))
-            stand.Meter.Objects.Find("0.0.96.1.6.255").Set(2, "2.0", Gurux.DLMS.Enums.DataType.OctetString);
-        var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter);
-    }
-
     private static string Row(Parameter p) => string.Join("/", p.Values.Select(v => Convert.ToSingle(v.Value)));
 
     /// <summary>The deviations shown: the sum (single-phase), phases (three-phase v2), phases and lines (v4), lines (CE401).</summary>
@@ -32,7 +21,7 @@ public class NetworkQualityStateTests
     [InlineData("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401", "AT_LINE_VOLTAGE_DEVIATION_AB=1.11/2.11")]
     public async Task The_network_quality_page_shows_the_deviations_and_powers(string folder, string device, string version, string type, string deviations)
     {
-        var (host, meter) = await Open(folder, device, version, type);
+        var (host, meter, _) = await VersionHost.OpenDlms(folder, device, version, type);
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_NETWORK_QUALITY_PARAMETERS");
 
@@ -53,7 +42,7 @@ public class NetworkQualityStateTests
     [Fact]
     public async Task The_current_state_page_shows_the_meters_own_state()
     {
-        var (host, meter) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE308");
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_CURRENT");
         string Shown(string key) => meter.Parameter(page, key).Values[0].Value is ParameterItem item ? item.Value : meter.Parameter(page, key).Values[0].Value?.ToString() ?? "";
@@ -73,7 +62,7 @@ public class NetworkQualityStateTests
     [Fact]
     public async Task The_external_influences_page_shows_the_high_frequency_field_sensor()
     {
-        var (host, meter) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE308");
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_EXTERNAL_INFLUENCES");
         var sensor = meter.Parameter(page, "AT_HF_OPEN_SENSOR_CURRENT_STATE");

@@ -11,15 +11,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class OtherCommandsTests
 {
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand, TreeNode Commands)> Open(string folder, string device)
-    {
-        var stand = new DlmsResponder(device);
-        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[device].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand, meter.Node("AT_LIB_NODE_COMMANDS"));
-    }
-
     private static async Task Run(UiDevice meter, TreeNode commands, string key, object? value = null)
     {
         var command = meter.Parameter(commands, key);
@@ -32,8 +23,9 @@ public class OtherCommandsTests
     [Fact]
     public async Task The_current_capture_the_magnetic_field_clearing_and_the_seals_crimping_of_a_CE401_change_the_stand_in()
     {
-        var (host, meter, stand, commands) = await Open("050_OblatiaAdminToolsLibs", "CE401");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE401");
         await using var _h = host;
+        var commands = meter.Node("AT_LIB_NODE_COMMANDS");
         var objects = stand.Meter.Objects;
 
         await Run(meter, commands, "AT_COMMAND_CURRENT_CAPTURE");
@@ -49,8 +41,9 @@ public class OtherCommandsTests
     [Fact]
     public async Task The_delayed_seals_crimping_and_the_savings_block_reset_of_a_CE308_change_the_stand_in()
     {
-        var (host, meter, stand, commands) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _h = host;
+        var commands = meter.Node("AT_LIB_NODE_COMMANDS");
 
         await Run(meter, commands, "AT_COMMAND_DELAYED_CRIMP_ELECTRONIC_SEALS");
         await Run(meter, commands, "AT_COMMAND_RESET_SAVINGS_BLOCK");
@@ -62,8 +55,9 @@ public class OtherCommandsTests
     [Fact]
     public async Task The_initiative_messages_reset_writes_the_flags_chosen()
     {
-        var (host, meter, stand, commands) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _h = host;
+        var commands = meter.Node("AT_LIB_NODE_COMMANDS");
 
         await Run(meter, commands, "AT_COMMAND_RESET_INITIATIVE_OTPUT_MESSAGES",
             new object[] { new ParameterItem("Alarm", "Alarm", "Alarm"), new ParameterItem("Opening", "Opening", "Opening") });
@@ -75,8 +69,9 @@ public class OtherCommandsTests
     [Fact]
     public async Task The_register_monitor_events_reset_withdraws_the_monitors_request_from_the_load_relays_arbitrator()
     {
-        var (host, meter, _, commands) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE308");
         await using var _h = host;
+        var commands = meter.Node("AT_LIB_NODE_COMMANDS");
         var page = meter.Node("AT_LIB_NODE_RELAY_LOAD");
         var monitor = meter.Parameter(page, "AT_RELAY_LOAD_ARBITR_LOCAL_7");
         await meter.Exchange(page, DeviceActionType.Read, monitor);

@@ -11,19 +11,10 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class OtherConfigTests
 {
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string folder, string device, string version = "v4")
-    {
-        var stand = new DlmsResponder(device);
-        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES {version})", stand, Host.Drivers[device].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     [Fact]
     public async Task The_self_diagnostic_log_fixation_is_read_written_and_read_back_keeping_the_other_bits()
     {
-        var (host, meter, stand) = await Open("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE208");
         await using var h = host;
         var other = meter.Node("AT_LIB_NODE_OTHER");
         var fixation = meter.Parameter(other, "AT_SELF_DIAGNOSTIC_LOG_FIXATION");
@@ -43,7 +34,7 @@ public class OtherConfigTests
     [Fact]
     public async Task A_two_element_metering_setting_written_changes_its_bit_only_and_reads_back()
     {
-        var (host, meter, stand) = await Open("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE208");
         await using var h = host;
         var other = meter.Node("AT_LIB_NODE_OTHER");
         var monitoring = meter.Parameter(other, "AT_POWER_BALANCE_MONITORING");
@@ -63,7 +54,7 @@ public class OtherConfigTests
     [Fact]
     public async Task The_tilt_sensor_angle_limit_is_read_written_and_read_back()
     {
-        var (host, meter, stand) = await Open("045_OblatiaAdminToolsLibs", "CE210");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE210");
         await using var h = host;
         var other = meter.Node("AT_LIB_NODE_OTHER");
         var angle = meter.Parameter(other, "AT_TILT_SENSOR_ANGEL_MAX_PARAMETER");
@@ -87,7 +78,7 @@ public class OtherConfigTests
     [Fact]
     public async Task The_profile_configuration_written_reads_back_and_more_than_six_values_are_refused()
     {
-        var (host, _, stand) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308");
+        var (host, _, stand) = await VersionHost.OpenDlms("CE308");
         await using var h = host;
         var profile = stand.Meter.Objects.Find("1.0.99.1.0.255");
         await host.Session.OpenSoft(default);

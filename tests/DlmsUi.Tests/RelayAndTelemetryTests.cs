@@ -13,24 +13,11 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class RelayAndTelemetryTests
 {
-    private static VersionHost Meter(string device, string folder, out DlmsResponder stand)
-    {
-        stand = new DlmsResponder(device);
-        return new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[device].Folder, "037_OblatiaHesExchangerDriversDlms");
-    }
-
-    private static async Task<UiDevice> Open(VersionHost host)
-    {
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return meter;
-    }
-
     [Fact]
     public async Task A_signal_relay_page_reads_its_arbitrator_and_a_permission_written_reads_back()
     {
-        await using var host = Meter("CE308", "004_OblatiaAdminToolsLibsCE308Pages", out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms("CE308", out var stand);
+        var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_RELAY_SIGNAL_1");
         var manual = meter.Parameter(page, "AT_RELAY_SIGNAL_1_ARBITR_MANUAL");
         var local1 = meter.Parameter(page, "AT_RELAY_SIGNAL_1_ARBITR_LOCAL_1");
@@ -53,8 +40,8 @@ public class RelayAndTelemetryTests
     [Fact]
     public async Task The_events_relay_response_reads_the_load_relays_events_and_a_change_written_reads_back()
     {
-        await using var host = Meter("CE308", "004_OblatiaAdminToolsLibsCE308Pages", out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms("CE308", out var stand);
+        var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_RELAY_AND_TELEMETRY_GENERAL");
         var terminal = meter.Parameter(page, "AT_EVENT_RELAY_RESPONCE_TERMINAL_BLOCK_COVER_OPENING");
         var @case = meter.Parameter(page, "AT_EVENT_RELAY_RESPONCE_CASE_COVER_OPENING");
@@ -79,8 +66,8 @@ public class RelayAndTelemetryTests
     [Fact]
     public async Task Closing_a_signal_relays_contacts_and_clearing_its_arbiter_change_what_a_later_read_shows()
     {
-        await using var host = Meter("CE308", "004_OblatiaAdminToolsLibsCE308Pages", out var stand);
-        var meter = await Open(host);
+        await using var host = VersionHost.Dlms("CE308", out var stand);
+        var meter = await host.Open();
         var commands = meter.Node("AT_LIB_NODE_COMMANDS");
         var direct = meter.Parameter(commands, "AT_COMMAND_DIRECT_SIGNAL1_RELAY");
         var clear = commands.AllParameters.Single(x => x.Symbol.StartsWith("COMMAND_CLEAR_RECENT_ARBITER_REQUESTS_")

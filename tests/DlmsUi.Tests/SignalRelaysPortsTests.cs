@@ -11,19 +11,10 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class SignalRelaysPortsTests
 {
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open()
-    {
-        var stand = new DlmsResponder("CE308");
-        var host = new VersionHost("004_OblatiaAdminToolsLibsCE308Pages", "DL_UI_CE308", "CE308 (SPODES v4)", stand, Host.Drivers["CE308"].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     [Fact]
     public async Task A_signal_relays_mode_and_contact_state_read_and_a_change_written_reads_back()
     {
-        var (host, meter, stand) = await Open();
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_RELAY_SIGNAL_1");
         var mode = meter.Parameter(page, "AT_RELAY_SIGNAL_1_OPERATION_MODE");

@@ -11,17 +11,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class StateRowsTests
 {
-    private static async Task<(VersionHost Host, UiDevice Meter)> Open(string folder, string device, string version, string type)
-    {
-        var stand = new DlmsResponder(type);
-        if (version.Contains("SPODES v2"))
-            stand.Meter.Objects.Find("0.0.96.1.6.255").Set(2, "2.0", Gurux.DLMS.Enums.DataType.OctetString);
-        var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter);
-    }
-
     private static string Shown(Parameter p) => p.Values[0].Value is ParameterItem item ? item.Value : p.Values[0].Value?.ToString() ?? "";
 
     [Theory]
@@ -29,7 +18,7 @@ public class StateRowsTests
     [InlineData("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401")]
     public async Task The_current_state_page_shows_the_clock_and_the_turn_on_and_off_times(string folder, string device, string version, string type)
     {
-        var (host, meter) = await Open(folder, device, version, type);
+        var (host, meter, _) = await VersionHost.OpenDlms(folder, device, version, type);
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_CURRENT");
         var rows = new[] { "AT_STATE_DATE_TIME", "AT_STATE_DEVICE_TURN_ON_DATE_TIME", "AT_STATE_DEVICE_TURN_OFF_DATE_TIME" }.Select(x => meter.Parameter(page, x)).ToArray();
@@ -48,7 +37,7 @@ public class StateRowsTests
     [InlineData("045_OblatiaAdminToolsLibs", "CE210", "CE210 (SPODES v4)", "CE210", true, true)]
     public async Task The_external_influences_page_shows_the_openings_sensors_and_seals(string folder, string device, string version, string type, bool v4, bool module)
     {
-        var (host, meter) = await Open(folder, device, version, type);
+        var (host, meter, _) = await VersionHost.OpenDlms(folder, device, version, type);
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_EXTERNAL_INFLUENCES");
         string Row(string key) => Shown(meter.Parameter(page, key));
@@ -85,7 +74,7 @@ public class StateRowsTests
     [Fact]
     public async Task The_absence_voltage_threshold_is_read_as_a_percent_of_the_nominals_and_written_reads_back()
     {
-        var (host, meter) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE308");
         await using var _h = host;
         var page = meter.Node("AT_LIB_NOTE_NETWORK_AND_CONSUMPTION_MODE_CONTROL_PAGE");
         var rows = new[] { "AT_CURRENT_THRESHOLD_PERSENT_OF_NOMINAL_PARAMETER", "AT_NOMINAL_CURRENT_CALCULATED_PARAMETER", "AT_NOMINAL_VOLTAGE_CALCULATED_PARAMETER" }.Select(x => meter.Parameter(page, x)).ToArray();
@@ -104,7 +93,7 @@ public class StateRowsTests
     [Fact]
     public async Task The_instantaneous_power_limit_is_read_and_written_reads_back()
     {
-        var (host, meter) = await Open("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE401");
         await using var _h = host;
         var page = meter.Node("AT_LIB_NOTE_NETWORK_AND_CONSUMPTION_MODE_CONTROL_PAGE");
         var rows = new[] { "AT_ACTIVE_POWER_LIMIT_SOURCE", "AT_ACTIVE_POWER_LIMIT_VALUE_PARAMETER", "AT_INSTANTANEOUS_POWER_LIMIT_CONTROL_FILTERING_TIME_PARAMETER" }.Select(x => meter.Parameter(page, x)).ToArray();

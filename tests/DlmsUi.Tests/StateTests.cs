@@ -10,22 +10,10 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class StateTests
 {
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string folder, string device, string version, string type)
-    {
-        var stand = new DlmsResponder(type);
-        // A meter of a SPODES v2 version answers so; the driver picks the map's objects by it.
-        if (version.Contains("SPODES v2"))
-            stand.Meter.Objects.Find("0.0.96.1.6.255").Set(2, "2.0", Gurux.DLMS.Enums.DataType.OctetString);
-        var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     [Fact]
     public async Task The_current_state_page_shows_the_tariff_energies()
     {
-        var (host, meter, _) = await Open("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE308");
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_CURRENT");
         var rows = Enumerable.Range(1, 4).Select(t => meter.Parameter(page, $"AT_STATE_PHT_WAI_T{t}")).ToArray();
@@ -43,7 +31,7 @@ public class StateTests
     public async Task The_voltage_deviations_read_and_the_reset_command_clears_them(string folder, string device, string version,
         string durationLn, string countLn, string duration, string count)
     {
-        var (host, meter, stand) = await Open(folder, device, version, device);
+        var (host, meter, stand) = await VersionHost.OpenDlms(folder, device, version, device);
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_NETWORK_QUALITY_PARAMETERS");
         var rows = new[] { meter.Parameter(page, "AT_BREACH_DURATION_DURING_MONTH_PARAMETER"), meter.Parameter(page, "AT_BREACH_COUNT_DURING_MONTH_PARAMETER") };
@@ -67,7 +55,7 @@ public class StateTests
     [Fact]
     public async Task The_general_state_page_of_a_CE401_shows_the_synchronisation_block_and_the_location()
     {
-        var (host, meter, _) = await Open("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE401");
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_STATE_GENERAL");
 
@@ -86,7 +74,7 @@ public class StateTests
     [Fact]
     public async Task The_tilt_sensor_shows_its_blocking_events_state()
     {
-        var (host, meter, _) = await Open("045_OblatiaAdminToolsLibs", "CE210", "CE210 (SPODES v4)", "CE210");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE210");
         await using var _h = host;
         var page = meter.Node("AT_LIB_NODE_OTHER");
         var state = meter.Parameter(page, "AT_TILT_SENSOR_BLOCKING_EVENTS_CURRENT_STATE_PARAMETER");

@@ -10,23 +10,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class TarificationTests
 {
-    /// <summary>Device -> UI library folder (the CE208's own library also holds the SPODES v2 version).</summary>
-    private static readonly Dictionary<string, string> Folders = new()
-    {
-        ["CE207"] = "002_OblatiaAdminToolsLibs", ["CE208"] = "044_OblatiaAdminToolsLibsCEDLMSMeter",
-        ["CE210"] = "045_OblatiaAdminToolsLibs", ["CE307"] = "003_OblatiaAdminToolsLibs",
-        ["CE308"] = "004_OblatiaAdminToolsLibsCE308Pages", ["CE401"] = "050_OblatiaAdminToolsLibs",
-    };
-
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string device, string spodes = "v4")
-    {
-        var stand = new DlmsResponder(device);
-        var host = new VersionHost(Folders[device], $"DL_UI_{device}", $"{device} (SPODES {spodes})", stand, Host.Drivers[device].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     private static TariffSchedulerStore Store(TreeNode node) => ((TariffSchedulerPageData)node.PageObj!.Data!).Store;
 
     private static void NoUnsupportedObject(VersionHost host)
@@ -35,7 +18,7 @@ public class TarificationTests
     [Theory, InlineData("CE208", "v2"), InlineData("CE308", "v4")]
     public async Task The_special_days_are_read_and_three_written_read_back(string device, string spodes)
     {
-        var (host, meter, stand) = await Open(device, spodes);
+        var (host, meter, stand) = await VersionHost.OpenDlms(device, spodes);
         await using var _ = host;
         var node = meter.Node("AT_LIB_NODE_SPECIAL_DAYS");
         var group = (SpecialDaysParametersGroup)node.PageObj!.Groups.Single();
@@ -58,7 +41,7 @@ public class TarificationTests
     [Fact]
     public async Task A_tariff_schedule_change_written_on_the_passive_page_reads_back_and_the_active_page_shows_the_meters()
     {
-        var (host, meter, _) = await Open("CE308");
+        var (host, meter, _) = await VersionHost.OpenDlms("CE308");
         await using var __ = host;
         var active = meter.Node("AT_LIB_NODE_TARIFF_SCHEDULER_ACTIVE");
         var passive = meter.Node("AT_LIB_NODE_TARIFF_SCHEDULER_PASSIVE");
@@ -92,7 +75,7 @@ public class TarificationTests
     [Fact]
     public async Task A_day_profile_without_tariff_switches_is_refused_before_anything_is_sent()
     {
-        var (host, meter, stand) = await Open("CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _ = host;
         var passive = meter.Node("AT_LIB_NODE_TARIFF_SCHEDULER_PASSIVE");
         var calendar = stand.Meter.Objects.Find("0.0.13.0.0.255");
@@ -111,7 +94,7 @@ public class TarificationTests
     [Theory, InlineData("CE208"), InlineData("CE308"), InlineData("CE401")]
     public async Task Activating_the_passive_schedule_makes_it_the_active_one(string device)
     {
-        var (host, meter, _) = await Open(device);
+        var (host, meter, _) = await VersionHost.OpenDlms(device);
         await using var __ = host;
         var active = meter.Node("AT_LIB_NODE_TARIFF_SCHEDULER_ACTIVE");
         var passive = meter.Node("AT_LIB_NODE_TARIFF_SCHEDULER_PASSIVE");
@@ -128,7 +111,7 @@ public class TarificationTests
     [Fact]
     public async Task The_tariff_program_page_reads_the_meters_values_and_written_ones_read_back()
     {
-        var (host, meter, stand) = await Open("CE308");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE308");
         await using var _ = host;
         var page = meter.Node("AT_LIB_NODE_TARIFF_PROGRAMM");
         var billing = meter.Parameter(page, "AT_BILLING_PERIOD_DAY");

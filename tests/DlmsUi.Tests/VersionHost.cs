@@ -19,6 +19,21 @@ namespace DlmsUi.Tests;
 /// </summary>
 internal sealed class VersionHost : IAsyncDisposable
 {
+    /// <summary>
+    /// DLMS device -> its UI library folder and the stand-in's meter type, which also picks the driver (a CE310 is
+    /// polled by the CE308 driver, so its stand-in is a CE308; the CE208's own library also holds the SPODES v2 version).
+    /// </summary>
+    public static readonly Dictionary<string, (string Folder, string MeterType)> Folders = new()
+    {
+        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207"),
+        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
+        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
+        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307"),
+        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
+        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308"),
+        ["CE401"] = ("050_OblatiaAdminToolsLibs", "CE401"),
+    };
+
     private readonly CancellationTokenSource _stop = new();
     private readonly IResponder _responder;
     private readonly DeviceVersion _version;
@@ -58,6 +73,50 @@ internal sealed class VersionHost : IAsyncDisposable
         Session = new Session(Runtime, config, devices, protocols, channels["CHAN_TYPE_TCP"]);
     }
 
+    /// <summary>The DLMS device's library in its SPODES version (e.g. "v4") on a TCP channel to the stand-in; not yet opened.</summary>
+    public static VersionHost Dlms(string device, DlmsResponder stand, string spodes = "v4")
+    {
+        var (folder, type) = Folders[device];
+        return new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES {spodes})", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+    }
+
+    /// <summary>The DLMS device's library on a new stand-in of the device's meter type; not yet opened.</summary>
+    public static VersionHost Dlms(string device, out DlmsResponder stand, string spodes = "v4")
+        => Dlms(device, stand = new DlmsResponder(Folders[device].MeterType), spodes);
+
+    /// <summary>
+    /// The DLMS device's library in its SPODES version with the device's session opened, on the stand-in the caller
+    /// set up or a new one of the device's meter type.
+    /// </summary>
+    public static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> OpenDlms(string device, string spodes = "v4", DlmsResponder? stand = null)
+    {
+        stand ??= new DlmsResponder(Folders[device].MeterType);
+        var host = Dlms(device, stand, spodes);
+        return (host, await host.Open(), stand);
+    }
+
+    /// <summary>
+    /// <see cref="OpenDlms(string, string, DlmsResponder?)"/> for test data that name the library folder, the version
+    /// symbol (e.g. "CE208 (SPODES v2)") and the stand-in's meter type, on a stand-in that reports that SPODES version.
+    /// </summary>
+    public static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> OpenDlms(string folder, string device, string version, string type)
+    {
+        var stand = DlmsStand(type, version[(version.LastIndexOf(' ') + 1)..^1]);
+        var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+        return (host, await host.Open(), stand);
+    }
+
+    /// <summary>
+    /// A stand-in of the meter type that reports the SPODES version (e.g. "v2") in 0.0.96.1.6.255: the driver narrows
+    /// its map to the version the meter reports.
+    /// </summary>
+    public static DlmsResponder DlmsStand(string meterType, string spodes)
+    {
+        var stand = new DlmsResponder(meterType);
+        stand.Meter.Objects.Find("0.0.96.1.6.255").Set(2, spodes.TrimStart('v') + ".0", Gurux.DLMS.Enums.DataType.OctetString);
+        return stand;
+    }
+
     public int Port { get; }
 
     public TestRuntime Runtime { get; } = new();
@@ -72,6 +131,14 @@ internal sealed class VersionHost : IAsyncDisposable
         var device = Library.CreateDevice(_version, Runtime);
         device.DeviceData.Session = Library.GetDefaultSessionData(_version);
         return new UiDevice(device, Session);
+    }
+
+    /// <summary>The library's device with its session opened.</summary>
+    public async Task<UiDevice> Open()
+    {
+        var meter = CreateDevice();
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+        return meter;
     }
 
     private Dictionary<string, T> Load<T>(string folder, IServiceProvider? services = null) where T : class
