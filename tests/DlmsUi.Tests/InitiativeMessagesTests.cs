@@ -12,23 +12,6 @@ namespace DlmsUi.Tests;
 /// </summary>
 public class InitiativeMessagesTests
 {
-    private static readonly Dictionary<string, (string Folder, string MeterType)> Devices = new()
-    {
-        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
-        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307"),
-    };
-
-    private static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> Open(string device)
-    {
-        var (folder, type) = Devices[device];
-        var stand = new DlmsResponder(type);
-        var host = new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES v4)", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-        return (host, meter, stand);
-    }
-
     private static object? Value(UiDevice meter, TreeNode page, string key, int index = 0) => meter.Parameter(page, key).Values[index].Value;
 
     private static Parameter[] Objects(TreeNode page, int push) => page.AllParameters.Where(x => x.RelationKey == $"AT_PUSH_{push}_OBJECTS").ToArray();
@@ -38,7 +21,7 @@ public class InitiativeMessagesTests
     [Theory, InlineData("CE208"), InlineData("CE210")]
     public async Task A_push_page_reads_the_meters_settings_objects_repetitions_and_window(string device)
     {
-        var (host, meter, _) = await Open(device);
+        var (host, meter, _) = await VersionHost.OpenDlms(device);
         await using var __ = host;
         var page = meter.Node("AT_LIB_NODE_INITIATIVE_MESSAGES_1");
 
@@ -61,7 +44,7 @@ public class InitiativeMessagesTests
     [Fact]
     public async Task Changed_objects_list_cause_repetitions_and_delay_of_push_2_read_back()
     {
-        var (host, meter, stand) = await Open("CE307");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE307");
         await using var __ = host;
         var page = meter.Node("AT_LIB_NODE_INITIATIVE_MESSAGES_2");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
@@ -89,7 +72,7 @@ public class InitiativeMessagesTests
     [Fact]
     public async Task The_output_port_reads_the_meters_port_and_a_changed_port_reads_back()
     {
-        var (host, meter, stand) = await Open("CE307");
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE307");
         await using var __ = host;
         var page = meter.Node("AT_LIB_NODE_INITIATIVE_MESSAGES_1");
         var port = meter.Parameter(page, "AT_PUSH_1_OUTPUT_MESSAGE_PORT");
