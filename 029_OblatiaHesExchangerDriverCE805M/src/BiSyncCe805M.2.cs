@@ -49,6 +49,12 @@ using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_GS
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.REG_PROF_TIME_PERIOD;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ProtocolUspd.Registers.GroupingReadWrite8b;
+using Oblatia.Cloud.Primitives.Common.Enums;
+using Oblatia.Cloud.Primitives.Common.Models;
+using Oblatia.Hes.Exchanger.Driver.CE805M.UspdProtocol.UspdLayer.Helper;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Date_Time;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.ReadData;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.ReadDataV2_2;
 
 namespace Oblatia.Hes.Exchanger.Driver.CE805M
 {
@@ -218,6 +224,46 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
         /// </summary>
         public override Task<TimestampSequence<Event>> ReadEvents(string eventType, CancellationToken cancellationToken = default) =>
             ReadEvents(eventType, DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc), DateTime.SpecifyKind(DateTime.MaxValue, DateTimeKind.Utc), cancellationToken);
+
+        /// <summary>
+        /// Values of the unit's archives (CMD_CE_READ). The descriptor's data type and period name
+        /// the archive: DT_CURRENT the current values, DT_INTEGRAL by days or months the values at
+        /// the end of day or month, DT_INTERVAL the commercial profile, DT_PARAMETERS the network
+        /// parameters; its meter's place (TAG_CAT_MDI) and phys type the accounting channel (place *
+        /// 64 + phys type, e.g. place 2, PHT_WAE: 129); its tariff (TAG_CAT_TARIFF, T0 the sum) the
+        /// tariff. One read of format 12 asks the fixation times (an end of day or month is stamped
+        /// at the next midnight of the unit's time zone) from dtStart to dtEnd; the current values
+        /// have one time of no date.
+        /// </summary>
+        public override Task<TimestampSequence<Measurement>> ReadMeasurements(MeasurementDescriptor measurementDescriptor,
+            DateTime dtStart, DateTime dtEnd, CancellationToken cancellationToken = default)
+        {
+            var dataType = (measurementDescriptor.DataType, measurementDescriptor.Period) switch
+            {
+                ("DT_CURRENT", _) => DataType.CurrentValues,
+                ("DT_INTEGRAL", PeriodType.Days) => DataType.CumulativeEndOfDay,
+                ("DT_INTEGRAL", PeriodType.Month) => DataType.CumulativeEndOfMonth,
+                ("DT_INTERVAL", _) => DataType.CommercialProfile,
+                ("DT_PARAMETERS", _) => DataType.NetworkParameters,
+                _ => throw new UnsupportedDataException($"CE805M has no archive {measurementDescriptor}")
+            };
+            var tariff = measurementDescriptor.Tags.TryGetValue("TAG_CAT_TARIFF", out var zone) ? (Tariffs)byte.Parse(zone[1..]) : Tariffs.Sum;
+            var channel = int.Parse(measurementDescriptor.Tags["TAG_CAT_MDI"]) * 64 + (int)Enum.Parse<PhysTypes>(measurementDescriptor.PhysType);
+            return _interceptor.ExecuteAsync(async () =>
+            {
+                var zoneOffset = (await _device.ReadTimeAsync(cancellationToken)).TimeLocal.TimeZone.GetTimeSpan();
+                var times = ReadingTime.GetFixationTimes(dataType, dtStart, dtEnd, zoneOffset, measurementDescriptor.Period,
+                    (int)(measurementDescriptor.PeriodValue ?? 0)).Where(x => dataType == DataType.CurrentValues || x >= dtStart && x <= dtEnd);
+                var values = await _device.ReadData(new CMD_CE_READ_FORMAT_12(times.Select(x => new RequestParams(dataType, tariff, channel, x)).ToList()),
+                    cancellationToken);
+                var result = new TimestampSequence<Measurement>();
+                foreach (var value in values)
+                    result.Add(new TimestampData<Measurement>(value.fixationTime, new Measurement(value.data, value.dataStatus == 0
+                        ? MeasurementStatus.VS_DATAOK_TIMEOK
+                        : value.dataStatus.HasFlag(DataStatus.DataMissing) ? MeasurementStatus.VS_DATANO_TIMEOK : MeasurementStatus.Unreliable)));
+                return result;
+            }, nameof(ReadMeasurements));
+        }
 
         private static string Text(string value) => value.TrimEnd('\0');
 

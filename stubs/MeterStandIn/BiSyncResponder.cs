@@ -7,7 +7,9 @@
 // and every command but seed and login needs a session (else 0x24). Each login attempt is written to
 // the access journal. The unit keeps registers (a write changes what a later read returns), 64
 // meter places (register 27, three meters configured), the exchange results of the meters, five
-// channels (0x63), two accounting groups (182) and the on/off journal (an off, then an on).
+// channels (0x63), two accounting groups (182) and the on/off journal (an off, then an on). It answers
+// the archives (CMD_CE_READ, 0x0B, read format 12) of its meters with values it computes for the
+// times asked.
 using System.Buffers.Binary;
 using System.Security.Cryptography;
 using System.Text;
@@ -179,6 +181,8 @@ public sealed class BiSyncResponder : IResponder
                 return Ok(command, U16(MetersConfigured()));
             case 0x36: // exchange results of meters
                 return Group(command, data[..2], data[2..], 64, false, index => Audit(index));
+            case 0x0B: // archive values
+                return ReadArchive(command, data);
             default:
                 return Error(command, ErCmd);
         }
@@ -260,6 +264,58 @@ public sealed class BiSyncResponder : IResponder
         meter.AsSpan(0, 16).CopyTo(result.AsSpan(21));
         meter.AsSpan(19, 20).CopyTo(result.AsSpan(37));
         return result;
+    }
+
+    /// <summary>
+    /// Read format 12: format, tariff (high nibble) | data type, the channel (3), then the fixation
+    /// times; the answer repeats the head and gives each time, a status and the value (a double). A
+    /// channel is a meter place * 64 + phys type; a time of 0 asks the current value, stamped now. A
+    /// place with no meter has its values missing (status 1).
+    /// </summary>
+    private byte[] ReadArchive(byte command, ReadOnlySpan<byte> data)
+    {
+        if (data[0] != 0x0F)
+            return Error(command, ErCmd);
+        var channel = data[2] | data[3] << 8 | data[4] << 16;
+        var configured = _groups.TryGetValue((MetersRegister, channel / 64), out var meter) && meter[16] != 0;
+        var answer = new List<byte>(data[..5].ToArray());
+        for (var times = data[5..]; times.Length >= 4; times = times[4..])
+        {
+            var stamp = BinaryPrimitives.ReadUInt32LittleEndian(times);
+            var at = Epoch.AddSeconds(stamp == 0 ? (uint)(Now - Epoch).TotalSeconds : stamp);
+            answer.AddRange([.. Dt32(at), configured ? (byte)0 : (byte)1]);
+            answer.AddRange(BitConverter.GetBytes(configured ? Archive(channel / 64, channel % 64, data[1] >> 4, data[1] & 0x0F, at) : 0));
+        }
+        return Ok(command, answer.ToArray());
+    }
+
+    /// <summary>
+    /// An archive value. The energies (phys types 0-7) count up from the epoch at (place + 1) *
+    /// (type + 1) * 0.1 kWh an hour, the tariffs T1-T4 a quarter each of the sum (tariff 0): the end
+    /// of day or month (data types 2, 0) and the current value (4) are the count at the time, a
+    /// commercial profile record (5) what it counted in the profile's period (register C4) before.
+    /// The network quantities are their nominal value, 1 % more for each place and 0.1 % for each
+    /// minute of the hour.
+    /// </summary>
+    private double Archive(int place, int type, int tariff, int dataType, DateTime at)
+    {
+        double Energy(DateTime time) => (tariff == 0 ? 1 : tariff <= 4 ? 0.25 : 0) * (place + 1) * (type + 1) * 0.1 * (time - Epoch).TotalHours;
+        if (type < 8)
+            return dataType == 5 ? Energy(at) - Energy(at.AddMinutes(-(_registers["C4"][1] >> 3))) : Energy(at);
+        var nominal = type switch
+        {
+            <= 10 or 49 => 230, // phase voltages
+            <= 13 or >= 53 => 400, // line voltages
+            <= 16 or 50 => 5, // currents
+            <= 19 or 52 => 30, // angles
+            <= 35 => 1.15, // powers
+            <= 39 => 0.01, // losses
+            <= 43 => 0.87, // power factors
+            <= 47 => 0.57, // reactive factors
+            48 => 50, // frequency
+            _ => 0.1, // zero sequence current
+        };
+        return nominal * (1 + (place + 1) / 100.0 + at.Minute / 1000.0);
     }
 
     private DateTime Now => DateTime.UtcNow + _clockShift;

@@ -18,13 +18,13 @@ public static class ReadingTime
     {
         return dataType switch
         {
-            DataType.END_MONTH => 
+            DataType.CumulativeEndOfMonth => 
                 GetDateEndMonth(start, end, offset),
-            DataType.END_DAY => 
+            DataType.CumulativeEndOfDay => 
                 GetDateEndDay(start, end, offset),
-            DataType.DATA_INDICATIONS =>
+            DataType.CurrentValues =>
                 [UspdTypeConverter.USPD_BEGIN_DATE],
-            DataType.LAST_PROFILE_VALUE or DataType.ARBITRARY_TIME_PROFILE_VALUES =>
+            DataType.CommercialProfile or DataType.NetworkParameters =>
                 GetDatesByStep(start, end, offset, period, periodValue),
             _ => throw new ArgumentException($"{LocalizationHelper.Get("Error_InvalidData")} {dataType}"),
         };
@@ -82,17 +82,17 @@ public static class ReadingTime
         var localStart = new DateTimeOffset(start).ToOffset(offset);
 
         var startWithoutSeconds = localStart.AddSeconds(-start.Second);
-        var elapsedSeconds = (int)(startWithoutSeconds - startWithoutSeconds.Date).TotalMinutes;
+        var elapsedSeconds = (int)(startWithoutSeconds - startWithoutSeconds.Date).TotalSeconds;
         var mod = elapsedSeconds % step;
         var addSeconds = (step - mod) % step;
-        var localRoundedStart = startWithoutSeconds.AddMinutes(addSeconds);
+        var localRoundedStart = startWithoutSeconds.AddSeconds(addSeconds);
         
         var roundedStart = localRoundedStart.UtcDateTime;
 
-        var count = (int)((end - roundedStart).TotalMinutes / step) + 1;
+        var count = (int)((end - roundedStart).TotalSeconds / step) + 1;
 
         return Enumerable.Range(0, count)
-            .Select(i => roundedStart.AddMinutes(i * step))
+            .Select(i => roundedStart.AddSeconds(i * step))
             .ToList();
     }
 }

@@ -1,0 +1,60 @@
+using System.Globalization;
+using Oblatia.Cloud.Primitives.Common.Enums;
+using Oblatia.Cloud.Primitives.Common.Models;
+using static Ce805m.Tests.Concentrator;
+
+namespace Ce805m.Tests;
+
+/// <summary>
+/// The data pages' reads (their descriptors: data type, phys type, period, meter and tariff tags)
+/// through the CE805M device, from the archives of the concentrator stand-in (zone GMT+03:00).
+/// </summary>
+public class ArchiveTests
+{
+    [Fact]
+    public async Task Current_values_of_the_chosen_meters_and_tariffs()
+    {
+        await using var uspd = Start();
+        var device = await uspd.Open();
+        var before = DateTimeOffset.UtcNow.AddSeconds(-1);
+
+        var read = await device.ReadMeasurements(
+            from meter in new[] { "0", "2" } from tariff in new[] { "T0", "T1" }
+            select new MeasurementDescriptor("DT_CURRENT", "PHT_WAI", new Dictionary<string, string> { ["TAG_CAT_MDI"] = meter, ["TAG_CAT_TARIFF"] = tariff }, PeriodType.Instant),
+            DateTime.UtcNow, DateTime.UtcNow);
+
+        var values = read.Select(x => Assert.Single(x.Value)).ToArray();
+        Assert.All(values, x => Assert.InRange(x.Timestamp, before, DateTimeOffset.UtcNow));
+        Assert.All(values, x => Assert.Equal(MeasurementStatus.VS_DATAOK_TIMEOK, x.Value.Status));
+        // Meter 0 sum, T1; meter 2 sum, T1: T1 a quarter of the sum, meter 2 counting three times as fast.
+        Assert.Equal([1, 0.25, 3, 0.75], values.Select(x => Math.Round(x.Value.Value / values[0].Value.Value, 3)));
+    }
+
+    [Theory]
+    [InlineData("DT_INTEGRAL", PeriodType.Days, 1, "PHT_WAI", "1", "T1", "2024-03-01T00:00Z", "2024-03-04T00:00Z",
+        new[] { "2024-03-01T21:00Z", "2024-03-02T21:00Z", "2024-03-03T21:00Z" }, new[] { 10153.05, 10154.25, 10155.45 })]
+    [InlineData("DT_INTEGRAL", PeriodType.Month, 1, "PHT_WRI", "2", "T0", "2024-01-15T00:00Z", "2024-03-01T00:00Z",
+        new[] { "2024-01-31T21:00Z", "2024-02-29T21:00Z" }, new[] { 182106.9, 182733.3 })]
+    [InlineData("DT_PARAMETERS", PeriodType.Minutes, 10, "PHT_U_PHASE_A", "0", null, "2024-03-01T23:30Z", "2024-03-02T00:00Z",
+        new[] { "2024-03-01T23:30Z", "2024-03-01T23:40Z", "2024-03-01T23:50Z", "2024-03-02T00:00Z" }, new[] { 239.2, 241.5, 243.8, 232.3 })]
+    [InlineData("DT_INTERVAL", PeriodType.Minutes, 30, "PHT_WAI", "0", null, "2024-03-01T23:00Z", "2024-03-02T00:00Z",
+        new[] { "2024-03-01T23:00Z", "2024-03-01T23:30Z", "2024-03-02T00:00Z" }, new[] { 0.05, 0.05, 0.05 })]
+    public async Task Archive_records_at_their_times(string dataType, PeriodType period, int periodValue, string physType, string meter,
+        string? tariff, string from, string to, string[] times, double[] values)
+    {
+        await using var uspd = Start();
+        var device = await uspd.Open();
+        var tags = new Dictionary<string, string> { ["TAG_CAT_MDI"] = meter };
+        if (tariff != null)
+            tags["TAG_CAT_TARIFF"] = tariff;
+
+        var read = await device.ReadMeasurements([new MeasurementDescriptor(dataType, physType, tags, period, (uint)periodValue)],
+            Utc(from), Utc(to));
+
+        var records = Assert.Single(read).Value.OrderBy(x => x.Timestamp).ToArray();
+        Assert.Equal(times.Select(x => new DateTimeOffset(Utc(x))), records.Select(x => x.Timestamp));
+        Assert.Equal(values, records.Select(x => Math.Round(x.Value.Value, 3)));
+    }
+
+    private static DateTime Utc(string time) => DateTime.Parse(time, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+}
