@@ -233,8 +233,8 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
         /// 64 + phys type, e.g. place 2, PHT_WAE: 129); its tariff (TAG_CAT_TARIFF, T0 the sum) the
         /// tariff. One read of format 12 asks the fixation times (an end of day or month is stamped
         /// at the next midnight of the unit's time zone) from dtStart to dtEnd; the current values
-        /// have one time of no date. The values come stamped in the unit's time zone, so a page
-        /// that moves an end of month back a month lands on the month's first day.
+        /// have one time of no date. The values come stamped in this computer's time, the time in
+        /// which the data pages read their From and To.
         /// </summary>
         public override Task<TimestampSequence<Measurement>> ReadMeasurements(MeasurementDescriptor measurementDescriptor,
             DateTime dtStart, DateTime dtEnd, CancellationToken cancellationToken = default)
@@ -259,7 +259,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
                     cancellationToken);
                 var result = new TimestampSequence<Measurement>();
                 foreach (var value in values)
-                    result.Add(new TimestampData<Measurement>(new DateTimeOffset(value.fixationTime).ToOffset(zoneOffset), new Measurement(value.data, value.dataStatus == 0
+                    result.Add(new TimestampData<Measurement>(new DateTimeOffset(value.fixationTime).ToLocalTime(), new Measurement(value.data, value.dataStatus == 0
                         ? MeasurementStatus.VS_DATAOK_TIMEOK
                         : value.dataStatus.HasFlag(DataStatus.DataMissing) ? MeasurementStatus.VS_DATANO_TIMEOK : MeasurementStatus.Unreliable)));
                 return result;

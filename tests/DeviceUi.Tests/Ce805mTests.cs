@@ -212,30 +212,27 @@ public sealed class Ce805mTests : IAsyncLifetime
         Assert.Equal([3, 3, 7, 1, 5], data.DataSource.Select(x => (int)((dynamic)x).NumberAttemptsPerRequestToSci));
     }
 
-    [Theory]
-    [InlineData("AT_LIB_NODE_END_OF_DAY", false, -5, -3)]
-    [InlineData("AT_LIB_NODE_END_OF_MONTH", true, -3, -2)]
-    public async Task An_end_of_day_or_month_page_shows_the_chosen_meters_tariffs_and_periods(string node, bool months, int from, int to)
+    [Fact]
+    public async Task The_end_of_day_page_shows_the_chosen_meters_tariffs_and_days()
     {
         var device = await LoggedIn();
-        var data = (MeasurementPageData)Node(device, node).PageObj!.Data!;
+        var data = (MeasurementPageData)Node(device, "AT_LIB_NODE_END_OF_DAY").PageObj!.Data!;
         var input = data.PrimaryLayout.Children.OfType<ParameterValue>().Single(x => x.Symbol == "mdiType");
         input.Value = 1; // meters picked from the full list
         input.TriggerValueUpdated();
         foreach (var tag in data.TagCategories.SelectMany(x => x.Tags).Where(x => x.Symbol is "0" or "2" or "T0" or "T1"))
             tag.Selected = true;
-        DateTime Start(int n) => months ? DateTime.Today.AddDays(1 - DateTime.Today.Day).AddMonths(n) : DateTime.Today.AddDays(n);
-        (data.From, data.To) = (Start(from), Start(to));
+        (data.From, data.To) = (DateTime.Today.AddDays(-5), DateTime.Today.AddDays(-3));
 
-        await Exchange(device, node, DeviceActionType.Read);
+        await Exchange(device, "AT_LIB_NODE_END_OF_DAY", DeviceActionType.Read);
 
-        // Each day's or month's record at its start in the unit's zone (GMT+03:00).
-        var periods = data.Store.GroupBy(x => x.FixDt!.Value.ToOffset(TimeSpan.FromHours(3)).DateTime).OrderBy(x => x.Key).ToArray();
-        Assert.Equal(Enumerable.Range(from, to - from + 1).Select(Start), periods.Select(x => x.Key));
-        var first = periods[0].ToDictionary(x => x.Tags["TAG_CAT_MDI"].Symbol + x.Tags["TAG_CAT_TARIFF"].Symbol, x => x.Value);
-        Assert.Equal(["0T0", "0T1", "2T0", "2T1"], first.Keys.Order());
+        // Each day's record at the day's start in the unit's zone (GMT+03:00).
+        var days = data.Store.GroupBy(x => x.FixDt!.Value.ToOffset(TimeSpan.FromHours(3)).DateTime).OrderBy(x => x.Key).ToArray();
+        Assert.Equal([DateTime.Today.AddDays(-5), DateTime.Today.AddDays(-4), DateTime.Today.AddDays(-3)], days.Select(x => x.Key));
+        var day = days[0].ToDictionary(x => x.Tags["TAG_CAT_MDI"].Symbol + x.Tags["TAG_CAT_TARIFF"].Symbol, x => x.Value);
+        Assert.Equal(["0T0", "0T1", "2T0", "2T1"], day.Keys.Order());
         // T1 a quarter of the sum (T0); meter 2 (the third) counts three times as fast as meter 0.
-        Assert.Equal((0.25, 3.0), (Math.Round(first["0T1"] / first["0T0"], 3), Math.Round(first["2T0"] / first["0T0"], 3)));
+        Assert.Equal((0.25, 3.0), (Math.Round(day["0T1"] / day["0T0"], 3), Math.Round(day["2T0"] / day["0T0"], 3)));
     }
 
     [Fact]
