@@ -115,7 +115,8 @@ public static class ParameterEditors
         // The owner hears of the selection the list first shows (CE805M groups and channels: all
         // chosen), as it does of a later one.
         if (list.SelectedItems?.Count > 0) Avalonia.Threading.Dispatcher.UIThread.Post(() => value.TriggerValueUpdated());
-        value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Value) && !updating) FromValue(); };
+        // A read sets the value on the exchange thread: the list follows on the UI thread.
+        value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Value) && !updating) Avalonia.Threading.Dispatcher.UIThread.Post(FromValue); };
         list.SelectionChanged += (_, _) =>
         {
             if (updating) return;

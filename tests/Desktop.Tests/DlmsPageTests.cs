@@ -1,0 +1,63 @@
+using AdminTools.ViewModels;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.VisualTree;
+using MeterStandIn;
+using Oblatia.AdminTools.DataModel;
+
+namespace Desktop.Tests;
+
+/// <summary>
+/// DLMS pages as the window shows them: a CE308 (SPODES v4) added in the window on TCP to the meter stand-in,
+/// its page chosen in the device's tree and read or written with the device's buttons.
+/// </summary>
+public class DlmsPageTests
+{
+    private static async Task<DeviceViewModel> AddCe308(DesktopHost host, DlmsResponder stand)
+    {
+        var form = new DeviceFormViewModel(host.Vm.Net, (await host.Vm.Net.AddObject("Substation"))!, null) { Caption = "CE308" };
+        form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == "DL_UI_CE308");
+        form.SelectedVersion = form.Versions.Single(x => x.Symbol == "CE308 (SPODES v4)");
+        form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        Assert.True(await DesktopHost.Until(() => form.ChannelPages.Count > 0));
+        form.SelectedProtocolLibrary = form.ProtocolLibraries.Single(x => x.Symbol == "PROTO_DLMS");
+        var channel = form.ChannelPages.SelectMany(x => x.Parameters).ToList();
+        channel.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.1";
+        channel.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)stand.Meter.Port;
+        Assert.True(await form.Save());
+        return host.Vm.Device!;
+    }
+
+    /// <summary>The device's exchange (a button of its toolbar or page) as a job, until the job is done.</summary>
+    private static async Task Done(DesktopHost host, Func<Task> exchange)
+    {
+        var jobs = host.Vm.Jobs.Jobs.Count;
+        await exchange();
+        Assert.True(await DesktopHost.Until(() => host.Vm.Jobs.Jobs.Count > jobs && host.Vm.Jobs.Jobs.All(x => x.Complete.HasValue)));
+    }
+
+    /// <summary>
+    /// The meter's load relay acts on both cover openings (3): both lists show it after a Read, and a Write
+    /// without a change sends it as read.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task TheEventsRelayResponseReadShowsInBothListsAndIsWrittenBackUnchanged()
+    {
+        var stand = new DlmsResponder("CE308");
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await AddCe308(host, stand);
+        device.SelectedNode = device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == "AT_LIB_NODE_RELAY_AND_TELEMETRY_GENERAL");
+        foreach (var p in device.SelectedNode.AllParameters) p.State = ParameterState.Checked;
+
+        await Done(host, () => device.Exchange(DeviceActionType.Read));
+        var lists = host.Window.GetVisualDescendants().OfType<ListBox>().Where(x => x.SelectionMode == SelectionMode.Multiple).ToList();
+        Assert.Equal(2, lists.Count);
+        Assert.All(lists, x => Assert.Equal("0", Assert.IsType<ParameterItem>(Assert.Single(x.SelectedItems!)).Value));
+
+        var filter = stand.Meter.Objects.Find("0.0.97.98.11.255");
+        filter.Set(2, (byte)0, Gurux.DLMS.Enums.DataType.UInt8); // changed behind the page: the write puts back what was read
+        await Done(host, () => device.Exchange(DeviceActionType.Write));
+        Assert.Equal((byte)3, filter.Get(2));
+    }
+}
