@@ -35,14 +35,20 @@ public class TariffSchedulerPageData : PageDataBase
 }
 
 /// <summary>
-/// A tariff schedule: activation time, seasons, week profiles and day profiles.
+/// A tariff schedule: activation time, seasons, week profiles and day profiles (a read puts in new
+/// ones, and the page's view follows).
 /// </summary>
-public class TariffSchedulerStore
+public class TariffSchedulerStore : ObservableObject
 {
-    public DateOnly? DataActivate { get; set; }
-    public ObservableCollection<SeasonProfilesData> SeasonProfilesData { get; set; } = new();
-    public ObservableCollection<WeekProfilesData> WeekProfilesData { get; set; } = new();
-    public ObservableCollection<DayProfilesData> DayProfilesData { get; set; } = new();
+    private DateOnly? _dataActivate;
+    private ObservableCollection<SeasonProfilesData> _seasonProfilesData = new();
+    private ObservableCollection<WeekProfilesData> _weekProfilesData = new();
+    private ObservableCollection<DayProfilesData> _dayProfilesData = new();
+
+    public DateOnly? DataActivate { get => _dataActivate; set => SetProperty(ref _dataActivate, value); }
+    public ObservableCollection<SeasonProfilesData> SeasonProfilesData { get => _seasonProfilesData; set => SetProperty(ref _seasonProfilesData, value); }
+    public ObservableCollection<WeekProfilesData> WeekProfilesData { get => _weekProfilesData; set => SetProperty(ref _weekProfilesData, value); }
+    public ObservableCollection<DayProfilesData> DayProfilesData { get => _dayProfilesData; set => SetProperty(ref _dayProfilesData, value); }
 }
 
 /// <summary>

@@ -36,6 +36,54 @@ public class DlmsPageTests
         Assert.True(await DesktopHost.Until(() => host.Vm.Jobs.Jobs.Count > jobs && host.Vm.Jobs.Jobs.All(x => x.Complete.HasValue)));
     }
 
+    private static List<TextBox> Boxes(DesktopHost host)
+    {
+        host.Window.UpdateLayout();
+        return host.Window.GetVisualDescendants().OfType<TextBox>().ToList();
+    }
+
+    /// <summary>
+    /// The passive calendar read shows in the page's tables; a day profile's switches, a week profile's day and a
+    /// season's name and start changed in them are written and activated, and the active page's read shows them.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task APassiveCalendarEditedInThePageIsWrittenActivatedAndReadAsTheActiveOne()
+    {
+        var stand = new DlmsResponder("CE308");
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await AddCe308(host, stand);
+        TreeNode Node(string symbol) => device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == symbol);
+        device.SelectedNode = Node("AT_LIB_NODE_TARIFF_SCHEDULER_PASSIVE");
+        await Done(host, () => device.Exchange(DeviceActionType.Read));
+        Assert.True(await DesktopHost.Until(() => Boxes(host).Any(x => x.Text == "00:00 T1, 08:00 T2")));
+
+        void Type(string from, string to)
+        {
+            var boxes = Boxes(host);
+            var box = boxes.First(x => x.Text == from);
+            box.Focus();
+            box.Text = to;
+            boxes.First(x => x != box).Focus();
+            Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        }
+        Type("2", "1"); // Saturday of week profile W2: day profile 1
+        Type("S2", "S3");
+        Type(new DateOnly(1, 1, 1).ToString("dd MMM"), "01.06");
+        Type("00:00 T3", "00:00 T3, 20:00 T4");
+        await Done(host, () => device.Exchange(DeviceActionType.Write));
+        await Done(host, () => device.RunCommand(device.SelectedPage!.Commands.Single(x => x.Symbol == "TariffCommandActivate")));
+
+        device.SelectedNode = Node("AT_LIB_NODE_TARIFF_SCHEDULER_ACTIVE");
+        await Done(host, () => device.Exchange(DeviceActionType.Read));
+        Assert.True(await DesktopHost.Until(() => host.Texts().Contains("S3")));
+        var texts = host.Texts().ToList();
+        Assert.Contains(new DateOnly(1, 6, 1).ToString("dd MMM"), texts);
+        Assert.Equal(4, texts.Count(x => x == "T4"));
+        var week = ((TariffSchedulerPageData)device.SelectedPage!.Data!).Store.WeekProfilesData.Single().WeekProfiles;
+        Assert.Equal(1, week[DayOfWeek.Saturday]);
+    }
+
     /// <summary>
     /// The meter's load relay acts on both cover openings (3): both lists show it after a Read, and a Write
     /// without a change sends it as read.

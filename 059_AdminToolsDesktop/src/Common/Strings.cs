@@ -85,6 +85,7 @@ public static class Strings
     public static string WeekProfiles => T("Week profiles", "Недельные профили");
     public static string Seasons => T("Seasons", "Сезоны");
     public static string DateStart => T("Start", "Начало");
+    public static string TariffSwitches => T("Switches (hh:mm Tn, ...)", "Переключения (чч:мм Tn, ...)");
     public static string StatusTimeWrong => T("Time is wrong", "Время некорректно");
     public static string StatusDataWrong => T("Data is wrong", "Данные некорректны");
     public static string StatusWaiting => T("Waiting", "Ожидание");
