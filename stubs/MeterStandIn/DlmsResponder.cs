@@ -5,7 +5,8 @@
 // the clock, its time zone (the host's; the clock runs in it) and daylight saving, the time offset as the server's, current
 // values and energies, the load profile's averaging interval, the load relay (disconnect control) and its
 // switch position, and a voltage events journal; and the objects of the configuration, state and command pages (one
-// Fill method each below), with the methods they call. Low password 12345678, High secret 1234567812345678 (a
+// Fill method each below), with the methods they call; the data pages' registers, the end of day and end of month
+// archives and the load profile's records (selected by range when asked). Low password 12345678, High secret 1234567812345678 (a
 // password written to an association changes them).
 //   --mode dlms : the type from METER_DLMS_TYPE (default CE308)
 using System.Net;
@@ -146,6 +147,7 @@ public sealed class DlmsResponder : IResponder
         FillInterfacePorts(objects, deviceType);
         FillStateRows(objects, deviceType);
         FillLcdOther(objects, deviceType);
+        FillDataPages(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -601,5 +603,149 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.164.180.2.255").Set(2, (byte)0x15, DataType.UInt8);
         // Tilt sensor angle limit, degrees.
         objects.Add(ObjectType.Data, "0.0.164.10.14.255").Set(2, (byte)30, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// The data pages' objects: the registers of the Parameters pages; the energies by tariff (T0-T8) and, on three-phase
+    /// meters, by phase; the end of day (1.0.98.2.0.255) and end of month (1.0.98.1.0.255) archives, a record at each
+    /// midnight of the last 62 days and at the start of each of the last 24 months (the clock and the energies as they
+    /// stood then: each falls back 10 per hour into the past); and the load profile's records (1.0.99.1.0.255): one each
+    /// capture period (30 minutes) over the last 35 days, the clock and the registers its capture objects name as they
+    /// are then, so a capture list written to it changes what it records. Each quantity a profile configuration offers
+    /// has its register (energies of the period, frequency, voltages, currents, power factors and powers: minimum,
+    /// average, rms and maximum, by phase and neutral).
+    /// </summary>
+    private static void FillDataPages(DlmsObjectTable objects, string deviceType)
+    {
+        var three = deviceType is "CE307" or "CE308" or "CE401";
+        void Register(string ln, object value, DataType type, sbyte scaler, byte unit)
+        {
+            if (objects.Find(ln) != null)
+                return;
+            var register = objects.Add(ObjectType.Register, ln);
+            register.Set(2, value, type);
+            register.Set(3, new GXStructure { scaler, new GXEnum(unit) });
+        }
+
+        // Parameters: current, neutral current, voltage, power factor, reactive power factor, apparent and reactive power,
+        // current difference (absolute, %), angle of current to voltage; three-phase: line voltages, angles between the
+        // phase voltages, and per phase the power factors, powers, reactive power factors and angles.
+        Register("1.0.11.7.0.255", (ushort)5011, DataType.UInt16, -3, 33);
+        Register("1.0.91.7.0.255", (ushort)21, DataType.UInt16, -3, 33);
+        Register("1.0.12.7.0.255", (ushort)2304, DataType.UInt16, -1, 35);
+        Register("1.0.13.7.0.255", (ushort)950, DataType.UInt16, -3, 255);
+        Register("1.0.131.7.0.255", (ushort)329, DataType.UInt16, -3, 255);
+        Register("1.0.9.7.0.255", 3630, DataType.Int32, 0, 28);
+        Register("1.0.3.7.0.255", 1130, DataType.Int32, 0, 29);
+        Register("1.0.91.7.131.255", (ushort)2, DataType.UInt16, -3, 33);
+        Register("1.0.91.7.132.255", (ushort)4, DataType.UInt16, -1, 56);
+        Register("1.0.81.7.4.255", (ushort)182, DataType.UInt16, -1, 8);
+        if (three)
+        {
+            for (var i = 1; i <= 3; i++)
+            {
+                Register($"1.0.12.7.{i}.255", (ushort)(3984 + i), DataType.UInt16, -1, 35);
+                Register($"1.0.{13 + 20 * i}.7.0.255", (ushort)(950 + i), DataType.UInt16, -3, 255);
+                Register($"1.0.{9 + 20 * i}.7.0.255", 1210 + i, DataType.Int32, 0, 28);
+                Register($"1.0.{1 + 20 * i}.7.0.255", 1150 + i, DataType.Int32, 0, 27);
+                Register($"1.0.{3 + 20 * i}.7.0.255", 377 + i, DataType.Int32, 0, 29);
+                Register($"1.0.131.7.{i}.255", (ushort)(329 + i), DataType.UInt16, -3, 255);
+            }
+            foreach (var (angle, value) in new[] { (1, 1200), (12, 1201), (20, 1199), (15, 183), (26, 184) })
+                Register($"1.0.81.7.{angle}.255", (ushort)value, DataType.UInt16, -1, 8);
+        }
+
+        // Energies by tariff and phase, and the archives that capture them.
+        var energies = new List<string>();
+        for (var c = 1; c <= 4; c++)
+            for (var t = 0; t <= 8; t++)
+            {
+                Register($"1.0.{c}.8.{t}.255", (uint)(c * 100000 + t * 1000), DataType.UInt32, 0, (byte)(c <= 2 ? 30 : 32));
+                energies.Add($"1.0.{c}.8.{t}.255");
+            }
+        if (three)
+            for (var c = 1; c <= 4; c++)
+                for (var i = 1; i <= 3; i++)
+                {
+                    Register($"1.0.{c + 20 * i}.8.0.255", (uint)(c * 30000 + i * 1000), DataType.UInt32, 0, (byte)(c <= 2 ? 30 : 32));
+                    energies.Add($"1.0.{c + 20 * i}.8.0.255");
+                }
+        var archive = new GXArray { new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 } };
+        archive.AddRange(energies.Select(x => new GXStructure { (ushort)ObjectType.Register, Ln(x), (sbyte)2, (ushort)0 }));
+        var today = DateTime.Today;
+        var daily = objects.Add(ObjectType.ProfileGeneric, "1.0.98.2.0.255", 1);
+        daily.Set(3, archive);
+        daily.Buffer = p => Records(objects, p, Enumerable.Range(0, 62).Select(d => today.AddDays(d - 61)));
+        var monthly = objects.Add(ObjectType.ProfileGeneric, "1.0.98.1.0.255", 1);
+        monthly.Set(3, archive);
+        monthly.Buffer = p => Records(objects, p, Enumerable.Range(0, 24).Select(m => today.AddDays(1 - today.Day).AddMonths(m - 23)));
+
+        // The quantities a profile configuration offers: the energies of the period (A+, A-, R+, R-, S+, S-) in total and by
+        // phase; frequency; voltage and current by phase and neutral; power factor, active, reactive and apparent power in
+        // total (L0), by phase and neutral (E 128), each as minimum, average, rms and maximum; powers of import and export
+        // from the energies (D 5).
+        int[] stats = [23, 27, 24, 26];
+        foreach (var e in new[] { 1, 2, 3, 4, 9, 10 })
+        {
+            for (var p = 0; p <= 3; p++)
+            {
+                Register($"1.0.{e + 20 * p}.29.0.255", 50f + e + p, DataType.Float32, 0, (byte)(e <= 2 ? 30 : e <= 4 ? 32 : 31));
+                Register($"1.0.{e + 20 * p}.5.0.255", 100f + e + p, DataType.Float32, 0, (byte)(e <= 2 ? 27 : e <= 4 ? 29 : 28));
+            }
+            Register($"1.0.{e}.5.128.255", 1f + e, DataType.Float32, 0, (byte)(e <= 2 ? 27 : e <= 4 ? 29 : 28));
+        }
+        foreach (var d in stats)
+        {
+            Register($"1.0.14.{d}.0.255", 50.01f, DataType.Float32, 0, 44);
+            Register($"1.0.92.{d}.0.255", 0.4f, DataType.Float32, 0, 35);
+            Register($"1.0.91.{d}.0.255", 0.02f, DataType.Float32, 0, 33);
+            for (var p = 1; p <= 3; p++)
+            {
+                Register($"1.0.{12 + 20 * p}.{d}.0.255", 230.4f + p, DataType.Float32, 0, 35);
+                Register($"1.0.{11 + 20 * p}.{d}.0.255", 5.01f + p, DataType.Float32, 0, 33);
+            }
+            foreach (var (q, value, unit) in new[] { (13, 0.95f, (byte)255), (16, 1000f, (byte)27), (3, 300f, (byte)29), (9, 1050f, (byte)28) })
+            {
+                for (var p = 0; p <= 3; p++)
+                    Register($"1.0.{q + 20 * p}.{d}.0.255", value + p, DataType.Float32, 0, unit);
+                Register($"1.0.{q}.{d}.128.255", value / 100, DataType.Float32, 0, unit);
+            }
+        }
+        var profile = objects.Find("1.0.99.1.0.255");
+        profile.Set(4, 1800u, DataType.UInt32);
+        var slot = new DateTime(DateTime.Now.Ticks / TimeSpan.TicksPerHour * TimeSpan.TicksPerHour);
+        profile.Buffer = p => Records(objects, p, Enumerable.Range(0, 35 * 48).Select(n => slot.AddMinutes(30 * (n - 35 * 48 + 1))));
+    }
+
+    /// <summary>
+    /// A profile's records at the given times: the time, then each other captured attribute's value as it stood then
+    /// (a cumulative energy, D 8, 10 less per hour into the past; any other value varied by the time of day).
+    /// </summary>
+    private static GXArray Records(DlmsObjectTable objects, DlmsObject profile, IEnumerable<DateTime> times)
+    {
+        var captures = (profile.Get(3) as GXArray ?? new GXArray()).OfType<GXStructure>().ToArray();
+        var rows = new GXArray();
+        foreach (var time in times.Where(x => x <= DateTime.Now))
+        {
+            var row = new GXStructure();
+            foreach (var capture in captures)
+            {
+                var ln = string.Join(".", (byte[])capture[1]);
+                var value = (ObjectType)Convert.ToUInt16(capture[0]) == ObjectType.Clock ? null : objects.Find(ln)?.Get(Convert.ToInt32(capture[2]));
+                if ((ObjectType)Convert.ToUInt16(capture[0]) == ObjectType.Clock)
+                    row.Add(new GXDateTime(time));
+                else if (value is IConvertible number and not string)
+                {
+                    var then = ln.Split('.')[3] == "8"
+                        ? Convert.ToDouble(number) - 10 * (DateTime.Now - time).TotalHours
+                        : Convert.ToDouble(number) * (0.9 + 0.2 * time.TimeOfDay.TotalHours / 24);
+                    row.Add(Convert.ChangeType(Math.Max(0, value is float or double ? then : Math.Round(then)), number.GetType()));
+                }
+                else
+                    row.Add(value);
+            }
+            rows.Add(row);
+        }
+        return rows;
     }
 }

@@ -388,6 +388,11 @@ public sealed class DlmsMeterResponder : IDisposable
                 GXDataCodec.SetData(bb, DataType.OctetString, now);
                 return bb.Data;
             }
+            if (o.ClassId == ObjectType.ProfileGeneric && index == 2 && o.Buffer != null)
+            {
+                GXDataCodec.SetData(bb, DataType.Array, o.Buffer(o));
+                return bb.Data;
+            }
             return o.GetRaw(index);
         }
 

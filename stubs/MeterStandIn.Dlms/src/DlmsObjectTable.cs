@@ -23,6 +23,9 @@ public sealed class DlmsObject
 
     public int Version { get; }
 
+    /// <summary>A profile whose buffer (attribute 2) is computed when read, from its capture objects at that moment; null: the buffer held.</summary>
+    public Func<DlmsObject, GXArray> Buffer { get; set; }
+
     /// <summary>A clock's time runs from the machine clock plus this offset (set by writing attribute 2, moved by method 6 shift_time).</summary>
     internal TimeSpan ClockOffset { get; set; }
 

@@ -62,11 +62,11 @@ public abstract class LoadProfileBase : DataPageBase
         }.Do(x => { x.SetProperty<Margin, Space>(new Space(4, 0, 4, 0)); }));
     }
 
-    public override Task Exchange(PageExchangeContext context, CancellationToken cancellation)
+    public override async Task Exchange(PageExchangeContext context, CancellationToken cancellation)
     {
-        if (context.DeviceActionType != DeviceActionType.Read)
-            return base.Exchange(context, cancellation);
-        return OnReadConfig(context, cancellation);
+        if (context.DeviceActionType == DeviceActionType.Read)
+            await OnReadConfig(context, cancellation);
+        await base.Exchange(context, cancellation);
     }
 
     private async void OnClicked(object? sender, EventArgs e)
@@ -85,8 +85,8 @@ public abstract class LoadProfileBase : DataPageBase
     private async Task OnReadConfig(PageExchangeContext context, CancellationToken cancellation)
     {
         var commandState = Commands.FirstOrDefault()?.State;
-        // A read only re-filters once the profile config command has reached Ok. Otherwise it does
-        // nothing, and the base exchange is not run for reads either.
+        // A read only re-filters once the profile config command has reached Ok. Otherwise the
+        // columns stay as they are; the base exchange then reads the records either way.
         if (commandState != AtCommandState.Ok)
             return;
         // A missing state is read as an empty list, which clears every quantity like an empty

@@ -19,6 +19,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.Profile;
 /// </summary>
 [AtLibraryKey("AT_PROFILE_CONFIGURATION")]
 [AtCaptionLocalizationKey("ST_PROFILE_CONFIGURATION")]
+[AtMeta<string>("HES_STATE_KEY", "ST_PROFILE_CONFIGURATION")]
 public class ProfileConfigurationParameter : CommonReadWriteParameter
 {
     private const string LocalPrefix = "PROFILE_CONFIGURATION_";
