@@ -116,5 +116,4 @@ public class DataPagesTests
         var times = data.Store.Where(x => x.PhysType!.Symbol == "PHT_WAE").Select(x => x.FixDt!.Value.LocalDateTime).Order().ToArray();
         Assert.Equal(Enumerable.Range(0, 49).Select(n => DateTime.Today.AddDays(-2).AddMinutes(30 * n)), times);
     }
-
 }
