@@ -116,4 +116,20 @@ public class DataPagesTests
         var times = data.Store.Where(x => x.PhysType!.Symbol == "PHT_WAE").Select(x => x.FixDt!.Value.LocalDateTime).Order().ToArray();
         Assert.Equal(Enumerable.Range(0, 49).Select(n => DateTime.Today.AddDays(-2).AddMinutes(30 * n)), times);
     }
+
+    /// <summary>The CE307 set to SMP-M reads its load profile over one day: the hourly energies of packet 455.</summary>
+    [Fact]
+    public async Task The_CE307_on_SMP_M_reads_its_load_profile()
+    {
+        await using var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new MeterStandIn.SmpmResponder(),
+            "062_OblatiaHesExchangerDriversCE307", "041_OblatiaHesExchangerDriversSmpm");
+        var meter = await host.Open();
+        var node = meter.Node("AT_LIB_NODE_PROFILE");
+        var data = (MeasurementPageData)node.PageObj!.Data!;
+        var day = DateTime.Today.AddDays(-2);
+        (data.From, data.To) = (day, day.AddDays(1));
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(node, DeviceActionType.Read)).ResultCode);
+        var hours = data.Store.Where(x => x.PhysType!.Symbol == "PHT_WAI" && x.Value == 0.44).Select(x => x.FixDt!.Value.LocalDateTime);
+        Assert.Subset(hours.ToHashSet(), Enumerable.Range(1, 24).Select(h => day.AddHours(h)).ToHashSet());
+    }
 }

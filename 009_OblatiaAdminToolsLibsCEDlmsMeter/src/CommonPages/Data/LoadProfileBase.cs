@@ -85,9 +85,11 @@ public abstract class LoadProfileBase : DataPageBase
     private async Task OnReadConfig(PageExchangeContext context, CancellationToken cancellation)
     {
         var commandState = Commands.FirstOrDefault()?.State;
-        // A read only re-filters once the profile config command has reached Ok. Otherwise the
-        // columns stay as they are; the base exchange then reads the records either way.
-        if (commandState != AtCommandState.Ok)
+        // A read only re-filters once the profile config command has reached Ok, on the versions
+        // that offer it (DLMS/SPODES, as ConfigureLayout). Otherwise the columns stay as they are;
+        // the base exchange then reads the records either way.
+        if (commandState != AtCommandState.Ok || !(_version.Symbol.Contains("DMLS", StringComparison.InvariantCultureIgnoreCase) ||
+                                                   _version.Symbol.Contains("SPODES", StringComparison.InvariantCultureIgnoreCase)))
             return;
         // A missing state is read as an empty list, which clears every quantity like an empty
         // configuration does.
