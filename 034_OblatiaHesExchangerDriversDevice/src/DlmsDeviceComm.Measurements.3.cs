@@ -38,8 +38,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             string measDecr = GetMeasDescr(descriptors);
             _runtime.LogDebug("Запрос измерений: " + measDecr);
 
-            //Выбор запрашиваемых измерений мгновенных
-            var descriptorsInstants = descriptors.Where(w => w.Period == PeriodType.Instant && !w.PeriodValue.HasValue).ToList();
+            //Выбор запрашиваемых измерений мгновенных (and the current values the pages of the current day send with Days)
+            var descriptorsInstants = descriptors.Where(w => w.Period is PeriodType.Instant or PeriodType.Days && !w.PeriodValue.HasValue).ToList();
 
             //список запрашиваемых объектов (мест для захвата) согласно карте
             if (!_mapPocess.GetDlmsObjectsByHesObject(descriptorsInstants, out List<MapObject>? dlmsObjectCaptureMeasures))

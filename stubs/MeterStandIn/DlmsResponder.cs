@@ -676,8 +676,31 @@ public sealed class DlmsResponder : IResponder
         var daily = objects.Add(ObjectType.ProfileGeneric, "1.0.98.2.0.255", 1);
         daily.Set(3, archive);
         daily.Buffer = p => Records(objects, p, Enumerable.Range(0, 62).Select(d => today.AddDays(d - 61)));
+
+        // The other data pages: energy losses in the power lines and the transformer (T0-T4); the current and the last average
+        // active import power (the demand register, its last average captured at the half hour the stand-in started in) and the month's
+        // maximum (an extended register, captured at the start of the day). The month archive also captures the monthly load
+        // values (the power factor (tg) maximum of SPODES 2 and of SPODES 4, minimum and maximum apparent, active and reactive
+        // power of the previous period, average power of the month and of its peak hours).
+        for (var t = 0; t <= 4; t++)
+        {
+            Register($"1.0.88.8.{t}.255", (uint)(1200 + t * 100), DataType.UInt32, 0, 30);
+            Register($"1.0.89.8.{t}.255", (uint)(800 + t * 100), DataType.UInt32, 0, 30);
+        }
+        var demand = objects.Find("1.0.1.4.0.255") ?? objects.Add(ObjectType.DemandRegister, "1.0.1.4.0.255");
+        demand.Set(2, 1180u, DataType.UInt32);
+        demand.Set(3, 1240u, DataType.UInt32);
+        demand.Set(4, new GXStructure { (sbyte)0, new GXEnum(27) });
+        demand.Set(6, new GXDateTime(new DateTime(DateTime.Now.Ticks / (TimeSpan.TicksPerMinute * 30) * (TimeSpan.TicksPerMinute * 30))), DataType.OctetString);
+        var maximum = objects.Add(ObjectType.ExtendedRegister, "1.0.1.6.0.255");
+        maximum.Set(2, 4470u, DataType.UInt32);
+        maximum.Set(3, new GXStructure { (sbyte)0, new GXEnum(27) });
+        maximum.Set(5, new GXDateTime(today.AddHours(9)), DataType.OctetString);
+        string[] monthLoad = ["1.0.131.38.0.255", "1.0.131.6.128.255", "1.0.9.3.128.255", "1.0.9.6.128.255", "1.0.15.3.128.255",
+            "1.0.15.6.128.255", "1.0.137.3.128.255", "1.0.137.6.128.255", "1.0.15.6.129.255", "1.0.15.6.130.255"];
         var monthly = objects.Add(ObjectType.ProfileGeneric, "1.0.98.1.0.255", 1);
-        monthly.Set(3, archive);
+        GXArray monthCaptures = [.. archive, .. monthLoad.Select(x => new GXStructure { (ushort)ObjectType.Register, Ln(x), (sbyte)2, (ushort)0 })];
+        monthly.Set(3, monthCaptures);
         monthly.Buffer = p => Records(objects, p, Enumerable.Range(0, 24).Select(m => today.AddDays(1 - today.Day).AddMonths(m - 23)));
 
         // The quantities a profile configuration offers: the energies of the period (A+, A-, R+, R-, S+, S-) in total and by

@@ -10,10 +10,10 @@ namespace DlmsUi.Tests;
 public class DataPagesTests
 {
     /// <summary>
-    /// Every quantity each Parameters, End of day and End of month page offers (all ticked, with the page's default
-    /// tags) comes back from the meter, in
-    /// each SPODES version the library offers; and every quantity the profile configuration row offers, written six at
-    /// a time, reads back: the map names each one's object.
+    /// Every quantity each DLMS DATA page but the load profile offers (Current, Parameters, End of day, End of month and
+    /// the other data pages), all ticked with all their tags (tariffs, phases), comes back from the meter, in each SPODES
+    /// version the library offers; and every quantity the profile configuration row offers, written six at a time, reads
+    /// back: the map names each one's object.
     /// </summary>
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
     public async Task Every_quantity_a_data_page_offers_is_read_and_every_profile_quantity_is_configured(string device)
@@ -28,14 +28,18 @@ public class DataPagesTests
             await using var h = host;
             offered = host.Library.DeviceLibraryFs.DevVersions.Select(x => x.Symbol).ToArray();
             foreach (var node in meter.Device.DeviceData.TreeNodes.SelectMany(x => x.Flatten)
-                .Where(x => x.Symbol is "AT_LIB_NODE_PARAMETERS" or "AT_LIB_NODE_END_OF_DAY" or "AT_LIB_NODE_END_OF_MONTH"))
+                .Where(x => x.PageObj?.Data is MeasurementPageData && x.Symbol != "AT_LIB_NODE_PROFILE"))
             {
                 var data = (MeasurementPageData)node.PageObj!.Data!;
                 foreach (var physType in data.PhysTypes)
                     physType.Selected = true;
+                var tags = data.TagCategories.SelectMany(x => x.Tags).ToArray();
+                foreach (var tag in tags)
+                    tag.Selected = true;
                 var result = await meter.Exchange(node, DeviceActionType.Read);
-                missing.AddRange(data.PhysTypes.Where(x => !data.Store.Any(y => y.PhysType == x))
-                    .Select(x => $"{spodes}\t{node.Symbol}\t{x.Symbol} {x.AdditionalIdentifier}\t{result.ResultCode}"));
+                missing.AddRange(data.PhysTypes.SelectMany(x => tags.Length == 0 ? [(x, (MeasurementDataTag?)null)] : tags.Select(t => (x, (MeasurementDataTag?)t)))
+                    .Where(x => !data.Store.Any(y => y.PhysType == x.Item1 && (x.Item2 == null || y.Tags.ContainsValue(x.Item2))))
+                    .Select(x => $"{spodes}\t{node.Symbol}\t{x.Item1.Symbol} {x.Item1.AdditionalIdentifier} {x.Item2?.Symbol}\t{result.ResultCode}"));
             }
 
             var other = meter.Node("AT_LIB_NODE_OTHER");
