@@ -351,7 +351,7 @@ public class DlmsDevice : Device, IUpgradable
     {
         if (_device is DlmsDeviceComm device)
         {
-            var synchronizationBlockStatusRes = await device.ReadState("ST_SYNCHRONIZATION_BLOCK_STATUS", ct);
+            var synchronizationBlockStatusRes = (await device.ReadStateDlms("ST_SYNCHRONIZATION_BLOCK_STATUS", ct))?.ToString();
             // A status that is not a ushort is reported with the raw text and the state name
             // rather than treated as zero, so an unreadable reply never looks like "no modules".
             if (ushort.TryParse(synchronizationBlockStatusRes, out var synchronizationBlockStatus))
@@ -467,6 +467,30 @@ public class DlmsDevice : Device, IUpgradable
     {
         if (_device is DlmsDeviceComm device)
             return await device.FUNC_RESET_INITIATIVE_OTPUT_MESSAGES(messages, ct);
+
+        throw new NotImplementedException();
+    }
+
+    public async Task<bool> FUNC_DELAYED_CRIMP_ELECTRONIC_SEALS(CancellationToken ct = default)
+    {
+        if (_device is DlmsDeviceComm device)
+            return await device.FUNC_DELAYED_CRIMP_ELECTRONIC_SEALS(ct);
+
+        throw new NotImplementedException();
+    }
+
+    public async Task<bool> FUNC_RESET_SAVINGS_BLOCK(CancellationToken ct = default)
+    {
+        if (_device is DlmsDeviceComm device)
+            return await device.FUNC_RESET_SAVINGS_BLOCK(ct);
+
+        throw new NotImplementedException();
+    }
+
+    public async Task<bool> FUNC_REGISTER_MONITOR_EVENTS_RESET(CancellationToken ct = default)
+    {
+        if (_device is DlmsDeviceComm device)
+            return await device.FUNC_REGISTER_MONITOR_EVENTS_RESET(ct);
 
         throw new NotImplementedException();
     }

@@ -208,7 +208,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
         /// <param name="cancellationToken"></param>
         /// <returns></returns>
         /// <exception cref="UnsupportedDataException"></exception>
-        private async Task<object> ReadStateDlms(string stateName, CancellationToken cancellationToken = default)
+        internal async Task<object> ReadStateDlms(string stateName, CancellationToken cancellationToken = default)
         {
             if (_mapPocess.GetDlmsBySymbolObject(stateName, out var name_dlms_obj))
             {

@@ -146,13 +146,14 @@ public sealed class DlmsResponder : IResponder
         FillInterfacePorts(objects, deviceType);
         FillStateRows(objects, deviceType);
         FillLcdOther(objects, deviceType);
+        FillStateDatesAndCommands(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
     /// arbitrator, register monitor and disconnection events filter of the load relay and of signal relays 1-3.</summary>
     private static void FillRelayAndTelemetry(DlmsObjectTable objects, string deviceType)
     {
-        // Telemetry modes: 9 constant (contacts are closed and opened by command), 10 random delay (turned on and off), 1 active power A.
+        // Telemetry modes: 9 constant (contacts are closed and opened by command), 10 random delay (turned on and off), 1 telemetry (clock quartz frequency).
         byte[] modes = [9, 10, 1];
         for (var n = 1; n <= 3; n++)
         {
@@ -203,7 +204,8 @@ public sealed class DlmsResponder : IResponder
         Register("0.0.135.21.2.255", 5u, 255);
         Register("1.0.147.133.0.255", 90061u, 7);
         Register("1.0.148.36.0.255", 7u, 255);
-        objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)1, DataType.UInt16);
+        // Measuring modules 1 and 2 on (bits 0 and 4), capacitor charging (bit 8).
+        objects.Add(ObjectType.Data, "0.0.164.190.0.255").Set(2, (ushort)0x111, DataType.UInt16);
         objects.Add(ObjectType.Data, "0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,5545.1234,N,03736.5678,E,1,08,0.9,150.0,M,14.0,M,,*77", DataType.String);
         objects.Add(ObjectType.Data, "0.0.164.10.12.255").Set(2, (byte)1, DataType.UInt8);
     }
@@ -463,6 +465,38 @@ public sealed class DlmsResponder : IResponder
         objects.Add(ObjectType.Data, "0.0.96.4.1.255").Set(2, (byte)0x05, DataType.UInt8);
         objects.Add(ObjectType.Data, "0.0.164.10.4.255").Set(2, new GXStructure { (byte)10, (byte)15 });
         objects.Add(ObjectType.Data, "0.0.96.5.133.255").Set(2, (byte)60, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// The last voltage interruption (and the last one over 10 hours: start, end, duration in seconds), the settings
+    /// change counter and dates (configuration, calibration, tariff schedule activation, time set, software change),
+    /// the alarm register (flags 0 and 2), the load relay's openings; the savings block that the other types' command
+    /// page also resets; CE401's phases linking (written by the measuring modules registration) and phase sequence
+    /// control (2: alternation found, confirmed by writing 7).
+    /// </summary>
+    private static void FillStateDatesAndCommands(DlmsObjectTable objects, string deviceType)
+    {
+        void Data(string ln, object value, DataType type) => objects.Add(ObjectType.Data, ln).Set(2, value, type);
+        void Time(string ln, DateTime time) => Data(ln, new GXDateTime(time), DataType.OctetString);
+
+        Time("0.0.96.50.36.255", new DateTime(2026, 1, 9, 20, 0, 0));
+        Time("0.0.96.50.26.255", new DateTime(2025, 11, 3, 6, 0, 0));
+        Time("0.0.96.50.31.255", new DateTime(2025, 11, 3, 18, 30, 0));
+        Data("0.0.96.50.27.255", 45000u, DataType.UInt32);
+        Data("0.0.96.2.0.255", (ushort)7, DataType.UInt16);
+        Time("0.0.96.2.1.255", new DateTime(2026, 1, 2, 9, 0, 0));
+        Time("0.0.96.2.5.255", new DateTime(2025, 6, 1, 12, 0, 0));
+        Time("0.0.96.2.7.255", new DateTime(2026, 1, 1, 0, 0, 0));
+        Time("0.0.96.2.12.255", new DateTime(2026, 1, 3, 10, 30, 0));
+        Time("0.0.96.2.13.255", new DateTime(2025, 7, 1, 8, 0, 0));
+        Data("0.0.97.98.0.255", 0x5u, DataType.UInt32);
+        Data("0.0.96.15.0.255", 12u, DataType.UInt32);
+        if (deviceType != "CE308")
+            Data("0.0.164.10.7.255", (byte)0, DataType.UInt8);
+        if (deviceType != "CE401")
+            return;
+        Data("0.0.164.180.5.255", (byte)0, DataType.UInt8);
+        Data("0.0.96.5.132.255", (byte)2, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

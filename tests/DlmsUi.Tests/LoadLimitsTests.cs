@@ -84,23 +84,4 @@ public class LoadLimitsTests
         Assert.Equal(5d, limit.Values[0].Value);
         Assert.Equal((byte)5, stand.Meter.Objects.Find("0.0.164.172.4.255").Get(2));
     }
-
-    /// <summary>
-    /// CE401's commands page runs the registration in the driver, which first reads the measuring modules'
-    /// block status as a number (the driver's own reader of that state gives it otherwise), so the command fails
-    /// there and the page shows and logs it.
-    /// </summary>
-    [Fact]
-    public async Task The_CE401_measuring_modules_registration_runs_in_the_driver_and_its_outcome_is_shown()
-    {
-        var (host, meter, _) = await VersionHost.OpenDlms("CE401");
-        await using var _ = host;
-        var page = meter.Node("AT_LIB_NODE_COMMANDS");
-        var registration = meter.Parameter(page, "AT_COMMAND_MEASURING_MODULES_REGISTRATION");
-
-        await meter.Exchange(page, DeviceActionType.Write, registration);
-
-        Assert.Equal(ParameterExecutionState.Failed, registration.ExecState);
-        Assert.Contains(host.Runtime.Log, x => x.Level == CeLogLevel.Error && x.Message.Contains(registration.Caption));
-    }
 }

@@ -61,7 +61,7 @@ public class StateTests
 
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
 
-        // Flag 1 (capacitor charging): synchronisation from phase A; no module flags.
+        // Capacitor charging (bit 8): synchronisation from phase A; modules 1 and 2 on (bits 0 and 4).
         Assert.Equal("1", ((ParameterItem)meter.Parameter(page, "AT_HIGH_VOLTAGE_DEVICE_SINCHRONIZATION_STATE").Values[0].Value!).Value);
         Assert.Equal(ParameterExecutionState.Success, meter.Parameter(page, "AT_HIGH_VOLTAGE_DEVICE_MM1_STATE").ExecState);
         // The GGA sentence: GNSS source, valid data, 55°45.1234' N, 37°36.5678' E, 150 m.

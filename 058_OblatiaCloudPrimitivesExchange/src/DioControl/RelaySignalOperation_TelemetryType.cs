@@ -6,5 +6,13 @@ namespace Oblatia.Cloud.Primitives.Exchange.DioControl;
 public enum RelaySignalOperation_TelemetryType
 {
     None = 0,
+    ClockQuartzFrequency = 1,
+    ActiveConsumption = 2,
+    ActiveGeneration = 3,
+    TotalActive = 4,
+    ReactiveConsumption = 5,
+    ReactiveGeneration = 6,
+    ReactiveTotal = 7,
+    MainQuartzFrequency = 8,
     Unknown = 255,
 }

@@ -11,8 +11,8 @@ namespace Oblatia.Cloud.Primitives.Exchange.Interfaces
         Hdlc,
         TcpUdp,
         // names the pages and the driver use; the driver reads the port bit as the profile
-        OpticOrModem = Hdlc,
-        RS = TcpUdp,
+        OpticOrModem = TcpUdp,
+        RS = Hdlc,
         Enable = TcpUdp,
     }
 }

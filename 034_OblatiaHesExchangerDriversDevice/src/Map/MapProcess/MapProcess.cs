@@ -389,11 +389,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess
 
         private void GetMapObjectsCaptures()
         {
-            // Capture objects are MeasTag entries whose View is CaptureObject and whose DLMS class
-            // is ProfileGeneric.
+            // Capture objects are MeasTag entries whose View is CaptureObject: the registers a
+            // profile or a display list captures, which their readers match by logical name.
             MapObjectsCaptures = _mapObjects.Where(w => w.Extended.ContainsKey(MapObject.ExtendedType.View.ToString()) &&
 w.Extended[MapObject.ExtendedType.View.ToString()] == MapObject.View.CaptureObject.ToString() &&
-w.DlmsObjectInfo.ObjectClass == ObjectType.ProfileGeneric && w.SymbolObject is MapObject.MeasTag).Distinct().ToList();
+w.SymbolObject is MapObject.MeasTag).Distinct().ToList();
         }
 
         /// <summary>

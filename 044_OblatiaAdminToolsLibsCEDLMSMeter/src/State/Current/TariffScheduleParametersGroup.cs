@@ -1,6 +1,7 @@
 using System.Text.Json;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
+using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDevice.Helpers;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
@@ -13,6 +14,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.Current;
 /// <summary>
 /// Reads today's tariff schedule as a single JSON state and spreads it over the T1 to T4 fields.
 /// </summary>
+[AtMeta<string>("HES_STATE_KEY", "ST_ACTIVE_SHEDULE_STATE")]
 public class TariffScheduleParametersGroup(Runtime runtime,
                                            DeviceVersion version,
                                            ICEStringLocalizer localizer,

@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
     /// time.
     /// </summary>
     [AtLibraryKey("AT_CORRECTION_COUNTER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_CORRECTION_COUNTER")]
     [AtCaptionLocalizationKey("AT_CORRECTION_COUNTER_CAPTION")]
     public class CorrectionCounterDateTimeParameter: NumberEditorReadOnlyCommonParameter
     {

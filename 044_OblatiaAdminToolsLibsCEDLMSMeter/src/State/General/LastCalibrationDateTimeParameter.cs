@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
     /// from its sibling rows.
     /// </summary>
     [AtLibraryKey("AT_LAST_CALIBRATION_DATE_TIME")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LAST_CALIBRATION_DATE_TIME")]
     [AtCaptionLocalizationKey("AT_LAST_CALIBRATION_DATE_TIME_CAPTION")]
     public class LastCalibrationDateTimeParameter: TextBoxEditorReadOnlyCommonParameter
     {

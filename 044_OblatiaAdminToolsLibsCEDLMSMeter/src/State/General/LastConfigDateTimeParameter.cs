@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
     /// handles everything else.
     /// </summary>
     [AtLibraryKey("AT_LAST_CONFIG_DATE_TIME")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LAST_CONFIG_DATE_TIME")]
     [AtCaptionLocalizationKey("AT_LAST_CONFIG_DATE_TIME_CAPTION")]
     public class LastConfigDateTimeParameter: TextBoxEditorReadOnlyCommonParameter
     {

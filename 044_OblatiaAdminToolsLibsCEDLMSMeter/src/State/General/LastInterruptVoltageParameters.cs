@@ -7,6 +7,7 @@ using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
 {
     [AtLibraryKey("AT_LAST_INTERRUPT_VOLTAGE_START_DATE")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_START_DT_LAST_ENERGY_ENTERRUPT")]
     [AtCaptionLocalizationKey("AT_LAST_INTERRUPT_VOLTAGE_START_DATE_CAPTION")]
     public class LastInterruptVoltageParameters : TextBoxEditorReadOnlyCommonParameter
     {

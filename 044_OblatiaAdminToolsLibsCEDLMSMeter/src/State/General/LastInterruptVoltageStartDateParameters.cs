@@ -8,6 +8,7 @@ using Oblatia.AdminTools.DataModel.Common.UILib;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
 {
     [AtLibraryKey("AT_LAST_INTERRUPT_VOLTAGE_MORE_10HOURS_START_DATE")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_START_DT_LAST_ENERGY_ENTERRUPT_LASTING_MORE_10_HOURS")]
     [AtCaptionLocalizationKey("AT_LAST_INTERRUPT_VOLTAGE_MORE_10HOURS_START_DATE_CAPTION")]
     public class LastInterruptVoltageStartDateParameters : TextBoxEditorReadOnlyCommonParameter
     {

@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
     /// the base defaults.
     /// </summary>
     [AtLibraryKey("AT_LAST_SOFTWARE_CHANGE_DATE_TIME")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LAST_SOFTWARE_CHANGE_DATE_TIME")]
     [AtCaptionLocalizationKey("AT_LAST_SOFTWARE_CHANGE_DATE_TIME_CAPTION")]
     public class LastSoftwareChangeDateTimeParameter:TextBoxEditorReadOnlyCommonParameter
     {

@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
     /// only thing that sets it apart from the other rows.
     /// </summary>
     [AtLibraryKey("AT_LAST_TARIFF_SCHEDULE_ACTIVATION_DATE_TIME")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LAST_TARIFF_SCHEDULE_ACTIVATION_DATE_TIME")]
     [AtCaptionLocalizationKey("AT_LAST_TARIFF_SCHEDULE_ACTIVATION_DATE_TIME_CAPTION")]
     public class LastTariffScheduleActivationDateTimeParameter: TextBoxEditorReadOnlyCommonParameter
     {

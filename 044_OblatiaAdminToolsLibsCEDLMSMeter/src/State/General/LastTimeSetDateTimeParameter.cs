@@ -13,6 +13,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.General
     /// base class.
     /// </summary>
     [AtLibraryKey("AT_LAST_TIME_SET_DATE_TIME")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_LAST_TIME_SET_DATE_TIME")]
     [AtCaptionLocalizationKey("AT_LAST_TIME_SET_DATE_TIME_CAPTION")]
     public class LastTimeSetDateTimeParameter:TextBoxEditorReadOnlyCommonParameter
     {

@@ -16,6 +16,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.Other
     /// line.
     /// </summary>
     [AtLibraryKey("AT_STATE_OUPUT_CURRENT_STATUS")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_ALARM_REGISTER")]
     [AtCaptionLocalizationKey("AT_STATE_OUPUT_CURRENT_STATUS_CAPTION")]
     public class OutputCurrentStateParameter : CommonReadParameter
     {

@@ -9,6 +9,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.RelayCurrentState.Comm
     /// Shows the relay arbitrator's last result as a read-only byte.
     /// </summary>
     [AtCaptionLocalizationKey("AT_DIO_RELAY_ARBITRATOR_LAST_RESULT_PARAMETER_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_ARBITRATOR_{RELAY}_LAST_RESULT")]
     public class RelayArbitrLastResult : NumberEditorReadOnlyCommonParameter
     {
         /// <summary>

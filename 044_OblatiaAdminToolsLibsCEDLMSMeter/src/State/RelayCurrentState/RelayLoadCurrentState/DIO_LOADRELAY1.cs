@@ -51,6 +51,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.RelayCurrentState.Rela
     }
 
     [AtLibraryKey("AT_DIO_LOADRELAY1_OPEN_COUNTER_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DIO_{RELAY}_OPEN_COUNTER")]
     [AtCaptionLocalizationKey("AT_DIO_LOADRELAY1_OPEN_COUNTER_PARAMETER_CAPTION")]
 
     public class DIO_LOADRELAY1_OPEN_COUNTER : NumberEditorReadOnlyCommonParameter

@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Interfaces.InterfaceExchange.Common
 {
     [AtCaptionLocalizationKey("AT_INTERFACES_ACTIVE_COM_PROFILE_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_ACTIVE_COM_PROFILE")]
     public class ActiveComPortParameter : CommonReadWriteParameter
     {
         public string Port { get; }
