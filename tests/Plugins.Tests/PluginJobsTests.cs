@@ -41,8 +41,8 @@ public class PluginJobsTests
             using var book = new XLWorkbook(host.SaveAs);
             var texts = Texts(book);
             Assert.Contains("208000001", texts);
-            Assert.Contains(texts, x => x.StartsWith("112345"));
-            Assert.Contains(texts, x => x.StartsWith("212345"));
+            Assert.Contains(texts, x => x.StartsWith(112.345.ToString()));
+            Assert.Contains(texts, x => x.StartsWith(212.345.ToString()));
         }
         finally { File.Delete(host.SaveAs); }
     }
@@ -63,7 +63,7 @@ public class PluginJobsTests
             Assert.True(await PluginsHost.Until(() => File.Exists(host.SaveAs)));
             using var book = new XLWorkbook(host.SaveAs);
             Assert.Equal(device.Nodes.Where(x => x.Visible).Select(x => x.Caption), book.Worksheets.Select(x => x.Name));
-            Assert.Contains(Texts(book), x => x.StartsWith("112345"));
+            Assert.Contains(Texts(book), x => x.StartsWith(112.345.ToString()));
         }
         finally { File.Delete(host.SaveAs); }
     }

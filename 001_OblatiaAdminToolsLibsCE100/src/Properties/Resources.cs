@@ -397,7 +397,7 @@ namespace Oblatia.AdminTools.Libs.CE100.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Active Energy-.
+        ///   Looks up a localized string similar to Импортированная активная электрическая энергия.
         /// </summary>
         internal static string PHT_WAI {
             get {

@@ -81,6 +81,8 @@ public static class Strings
 
     public static string Time => T("Time", "Время");
     public static string NoData => T("No data", "Нет данных");
+    public static string From => T("From", "С");
+    public static string To => T("To", "По");
     public static string DayProfiles => T("Day profiles", "Суточные профили");
     public static string WeekProfiles => T("Week profiles", "Недельные профили");
     public static string Seasons => T("Seasons", "Сезоны");

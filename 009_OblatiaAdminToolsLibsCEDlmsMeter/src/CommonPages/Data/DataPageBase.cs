@@ -143,9 +143,10 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data
             data.Store = copy.Store.ToObservableCollection();
             data.DateTimePeriodValue = copy.DateTimePeriodValue ?? data.DateTimePeriodValue;
 
-            // Day pages skip the check; for other periods, no record inside From..To raises a
-            // warning that keeps the session open and leaves the state unset.
-            if (data.TimePeriodKind != MeasurementDateTimePeriodKind.Day && !data.Store.Any(y =>
+            // Day pages and static ones (read at the present moment, with no From..To) skip the
+            // check; for other periods, no record inside From..To raises a warning that keeps the
+            // session open and leaves the state unset.
+            if (data.TimePeriodKind is not (MeasurementDateTimePeriodKind.Day or MeasurementDateTimePeriodKind.Static) && !data.Store.Any(y =>
                     y.FixDt?.DateTime >= data.From && y.FixDt?.DateTime <= data.To))
             {
                 throw new AtException(MessageType.Warning, Resources.ERR_MSG_NO_RECORDS_FOUND)

@@ -146,7 +146,9 @@ public class PageView : UserControl
     /// </summary>
     private static Control? DataView(PageDataBase data) => data switch
     {
-        MeasurementPageData measurement => MeasurementTableBuilder.CreateView(measurement),
+        // A measurement page's own inputs (quantities, tags, meters, its buttons) and period stand above its table.
+        MeasurementPageData measurement => new StackPanel { Spacing = 8, Children = { Widgets([measurement.PrimaryLayout, measurement.SecondaryLayout], Orientation.Vertical),
+            Period(measurement), MeasurementTableBuilder.CreateView(measurement) } },
         TariffSchedulerPageData tariff => TariffSchedulerPageViewModel.CreateView(tariff),
         JournalPageData journal => JournalsView(journal),
         CommonPageData common => CommonDataView(common),
@@ -178,7 +180,8 @@ public class PageView : UserControl
         {
             try
             {
-                var rows = data.DataSource.ToList();
+                // Taken row by row: a copy made while the exchange clears and refills the rows would miss or blank some.
+                var rows = data.DataSource.Where(x => x is not null).ToList();
                 // A page that asks for row checks (CE841 topology echo test) acts on the rows ticked.
                 table.Content = SimpleTable.Create("", data.Columns.Select(x => x.Caption).ToList(),
                     rows.Select(p => data.Columns.Select(c => p.Values.ElementAtOrDefault(c.ValueIndex)?.ConvertValueToString() ?? "").ToArray()),
@@ -196,8 +199,27 @@ public class PageView : UserControl
     }
 
     /// <summary>
-    /// The widgets a data page draws above its table (CE841 commands, whitelist): panels of buttons
-    /// that ask for the page's commands, and values with their captions.
+    /// The period of a measurement page that reads over one (all but the static ones): From and To
+    /// as the user enters them are the page data's, which a Read uses and the page keeps.
+    /// </summary>
+    private static Control Period(MeasurementPageData data)
+    {
+        if (data.TimePeriodKind == MeasurementDateTimePeriodKind.Static)
+            return new Panel();
+        ParameterValueWithCaption Bound(string caption, string property, Func<DateTime?> get, Action<DateTime?> set)
+        {
+            var value = new ParameterValueWithCaption { Caption = caption, Editor = Editor.CreateCommonDateTimeSelector(), Value = get() };
+            value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Value)) set(value.Value as DateTime?); };
+            data.PropertyChanged += (_, e) => { if (e.PropertyName == property) Avalonia.Threading.Dispatcher.UIThread.Post(() => value.Value = get()); };
+            return value;
+        }
+        return Widgets([Bound(Strings.From, nameof(data.From), () => data.From, x => data.From = x), Bound(Strings.To, nameof(data.To), () => data.To, x => data.To = x)], Orientation.Horizontal);
+    }
+
+    /// <summary>
+    /// The widgets a data page draws above its table (CE841 commands, whitelist, a measurement
+    /// page's choices): panels of buttons that ask for the page's commands, and values (with their
+    /// captions); a panel follows its children and a value its editor (a page may give it others).
     /// </summary>
     private static Control Widgets(IEnumerable<IDrawableWidget> widgets, Orientation orientation)
     {
@@ -206,14 +228,15 @@ public class PageView : UserControl
         {
             Control control = widget switch
             {
-                AtStackPanel stack => Widgets(stack.Children, stack.Orientation == PanelOrientation.Horizontal ? Orientation.Horizontal : Orientation.Vertical),
+                AtStackPanel stack => Remade(() => Widgets(stack.Children.ToList(), stack.Orientation == PanelOrientation.Horizontal ? Orientation.Horizontal : Orientation.Vertical),
+                    changed => stack.Children.CollectionChanged += (_, _) => changed()),
                 AtPushButton button => new Button { Content = new TextBlock { [!TextBlock.TextProperty] = new Binding(nameof(AtPushButton.Caption)) { Source = button } } },
                 ParameterValueWithCaption value => new StackPanel
                 {
                     Orientation = value.Orientation == PanelOrientation.Horizontal ? Orientation.Horizontal : Orientation.Vertical, Spacing = 4,
-                    Children = { new TextBlock { VerticalAlignment = VerticalAlignment.Center, [!TextBlock.TextProperty] = new Binding(nameof(ParameterValue.Caption)) { Source = value } },
-                        value.Editor is null ? new Panel() : ParameterEditors.Create(new Parameter { Editable = true }, value) }
+                    Children = { new TextBlock { VerticalAlignment = VerticalAlignment.Center, [!TextBlock.TextProperty] = new Binding(nameof(ParameterValue.Caption)) { Source = value } }, ValueEditor(value) }
                 },
+                ParameterValue value => ValueEditor(value),
                 _ => new Panel()
             };
             if (control is Button pushed && widget is AtPushButton clicked)
@@ -223,5 +246,25 @@ public class PageView : UserControl
             panel.Children.Add(control);
         }
         return panel;
+    }
+
+    private static Control ValueEditor(ParameterValue value) => Remade(() =>
+        {
+            var control = value.Editor is null ? new Panel() : ParameterEditors.Create(new Parameter { Editable = true }, value);
+            // The items a list shows chosen do not scroll the page to them.
+            if (control is ListBox list)
+                list.AutoScrollToSelectedItem = false;
+            return control;
+        },
+        changed => value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Editor)) changed(); });
+
+    /// <summary>
+    /// A control made anew, on the UI thread, each time its source tells of a change.
+    /// </summary>
+    private static Control Remade(Func<Control> make, Action<Action> subscribe)
+    {
+        var host = new ContentControl { Content = make() };
+        subscribe(() => Avalonia.Threading.Dispatcher.UIThread.Post(() => host.Content = make()));
+        return host;
     }
 }

@@ -115,7 +115,8 @@ public static class ParameterEditors
         // The owner hears of the selection the list first shows (CE805M groups and channels: all
         // chosen), as it does of a later one.
         if (list.SelectedItems?.Count > 0) Avalonia.Threading.Dispatcher.UIThread.Post(() => value.TriggerValueUpdated());
-        value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Value) && !updating) FromValue(); };
+        // A page may set the value on its exchange thread (CE805M meters read): the list follows on the UI thread.
+        value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Value) && !updating) { if (Avalonia.Threading.Dispatcher.UIThread.CheckAccess()) FromValue(); else Avalonia.Threading.Dispatcher.UIThread.Post(FromValue); } };
         list.SelectionChanged += (_, _) =>
         {
             if (updating) return;

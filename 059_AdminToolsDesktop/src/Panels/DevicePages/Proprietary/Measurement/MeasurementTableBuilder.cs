@@ -39,14 +39,31 @@ public static class MeasurementTableBuilder
         => pageData.Store.Where(x => x.PhysType is not null).GroupBy(ChannelKey).ToList();
 
     /// <summary>
-    /// A column per distinct time of the data between start and end (or at the point for current
-    /// data), tagged with its time; the times are added to dateTimes in column order.
+    /// The time of the column a value stands in: the values of a static page, read together, in one
+    /// (at the latest of their times); day and month values in one a day or month; others at their time.
+    /// </summary>
+    public static Func<DateTime, DateTime> ColumnTimeGet(MeasurementPageData pageData)
+    {
+        var latest = pageData.Store.Max(x => x.FixDt?.LocalDateTime) ?? default;
+        return pageData.TimePeriodKind switch
+        {
+            MeasurementDateTimePeriodKind.Static => _ => latest,
+            MeasurementDateTimePeriodKind.Days => x => x.Date,
+            MeasurementDateTimePeriodKind.Months => x => new DateTime(x.Year, x.Month, 1),
+            _ => x => x
+        };
+    }
+
+    /// <summary>
+    /// A column per distinct column time (ColumnTimeGet) of the data between start and end, tagged
+    /// with its time; the times are added to dateTimes in column order.
     /// </summary>
     public static List<IColumn<DataChannelSequence>> GenerateDateColumns(MeasurementPageData pageData, List<DateTime> dateTimes,
         ref DateTime dateTimeStart, ref DateTime dateTimeEnd, ref DateTime dateTimePoint)
     {
-        var (start, end) = (dateTimeStart, dateTimeEnd);
-        var times = pageData.Store.Where(x => x.FixDt.HasValue).Select(x => x.FixDt!.Value.LocalDateTime)
+        var column = ColumnTimeGet(pageData);
+        var (start, end) = (column(dateTimeStart), column(dateTimeEnd));
+        var times = pageData.Store.Where(x => x.FixDt.HasValue).Select(x => column(x.FixDt!.Value.LocalDateTime))
             .Where(x => x >= start && x <= end).Distinct().OrderBy(x => x).ToList();
         dateTimes.AddRange(times);
         var format = pageData.TimePeriodKind switch
@@ -67,6 +84,7 @@ public static class MeasurementTableBuilder
         List<IGrouping<string, MeasurementData>> portions, ObservableCollection<DataChannelSequence> source)
     {
         var wanted = dateTimes.ToHashSet();
+        var column = ColumnTimeGet(pageData);
         foreach (var portion in portions)
         {
             var first = portion.First();
@@ -75,11 +93,11 @@ public static class MeasurementTableBuilder
                 .Where(x => x.tag is not null).ToDictionary(x => x.c, x => x.tag!);
             var name = pageData.DataChannelFullNameProvider?.Invoke(pageData, first.PhysType!, tags)
                 ?? string.Join(" ", new[] { first.PhysType!.Caption }.Concat(tags.Values.Select(x => x.Caption)).Where(x => !string.IsNullOrWhiteSpace(x)))
-                   + (string.IsNullOrEmpty(first.PhysType.Unit) ? "" : $", {first.PhysType.Unit}");
+                   + (MeasurementTableDataSource.UnitGet(pageData, first.PhysType) is { Length: > 0 } unit ? $", {unit}" : "");
             var row = new DataChannelSequence(name, first.PhysType!, tags);
             foreach (var m in portion.Where(x => x.FixDt.HasValue))
             {
-                var time = m.FixDt!.Value.LocalDateTime;
+                var time = column(m.FixDt!.Value.LocalDateTime);
                 if (wanted.Contains(time))
                     row.Datas[time] = new Data(time, m.Value, m.Status);
             }
