@@ -39,6 +39,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
 
         private readonly List<HesSmpm> _mapObjects = new List<HesSmpm>();
         private const short MaxTimeShift = 900;
+        // The packets carry energies in kWh; measurements are handed on in Wh, the base unit that the
+        // pages' MetricPrefix scales.
+        private const int WhInKWh = 1000;
         internal LibMapName LibMapName;
         LibMapName ISmpmDevice.LibMapName => throw new NotImplementedException();
 
@@ -261,7 +264,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
 
                 foreach (var (k, v) in meas)
                 {
-                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1, s.Value.Item2)));
+                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1 * WhInKWh, s.Value.Item2)));
                     var descriptorValue = new TimestampSequence<Measurement>();
                     foreach (var dv in measList)
                     {
@@ -517,7 +520,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
 
                 foreach (var (k, v) in meas)
                 {
-                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1, s.Value.Item2)));
+                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1 * WhInKWh, s.Value.Item2)));
                     var descriptorValue = new TimestampSequence<Measurement>();
                     foreach (var dv in measList)
                     {
@@ -762,7 +765,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
 
                 foreach (var (k, v) in meas)
                 {
-                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1, s.Value.Item2)));
+                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1 * WhInKWh, s.Value.Item2)));
                     var descriptorValue = new TimestampSequence<Measurement>();
                     foreach (var dv in measList)
                     {
@@ -816,7 +819,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
 
                 foreach (var (k, v) in meas)
                 {
-                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1, s.Value.Item2)));
+                    var measList = v.Select(s => new TimestampData<Measurement>(s.Key, new Measurement(s.Value.Item1 * WhInKWh, s.Value.Item2)));
                     var descriptorValue = new TimestampSequence<Measurement>();
                     foreach (var dv in measList)
                     {

@@ -133,7 +133,7 @@ public class DataPagesTests
         var day = DateTime.Today.AddDays(-2);
         (data.From, data.To) = (day, day.AddDays(1));
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(node, DeviceActionType.Read)).ResultCode);
-        var hours = data.Store.Where(x => x.PhysType!.Symbol == "PHT_WAI" && x.Value == 0.44).Select(x => x.FixDt!.Value.LocalDateTime);
+        var hours = data.Store.Where(x => x.PhysType!.Symbol == "PHT_WAI" && x.Value == 440).Select(x => x.FixDt!.Value.LocalDateTime);
         Assert.Subset(hours.ToHashSet(), Enumerable.Range(1, 24).Select(h => day.AddHours(h)).ToHashSet());
     }
 }

@@ -25,7 +25,7 @@ public class SmpmTests
 
         var current = meter.Node("AT_LIB_NODE_CURRENT_CE100");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(current, DeviceActionType.Read)).ResultCode);
-        Assert.Equal(12345.67, Value(current, "PHT_WAI"));
+        Assert.Equal(12345670, Value(current, "PHT_WAI"));
 
         var parameters = meter.Node("AT_LIB_NODE_PARAMETERS_CE100");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(parameters, DeviceActionType.Read)).ResultCode);
@@ -56,15 +56,15 @@ public class SmpmTests
 
         var current = meter.Node("AT_LIB_NODE_CURRENT");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(current, DeviceActionType.Read)).ResultCode);
-        Assert.Equal(12345.67, Value(current, "PHT_WAI"));
-        Assert.Equal(12.34, Value(current, "PHT_WAE"));
+        Assert.Equal(12345670, Value(current, "PHT_WAI"));
+        Assert.Equal(12340, Value(current, "PHT_WAE"));
 
         // The daily energies: today's total, and yesterday's less one day's growth (10.5 kWh).
         var endOfDay = meter.Node("AT_LIB_NODE_END_OF_DAY");
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(endOfDay, DeviceActionType.Read)).ResultCode);
         var daily = ((MeasurementPageData)endOfDay.PageObj!.Data!).Store.Where(x => x.PhysType!.Symbol == "PHT_WAI").Select(x => x.Value).ToList();
-        Assert.Contains(12345.67, daily);
-        Assert.Contains(12335.17, daily);
+        Assert.Contains(12345670, daily);
+        Assert.Contains(12335170, daily);
 
         var commands = meter.Node("AT_LIB_NODE_COMMANDS");
         var load = meter.Parameter(commands, "AT_COMMAND_DIRECT_LOAD_RELAY");

@@ -69,13 +69,13 @@ public class DeviceTests
         var hours = await device.ReadMeasurements([profile], now.AddDays(-1), now);
         await device.CompleteSession();
 
-        Assert.Equal(12345.67, Value(read, t0));
-        Assert.Equal(4345.55, Value(read, t2));
-        Assert.Equal(2345.6, Value(read, reactive));
+        Assert.Equal(12345670, Value(read, t0));
+        Assert.Equal(4345550, Value(read, t2));
+        Assert.Equal(2345600, Value(read, reactive));
         Assert.Equal(229, Value(read, voltageB));
         Assert.Equal(50, Value(read, frequency));
-        Assert.Equal([12324.67, 12335.17], days.Where(x => x.Key == daily).SelectMany(x => x.Value).Select(x => x.Value.Value).Order());
-        Assert.All(hours.Single(x => x.Key == profile).Value, x => Assert.Equal(0.44, x.Value.Value));
+        Assert.Equal([12324670, 12335170], days.Where(x => x.Key == daily).SelectMany(x => x.Value).Select(x => x.Value.Value).Order());
+        Assert.All(hours.Single(x => x.Key == profile).Value, x => Assert.Equal(440, x.Value.Value));
         Assert.NotEmpty(hours.Single(x => x.Key == profile).Value);
     }
 
@@ -131,8 +131,8 @@ public class DeviceTests
         var read = await device.ReadMeasurements([t0, t1, voltage, current], now, now);
         await device.CompleteSession();
 
-        Assert.Equal(12345.67, Value(read, t0));
-        Assert.Equal(8000.12, Value(read, t1));
+        Assert.Equal(12345670, Value(read, t0));
+        Assert.Equal(8000120, Value(read, t1));
         Assert.Equal(230, Value(read, voltage));
         Assert.Equal(5.12, Value(read, current));
     }
@@ -150,11 +150,24 @@ public class DeviceTests
         var days = await device.ReadMeasurements([daily], now.AddDays(-2), now);
         await device.FuncRelay("FUNC_RELAY_TURN_OFF", "");
 
-        Assert.Equal(12.34, Value(read, total));
-        Assert.Equal([12324.67, 12335.17, 12345.67], days.Single().Value.Select(x => x.Value.Value).Order());
+        Assert.Equal(12340, Value(read, total));
+        Assert.Equal([12324670, 12335170, 12345670], days.Single().Value.Select(x => x.Value.Value).Order());
         var second = new SmpmDevice(meter.Runtime, "CE307");
         await Open(meter, second, "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
         Assert.Equal("False", await second.ReadState("ST_DIO_LOADRELAY1"));
         await second.CompleteSession();
+    }
+
+    [Fact]
+    public async Task A_Nero_device_hands_on_its_hour_profile_in_Wh()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new SmpmNeroDevice(meter.Runtime), "PROTO_SMP_M_NERO", "PROTO_MAP_SMP_M_NERO_CE307_V1");
+        var profile = Descriptor("DT_INTERVAL", "PHT_WAI", "TAG_CAT_TARIFF", null, PeriodType.Minutes, 60);
+
+        var hour = DateTime.Now.Date.AddHours(-4);
+        var read = await device.ReadMeasurements([profile], hour.AddHours(-2), hour);
+
+        Assert.Equal([440, 440, 440], read.Single().Value.Select(x => x.Value.Value));
     }
 }

@@ -33,6 +33,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         /// exactly this many.
         /// </summary>
         private const int SmpmEventsCount = 4;
+        /// <summary>
+        /// The packets carry energies in kWh; measurements are handed on in Wh, the base unit that
+        /// the pages' MetricPrefix scales (as the DLMS drivers hand them).
+        /// </summary>
+        private const int WhInKWh = 1000;
         public SmpmConverter(IPhaseMeter phaseMeter)
         {
             // Parameter packets are turned into values through this object, one descriptor at a
@@ -99,7 +104,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                     break;
             }
             // Any other energy packet keeps the given date unchanged as its timestamp.
-            outDict[date] = (Math.Round(meterEnergyValue, 3), measStatus);
+            outDict[date] = (Math.Round(meterEnergyValue * WhInKWh, 3), measStatus);
 
             return outDict;
         }
@@ -226,7 +231,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                         throw new UnsupportedDataException("Пришел тариф, в дескрипторе, который не поддерживается", true);
                 }
 
-                outDict[date] = (Math.Round(meterEnergyValue, 3), measState);
+                outDict[date] = (Math.Round(meterEnergyValue * WhInKWh, 3), measState);
                 // Replaces any earlier series for this descriptor, so only the last current-energy
                 // packet per descriptor survives.
                 meas[дескриптор] = outDict;
@@ -336,7 +341,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                 // midnight. Every slot is counted from the original day.
                 date = date.Date.AddHours(meterHour);
 
-                outDict[date] = (Math.Round(meterEnergyValue, 3), measStatus);
+                outDict[date] = (Math.Round(meterEnergyValue * WhInKWh, 3), measStatus);
             }
 
             return outDict;
