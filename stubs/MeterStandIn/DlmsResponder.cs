@@ -624,10 +624,13 @@ public sealed class DlmsResponder : IResponder
     /// <summary>The Other configuration page's objects: load profile captures, self-diagnostic log, two-element metering, tilt sensor.</summary>
     private static void FillOtherConfig(DlmsObjectTable objects, string deviceType)
     {
-        // Load profile: the clock and the active energy import and export of the period.
+        // Load profile: the clock, the status of the period's values (bit 0: valid) and the active energy import and export
+        // of the period.
+        objects.Add(ObjectType.Data, "0.0.96.10.1.255").Set(2, (byte)1, DataType.UInt8);
         objects.Add(ObjectType.ProfileGeneric, "1.0.99.1.0.255", 1).Set(3, new GXArray
         {
             new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Data, Ln("0.0.96.10.1.255"), (sbyte)2, (ushort)0 },
             new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.29.0.255"), (sbyte)2, (ushort)0 },
             new GXStructure { (ushort)ObjectType.Register, Ln("1.0.2.29.0.255"), (sbyte)2, (ushort)0 },
         });
@@ -776,7 +779,8 @@ public sealed class DlmsResponder : IResponder
 
     /// <summary>
     /// A profile's records at the given times: the time, then each other captured attribute's value as it stood then
-    /// (a cumulative energy, D 8, 10 less per hour into the past; any other value varied by the time of day).
+    /// (a cumulative energy, D 8, 10 less per hour into the past; any other value varied by the time of day, which leaves
+    /// the status 1 as it is).
     /// </summary>
     private static GXArray Records(DlmsObjectTable objects, DlmsObject profile, IEnumerable<DateTime> times)
     {

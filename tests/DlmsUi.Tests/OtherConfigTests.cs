@@ -73,7 +73,8 @@ public class OtherConfigTests
 
     /// <summary>
     /// The profile configuration as the load profile page reads it: the registers captured, by their names in
-    /// the map; a write replaces the registers and keeps the clock; more than six are refused before anything is sent.
+    /// the map; a write replaces the registers and keeps the clock and the status; more than six are refused before
+    /// anything is sent.
     /// </summary>
     [Fact]
     public async Task The_profile_configuration_written_reads_back_and_more_than_six_values_are_refused()
@@ -86,7 +87,7 @@ public class OtherConfigTests
         Assert.Equal("[\"Wai\",\"Wae\"]", await host.Session.ReadState("ST_PROFILE_CONFIGURATION"));
         Assert.True(await host.Session.WriteState("ST_PROFILE_CONFIGURATION", "[\"Wri\",\"Wre\",\"Wai\"]"));
         Assert.Equal("[\"Wri\",\"Wre\",\"Wai\"]", await host.Session.ReadState("ST_PROFILE_CONFIGURATION"));
-        Assert.Equal(4, ((GXArray)profile.Get(3)!).Count);
+        Assert.Equal(5, ((GXArray)profile.Get(3)!).Count);
 
         await Assert.ThrowsAnyAsync<Exception>(() => host.Session.WriteState("ST_PROFILE_CONFIGURATION", "[\"Wai\",\"Wae\",\"Wri\",\"Wre\",\"Wai\",\"Wae\",\"Wri\"]"));
         Assert.Contains((CeLogLevel.Error, "Log_ProfileConfigCountLimit"), host.Runtime.Log);
