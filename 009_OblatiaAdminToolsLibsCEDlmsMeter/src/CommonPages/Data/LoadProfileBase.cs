@@ -64,9 +64,14 @@ public abstract class LoadProfileBase : DataPageBase
 
     public override async Task Exchange(PageExchangeContext context, CancellationToken cancellation)
     {
-        if (context.DeviceActionType == DeviceActionType.Read)
+        // The page's button runs its command (Execute): the command counts as run and the page reads the profile
+        // configuration alone; a Read reads it and then the records; a write goes to the base, which refuses it.
+        if (context.DeviceActionType == DeviceActionType.Execute)
+            Commands.First().State = AtCommandState.Ok;
+        if (context.DeviceActionType != DeviceActionType.Write)
             await OnReadConfig(context, cancellation);
-        await base.Exchange(context, cancellation);
+        if (context.DeviceActionType != DeviceActionType.Execute)
+            await base.Exchange(context, cancellation);
     }
 
     private async void OnClicked(object? sender, EventArgs e)
