@@ -99,6 +99,21 @@ public class MeasurementPageTests
     }
 
     /// <summary>
+    /// The quantity a CE805M page chose itself (its first), the one its read asks for, shows chosen.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task TheQuantityACE805MPageChoseShowsChosen()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var page = await Open(host, "DL_UI_CE805M", null, "PROTO_BISYNC", 1, "AT_LIB_NODE_CURRENT");
+
+        var quantities = View(host).GetVisualDescendants().OfType<ListBox>().Single(x => x.Items.FirstOrDefault() is MeasurementPhysType);
+        Assert.Equal([page.PhysTypes[0]], page.PhysTypes.Where(x => x.Selected));
+        Assert.Equal([page.PhysTypes[0]], quantities.SelectedItems!.Cast<MeasurementPhysType>());
+    }
+
+    /// <summary>
     /// A page's read may set its choices on its own thread (CE805M: the meters, when all are read):
     /// the page's list follows them and the read goes on.
     /// </summary>

@@ -111,6 +111,9 @@ public static class ParameterEditors
             }
             updating = false;
         }
+        // Items a page chose before its list had a value (CE805M: the first quantity) are the list's choice.
+        if (value.Value is null && valid.OfType<IMeasurementSelectableItem>().Where(x => x.Selected).ToArray<object?>() is { Length: > 0 } chosen)
+            value.Value = chosen;
         FromValue();
         // The owner hears of the selection the list first shows (CE805M groups and channels: all
         // chosen), as it does of a later one.
