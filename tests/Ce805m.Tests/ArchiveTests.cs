@@ -31,9 +31,10 @@ public class ArchiveTests
     }
 
     [Theory]
-    [InlineData("DT_INTEGRAL", PeriodType.Days, 1, "PHT_WAI", "1", "T1", "2024-03-01T00:00Z", "2024-03-04T00:00Z",
-        new[] { "2024-03-01T21:00Z", "2024-03-02T21:00Z", "2024-03-03T21:00Z" }, new[] { 10153.05, 10154.25, 10155.45 })]
-    [InlineData("DT_INTEGRAL", PeriodType.Month, 1, "PHT_WRI", "2", "T0", "2024-01-15T00:00Z", "2024-03-01T00:00Z",
+    // An end of day or month: the unit's days or months from its dates of From to To, each stamped at the midnight after it.
+    [InlineData("DT_INTEGRAL", PeriodType.Days, 1, "PHT_WAI", "1", "T1", "2024-03-01T21:00Z", "2024-03-03T21:00Z",
+        new[] { "2024-03-02T21:00Z", "2024-03-03T21:00Z", "2024-03-04T21:00Z" }, new[] { 10154.25, 10155.45, 10156.65 })]
+    [InlineData("DT_INTEGRAL", PeriodType.Month, 1, "PHT_WRI", "2", "T0", "2023-12-31T21:00Z", "2024-01-31T21:00Z",
         new[] { "2024-01-31T21:00Z", "2024-02-29T21:00Z" }, new[] { 182106.9, 182733.3 })]
     [InlineData("DT_PARAMETERS", PeriodType.Minutes, 10, "PHT_U_PHASE_A", "0", null, "2024-03-01T23:30Z", "2024-03-02T00:00Z",
         new[] { "2024-03-01T23:30Z", "2024-03-01T23:40Z", "2024-03-01T23:50Z", "2024-03-02T00:00Z" }, new[] { 239.2, 241.5, 243.8, 232.3 })]

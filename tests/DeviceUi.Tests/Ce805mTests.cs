@@ -222,13 +222,13 @@ public sealed class Ce805mTests : IAsyncLifetime
         input.TriggerValueUpdated();
         foreach (var tag in data.TagCategories.SelectMany(x => x.Tags).Where(x => x.Symbol is "0" or "2" or "T0" or "T1"))
             tag.Selected = true;
-        (data.From, data.To) = (DateTime.Today.AddDays(-5), DateTime.Today.AddDays(-3));
+        (data.From, data.To) = (DateTime.Today.AddDays(-3), DateTime.Today);
 
         await Exchange(device, "AT_LIB_NODE_END_OF_DAY", DeviceActionType.Read);
 
-        // Each day's record at the day's start in the unit's zone (GMT+03:00).
+        // Each day's record at the day's start in the unit's zone (GMT+03:00), up to yesterday's.
         var days = data.Store.GroupBy(x => x.FixDt!.Value.ToOffset(TimeSpan.FromHours(3)).DateTime).OrderBy(x => x.Key).ToArray();
-        Assert.Equal([DateTime.Today.AddDays(-5), DateTime.Today.AddDays(-4), DateTime.Today.AddDays(-3)], days.Select(x => x.Key));
+        Assert.Equal([DateTime.Today.AddDays(-3), DateTime.Today.AddDays(-2), DateTime.Today.AddDays(-1)], days.Select(x => x.Key));
         var day = days[0].ToDictionary(x => x.Tags["TAG_CAT_MDI"].Symbol + x.Tags["TAG_CAT_TARIFF"].Symbol, x => x.Value);
         Assert.Equal(["0T0", "0T1", "2T0", "2T1"], day.Keys.Order());
         // T1 a quarter of the sum (T0); meter 2 (the third) counts three times as fast as meter 0.
