@@ -98,6 +98,27 @@ internal sealed class DesktopHost : IAsyncDisposable
         return Window.GetVisualDescendants().OfType<TextBlock>().Select(x => x.Text ?? "");
     }
 
+    /// <summary>
+    /// Adds a meter of the library (and version) to a new object on a TCP channel to the stand-in's port, as the
+    /// device form does, and gives its device.
+    /// </summary>
+    public async Task<DeviceViewModel> AddMeterOnTcp(string library, string? version, string protocol, int port, string? password = null)
+    {
+        var form = new DeviceFormViewModel(Vm.Net, (await Vm.Net.AddObject("Substation"))!, null) { Caption = "Meter" };
+        form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == library);
+        form.SelectedVersion = version is null ? form.SelectedVersion : form.Versions.Single(x => x.Symbol == version);
+        if (password is not null)
+            (form.SessionAddress, form.SessionPassword) = (password, password);
+        form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+        form.SelectedProtocolLibrary = form.ProtocolLibraries.Single(x => x.Symbol == protocol);
+        Assert.True(await Until(() => form.ChannelPages.Count > 0 && form.Protocol is not null));
+        var parameters = form.ChannelPages.SelectMany(x => x.Parameters).ToList();
+        parameters.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.1";
+        parameters.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)port;
+        Assert.True(await form.Save());
+        return Vm.Device!;
+    }
+
     /// <summary>Runs the UI's queued work until the condition holds or the time is up.</summary>
     public static async Task<bool> Until(Func<bool> condition, int seconds = 20)
     {

@@ -13,20 +13,8 @@ namespace Desktop.Tests;
 /// </summary>
 public class DlmsPageTests
 {
-    private static async Task<DeviceViewModel> AddCe308(DesktopHost host, DlmsResponder stand)
-    {
-        var form = new DeviceFormViewModel(host.Vm.Net, (await host.Vm.Net.AddObject("Substation"))!, null) { Caption = "CE308" };
-        form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == "DL_UI_CE308");
-        form.SelectedVersion = form.Versions.Single(x => x.Symbol == "CE308 (SPODES v4)");
-        form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
-        Assert.True(await DesktopHost.Until(() => form.ChannelPages.Count > 0));
-        form.SelectedProtocolLibrary = form.ProtocolLibraries.Single(x => x.Symbol == "PROTO_DLMS");
-        var channel = form.ChannelPages.SelectMany(x => x.Parameters).ToList();
-        channel.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.1";
-        channel.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)stand.Meter.Port;
-        Assert.True(await form.Save());
-        return host.Vm.Device!;
-    }
+    private static Task<DeviceViewModel> AddCe308(DesktopHost host, DlmsResponder stand)
+        => host.AddMeterOnTcp("DL_UI_CE308", "CE308 (SPODES v4)", "PROTO_DLMS", stand.Meter.Port);
 
     /// <summary>The device's exchange (a button of its toolbar or page) as a job, until the job is done.</summary>
     private static async Task Done(DesktopHost host, Func<Task> exchange)

@@ -174,19 +174,7 @@ public class MeasurementPageTests
     /// </summary>
     private static async Task<MeasurementPageData> Open(DesktopHost host, string library, string? version, string protocol, int port, string node, string? password = null)
     {
-        var netObject = await host.Vm.Net.AddObject("Substation");
-        var form = new DeviceFormViewModel(host.Vm.Net, netObject!, null) { Caption = "Meter" };
-        form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == library);
-        form.SelectedVersion = version is null ? form.SelectedVersion : form.Versions.Single(x => x.Symbol == version);
-        if (password is not null)
-            (form.SessionAddress, form.SessionPassword) = (password, password);
-        form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
-        form.SelectedProtocolLibrary = form.ProtocolLibraries.Single(x => x.Symbol == protocol);
-        Assert.True(await DesktopHost.Until(() => form.ChannelPages.Count > 0 && form.Protocol is not null));
-        var parameters = form.ChannelPages.SelectMany(x => x.Parameters).ToList();
-        parameters.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_ADDRESS").Values[0].Value = "127.0.0.1";
-        parameters.Single(x => x.Symbol == "CHAN_TYPE_TCP_OP_IP_PORT").Values[0].Value = (long)port;
-        Assert.True(await form.Save());
+        await host.AddMeterOnTcp(library, version, protocol, port, password);
         View(host, node);
         return (MeasurementPageData)host.Vm.Device!.SelectedPage!.Data!;
     }
