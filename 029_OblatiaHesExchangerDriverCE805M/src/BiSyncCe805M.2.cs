@@ -232,8 +232,8 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
         /// parameters; its meter's place (TAG_CAT_MDI) and phys type the accounting channel (place *
         /// 64 + phys type, e.g. place 2, PHT_WAE: 129); its tariff (TAG_CAT_TARIFF, T0 the sum) the
         /// tariff. One read of format 12 asks the fixation times (an end of day or month is stamped
-        /// at the next midnight of the unit's time zone) of the days or months from dtStart to dtEnd
-        /// (their dates in the unit's zone) or of a profile within them; the current values
+        /// at the next midnight of the unit's time zone) of the days or months after dtStart's up to
+        /// dtEnd's (their dates in the unit's zone) or of a profile within them; the current values
         /// have one time of no date. The values come stamped in this computer's time, the time in
         /// which the data pages read their From and To.
         /// </summary>
@@ -254,11 +254,12 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
             return _interceptor.ExecuteAsync(async () =>
             {
                 var zoneOffset = (await _device.ReadTimeAsync(cancellationToken)).TimeLocal.TimeZone.GetTimeSpan();
-                // An end of day or month is asked by the unit's dates of dtStart and dtEnd, the days or months
-                // ReadingTime counts (the last one's record is stamped after dtEnd); a profile's times within them.
+                // An end of day or month is asked by the unit's dates, the days or months ReadingTime counts after
+                // dtStart's up to dtEnd's (the last one's record is stamped after dtEnd); a profile's times within them.
                 var integral = dataType is DataType.CumulativeEndOfDay or DataType.CumulativeEndOfMonth;
                 var dates = integral ? zoneOffset : TimeSpan.Zero;
-                var times = ReadingTime.GetFixationTimes(dataType, dtStart + dates, dtEnd + dates, zoneOffset, measurementDescriptor.Period,
+                var start = dataType == DataType.CumulativeEndOfDay ? (dtStart + dates).AddDays(1) : integral ? (dtStart + dates).AddMonths(1) : dtStart;
+                var times = ReadingTime.GetFixationTimes(dataType, start, dtEnd + dates, zoneOffset, measurementDescriptor.Period,
                     (int)(measurementDescriptor.PeriodValue ?? 0)).Where(x => integral || dataType == DataType.CurrentValues || x >= dtStart && x <= dtEnd);
                 var values = await _device.ReadData(new CMD_CE_READ_FORMAT_12(times.Select(x => new RequestParams(dataType, tariff, channel, x)).ToList()),
                     cancellationToken);

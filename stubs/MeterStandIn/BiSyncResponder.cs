@@ -9,10 +9,12 @@
 // meter places (register 27, three meters configured), the exchange results of the meters, five
 // channels (0x63), two accounting groups (182) and the on/off journal (an off, then an on). It answers
 // the archives (CMD_CE_READ, 0x0B, read format 12) of its meters with values it computes for the
-// times asked.
+// times asked. Its clock runs in the host's time zone (the offset now), under the first zone code of
+// that offset (030 TimeZoneOffsetUspd).
 using System.Buffers.Binary;
 using System.Security.Cryptography;
 using System.Text;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Date_Time;
 
 namespace MeterStandIn;
 
@@ -24,8 +26,8 @@ public sealed class BiSyncResponder : IResponder
     private const byte AccessJournal = 0x01, OnOffJournal = 0x00;
     private const int MeterPlaces = 64;
     private static readonly DateTime Epoch = new(2001, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-    private static readonly TimeSpan ZoneOffset = TimeSpan.FromHours(3);
-    private const byte ZoneCode = 38; // GMT+03:00
+    private static readonly TimeSpan ZoneOffset = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow);
+    private static readonly byte ZoneCode = (byte)Enum.GetValues<TimeZoneOffsetUspd>().First(x => x.GetTimeSpan() == ZoneOffset);
 
     private static readonly (string Name, string Password, byte Permissions)[] Users = [("admin", "12345678", 2), ("user", "1111", 1)];
 

@@ -7,7 +7,7 @@ namespace Ce805m.Tests;
 
 /// <summary>
 /// The data pages' reads (their descriptors: data type, phys type, period, meter and tariff tags)
-/// through the CE805M device, from the archives of the concentrator stand-in (zone GMT+03:00).
+/// through the CE805M device, from the archives of the concentrator stand-in (its zone the host's).
 /// </summary>
 public class ArchiveTests
 {
@@ -31,17 +31,18 @@ public class ArchiveTests
     }
 
     [Theory]
-    // An end of day or month: the unit's days or months from its dates of From to To, each stamped at the midnight after it.
-    [InlineData("DT_INTEGRAL", PeriodType.Days, 1, "PHT_WAI", "1", "T1", "2024-03-01T21:00Z", "2024-03-03T21:00Z",
-        new[] { "2024-03-02T21:00Z", "2024-03-03T21:00Z", "2024-03-04T21:00Z" }, new[] { 10154.25, 10155.45, 10156.65 })]
-    [InlineData("DT_INTEGRAL", PeriodType.Month, 1, "PHT_WRI", "2", "T0", "2023-12-31T21:00Z", "2024-01-31T21:00Z",
-        new[] { "2024-01-31T21:00Z", "2024-02-29T21:00Z" }, new[] { 182106.9, 182733.3 })]
+    // An end of day or month: the unit's days or months after its date of From up to its date of To, each stamped at the
+    // midnight after it. Times without Z are the unit's; its counts (perHour kWh an hour) are given as of a unit at GMT.
+    [InlineData("DT_INTEGRAL", PeriodType.Days, 1, "PHT_WAI", "1", "T1", "2024-03-01T00:00", "2024-03-04T00:00",
+        new[] { "2024-03-03T00:00", "2024-03-04T00:00", "2024-03-05T00:00" }, new[] { 10154.4, 10155.6, 10156.8 }, 0.05)]
+    [InlineData("DT_INTEGRAL", PeriodType.Month, 1, "PHT_WRI", "2", "T0", "2023-12-01T00:00", "2024-02-01T00:00",
+        new[] { "2024-02-01T00:00", "2024-03-01T00:00" }, new[] { 182109.6, 182736.0 }, 0.9)]
     [InlineData("DT_PARAMETERS", PeriodType.Minutes, 10, "PHT_U_PHASE_A", "0", null, "2024-03-01T23:30Z", "2024-03-02T00:00Z",
-        new[] { "2024-03-01T23:30Z", "2024-03-01T23:40Z", "2024-03-01T23:50Z", "2024-03-02T00:00Z" }, new[] { 239.2, 241.5, 243.8, 232.3 })]
+        new[] { "2024-03-01T23:30Z", "2024-03-01T23:40Z", "2024-03-01T23:50Z", "2024-03-02T00:00Z" }, new[] { 239.2, 241.5, 243.8, 232.3 }, 0d)]
     [InlineData("DT_INTERVAL", PeriodType.Minutes, 30, "PHT_WAI", "0", null, "2024-03-01T23:00Z", "2024-03-02T00:00Z",
-        new[] { "2024-03-01T23:00Z", "2024-03-01T23:30Z", "2024-03-02T00:00Z" }, new[] { 0.05, 0.05, 0.05 })]
+        new[] { "2024-03-01T23:00Z", "2024-03-01T23:30Z", "2024-03-02T00:00Z" }, new[] { 0.05, 0.05, 0.05 }, 0d)]
     public async Task Archive_records_at_their_times(string dataType, PeriodType period, int periodValue, string physType, string meter,
-        string? tariff, string from, string to, string[] times, double[] values)
+        string? tariff, string from, string to, string[] times, double[] values, double perHour)
     {
         await using var uspd = Start();
         var device = await uspd.Open();
@@ -54,8 +55,9 @@ public class ArchiveTests
 
         var records = Assert.Single(read).Value.OrderBy(x => x.Timestamp).ToArray();
         Assert.Equal(times.Select(x => new DateTimeOffset(Utc(x))), records.Select(x => x.Timestamp));
-        Assert.Equal(values, records.Select(x => Math.Round(x.Value.Value, 3)));
+        Assert.Equal(values.Select(x => Math.Round(x - perHour * Zone.TotalHours, 3)), records.Select(x => Math.Round(x.Value.Value, 3)));
     }
 
-    private static DateTime Utc(string time) => DateTime.Parse(time, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+    private static DateTime Utc(string time) => DateTime.Parse(time, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal)
+        - (time.EndsWith('Z') ? TimeSpan.Zero : Zone);
 }

@@ -93,6 +93,9 @@ internal sealed class Concentrator : IAsyncDisposable
         return config;
     }
 
+    /// <summary>The stand-in's time zone: the host's offset now.</summary>
+    public static TimeSpan Zone => TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow);
+
     /// <summary>Calls an exported function as the session's Invoke does.</summary>
     public static T Invoke<T>(Device device, string function, params object?[] args) => (T)device.Exports[function].DynamicInvoke(args)!;
 

@@ -25,7 +25,7 @@ public class JobTests
         Assert.Equal("4.17.2", await device.ReadState("ST_FIRMWARE"));
         Assert.Equal("2024-04-02", await device.ReadState("ST_APPLICATION_BUILD"));
         var time = (await device.ReadState("ST_DEVICE_TIME_LOCAL"))!;
-        Assert.Contains("GMT+03:00", time);
+        Assert.Contains(Zone == TimeSpan.Zero ? " GMT " : $" GMT{(Zone < TimeSpan.Zero ? "-" : "+")}{Zone:hh\\:mm} ", time);
         Assert.Equal("Substation 7", await Invoke<Task<string>>(device, "ReadObjectId", CancellationToken.None));
         Assert.Equal("4.17", await uspd.DetectMap());
     }

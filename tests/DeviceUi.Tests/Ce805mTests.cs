@@ -226,8 +226,8 @@ public sealed class Ce805mTests : IAsyncLifetime
 
         await Exchange(device, "AT_LIB_NODE_END_OF_DAY", DeviceActionType.Read);
 
-        // Each day's record at the day's start in the unit's zone (GMT+03:00), up to yesterday's.
-        var days = data.Store.GroupBy(x => x.FixDt!.Value.ToOffset(TimeSpan.FromHours(3)).DateTime).OrderBy(x => x.Key).ToArray();
+        // Each day's record at the day's start in the unit's zone (the host's), up to yesterday's.
+        var days = data.Store.GroupBy(x => x.FixDt!.Value.ToOffset(TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow)).DateTime).OrderBy(x => x.Key).ToArray();
         Assert.Equal([DateTime.Today.AddDays(-3), DateTime.Today.AddDays(-2), DateTime.Today.AddDays(-1)], days.Select(x => x.Key));
         var day = days[0].ToDictionary(x => x.Tags["TAG_CAT_MDI"].Symbol + x.Tags["TAG_CAT_TARIFF"].Symbol, x => x.Value);
         Assert.Equal(["0T0", "0T1", "2T0", "2T1"], day.Keys.Order());
