@@ -14,7 +14,7 @@ namespace AdminTools.Panels.DevicePages;
 
 /// <summary>
 /// A device page: its commands, its groups of parameters (a row each: the check that marks it for
-/// writing, the caption, the editors of its values, the state of its last exchange) and, for data
+/// the exchange, the caption, the editors of its values, the state of its last exchange) and, for data
 /// pages, the table of its data.
 /// </summary>
 public class PageView : UserControl
@@ -89,7 +89,7 @@ public class PageView : UserControl
     private static Control ParameterRow(Parameter parameter, Page page, Group group)
     {
         CheckBox? check = null;
-        if (group.CheckBoxShow && parameter.Editable && page is not SettingsPage)
+        if (group.CheckBoxShow && page is not SettingsPage)
         {
             check = new CheckBox { MinWidth = 0, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(Parameter.State)) { Converter = CheckedConverter, Mode = BindingMode.TwoWay } };
         }

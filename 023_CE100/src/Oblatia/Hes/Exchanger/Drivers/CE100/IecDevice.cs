@@ -239,6 +239,10 @@ public class IecDevice : Device
         
     }
     /// <summary>
+    /// The pair of StartSessionBasic: the session stays open for the next exchange.
+    /// </summary>
+    public override Task<bool> CompleteSessionBasic(CancellationToken cancellationToken) => Task.FromResult(true);
+    /// <summary>
     /// Проверка пароля и установка соединения соединения с устройством
     /// </summary>
     /// <param name="cancellationToken">Объект отмены операции</param>

@@ -169,6 +169,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE100
             return await _device.StartSessionBasic(cancellationToken);
         }
 
+        public override Task<bool> CompleteSessionBasic(CancellationToken cancellationToken) => _device.CompleteSessionBasic(cancellationToken);
+
         /// <summary>
         /// Needs Init first even though it receives its own configuration, since it goes through
         /// the chosen inner driver.
