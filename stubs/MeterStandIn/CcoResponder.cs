@@ -2,8 +2,9 @@
 // nodes. It answers 376.2 frames (0x68, L, C, R, [A], AFN, DT1, DT2, data, CS, 0x16) from an
 // in-memory table: the module's information, its configuration values (a write changes what a
 // later read returns), the node archive (whitelist, add/remove), the topology, the node versions,
-// the echo test, forwarded data (the node echoes it) and the network commands. Page reads count
-// from 0; parameter initialization empties the archive.
+// the echo test, forwarded data (the node echoes it; a broadcast, to 999999999999, is confirmed with
+// the broadcast timeout) and the network commands. Page reads count from 0, the V3 topology's (10H F22)
+// from 1; parameter initialization empties the archive.
 namespace MeterStandIn;
 
 public sealed class CcoResponder : IResponder
@@ -135,7 +136,7 @@ public sealed class CcoResponder : IResponder
             case (0x10, 1): return Data((byte)_nodes.Count, (byte)(_nodes.Count >> 8), MaxNodes, 0);
             case (0x10, 2): return Data(Page(d, _nodes.Select(a => FromAddress(a).Concat(new byte[] { 0, 0 }).ToArray()).ToList(), false));
             case (0x10, 4): return Data(0x01, (byte)_nodes.Count, (byte)(_nodes.Count >> 8), (byte)_nodes.Count, 0, 1, 0, 0x00, 0x64, 0x80, 2, 0, 0, 0, 0, 0);
-            case (0x10, 21) or (0x10, 22): return Data(Page(d, Topology(), true));
+            case (0x10, 21) or (0x10, 22): return Data(Page(d, Topology(), true, fn == 22 ? 1 : 0));
             case (0x10, 104): return Data(Page(d, Versions(), false));
             case (0x11, 1):
                 if (d.Length == 0 || d.Length != 1 + d[0] * 7) return Deny(DenyWrongFormat);
@@ -147,6 +148,7 @@ public sealed class CcoResponder : IResponder
                 return removed.Count == 0 ? Deny(DenyMeterNotExist) : Done(() => _nodes.RemoveAll(removed.Contains));
             case (0x25, 1):
                 if (d.Length < 3 || d.Length != 3 + (d[1] | (d[2] << 8))) return Deny(DenyWrongFormat);
+                if (slave == "999999999999") return (0x00, 1, [0xFF, 0xFF, 0xFF, 0xFF, 120, 0], false); // sent to all nodes, none answers
                 if (slave == null || !_nodes.Contains(slave)) return Deny(DenyNotInNetwork);
                 return (afn, fn, [0x00, .. d[1..]], true); // the node echoes the data back
             case (0xF0, 4): return Check(d.Length == 1, () => _whitelistSwitch = d[0] != 0);
@@ -163,7 +165,7 @@ public sealed class CcoResponder : IResponder
         var info = new List<byte> { 0x01, 0, 0, 0, 0, 0, _monitorTimeout, 120, 0, 0x00, 0x02, 0x00, 0x01, 10 };
         info.AddRange(FromAddress(_masterAddress));
         info.AddRange([MaxNodes, 0, (byte)_nodes.Count, (byte)(_nodes.Count >> 8), 0x15, 0x03, 0x13, 0x01, 0x06, 0x19]);
-        info.AddRange([(byte)'S', (byte)'E', (byte)'E', (byte)'C', 0x24, 0x03, 0x15, 0x02, 0x01, 0x64, 0x80]);
+        info.AddRange([(byte)'S', (byte)'E', (byte)'E', (byte)'C', 0x15, 0x03, 0x24, 0x02, 0x01, 0x64, 0x80]);
         return info.ToArray();
     }
 
@@ -187,11 +189,11 @@ public sealed class CcoResponder : IResponder
         return rows;
     }
 
-    /// <summary>A page from the 0-based start (2 bytes) and count of the request: total, [start,] returned, rows.</summary>
-    private static byte[] Page(byte[] request, List<byte[]> rows, bool withStart)
+    /// <summary>A page from the start (2 bytes; the first row's is first) and count of the request: total, [start,] returned, rows.</summary>
+    private static byte[] Page(byte[] request, List<byte[]> rows, bool withStart, int first = 0)
     {
         int start = request.Length >= 3 ? request[0] | (request[1] << 8) : 0, count = request.Length >= 3 ? request[2] : 0;
-        var page = rows.Skip(start).Take(count).ToList();
+        var page = rows.Skip(start - first).Take(count).ToList();
         var result = new List<byte> { (byte)rows.Count, (byte)(rows.Count >> 8) };
         if (withStart) result.AddRange([(byte)start, (byte)(start >> 8)]);
         result.Add((byte)page.Count);
