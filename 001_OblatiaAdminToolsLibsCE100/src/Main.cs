@@ -115,7 +115,7 @@ public sealed class Main : CELibraryUIBase
 
     public override bool GetDefaultProtocolSettings(DeviceVersion version, out HesLibrarySettingInfo settingInfo)
     {
-        // The protocol id matches the first entry in MainFS.ExchProtocolsIds. The answer timeout
+        // The protocol id matches the only entry in MainFS.ExchProtocolsIds. The answer timeout
         // "00:00:15" reads as 15 seconds.
         settingInfo = new HesLibrarySettingInfo(
             "Default",
@@ -158,7 +158,7 @@ public class MainFS : DeviceLibraryFs
         PanelDevicesImage = GetImage();
 
         CommChannelsIds = new List<string> { "CHAN_TYPE_TCP" };
-        ExchProtocolsIds = new List<string> { "PROTO_IEC_62056_21", "PROTO_SMP_M" };
+        ExchProtocolsIds = new List<string> { "PROTO_IEC_62056_21" };
         DevVersions = GetVersions();
     }
 

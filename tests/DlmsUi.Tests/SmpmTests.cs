@@ -4,9 +4,9 @@ using Oblatia.AdminTools.DataModel;
 namespace DlmsUi.Tests;
 
 /// <summary>
-/// A CE100 (001) and a CE307 (003) set to SMP-M, as a user picks that protocol from the library's
-/// list, through their device UI libraries and drivers (023, 062) on a TCP channel to the meter
-/// stand-in in mode smpm (a CE307, serial 123456789).
+/// A CE307 (003) set to SMP-M, as a user picks that protocol from the library's list, through its
+/// device UI library and driver (062) on a TCP channel to the meter stand-in in mode smpm (a CE307,
+/// serial 123456789).
 /// </summary>
 public class SmpmTests
 {
@@ -14,26 +14,6 @@ public class SmpmTests
 
     private static double Value(TreeNode node, string physType, int index = 0)
         => ((MeasurementPageData)node.PageObj!.Data!).Store.Where(x => x.PhysType!.Symbol == physType).ElementAt(index).Value;
-
-    [Fact]
-    public async Task A_CE100_set_to_SMP_M_opens_its_session_and_reads_the_current_energy_and_the_network_parameters()
-    {
-        await using var host = new VersionHost("001_OblatiaAdminToolsLibsCE100", "DL_UI_CE100", "CE100 (103)", new SmpmResponder(),
-            "023_CE100", Smpm, "PROTO_SMP_M");
-        var meter = host.CreateDevice();
-        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
-
-        var current = meter.Node("AT_LIB_NODE_CURRENT_CE100");
-        Assert.Equal(ResultCode.Ok, (await meter.Exchange(current, DeviceActionType.Read)).ResultCode);
-        Assert.Equal(12345670, Value(current, "PHT_WAI"));
-
-        var parameters = meter.Node("AT_LIB_NODE_PARAMETERS_CE100");
-        Assert.Equal(ResultCode.Ok, (await meter.Exchange(parameters, DeviceActionType.Read)).ResultCode);
-
-        Assert.Equal(230, Value(parameters, "PHT_U"));
-        Assert.Equal(5.12, Value(parameters, "PHT_I"));
-        Assert.Equal(50, Value(parameters, "PHT_f"));
-    }
 
     [Fact]
     public async Task A_CE307_set_to_SMP_M_reads_its_pages_and_switches_the_relay_read_back_after()

@@ -122,7 +122,8 @@ public class DeviceTests
     {
         await using var meter = new Meter();
         var device = await Open(meter, new Ce100SmpmDevice(meter.Runtime), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
-        var t0 = Descriptor("DT_CURRENT", "PHT_WAI", "TAG_CAT_TARIFF", "T0", PeriodType.P0);
+        // The total as the CE100 current page asks it (its MainPartInDays is Days).
+        var t0 = Descriptor("DT_CURRENT", "PHT_WAI", "TAG_CAT_TARIFF", "T0", PeriodType.Days);
         var t1 = Descriptor("DT_CURRENT", "PHT_WAI", "TAG_CAT_TARIFF", "T1", PeriodType.P0);
         var voltage = Descriptor("DT_PARAMETERS", "PHT_U", "TAG_CAT_PHASE", null, PeriodType.P0);
         var current = Descriptor("DT_PARAMETERS", "PHT_I", "TAG_CAT_PHASE", null, PeriodType.P0);

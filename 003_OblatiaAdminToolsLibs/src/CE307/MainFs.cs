@@ -23,8 +23,8 @@ public class MainFs : DeviceLibraryFs
         Symbol = "AT_DEVICE_LIB_CE_307";
         PanelDevicesImage = GetImage();
         CommChannelsIds = ["CHAN_TYPE_TCP", "CHAN_TYPE_DALNOVO", "CHAN_TYPE_RS232", "CHAN_TYPE_UDP", "CHAN_TYPE_CE805M_DIRECT"];
-        // As the CE307 driver (062) accepts them: DLMS, SMP-M and SMP-M Nero.
-        ExchProtocolsIds = ["PROTO_DLMS", "PROTO_SMP_M", "PROTO_SMP_M_NERO"];
+        // The protocols whose maps the library gives (Main.GetProtocolMap): DLMS and SMP-M.
+        ExchProtocolsIds = ["PROTO_DLMS", "PROTO_SMP_M"];
         DevVersions = GetVersions();
     }
 
