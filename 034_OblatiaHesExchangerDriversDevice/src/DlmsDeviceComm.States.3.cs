@@ -166,12 +166,13 @@ public partial class DlmsDeviceComm
                 }
                 break;
             case "ST_LIMITER_MAGNETIC_FILED_PRESENT":
-                // Magnetic-field and imbalance limiters carry no threshold value.
+                // The magnetic-field limiter carries no threshold value; the imbalance limiter's is
+                // the differential current threshold.
                 var magneticFieldLimiter = await ReadLimiter(LimiterType.MagneticField, "MAGNETIC", null, cancellationToken);
                 if (magneticFieldLimiter != null) return magneticFieldLimiter;
                 break;
             case "ST_LIMITER_IMBALANCE":
-                var unbalanceLimiter = await ReadLimiter(LimiterType.Unbalance, "UNBALANS", null, cancellationToken);
+                var unbalanceLimiter = await ReadLimiter(LimiterType.Unbalance, "UNBALANS", await ReadThresholdValue("THR_OVER_DIFF_CURRENT_VALUE", "MEAS_U_WATT", cancellationToken), cancellationToken);
                 if (unbalanceLimiter != null) return unbalanceLimiter;
                 break;
             case "ST_LIMITER_TEMPERATURE":

@@ -8,7 +8,7 @@
 // Fill method each below), with the methods they call; the data pages' registers, the end of day and end of month
 // archives and the load profile's records (selected by range when asked). Low password 12345678, High secret 1234567812345678 (a
 // password written to an association changes them).
-//   --mode dlms : the type from METER_DLMS_TYPE (default CE308)
+//   --mode dlms : the type from METER_DLMS_TYPE (default CE308), the SPODES version it reports from METER_DLMS_SPODES (default 4.0)
 using System.Net;
 using System.Net.Sockets;
 using Gurux.DLMS;
@@ -149,6 +149,7 @@ public sealed class DlmsResponder : IResponder
         FillLcdOther(objects, deviceType);
         FillDataPages(objects, deviceType);
         FillStateDatesAndCommands(objects, deviceType);
+        FillSpodesVersionAndCe401Ports(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -499,6 +500,34 @@ public sealed class DlmsResponder : IResponder
             return;
         Data("0.0.164.180.5.255", (byte)0, DataType.UInt8);
         Data("0.0.96.5.132.255", (byte)2, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// The SPODES version the meter reports (METER_DLMS_SPODES, e.g. 2.0; 4.0 when unset): the drivers take the map units
+    /// of that version. CE401: its display list (button group 1) holds frames it offers (A+ energy of tariffs 0 and 1), its
+    /// imbalance limiter a threshold, and its COM2 (Bluetooth) port is in the model word (bit 10) with the port's protocol
+    /// mode, HDLC setup and TCP/UDP setup.
+    /// </summary>
+    private static void FillSpodesVersionAndCe401Ports(DlmsObjectTable objects, string deviceType)
+    {
+        if (Environment.GetEnvironmentVariable("METER_DLMS_SPODES") is { Length: > 0 } spodes)
+            objects.Find("0.0.96.1.6.255").Set(2, spodes, DataType.OctetString);
+        if (deviceType != "CE401")
+            return;
+        objects.Find("0.0.21.0.2.255").Set(3, new GXArray
+        {
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.8.0.255"), (sbyte)2, (ushort)0 },
+            new GXStructure { (ushort)ObjectType.Register, Ln("1.0.1.8.1.255"), (sbyte)2, (ushort)0 },
+        });
+        objects.Find("0.0.17.0.4.255").Set(4, 5f, DataType.Float32);
+        objects.Find("0.0.96.1.9.255").Set(2, 0xF705u, DataType.UInt32);
+        objects.Add(ObjectType.IecLocalPortSetup, "0.0.20.0.2.255").Set(2, new GXEnum(2), DataType.Enum);
+        var hdlc = objects.Add(ObjectType.IecHdlcSetup, "0.2.22.0.0.255", 1);
+        hdlc.Set(2, new GXEnum(5), DataType.Enum);
+        hdlc.Set(7, (ushort)27, DataType.UInt16);
+        hdlc.Set(8, (ushort)62, DataType.UInt16);
+        hdlc.Set(9, (ushort)18, DataType.UInt16);
+        objects.Add(ObjectType.TcpUdpSetup, "0.2.25.0.0.255").Set(6, (ushort)182, DataType.UInt16);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

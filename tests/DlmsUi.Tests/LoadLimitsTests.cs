@@ -25,7 +25,7 @@ public class LoadLimitsTests
         await meter.Exchange(page, DeviceActionType.Read, limiters);
 
         Assert.All(limiters, x => Assert.Equal(ParameterExecutionState.Success, x.ExecState));
-        Assert.Equal([6f, 90f, 115f, null, null, 70f], limiters.Select(x => x.Values[1].Value));
+        Assert.Equal([6f, 90f, 115f, 5f, null, 70f], limiters.Select(x => x.Values[1].Value));
         Assert.Equal((int)LimiterPowerMonitoredValue.SumP, limiters[0].Values[0].Value);
         Assert.Equal(14u, limiters[3].Values[2].Value);
         Assert.Equal(23u, limiters[4].Values[3].Value);

@@ -15,7 +15,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
         /// Turns what the push setup states write into the attribute values the protocol sets: the map
         /// objects of the push object list (2), the delivery method (3), the transmission window (4),
         /// randomisation (5), retries (6), repetition delay (7), the output port's setup object (8)
-        /// and the client (9). Anything else gives null, which rejects the write.
+        /// and the client (9: a value the enum defines, else its position in the list, as the reader
+        /// maps it). Anything else gives null, which rejects the write.
         /// </summary>
         object IDlmsStateConverterWriter.Parse(object input, int index, DataType dataType, Runtime rintime)
         {
@@ -45,7 +46,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                 case 8 when input is MapObject.DlmsObject port:
                     return new GXDLMSObject { ObjectType = port.ObjectClass, LogicalName = port.LogicalName };
                 case 9 when Enum.TryParse(text, true, out ConnectionTypes client):
-                    return (sbyte)client;
+                    return (sbyte)(Enum.IsDefined(client) ? client : Enum.GetValues<ConnectionTypes>()[(int)client]);
             }
             return null;
         }
