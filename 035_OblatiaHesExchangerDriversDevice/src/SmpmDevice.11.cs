@@ -165,7 +165,10 @@ public partial class SmpmDevice : Device, ISmpmDevice
                 timeOfUse = null;
             }
 
-            writeStructDayProfPassiveW.DayId1 = (byte) day1.DayId;
+            // The converter reads slots 0-2 back under DayId2 and slots 3-5 under DayId1
+            // (SmpmACDayProfileProc), so the first day's id goes in both until a second day takes
+            // DayId1.
+            writeStructDayProfPassiveW.DayId1 = writeStructDayProfPassiveW.DayId2 = (byte) day1.DayId;
 
             // A missing second day, or one with DayId 63, lets the first day spill into slots 3-5.
             // For example, one day with 5 points fills slots 0-4 and leaves slot 5 untouched.
@@ -213,8 +216,8 @@ public partial class SmpmDevice : Device, ISmpmDevice
                     timeOfUse = null;
                 }
 
-                // DayId2 is set only when the second day's points were written.
-                writeStructDayProfPassiveW.DayId2 = (byte) day2.DayId;
+                // DayId1 takes the second day's id only when its points were written.
+                writeStructDayProfPassiveW.DayId1 = (byte) day2.DayId;
             }
 
 

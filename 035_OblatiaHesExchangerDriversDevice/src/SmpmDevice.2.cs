@@ -35,7 +35,6 @@ public partial class SmpmDevice : Device, ISmpmDevice
             States.StLimiters => await ReadLimiters(ct),
             States.StSpecialDaysTable => await ReadSpecialTable(ct),
             States.StAgreedVoltagePowerSupply => await ReadAgreedVoltagePowerSupply(ct),
-            States.StDevicePointData => await ReadDevicePointData(ct),
             States.StBillingPeriodEndTime => await ReadBillingPeriodEndTime(ct),
             States.StSmpmSpecificationVersion => await ReadSmpmVersion(ct),
             _ => null
@@ -61,6 +60,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             States.StVoltageTransformationRatio => await ReadStVoltageTransformationRatio(ct),
             States.StProfileAveragingInterval => await ReadProfileAveragingInterval(ct),
             States.StEnergyAccountingSettingsTransformationCoefficients => await ReadEnergySettingsTransformationCoeff(ct),
+            States.StEnergySettingsTransformationCoefficients => await ReadEnergySettingsTransformationCoeff(ct),
             States.StEnergyAccountingSettingsDirectionsNumber => await ReadEnergySettingsDirectionNumber(ct),
             States.StDioLoadRelay1 => await ReadLoadRelay1(ct),
             States.StDioHwSwitchPositionRelay => await ReadRelaySwitchPosition(ct),
@@ -70,6 +70,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             States.StSerialNumber => await ReadSerialNum(ct),
             States.StFirmware => await ReadFirmware(ct),
             States.StDeviceType => await ReadDeviceType(ct),
+            States.StDevicePointData => await ReadDevicePointData(ct),
             _ => null
         };
 

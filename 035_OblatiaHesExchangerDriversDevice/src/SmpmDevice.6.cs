@@ -75,6 +75,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
             object? complexState = stateName switch
             {
                 $"{StateKeys.ST_AC_TIME}" => await WriteGetSetACTime(stateName, value, ct),
+                States.StAcPassiveSheduleExtended => await WriteActivityCalendarExtended(stateName, value, ct),
                 $"{StateKeys.ST_AC_PASSIVE_SEASON_PROFILE}" => await WriteGetSetACSeasonProfilePassive(stateName, value, ct),
                 $"{StateKeys.ST_AC_PASSIVE_WEEK_PROFILE_TABLE}" => await WriteGetSetACWeekProfilePassive(stateName, value, ct),
                 $"{StateKeys.ST_AC_PASSIVE_DAY_PROFILE_TABLE}" => await WriteGetSetACDayProfilePassive(stateName, value, ct),
@@ -109,6 +110,29 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
         }
 
     #region Запись
+
+    /// <summary>
+    /// Writes the passive calendar as the pages send it (the JSON text of a
+    /// TariffsScheduleExtendedDTO, as ReadState gives it) through its parts: the day profiles, the
+    /// week profile, the season and, when given, the activation date. The first part that fails
+    /// stops the write; the parts written before it stay on the meter.
+    /// </summary>
+    private async Task<bool> WriteActivityCalendarExtended(string stateName, object? value, CancellationToken ct)
+    {
+        var schedule = value is string json ? JsonSerializer.Deserialize<TariffsScheduleExtendedDTO>(json) : (TariffsScheduleExtendedDTO?)value;
+        if (schedule == null)
+        {
+            _runtime.LogError($"При выполнении записи {stateName} возникла ошибка: нет расписания");
+            throw new UnsupportedDataException($"При выполнении записи {stateName} возникла ошибка: нет расписания", isLogged: true);
+        }
+
+        var res = await WriteGetSetACDayProfilePassive(StateKeys.ST_AC_PASSIVE_DAY_PROFILE_TABLE, schedule.TariffsDaysProfiles, ct)
+                  && await WriteGetSetACWeekProfilePassive(StateKeys.ST_AC_PASSIVE_WEEK_PROFILE_TABLE, schedule.TariffsWeekProfiles, ct)
+                  && await WriteGetSetACSeasonProfilePassive(StateKeys.ST_AC_PASSIVE_SEASON_PROFILE, schedule.TariffsSeasons, ct);
+        if (res && schedule.ActivationTime is DateOnly activation)
+            res = await WriteGetSetACTime(StateKeys.ST_AC_TIME, activation, ct);
+        return res;
+    }
 
     /// <summary>
     /// Writes the passive activation date. Only a DateOnly is accepted, and the time part is always

@@ -457,12 +457,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
 
 
                 BillingPeriodEndTimeDTO? val;
-                // A null value means there is nothing to write; a non-null value of another type
-                // makes the cast throw.
+                // A null value means there is nothing to write. The session hands the DTO as its
+                // JSON text (as ReadState gives it); a non-null value of another type makes the
+                // cast throw.
                 if (value == null)
                     val = null;
                 else
-                    val = (BillingPeriodEndTimeDTO)value;
+                    val = value is string json ? JsonSerializer.Deserialize<BillingPeriodEndTimeDTO>(json) : (BillingPeriodEndTimeDTO)value;
 
                 if (val != null)
                 {

@@ -29,6 +29,8 @@ internal static class States
     internal const string StProfileAveragingInterval = "ST_PROFILE_AVERAGING_INTERVAL";
     internal const string StEnergyAccountingSettingsTransformationCoefficients = "ST_ENERGY_ACCOUNTING_SETTINGS_TRANSFORMATION_COEFFICIENTS";
     internal const string StEnergyAccountingSettingsDirectionsNumber = "ST_ENERGY_ACCOUNTING_SETTINGS_DIRECTIONS_NUMBER";
+    // The same flag under the name the shared pages (and the DLMS drivers) use.
+    internal const string StEnergySettingsTransformationCoefficients = "ST_ENERGY_SETTINGS_TRANSFORMATION_COEFFICIENTS";
     internal const string StDioLoadRelay1 = "ST_DIO_LOADRELAY1";
     internal const string StDioHwSwitchPositionRelay = "ST_DIO_HW_SWITCH_POSITION_RELAY";
     internal const string StDioLoadRelay1ControlMode = "ST_DIO_LOADRELAY1_CONTROL_MODE";

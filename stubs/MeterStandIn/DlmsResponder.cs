@@ -149,7 +149,12 @@ public sealed class DlmsResponder : IResponder
         FillLcdOther(objects, deviceType);
         FillDataPages(objects, deviceType);
         FillStateDatesAndCommands(objects, deviceType);
+        FillDevicePoint(objects);
     }
+
+    /// <summary>The metering point's name (the Other page's device point): text, written as 64 bytes padded with zeros.</summary>
+    private static void FillDevicePoint(DlmsObjectTable objects)
+        => objects.Add(ObjectType.Data, "0.0.96.1.10.255").Set(2, "Point 1", DataType.OctetString);
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
     /// arbitrator, register monitor and disconnection events filter of the load relay and of signal relays 1-3.</summary>

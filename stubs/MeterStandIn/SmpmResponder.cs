@@ -10,6 +10,9 @@
 // in its first field and the even one (T2, T4) in its second. Parameter 43 is the special days table:
 // a write inserts (method 1) or removes (method 2) the row at an index; a read dated year 2000+N gives
 // three rows from the Nth, the row after the last one being the end mark (index 0, 2012-01-01, day 0).
+// Parameters 25-33 are the tariff calendar, passive and active (see Calendar): the day profiles, week
+// profile, season start and name of each, and the passive calendar's activation date; a write keeps
+// what it sends. Parameter 41 is the meter point (see the MeterPoint block).
 //   --mode smpm : a three-phase meter of type 13070 (CE307), SMP-M version 1
 namespace MeterStandIn;
 
@@ -17,6 +20,7 @@ public sealed class SmpmResponder : IResponder
 {
     private const int SetTime = 2, GetData = 140, SetLcr = 170, Parameters = 479, Status = 509;
     private const int ErrOk = 0, ErrWrongId = 3, ErrWrongSetting = 4, RelayLoadState = 21, SpecialDays = 43;
+    private const int MeterPointId = 41;
     private static readonly DateTime ClockEpoch = new(2012, 1, 1), SetTimeEpoch = new(2020, 1, 1);
 
     private readonly object _sync = new();
@@ -50,6 +54,65 @@ public sealed class SmpmResponder : IResponder
     };
 
     private static readonly HashSet<int> Writable = [5, 6, 7, .. Enumerable.Range(9, 25), 41, 42, 43];
+
+    public SmpmResponder()
+    {
+        foreach (var (number, bits) in Calendar())
+            _parameters[number] = bits;
+    }
+
+    /// <summary>
+    /// The tariff calendar as parameters 25-33 hold it (the same fields a write of each sends): day profiles
+    /// (passive 25, active 26; six switch points of hour, minute and tariff 1-4, 0 = unused, then two day ids:
+    /// points 0-2 are the second id's, 3-5 the first's), week profile (27, 28: the day profile of Monday to
+    /// Sunday), season start (29, 30: year, month, day, time), calendar name (31, 32: six ASCII bytes) and the
+    /// passive calendar's activation date (33). Workdays follow day profile 1, Saturday and Sunday profile 2.
+    /// </summary>
+    private static IEnumerable<(int Number, byte[] Bits)> Calendar()
+    {
+        (ulong, int)[] Point(ulong hour, ulong minute, ulong tariff) => [(hour, 5), (minute, 6), (tariff, 5)];
+        (ulong, int)[] Date(ulong year, ulong month, ulong day) => [(year, 12), (month, 4), (day, 6), (0, 5), (0, 6), (0, 6)];
+        (ulong, int)[] Name(string name) => [.. name.PadRight(6, '\0').Select(c => ((ulong)c, 8))];
+        (ulong, int)[] week = [(1, 5), (1, 5), (1, 5), (1, 5), (1, 5), (2, 5), (2, 5)];
+        yield return (25, Bits([.. Point(0, 0, 2), .. Point(8, 0, 1), .. Point(22, 0, 2), .. Point(0, 0, 3), .. Point(0, 0, 0), .. Point(0, 0, 0), (2, 6), (1, 6)]));
+        yield return (26, Bits([.. Point(0, 0, 2), .. Point(7, 0, 1), .. Point(23, 0, 2), .. Point(0, 0, 2), .. Point(10, 0, 1), .. Point(18, 0, 2), (2, 6), (1, 6)]));
+        yield return (27, Bits(week));
+        yield return (28, Bits(week));
+        yield return (29, Bits(Date(2027, 1, 1)));
+        yield return (30, Bits(Date(2024, 1, 1)));
+        yield return (31, Bits(Name("NEW")));
+        yield return (32, Bits(Name("MAIN")));
+        yield return (33, Bits(Date(2027, 1, 1)));
+    }
+
+    // The meter point (parameter 41): five parts of 13 bytes (UTF-8, zero padded). A write of part 1-5 sets
+    // that part; part 8 is a write's last part: it follows the part written before it (part 1 when none
+    // was) and clears the parts after it. A read dated year 2000+N gives part N.
+    private readonly byte[][] _meterPoint = [System.Text.Encoding.UTF8.GetBytes("Point 1".PadRight(13, '\0')), .. Enumerable.Range(0, 4).Select(_ => new byte[13])];
+    private int _meterPointWritten;
+
+    private IEnumerable<byte> WriteMeterPoint(BitReader reader)
+    {
+        var part = Enumerable.Range(0, 13).Select(_ => (byte)reader.Read(8)).ToArray();
+        var index = (int)reader.Read(4);
+        var at = index == 8 ? _meterPointWritten + 1 : index;
+        if (at is < 1 or > 5)
+            return StatusPacket(Parameters, ErrWrongSetting);
+        _meterPoint[at - 1] = part;
+        _meterPointWritten = index == 8 ? 0 : at;
+        if (index == 8)
+            for (var i = at; i < 5; i++)
+                _meterPoint[i] = new byte[13];
+        return StatusPacket(Parameters, ErrOk);
+    }
+
+    private byte[] ReadMeterPoint(int addField, DateTime date)
+    {
+        var part = date.Year - 2000;
+        if (part is < 1 or > 5)
+            return StatusPacket(GetData, ErrWrongSetting);
+        return Packet(Parameters, 16, [((ulong)addField, 9), .. _meterPoint[part - 1].Select(b => ((ulong)b, 8)), ((ulong)part, 4)]);
+    }
 
     public async Task RunAsync(Stream stream, string peer, CancellationToken cancellationToken)
     {
@@ -115,6 +178,8 @@ public sealed class SmpmResponder : IResponder
                             _specialDays.Remove(index);
                         return StatusPacket(id, ErrOk);
                     }
+                    if (number == MeterPointId)
+                        return WriteMeterPoint(reader);
                     _parameters[number] = reader.Rest();
                     if (number == RelayLoadState)
                         _relayOn = (_parameters[number][0] & 1) == 1;
@@ -173,6 +238,8 @@ public sealed class SmpmResponder : IResponder
                     rows.Add(default);
                 return Packet(cmd, 16, [((ulong)addField, 9), ((ulong)_specialDays.Count, 6),
                     .. rows.SelectMany(r => new (ulong, int)[] { (r.Item1, 6), (r.Item2, 12), (r.Item3, 4), (r.Item4, 6), (r.Item5, 6) })]);
+            case Parameters when addField == MeterPointId:
+                return ReadMeterPoint(addField, date);
             case Parameters:
                 if (addField == RelayLoadState)
                     _parameters[addField] = Bits((_relayOn ? 1UL : 0, 1));

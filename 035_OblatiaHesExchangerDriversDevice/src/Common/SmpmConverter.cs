@@ -1078,7 +1078,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             var outData = new List<SpecialDay>();
             foreach (var t in specialDaysTables)
             {
-                var date = new DateOnly(t.Year, t.Month, t.Day);
+                // A yearly day is kept as year 4095 (as FUNC_SET_SPECIAL_DAYS_TABLE writes it) and
+                // read back as year 1, the yearly mark of SpecialDay.
+                var date = new DateOnly(t.Year == 4095 ? 1 : t.Year, t.Month, t.Day);
                 outData.Add(new SpecialDay(date, t.DayId));
             }
 

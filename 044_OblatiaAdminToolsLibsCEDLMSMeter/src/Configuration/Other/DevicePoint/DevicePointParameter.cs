@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.DevicePo
     /// </summary>
     [AtLibraryKey("AT_DEVICE_POINT")]
     [AtCaptionLocalizationKey("AT_DEVICE_POINT_CAPTION")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_POINT_DATA")]
     public class DevicePointParameter : DevicePointCommonParameter
     {
         public DevicePointParameter(ExchangerCore.ICEStringLocalizer localizer) : base(localizer, false)
