@@ -442,6 +442,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE308
             throw new NotImplementedException();
         }
 
+        public async Task<bool> FUNC_TILT_SENSOR_ANGEL_LIMIT_RESET(CancellationToken ct = default)
+        {
+            if (_device is DlmsDeviceComm device)
+                return await device.FUNC_TILT_SENSOR_ANGEL_LIMIT_RESET(ct);
+
+            throw new NotImplementedException();
+        }
+
         public override Task<string> TryDetectMap(
             DeviceConfiguration deviceConfiguration,
             LibraryStoreBase<IProtocolLibrary> protocols,

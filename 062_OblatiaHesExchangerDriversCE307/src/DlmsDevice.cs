@@ -7,6 +7,7 @@ using Oblatia.Cloud.Primitives.Exchange.TariffSchedule;
 using Oblatia.Cloud.Primitives.Flasher;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
 using Oblatia.Cloud.Primitives.Exchange.Commands;
+using Oblatia.Cloud.Primitives.Exchange.DioControl;
 using Oblatia.Cloud.Primitives.Common.Models;
 using System.Collections.Immutable;
 using System.Security.Cryptography;
@@ -448,6 +449,72 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE307
             {
                 case DlmsDeviceComm device:
                     return await device.FUNC_RESET_INITIATIVE_OTPUT_MESSAGES(messages, ct);
+                default:
+                    throw new NotImplementedException();
+            };
+        }
+
+        public async Task<bool> FUNC_CHECK_RELAY(string relay, CancellationToken ct)
+        {
+            switch (_device)
+            {
+                case DlmsDeviceComm device:
+                    return await device.CheckRelay(relay, ct);
+                default:
+                    throw new NotImplementedException();
+            };
+        }
+
+        public async Task<bool> FUNC_DELAYED_CRIMP_ELECTRONIC_SEALS(CancellationToken ct = default)
+        {
+            switch (_device)
+            {
+                case DlmsDeviceComm device:
+                    return await device.FUNC_DELAYED_CRIMP_ELECTRONIC_SEALS(ct);
+                default:
+                    throw new NotImplementedException();
+            };
+        }
+
+        public async Task<bool> FUNC_RESET_SAVINGS_BLOCK(CancellationToken ct = default)
+        {
+            switch (_device)
+            {
+                case DlmsDeviceComm device:
+                    return await device.FUNC_RESET_SAVINGS_BLOCK(ct);
+                default:
+                    throw new NotImplementedException();
+            };
+        }
+
+        public async Task<bool> FUNC_RESET_ARBITRATOR(RelayType relay, CancellationToken ct = default)
+        {
+            switch (_device)
+            {
+                case DlmsDeviceComm device:
+                    return await device.FUNC_RESET_ARBITRATOR(relay, ct);
+                default:
+                    throw new NotImplementedException();
+            };
+        }
+
+        public async Task<bool> FUNC_REGISTER_MONITOR_EVENTS_RESET(CancellationToken ct = default)
+        {
+            switch (_device)
+            {
+                case DlmsDeviceComm device:
+                    return await device.FUNC_REGISTER_MONITOR_EVENTS_RESET(ct);
+                default:
+                    throw new NotImplementedException();
+            };
+        }
+
+        public async Task<bool> FUNC_TILT_SENSOR_ANGEL_LIMIT_RESET(CancellationToken ct = default)
+        {
+            switch (_device)
+            {
+                case DlmsDeviceComm device:
+                    return await device.FUNC_TILT_SENSOR_ANGEL_LIMIT_RESET(ct);
                 default:
                     throw new NotImplementedException();
             };

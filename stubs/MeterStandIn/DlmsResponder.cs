@@ -149,6 +149,7 @@ public sealed class DlmsResponder : IResponder
         FillLcdOther(objects, deviceType);
         FillDataPages(objects, deviceType);
         FillStateDatesAndCommands(objects, deviceType);
+        FillInformationRows(objects, deviceType);
     }
 
     /// <summary>Signal relays 1-3 (disconnect control, telemetry mode), their contacts state and the discrete output, and the
@@ -499,6 +500,28 @@ public sealed class DlmsResponder : IResponder
             return;
         Data("0.0.164.180.5.255", (byte)0, DataType.UInt8);
         Data("0.0.96.5.132.255", (byte)2, DataType.UInt8);
+    }
+
+    /// <summary>
+    /// The Information page's rows: the meter constants (imp/kWh, imp/kvarh), the metering point, the checksum of the
+    /// non-metrological part, the manufacture date and, on CE401, the measuring modules' serial numbers; the Time page's
+    /// time synchronization mode (1: tariff freeze); CE401's telemetry output, in telemetry of active consumption (2).
+    /// </summary>
+    private static void FillInformationRows(DlmsObjectTable objects, string deviceType)
+    {
+        void Data(string ln, object value, DataType type) => objects.Add(ObjectType.Data, ln).Set(2, value, type);
+
+        Data("1.0.0.3.3.255", 10000u, DataType.UInt32);
+        Data("1.0.0.3.4.255", 20000u, DataType.UInt32);
+        Data("0.0.96.1.10.255", System.Text.Encoding.UTF8.GetBytes("Stand-in point 1"), DataType.OctetString);
+        Data("0.0.96.1.128.255", 0x5A3C17E2u, DataType.UInt32);
+        Data("0.0.96.1.4.255", new GXDateTime(new DateTime(2025, 3, 14)), DataType.OctetString);
+        Data("0.0.164.10.11.255", new GXEnum(1), DataType.Enum);
+        if (deviceType != "CE401")
+            return;
+        Data("0.0.196.1.0.255", "IM1-0401001", DataType.OctetString);
+        Data("0.1.196.1.0.255", "IM2-0401002", DataType.OctetString);
+        Data("0.0.96.4.2.255", (byte)2, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();

@@ -10,6 +10,7 @@
 // in its first field and the even one (T2, T4) in its second. Parameter 43 is the special days table:
 // a write inserts (method 1) or removes (method 2) the row at an index; a read dated year 2000+N gives
 // three rows from the Nth, the row after the last one being the end mark (index 0, 2012-01-01, day 0).
+// Parameter 41 is the metering point: a read dated year 2000+N gives its Nth 13-byte part, a write sets a part.
 //   --mode smpm : a three-phase meter of type 13070 (CE307), SMP-M version 1
 namespace MeterStandIn;
 
@@ -50,6 +51,13 @@ public sealed class SmpmResponder : IResponder
     };
 
     private static readonly HashSet<int> Writable = [5, 6, 7, .. Enumerable.Range(9, 25), 41, 42, 43];
+
+    // The metering point (parameter 41): 65 bytes read as five 13-byte parts, a read dated year 2000+N giving part N
+    // (index N); a write puts part 1-5 in its place, and part 8, the last one, after the part written before it,
+    // ending the point there.
+    private const int MeterPoint = 41;
+    private readonly byte[] _meterPoint = System.Text.Encoding.UTF8.GetBytes("Stand-in point 1").Concat(new byte[65]).Take(65).ToArray();
+    private int _meterPointNext;
 
     public async Task RunAsync(Stream stream, string peer, CancellationToken cancellationToken)
     {
@@ -106,6 +114,18 @@ public sealed class SmpmResponder : IResponder
                     var number = (int)reader.Read(9);
                     if (!Writable.Contains(number))
                         return StatusPacket(id, ErrWrongSetting);
+                    if (number == MeterPoint)
+                    {
+                        var (part, index) = (Enumerable.Range(0, 13).Select(_ => (byte)reader.Read(8)).ToArray(), (int)reader.Read(4));
+                        var at = index == 8 ? _meterPointNext : index - 1;
+                        if (at is < 0 or > 4)
+                            return StatusPacket(id, ErrWrongSetting);
+                        part.CopyTo(_meterPoint, at * 13);
+                        if (index == 8)
+                            Array.Clear(_meterPoint, (at + 1) * 13, 65 - (at + 1) * 13);
+                        _meterPointNext = index == 8 ? 0 : index;
+                        return StatusPacket(id, ErrOk);
+                    }
                     if (number == SpecialDays)
                     {
                         var (method, index) = (reader.Read(2), (int)reader.Read(6));
@@ -166,6 +186,9 @@ public sealed class SmpmResponder : IResponder
                 double Field(int parity) => tariffs.Where(t => t % 2 == parity).Select(t => totals[t]).FirstOrDefault();
                 return Packet(cmd, 16, [(0, 1), .. Enumerable.Range(0, 8).Select(b => ((ulong)((addField >> b) & 1), 1)),
                     (Hundredths(totals[0]), 27), (Hundredths(Field(1)), 27), (Hundredths(Field(0)), 27), (0, 27)]);
+            case Parameters when addField == MeterPoint:
+                var n = Math.Clamp(date.Year - 2000, 1, 5);
+                return Packet(cmd, 16, [((ulong)addField, 9), .. _meterPoint.Skip((n - 1) * 13).Take(13).Select(b => ((ulong)b, 8)), ((ulong)n, 4)]);
             case Parameters when addField == SpecialDays:
                 var rows = _specialDays.Select(x => ((ulong)x.Key, x.Value.Year, x.Value.Month, x.Value.Day, x.Value.DayId))
                     .Append((0UL, 2012UL, 1UL, 1UL, 0UL)).Skip(date.Year - 2000).Take(3).ToList();

@@ -19,7 +19,6 @@ public class OtherCommandsTests
         Assert.Equal(ParameterExecutionState.Success, command.ExecState);
     }
 
-    /// <summary>Each driver offers its own set of these commands: CE207, CE208, CE210 and CE307 the first three.</summary>
     [Fact]
     public async Task The_current_capture_the_magnetic_field_clearing_and_the_seals_crimping_of_a_CE401_change_the_stand_in()
     {

@@ -627,6 +627,8 @@ public sealed class DlmsMeterResponder : IDisposable
                     break;
                 // state:
                 case ObjectType.Register when method == 1:
+                // the tilt sensor's blocking events state: method 1 clears its limit indication likewise
+                case ObjectType.Data when method == 1:
                     {
                         // reset: the value to 0 in its own type
                         var raw = o.GetRaw(2);

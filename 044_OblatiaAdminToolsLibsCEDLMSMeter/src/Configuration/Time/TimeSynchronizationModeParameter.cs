@@ -17,6 +17,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time;
 /// enum name string.
 /// </summary>
 [AtLibraryKey("AT_SETTING_UP_TIME_SYNCHRONIZATION_MODE")]
+[AtMeta<string>("HES_STATE_KEY", "ST_SETTING_UP_TIME_SYNCHRONIZATION_MODE")]
 [AtCaptionLocalizationKey("AT_SETTING_UP_TIME_SYNCHRONIZATION_MODE_CAPTION")]
 public class TimeSynchronizationModeParameter : CommonReadWriteParameter
 {

@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// passed to the base is true here.
     /// </summary>
     [AtLibraryKey("AT_DEVICE_POINT_READONLY")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_DEVICE_POINT_DATA")]
     [AtCaptionLocalizationKey("AT_DEVICE_POINT_CAPTION")]
     public class DevicePointParameter : DevicePointCommonParameter
     {

@@ -8,6 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// energy.
     /// </summary>
     [AtLibraryKey("AT_METER_CONSTANT_FOR_ACTIVE_ENERGY_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_METER_CONSTANT_FOR_ACTIVE_ENERGY")]
     [AtCaptionLocalizationKey("AT_METER_CONSTANT_FOR_ACTIVE_ENERGY_PARAMETER_CAPTION")]
     public class MeterConstantForActiveEnergyParameter : TextBoxEditorReadOnlyParameter
     {
@@ -21,6 +22,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// active one.
     /// </summary>
     [AtLibraryKey("AT_METER_CONSTANT_FOR_REACTIVE_ENERGY_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_METER_CONSTANT_FOR_REACTIVE_ENERGY")]
     [AtCaptionLocalizationKey("AT_METER_CONSTANT_FOR_REACTIVE_ENERGY_PARAMETER_CAPTION")]
     public class MeterConstantForReactiveEnergyParameter : TextBoxEditorReadOnlyParameter
     {

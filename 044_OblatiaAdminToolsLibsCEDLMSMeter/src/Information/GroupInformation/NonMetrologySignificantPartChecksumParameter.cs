@@ -8,6 +8,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// is labelled through its caption key.
     /// </summary>
     [AtLibraryKey("AT_NON_METROLOGICALLY_SIGNIFICANT_PART_CHECKSUM_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_NON_METROLOGICALLY_SIGNIFICANT_PART_CHECKSUM")]
     [AtCaptionLocalizationKey("AT_NON_METROLOGICALLY_SIGNIFICANT_PART_CHECKSUM_PARAMETER_CAPTION")]
     public class NonMetrologySignificantPartChecksumParameter : TextBoxEditorReadOnlyParameter
     {

@@ -10,6 +10,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
 /// Visible only on "(SMPM v1)" meters; hidden on every other version by the page.
 /// </summary>
 [AtLibraryKey("AT_SMPM_SPECIFICATION_VERSION_PARAMETER")]
+[AtMeta<string>("HES_STATE_KEY", "ST_SMPM_SPECIFICATION_VERSION")]
 [AtCaptionLocalizationKey("AT_SMPM_SPECIFICATION_VERSION_CAPTION")]
 public class SmpmSpecificationVersionParameter : TextBoxEditorReadOnlyParameter
 {

@@ -11,6 +11,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// first base argument, which is true here and false there.
     /// </summary>
     [AtLibraryKey("AT_CURRENT_TRANSFORMATION_RATIO_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_CURRENT_TRANSFORMATION_RATIO")]
     [AtCaptionLocalizationKey("AT_DEVICE_KTT_CAPTION")]
     public class CurrentTransformationRatioParameter : TransformationRatioCommonParameter
     {
@@ -25,6 +26,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupInformation
     /// Ratio field for voltage. Both ratio types pass true as the second base argument.
     /// </summary>
     [AtLibraryKey("AT_VOLTAGE_TRANSFORMATION_RATIO_PARAMETER")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_VOLTAGE_TRANSFORMATION_RATIO")]
     [AtCaptionLocalizationKey("AT_DEVICE_KTN_CAPTION")]
     public class VoltageTransformationRatioParameter : TransformationRatioCommonParameter
     {

@@ -5,6 +5,7 @@ using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls;
 using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils;
 using Oblatia.Cloud.Primitives.Exchange.DioControl;
+using Oblatia.Hes.Exchanger.Core;
 
 namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTelemetry.Telemetry
 {
@@ -14,8 +15,28 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.RelayAndTeleme
     /// </summary>
     [AtCaptionLocalizationKey("AT_SIGNALRELAY_OPERATION_MODE_TELEMETRY_CAPTION")]
     [AtLibraryKey("AT_SIGNALRELAY_OPERATION_MODE")]
+    [AtMeta<string>("HES_STATE_KEY", "ST_{RELAY}_TELEMETRY_MODE")]
     public class TelemetryMode: CommonReadWriteParameter
     {
+        public TelemetryMode(ICEStringLocalizer localizer)
+                       : base(tags: new[] { CommonMethods.GetTagObis("ST_{RELAY}_TELEMETRY_MODE", null, "RELAY", RelayType.Telemetry_1.ToString()) })
+        {
+            State = ParameterState.Init;
+            ParameterAccessLevel = ParameterAccessLevel.ReadWrite;
+            Values.Add(new ParameterValue()
+            {
+                Value = null,
+                Editor = Editor.CreateCommonComboBox(new object[]{localizer["RELAY_SIGNAL_MODE_ClockQuartzFrequency"],
+                                                                  localizer["RELAY_SIGNAL_MODE_ActiveConsumption"],
+                                                                  localizer["RELAY_SIGNAL_MODE_ActiveGeneration"],
+                                                                  localizer["RELAY_SIGNAL_MODE_TotalActive"],
+                                                                  localizer["RELAY_SIGNAL_MODE_ReactiveConsumption"],
+                                                                  localizer["RELAY_SIGNAL_MODE_ReactiveGeneration"],
+                                                                  localizer["RELAY_SIGNAL_MODE_ReactiveTotal"],
+                                                                  localizer["RELAY_SIGNAL_MODE_MainQuartzFrequency"]}),
+                Editable = true,
+            });
+        }
 
         /// <summary>
         /// Returns null when nothing is selected or the index does not parse. The caller treats
