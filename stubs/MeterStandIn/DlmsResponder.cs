@@ -151,6 +151,7 @@ public sealed class DlmsResponder : IResponder
         FillStateDatesAndCommands(objects, deviceType);
         FillSpodesVersionAndCe401Ports(objects, deviceType);
         FillDevicePoint(objects);
+        FillInformationRows(objects, deviceType);
     }
 
     /// <summary>The metering point's name (the Other page's device point): text, written as 64 bytes padded with zeros.</summary>
@@ -533,6 +534,27 @@ public sealed class DlmsResponder : IResponder
         hdlc.Set(8, (ushort)62, DataType.UInt16);
         hdlc.Set(9, (ushort)18, DataType.UInt16);
         objects.Add(ObjectType.TcpUdpSetup, "0.2.25.0.0.255").Set(6, (ushort)182, DataType.UInt16);
+    }
+
+    /// <summary>
+    /// The Information page's rows: the meter constants (imp/kWh, imp/kvarh), the checksum of the
+    /// non-metrological part, the manufacture date and, on CE401, the measuring modules' serial numbers; the Time page's
+    /// time synchronization mode (1: tariff freeze); CE401's telemetry output, in telemetry of active consumption (2).
+    /// </summary>
+    private static void FillInformationRows(DlmsObjectTable objects, string deviceType)
+    {
+        void Data(string ln, object value, DataType type) => objects.Add(ObjectType.Data, ln).Set(2, value, type);
+
+        Data("1.0.0.3.3.255", 10000u, DataType.UInt32);
+        Data("1.0.0.3.4.255", 20000u, DataType.UInt32);
+        Data("0.0.96.1.128.255", 0x5A3C17E2u, DataType.UInt32);
+        Data("0.0.96.1.4.255", new GXDateTime(new DateTime(2025, 3, 14)), DataType.OctetString);
+        Data("0.0.164.10.11.255", new GXEnum(1), DataType.Enum);
+        if (deviceType != "CE401")
+            return;
+        Data("0.0.196.1.0.255", "IM1-0401001", DataType.OctetString);
+        Data("0.1.196.1.0.255", "IM2-0401002", DataType.OctetString);
+        Data("0.0.96.4.2.255", (byte)2, DataType.UInt8);
     }
 
     private static byte[] Ln(string ln) => ln.Split('.').Select(byte.Parse).ToArray();
