@@ -6,6 +6,7 @@ using Oblatia.AdminTools.DataModel.Contracts;
 using Oblatia.AdminTools.Libs.CE805M.Common;
 using Oblatia.AdminTools.Libs.CE805M.Exceptions;
 using Oblatia.AdminTools.Libs.CEDevice;
+using Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data;
 using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Exceptions;
 using Oblatia.Hes.Exchanger.Core.Model;
@@ -49,10 +50,22 @@ namespace Oblatia.AdminTools.Libs.CE805M
             List<TreeNode> nodes, UpdateProgressDelegate progressUpdate, ParameterValueUpdatedArg rview,
             CancellationToken cancellationToken = default)
         {
-            var exchange = new ExchangeProcess(Configuration, Store, session, deviceActionType, nodes, progressUpdate, Main.StringLocalizer, _runtime);
+            // A page's own command (its button: the meters' serial numbers) is taken by its page under
+            // Execute or, the command back in its Ok state, under the ReadAll that follows; a data page
+            // refuses Execute, so it has the ReadAll alone.
+            var commanded = deviceActionType == DeviceActionType.Execute
+                ? nodes.Where(x => x.PageObj?.Commands.Any(c => c.State == AtCommandState.SelectedExecution) == true).ToList() : [];
+            var exchange = new ExchangeProcess(Configuration, Store, session, deviceActionType, nodes.Where(x => !(commanded.Contains(x) && x.PageObj is DataPageBase)).ToList(), progressUpdate, Main.StringLocalizer, _runtime);
             try
             {
                 await Task.Run(() => exchange.RunExchange(cancellationToken), cancellationToken);
+                if (commanded.Count > 0)
+                {
+                    foreach (var command in commanded.SelectMany(x => x.PageObj!.Commands))
+                        command.State = AtCommandState.Ok;
+                    var readAll = new ExchangeProcess(Configuration, Store, session, DeviceActionType.ReadAll, commanded, progressUpdate, Main.StringLocalizer, _runtime);
+                    await Task.Run(() => readAll.RunExchange(cancellationToken), cancellationToken);
+                }
                 if (deviceActionType == DeviceActionType.Execute)
                     foreach (var command in nodes.SelectMany(x => x.Commands).Where(x => x.State == AtCommandState.SelectedExecution).ToArray())
                     {

@@ -103,6 +103,7 @@ public sealed class BiSyncResponder : IResponder
         // Off at version 4.17 (major in bits 11-15, minor in bits 20-23 and 8-10), then on after a restart (bit 14).
         _journal.Add((OnOffJournal, Record(DateTime.UtcNow.AddHours(-1.5), 1u | 4u << 11 | 2u << 20 | 1u << 8)));
         _journal.Add((OnOffJournal, Record(DateTime.UtcNow.AddHours(-1), 1u << 14)));
+        _applied = Configuration();
     }
 
     public async Task RunAsync(Stream stream, string peer, CancellationToken cancellationToken)
@@ -185,6 +186,8 @@ public sealed class BiSyncResponder : IResponder
                 return Group(command, data[..2], data[2..], 64, false, index => Audit(index));
             case 0x0B: // archive values
                 return ReadArchive(command, data);
+            case 0x07: // configuration: apply or cancel the changes
+                return Configure(command, data);
             default:
                 return Error(command, ErCmd);
         }
@@ -242,6 +245,36 @@ public sealed class BiSyncResponder : IResponder
         for (var i = 0; i < count; i++)
             answer.AddRange(item(byteIndex ? indexes[i] : BinaryPrimitives.ReadUInt16LittleEndian(indexes[(2 * i)..])));
         return Ok(command, answer.ToArray());
+    }
+
+    // Configuration (CMD_CONFIG, 0x07; the subcommand byte, which the answer repeats): the unit keeps
+    // the configuration it last applied (its registers and groups). Apply changes (1) makes the one
+    // written since the applied one; cancel changes (2) puts the written one back to it.
+    private (Dictionary<string, byte[]> Registers, Dictionary<(byte, int), byte[]> Groups) _applied;
+
+    private (Dictionary<string, byte[]>, Dictionary<(byte, int), byte[]>) Configuration() =>
+        (_registers.ToDictionary(x => x.Key, x => x.Value.ToArray()), _groups.ToDictionary(x => x.Key, x => x.Value.ToArray()));
+
+    private byte[] Configure(byte command, ReadOnlySpan<byte> data)
+    {
+        switch (data[0])
+        {
+            case 1:
+                _applied = Configuration();
+                break;
+            case 2:
+                var (registers, groups) = _applied;
+                _registers.Clear();
+                _groups.Clear();
+                foreach (var (key, value) in registers)
+                    _registers[key] = value.ToArray();
+                foreach (var (key, value) in groups)
+                    _groups[key] = value.ToArray();
+                break;
+            default:
+                return Error(command, ErCmd);
+        }
+        return Ok(command, data[..1].ToArray());
     }
 
     private ushort MetersConfigured() =>

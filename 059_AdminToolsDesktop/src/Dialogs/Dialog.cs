@@ -1,7 +1,10 @@
 using AdminTools.Common;
+using AdminTools.Common.Overlay;
 using AdminTools.Common.Utils;
+using Avalonia.Controls;
 using Microsoft.Extensions.DependencyInjection;
 using Oblatia.AdminTools.DataModel;
+using Oblatia.AdminTools.DataModel.Dialogs;
 using Oblatia.AdminTools.PluginShell;
 
 namespace AdminTools.Dialogs;
@@ -20,5 +23,30 @@ public static class Dialog
         if (devices.Count == 0 && Avalonia.Application.Current?.ApplicationLifetime.GetMainViewModel() is { } main)
             await main.Services.GetRequiredService<IMessageWindowProvider>().ShowMessage(Strings.NoDevicesForExchange, MessageType.Warning);
         return devices;
+    }
+
+    /// <summary>
+    /// A library's confirmation dialog (its title and question) in the main window's overlay: true when
+    /// the user confirms.
+    /// </summary>
+    public static Task<bool> Confirm(OverlayManager overlay, ConfirmationDialog dialog)
+    {
+        var answer = new TaskCompletionSource<bool>();
+        var ok = new Button { Content = Strings.Ok };
+        var cancel = new Button { Content = Strings.Cancel };
+        ok.Click += (_, _) => { answer.TrySetResult(true); overlay.Hide(); };
+        cancel.Click += (_, _) => overlay.Hide();
+        overlay.SetOverlay(new StackPanel
+        {
+            Spacing = 8,
+            Children =
+            {
+                new TextBlock { Text = dialog.Title, FontWeight = Avalonia.Media.FontWeight.Bold },
+                new TextBlock { Text = dialog.Message, TextWrapping = Avalonia.Media.TextWrapping.Wrap },
+                new StackPanel { Orientation = Avalonia.Layout.Orientation.Horizontal, Spacing = 8, Children = { ok, cancel } }
+            }
+        }, () => answer.TrySetResult(false));
+        overlay.Show();
+        return answer.Task;
     }
 }

@@ -187,11 +187,35 @@ public static class MainPanels
         });
         DockPanel.SetDock(tree, Dock.Left);
         var page = new ContentControl();
-        void Fill() => page.Content = device.SelectedPage is { } p ? new PageView(p, command => _ = device.RunCommand(command)) : null;
+        void Fill()
+        {
+            Control? view = device.SelectedPage is { } p ? new PageView(p, command => _ = device.RunCommand(command)) : null;
+            // The node's own commands (CE805M configuration: apply) stand above its page, as a page's do.
+            if (device.SelectedNode is { Commands.Count: > 0 } node)
+            {
+                var commands = NodeCommands(node, device);
+                DockPanel.SetDock(commands, Dock.Top);
+                view = new DockPanel { Children = { commands, view ?? new Panel() } };
+            }
+            page.Content = view;
+        }
         Fill();
         device.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(DeviceViewModel.SelectedPage)) Fill(); };
         return new DockPanel { DataContext = device, Children = { toolbar, tree, page } };
     }
+
+    private static Control NodeCommands(TreeNode node, DeviceViewModel device) => new ItemsControl
+    {
+        Margin = new Thickness(8, 8, 8, 0),
+        ItemsSource = node.Commands,
+        ItemsPanel = new FuncTemplate<Panel?>(() => new WrapPanel()),
+        ItemTemplate = new FuncDataTemplate<AtCommand>((command, _) =>
+        {
+            var button = new Button { Margin = new Thickness(0, 0, 4, 4), [!ContentControl.ContentProperty] = new Binding(nameof(AtCommand.Caption)) };
+            button.Click += async (_, _) => await device.RunNodeCommand(command);
+            return button;
+        })
+    };
 
     /// <summary>
     /// A button per command of the port, run on the context the port's place gives.

@@ -1,7 +1,11 @@
+using AdminTools.Common.Overlay;
+using AdminTools.Dialogs;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
+using Oblatia.AdminTools.Application.Shared.Entities.Device;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Contracts;
+using Oblatia.AdminTools.DataModel.Dialogs;
 using Oblatia.AdminTools.PluginShell;
 
 namespace AdminTools.ViewModels;
@@ -10,7 +14,7 @@ namespace AdminTools.ViewModels;
 /// The device chosen in the net: the tree of its library, the page of the chosen node, its session
 /// and the exchanges of the chosen node (read, write, a page command) run as jobs of the core.
 /// </summary>
-public partial class DeviceViewModel(AtNetDevice device, IAdminToolsCore core, IExceptionHandler errors) : ObservableObject
+public partial class DeviceViewModel(AtNetDevice device, IAdminToolsCore core, IExceptionHandler errors, OverlayManager overlay) : ObservableObject
 {
     public AtNetDevice Device { get; } = device;
 
@@ -24,6 +28,9 @@ public partial class DeviceViewModel(AtNetDevice device, IAdminToolsCore core, I
     partial void OnSelectedNodeChanged(TreeNode? value)
     {
         Device.SelectedNode = value;
+        // The page chosen is the node's selected element in the device's store (Excel "selected" saves it).
+        if (value?.PageObj is not null)
+            (Device as AtNetDeviceImpl)?.LibraryDevice.DeviceContext?.Store?.Save(value.Symbol + ".UI.SelectedElement", value.Symbol);
         OnPropertyChanged(nameof(SelectedPage));
     }
 
@@ -51,6 +58,18 @@ public partial class DeviceViewModel(AtNetDevice device, IAdminToolsCore core, I
     {
         command.State = AtCommandState.SelectedExecution;
         return Exchange(DeviceActionType.Execute);
+    }
+
+    /// <summary>
+    /// A node's own command (CE805M configuration: apply) runs as its library defines it: after the
+    /// dialog the library registered for it, when that one always asks and the user confirms.
+    /// </summary>
+    public async Task RunNodeCommand(AtCommand command)
+    {
+        if (command.ConfirmationRequired && DialogsRegistry.GetDescriptorBySymbol(command.ConfirmationDialogSymbol ?? "") is ConfirmationDialogDescriptor { AskAlways: true } dialog
+            && !await Dialog.Confirm(overlay, dialog.ToConfirmationDialog()))
+            return;
+        await RunCommand(command);
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ public partial class MainViewModel : ObservableObject
         Net.PropertyChanged += (_, e) =>
         {
             if (e.PropertyName == nameof(NetTreeViewModel.SelectedDevice))
-                Device = Net.SelectedDevice is { } d ? new DeviceViewModel(d, Core, services.GetRequiredService<IExceptionHandler>()) : null;
+                Device = Net.SelectedDevice is { } d ? new DeviceViewModel(d, Core, services.GetRequiredService<IExceptionHandler>(), OverlayManager) : null;
         };
     }
 

@@ -228,7 +228,8 @@ public class PageView : UserControl
         {
             Control control = widget switch
             {
-                AtStackPanel stack => Remade(() => Widgets(stack.Children.ToList(), stack.Orientation == PanelOrientation.Horizontal ? Orientation.Horizontal : Orientation.Vertical),
+                // Taken one by one: a page's exchange may change the panel's children meanwhile (CE805M serial numbers).
+                AtStackPanel stack => Remade(() => Widgets(stack.Children.Where(x => x is not null).ToList(), stack.Orientation == PanelOrientation.Horizontal ? Orientation.Horizontal : Orientation.Vertical),
                     changed => stack.Children.CollectionChanged += (_, _) => changed()),
                 AtPushButton button => new Button { Content = new TextBlock { [!TextBlock.TextProperty] = new Binding(nameof(AtPushButton.Caption)) { Source = button } } },
                 ParameterValueWithCaption value => new StackPanel
@@ -264,7 +265,11 @@ public class PageView : UserControl
     private static Control Remade(Func<Control> make, Action<Action> subscribe)
     {
         var host = new ContentControl { Content = make() };
-        subscribe(() => Avalonia.Threading.Dispatcher.UIThread.Post(() => host.Content = make()));
+        subscribe(() => Avalonia.Threading.Dispatcher.UIThread.Post(() =>
+        {
+            try { host.Content = make(); }
+            catch (InvalidOperationException) { } // the source changed meanwhile: its change brings another
+        }));
         return host;
     }
 }

@@ -1,0 +1,83 @@
+using System.Net;
+using System.Net.Sockets;
+using AdminTools.ViewModels;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Interactivity;
+using Avalonia.VisualTree;
+using MeterStandIn;
+using Oblatia.AdminTools.DataModel;
+
+namespace Desktop.Tests;
+
+/// <summary>
+/// Commands of a CE805M (added in the window on TCP to the bisync stand-in, admin/12345678): a page's
+/// own button and a node's command, run as jobs.
+/// </summary>
+public class CommandsTests
+{
+    private static async Task<DeviceViewModel> AddCe805m(DesktopHost host, CancellationToken stop)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        _ = new TcpHost(new IPEndPoint(IPAddress.Loopback, port), new BiSyncResponder()).RunAsync(stop);
+        var device = await host.AddMeterOnTcp("DL_UI_CE805M", null, "PROTO_BISYNC", port);
+        (device.Device.Data.Session.UserName, device.Device.Data.Session.Password) = ("admin", "12345678");
+        return device;
+    }
+
+    private static Task<bool> JobsDone(DesktopHost host, int seconds = 30) => DesktopHost.Until(() =>
+        host.Vm.Jobs.Jobs.Count > 0 && host.Vm.Jobs.Jobs.All(x => x.Status is not (AtJobStatus.Scheduled or AtJobStatus.Running)), seconds);
+
+    /// <summary>
+    /// A data page's ReadSn button (Current) fills the page's meter list with the serial numbers of
+    /// the unit's meters.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task ACE805MDataPagesReadSnFillsItsMeterListWithTheUnitsSerialNumbers()
+    {
+        using var stop = new CancellationTokenSource();
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await AddCe805m(host, stop.Token);
+        device.SelectedNode = device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == "AT_LIB_NODE_CURRENT");
+        var layout = ((MeasurementPageData)device.SelectedPage!.Data!).PrimaryLayout;
+        var readSn = layout.Children.OfType<AtPushButton>().First();
+
+        readSn.Clicked!(readSn, EventArgs.Empty);
+
+        Assert.True(await JobsDone(host));
+        Assert.All(host.Vm.Jobs.Jobs, x => Assert.Equal(AtJobStatus.Complete, x.Status));
+        var meters = layout.Children.OfType<ParameterValue>().Single(x => x.Symbol == "SERIAL_NUMBER_CATEGORY");
+        Assert.Equal(["011234567", "011234568", "011234569"], meters.Editor!.ValidValues!.Cast<MeasurementDataTag>().Select(x => x.Caption));
+    }
+
+    /// <summary>
+    /// The configuration node shows its Apply command; it runs after its dialog is confirmed, and the
+    /// unit takes it; a cancelled dialog runs nothing.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task ACE805MsApplyConfigurationRunsAfterItsDialog()
+    {
+        using var stop = new CancellationTokenSource();
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await AddCe805m(host, stop.Token);
+        device.SelectedNode = device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == "AT_LIB_NODE_CONFIGURATION");
+        void Click(string text) => host.Window.GetVisualDescendants().OfType<Button>().First(x => x.Content is string s && s == text || x.Content is TextBlock { Text: var t } && t == text)
+            .RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+        host.Window.UpdateLayout();
+
+        Click(device.SelectedNode.Commands.Single().Caption);
+        Assert.True(host.Vm.OverlayManager.IsVisible);
+        Click(AdminTools.Common.Strings.Cancel);
+        Assert.Empty(host.Vm.Jobs.Jobs);
+
+        Click(device.SelectedNode.Commands.Single().Caption);
+        Click(AdminTools.Common.Strings.Ok);
+        Assert.True(await JobsDone(host, 40));
+        Assert.Equal(AtJobStatus.Complete, Assert.Single(host.Vm.Jobs.Jobs).Status);
+    }
+}
