@@ -50,11 +50,11 @@ namespace Oblatia.AdminTools.Libs.CE805M
             List<TreeNode> nodes, UpdateProgressDelegate progressUpdate, ParameterValueUpdatedArg rview,
             CancellationToken cancellationToken = default)
         {
-            // A page's own command (its button: the meters' serial numbers) is taken by its page under
-            // Execute or, the command back in its Ok state, under the ReadAll that follows; a data page
-            // refuses Execute, so it has the ReadAll alone.
+            // A page's own button's command (kept out of the palette: the meters' serial numbers) is taken
+            // by its page under Execute or, the command back in its Ok state, under the ReadAll that
+            // follows; a data page refuses Execute, so it has the ReadAll alone.
             var commanded = deviceActionType == DeviceActionType.Execute
-                ? nodes.Where(x => x.PageObj?.Commands.Any(c => c.State == AtCommandState.SelectedExecution) == true).ToList() : [];
+                ? nodes.Where(x => x.PageObj?.Commands.Any(c => c.State == AtCommandState.SelectedExecution && !c.ShowInCommandPalette) == true).ToList() : [];
             var exchange = new ExchangeProcess(Configuration, Store, session, deviceActionType, nodes.Where(x => !(commanded.Contains(x) && x.PageObj is DataPageBase)).ToList(), progressUpdate, Main.StringLocalizer, _runtime);
             try
             {
