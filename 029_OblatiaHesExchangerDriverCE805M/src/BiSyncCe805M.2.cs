@@ -558,11 +558,12 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M
         public Task<byte> WriteUspdAddr(byte parameter, CancellationToken token = default)
             => _interceptor.ExecuteAsync(() => _device.WriteUspdAddr(parameter, token), nameof(WriteUspdAddr));
 
-        public Task<byte> ReadSessionTimeout(CancellationToken token = default)
-            => _interceptor.ExecuteAsync(() => _device.ReadSessionTimeout(token), nameof(ReadSessionTimeout));
+        /// <summary>The session timeout in seconds (5 to 1275, as the page edits it); the unit keeps it in 5-second steps in one byte.</summary>
+        public async Task<ushort> ReadSessionTimeout(CancellationToken token = default)
+            => (ushort)(await _interceptor.ExecuteAsync(() => _device.ReadSessionTimeout(token), nameof(ReadSessionTimeout)) * 5);
 
-        public Task<byte> WriteSessionTimeout(byte parameter, CancellationToken token = default)
-            => _interceptor.ExecuteAsync(() => _device.WriteSessionTimeout(parameter, token), nameof(WriteSessionTimeout));
+        public async Task<ushort> WriteSessionTimeout(ushort parameter, CancellationToken token = default)
+            => (ushort)(await _interceptor.ExecuteAsync(() => _device.WriteSessionTimeout((byte)(parameter / 5), token), nameof(WriteSessionTimeout)) * 5);
 
         public Task<DirectInterfaceAccess> ReadDirectAccess(CancellationToken token = default)
             => _interceptor.ExecuteAsync(() => _device.ReadDirectAccess(token), nameof(ReadDirectAccess));
