@@ -2,7 +2,8 @@
 // memory shared by all connections. Frame: SYN SYN STX | address | length (2) | message | CRC-16/ARC
 // over address, length and message (2) | ETX; numbers little-endian. A request message is the command
 // code and its data; the answer is the code | 0x80, a result code (0 = done) and the answer's data.
-// Users: admin / 12345678 (administrator) and user / 1111 (user). A login sends
+// Users: admin / 12345678 (administrator) and user / 1111 (user), slots 1 and 2 of the users register
+// (BiSyncResponder.Pages.cs, which holds what the pages read and write). A login sends
 // MD5(seed + user name + MD5(password)) for the seed the unit gave; a wrong one is refused (0x23),
 // and every command but seed and login needs a session (else 0x24). Each login attempt is written to
 // the access journal. The unit keeps registers (a write changes what a later read returns), 64
@@ -18,7 +19,7 @@ using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Date_Time;
 
 namespace MeterStandIn;
 
-public sealed class BiSyncResponder : IResponder
+public sealed partial class BiSyncResponder : IResponder
 {
     private const byte Syn = 0x16, Stx = 0x02, Etx = 0x03, UnitAddress = 1;
     private const byte ErOk = 0x00, ErSessLogin = 0x23, ErSessAccess = 0x24, ErLen = 0x30, ErCmd = 0x40, ErReg = 0x50, ErRegRo = 0x51;
@@ -69,7 +70,7 @@ public sealed class BiSyncResponder : IResponder
         Set("B8", [0, 0x0E, .. new byte[70]]); // measurement kinds of the 8 accounting groups: group 1 the phase voltages
         Set("B9", U16(1024));
         Set("C4", [0x09, 0xF1, 0x51, 0x09]); // 1 min, 30 min, 10 min, 1 min
-        Set("F3", [1]);
+        Set("F3", [7]); // GPRS client
         Set("F4", [0]);
         Set("F5", [10, 0, 0, 5]);
         Set("F6", [10, 0, 0, 1]);
@@ -82,7 +83,7 @@ public sealed class BiSyncResponder : IResponder
         Set("5500", [0, .. U16(60)]);
         Set("5501", [1, 0]);
         Set("5504", [4, 0]);
-        Set("5505", [5, 0]);
+        Set("5505", [5, 2]); // preferred mode: auto
         Set("6500", [0, .. U16(60)]);
         Set("6501", [1, 1]);
         Set("6502", [2, 10]);
@@ -103,6 +104,7 @@ public sealed class BiSyncResponder : IResponder
         // Off at version 4.17 (major in bits 11-15, minor in bits 20-23 and 8-10), then on after a restart (bit 14).
         _journal.Add((OnOffJournal, Record(DateTime.UtcNow.AddHours(-1.5), 1u | 4u << 11 | 2u << 20 | 1u << 8)));
         _journal.Add((OnOffJournal, Record(DateTime.UtcNow.AddHours(-1), 1u << 14)));
+        SetPagesRegisters();
     }
 
     public async Task RunAsync(Stream stream, string peer, CancellationToken cancellationToken)
@@ -147,6 +149,8 @@ public sealed class BiSyncResponder : IResponder
         var data = request.AsSpan(1);
         if (command is not (0x01 or 0x02) && session.User == null)
             return Error(command, ErSessAccess);
+        if (PagesCommand(command, data) is { } pages)
+            return pages;
         switch (command)
         {
             case 0x01: // seed
@@ -154,11 +158,11 @@ public sealed class BiSyncResponder : IResponder
                 return Ok(command, [.. session.Seed, .. data[..1]]);
             case 0x02: // login
                 var (seed, digest) = (session.Seed, data.Length < 17 ? [] : data.Slice(1, 16).ToArray());
-                var user = seed == null ? default : Users.FirstOrDefault(x => Digest(seed, x.Name, x.Password).SequenceEqual(digest));
-                _journal.Add((AccessJournal, Record(Now, 4u | UnitAddress << 8 | (uint)(Array.IndexOf(Users, user) + 1) << 16 | (user.Name == null ? 1u << 24 : 0u))));
+                var user = seed == null ? default : LoginUser(seed, digest);
+                _journal.Add((AccessJournal, Record(Now, 4u | UnitAddress << 8 | (uint)(user.Type == 0 ? 0 : user.Number + 1) << 16 | (user.Type == 0 ? 1u << 24 : 0u))));
                 session.Seed = null;
-                session.User = user.Name;
-                return user.Name == null ? Error(command, ErSessLogin) : Ok(command, [user.Permissions]);
+                session.User = user.Type == 0 ? null : _users[user.Number].Name;
+                return user.Type == 0 ? Error(command, ErSessLogin) : Ok(command, [user.Type]);
             case 0x03: // logout
                 session.User = null;
                 return Ok(command, []);
@@ -272,7 +276,7 @@ public sealed class BiSyncResponder : IResponder
     /// Read format 12: format, tariff (high nibble) | data type, the channel (3), then the fixation
     /// times; the answer repeats the head and gives each time, a status and the value (a double). A
     /// channel is a meter place * 64 + phys type; a time of 0 asks the current value, stamped now. A
-    /// place with no meter has its values missing (status 1).
+    /// place with no meter, or a value erased (delete data), has its values missing (status 1).
     /// </summary>
     private byte[] ReadArchive(byte command, ReadOnlySpan<byte> data)
     {
@@ -285,8 +289,9 @@ public sealed class BiSyncResponder : IResponder
         {
             var stamp = BinaryPrimitives.ReadUInt32LittleEndian(times);
             var at = Epoch.AddSeconds(stamp == 0 ? (uint)(Now - Epoch).TotalSeconds : stamp);
-            answer.AddRange([.. Dt32(at), configured ? (byte)0 : (byte)1]);
-            answer.AddRange(BitConverter.GetBytes(configured ? Archive(channel / 64, channel % 64, data[1] >> 4, data[1] & 0x0F, at) : 0));
+            var present = configured && !Erased(channel / 64, data[1] & 0x0F, at);
+            answer.AddRange([.. Dt32(at), present ? (byte)0 : (byte)1]);
+            answer.AddRange(BitConverter.GetBytes(present ? Archive(channel / 64, channel % 64, data[1] >> 4, data[1] & 0x0F, at) : 0));
         }
         return Ok(command, answer.ToArray());
     }
@@ -339,9 +344,6 @@ public sealed class BiSyncResponder : IResponder
     private static byte[] Record(DateTime utc, uint flags) => [.. Dt32(utc), .. BitConverter.GetBytes(flags)];
 
     private static byte[] Dt32(DateTime utc) => BitConverter.GetBytes((uint)(utc - Epoch).TotalSeconds);
-
-    private static byte[] Digest(byte[] seed, string user, string password) =>
-        MD5.HashData([.. seed, .. Encoding.UTF8.GetBytes(user), .. MD5.HashData(Encoding.UTF8.GetBytes(password))]);
 
     private void Set(string key, byte[] value) => _registers[key] = value;
 
