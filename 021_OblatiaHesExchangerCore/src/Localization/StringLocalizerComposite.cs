@@ -5,8 +5,9 @@ namespace Oblatia.Hes.Exchanger.Core;
 
 /// <summary>
 /// Texts of several resource sets: the first set, in the given order, that holds the key (in the
-/// culture or through its fallback to parent and neutral cultures) gives the text; a key found
-/// nowhere gives the key. Without a culture set, the thread's UI culture is used.
+/// culture or through its fallback to parent and neutral cultures) gives the text; a text that only
+/// repeats its key is a placeholder and lets a later set's text show; a key found nowhere gives the
+/// key. Without a culture set, the thread's UI culture is used.
 /// </summary>
 public class StringLocalizerComposite : ICEStringLocalizer
 {
@@ -27,7 +28,7 @@ public class StringLocalizerComposite : ICEStringLocalizer
         {
             foreach (var resourceManager in _resourceManagers)
             {
-                if (resourceManager.GetString(key, CurrentCulture) is { } text)
+                if (resourceManager.GetString(key, CurrentCulture) is { } text && text != key)
                     return text;
             }
             return key;
