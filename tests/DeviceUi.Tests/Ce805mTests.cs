@@ -18,7 +18,7 @@ namespace DeviceUi.Tests;
 /// device driver (029), against the concentrator stand-in (mode bisync: admin/12345678, three meters).
 /// The session is the test's Session as the window holds it: its channel reports the link.
 /// </summary>
-public sealed class Ce805mTests : IAsyncLifetime
+public sealed partial class Ce805mTests : IAsyncLifetime
 {
     private readonly CancellationTokenSource _stop = new();
     private readonly TestRuntime _runtime = new();
