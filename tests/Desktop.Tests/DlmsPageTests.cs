@@ -31,8 +31,9 @@ public class DlmsPageTests
     }
 
     /// <summary>
-    /// The passive calendar read shows in the page's tables; a day profile's switches, a week profile's day and a
-    /// season's name and start changed in them are written and activated, and the active page's read shows them.
+    /// The passive calendar read shows in the page's tables; its activation date, a day profile's switches, a week
+    /// profile's day and a season's name and start changed in them are written and activated, and the active page's
+    /// read shows them.
     /// </summary>
     [AvaloniaFact]
     public async Task APassiveCalendarEditedInThePageIsWrittenActivatedAndReadAsTheActiveOne()
@@ -59,6 +60,7 @@ public class DlmsPageTests
         Type("S2", "S3");
         Type(new DateOnly(1, 1, 1).ToString("dd MMM"), "01.06");
         Type("00:00 T3", "00:00 T3, 20:00 T4");
+        Type(new DateOnly(2030, 1, 1).ToString("dd MMM yyyy"), "03.02.2031");
         await Done(host, () => device.Exchange(DeviceActionType.Write));
         await Done(host, () => device.RunCommand(device.SelectedPage!.Commands.Single(x => x.Symbol == "TariffCommandActivate")));
 
@@ -67,6 +69,7 @@ public class DlmsPageTests
         Assert.True(await DesktopHost.Until(() => host.Texts().Contains("S3")));
         var texts = host.Texts().ToList();
         Assert.Contains(new DateOnly(1, 6, 1).ToString("dd MMM"), texts);
+        Assert.Contains(new DateOnly(2031, 2, 3).ToString("dd MMM yyyy"), texts);
         Assert.Equal(4, texts.Count(x => x == "T4"));
         var week = ((TariffSchedulerPageData)device.SelectedPage!.Data!).Store.WeekProfilesData.Single().WeekProfiles;
         Assert.Equal(1, week[DayOfWeek.Saturday]);

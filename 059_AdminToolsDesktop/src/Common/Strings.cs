@@ -87,6 +87,8 @@ public static class Strings
     public static string WeekProfiles => T("Week profiles", "Недельные профили");
     public static string Seasons => T("Seasons", "Сезоны");
     public static string DateStart => T("Start", "Начало");
+    public static string CalendarActivation => T("Calendar activation", "Активация календаря");
+    public static string Date => T("Date", "Дата");
     public static string TariffSwitches => T("Switches (hh:mm Tn, ...)", "Переключения (чч:мм Tn, ...)");
     public static string StatusTimeWrong => T("Time is wrong", "Время некорректно");
     public static string StatusDataWrong => T("Data is wrong", "Данные некорректны");

@@ -70,10 +70,11 @@ public static class TariffSchedulerPageViewModel
     public static string DayOfWeekHeaderGet(DayOfWeek day) => CultureInfo.CurrentUICulture.DateTimeFormat.GetAbbreviatedDayName(day);
 
     /// <summary>
-    /// The three tables of the page's schedule, drawn anew when a read (on the exchange thread) puts
-    /// in another schedule or other profiles. On an editable (passive) schedule the user changes the
-    /// day profiles' switch times and tariffs, the week profiles' day profile of each weekday and the
-    /// seasons' name, week and start; a write sends what was changed.
+    /// The tables of the page's schedule (its activation date, day profiles, week profiles, seasons),
+    /// drawn anew when a read (on the exchange thread) puts in another schedule or other profiles. On an
+    /// editable (passive) schedule the user changes the activation date, the day profiles' switch times
+    /// and tariffs, the week profiles' day profile of each weekday and the seasons' name, week and start;
+    /// a write sends what was changed.
     /// </summary>
     public static Control CreateView(TariffSchedulerPageData pageData)
     {
@@ -83,6 +84,9 @@ public static class TariffSchedulerPageViewModel
         {
             panel.Children.Clear();
             var store = pageData.Store;
+            var activation = store.DataActivate?.ToString("dd MMM yyyy") ?? "";
+            panel.Children.Add(SimpleTable.Create(Strings.CalendarActivation, [Strings.Date], [[activation]],
+                cellEditor: (_, _) => editable ? Cell(activation, text => ActivationSet(store, text)) : null));
             var dayProfiles = store.DayProfilesData.ToList();
             var days = DayProfileDataGet(store.DayProfilesData);
             string[] switches = editable ? [Strings.TariffSwitches] : [];
@@ -165,6 +169,16 @@ public static class TariffSchedulerPageViewModel
         if (!int.TryParse(text, out var dayId))
             return Strings.StatusDataWrong;
         week.WeekProfiles[day] = dayId;
+        return null;
+    }
+
+    /// <summary>The date the meter is to activate the calendar on (as shown or "dd.MM.yyyy"; none when empty).</summary>
+    private static string? ActivationSet(TariffSchedulerStore store, string text)
+    {
+        var date = default(DateOnly);
+        if (text.Length > 0 && !DateOnly.TryParseExact(text, ["dd MMM yyyy", "d MMM yyyy", "dd.MM.yyyy", "d.M.yyyy"], CultureInfo.CurrentCulture, DateTimeStyles.None, out date))
+            return Strings.StatusDataWrong;
+        store.DataActivate = text.Length > 0 ? date : null;
         return null;
     }
 
