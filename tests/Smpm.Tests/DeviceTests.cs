@@ -79,6 +79,29 @@ public class DeviceTests
         Assert.NotEmpty(hours.Single(x => x.Key == profile).Value);
     }
 
+    /// <summary>
+    /// The hour profile of a window asks the 8-hour blocks from the one holding its end: every hour stamp from
+    /// the start to the end comes back, also past midnight and in the block the end falls in.
+    /// </summary>
+    [Fact]
+    public async Task A_CE307_hour_profile_holds_every_hour_of_the_window_to_its_end()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new SmpmDevice(meter.Runtime, "CE307"), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+        var profile = Descriptor("DT_INTERVAL", "PHT_WAI", "TAG_CAT_TARIFF", null, PeriodType.PT_FIXED, 60);
+        async Task<Dictionary<DateTime, double>> Hours(DateTime from, DateTime to)
+            => (await device.ReadMeasurements([profile], from.ToUniversalTime(), to.ToUniversalTime())).Single().Value
+                .ToDictionary(x => x.Timestamp.LocalDateTime, x => x.Value.Value);
+
+        var evening = new DateTime(2026, 12, 13, 20, 0, 0, DateTimeKind.Local);
+        var night = await Hours(evening, evening.AddHours(6));
+        var morning = await Hours(evening.AddHours(10), evening.AddHours(16));
+        await device.CompleteSession();
+
+        Assert.All(Enumerable.Range(0, 7), h => Assert.Equal(440, night[evening.AddHours(h)]));
+        Assert.All(Enumerable.Range(10, 7), h => Assert.Equal(440, morning[evening.AddHours(h)]));
+    }
+
     [Fact]
     public async Task A_CE307_threshold_written_is_read_back_and_the_relay_and_clock_follow_their_commands()
     {

@@ -683,7 +683,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             return result;
         }
         /// <summary>
-        /// Keys are block start times. Blocks that start at midnight are filed under the previous
+        /// Keys are block end times. Blocks that end at midnight are filed under the previous
         /// day. Entries from all descriptors with the same key are appended to one list.
         /// </summary>
         private Dictionary<DateTime, List<SmpmPacketInfo>> GetIntervalSendData(SmpmPacketsUlId intervalCmdId, List<MeasurementDescriptor> intervalDescriptors, DateTime dtEnd, DateTime dtStart, CancellationToken ct = default)
@@ -692,9 +692,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             foreach (var item in intervalDescriptors)
             {
                 var cmdId = intervalCmdId;
-                // The loop steps back 8 hours and stops once the block start is before dtStart.
-                // For example, dtEnd 14:30 yields 08:00, then 00:00 (filed under the previous day
-                // with add field 2), then 16:00 of the previous day, and so on.
+                // The loop steps back 8 hours and stops once the block end is before dtStart.
+                // For example, dtEnd 14:30 yields 16:00, then 08:00, then 00:00 (filed under the
+                // previous day with add field 2), then 16:00 of the previous day, and so on.
                 for (var date = SetStartDate(dtEnd); date >= dtStart; date = date.AddHours(-8))
                 {
                     var tempDate = date.Hour == 0 ? date.AddDays(-1) : date;
@@ -714,9 +714,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
 
         }
         /// <summary>
-        /// Moves the time down to the start of its 8-hour block and zeroes minutes and seconds:
-        /// 16:00 for hours 17–23, 08:00 for hours 9–16, and 00:00 for hours 1–8. Hour 0 matches no
-        /// case, so the value is returned unchanged, minutes included.
+        /// Moves the time up to the end of its 8-hour block and zeroes minutes and seconds:
+        /// 00:00 of the next day for hours 17–23, 16:00 for hours 9–16, and 08:00 for hours 1–8.
+        /// Hour 0 matches no case, so the value is returned unchanged, minutes included (it is in
+        /// the previous day's last block, which ends at this midnight).
         /// </summary>
         private DateTime SetStartDate(DateTime date)
         {
@@ -724,13 +725,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             switch (date.Hour)
             {
                 case > 16 and < 24:
-                    dtSub = new DateTime(dtSub.Year, dtSub.Month, dtSub.Day, 16, 0, 0);
+                    dtSub = new DateTime(dtSub.Year, dtSub.Month, dtSub.Day, 0, 0, 0).AddDays(1);
                     break;
                 case > 8 and <= 16:
-                    dtSub = new DateTime(dtSub.Year, dtSub.Month, dtSub.Day, 8, 0, 0);
+                    dtSub = new DateTime(dtSub.Year, dtSub.Month, dtSub.Day, 16, 0, 0);
                     break;
                 case > 0 and <= 8:
-                    dtSub = new DateTime(dtSub.Year, dtSub.Month, dtSub.Day, 0, 0, 0);
+                    dtSub = new DateTime(dtSub.Year, dtSub.Month, dtSub.Day, 8, 0, 0);
                     break;
             }
             return dtSub;
