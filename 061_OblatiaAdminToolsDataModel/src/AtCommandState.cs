@@ -21,7 +21,7 @@ public enum AtCommandState
     Processing,
     // Names callers use for the members above.
     Selected = SelectedExecution, Enabled = SelectedExecution, Edited = SelectedExecution,
-    Applied = SelectedExecution, On = SelectedExecution,
-    Execution = Processing, Executing = Processing,
+    Applied = SelectedExecution, On = SelectedExecution, Execution = SelectedExecution,
+    Executing = Processing,
     Ok = Default, Success = Default, Initial = Default, Init = Default
 }

@@ -36,7 +36,7 @@ public enum DeviceActionType
     ExchangeWrite,
     // Names callers use for the members above.
     READ = Read, ReadData = Read, ReadDevice = Read, ReadFromDevice = Read, Reading = Read, Get = Read,
-    GetValues = Read, GetSetting = Read, ReadTags = Read, Refresh = Read, Meas = Read, RequestProfile = Read,
+    GetValues = Read, GetSetting = Read, ReadTags = Read, Meas = Read, RequestProfile = Read,
     None = Read, READ_CNTR = Read, Exchange = Read,
     WRITE = Write, WriteData = Write, WriteToDevice = Write, WriteFromDevice = Write, Writing = Write,
     SetDeviceParameters = Write, SetProfile = Write, Set = Write, Add = Write,
@@ -44,5 +44,5 @@ public enum DeviceActionType
     Command = Execute, CommandExecution = Execute, Exec = Execute, ExecCommand = Execute,
     ExecuteCommand = Execute, CustomCommand = Execute, Run = Execute, RUN = Execute,
     ManualActiveSelection = Execute, Recalc = Execute, Exam = Execute,
-    ReadAllDevices = ReadAll, UpdateState = ReadAll
+    ReadAllDevices = ReadAll, UpdateState = ReadAll, Refresh = ReadAll
 }

@@ -55,6 +55,32 @@ public class CommandsTests
     }
 
     /// <summary>
+    /// A relay page's ReadSn button (relay state, relay control) fills the page's meter list with the
+    /// serial numbers of the unit's meters, and the job sends no relay command.
+    /// </summary>
+    [AvaloniaTheory]
+    [InlineData("1AT_LIB_NODE_READ_RELAY_STATE_PAGE")]
+    [InlineData("2AT_LIB_NODE_RELAY_CONTROL_PAGE")]
+    public async Task ACE805MRelayPagesReadSnFillsItsMeterListWithTheUnitsSerialNumbers(string symbol)
+    {
+        using var stop = new CancellationTokenSource();
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await AddCe805m(host, stop.Token);
+        device.SelectedNode = device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == symbol);
+        static IEnumerable<IDrawableWidget> All(IDrawableWidget widget) => widget is ILayout layout ? [widget, .. layout.Children.SelectMany(All)] : [widget];
+        var panel = ((CommonPageData)device.SelectedPage!.Data!).Toolbar.Values.SelectMany(All).OfType<ILayout>().Single(x => (string?)x.Tag == "inputWithButtonStackPanel");
+        var readSn = panel.Children.OfType<AtPushButton>().Single();
+
+        readSn.Clicked!(readSn, EventArgs.Empty);
+
+        Assert.True(await JobsDone(host));
+        Assert.All(host.Vm.Jobs.Jobs, x => Assert.Equal(AtJobStatus.Complete, x.Status));
+        var meters = (ParameterValue)panel.Children[0];
+        Assert.Equal(["011234567", "011234568", "011234569"], meters.Editor!.ValidValues!.Cast<string>().Select(x => x.Split("_")[^1]));
+    }
+
+    /// <summary>
     /// The configuration node shows its Apply command; it runs after its dialog is confirmed, and the
     /// unit takes it; a cancelled dialog runs nothing.
     /// </summary>
