@@ -11,6 +11,8 @@
 // journal is emptied), direct access to an interface (0x34 opens or closes it, 0x33 reads its state),
 // the relays of the meters (0x1C controls them, 0x65 reads a relay's state, 0x37 the result of the
 // last command). Each action is written to the log.
+// The general parameters also hold the SSH server (204), the TCP server (0xCF; a read names the
+// software version code) and the logging (0x34, its stop time 0x35).
 using System.Buffers.Binary;
 using System.Globalization;
 using System.Security.Cryptography;
@@ -20,7 +22,7 @@ namespace MeterStandIn;
 
 public sealed partial class BiSyncResponder
 {
-    private const byte UsersRegister = 16, CollectedLogsRegister = 24, PasswordsRegister = 150, ApnRegister = 253;
+    private const byte UsersRegister = 16, CollectedLogsRegister = 24, PasswordsRegister = 150, ApnRegister = 253, TcpServerRegister = 0xCF;
     private const byte LoadRelay = 2;
     private static readonly DateTime Started = DateTime.UtcNow;
 
@@ -44,6 +46,10 @@ public sealed partial class BiSyncResponder
         Set("98", [1]); // interfaces priority: GPRS/3G
         Set("CA", [10, 0, 0, 2, .. U16(8022), .. U16(22), .. Fixed("service", 32), .. Fixed("", 32),
             .. U16((ushort)((2027 - 2000) << 9 | 12 << 5 | 31)), 2, 60, 1, 3, 30, .. new byte[20]]);
+        Set("CC", [10, .. U16(22), .. Ascii("10.0.0.2")]); // SSH server: version, port, the clients' addresses
+        Set("CF", [.. U16(4001), 0, 1]); // TCP server: port, protocol CE-A, on
+        Set("34", [0x02]); // logging: the exchange with the upper level, not the Nero 3 router
+        Set("35", Dt32(new DateTime(2027, 1, 1, 0, 0, 0, DateTimeKind.Utc))); // logging stops
         Set("67", Fixed("0123456789ABCDEF", 17));
         Set("54", Fixed("8.8.8.8", 32));
         Set("FD00", [0, .. Fixed("internet", 31), .. Fixed("", 31), .. Fixed("", 31), .. Fixed("", 8), 1]);
@@ -116,6 +122,8 @@ public sealed partial class BiSyncResponder
             case 0x0A when data.Length > 1 && data[0] == ApnRegister:
                 _registers[$"FD{data[1]:X2}"] = data[1..].ToArray();
                 return Ok(command, data.ToArray());
+            case 0x09 when data.Length > 1 && data[0] == TcpServerRegister:
+                return Ok(command, [TcpServerRegister, .. _registers["CF"]]);
             case 0x67:
                 return Ok(command, CipsState());
             case 0x1A:

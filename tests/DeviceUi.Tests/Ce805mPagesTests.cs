@@ -15,6 +15,9 @@ public sealed partial class Ce805mTests
     [Theory]
     [InlineData("AT_LIB_NODE_USERS_PAGE", 0, 2, 1, "", "operator")] // user 3's name
     [InlineData("AT_LIB_NODE_GENERAL_PARAMETERS_PAGE", 0, 3, 0, "300", 600)] // session timeout, s
+    [InlineData("AT_LIB_NODE_GENERAL_PARAMETERS_PAGE", 2, 0, 0, "22", 2222)] // SSH server's port
+    [InlineData("AT_LIB_NODE_GENERAL_PARAMETERS_PAGE", 3, 0, 0, "4001", 4002)] // TCP server's port
+    [InlineData("AT_LIB_NODE_GENERAL_PARAMETERS_PAGE", 4, 0, 0, "False", true)] // logging of the Nero 3 router
     [InlineData("AT_LIB_NODE_GSM_GPRS_INTERFACES_PAGE", 0, 1, 0, "60", 120)] // signal quality request period
     [InlineData("AT_LIB_NODE_SPECIAL_PARAMETERS_PAGE", 0, 1, 0, "250", 300)] // max packet
     public async Task A_configuration_page_reads_the_unit_and_a_changed_value_writes_and_reads_back(string symbol, int group, int parameter, int value, string read, object written)

@@ -53,9 +53,9 @@ public class LoggingGroup : GroupWrapperBase
     {
         foreach (var parameter in group.Parameters)
         {
-            // Only parameters in the Default state are exchanged. Any other state skips the
-            // parameter, and its value stays as it was.
-            if (parameter.State != ParameterState.Default)
+            // Only the ticked parameters are exchanged. Any other state skips the parameter, and
+            // its value stays as it was.
+            if (parameter.State != ParameterState.Checked)
                 continue;
 
             switch (parameter.Symbol)
