@@ -4,7 +4,7 @@
 // the DLMS device drivers read: identification (SPODES version, firmware, type, serial number, model),
 // the clock, its time zone (the host's; the clock runs in it) and daylight saving, the time offset as the server's, current
 // values and energies, the load profile's averaging interval, the load relay (disconnect control) and its
-// switch position, and a voltage events journal; and the objects of the configuration, state and command pages (one
+// switch position, and the events journals (voltage and seven others); and the objects of the configuration, state and command pages (one
 // Fill method each below), with the methods they call; the data pages' registers, the end of day and end of month
 // archives and the load profile's records (selected by range when asked). Low password 12345678, High secret 1234567812345678 (a
 // password written to an association changes them).
@@ -76,7 +76,6 @@ public sealed class DlmsResponder : IResponder
         Data("0.0.96.1.2.255", "1.0", DataType.OctetString);
         Data("0.0.42.0.0.255", "STANDIN" + code + "0001", DataType.OctetString);
         Data("0.0.43.1.0.255", 0u, DataType.UInt32);
-        Data("0.0.96.11.0.255", (byte)0, DataType.UInt8);
         // Profile averaging (recording) interval of the load profile, seconds.
         Data("1.0.0.8.4.255", 1800u, DataType.UInt32);
         objects.Add(ObjectType.AssociationLogicalName, "0.0.40.0.0.255");
@@ -118,20 +117,27 @@ public sealed class DlmsResponder : IResponder
         // Position of the relay's hardware switch: 0, auto (the relay follows the commands).
         Data("0.0.96.63.8.255", (byte)0, DataType.UInt8);
 
-        // Voltage events journal: time and event code of each entry.
-        var journal = objects.Add(ObjectType.ProfileGeneric, "0.0.99.98.0.255", 1);
-        journal.Set(3, new GXArray
-        {
-            new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 },
-            new GXStructure { (ushort)ObjectType.Data, Ln("0.0.96.11.0.255"), (sbyte)2, (ushort)0 },
-        });
+        // The events journals 0.0.99.98.N.255 (N = 0 voltage ... 7): time and event code (0.0.96.11.N.255) of each entry,
+        // three each, 3 days, 2 days and 2 hours before the stand-in started, in the clock's zone; codes of each journal's own table.
+        byte[][] codes = [[1, 2, 3], [5, 6, 7], [9, 10, 11], [13, 14, 15], [1, 2, 128], [1, 2, 1], [2, 3, 4], [17, 18, 19]];
         var now = DateTime.Now;
-        journal.Set(2, new GXArray
+        for (var n = 0; n < codes.Length; n++)
         {
-            new GXStructure { new GXDateTime(now.AddDays(-2)), (byte)1 },
-            new GXStructure { new GXDateTime(now.AddDays(-1)), (byte)2 },
-        });
-        journal.Set(7, 2u, DataType.UInt32);
+            Data($"0.0.96.11.{n}.255", (byte)0, DataType.UInt8);
+            var journal = objects.Add(ObjectType.ProfileGeneric, $"0.0.99.98.{n}.255", 1);
+            journal.Set(3, new GXArray
+            {
+                new GXStructure { (ushort)ObjectType.Clock, Ln("0.0.1.0.0.255"), (sbyte)2, (ushort)0 },
+                new GXStructure { (ushort)ObjectType.Data, Ln($"0.0.96.11.{n}.255"), (sbyte)2, (ushort)0 },
+            });
+            journal.Set(2, new GXArray
+            {
+                new GXStructure { new GXDateTime(now.AddDays(-3)), codes[n][0] },
+                new GXStructure { new GXDateTime(now.AddDays(-2)), codes[n][1] },
+                new GXStructure { new GXDateTime(now.AddHours(-2)), codes[n][2] },
+            });
+            journal.Set(7, 3u, DataType.UInt32);
+        }
         FillTarification(objects, deviceType);
         FillRelayAndTelemetry(objects, deviceType);
         FillLoadLimits(objects, deviceType);

@@ -111,7 +111,7 @@ public class SessionTests
 
         var events = await meter.Device.ReadEvents("ET_SPODES_0.0.99.98.0.255", DateTime.UtcNow.AddDays(-10), DateTime.UtcNow);
 
-        Assert.Equal(["1", "2"], events.Select(x => x.Value.EventParameters["EP_SPODES_0.0.96.11.0.255"]));
+        Assert.Equal(["1", "2", "3"], events.Select(x => x.Value.EventParameters["EP_SPODES_0.0.96.11.0.255"]));
     }
 
     private static Task Invoke(Meter meter, string function, object argument) => (Task)meter.Device.Exports[function].DynamicInvoke(argument)!;

@@ -41,33 +41,48 @@ public class DlmsMeterTests
         Assert.Equal(212345d, store.Single(x => x.PhysType!.Symbol == "PHT_WAE").Value);
     }
 
+    /// <summary>
+    /// The page offers the eight journals (0.0.99.98.N.255, N = 0 voltage ... 7); two chosen are read whole, in an
+    /// interval and to a depth of a day back from now, each showing only its events (time and code) in range.
+    /// </summary>
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
-    public async Task The_journal_read_whole_and_for_the_last_days_shows_the_meters_entries(string device)
+    public async Task The_journals_read_whole_in_an_interval_and_for_the_last_day_show_the_meters_entries_in_range(string device)
     {
+        var started = DateTime.Now.AddSeconds(-1);
         await using var host = VersionHost.Dlms(device, out _);
         var meter = await host.Open();
         var node = meter.Node("AT_LIB_JOURNALS");
         var data = (JournalPageData)node.PageObj!.Data!;
-        var journal = Assert.Single(data.Journals);
-        Assert.Equal("ET_SPODES_0.0.99.98.0.255", journal.Symbol);
+        Assert.Equal(Enumerable.Range(0, 8).Select(n => $"ET_SPODES_0.0.99.98.{n}.255"), data.Journals.Select(x => x.Symbol));
+        var chosen = new[] { data.Journals[1], data.Journals[4] };
+        foreach (var journal in data.Journals)
+            journal.IsSelected = chosen.Contains(journal);
 
-        // The page's default strategy reads the whole journal.
+        // The page's default strategy reads the whole journals.
         Assert.Equal(ReadDataStrategy.All, data.ReadDataStrategy);
-        Assert.Equal(["2", "1"], await Read(meter, node, journal));
+        Assert.Equal([["7", "6", "5"], ["128", "2", "1"]], await Read(meter, node, chosen));
 
+        data.ReadDataStrategy = ReadDataStrategy.Interval;
+        var interval = (ReadDataStrategySettingInterval)data.ReadSettings[ReadDataStrategy.Interval];
+        (interval.From, interval.To) = (DateTime.Now.AddHours(-60), DateTime.Now.AddDays(-1));
+        Assert.Equal([["6"], ["2"]], await Read(meter, node, chosen));
+        Assert.InRange(chosen[0].Data.Single().Fixed!.Value.LocalDateTime, started.AddDays(-2), DateTime.Now.AddDays(-2));
+
+        // The depth's default: 1 day.
         data.ReadDataStrategy = ReadDataStrategy.Depth;
-        ((ReadDataStrategySettingDepth)data.ReadSettings[ReadDataStrategy.Depth]).Depth = 3;
-        Assert.Equal(["2", "1"], await Read(meter, node, journal));
+        Assert.Equal([["7"], ["128"]], await Read(meter, node, chosen));
+        Assert.All(chosen, x => Assert.InRange(x.Data.Single().Fixed!.Value.LocalDateTime, started.AddHours(-2), DateTime.Now.AddHours(-2)));
+        Assert.All(data.Journals.Except(chosen), x => Assert.Empty(x.Data));
     }
 
-    /// <summary>The journal's event codes after a read; the reader puts the records in on a thread of its own.</summary>
-    private static async Task<string?[]> Read(UiDevice meter, TreeNode node, JournalDescription journal)
+    /// <summary>The journals' event codes after a read; the reader puts the records in on a thread of its own.</summary>
+    private static async Task<string?[][]> Read(UiDevice meter, TreeNode node, JournalDescription[] journals)
     {
-        var before = journal.Data;
+        var before = journals.Select(x => x.Data).ToArray();
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(node, DeviceActionType.Read)).ResultCode);
-        for (var i = 0; i < 50 && ReferenceEquals(journal.Data, before); i++)
+        for (var i = 0; i < 50 && journals.Where((x, n) => ReferenceEquals(x.Data, before[n])).Any(); i++)
             await Task.Delay(100);
-        return journal.Data.Select(x => x.Parameters["EP_SPODES_0.0.96.11.0.255"].Value).ToArray();
+        return journals.Select(j => j.Data.Select(x => x.Parameters[j.Parameters.Single().Symbol].Value).ToArray()).ToArray();
     }
 
     [Theory, InlineData("CE207"), InlineData("CE208"), InlineData("CE210"), InlineData("CE307"), InlineData("CE308"), InlineData("CE310"), InlineData("CE401")]
