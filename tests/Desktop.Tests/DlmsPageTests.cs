@@ -73,6 +73,50 @@ public class DlmsPageTests
     }
 
     /// <summary>
+    /// The journals page draws its read range above the journals: two journals ticked and read in an interval chosen
+    /// there show only the meter's events in it (time and code), a depth of 1 day the last day's, and all every one.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task TheJournalsAreReadInTheRangeChosenAboveThem()
+    {
+        var stand = new DlmsResponder("CE308");
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await AddCe308(host, stand);
+        device.SelectedNode = device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == "AT_LIB_JOURNALS");
+        var journals = ((JournalPageData)device.SelectedPage!.Data!).Journals;
+        var chosen = new[] { journals[1], journals[4] };
+        host.Window.UpdateLayout();
+        foreach (var check in host.Window.GetVisualDescendants().OfType<CheckBox>().Where(x => journals.Any(j => j.Caption == x.Content as string)))
+            check.IsChecked = chosen.Any(j => j.Caption == check.Content as string);
+        var strategy = host.Window.GetVisualDescendants().OfType<ComboBox>().Single(x => x.Items.Contains(AdminTools.Common.Strings.Interval));
+        // The codes the two journals' records hold, and their times shown in the page.
+        async Task<bool> Read(int choice, string codes)
+        {
+            strategy.SelectedIndex = choice;
+            await Done(host, () => device.Exchange(DeviceActionType.Read));
+            return await DesktopHost.Until(() => string.Join(" | ", chosen.Select(j => string.Join(" ", j.Data.Select(x => x.Parameters[j.Parameters.Single().Symbol].Value)))) == codes
+                && chosen.All(j => j.Data.All(x => host.Texts().Contains(x.Fixed!.Value.LocalDateTime.ToString()))));
+        }
+
+        strategy.SelectedIndex = 2;
+        Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        var boxes = Boxes(host).Where(x => x.IsEffectivelyVisible).ToList();
+        Assert.Equal(2, boxes.Count);
+        foreach (var (box, time) in boxes.Zip([DateTime.Now.AddHours(-60), DateTime.Now.AddDays(-1)]))
+        {
+            box.Focus();
+            box.Text = time.ToString();
+            boxes.First(x => x != box).Focus();
+            Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        }
+        Assert.True(await Read(2, "6 | 2"));
+        Assert.True(await Read(1, "7 | 128"));
+        Assert.True(await Read(0, "7 6 5 | 128 2 1"));
+        Assert.All(journals.Except(chosen), x => Assert.Empty(x.Data));
+    }
+
+    /// <summary>
     /// The meter's load relay acts on both cover openings (3): both lists show it after a Read, and a Write
     /// without a change sends it as read.
     /// </summary>

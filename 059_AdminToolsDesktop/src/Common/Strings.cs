@@ -83,6 +83,16 @@ public static class Strings
     public static string NoData => T("No data", "Нет данных");
     public static string From => T("From", "С");
     public static string To => T("To", "По");
+    public static string ReadAll => T("All", "Всё");
+    public static string Depth => T("Depth", "Глубина");
+    public static string Interval => T("Interval", "Интервал");
+    public static string Minutes => T("minutes", "минут");
+    public static string Hours => T("hours", "часов");
+    public static string Days => T("days", "суток");
+    public static string Weeks => T("weeks", "недель");
+    public static string Months => T("months", "месяцев");
+    public static string Years => T("years", "лет");
+    public static string Decades => T("decades", "десятилетий");
     public static string DayProfiles => T("Day profiles", "Суточные профили");
     public static string WeekProfiles => T("Week profiles", "Недельные профили");
     public static string Seasons => T("Seasons", "Сезоны");

@@ -150,7 +150,7 @@ public class PageView : UserControl
         MeasurementPageData measurement => new StackPanel { Spacing = 8, Children = { Widgets([measurement.PrimaryLayout, measurement.SecondaryLayout], Orientation.Vertical),
             Period(measurement), MeasurementTableBuilder.CreateView(measurement) } },
         TariffSchedulerPageData tariff => TariffSchedulerPageViewModel.CreateView(tariff),
-        JournalPageData journal => JournalsView(journal),
+        JournalPageData journal => new StackPanel { Spacing = 8, Children = { ReadRange(journal), JournalsView(journal) } },
         CommonPageData common => CommonDataView(common),
         _ => null
     };
@@ -214,6 +214,42 @@ public class PageView : UserControl
             return value;
         }
         return Widgets([Bound(Strings.From, nameof(data.From), () => data.From, x => data.From = x), Bound(Strings.To, nameof(data.To), () => data.To, x => data.To = x)], Orientation.Horizontal);
+    }
+
+    /// <summary>
+    /// How a journals page reads, as the data pages' From/To: the page data's strategy (all, a depth back
+    /// from now: a count of periods of a kind, or the interval From/To) and the settings of the one chosen.
+    /// </summary>
+    private static Control ReadRange(JournalPageData data)
+    {
+        ReadDataStrategy[] strategies = [ReadDataStrategy.All, ReadDataStrategy.Depth, ReadDataStrategy.Interval];
+        MeasurementDateTimePeriodKind[] kinds = [MeasurementDateTimePeriodKind.Minutes, MeasurementDateTimePeriodKind.Hours, MeasurementDateTimePeriodKind.Days,
+            MeasurementDateTimePeriodKind.Weeks, MeasurementDateTimePeriodKind.Months, MeasurementDateTimePeriodKind.Years, MeasurementDateTimePeriodKind.Decades];
+        string[] kindCaptions = [Strings.Minutes, Strings.Hours, Strings.Days, Strings.Weeks, Strings.Months, Strings.Years, Strings.Decades];
+        var depth = (ReadDataStrategySettingDepth)data.ReadSettings[ReadDataStrategy.Depth];
+        var interval = (ReadDataStrategySettingInterval)data.ReadSettings[ReadDataStrategy.Interval];
+        ParameterValueWithCaption Bound(string caption, Editor editor, System.ComponentModel.INotifyPropertyChanged source, string property, Func<object?> get, Action<object?> set)
+        {
+            var value = new ParameterValueWithCaption { Caption = caption, Editor = editor, Value = get() };
+            value.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(ParameterValue.Value)) set(value.Value); };
+            source.PropertyChanged += (_, e) => { if (e.PropertyName == property) Avalonia.Threading.Dispatcher.UIThread.Post(() => value.Value = get()); };
+            return value;
+        }
+        var strategy = Bound(Strings.Read, Editor.CreateCommonComboBox(Strings.ReadAll, Strings.Depth, Strings.Interval), data, nameof(data.ReadDataStrategy),
+            () => Array.IndexOf(strategies, data.ReadDataStrategy), x => data.ReadDataStrategy = strategies[System.Convert.ToInt32(x)]);
+        var count = Bound("", Editor.CreateCommonNumberEditorIntValue(1, uint.MaxValue), depth, nameof(depth.Depth), () => (long)depth.Depth, x => depth.Depth = System.Convert.ToUInt32(x));
+        var kind = Bound("", Editor.CreateCommonComboBox(kindCaptions), depth, nameof(depth.SelectedPeriodType),
+            () => Array.IndexOf(kinds, depth.SelectedPeriodType), x => depth.SelectedPeriodType = kinds[System.Convert.ToInt32(x)]);
+        var from = Bound(Strings.From, Editor.CreateCommonDateTimeSelector(), interval, nameof(interval.From), () => interval.From, x => interval.From = x as DateTime?);
+        var to = Bound(Strings.To, Editor.CreateCommonDateTimeSelector(), interval, nameof(interval.To), () => interval.To, x => interval.To = x as DateTime?);
+        void Show()
+        {
+            count.Visible = kind.Visible = data.ReadDataStrategy == ReadDataStrategy.Depth;
+            from.Visible = to.Visible = data.ReadDataStrategy == ReadDataStrategy.Interval;
+        }
+        Show();
+        data.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(data.ReadDataStrategy)) Avalonia.Threading.Dispatcher.UIThread.Post(Show); };
+        return Widgets([strategy, count, kind, from, to], Orientation.Horizontal);
     }
 
     /// <summary>
