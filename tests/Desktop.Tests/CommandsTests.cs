@@ -12,7 +12,7 @@ namespace Desktop.Tests;
 
 /// <summary>
 /// Commands of a CE805M (added in the window on TCP to the bisync stand-in, admin/12345678): a page's
-/// own button and a node's command, run as jobs.
+/// own button, a node's command and a page's write, run as jobs.
 /// </summary>
 public class CommandsTests
 {
@@ -79,5 +79,48 @@ public class CommandsTests
         Click(AdminTools.Common.Strings.Ok);
         Assert.True(await JobsDone(host, 40));
         Assert.Equal(AtJobStatus.Complete, Assert.Single(host.Vm.Jobs.Jobs).Status);
+    }
+
+    /// <summary>
+    /// An empty entry in a number field with limits (the unit's address, 1..254) is refused as a number outside
+    /// them is: the address read stays and is written; 12 is written and read back.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task AnEmptyAddressIsRefusedAndAValidOneIsWrittenAndReadBack()
+    {
+        using var stop = new CancellationTokenSource();
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await AddCe805m(host, stop.Token);
+        device.SelectedNode = device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == "AT_LIB_NODE_GENERAL_PARAMETERS_PAGE");
+        var address = device.SelectedNode.AllParameters.Single(x => x.Symbol == "REG_USPD_ADDR");
+        address.State = ParameterState.Checked;
+        async Task<object?> Exchanged(params DeviceActionType[] actions)
+        {
+            foreach (var action in actions)
+            {
+                var jobs = host.Vm.Jobs.Jobs.Count;
+                await device.Exchange(action);
+                Assert.True(await DesktopHost.Until(() => host.Vm.Jobs.Jobs.Count > jobs) && await JobsDone(host));
+            }
+            return address.Values[0].Value?.ToString();
+        }
+        var read = await Exchanged(DeviceActionType.Read);
+        host.Window.UpdateLayout();
+        var box = host.Window.GetVisualDescendants().OfType<TextBox>().Single(x => x.DataContext == (object)address.Values[0]);
+        void Type(string text)
+        {
+            box.Focus();
+            box.Text = text;
+            host.Window.GetVisualDescendants().OfType<TextBox>().First(x => x != box && x.IsEffectivelyVisible).Focus();
+            Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        }
+
+        Type("");
+        Assert.NotEmpty(DataValidationErrors.GetErrors(box)!);
+        Assert.Equal(read, await Exchanged(DeviceActionType.Write, DeviceActionType.Read));
+
+        Type("12");
+        Assert.Equal("12", await Exchanged(DeviceActionType.Write, DeviceActionType.Read));
     }
 }

@@ -96,4 +96,45 @@ public class DlmsPageTests
         await Done(host, () => device.Exchange(DeviceActionType.Write));
         Assert.Equal((byte)3, filter.Get(2));
     }
+
+    /// <summary>
+    /// A value's own checks refuse an entry as the editor's limits do (a CE207's device point: 1 to 32 characters of
+    /// its mask): an empty point shows its message, the value stays and a write sends the point read; a valid one is
+    /// written.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task AnEntryTheValuesChecksRefuseStaysOutOfTheWrite()
+    {
+        var stand = new DlmsResponder("CE207");
+        using var data = new DesktopHost.DataDir();
+        await using var host = await DesktopHost.Start(data.Path);
+        var device = await host.AddMeterOnTcp("DL_UI_CE207", "CE207 (SPODES v4)", "PROTO_DLMS", stand.Meter.Port);
+        device.SelectedNode = device.Nodes.SelectMany(x => x.Flatten).Single(x => x.Symbol == "AT_LIB_NODE_OTHER");
+        var point = device.SelectedNode.AllParameters.Single(x => x.Symbol == "AT_DEVICE_POINT");
+        point.State = ParameterState.Checked;
+        await Done(host, () => device.Exchange(DeviceActionType.Read));
+        var box = Boxes(host).Single(x => x.Text == "Point 1");
+        void Type(string text)
+        {
+            box.Focus();
+            box.Text = text;
+            Boxes(host).First(x => x != box && x.IsEffectivelyVisible).Focus();
+            Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+        }
+
+        async Task<object?> WrittenAndReadBack()
+        {
+            await Done(host, () => device.Exchange(DeviceActionType.Write));
+            await Done(host, () => device.Exchange(DeviceActionType.Read));
+            return point.Values[0].Value;
+        }
+
+        Type("");
+        Assert.Equal("Point 1", point.Values[0].Value);
+        Assert.NotEmpty(DataValidationErrors.GetErrors(box)!);
+        Assert.Equal("Point 1", await WrittenAndReadBack());
+
+        Type("Point 7");
+        Assert.Equal("Point 7", await WrittenAndReadBack());
+    }
 }

@@ -101,7 +101,8 @@ public class PageView : UserControl
             values.Children.Clear();
             foreach (var value in parameter.Values)
             {
-                values.Children.Add(ParameterEditors.Create(parameter, value));
+                // A device's page refuses an entry that the value's own checks refuse; the device form checks them on Save.
+                values.Children.Add(ParameterEditors.Create(parameter, value, page is not SettingsPage));
                 value.PropertyChanged -= EditorChanged;
                 value.PropertyChanged += EditorChanged;
             }

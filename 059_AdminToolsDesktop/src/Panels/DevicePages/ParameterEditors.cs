@@ -17,7 +17,7 @@ namespace AdminTools.Panels.DevicePages;
 /// </summary>
 public static class ParameterEditors
 {
-    public static Control Create(Parameter parameter, ParameterValue value)
+    public static Control Create(Parameter parameter, ParameterValue value, bool check = true)
     {
         var editor = value.Editor;
         // After the binding has stored the entered value, its owner (a page or plugin) hears of it;
@@ -32,7 +32,7 @@ public static class ParameterEditors
         };
         // A control also hands back a value the page has just set (a combo's index): only a change is input.
         var converter = new EditorValueConverter(editor, entered => { if (!Equals(entered, value.Value)) onInput(); },
-            error => { if (typing is { IsReadOnly: false }) DataValidationErrors.SetErrors(typing, error is null ? null : [error.Message]); });
+            error => { if (typing is { IsReadOnly: false }) DataValidationErrors.SetErrors(typing, error is null ? null : [error.Message]); }, check ? value : null);
         Control control = editor?.EditorsType switch
         {
             EditorsTypes.TextBox or EditorsTypes.TimeSpan or EditorsTypes.DateSelector or EditorsTypes.DateTimeSelector
@@ -147,9 +147,9 @@ public static class ParameterEditors
 
 /// <summary>
 /// Between a parameter value and its control: to text (combo indexes as their items' captions) and
-/// back to the editor's value type; text that does not parse is refused and leaves the value.
+/// back to the editor's value type; text that does not parse, or that the value's own checks refuse, is refused and leaves the value.
 /// </summary>
-public class EditorValueConverter(Editor? editor, Action<object?>? onInput = null, Action<Exception?>? onError = null) : IValueConverter
+public class EditorValueConverter(Editor? editor, Action<object?>? onInput = null, Action<Exception?>? onError = null, ParameterValue? checks = null) : IValueConverter
 {
     public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture)
     {
@@ -189,7 +189,7 @@ public class EditorValueConverter(Editor? editor, Action<object?>? onInput = nul
             {
                 bool b => b,
                 int index when editor?.EditorValueType == EditorValueType.Int64 => index < 0 ? null : index,
-                string text => Parse(text, culture),
+                string text => Checked(Parse(text, culture)),
                 _ => value
             };
         }
@@ -206,15 +206,18 @@ public class EditorValueConverter(Editor? editor, Action<object?>? onInput = nul
 
     private object? Parse(string text, CultureInfo culture) => editor?.EditorValueType switch
     {
-        EditorValueType.Int64 => string.IsNullOrWhiteSpace(text) ? null : InLimits(long.Parse(text, culture)),
-        EditorValueType.Double => string.IsNullOrWhiteSpace(text) ? null : InLimits(double.Parse(text.Replace(',', '.'), CultureInfo.InvariantCulture)),
+        EditorValueType.Int64 => InLimits(string.IsNullOrWhiteSpace(text) ? null : long.Parse(text, culture)),
+        EditorValueType.Double => InLimits(string.IsNullOrWhiteSpace(text) ? null : double.Parse(text.Replace(',', '.'), CultureInfo.InvariantCulture)),
         EditorValueType.DateTime => DateTime.Parse(text, culture),
         EditorValueType.TimeSpan => TimeSpan.Parse(text, culture),
         EditorValueType.Boolean => bool.Parse(text),
         _ => text
     };
 
-    /// <summary>A number outside the editor's limits (e.g. a time zone of -12..12 h) is refused.</summary>
-    private object InLimits(object number) => System.Convert.ToDecimal(number) is var d && (d < editor?.MinLimit || d > editor?.MaxLimit)
+    /// <summary>An entry the value's own checks refuse (a DLMS device point's mask and length) is refused with their messages.</summary>
+    private object? Checked(object? entered) => checks is null || checks.IsValid(entered, out var errors) ? entered : throw new FormatException(string.Join(Environment.NewLine, errors));
+
+    /// <summary>A number outside the editor's limits (e.g. a time zone of -12..12 h), or none where it has limits, is refused.</summary>
+    private object? InLimits(object? number) => (number is null ? (editor?.MinLimit ?? editor?.MaxLimit) is not null : System.Convert.ToDecimal(number) is var d && (d < editor?.MinLimit || d > editor?.MaxLimit))
         ? throw new OverflowException($"{editor?.MinLimit}..{editor?.MaxLimit}") : number;
 }
