@@ -43,6 +43,9 @@ public static class MainPanels
         var text = new TextBlock
         {
             VerticalAlignment = VerticalAlignment.Center,
+            // One line (a plugin may log a whole XML message): the bar does not grow over the panels.
+            MaxLines = 1,
+            TextTrimming = TextTrimming.CharacterEllipsis,
             [!TextBlock.TextProperty] = new Binding("StatusBar.Message"),
             [!TextBlock.ForegroundProperty] = new Binding("StatusBar.MessageType") { Converter = new Avalonia.Data.Converters.FuncValueConverter<MessageType, IBrush>(t => t == MessageType.Error ? Brushes.Red : t == MessageType.Warning ? Brushes.DarkOrange : Brushes.Black) }
         };
