@@ -38,6 +38,8 @@ public partial class ChannelsViewModel(IAdminToolsCore core, AtNetCommChannelSto
     {
         Channels.Clear();
         foreach (var channel in store.Values) Channels.Add(channel);
+        // A channel added later, here or by the device form, is listed as the store takes it.
+        store.Added += channel => Avalonia.Threading.Dispatcher.UIThread.Post(() => { if (!Channels.Contains(channel)) Channels.Add(channel); });
         NewLibrary ??= Libraries.FirstOrDefault();
     }
 
@@ -48,7 +50,7 @@ public partial class ChannelsViewModel(IAdminToolsCore core, AtNetCommChannelSto
         await Try(async () =>
         {
             var channel = await core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest(library.Symbol));
-            Channels.Add(channel);
+            if (!Channels.Contains(channel)) Channels.Add(channel);
             Selected = channel;
         });
     }

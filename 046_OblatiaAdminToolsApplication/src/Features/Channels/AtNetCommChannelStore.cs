@@ -13,6 +13,11 @@ namespace Oblatia.AdminTools.Application.Features.Channels;
 public sealed class AtNetCommChannelStore(IAdminToolsStorageFactory storageFactory, IAdminToolsLibraryStore libraryStore) : NetStorageInMemoryCacheBase<AtNetCommChannel>
 {
     /// <summary>
+    /// Raised with each channel added (from the Channels panel or the device form).
+    /// </summary>
+    public event Action<AtNetCommChannel>? Added;
+
+    /// <summary>
     /// Stores the settings of a new channel of the library (its defaults where the JSON has no
     /// value) and adds the channel.
     /// </summary>
@@ -31,6 +36,7 @@ public sealed class AtNetCommChannelStore(IAdminToolsStorageFactory storageFacto
         });
         await storage.SaveChangesAsync();
         SetValue(channel.Id, channel);
+        Added?.Invoke(channel);
         return channel;
     }
 
