@@ -512,7 +512,7 @@ public sealed class DlmsResponder : IResponder
     /// The SPODES version the meter reports (METER_DLMS_SPODES, e.g. 2.0; 4.0 when unset): the drivers take the map units
     /// of that version. CE401: its display list (button group 1) holds frames it offers (A+ energy of tariffs 0 and 1), its
     /// imbalance limiter a threshold, and its COM2 (Bluetooth) port is in the model word (bit 10) with the port's protocol
-    /// mode, HDLC setup and TCP/UDP setup.
+    /// mode (HDLC, with the HDLC profile of the active communication profile), HDLC setup and TCP/UDP setup.
     /// </summary>
     private static void FillSpodesVersionAndCe401Ports(DlmsObjectTable objects, string deviceType)
     {
@@ -527,7 +527,7 @@ public sealed class DlmsResponder : IResponder
         });
         objects.Find("0.0.17.0.4.255").Set(4, 5f, DataType.Float32);
         objects.Find("0.0.96.1.9.255").Set(2, 0xF705u, DataType.UInt32);
-        objects.Add(ObjectType.IecLocalPortSetup, "0.0.20.0.2.255").Set(2, new GXEnum(2), DataType.Enum);
+        objects.Add(ObjectType.IecLocalPortSetup, "0.0.20.0.2.255").Set(2, new GXEnum(1), DataType.Enum);
         var hdlc = objects.Add(ObjectType.IecHdlcSetup, "0.2.22.0.0.255", 1);
         hdlc.Set(2, new GXEnum(5), DataType.Enum);
         hdlc.Set(7, (ushort)27, DataType.UInt16);
