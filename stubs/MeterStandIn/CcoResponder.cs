@@ -4,8 +4,8 @@
 // later read returns), the node archive (whitelist, add/remove), the topology, the node versions,
 // the echo test, forwarded data (the node echoes it; a broadcast, to 999999999999, is confirmed with
 // the broadcast timeout) and the network commands. Page reads count from 0, the V3 topology's (10H F22)
-// from 1, the topology's 10H F21 from where its pages start (0 for G3, 1 for V2); parameter initialization
-// empties the archive.
+// from 1, the whitelist's 10H F2 and the topology's 10H F21 from where their pages start (0 for G3, 1 for
+// V2); parameter initialization empties the archive.
 namespace MeterStandIn;
 
 public sealed class CcoResponder : IResponder
@@ -135,10 +135,10 @@ public sealed class CcoResponder : IResponder
             case (0x05, 142): return Check(d.Length == 3 && d[0] == 0x07 && d[1] is >= 56 and <= 61, () => _rfChannel = d[1]);
             case (0x05, 144): return Check(d.Length == 1 && d[0] is 0 or 5, () => _plcBand = d[0]);
             case (0x10, 1): return Data((byte)_nodes.Count, (byte)(_nodes.Count >> 8), MaxNodes, 0);
-            case (0x10, 2): return Data(Page(d, _nodes.Select(a => FromAddress(a).Concat(new byte[] { 0, 0 }).ToArray()).ToList(), false));
+            case (0x10, 2): return Data(Page(d, _nodes.Select(a => FromAddress(a).Concat(new byte[] { 0, 0 }).ToArray()).ToList(), false, PagesFrom(d)));
             case (0x10, 4): return Data(0x01, (byte)_nodes.Count, (byte)(_nodes.Count >> 8), (byte)_nodes.Count, 0, 1, 0, 0x00, 0x64, 0x80, 2, 0, 0, 0, 0, 0);
-            // V3 (F22) counts its rows from 1; F21 from 0 (G3) or, in pages that start at 1, 16, ... (V2), from 1.
-            case (0x10, 21) or (0x10, 22): return Data(Page(d, Topology(), true, fn == 22 ? 1 : d.Length >= 3 && d[2] > 0 ? (d[0] | (d[1] << 8)) % d[2] : 0));
+            // V3 (F22) counts its rows from 1; F21, as F2, from where its pages start.
+            case (0x10, 21) or (0x10, 22): return Data(Page(d, Topology(), true, fn == 22 ? 1 : PagesFrom(d)));
             case (0x10, 104): return Data(Page(d, Versions(), false));
             case (0x11, 1):
                 if (d.Length == 0 || d.Length != 1 + d[0] * 7) return Deny(DenyWrongFormat);
@@ -190,6 +190,9 @@ public sealed class CcoResponder : IResponder
         rows.AddRange(_nodes.Select(a => (byte[])[.. FromAddress(a), 0x05, 0x01, 0xAB, 0xCD, 0xEF, 0x12, (byte)'M', (byte)'E', (byte)'C']));
         return rows;
     }
+
+    /// <summary>Where the rows of a paged read (10H F2, F21) count from: 0 (G3) or, in pages that start at 1, 16, ... (V2), 1.</summary>
+    private static int PagesFrom(byte[] request) => request.Length >= 3 && request[2] > 0 ? (request[0] | (request[1] << 8)) % request[2] : 0;
 
     /// <summary>A page from the start (2 bytes; the first row's is first) and count of the request: total, [start,] returned, rows.</summary>
     private static byte[] Page(byte[] request, List<byte[]> rows, bool withStart, int first = 0)

@@ -109,7 +109,8 @@ public class CommandsTests
 
     /// <summary>
     /// An empty entry in a number field with limits (the unit's address, 1..254) is refused as a number outside
-    /// them is: the address read stays and is written; 12 is written and read back.
+    /// them is: the address read stays and is written, and after the write or a read the field shows it again;
+    /// 12 is written and read back.
     /// </summary>
     [AvaloniaFact]
     public async Task AnEmptyAddressIsRefusedAndAValidOneIsWrittenAndReadBack()
@@ -142,9 +143,15 @@ public class CommandsTests
             Avalonia.Threading.Dispatcher.UIThread.RunJobs();
         }
 
-        Type("");
-        Assert.NotEmpty(DataValidationErrors.GetErrors(box)!);
-        Assert.Equal(read, await Exchanged(DeviceActionType.Write, DeviceActionType.Read));
+        foreach (var action in new[] { DeviceActionType.Write, DeviceActionType.Read })
+        {
+            Type("");
+            Assert.NotEmpty(DataValidationErrors.GetErrors(box)!);
+            // The write sends the address held and the read gives it again: the field shows it, with no error.
+            Assert.Equal(read, await Exchanged(action));
+            Avalonia.Threading.Dispatcher.UIThread.RunJobs();
+            Assert.Equal((read?.ToString(), false), (box.Text, DataValidationErrors.GetHasErrors(box)));
+        }
 
         Type("12");
         Assert.Equal("12", await Exchanged(DeviceActionType.Write, DeviceActionType.Read));

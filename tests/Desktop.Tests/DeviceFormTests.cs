@@ -7,6 +7,7 @@ using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
 using Microsoft.Extensions.DependencyInjection;
+using Oblatia.AdminTools.Application.Features.Protocols;
 using Oblatia.AdminTools.Application.Shared.Entities.Device;
 using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.DataModel.Common.UILib;
@@ -47,6 +48,34 @@ public class DeviceFormTests
 
         Assert.Empty(netObject.NetDevices);
         Assert.Equal("Parameters with errors: SettingIPAddress, SettingPort", ((StatusBarAccessor)host.Services.GetRequiredService<IStatusBarAccessor>()).Message);
+    }
+
+    /// <summary>
+    /// The channels and protocols the form makes for a new device are kept only with it: another choice
+    /// deletes the one made before, Cancel the rest; the Channels tab lists none, also after a restart.
+    /// </summary>
+    [AvaloniaFact]
+    public async Task AChangedChoiceOrCancelInTheFormLeavesNoChannelOrProtocolStored()
+    {
+        using var data = new DesktopHost.DataDir();
+        await using (var host = await DesktopHost.Start(data.Path))
+        {
+            var form = new DeviceFormViewModel(host.Vm.Net, (await host.Vm.Net.AddObject("Substation"))!, null);
+            form.SelectedLibrary = form.Libraries.Single(x => x.Symbol == "DL_UI_CE308");
+            form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_TCP");
+            form.SelectedProtocolLibrary = form.ProtocolLibraries.First();
+            Assert.True(await DesktopHost.Until(() => form.Channel is not null));
+            form.SelectedChannelLibrary = form.ChannelLibraries.Single(x => x.Symbol == "CHAN_TYPE_RS232");
+            Assert.True(await DesktopHost.Until(() => form.Protocol is not null && form.Channel?.Data?.DirectoryLibFs.Symbol == "CHAN_TYPE_RS232"));
+            Assert.True(await DesktopHost.Until(() => host.Vm.Channels.Channels.SequenceEqual([form.Channel!])));
+
+            await form.Cancel();
+
+            Assert.True(await DesktopHost.Until(() => host.Vm.Channels.Channels.Count == 0));
+            Assert.Empty(host.Services.GetRequiredService<AtNetExchangeProtocolLibraryStore>().Values);
+        }
+        await using (var host = await DesktopHost.Start(data.Path))
+            Assert.Empty(host.Vm.Channels.Channels);
     }
 
     [AvaloniaFact]

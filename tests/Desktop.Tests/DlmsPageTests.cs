@@ -76,8 +76,9 @@ public class DlmsPageTests
     }
 
     /// <summary>
-    /// The journals page draws its read range above the journals: two journals ticked and read in an interval chosen
-    /// there show only the meter's events in it (time and code), a depth of 1 day the last day's, and all every one.
+    /// The journals page draws its read range above the journals, captioned as the library gives them: two journals
+    /// ticked and read in an interval chosen there show only the meter's events in it (time and code), a depth of 1 day
+    /// the last day's, and all every one.
     /// </summary>
     [AvaloniaFact]
     public async Task TheJournalsAreReadInTheRangeChosenAboveThem()
@@ -90,8 +91,10 @@ public class DlmsPageTests
         var journals = ((JournalPageData)device.SelectedPage!.Data!).Journals;
         var chosen = new[] { journals[1], journals[4] };
         host.Window.UpdateLayout();
-        foreach (var check in host.Window.GetVisualDescendants().OfType<CheckBox>().Where(x => journals.Any(j => j.Caption == x.Content as string)))
-            check.IsChecked = chosen.Any(j => j.Caption == check.Content as string);
+        // The captions show as the library gives them: none is drawn as an access key, which hides its first "_".
+        Assert.DoesNotContain(host.Window.GetVisualDescendants().OfType<Avalonia.Controls.Primitives.AccessText>(), x => journals.Any(j => j.Caption == x.Text));
+        foreach (var check in host.Window.GetVisualDescendants().OfType<CheckBox>().Where(x => journals.Any(j => j.Caption == (x.Content as TextBlock)?.Text)))
+            check.IsChecked = chosen.Any(j => j.Caption == ((TextBlock)check.Content!).Text);
         var strategy = host.Window.GetVisualDescendants().OfType<ComboBox>().Single(x => x.Items.Contains(AdminTools.Common.Strings.Interval));
         // The codes the two journals' records hold, and their times shown in the page.
         async Task<bool> Read(int choice, string codes)

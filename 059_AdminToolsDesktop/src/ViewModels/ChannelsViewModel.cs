@@ -40,6 +40,7 @@ public partial class ChannelsViewModel(IAdminToolsCore core, AtNetCommChannelSto
         foreach (var channel in store.Values) Channels.Add(channel);
         // A channel added later, here or by the device form, is listed as the store takes it.
         store.Added += channel => Avalonia.Threading.Dispatcher.UIThread.Post(() => { if (!Channels.Contains(channel)) Channels.Add(channel); });
+        store.Deleted += channel => Avalonia.Threading.Dispatcher.UIThread.Post(() => Channels.Remove(channel));
         NewLibrary ??= Libraries.FirstOrDefault();
     }
 

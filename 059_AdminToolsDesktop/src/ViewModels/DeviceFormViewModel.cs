@@ -19,13 +19,15 @@ public record LibraryChoice(string Symbol, string Name)
 /// The form of a device: caption and serial number, its device library and version (chosen when it
 /// is added), the channel and protocol it talks through with their settings. Choosing a channel or
 /// protocol library makes a new channel or protocol of it; Save stores the device and the values of
-/// the settings editors.
+/// the settings editors. One made that the device does not keep (another choice, Cancel) is deleted.
 /// </summary>
 public partial class DeviceFormViewModel : ObservableObject
 {
     private readonly NetTreeViewModel _net;
     private readonly AtNetObject _netObject;
     private readonly bool _loading;
+    // The channels and protocols made here that no stored device holds yet.
+    private readonly List<object> _made = [];
 
     public DeviceFormViewModel(NetTreeViewModel net, AtNetObject netObject, AtNetDevice? device)
     {
@@ -143,13 +145,13 @@ public partial class DeviceFormViewModel : ObservableObject
     partial void OnSelectedChannelLibraryChanged(LibraryChoice? value)
     {
         if (_loading || value is null || value.Symbol == Channel?.Data?.DirectoryLibFs.Symbol) return;
-        _ = Make(async () => Channel = await _net.Core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest(value.Symbol)));
+        _ = Make(async () => { await Drop(Channel); _made.Add(Channel = await _net.Core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest(value.Symbol))); });
     }
 
     partial void OnSelectedProtocolLibraryChanged(LibraryChoice? value)
     {
         if (_loading || value is null || value.Symbol == Protocol?.Data?.DirectoryLibFs.Symbol) return;
-        _ = Make(async () => Protocol = await _net.Core.Send<AddNetProtocolRequest, AtNetExchangeProtocol>(new AddNetProtocolRequest(value.Symbol)));
+        _ = Make(async () => { await Drop(Protocol); _made.Add(Protocol = await _net.Core.Send<AddNetProtocolRequest, AtNetExchangeProtocol>(new AddNetProtocolRequest(value.Symbol))); });
     }
 
     partial void OnChannelChanged(AtNetCommChannel? value) => Fill(ChannelPages, value?.Data?.SettingsPages);
@@ -165,6 +167,16 @@ public partial class DeviceFormViewModel : ObservableObject
     private Task Make(Func<Task> make) => _net.Try(async () => { await make(); return true; });
 
     /// <summary>
+    /// Deletes a channel or protocol made here that no stored device holds.
+    /// </summary>
+    private async Task Drop(object? made)
+    {
+        if (made is null || !_made.Remove(made)) return;
+        if (made is AtNetCommChannel channel) await _net.Core.Send(new DeleteNetChannelRequest(channel));
+        else await _net.Core.Send(new DeleteNetProtocolRequest((AtNetExchangeProtocol)made));
+    }
+
+    /// <summary>
     /// Adds the device (a new one) and stores it with its channel and protocol and their settings.
     /// </summary>
     public async Task<bool> Save()
@@ -176,6 +188,7 @@ public partial class DeviceFormViewModel : ObservableObject
                 if (SelectedLibrary is null || SelectedVersion is null) return false;
                 Device = await _net.Core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(_netObject, Caption,
                     SelectedLibrary.Symbol, SelectedVersion.Symbol, Channel, Protocol, SerialNumber));
+                _made.Clear();
                 var impl = Device as AtNetDeviceImpl;
                 Channel ??= impl?.Channel;
                 Protocol ??= impl?.Protocol;
@@ -191,6 +204,7 @@ public partial class DeviceFormViewModel : ObservableObject
             // A refused save leaves the device as stored.
             try { await _net.Core.Send(new UpdateNetDeviceRequest(Device, Channel, Protocol)); }
             catch { (Device.Caption, Device.SerialNumber, Device.Data.Session) = stored; throw; }
+            _made.Clear();
             return true;
         });
         if (saved && Device is not null) _net.Select(Device);
@@ -198,7 +212,12 @@ public partial class DeviceFormViewModel : ObservableObject
     }
 
     /// <summary>
-    /// Drops the edits: the device's channel and protocol settings editors take the stored values again.
+    /// Drops the edits: the channels and protocols made here are deleted, the device's channel and protocol
+    /// settings editors take the stored values again.
     /// </summary>
-    public Task Cancel() => Device is null ? Task.CompletedTask : Make(() => _net.Core.Send(new CancelNetDeviceEditRequest(Device)));
+    public Task Cancel() => Make(async () =>
+    {
+        foreach (var made in _made.ToList()) await Drop(made);
+        if (Device is not null) await _net.Core.Send(new CancelNetDeviceEditRequest(Device));
+    });
 }

@@ -18,6 +18,11 @@ public sealed class AtNetCommChannelStore(IAdminToolsStorageFactory storageFacto
     public event Action<AtNetCommChannel>? Added;
 
     /// <summary>
+    /// Raised with each channel deleted (one the device form made and did not keep).
+    /// </summary>
+    public event Action<AtNetCommChannel>? Deleted;
+
+    /// <summary>
     /// Stores the settings of a new channel of the library (its defaults where the JSON has no
     /// value) and adds the channel.
     /// </summary>
@@ -54,6 +59,19 @@ public sealed class AtNetCommChannelStore(IAdminToolsStorageFactory storageFacto
         if (settings is null) return;
         settings.Settings = stored.SettingsWrapper.ToJson();
         await storage.SaveChangesAsync();
+    }
+
+    /// <summary>
+    /// Deletes the channel with its stored settings.
+    /// </summary>
+    public async Task Delete(AtNetCommChannel channel)
+    {
+        if (channel is not ApplicationLevelAtNetCommChanel stored) return;
+        using var storage = storageFactory.CreateAdminToolsStorage();
+        if (storage.Settings.Values.FirstOrDefault(x => x.Id == stored.Id) is { } settings) storage.Settings.Delete(settings);
+        await storage.SaveChangesAsync();
+        Remove(stored.Id);
+        Deleted?.Invoke(channel);
     }
 
     internal void Load()

@@ -17,6 +17,8 @@ namespace Oblatia.AdminTools.Application.Features.Devices;
 public sealed class DeviceService(IServiceProvider services) : ICoreService,
     IHandler<AddNetChannelRequest, AtNetCommChannel>,
     IHandler<AddNetProtocolRequest, AtNetExchangeProtocol>,
+    IHandler<DeleteNetChannelRequest>,
+    IHandler<DeleteNetProtocolRequest>,
     IHandler<AddNetDeviceRequest, AtNetDevice>,
     IHandler<UpdateNetDeviceRequest>,
     IHandler<CancelNetDeviceEditRequest>,
@@ -29,6 +31,10 @@ public sealed class DeviceService(IServiceProvider services) : ICoreService,
 
     public Task<AtNetExchangeProtocol> Handle(AddNetProtocolRequest request, CancellationToken cancellationToken) =>
         Config.AtNetExchangeProtocolLibraryStore.Create(request.LibrarySymbol, request.SettingsJson);
+
+    public Task Handle(DeleteNetChannelRequest request, CancellationToken cancellationToken) => Config.AtNetCommChannelStore.Delete(request.Channel);
+
+    public Task Handle(DeleteNetProtocolRequest request, CancellationToken cancellationToken) => Config.AtNetExchangeProtocolLibraryStore.Delete(request.Protocol);
 
     public async Task<AtNetDevice> Handle(AddNetDeviceRequest request, CancellationToken cancellationToken)
     {

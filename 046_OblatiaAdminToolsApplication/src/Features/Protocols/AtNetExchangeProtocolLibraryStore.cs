@@ -41,6 +41,18 @@ public sealed class AtNetExchangeProtocolLibraryStore(IAdminToolsStorageFactory 
         await storage.SaveChangesAsync();
     }
 
+    /// <summary>
+    /// Deletes the protocol with its stored settings.
+    /// </summary>
+    public async Task Delete(AtNetExchangeProtocol protocol)
+    {
+        if (protocol is not ApplicationLevelAtLibraryExchangeProtocol stored) return;
+        using var storage = storageFactory.CreateAdminToolsStorage();
+        if (storage.Settings.Values.FirstOrDefault(x => x.Id == stored.Id) is { } settings) storage.Settings.Delete(settings);
+        await storage.SaveChangesAsync();
+        Remove(stored.Id);
+    }
+
     internal void Load()
     {
         using var storage = storageFactory.CreateAdminToolsStorage();

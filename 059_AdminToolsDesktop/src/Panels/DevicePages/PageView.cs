@@ -161,7 +161,8 @@ public class PageView : UserControl
         var panel = new StackPanel { Spacing = 8 };
         foreach (var journal in data.Journals)
         {
-            var check = new CheckBox { Content = journal.Caption, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(JournalDescription.IsSelected)) { Source = journal, Mode = BindingMode.TwoWay } };
+            // A TextBlock, not the caption itself: a CheckBox takes a string's first "_" as its access key.
+            var check = new CheckBox { Content = new TextBlock { Text = journal.Caption }, [!Avalonia.Controls.Primitives.ToggleButton.IsCheckedProperty] = new Binding(nameof(JournalDescription.IsSelected)) { Source = journal, Mode = BindingMode.TwoWay } };
             var table = new ContentControl();
             void Fill() => table.Content = journal.Data.Count == 0 ? null : SimpleTable.Create("", [Strings.Time, .. journal.Parameters.Select(x => x.Caption)],
                 journal.Data.Select(r => new[] { r.Fixed?.LocalDateTime.ToString() ?? "" }.Concat(journal.Parameters.Select(p =>

@@ -52,6 +52,14 @@ public static class ParameterEditors
         {
             typing = text;
             text.LostFocus += (_, _) => { if (typed) { typed = false; tell(); } };
+            // A refused entry leaves the value as it was, so a read or write that gives it again changes nothing:
+            // once one is done, the field shows the value held again, with no error.
+            parameter.ParameterExecStateChanged += (_, state, _) => { if (state == ParameterExecutionState.Success) Avalonia.Threading.Dispatcher.UIThread.Post(() =>
+            {
+                if (!DataValidationErrors.GetHasErrors(text)) return;
+                text.Text = converter.Convert(value.Value, typeof(string), null, CultureInfo.CurrentCulture) as string;
+                DataValidationErrors.SetErrors(text, null);
+            }); };
             if (fixedEditable) text.Bind(TextBox.IsReadOnlyProperty, new Binding(nameof(ParameterValue.Editable)) { Converter = Not });
             else text.IsReadOnly = true;
         }

@@ -19,6 +19,12 @@ public record AddNetChannelRequest(string LibrarySymbol, string? SettingsJson = 
 /// <summary>Adds a protocol of the protocol library; settings missing from the JSON take the library's defaults.</summary>
 public record AddNetProtocolRequest(string LibrarySymbol, string? SettingsJson = null) : IRequest<AtNetExchangeProtocol>;
 
+/// <summary>Deletes a channel that no device holds (one the device form made and did not keep).</summary>
+public record DeleteNetChannelRequest(AtNetCommChannel Channel) : IRequest;
+
+/// <summary>Deletes a protocol that no device holds (one the device form made and did not keep).</summary>
+public record DeleteNetProtocolRequest(AtNetExchangeProtocol Protocol) : IRequest;
+
 /// <summary>
 /// Adds a device of the device UI library's version to the object. Without a channel or protocol
 /// the library's defaults for the version are made, where it has them.
