@@ -25,7 +25,7 @@ static class Configs
 
             public static MeasPageData EndOfDay => CommonDataConfig.EndOfDayCommonFactory.CreateSPODES2(Main.StringLocalizer, 4);
 
-            public static MeasPageData EndOfMonth => CommonDataConfig.EndOfDayCommonFactory.CreateSPODES2(Main.StringLocalizer, 4);
+            public static MeasPageData EndOfMonth => CommonDataConfig.EndOfMonthCommonFactory.CreateSPODES2(Main.StringLocalizer, 4);
         }
 
         public static class SPODES4
@@ -34,7 +34,7 @@ static class Configs
 
             public static MeasPageData EndOfDay => CommonDataConfig.EndOfDayCommonFactory.CreateSPODES4(Main.StringLocalizer, 4);
 
-            public static MeasPageData EndOfMonth => CommonDataConfig.EndOfDayCommonFactory.CreateSPODES4(Main.StringLocalizer, 4);
+            public static MeasPageData EndOfMonth => CommonDataConfig.EndOfMonthCommonFactory.CreateSPODES4(Main.StringLocalizer, 4);
         }
 
         /// <summary>
@@ -46,7 +46,7 @@ static class Configs
 
             public static MeasPageData EndOfDay => CommonDataConfig.EndOfDayCommonFactory.CreateSMPM1(Main.StringLocalizer, 4);
 
-            public static MeasPageData EndOfMonth => CommonDataConfig.EndOfDayCommonFactory.CreateSMPM1(Main.StringLocalizer, 4);
+            public static MeasPageData EndOfMonth => CommonDataConfig.EndOfMonthCommonFactory.CreateSMPM1(Main.StringLocalizer, 4);
         }
     }
 }

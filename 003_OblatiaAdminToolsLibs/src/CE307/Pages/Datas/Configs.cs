@@ -35,7 +35,7 @@ namespace Oblatia.AdminTools.Libs.CE307.Pages.Datas
                     EndOfDayCommonFactory.CreateSPODES2(Main.StringLocalizer, 4);
 
                 public static MeasurementPageData EndOfMonth =>
-                    EndOfDayCommonFactory.CreateSPODES2(Main.StringLocalizer, 4);
+                    EndOfMonthCommonFactory.CreateSPODES2(Main.StringLocalizer, 4);
             }
 
             /// <summary>
@@ -50,7 +50,7 @@ namespace Oblatia.AdminTools.Libs.CE307.Pages.Datas
                     EndOfDayCommonFactory.CreateSPODES4(Main.StringLocalizer, 4);
 
                 public static MeasurementPageData EndOfMonth =>
-                    EndOfDayCommonFactory.CreateSPODES4(Main.StringLocalizer, 4);
+                    EndOfMonthCommonFactory.CreateSPODES4(Main.StringLocalizer, 4);
             }
 
             /// <summary>
@@ -65,7 +65,7 @@ namespace Oblatia.AdminTools.Libs.CE307.Pages.Datas
                     EndOfDayCommonFactory.CreateSMPM1(Main.StringLocalizer, 4);
 
                 public static MeasurementPageData EndOfMonth =>
-                    EndOfDayCommonFactory.CreateSMPM1(Main.StringLocalizer, 4);
+                    EndOfMonthCommonFactory.CreateSMPM1(Main.StringLocalizer, 4);
             }
         }
     }
