@@ -285,8 +285,8 @@ namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.RelayAndTelemetry.Re
                                 object? permissDisconnect = para.Values[1].Value;
                                 object? permissConnect = para.Values[2].Value;
                                 // Any row with a missing value stops the loop and nothing is
-                                // written. Rows already collected are discarded, and the exec
-                                // states are left untouched.
+                                // written. Rows already collected are discarded, and all fields
+                                // are marked failed.
                                 if (permissDisconnect is null || permissConnect is null)
                                 {
                                     writeOk = false;
@@ -342,8 +342,8 @@ namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.RelayAndTelemetry.Re
                             }
                         }
 
-                        // A write failure found by validation skips WriteState and changes no exec
-                        // state.
+                        // A write failure found by validation skips WriteState and marks all
+                        // fields failed.
                         if (writeOk)
                         {
                             var p = permissions.ToDictionary(d => (DioControlEventType)d.Key, d => d.Value);
@@ -360,6 +360,10 @@ namespace Oblatia.AdminTools.Libs.CE308.Pages.Confiugration.RelayAndTelemetry.Re
 
                                 SetState(fields.Select(s => s.Field), res);
                             }
+                        }
+                        else
+                        {
+                            SetState(fields.Select(s => s.Field), false);
                         }
                     }
                     catch
