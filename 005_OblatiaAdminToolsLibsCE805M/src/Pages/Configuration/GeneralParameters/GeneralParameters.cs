@@ -272,14 +272,14 @@ public class InterfaceParametersGroup : GroupWrapperBase
         {
             if (context.DeviceActionType == DeviceActionType.WriteFromDevice)
             {
-                // Each cell is found by the row symbol plus a register suffix. If no cell has that
+                // Each cell is found by the row symbol plus a field key. If no cell has that
                 // symbol, the lookup gives null.
-                var valModemType = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "REG_INTERFACE_MODEM_TYPE");
-                var valProtocol = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter?.Symbol + "REG_INTERFACE_PROTOCOL");
-                var valInterfaceSpeed = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "REG_INTERFACE_SPEED");
-                var valDataBits = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "REG_INTERFACE_DATA_BITS");
-                var valParity = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "REG_INTERFACE_PARITY");
-                var valStopBits = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "REG_INTERFACE_STOP_BITS");
+                var valModemType = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "MODEM_TYPE");
+                var valProtocol = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter?.Symbol + "PROTOCOL");
+                var valInterfaceSpeed = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "INTERFACE_SPEED");
+                var valDataBits = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "DATA_BITS");
+                var valParity = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "PARITY");
+                var valStopBits = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "STOP_BITS");
 
                 // If any cell in the row has SelectedIndex 1 or higher, RS485_2 is queried;
                 // otherwise RS485_1 is. A null cell compares as false under lifted comparison, so
