@@ -42,10 +42,9 @@ public class DecoratorStrategyCE805M
 						// Each stamp is moved back one day in place, so the stored record itself
 						// changes, not a copy of its date.
 						measurementData.FixDt = measurementData.FixDt?.AddDays(-1);
-						var fixDt = measurementData.FixDt!.Value.UtcDateTime;
+						var fixDt = measurementData.FixDt!.Value.LocalDateTime.Date;
 
-						// The comparison uses the UTC date against the local range bounds, so
-						// records near midnight may fall on either side.
+						// The comparison uses the local date against the local range bounds.
 						if (fixDt >= dateFrom && fixDt <= dateTo)
 						{
 							items.Add(measurementData);
@@ -87,7 +86,7 @@ public class DecoratorStrategyCE805M
 					{
 						// A stamp of 1 April becomes 1 March, the month the record covers.
 						measurementData.FixDt = measurementData.FixDt?.AddMonths(-1);
-						var fixDt = new DateTime(measurementData.FixDt!.Value.UtcDateTime.Year, measurementData.FixDt!.Value.UtcDateTime.Month, 1);
+						var fixDt = new DateTime(measurementData.FixDt!.Value.LocalDateTime.Year, measurementData.FixDt!.Value.LocalDateTime.Month, 1);
 
 						if (fixDt >= dateFrom && fixDt <= dateTo)
 						{
