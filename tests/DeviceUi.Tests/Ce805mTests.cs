@@ -130,8 +130,19 @@ public sealed partial class Ce805mTests : IAsyncLifetime
             commands.Single(x => x.Symbol == command).State = AtCommandState.Init;
             var page = await Exchange(device, "AT_LIB_NODE_INFORMATION", DeviceActionType.Read);
 
-            Assert.StartsWith("0.00:00:0", (string)page.Groups[0].Parameters[2].Values[3].Value!); // device minus computer, UTC
+            Assert.Matches(@"^-?0\.00:00:0", (string)page.Groups[0].Parameters[2].Values[3].Value!); // device minus computer, UTC
         }
+    }
+
+    [Fact]
+    public async Task A_clock_behind_the_computers_shows_a_negative_difference()
+    {
+        var device = await LoggedIn();
+        await _window.Invoke("FUNC_SET_TIME", DateTime.UtcNow.AddSeconds(-3600), CancellationToken.None);
+
+        var page = await Exchange(device, "AT_LIB_NODE_INFORMATION", DeviceActionType.Read);
+
+        Assert.StartsWith("-0.01:00:0", (string)page.Groups[0].Parameters[2].Values[3].Value!);
     }
 
     [Fact]

@@ -204,10 +204,12 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Information
                         // span; for example 90 seconds ahead shows "0.00:01:30". The local delta
                         // compares wall-clock times, so it also reflects any offset difference
                         // between device and host.
-                        dateTimeDelta.Values[1].Value = TimeSpan.FromSeconds((dt.DateTime - hostTime.DateTime).TotalSeconds).ToString(@"d\.hh\:mm\:ss");
+                        var localDelta = TimeSpan.FromSeconds((dt.DateTime - hostTime.DateTime).TotalSeconds);
+                        dateTimeDelta.Values[1].Value = (localDelta < TimeSpan.Zero ? "-" : "") + localDelta.ToString(@"d\.hh\:mm\:ss");
                         // The UTC delta ignores time-zone offsets and shows only the real clock
                         // drift.
-                        dateTimeDelta.Values[3].Value = TimeSpan.FromSeconds((dt.ToUniversalTime() - hostTime.ToUniversalTime()).TotalSeconds).ToString(@"d\.hh\:mm\:ss");
+                        var utcDelta = TimeSpan.FromSeconds((dt.ToUniversalTime() - hostTime.ToUniversalTime()).TotalSeconds);
+                        dateTimeDelta.Values[3].Value = (utcDelta < TimeSpan.Zero ? "-" : "") + utcDelta.ToString(@"d\.hh\:mm\:ss");
 
                         dateTimeFull.ExecState = ParameterExecutionState.Succeeded;
                         timeValue.ExecState = ParameterExecutionState.Succeeded;
