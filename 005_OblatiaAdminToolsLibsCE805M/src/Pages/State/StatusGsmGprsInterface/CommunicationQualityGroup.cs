@@ -71,9 +71,9 @@ public class CommunicationQualityGroup : GroupWrapperBase
         }
         catch (TimeoutException)
         {
-            // A channel that reports NotConnected selects the device-not-responding text; a null
-            // channel or any other state selects the connection-not-established text.
-            var state = context.Session.Channel?.ConnectionState == ConnectionStates.NotConnected;
+            // A channel in any state other than NotConnected selects the device-not-responding text;
+            // a null channel or NotConnected selects the connection-not-established text.
+            var state = context.Session.Channel is { } channel && channel.ConnectionState != ConnectionStates.NotConnected;
 
             // This path leaves the row states as they were, because the timeout is rethrown before
             // the general handler runs.
