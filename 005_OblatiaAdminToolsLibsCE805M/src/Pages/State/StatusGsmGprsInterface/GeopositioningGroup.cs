@@ -72,13 +72,13 @@ public class GeopositioningGroup : GroupWrapperBase
         }
         catch (TimeoutException)
         {
-            // A channel that reports NotConnected selects the device-not-responding text; a null
-            // channel or any other state selects the connection-not-established text.
+            // A channel that reports NotConnected selects the connection-not-established text; a null
+            // channel or any other state selects the device-not-responding text.
             var state = context.Session.Channel?.ConnectionState == ConnectionStates.NotConnected;
 
             // This path leaves the row states as they were, because the timeout is rethrown before
             // the general handler runs.
-            throw new TimeoutException(state ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
+            throw new TimeoutException(state ? Main.GetString("Error_ConnectionNotEstablished") : Main.GetString("Error_DeviceNotResponding"));
         }
         catch (Exception e)
         {
