@@ -443,9 +443,9 @@ public class ResultsOfExchangeMdiPage : Oblatia.AdminTools.DataModel.Page
             }
             catch (TimeoutException)
             {
-                // A lost connection is reported as "device not responding". Any other state,
+                // A connected channel is reported as "device not responding". Any other state,
                 // including a missing channel, is reported as "connection not established".
-                throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Lost ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
+                throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Connected ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
             }
             catch (Exception e) when (e is not OperationCanceledException && e is not ArgumentException)
             {
@@ -467,7 +467,7 @@ public class ResultsOfExchangeMdiPage : Oblatia.AdminTools.DataModel.Page
             }
             catch (TimeoutException)
             {
-                throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Lost ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
+                throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Connected ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
             }
             catch (Exception e) when (e is not OperationCanceledException)
             {
@@ -495,7 +495,7 @@ public class ResultsOfExchangeMdiPage : Oblatia.AdminTools.DataModel.Page
             }
             catch (TimeoutException)
             {
-                throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Lost ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
+                throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Connected ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
             }
             catch (Exception e) when (e is not OperationCanceledException)
             {
@@ -537,7 +537,7 @@ public class ResultsOfExchangeMdiPage : Oblatia.AdminTools.DataModel.Page
         }
         catch (TimeoutException)
         {
-            throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Lost ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
+            throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Connected ? Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
         }
         catch (Exception e) when (e is not OperationCanceledException)
         {

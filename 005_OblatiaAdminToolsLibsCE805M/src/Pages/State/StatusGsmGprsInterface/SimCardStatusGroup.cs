@@ -130,7 +130,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.State.StatusGsmGprsInterface
             {
                 // Timeout is reworded by channel state; note the timeout path leaves the row
                 // states unchanged.
-                throw new TimeoutException(context.Session.Channel?.ConnectionState == ConnectionStates.Disconnected
+                throw new TimeoutException(context.Session.Channel?.ConnectionState == ConnectionStates.Connected
                     ? Main.GetString("Error_DeviceNotResponding")
                     : Main.GetString("Error_ConnectionNotEstablished"));
             }

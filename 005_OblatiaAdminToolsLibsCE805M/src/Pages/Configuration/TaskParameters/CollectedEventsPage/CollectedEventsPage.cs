@@ -167,7 +167,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Coll
                             // A timeout is rethrown with a localized message that depends on the
                             // channel state; when the channel is null, the
                             // connection-not-established text is used.
-                            throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Disconnected ?
+                            throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Connected ?
                                Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
                         }
                         catch (Exception ex) when (ex is not OperationCanceledException)
@@ -194,7 +194,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.TaskParameters.Coll
                         }
                         catch (TimeoutException)
                         {
-                            throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Disconnected ?
+                            throw new TimeoutException(session.Channel?.ConnectionState == ConnectionStates.Connected ?
                                Main.GetString("Error_DeviceNotResponding") : Main.GetString("Error_ConnectionNotEstablished"));
                         }
                         catch (Exception ex) when (ex is not OperationCanceledException)
