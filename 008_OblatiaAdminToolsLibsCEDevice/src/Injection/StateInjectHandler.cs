@@ -2,6 +2,7 @@ using Oblatia.AdminTools.DataModel;
 using Oblatia.AdminTools.Libs.CEDevice.Attrubutes;
 using Oblatia.Hes.Exchanger.Core;
 using Oblatia.Hes.Exchanger.Core.Model;
+using System.Globalization;
 using System.Reflection;
 
 namespace Oblatia.AdminTools.Libs.CEDevice.Injection;
@@ -41,7 +42,7 @@ public abstract class StateInjectHandler
 
 		/// <summary>
 		/// The value is applied only when exactly one parameter's type carries the meta attribute
-		/// HES_STATE_KEY equal to stateSymbol, and that parameter has at most one value. Zero or
+		/// HES_STATE_KEY equal to stateSymbol, and that parameter has exactly one value. Zero or
 		/// several matches return false.
 		/// </summary>
 		public override bool TryHandle(string stateSymbol, string value)
@@ -68,7 +69,7 @@ public abstract class StateInjectHandler
 
 			Parameter parameter = parameters[0];
 
-			if (parameter.Values.Count > 1)
+			if (parameter.Values.Count != 1)
 				return false;
 
 			return TrySetValue(parameter.Values[0], value);
@@ -104,7 +105,7 @@ public abstract class StateInjectHandler
 							isSucceed = true;
 							break;
 						case EditorValueType.Real:
-							parameterValue.Value = double.TryParse(value, out var realVal) ? realVal : null;
+							parameterValue.Value = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var realVal) ? realVal : null;
 							isSucceed = true;
 							break;
 						default:
