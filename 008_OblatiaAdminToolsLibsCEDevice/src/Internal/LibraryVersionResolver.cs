@@ -219,9 +219,9 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
             }
             foreach (var rootNodeNameKey in uniqueKeys)
             {
-                // Pages are grouped by a plain prefix test on their path, so every page whose path
-                // starts with this root name goes to this root's builder.
-                var pagesWithCurrentPath = pagesPaths.Where(x => x.Key.Value.StartsWith(rootNodeNameKey)).ToDictionary(x => x.Key, x => x.Value);
+                // Pages are grouped by the first non-empty segment of their path, so every page whose
+                // root name equals this one goes to this root's builder.
+                var pagesWithCurrentPath = pagesPaths.Where(x => x.Key.Value.Split("/", StringSplitOptions.RemoveEmptyEntries).FirstOrDefault() == rootNodeNameKey).ToDictionary(x => x.Key, x => x.Value);
                 TreeNodeBuilder treeNodeBuilder = new TreeNodeBuilder(rootNodeNameKey, pagesWithCurrentPath, _stringLocalizer);
                 treeNodeBuilders[rootNodeNameKey] = treeNodeBuilder;
 
