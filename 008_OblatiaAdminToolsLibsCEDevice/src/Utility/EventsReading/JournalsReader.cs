@@ -113,10 +113,10 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Utility.EventsReading
 
         private void UpdateJournalData(JournalDescription journal, TimestampSequence<Event> events)
         {
-            // Records are built on a separate thread that is not awaited, so Read can return
-            // before journal.Data is set. A failure here marks the journal ExecutionError after it
+            // Records are built before this method returns, so journal.Data is set before Read
+            // returns. A failure here marks the journal ExecutionError after it
             // was marked Executed, and never stops the remaining journals.
-            new Thread(() =>
+            new Action(() =>
             {
                 try
                 {
@@ -141,7 +141,7 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Utility.EventsReading
                 {
                     journal.ExecState = ParameterExecutionState.ExecutionError;
                 }
-            }).Start();
+            }).Invoke();
         }
         
 
