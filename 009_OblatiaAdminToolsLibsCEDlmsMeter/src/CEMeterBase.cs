@@ -166,7 +166,6 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
             config.ProtocolConfig["DLMS_PASSWORD"] =
                 string.IsNullOrEmpty(DeviceData?.Session?.Password) ? config.ProtocolConfig["DLMS_PASSWORD"]
                 : DeviceData.Session.Password;
-            config.ProtocolConfig["DLMS_PASSWORD"] = DeviceData?.Session?.Password ?? config.ProtocolConfig["DLMS_PASSWORD"];
             // The physical server address falls back to the configured value when the session has
             // no destination address.
             config.ProtocolConfig["DLMS_PHYSICAL_SERVER"] = DeviceData?.Session?.DestinationAddr ?? config.ProtocolConfig["DLMS_PHYSICAL_SERVER"];

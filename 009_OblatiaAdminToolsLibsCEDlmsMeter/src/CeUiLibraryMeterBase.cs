@@ -134,7 +134,6 @@ public abstract class CeUiLibraryMeterBase : CeUiLibraryDeviceBase
         config.ProtocolConfig["DLMS_PASSWORD"] =
             string.IsNullOrEmpty(DeviceData?.Session?.Password) ? config.ProtocolConfig["DLMS_PASSWORD"]
             : DeviceData.Session.Password;
-        config.ProtocolConfig["DLMS_PASSWORD"] = DeviceData?.Session?.Password ?? config.ProtocolConfig["DLMS_PASSWORD"];
         config.ProtocolConfig["DLMS_PHYSICAL_SERVER"] = DeviceData?.Session?.DestinationAddr ?? config.ProtocolConfig["DLMS_PHYSICAL_SERVER"];
     }
 

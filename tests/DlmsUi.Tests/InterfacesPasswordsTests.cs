@@ -107,4 +107,15 @@ public class InterfacesPasswordsTests
         meter.Device.DeviceData.Session.Password = password;
         Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
     }
+
+    /// <summary>A session password left empty (as the device form stores it) opens the session with the protocol's password.</summary>
+    [Fact]
+    public async Task An_empty_session_password_opens_the_session_with_the_protocols_password()
+    {
+        await using var host = VersionHost.Dlms("CE308", out _);
+        var meter = host.CreateDevice();
+        host.Session.Stored.ProtocolConfig["DLMS_PASSWORD"] = "1234567812345678";
+        meter.Device.DeviceData.Session.Password = "";
+        Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
+    }
 }
