@@ -27,7 +27,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonControls
             {
                 new ParValue(null)
                 {
-                    Editable = false, 
+                    Editable = !onlyRead, 
                     Value = null,
                     EditorObj = Editor.CreateCommonComboBox(values),
                 }
