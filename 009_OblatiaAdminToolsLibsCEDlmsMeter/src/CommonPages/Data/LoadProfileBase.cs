@@ -48,8 +48,10 @@ public abstract class LoadProfileBase : DataPageBase
     {
         if (data == null)
             return;
-        if (!(_version.Symbol.Contains("DMLS", StringComparison.InvariantCultureIgnoreCase) ||
+        if (!(_version.Symbol.Contains("DLMS", StringComparison.InvariantCultureIgnoreCase) ||
               _version.Symbol.Contains("SPODES", StringComparison.InvariantCultureIgnoreCase)))
+            return;
+        if (data.SecondaryLayout == null)
             return;
         // The page data may already hold the button, so a second one is not added.
         if (data.SecondaryLayout?.GetChildrensByTag("ReadProfileSettingsCommand")?.Any() == true)
@@ -93,7 +95,7 @@ public abstract class LoadProfileBase : DataPageBase
         // A read only re-filters once the profile config command has reached Ok, on the versions
         // that offer it (DLMS/SPODES, as ConfigureLayout). Otherwise the columns stay as they are;
         // the base exchange then reads the records either way.
-        if (commandState != AtCommandState.Ok || !(_version.Symbol.Contains("DMLS", StringComparison.InvariantCultureIgnoreCase) ||
+        if (commandState != AtCommandState.Ok || !(_version.Symbol.Contains("DLMS", StringComparison.InvariantCultureIgnoreCase) ||
                                                    _version.Symbol.Contains("SPODES", StringComparison.InvariantCultureIgnoreCase)))
             return;
         // A missing state is read as an empty list, which clears every quantity like an empty
