@@ -113,7 +113,7 @@ public static class ReadingStrategies
                 else
                 {
                     // Example: To 5 June, positive offset, reads up to 7 June; the after step
-                    // takes off two days, giving 6 June.
+                    // takes off two days, giving 5 June.
                     data.To = data.To?.AddDays(doNeedAdjustment ? 2 : 1);
                     isToAdjustedToToday = false;
                 }
@@ -122,9 +122,8 @@ public static class ReadingStrategies
             async Task (MeasurementPageData data, IDeviceSession _, CancellationToken _) =>
             {
                 data.From = data.From?.AddDays(1);
-                // These amounts do not always match the shift before: with no positive offset, To
-                // ends one day earlier than it was.
-                data.To = data.To?.AddDays(isToAdjustedToToday ? -1 : -2);
+                // These amounts match the shift before, taking the server zone offset into account.
+                data.To = data.To?.AddDays((isToAdjustedToToday ? -1 : -2) + (TimeZoneInfo.Local.BaseUtcOffset > TimeSpan.Zero ? 0 : 1));
                 foreach (var hrdEntry in data.Store)
                 {
                     hrdEntry.FixDt = hrdEntry.FixDt?.AddDays(-1);
