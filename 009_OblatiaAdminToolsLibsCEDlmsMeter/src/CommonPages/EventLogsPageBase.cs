@@ -134,6 +134,10 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages
         {
             new System.Threading.Thread(() =>
             {
+                lock (journal.Data)
+                {
+                try
+                {
                 journal.Data.Clear();
 
                 // Records are kept only inside the requested range, then ordered newest first; a
@@ -158,6 +162,12 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages
                 foreach (var x in list)
                 {
                    journal.Data.Add(x);
+                }
+                }
+                catch (Exception e)
+                {
+                    _runtime.LogWarning($"Error during filling {journal.Caption}; Error: {e.Message}");
+                }
                 }
             }).Start();
         }
