@@ -2753,7 +2753,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils
                         },
                         { 
                             ("METHOD_DEVIATIONS_DURATION", "4.0"),
-                            ("1.0.147.133.0.255", 0x02, Standart.Sto)
+                            ("1.0.147.133.0.255", 0x01, Standart.Sto)
                         },
                         { 
                             ("FUNC_CURRENT_CAPTURE", ""),
