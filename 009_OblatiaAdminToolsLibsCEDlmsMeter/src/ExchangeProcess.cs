@@ -45,9 +45,9 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
             if (_nodes.Count == 0)
                 return;
 
-            // The count is cast to byte before the division, so more than 255 nodes would wrap the
-            // total and skew the fractions.
-            double total = (byte)_nodes.Count;
+            // The count is held as a double so the division below yields fractions of the
+            // total.
+            double total = _nodes.Count;
             // A single page reports 50% rather than 0% so the bar shows movement while it runs.
             if (total == 1)
             {
