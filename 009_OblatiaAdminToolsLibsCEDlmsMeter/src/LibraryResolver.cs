@@ -170,7 +170,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
 		{
 			var pagesTypes = from type in assembly.GetTypes()
 							 where type.IsAssignableTo(typeof(Page)) &&
-							 type.GetCustomAttribute<AtNodeAttribute>() != null
+							 type.GetCustomAttributes<AtNodeAttribute>().Any()
 							 where VersionFilter(type)
 							 select type;
 			Dictionary<string, TreeBuilder> treeBuilders = new Dictionary<string, TreeBuilder>();
@@ -206,10 +206,10 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon
 
 			foreach (var it in uniqueTreesKeys)
 			{
-				// StartsWith is a plain prefix test, so root "Set" also picks up paths starting
-				// with "Settings".
+				// Paths are matched by their whole first segment, so root "Set" does not pick up
+				// paths starting with "Settings".
 				var filteredNodes = allNodes
-					.Where(x => x.Key.Value.StartsWith(it))
+					.Where(x => x.Key.Value.Split("/", StringSplitOptions.RemoveEmptyEntries).FirstOrDefault() == it)
 					.ToDictionary(x => x.Key, x => x.Value);
 				TreeBuilder treeBuilder = new TreeBuilder(it, filteredNodes, _stringLocalizer);
 				treeBuilders[it] = treeBuilder;

@@ -185,7 +185,7 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
             // Only pages with at least one node attribute are placed in the tree, filtered by
             // version with the same rule as pages.
             var pagesFromCurrentAssembly = pageTypes
-                .Where(x => x.IsAssignableTo(typeof(Page)) && x.GetCustomAttribute<AtNodeAttribute>() != null)
+                .Where(x => x.IsAssignableTo(typeof(Page)) && x.GetCustomAttributes<AtNodeAttribute>().Any())
                 .Where(x =>
                 {
                     var deviceVersionAttributes = x.GetCustomAttributes<AtDeviceVersionAttribute>();
