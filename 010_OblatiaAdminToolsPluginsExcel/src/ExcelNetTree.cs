@@ -338,11 +338,11 @@ namespace Oblatia.AdminTools.Plugins.Excel
 			return filePath;
 		}
 		
-		public void NetObjectsLoadFromExcel(AtNetObject netObject, AtNet net, string filePath)
+		public async void NetObjectsLoadFromExcel(AtNetObject netObject, AtNet net, string filePath)
 		{
 			try
 			{
-				NetObjectLoadFromExcel_(netObject, filePath, net);
+				await NetObjectLoadFromExcel_(netObject, filePath, net);
 			}
 			catch (Exception exception)
 			{
@@ -355,7 +355,7 @@ namespace Oblatia.AdminTools.Plugins.Excel
 		/// then saves a backup copy, applies every row, and writes the per-row results back into
 		/// the same file.
 		/// </summary>
-		private void NetObjectLoadFromExcel_(AtNetObject netObject, string filePath, AtNet net)
+		private async Task NetObjectLoadFromExcel_(AtNetObject netObject, string filePath, AtNet net)
 		{
 			XLWorkbook? workBook = null;
 			try
@@ -456,7 +456,7 @@ namespace Oblatia.AdminTools.Plugins.Excel
 				return;
 			}
 			
-			DevicesAndChannelsCreate(devDataList, importSetts, netObject, workSheet, net);
+			await DevicesAndChannelsCreate(devDataList, importSetts, netObject, workSheet, net);
 			workSheet.Columns().AdjustToContents();
 			
 			// Saves the original file again with the result column and the cell marks added.
@@ -493,7 +493,7 @@ namespace Oblatia.AdminTools.Plugins.Excel
 			ExcelMain.NotificationSend(Resources.LoadingResults, message);
 		}
 
-		private async void DevicesAndChannelsCreate(List<DeviceData> devDataList, ExcelImportSettings importSetts, AtNetObject netObject, IXLWorksheet workSheet, AtNet net)
+		private async Task DevicesAndChannelsCreate(List<DeviceData> devDataList, ExcelImportSettings importSetts, AtNetObject netObject, IXLWorksheet workSheet, AtNet net)
 		{
 			if (Main.Core == null)
 			{
@@ -655,12 +655,12 @@ namespace Oblatia.AdminTools.Plugins.Excel
 			
 			// The channel and protocol are handled only after the device exists, because both are
 			// attached to it.
-			CommChannelAdd(devData, dev, commChanLibsFs);
-			ProtocolAdd(devData, dev, protLibsFs);
+			await CommChannelAdd(devData, dev, commChanLibsFs);
+			await ProtocolAdd(devData, dev, protLibsFs);
 			return AddNewDeviceResults.True;
 		}
 
-		private async void CommChannelAdd(DeviceData devData, AtNetDevice dev, List<DirectoryLibraryFs> commChanLibsFs)
+		private async Task CommChannelAdd(DeviceData devData, AtNetDevice dev, List<DirectoryLibraryFs> commChanLibsFs)
 		{
 			var devPars = devData.DeviceParamData;
 			if (!devPars[(byte)ColTypes.CommChanType].CheckedFl)
@@ -741,7 +741,7 @@ namespace Oblatia.AdminTools.Plugins.Excel
 			}
 		}
 		
-		private async void ProtocolAdd(DeviceData devData, AtNetDevice dev, List<DirectoryLibraryFs> protLibsFs)
+		private async Task ProtocolAdd(DeviceData devData, AtNetDevice dev, List<DirectoryLibraryFs> protLibsFs)
 		{
 			var devPars = devData.DeviceParamData;
 			if (devPars[(byte)ColTypes.ProtocolType].CheckedFl == false)
