@@ -369,14 +369,15 @@ namespace Oblatia.AdminTools.Plugins.Excel
                 {
                     r[colNum++] = parameter.Caption;
                 }
-                // Values beyond the header count are cut off. A null value is skipped without
-                // advancing colNum, so later values shift left.
-                int valuesN = columnsN > parameter.Values.Count ? parameter.Values.Count : columnsN;
+                // Values beyond the header count are cut off. A null value leaves its cell empty,
+                // so later values keep their columns.
+                int valuesN = parameter.Values == null ? 0 : columnsN > parameter.Values.Count ? parameter.Values.Count : columnsN;
                 for (int j = 0; j < valuesN; j++)
                 {
                     ParameterValue? val = parameter.Values[j];
                     if (val == null)
                     {
+                        colNum++;
                         continue;
                     }
                     r[colNum++] = ParValGet(val);
@@ -942,6 +943,7 @@ namespace Oblatia.AdminTools.Plugins.Excel
                 }
             }
 
+            ActsExecute(acts, ref rowOffset);
             DtTable table = new DtTable()
             {
                 Caption = DataTypeTextGet(pageData),
@@ -1148,11 +1150,12 @@ namespace Oblatia.AdminTools.Plugins.Excel
 
                 for (int i = 0; i < HoursInDay; i++)
                 {
-                    // The hour slots are keyed by hour number as a string. A null tariff skips the
-                    // cell without advancing the column, so later tariffs shift left.
+                    // The hour slots are keyed by hour number as a string. A null tariff leaves
+                    // the cell empty, so later tariffs keep their columns.
                     var value = item.Datas[i.ToString()].Tariff;
                     if (value == null)
                     {
+                        columnNum++;
                         continue;
                     }
                     r[columnNum] = value;
