@@ -668,7 +668,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Creators
             };
             valFreq.ValueUpdated = (arg, value) =>
             {
-                item.Value = BitWorkMethods.SetBitFrame(Convert.ToUInt32(item.Value), 2, Convert.ToUInt32((item as GsmValueFixed).FixedValues[Convert.ToInt32(value.Value)].Value), 2);
+                item.Value = BitWorkMethods.SetBitFrame(Convert.ToUInt32(item.Value), 2, Convert.ToUInt32((item as GsmValueFixed).FixedValues.GetRange(4, 3)[Convert.ToInt32(value.Value)].Value), 2);
             };
             item.ValueUpdated = value =>
             {
@@ -990,6 +990,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Creators
                 if (Convert.ToInt32(valWork.Value) != (int)ModeIndex.Nothing)
                 {
                     outVal |= Convert.ToUInt16(Math.Pow(2, _indexInEditorAndIndexInParamGsNbWorkModeCB[Convert.ToInt32(valWork.Value)] - 1));
+                    if (Convert.ToInt32(valWork.Value) == 1) { outVal |= 1; }
                 }
                 foreach (var changedBit in (changedValue.Value as Array))
                 {
