@@ -90,14 +90,11 @@ public class Nx01Parser : IParser
     string str = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckPass(x)));
     string text3 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckExtendedModuleState(x)));
     string text4 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckScsd(x)));
-    // The version token is tested first, and a Success from ParseScsd returns at once, so none of
-    // the other tokens in the same reply are applied. GainModuleType always returns Success, so
-    // any reply that carries a version token updates only ModulVers and Scope.
+    // The version token is applied first, so ModulVers and Scope are already set when the other
+    // tokens in the same reply are parsed, and the reply is still stored below.
     if (!string.IsNullOrEmpty(text4))
     {
-      MessagingResult messagingResult = this.ParseScsd(ref model, text4);
-      if (messagingResult.Result == Results.Success)
-        return messagingResult;
+      this.ParseScsd(ref model, text4);
     }
     if (!string.IsNullOrEmpty(text1))
       this.ParseIpDalnovo(ref model, text1);
