@@ -276,6 +276,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
             PermittedPhoneNumbers.PropertyChanged += _propertyChangedThrottle_2_20_EventHandler;
             CellType.PropertyChanged += _propertyChangedThrottle_2_20_EventHandler; 
             ReserveAPNs.CollectionChanged += ReserveAPNs_CollectionChanged;
+            foreach (var apn in ReserveAPNs)
+            {
+                apn.PropertyChanged -= PropChange;
+                apn.PropertyChanged += PropChange;
+            }
 
             KeepAliveForSocketOne.PropertyChanged += _propertyChangedThrottle_2_20_EventHandler;
             SettingsKeepAliveForSocketOne.PropertyChanged += _propertyChangedThrottle_2_20_EventHandler;
@@ -323,7 +328,8 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
         }
         /// <summary>
         /// Keeps each reserve APN's own change events routed to the 2.20 autosave throttle. An Add
-        /// hooks every new item and Remove or Reset unhooks the old items. Replace and Move fall
+        /// hooks every new item and Remove unhooks the old items; a Reset carries no old items, so
+        /// it unhooks nothing. Replace and Move fall
         /// through with no action, so a replaced item keeps no subscription.
         /// </summary>
         private void ReserveAPNs_CollectionChanged(object? sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
@@ -338,7 +344,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Remove:
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
-                    foreach (ReserveAPN item in e.OldItems)
+                    foreach (ReserveAPN item in e.OldItems ?? Array.Empty<ReserveAPN>())
                     {
                         item.PropertyChanged -= PropChange;
                     }
@@ -510,11 +516,14 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
                     // unchanged.
                     if (reservePartParam is null) return;
 
-                    // Assigning a new collection here does not re-subscribe
-                    // ReserveAPNs_CollectionChanged to it. Items added below only reach the
-                    // autosave throttle if the handler is attached to this same instance
-                    // afterwards.
-                    ReserveAPNs = [];
+                    // The existing collection is cleared rather than replaced, so a subscribed
+                    // ReserveAPNs_CollectionChanged stays attached and hooks the items added
+                    // below. The old items are unhooked first.
+                    foreach (var oldApn in ReserveAPNs)
+                    {
+                        oldApn.PropertyChanged -= PropChange;
+                    }
+                    ReserveAPNs.Clear();
                     foreach (var item in reservePartParam.GroupParam)
                     {
                         ReserveAPN? apnToAdd;
