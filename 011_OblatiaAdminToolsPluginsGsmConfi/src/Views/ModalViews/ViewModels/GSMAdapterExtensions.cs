@@ -212,9 +212,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
                             return;
                         }
                     };
-                    // Once a group with child groups is reached, the search stops there even
-                    // without a match, so later groups are never inspected.
-                    return;
+                    // Without a match among the child groups, the search moves on to the
+                    // next group.
+                    continue;
                 }
             }
         }
@@ -246,9 +246,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
                             return;
                         }
                     };
-                    // Same early stop as the overload without isSend: only the first group that
-                    // has child groups is searched.
-                    return;
+                    // As in the overload without isSend: without a match among the child groups,
+                    // the search moves on to the next group.
+                    continue;
                 }
             }
         }
