@@ -158,6 +158,20 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
     }
 
     [Fact]
+    public void CeGsmCtrl_settings_holding_an_invalid_reserve_apn_are_not_sent()
+    {
+        var settings = Settings("ceGSMCtrl", "+79990000016");
+        var page = new Nx02_ceGsmCtrl_SettingsViewModel(settings);
+        (page.ReserveAPNsCtrl[0].AccessPoint.Value, page.ReserveAPNsCtrl[0].AccessPoint.IsToSend) = ("bad apn!", true);
+
+        page.SendSms(false);
+        WaitWhileInProgress(settings);
+
+        Assert.True(page.IsErrorVisible);
+        Assert.DoesNotContain(_modem.Network.Received, x => x.Number == "+79990000016");
+    }
+
+    [Fact]
     public async Task A_module_error_read_through_the_meter_fails_the_pages_exchange()
     {
         using var stop = new CancellationTokenSource();

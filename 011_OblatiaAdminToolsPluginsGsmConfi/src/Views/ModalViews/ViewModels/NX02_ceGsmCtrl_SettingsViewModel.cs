@@ -7,6 +7,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.ConfigJsonModel;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.Properties;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Shared;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.ViewModels.Modules.Parameters.ceGsmCtrl;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.Validation;
@@ -560,7 +561,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
                 errors.Add(currentReserveApnCtrl.Validate());
             }
 
-            errors.FirstOrDefault(x => x != ValidationResult.Success);
+            var firstError = errors.FirstOrDefault(x => x != ValidationResult.Success);
+            if (firstError != null)
+            {
+                Status = Resources.Lang_ValidateContainError;
+                Settings.Status.SetStatus(StatusPanelViewModel.Statuses.ERROR, Resources.Lang_ValidateContainError);
+                return firstError;
+            }
             Status = "";
             Settings.Status.SetStatus(StatusPanelViewModel.Statuses.INFO, "");
             return ValidationResult.Success;
@@ -698,7 +705,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.ModalViews.View
                 ReserveApnCtrl apnToAdd = new ReserveApnCtrl();
                 // The header looked up here is the same APN{i} later assigned to CtrlHeader, so
                 // each control reads and writes the parameter its choices came from.
-                var reserveApn = model.GetParametrs().FirstOrDefault(x => x.CtrlHeader == $"APN{i}");
+                var reserveApn = model?.GetParametrs().FirstOrDefault(x => x.CtrlHeader == $"APN{i}");
                 // Auth type options come from the fixed value list at the control's auth type
                 // ShowIndex. If the parameter or that value is absent, or is not a fixed list, the
                 // control keeps its default AuthTypes.
