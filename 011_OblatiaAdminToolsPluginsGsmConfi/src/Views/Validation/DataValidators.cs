@@ -60,7 +60,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Views.Validation
         {
             // Unlike the other validators, this method does no empty check, so an empty string
             // passes as valid.
-            string inputString = input as string;
+            string inputString = Convert.ToString(input);
 
             Regex regNotRigthSymbol = new Regex(@"[^A-Za-z0-9\.\-]");
             if (regNotRigthSymbol.IsMatch(inputString))
