@@ -296,7 +296,8 @@ public class SerialInterface
     {
         try
         {
-            // Nothing is written when the port is closed, but Result is still set to true.
+            // The port is opened first if it is closed.
+            OpenChannel();
             if (IsOpen())
             {
                 OpenChannel();
