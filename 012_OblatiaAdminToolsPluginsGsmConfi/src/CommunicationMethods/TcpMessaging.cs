@@ -60,10 +60,10 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
 
             if (_channel != null)
             {
-                // Connect is called only when the state is anything other than Disconnect; a
+                // Connect is called only when the state is Disconnect; a
                 // failed connect still returns Success, with the error text placed only in
                 // Message.
-                if (_channel.ConnectionState != ConnectionStates.Disconnect)
+                if (_channel.ConnectionState == ConnectionStates.Disconnect)
                 {
                     var tcpOpenResult = _channel.Connect();
                     if (tcpOpenResult.ResultCode != ResultCode.Success)
@@ -140,9 +140,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
                         result.RecivedMessage = new List<string> { fullFrame };
                         _logger?.LogDebug("Get from module <--- " + result.RecivedMessage[0]);
                         // The handler's result replaces the accumulated result, including
-                        // RecivedMessage; with no subscriber, result becomes null and the loop
-                        // ends as if successful.
-                        result = OnOnceSendMessage?.Invoke(null, result.RecivedMessage[0], ModulePlatform);
+                        // RecivedMessage; with no subscriber or a null handler result, the
+                        // accumulated result is kept.
+                        result = OnOnceSendMessage?.Invoke(null, result.RecivedMessage[0], ModulePlatform) ?? result;
 
                         // A null or successful handler result moves on to the next message; any
                         // other result stops the whole list.
@@ -157,10 +157,18 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
                         {
                         return result;
                     }
+                    else
+                    {
+                        result = new MessagingResult
+                        {
+                            Message = Resources.NOT_ANSWER_FROM_MODULE,
+                            Result = Results.TimeOut
+                        };
+                    }
                 }
 
                 // Reached only when the last result already reports a timeout; a read of zero
-                // bytes by itself never sets TimeOut in this method.
+                // bytes sets TimeOut in this method.
                 if (result.Result == Results.TimeOut)
                 {
                     return new MessagingResult
@@ -232,13 +240,14 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
                             {
                                 Array.Copy(buffer, 0, packet, 0, readBytes);
                                 fullFrame = Mcp.MCP_ParsePacket_CmdWrite(packet);
+                                lines = parser.Parse(Encoding.ASCII.GetBytes(fullFrame).AsSpan()).Lines;
                             }
                             finally { pool.Return(packet); }
                         }
                         else
                         {
                             // The parser splits on "\n" only, so each element of lines is one
-                            // reply line; in framed mode lines stays empty.
+                            // reply line; in framed mode lines is parsed from the decoded frame.
                             lines = parser.Parse(buffer.AsSpan(0, readBytes)).Lines;
                             fullFrame = string.Join("\n", lines);
                         }
@@ -247,7 +256,6 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
 
                         // The wakeup and exit replies are judged from the first line only, and the
                         // method returns at once without sending any later messages in the list.
-                        // In framed mode lines is empty, so indexing it here throws.
                         if (message == WAKEUP_COMMAND)
                         {
                             result = ParseResponseWakeUp(lines[0]);
