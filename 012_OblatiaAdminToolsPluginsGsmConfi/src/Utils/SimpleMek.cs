@@ -1011,8 +1011,8 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils
 
             await Read("MODEL()", true, answer, token);
 
-            // Here the MODEL value is read as decimal, and bit 0x100 marks a meter without GSM.
-            if ((int.Parse(GetOneValue(answer.GetString)) & 0x100) > 0)
+            // Here the MODEL value is read as hex, and bit 0x100 marks a meter without GSM.
+            if ((int.Parse(GetOneValue(answer.GetString), NumberStyles.HexNumber) & 0x100) > 0)
             {
                 await CloseSession();
                 CommInterface.RecognizeResult(RESIVE_RESULTS.METER_WITHOUT_GSM, "");
