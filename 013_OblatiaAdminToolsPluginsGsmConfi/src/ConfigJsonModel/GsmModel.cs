@@ -108,8 +108,8 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.ConfigJso
         }
 
         /// <summary>
-        /// Returns null when nothing matches. Note the loop exits after the first group whenever
-        /// that group has children or a parameter was found in it.
+        /// Returns null when nothing matches. Note the search ends at the first group, or child
+        /// group, in which a parameter with this header is found.
         /// </summary>
         public object GetValueCtrl(string ParamHeader, int showIndex)
         {
@@ -134,12 +134,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.ConfigJso
                         if (param != null)
                         {
                             IGsmValue val = param.GsmValues.FirstOrDefault(x => x.ShowIndex == showIndex);
-                            if (val == null) break;
+                            if (val == null) return null;
                             value = val.Value;
 
-                            break;
+                            return value;
                         }
                     }
+                    continue;
                 }
                 break;
             }
