@@ -137,12 +137,16 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 						continue;
 					}
 					Console.WriteLine($"Не нашелся параметр: {list[0]:X2}");
-					// When byte 23 is absent, or is the very first byte, nothing is removed and
-					// the loop sees the same header again without ending.
+					// Everything up to and including the next byte 23 is removed, or the rest of
+					// the list when there is none.
 					int num2 = list.IndexOf(23);
-					if (num2 > 0)
+					if (num2 >= 0)
 					{
 						list.RemoveRange(0, num2 + 1);
+					}
+					else
+					{
+						list.Clear();
 					}
 					continue;
 				}
@@ -212,9 +216,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				}
 				Console.WriteLine($"Не нашелся параметр: {list[0]:X2}");
 				int num2 = list.IndexOf(23);
-				if (num2 > 0)
+				if (num2 >= 0)
 				{
 					list.RemoveRange(0, num2 + 1);
+				}
+				else
+				{
+					list.Clear();
 				}
 			}
 		}
@@ -284,7 +292,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				}
 				if (item.Contains(':'))
 				{
-					text2 = item.Split(':')[1];
+					text2 = item.Split(':', 2)[1];
 				}
 			}
 			GsmParameter gsmParameter = parameters.FirstOrDefault((GsmParameter p) => p.CtrlHeader == text);
@@ -770,12 +778,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			int num = -1;
 			if (!string.IsNullOrEmpty(lastSendParam) || !string.IsNullOrEmpty(passwordParam))
 			{
-				// The size check adds lastSendParam and passwordParam lengths to the limit. This
-				// means the chosen group can end up longer than realMaxLenght after they are
-				// appended.
-				if (list4.Any((List<string> x) => string.Join("", x).Length <= realMaxLenght + lastSendParam.Length + passwordParam.Length))
+				// The size check counts lastSendParam and passwordParam lengths with the group, so
+				// the chosen group stays within realMaxLenght after they are appended.
+				if (list4.Any((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght))
 				{
-					List<string> item = list4.First((List<string> x) => string.Join("", x).Length <= realMaxLenght + lastSendParam.Length + passwordParam.Length);
+					List<string> item = list4.First((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght);
 					if (!string.IsNullOrEmpty(passwordParam))
 					{
 						item.Add(passwordParam);
@@ -1012,9 +1019,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			int num = -1;
 			if (!string.IsNullOrEmpty(lastSendParam) || !string.IsNullOrEmpty(passwordParam))
 			{
-				if (list3.Any((List<string> x) => string.Join("", x).Length <= realMaxLenght + lastSendParam.Length + passwordParam.Length))
+				if (list3.Any((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght))
 				{
-					List<string> item = list3.First((List<string> x) => string.Join("", x).Length <= realMaxLenght + lastSendParam.Length + passwordParam.Length);
+					List<string> item = list3.First((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght);
 					if (!string.IsNullOrEmpty(passwordParam))
 					{
 						item.Add(passwordParam);
@@ -1301,7 +1308,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 					}
 					// A single string longer than maxLength can never fit, so it throws instead of
 					// producing an oversized message.
-					if (list2.Count <= 0)
+					if (list2.Count <= 0 || @string.Length > maxLength)
 					{
 						throw new Exception("Параметр превышает допустимую длину СМС");
 					}
