@@ -165,10 +165,16 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils
                 // Random.Next excludes its upper limit, so an open range yields parts up to 999.
                 return CreateVers(random.Next(from.Major, 1000), random.Next(from.Minor, 1000));
             }
-            // Major and minor are drawn separately, so the minor part stays between the two
-            // bounds' minor parts whatever the major is. Equal bounds make Next return the bound
-            // itself, and a lower bound above the upper one throws.
-            return CreateVers(random.Next(from.Major, before.Major), random.Next(from.Minor, before.Minor));
+            // With equal majors the minor part is drawn between the two bounds' minor parts;
+            // otherwise the major is drawn below the upper major and the minor up to 999. Equal
+            // bounds make Next return the bound itself, and a lower bound above the upper one throws.
+            if (from.Major == before.Major)
+            {
+                return CreateVers(from.Major, random.Next(from.Minor, before.Minor));
+            }
+            int major = random.Next(from.Major, before.Major);
+            int minor = (major == from.Major) ? random.Next(from.Minor, 1000) : random.Next(0, 1000);
+            return CreateVers(major, minor);
         }
 
         public override string ToString()
