@@ -768,11 +768,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.Main
                 {
                     if (indexOfStorage > -1)
                     {
-                        // This reads the single character six positions after the storage name in
+                        // This reads the digits of the second number after the storage name in
                         // the CPMS reply. For example, in `"SM",3,5` it is the total capacity 5.
-                        // If the name is not found, or the character is not a digit, val stays at
+                        // If the name is not found, or no digits are there, val stays at
                         // MAX_SMS_ON_SIM.
-                        val = int.Parse(mem.Substring(indexOfStorage, 7)[6].ToString());
+                        val = int.Parse(new string(mem.Substring(indexOfStorage).Split(',')[2].Trim().TakeWhile(char.IsDigit).ToArray()));
                     }
                 }
                 catch (Exception)
@@ -828,8 +828,10 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.Main
 
                 foreach (var item in smsList)
                 {
-                    // Every stored message is treated as an SMS-SUBMIT PDU, which is what
-                    // SaveOnSim writes.
+                    // Only SMS-SUBMIT PDUs, which is what SaveOnSim writes, are read; other
+                    // stored messages are skipped.
+                    if (!(item.Data is SmsSubmitPdu))
+                        continue;
                     foreach (var tmp in (item.Data as SmsSubmitPdu).UserData)
                     {
                         bildStringData.Append(tmp.ToString("X2"));
@@ -850,15 +852,15 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmUsbModemTools.Main
                 }
                 // The joined payload is wrapped again with a fixed leading byte sequence and a
                 // trailing "03". The result is returned together with the destination number of
-                // the first message.
+                // the first saved (SMS-SUBMIT) message.
                 string tmp2 = "01" + "31" + "32" + "33"  + "34"  + "35" +"36" + "37" + "38" + "02";
 
                 data = data.Insert(0, tmp2);
 
                 data += "03";
 
-                if (smsList != null && smsList.Length > 0)
-                    return MessagingResult.Success(new List<string>() { data, (smsList[0].Data as SmsSubmitPdu).DestinationAddress });
+                if (smsList.Select(x => x.Data).OfType<SmsSubmitPdu>().FirstOrDefault() is { } first)
+                    return MessagingResult.Success(new List<string>() { data, first.DestinationAddress });
 
                 return MessagingResult.Error(Resources.Lang_SimEmpty);
             }

@@ -134,6 +134,23 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
     }
 
     [Fact]
+    public void Settings_written_to_the_sim_stay_there_through_a_send_by_sms()
+    {
+        var settings = Settings("GSM 2G + NB-IoT", "+79990000015");
+        var page = new NB02_SettingsViewModel(settings);
+        (page.ApnSettings.SelectedForSend, page.ApnSettings.AccessPoint.Value) = (true, "kept.apn");
+        page.WriteToSim();
+
+        page.SendSms(false);
+        WaitWhileInProgress(settings);
+        page.ApnSettings.AccessPoint.Value = "changed";
+        page.ReadFromSim();
+
+        Assert.Equal("OK", settings.Subscribers.Subscribers[0].Status);
+        Assert.Equal("kept.apn", page.ApnSettings.AccessPoint.Value);
+    }
+
+    [Fact]
     public void CeGsmCtrl_settings_are_written_and_read_back_by_sms()
     {
         var settings = Settings("ceGSMCtrl", "+79990000013");
