@@ -212,13 +212,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReferen
                     continue;
                 }
 
-                // FirstOrDefault returns null when no parameter has this header. The next line
-                // then reads param.CtrlHeader.
+                // FirstOrDefault returns null when no parameter has this header. SetValueToParam
+                // then sets nothing.
                 var param = parameters.FirstOrDefault(p => p.CtrlHeader == commandsName[i]);
 
                 // MStatCheck values are rebuilt by ExtractValues into the comma-separated form
                 // that SetValueToParam expects.
-                if (param.CtrlHeader == "MStatCheck")
+                if (param?.CtrlHeader == "MStatCheck")
                 {
                     string values = ExtractValues(comandValues[i]);
                    
@@ -229,14 +229,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReferen
                 SetValueToParam(commandsName[i], param, comandValues[i]);
             }
 
-            // Once any line failed, sbError holds ERR_CTRL_Error_executing, so the method reports
-            // success. It returns the error text only when that resource is empty, because every
-            // string contains "".
+            // Once any line failed, sbError holds the collected error text, and the method
+            // returns it as an error.
             if (sbError.Length > 0)
             {
                 if (sbError.ToString().Contains(Resources.ERR_CTRL_Error_executing ?? ""))
                 {
-                    return MessagingResult.Success();
+                    return MessagingResult.Error(sbError.ToString());
                 }
                 return MessagingResult.Error(sbError.ToString());
             }
