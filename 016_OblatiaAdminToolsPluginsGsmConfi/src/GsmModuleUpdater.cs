@@ -110,9 +110,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.TcpUdpUpdater
                         // so such a name is not reported as WrongFileName.
                         byte[] initPacket = MCPTools.GetBtlInitPacket([.. skopList.Select(x => Convert.ToUInt16(x))], partCount);
                         byte[]? initResult = await SendData(initPacket);
-                        if (initResult.Length>0)
+                        if (initResult != null && initResult.Length>0)
                         {
                             CheckResult initCheck = MCPTools.MCPCheckAnswer(initResult);
+                            if (initCheck.Data.Length == 0)
+                            {
+                                return UpdateResults.InitFailUnknown;
+                            }
                             // A first data value of 0 means the module accepted the upload; values
                             // 1 to 3 map to specific refusals below.
                             if (initCheck.Data[0] == 0)
@@ -146,7 +150,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.TcpUdpUpdater
                                     CheckResult checkPartResult = MCPTools.MCPCheckAnswer(partResult);
                                     // Each part must be acknowledged with a first data value of 1;
                                     // any other reply stops the upload.
-                                    if (checkPartResult.Status == CheckResult.CheckResults.SUCCESS && checkPartResult.Data[0] == 1)
+                                    if (checkPartResult.Status == CheckResult.CheckResults.SUCCESS && checkPartResult.Data.FirstOrDefault() == 1)
                                     {
                                         // Progress reports the zero-based index of the
                                         // acknowledged part, so the last call passes partCount -
