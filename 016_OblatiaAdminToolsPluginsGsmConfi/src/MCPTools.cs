@@ -50,9 +50,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.TcpUdpUpdater
                 return new CheckResult { Status = CheckResult.CheckResults.BROADCAST_ERROR };
             }
             ushort[] results = [];
-            // A byte 0x07 five from the end marks a plain acknowledgement; its status byte only
+            // A command code 0x07 at byte 14 marks a plain acknowledgement; its status byte only
             // goes to the console and Data stays empty.
-            if (data[data.Length - 5] == 0x07)
+            if (data[14] == 0x07)
                 if (data[data.Length - 4] == 0x00)
                     Console.WriteLine("MCP OK Answer");
                 else
