@@ -710,16 +710,23 @@ namespace Oblatia.AdminTools.Plugins.PushListener.Models
         return;
       }
 
-      var content = new NotificationContentBuilder()
-          .ConfigureTitle(o => o.TextKey = $"Push-сообщение от {Name} : {Serial}")
-          .ConfigureBody(o => o.Content = new NotificationTextContentElement { TextKey = body })
-          .Build();
+      try
+      {
+        var content = new NotificationContentBuilder()
+            .ConfigureTitle(o => o.TextKey = $"Push-сообщение от {Name} : {Serial}")
+            .ConfigureBody(o => o.Content = new NotificationTextContentElement { TextKey = body })
+            .Build();
 
-      await Main.PushImportantNotification(
-          "NT_MESSAGE",
-          content,
-          DefaultNotificationSourceTypeId.Device,
-          deviceId);
+        await Main.PushImportantNotification(
+            "NT_MESSAGE",
+            content,
+            DefaultNotificationSourceTypeId.Device,
+            deviceId);
+      }
+      catch (Exception ex)
+      {
+        Main.Logger.LogInfo(ex.Message);
+      }
     }
 
     private DateTimeOffset? GetDateTimeOffset(string dtstr)
