@@ -99,8 +99,9 @@ namespace Oblatia.AdminTools.Plugins.PushListener.Services
                 Status = PushListenerServerStatus.Running;
                 Main.Logger.LogInfo(_serverLaunchedMessage);
             }
-            catch
+            catch (Exception ex)
             {
+                Main.Logger.LogError(ex.Message);
                 await CleanupResourcesAsync();
             }
         }
@@ -141,7 +142,10 @@ namespace Oblatia.AdminTools.Plugins.PushListener.Services
                     {
                         // Shutdown comes before Dispose so that both directions are closed before
                         // the handle is freed.
-                        socket.Shutdown(SocketShutdown.Both);
+                        if (socket.Connected)
+                        {
+                            socket.Shutdown(SocketShutdown.Both);
+                        }
                         socket?.Dispose();
                     }
 
