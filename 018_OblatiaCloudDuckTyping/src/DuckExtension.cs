@@ -149,9 +149,9 @@ public static class DuckExtension
             if(method.IsPublic == false)
                 continue;
 
-            // Matching is by name only; an overloaded name on the wrapped type makes GetMethod
-            // throw AmbiguousMatchException.
-            var extensionMethod = wrappableType.GetMethod(method.Name);
+            // Matching is by name and parameter types, so an overloaded name on the wrapped type
+            // resolves to the overload whose parameters match.
+            var extensionMethod = wrappableType.GetMethod(method.Name, method.GetParameters().Select(x => x.ParameterType).ToArray());
 
             if(extensionMethod == null)
                 throw new InvalidOperationException($"Method '{method.Name}' not declared in type '{wrappableType.Name}' and cant be wrapped to use it");
