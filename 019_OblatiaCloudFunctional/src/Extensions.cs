@@ -39,8 +39,13 @@ namespace Oblatia.Cloud.Functional
                 yield return mapper(t);
         }
         
-        public static T Reduce<T>(this IEnumerable<T> enumerable, Func<T, T, T> reducer) => 
-            enumerable.Reduce<T, T>((x, acc) => reducer(x, acc), default(T));
+        public static T Reduce<T>(this IEnumerable<T> enumerable, Func<T, T, T> reducer)
+        {
+            var acc = default(T);
+            foreach (var elem in enumerable)
+                acc = reducer(elem, acc);
+            return acc;
+        }
         
         /// <summary>
         /// The reducer takes the element first and the accumulator second. Summing 1, 2, 3 from 0
