@@ -44,7 +44,7 @@ namespace Oblatia.Cloud.Functional
         public static bool operator >=(Record<T> a, Record<T> b) => a.Equals(b) || a.CompareTo(b) > 0;
         public static bool operator <=(Record<T> a, Record<T> b) => a.Equals(b) || a.CompareTo(b) < 0;
         
-        public static bool operator ==(Record<T> a, Record<T> b) => a.Equals(b);
+        public static bool operator ==(Record<T> a, Record<T> b) => ReferenceEquals(a, b) || (!ReferenceEquals(a, null) && a.Equals(b));
         public static bool operator !=(Record<T> a, Record<T> b) => !(a == b);
         
         public override bool Equals(object obj)
