@@ -77,9 +77,9 @@ public sealed class SocketListenerUdp : IListener, IDisposable
         {
             try
             {
-                // Each receive uses a fresh 1024-byte buffer, so a datagram longer than that does
-                // not fit in one read.
-                var buffer = new byte[1024];
+                // Each receive uses a fresh buffer large enough for the largest possible UDP
+                // datagram.
+                var buffer = new byte[ushort.MaxValue];
                 var receivedResult = await listener.ReceiveFromAsync(buffer, BoundEndPoint, _cancellationTokenSource.Token);
                 await OnReceived(receivedResult, buffer[..receivedResult.ReceivedBytes]);
             }
@@ -208,6 +208,7 @@ public sealed class SocketListenerUdp : IListener, IDisposable
                 await _pipePair.Application.Output.WriteAsync(data, _closeConnectionTokenSource.Token);
                 // Updated only after the write to the pipe has completed.
                 LastReceivedPacket = DateTimeOffset.UtcNow;
+                AddReceivedBytes(data.Length);
             }
             catch {}
         }
@@ -239,14 +240,16 @@ public sealed class SocketListenerUdp : IListener, IDisposable
                 {
                     var data = await Output.ReadAsync(_closeConnectionTokenSource.Token);
 
-                    // A cancelled or completed read ends the loop without calling Complete.
-                    if (data.IsCanceled || data.IsCompleted)
+                    // A cancelled read, or a completed read with nothing left, ends the loop
+                    // without calling Complete.
+                    if (data.IsCanceled || (data.IsCompleted && data.Buffer.IsEmpty))
                     {
                         break;
                     }
                     
                     await _udp.SendTo(RemoteEndPoint, data.Buffer.ToArray());
                     LastSentPacket = DateTimeOffset.UtcNow;
+                    AddSentBytes(data.Buffer.Length);
                     
                     Output
                         .AdvanceTo(data.Buffer.End);
@@ -333,9 +336,8 @@ public sealed class SocketListenerUdp : IListener, IDisposable
         if (_accepted.TryGetValue(remoteEndPoint, out var accepted))
         {
             Console.WriteLine("Append received to accepted connections");
-            // Not awaited, so the listener loop does not wait for this connection's pipe to accept
-            // the data.
-            accepted.OnReceive(remoteEndPoint, packet[..result.ReceivedBytes]);
+            // Awaited, so writes to this connection's pipe happen one at a time and in order.
+            await accepted.OnReceive(remoteEndPoint, packet[..result.ReceivedBytes]);
             return;
         }
 
