@@ -2,6 +2,7 @@ using Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 using Oblatia.Hes.Exchanger.Driver.CE805M.Exceptions;
 using Oblatia.Hes.Exchanger.Drivers.BiSync;
 using Oblatia.Hes.Exchanger.Drivers.BiSync.CeaProtocol;
+using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.GeneralCommands;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers;
 using Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsRequest.Registers.CEAR_ACC_GRPS_PARAMETERS;
@@ -85,6 +86,16 @@ public class FrameTests
         Assert.Equal([0x11, 0x3A, 0, 1, 0, 5, 0], command.ToBytes().ToArray());
         var write = new GroupWriteRegister8b<CEAR_ACC_GRPS_PARAMETERS_WRITE>([new(3, new CEAR_ACC_GRPS_PARAMETERS_WRITE(4, false, false, false, false))], 1);
         Assert.Equal([0xB6, 1, 1, 3, .. new CEAR_ACC_GRPS_PARAMETERS_WRITE(4, false, false, false, false).ToBytes().ToArray()], write.ToBytes().ToArray());
+    }
+
+    [Fact]
+    public void An_unset_date_of_the_ssh_client_leaves_its_other_parameters_read()
+    {
+        byte[] reply = [10, 0, 0, 2, 0x52, 0x1F, .. new byte[73]]; // 10.0.0.2:8018, all else zero
+
+        var answer = new CEAR_SSH_CLIENT_PARAMS_ANSWER(reply).Answer;
+
+        Assert.Equal(("10.0.0.2", 8018, DateTime.MinValue), (answer.IPAddress.ToString(), (int)answer.Port, answer.LogsUploadExpirationDate));
     }
 
     private static Memory<byte> Answer(params byte[] message) => BiSyncProtocol.Frame(1, message);

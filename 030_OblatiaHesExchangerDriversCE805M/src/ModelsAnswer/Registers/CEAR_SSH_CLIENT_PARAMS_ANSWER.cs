@@ -23,9 +23,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.Registers
             int day = (bitDataDateTime >> 0) & 0x1F;
 
 
-            // A zero month or day throws ArgumentOutOfRangeException, so an all-zero date field
-            // fails the whole parse.
-            var date = new DateTime(year, month, day);
+            // A zero or out-of-range month or day, as in an all-zero date field, gives
+            // DateTime.MinValue instead of failing the whole parse.
+            var date = month >= 1 && month <= 12 && day >= 1 && day <= DateTime.DaysInMonth(year, month)
+                ? new DateTime(year, month, day)
+                : DateTime.MinValue;
             // The reply must be at least 79 bytes, since the last field sits at offset 78.
             Answer = new SshClientParameters()
             {
