@@ -58,7 +58,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Functions
 
             // The range check applies only when no hex payload is given. An explicit hex payload
             // is not held to MinPayload and MaxPayload.
-            if (payloadHex == null && payloadLength.HasValue && payloadLength.Value is < MinPayload or > MaxPayload)
+            if (string.IsNullOrWhiteSpace(payloadHex) && payloadLength.HasValue && payloadLength.Value is < MinPayload or > MaxPayload)
             {
                 throw new ArgumentOutOfRangeException(nameof(payloadLength), LocalizationHelper.Get("Error_PayloadLength"));
             }
