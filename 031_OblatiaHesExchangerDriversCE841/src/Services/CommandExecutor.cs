@@ -74,7 +74,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE841.Services
                         for (int i = 0; i < bytesRead; i++)
                             accumulatedBytes.Add(readBuffer[i]);
 
-                        if (TryExtractFrame(accumulatedBytes, out var frameBytes))
+                        while (TryExtractFrame(accumulatedBytes, out var frameBytes))
                         {
                             // Offset 9 holds the sequence number. Frames with another number are
                             // dropped and reading goes on until the reply that matches arrives or
