@@ -84,6 +84,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
       }
 
       var endPoind = new IPEndPoint(_address, _port);
+      var serverConnected = false;
       try
       {
 
@@ -93,6 +94,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
           
         // A failed logon returns false without throwing; the device step is skipped.
         if (!result) {return false;}
+        serverConnected = true;
         cancellationToken.ThrowIfCancellationRequested();
 
         // A zero system address makes the server look the meter up by serial number; the returned
@@ -112,6 +114,17 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
       catch(Exception e)
       {
         _runtime.HandleException(e);
+      }
+      if (serverConnected)
+      {
+        try
+        {
+          _client.Disconnect();
+        }
+        catch (Exception e)
+        {
+          _runtime.HandleException(e);
+        }
       }
       return false;
 
@@ -144,9 +157,23 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
     public override int Read(byte[] buffer, int offset, int lenght)
     {
       ThrowIfNotOpen();
-      var data = _client.ReceiveFromDevice(_systemAddress!.Value, TimeSpan.FromSeconds(_timeoutSeconds));
-      Array.Copy(data, 0, buffer, offset, data.Length);
-      return data.Length;
+      ReadOnlyMemory<byte> data;
+      if (_storedParts.Count > 0)
+      {
+        data = _storedParts[0];
+        _storedParts.RemoveAt(0);
+      }
+      else
+      {
+        data = _client.ReceiveFromDevice(_systemAddress!.Value, TimeSpan.FromSeconds(_timeoutSeconds));
+      }
+      var count = Math.Min(data.Length, lenght);
+      data[..count].CopyTo(buffer.AsMemory(offset, count));
+      if (data.Length > count)
+      {
+        _storedParts.Insert(0, data[count..]);
+      }
+      return count;
     }
 
     public override int Write(byte[] buffer, int offset, int lenght)
