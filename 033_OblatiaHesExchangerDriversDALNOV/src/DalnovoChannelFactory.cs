@@ -67,7 +67,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
             : commChannelSettings["CHAN_TYPE_DALNOVO_OP_DEVICE_SERIAL_NUMBER"];
       var frowarder = $"{commChannelSettings["CHAN_TYPE_DALNOVO_OP_IP_ADDRESS"]}";
       var frowarderPort = $"{commChannelSettings["CHAN_TYPE_DALNOVO_OP_IP_PORT"]}";
-      return $"DALNOVO_DEV://{addressOrSN}:{frowarderPort}/{addressOrSN}";
+      return $"DALNOVO_DEV://{frowarder}:{frowarderPort}/{addressOrSN}";
     }
   }
 }
