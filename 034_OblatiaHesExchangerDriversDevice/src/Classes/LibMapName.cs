@@ -62,7 +62,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Classes
 
             // Only names shaped like PROTO_MAP_SPODES_<type>_V<digits> fill the device type and
             // version, e.g. PROTO_MAP_SPODES_CE318S_1_V2 gives type CE318S_1 and version 2.
-            Regex protoFile = new Regex("^(PROTO_MAP_SPODES_)([0-9A-Z]*)(_V)([0-9]*)$");
+            Regex protoFile = new Regex("^(PROTO_MAP_SPODES_)([0-9A-Z_]*)(_V)([0-9]*)$");
             Match matchProto = protoFile.Match(protoMap);
             if (matchProto.Success)
             {

@@ -21,8 +21,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process
             var libPath = Assembly.GetExecutingAssembly().Location;
             var index = libPath.IndexOf("Oblatia.Hes.Exchanger.Drivers");
             var folder = libPath.Substring(0, index);
-            // Group 2 is the device type: digits and capital letters only.
-            var regex = new Regex("^(PROTO_MAP_SPODES_)([0-9A-Z]*)(_V)([0-9]*)$");
+            // Group 2 is the device type: digits, capital letters and underscores, e.g. CE318S_1.
+            var regex = new Regex("^(PROTO_MAP_SPODES_)([0-9A-Z_]*)(_V)([0-9]*)$");
             var match = regex.Match(protoMap);
             if (match.Success)
             {
