@@ -87,7 +87,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DeviceCommon
             var item = Dios.FirstOrDefault(w => dioState.Contains(w.Key));
             // If no key matches, the whole input string is returned as the symbol.
             dioSymbol = item.Equals(default(KeyValuePair<string, Dio>)) ? dioState : item.Key;
-            return item.Value.Availability;
+            return item.Value != null && item.Value.Availability;
         }
         /// <summary>
         /// Возвращает перечень слов-кодовых имен ДИО устройства, которые доступны, иначе перечень пуст
