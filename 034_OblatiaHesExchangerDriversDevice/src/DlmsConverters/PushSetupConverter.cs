@@ -45,10 +45,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                 case 4:
                     if (input is List<KeyValuePair<GXDateTime, GXDateTime>> array)
                     {
-                        if (array != null)
+                        if (array != null && array.Count > 0)
                         {
-                            // Only the first window pair is rendered; an empty list throws
-                            // ArgumentOutOfRangeException.
+                            // Only the first window pair is rendered; an empty list renders
+                            // nothing.
                             var start = array[0].Key;
                             var end = array[0].Value;
                             var result = new MessageTransmissionDateTimeDTO(ParseDateTime(start), ParseDateTime(end));
