@@ -114,9 +114,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                 // ends in the unknown-value error.
                 if (((List<object>)resultStructure)[0] is byte[] dateTimeArr)
                 {
-                    // Each date byte is printed as a string and parsed as hex, then joined with
-                    // dots; for example bytes 10 and 25 give "16.37".
-                    string dateTime = string.Join(".", dateTimeArr.Select(s => Convert.ToInt32(s.ToString(), 16)));
+                    // Each date byte is printed as its decimal value, then joined with
+                    // dots; for example bytes 10 and 25 give "10.25".
+                    string dateTime = string.Join(".", dateTimeArr.Select(s => (int)s));
                     // A second element that does not parse leaves the entry number at 0 instead of
                     // failing.
                     ushort.TryParse(((List<object>)resultStructure)[1].ToString(), out ushort number);
