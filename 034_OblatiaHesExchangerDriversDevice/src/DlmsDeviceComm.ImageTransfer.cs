@@ -217,11 +217,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                         missedBlocks.Add((uint)i);
                 }
 
-                // A status string shorter than the image cannot cover the tail. Only the last
-                // block is added here, not every uncovered block. For example, with blockCount 10
-                // and length 8, block 8 is not added but block 9 is.
-                if (missingBlocksState.Length < blockCount)
-                    missedBlocks.Add((uint)blockCount - 1);
+                // A status string shorter than the image cannot cover the tail. Every uncovered
+                // block is added here. For example, with blockCount 10
+                // and length 8, blocks 8 and 9 are both added.
+                for (var i = missingBlocksState.Length; i < blockCount; i++)
+                    missedBlocks.Add((uint)i);
             }
 
             _runtime.LogInfo($"Missed block count: {missedBlocks.Count}");
