@@ -43,14 +43,14 @@ public partial class DlmsDeviceComm
         {
             attributeAvailableValues = valuesAv.FirstOrDefault(w =>
                 w.versionAv.Any(s => s.Key.Spodes == _version.Spodes && s.Value.Contains(_version.DeviceType)))
-                .symbolAv
+                .symbolAv?
                 .Select(s => new MapObject($"PHT_{s.Key.ToUpper()}", new MapObject.MeasTag($"PHT_{s.Key.ToUpper()}", ""))
                 {
                     DlmsObjectInfo = new(s.Value, Gurux.DLMS.Enums.ObjectType.Register,
                         MapObject.IndexType.Attribute, 2, Gurux.DLMS.Enums.DataType.Float32,
                         null,
                         null)
-                }).ToHashSet();
+                }).ToHashSet() ?? new HashSet<MapObject>();
 
 
         }
