@@ -298,6 +298,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                 foreach (var dlmsObject in selectedDlmsCaptures)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
+                    deviceCurrentTimeOffset = new DateTimeOffset(dateTimeDate, TimeSpan.FromMinutes(-timeZone));
 
                     var value = default(object);
                     try
@@ -409,8 +410,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                 if (tag != null)
                 {
                     // Each measured object is matched back to the first requested descriptor with
-                    // the same physical type. A tagged object matches on the descriptor's first
-                    // tag only, and an untagged object needs a descriptor without tags. Objects
+                    // the same physical type. A tagged object matches on any of the descriptor's
+                    // tags, and an untagged object needs a descriptor without tags. Objects
                     // with no matching descriptor are left out of the result.
                     var descriptor = descriptors.Where(w => 
                             {
@@ -418,7 +419,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                                 {
                                     if (!string.IsNullOrEmpty(tag.TagValue))
                                     {
-                                        return w.Tags.FirstOrDefault().Value == tag.TagValue;
+                                        return w.Tags.Any(a => a.Value == tag.TagValue);
                                     }
                                     else
                                     {
