@@ -195,10 +195,10 @@ public partial class DlmsDeviceComm : Core.Abstractions.Device, DeviceDlmsCore.A
             return cardinalDirection;
         }
 
-        // Truncation keeps the sign, so -27.5 gives -27 degrees and -30 minutes, and the
-        // hemisphere word is added after them.
-        double totalDegrees = Math.Truncate(degrees.Value);
-        double minutes = Math.Round(((degrees.Value - totalDegrees) * 60), 4);
+        // The magnitude is split, so -27.5 gives 27 degrees and 30 minutes, and the
+        // hemisphere word added after them carries the sign.
+        double totalDegrees = Math.Truncate(Math.Abs(degrees.Value));
+        double minutes = Math.Round(((Math.Abs(degrees.Value) - totalDegrees) * 60), 4);
 
         // Exactly 0 degrees counts as the negative hemisphere, South or West.
         cardinalDirection = $"{totalDegrees}°{minutes}' " + (degrees > 0 ? GetLocalizedString(positiveValue) : GetLocalizedString(negativeValue));

@@ -71,6 +71,22 @@ public class StateTests
         Assert.StartsWith("150 ", meter.Parameter(page, "AT_STATE_LOCATION_ALTIDUTE_CONTROL").Values[0].Value!.ToString());
     }
 
+    /// <summary>South and west: the degrees and minutes are shown unsigned, the hemisphere word gives the side.</summary>
+    [Fact]
+    public async Task A_southern_western_location_shows_its_degrees_and_minutes_unsigned()
+    {
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE401");
+        await using var _h = host;
+        stand.Meter.Objects.Find("0.0.140.0.0.255").Set(2, "$GNGGA,123519.00,2730.0000,S,04815.0000,W,1,08,0.9,150.0,M,14.0,M,,*7E", Gurux.DLMS.Enums.DataType.String);
+        var page = meter.Node("AT_LIB_NODE_STATE_GENERAL");
+        var location = meter.Parameter(page, "AT_STATE_LOCATION_LATITUDE_LONGITUDE_CONTROL");
+
+        await meter.Exchange(page, DeviceActionType.Read, location);
+
+        Assert.StartsWith("27°30'", location.Values[0].Value!.ToString());
+        Assert.Contains("48°15'", location.Values[0].Value!.ToString());
+    }
+
     [Fact]
     public async Task The_tilt_sensor_shows_its_blocking_events_state()
     {
