@@ -274,7 +274,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                     // 1, and so on.
                     SetBitValue(ref val, (byte)(dlmsObj.DlmsObjectInfo.Index - 2), 1, (byte)_val);
 
-                    return await _dlms.DlmsWrite(dlmsObj.DlmsObjectInfo.ToString(), dlmsObj.DlmsObjectInfo.Index, dlmsObj.DlmsObjectInfo.ObjectClass, val, dlmsObj.DlmsObjectInfo.DataType, ct);
+                    return await _dlms.DlmsWrite(dlmsObj.DlmsObjectInfo.LogicalName, dlmsObj.DlmsObjectInfo.Index, dlmsObj.DlmsObjectInfo.ObjectClass, val, dlmsObj.DlmsObjectInfo.DataType, ct);
                 }
             }
 
