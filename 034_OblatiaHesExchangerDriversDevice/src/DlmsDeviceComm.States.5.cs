@@ -115,21 +115,13 @@ public partial class DlmsDeviceComm
             var masterMeterDto = JsonSerializer.Deserialize<MasterMeterDTO>(valueSerialized);
             if (masterMeterDto != null)
             {
-                // Bit 0 set means Slave. The ports are set as separate bits (2 and 4 for the
-                // master port, 16 and 32 for the slave port), not as a number shifted into the
-                // field the reader decodes, so only Port1 and Port2 are encoded here and any other
-                // port leaves its bits zero.
+                // Bit 0 set means Slave. The ports are written as numbers shifted into the fields
+                // the reader decodes: bits 1-3 for the master port, bits 4-6 for the slave port.
                 byte rawValue = 0;
                 if (masterMeterDto.MasterMode == MasterMode.Slave)
                     rawValue = 1;
-                if (masterMeterDto.MasterPort == Port.Port1)
-                    rawValue += (byte)Math.Pow(2, 1);
-                if (masterMeterDto.MasterPort == Port.Port2)
-                    rawValue += (byte)Math.Pow(2, 2);
-                if (masterMeterDto.SlavePort == Port.Port1)
-                    rawValue += (byte)Math.Pow(2, 4);
-                if (masterMeterDto.SlavePort == Port.Port2)
-                    rawValue += (byte)Math.Pow(2, 5);
+                rawValue |= (byte)((int)masterMeterDto.MasterPort << 1);
+                rawValue |= (byte)((int)masterMeterDto.SlavePort << 4);
                 return await _dlms.DlmsWrite(dlmsObj.LogicalName, dlmsObj.Index, dlmsObj.ObjectClass, rawValue, dlmsObj.DataType, ct);
             }
         }
