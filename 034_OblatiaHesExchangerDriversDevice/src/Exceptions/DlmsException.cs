@@ -34,6 +34,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Exceptions
         /// they keep their defaults, zero and null.
         /// </summary>
         public DlmsException(string message, short errorCode)
+            : base(message)
         {
             Message = message;
             ErrorCode = errorCode;
