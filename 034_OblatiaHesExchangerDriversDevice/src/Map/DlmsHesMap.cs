@@ -264,7 +264,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map;
                             // An absent or non-numeric readSeq leaves 0; an absent capture flag
                             // leaves false.
                             Int32.TryParse(GetAttribute(hesSymbol["MeasTypes"], "readSeq"), out int readSequence);
-                            Boolean.TryParse(GetAttribute(hesSymbol["LogicalName"], "capture"), out bool needCapture);
+                            Boolean.TryParse(GetAttribute(nodeObjectDlms["LogicalName"], "capture"), out bool needCapture);
 
                             foreach (XmlNode childNode in measTypes)
                             {
