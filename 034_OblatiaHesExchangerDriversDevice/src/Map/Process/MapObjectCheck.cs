@@ -42,10 +42,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.Process
                     else
                     {
                         isValid = false;
+                        break;
                     }
                 }
-                // Only the last part's result reaches here, because each step overwrites isValid.
-                return isValid ? kvp.Key : null;
+                // A failing part stops the loop, so isValid holds the verdict for all parts.
+                if (isValid) return kvp.Key;
             }
             return null;
         }
