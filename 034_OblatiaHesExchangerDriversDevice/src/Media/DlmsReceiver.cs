@@ -58,6 +58,7 @@ internal sealed class DlmsReceiver
                 _buffer.ShiftLeft(pos + 1, out shiftedBuffer);
         }
 
+        readFrame = shiftedBuffer.Length > 0;
         //Convert byte array to original type array.
         if (readFrame)
         {
