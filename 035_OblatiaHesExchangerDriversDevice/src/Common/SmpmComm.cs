@@ -164,6 +164,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                         tmpBuf = inBuf.Skip(offset).Take(inBuf.Length - offset).ToArray();
                     }
                 }
+                catch (OperationCanceledException) when (ct.IsCancellationRequested)
+                {
+                    throw;
+                }
                 catch (Exception e)
                 {
                     _runtime.LogError(e.Message);
@@ -385,7 +389,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
 
             while (offset < 8)
             {
-                var rd = await _channelLib.ReadAsync(inBuf, offset, bufSize, lnCt.Token);
+                var rd = await _channelLib.ReadAsync(inBuf, offset, bufSize - offset, lnCt.Token);
                 // A zero-byte read ends the loop early. The caller then sees fewer than 8 bytes
                 // and resends.
                 if (rd == 0)
@@ -550,6 +554,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                         offset += _smpmConverter.InstantPacketProc(meas, packet, dt, instantDescriptors);
                         tmpBuf = inBuf.Skip(offset).Take(inBuf.Length - offset).ToArray();
                     }
+                }
+                catch (OperationCanceledException) when (ct.IsCancellationRequested)
+                {
+                    throw;
                 }
                 catch (Exception e)
                 {
@@ -797,6 +805,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                             intervalDescriptors);
                         tmpBuf = inBuf.Skip(offset).Take(inBuf.Length - offset).ToArray();
                     }
+                }
+                catch (OperationCanceledException) when (ct.IsCancellationRequested)
+                {
+                    throw;
                 }
                 catch (Exception e)
                 {
@@ -1050,6 +1062,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                     tmpBuf = inBuf.Skip(offset).Take(inBuf.Length - offset).ToArray();
                 }
             }
+            catch (OperationCanceledException) when (ct.IsCancellationRequested)
+            {
+                throw;
+            }
             catch (Exception e)
             {
                 _runtime.LogError(e.Message);
@@ -1159,6 +1175,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                         offset += _smpmConverter.EventPacketProc(events, packet, date);
                         tmpBuf = inBuf.Skip(offset).Take(inBuf.Length - offset).ToArray();
                     }
+                }
+                catch (OperationCanceledException) when (ct.IsCancellationRequested)
+                {
+                    throw;
                 }
                 catch (Exception e)
                 {
