@@ -575,14 +575,16 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                         var answeredData = answer.Cast<SmpmUl16bDailyEnergy>().ToList();
                         
                         var responseDict = new Dictionary<SmpmUl16bDailyEnergy, List<DateTime>>();
+                        foreach (var group in answeredData.GroupBy(x => (x.EneType, x.TarNum)))
                         {
+                            var groupData = group.ToList();
                             var counter = 0;
                             var i = 0;
-                            // Days are walked from dtEnd backwards, and each answer packet covers
-                            // four consecutive days. Day 0–3 maps to answeredData[0], day 4–7 to
-                            // answeredData[1], and so on. A range longer than four days times the
-                            // number of packets throws an index error, which is wrapped as
-                            // unsupported data.
+                            // Days are walked from dtEnd backwards for each energy type and tariff,
+                            // and each answer packet covers four consecutive days. Day 0–3 maps to
+                            // the group's first packet, day 4–7 to its second, and so on. A range
+                            // longer than four days times the number of packets in the group throws
+                            // an index error, which is wrapped as unsupported data.
                             for (var dt = dtEnd; dt >= dtStart; dt = dt.AddDays(-1))
                             {
                                 if (counter >= 4)
@@ -591,13 +593,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                                     ++i;
                                 }
 
-                                if (responseDict.ContainsKey(answeredData[i]))
+                                if (responseDict.ContainsKey(groupData[i]))
                                 {
-                                    responseDict[answeredData[i]].Add(dt);
+                                    responseDict[groupData[i]].Add(dt);
                                 }
                                 else
                                 {
-                                    responseDict[answeredData[i]] = new List<DateTime>() { dt };
+                                    responseDict[groupData[i]] = new List<DateTime>() { dt };
                                 }
 
                                 ++counter;
@@ -676,7 +678,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                     {
                         var answeredData = answer.Cast<SmpmUl16bMonthlyEnergy>().ToList();
                         var responseDict = new Dictionary<SmpmUl16bMonthlyEnergy, List<DateTime>>();
+                        foreach (var group in answeredData.GroupBy(x => (x.EneType, x.TarNum)))
                         {
+                            var groupData = group.ToList();
                             int counter = 0;
                             var i = 0;
                             // The monthly path has the same layout as the daily one, with four
@@ -689,13 +693,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                                     ++i;
                                 }
 
-                                if (responseDict.ContainsKey(answeredData[i]))
+                                if (responseDict.ContainsKey(groupData[i]))
                                 {
-                                    responseDict[answeredData[i]].Add(dt);
+                                    responseDict[groupData[i]].Add(dt);
                                 }
                                 else
                                 {
-                                    responseDict[answeredData[i]] = new List<DateTime>() { dt };
+                                    responseDict[groupData[i]] = new List<DateTime>() { dt };
                                 }
 
                                 ++counter;
@@ -878,9 +882,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                 if (tarField[i])
                 {
                     // The array is changed in place. The descriptor lookup below calls this once
-                    // for each descriptor it tests, so with several candidates the flags are used
-                    // up during the search. This also changes the count that GetRemainsTariffs
-                    // returns afterwards.
+                    // per packet before the search, and GetRemainsTariffs then counts the flags
+                    // left after this one.
                     tarField[i] = false;
                     switch (i)
                     {
@@ -947,17 +950,22 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
             List<MeasurementDescriptor> descriptors, DateTime curTime, string physType)
         {
             MeasurementDescriptor descriptor;
+            var tariff = GetDescriptorTariffFromCurrentEnergyField(packet.TarField);
             try
             {
                 descriptor = descriptors.Where(x =>
                         x.PhysType == physType &&
-                        x.Tags["TAG_CAT_TARIFF"] == GetDescriptorTariffFromCurrentEnergyField(packet.TarField))
+                        x.Tags["TAG_CAT_TARIFF"] == tariff)
                     .First();
             }
             catch (Exception)
             {
                 throw new UnsupportedDataException("Не удалось получить нужные дескрипторы по типу физ. величины и тарифу");
             }
+
+            smpmToHesDict = meas.TryGetValue(descriptor, out var descriptorDict)
+                ? descriptorDict
+                : new Dictionary<DateTimeOffset, (double, MeasurementStatus)>();
 
             var localOffset = TimeZoneInfo.Local.BaseUtcOffset;
             // The number of remaining flags selects the energy field. Three left reads EneField1,
@@ -967,8 +975,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
             {
                 case 3:
                     // The timestamp is the current UTC time at insertion, not curTime. The
-                    // dictionary is shared across packets, so packets with equal timestamps
-                    // overwrite each other.
+                    // dictionary is kept per descriptor, so packets for the same descriptor with
+                    // equal timestamps overwrite each other.
                     smpmToHesDict[DateTimeOffset.UtcNow] =
                         (packet.EneField1, SmpmComm.GetMeasState(packet.ErrState));
                     break;
@@ -986,8 +994,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
                     break;
             }
 
-            // Every descriptor receives the same shared dictionary instance, so all current
-            // descriptors end up holding the values from every packet.
+            // Each descriptor keeps its own dictionary, holding only the values of its packets.
             meas[descriptor] = smpmToHesDict;
         }
 

@@ -182,6 +182,28 @@ public class DeviceTests
         await second.CompleteSession();
     }
 
+    /// <summary>
+    /// Two energy kinds read together: each descriptor gets the values of its own packets, the current
+    /// energies and every day of the daily ones.
+    /// </summary>
+    [Fact]
+    public async Task A_Nero_device_reads_two_energy_kinds_together_each_with_its_own_values()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new SmpmNeroDevice(meter.Runtime), "PROTO_SMP_M_NERO", "PROTO_MAP_SMP_M_NERO_CE307_V1");
+        string[] kinds = ["PHT_WAI", "PHT_WAE"];
+        var current = kinds.Select(x => Descriptor("DT_CURRENT", x, "TAG_CAT_TARIFF", "T0", PeriodType.Instant)).ToArray();
+        var daily = kinds.Select(x => Descriptor("DT_INTEGRAL", x, "TAG_CAT_TARIFF", "T0", PeriodType.Days, 1)).ToArray();
+
+        var now = DateTime.Now;
+        var read = await device.ReadMeasurements(current, now, now);
+        var days = await device.ReadMeasurements(daily, now.AddDays(-2), now);
+
+        Assert.Equal([12345670, 12340], current.Select(x => Value(read, x)));
+        Assert.Equal<double[]>([[12324670, 12335170, 12345670], [11840, 12090, 12340]],
+            daily.Select(d => days.Single(x => x.Key == d).Value.Select(x => x.Value.Value).Order().ToArray()));
+    }
+
     [Fact]
     public async Task A_Nero_device_hands_on_its_hour_profile_in_Wh()
     {
