@@ -699,8 +699,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.Dlms
 							var password = value as byte[];
 							var currentPassword = Client.Password;
 							// The current password is the AES key for the new one, so an empty
-							// password cannot encrypt it.
-							if (currentPassword == null || !currentPassword.Any())
+							// password, or one not 16, 24 or 32 bytes long, cannot encrypt it.
+							if (currentPassword == null || currentPassword.Length is not (16 or 24 or 32))
 							{
 								return CreateResult("CurrentConfiguratorPasswordIncorrect");
 							}
