@@ -265,8 +265,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.Dlms
             try
             {
                 // Convert.ChangeType needs an IConvertible default, so a default of another type
-                // ends in the catch and a false result.
-                setValue = (T)Convert.ChangeType(defSet.DefaultValue,typeof(T));
+                // ends in the catch and a false result. A nullable T converts to its underlying type.
+                setValue = (T)Convert.ChangeType(defSet.DefaultValue, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
                 return true;
             }
             catch

@@ -42,6 +42,16 @@ public class SessionTests
         Assert.Contains(meter.Runtime.Log, x => x.Level == CeLogLevel.Error && x.Message == Messages.ResourceManager.GetString(error));
     }
 
+    /// <summary>A configuration without the authentication takes the library's default (High).</summary>
+    [Fact]
+    public async Task MissingAuthentication_OpensWithTheDefault()
+    {
+        await using var meter = new Meter("CE308");
+        meter.Config.ProtocolConfig.Remove("DLMS_AUTHENTICATION");
+
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+    }
+
     [Fact]
     public async Task Commands_SetTimeAndSwitchLoadRelay()
     {
