@@ -31,17 +31,17 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Answer
                 rawAnswer[2] == 'E' &&
                 rawAnswer[3] == 'R' &&
                 rawAnswer[4] == 'R')
-                return new IecRequestAnswer(Encoding.ASCII.GetString(rawAnswer[2..^3])); //ошибка возвращена, перезапрос не имеет смысла
+                return new IecRequestAnswer(cmd.CmdName + Encoding.ASCII.GetString(rawAnswer[1..^2])); //ошибка возвращена, перезапрос не имеет смысла
 
 
-            // The reply must start with the command name. The value is taken after one separator
-            // byte, up to the byte before ETX.
+            // The reply must start with the command name. The whole name(value) text is taken,
+            // up to the byte before ETX.
             if (
                 rawAnswer.Length > cmd.CmdName.Length + 3 && //вторая проверка корректности принятого message
                 string.Equals(cmd.CmdName, Encoding.ASCII.GetString(rawAnswer[1..(cmd.CmdName.Length + 1)]),
                     System.StringComparison.Ordinal))
 
-                return new IecRequestAnswer(Encoding.ASCII.GetString(rawAnswer[(cmd.CmdName.Length + 2)..^3]));
+                return new IecRequestAnswer(Encoding.ASCII.GetString(rawAnswer[1..^2]));
             // A reply for a different command yields null.
             return null;
         }
