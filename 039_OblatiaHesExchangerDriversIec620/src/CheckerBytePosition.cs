@@ -170,9 +170,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
                 int indexSTX = Array.IndexOf(arrBytes, (byte)2);
                 int indexETX = Array.IndexOf(arrBytes, (byte)3);
 
-                // Only the first SOH, STX and ETX count; SOH is not required to come before STX,
-                // so a misordered frame makes the range below throw.
-                if (indexSOH != -1 && indexSTX != -1 && indexETX > indexSTX)
+                // Only the first SOH, STX and ETX count; SOH must come before STX and STX before
+                // ETX, otherwise the frame is rejected.
+                if (indexSOH != -1 && indexSTX != -1 && indexSTX > indexSOH && indexETX > indexSTX)
                 {
                     idCommand = Encoding.ASCII.GetString(arrBytes[(indexSOH + 1)..indexSTX]);
                     paramname = Encoding.ASCII.GetString(arrBytes[(indexSTX + 1)..indexETX]);
