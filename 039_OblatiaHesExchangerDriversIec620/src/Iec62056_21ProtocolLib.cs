@@ -134,8 +134,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
         }
 
         /// <summary>
-        /// The password is a string but uses the 0 to 99 number validator, so it only passes if it
-        /// parses as a uint in that range; an empty string fails.
+        /// The password is a free-form string with no validator, so any text, including an empty
+        /// string, passes.
         /// </summary>
         internal class IecPasswordDeviceSettigns : Setting
         {
@@ -143,7 +143,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
                 () => StringLocalizer["SettingsPasswordDevice"],
                 typeof(string),
                 "",
-                MinMaxValidator(0, 99, () => StringLocalizer["ErrorValidationNumberRequest"]),
+                null,
                 null,
                 false
             )
