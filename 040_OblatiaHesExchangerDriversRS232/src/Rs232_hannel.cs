@@ -144,7 +144,7 @@ public sealed class Rs232Сhannel : Channel
     /// <returns>Успешность открытия</returns>
     public override bool Open (CancellationToken cancellationToken = default)
     {
-        var isOpen = false;
+        var isOpen = IsOpen;
 
         // With no port a new one is built; an existing closed port is reopened as is.
         if (_serialPort is null)

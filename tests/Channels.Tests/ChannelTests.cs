@@ -114,6 +114,23 @@ public class Rs232ChannelTests
         Assert.False(channel.IsOpen);
     }
 
+    /// <summary>As the CE100 driver opens its channel again before a read within its session.</summary>
+    [Fact]
+    public async Task A_port_opened_again_while_open_stays_open_and_exchanges()
+    {
+        using var terminal = PseudoTerminal.Open();
+        _ = Task.Run(() => new EchoResponder().RunAsync(terminal.Stream, terminal.DevicePath, CancellationToken.None));
+        var library = Drivers.Load(Rs232Folder, "CHAN_TYPE_RS232", new TestRuntime());
+        using var channel = Drivers.CreateChannel(library, ("PortName", terminal.DevicePath));
+        using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
+
+        Assert.True(channel.Open(timeout.Token));
+        Assert.True(channel.Open(timeout.Token));
+        await channel.WriteAsync([0x2F, 0x3F], timeout.Token);
+        Assert.Equal([0x2F, 0x3F], await Drivers.ReadAsync(channel, 2, timeout.Token));
+        channel.Close();
+    }
+
     [Fact]
     public void A_port_that_does_not_exist_gives_the_channel_error()
     {
