@@ -107,7 +107,7 @@ internal static class SmpmCommonBase
         // The first 6-bit chunk starts right after the head's continuation bit, e.g. at bit 8 for
         // SmpmDff83.
         var dffGetChunkStatus = SmpmDffGetChunk(in buf, size * 8, ptr, 6, ref tempValue);
-        ptr += shift;
+        ptr += 6;
         shift = 0;
 
         while (cont && dffGetChunkStatus)
