@@ -42,10 +42,10 @@ public class SmpmUl16bRf2 : SmpmUl16bReadingParametersBase, ISmpmPacket<SmpmPack
 
     private bool SmpmValidateLbtTime(byte lbtTime) => lbtTime is >= 0 and <= 63;
     /// <summary>
-    /// Only the range is checked, not membership in BoudDictionary. A value such as 300 passes here
-    /// and then packs as code 0, which decodes as 50.
+    /// The range is checked along with membership in BoudDictionary. A value such as 300 is
+    /// rejected here rather than packed as code 0.
     /// </summary>
-    private bool SmpmValidateBoud(ushort ulBoud) => ulBoud is >= 0 and <= 3200;
+    private bool SmpmValidateBoud(ushort ulBoud) => ulBoud is >= 0 and <= 3200 && BoudDictionary.ContainsValue(ulBoud);
 
     public bool Serialise(ref byte[] buf)
     {
