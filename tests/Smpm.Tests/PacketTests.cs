@@ -85,6 +85,20 @@ public class PacketTests
         Assert.Null(protocol.DeserialiseUlPacket([0xC4]));
     }
 
+    /// <summary>
+    /// The meter info packet ends in 3 spare bits: whatever they hold, the voltage ratio is its 12 bits.
+    /// </summary>
+    [Fact]
+    public async Task The_meter_info_ratios_are_read_whatever_the_spare_bits_hold()
+    {
+        var protocol = await ProtocolAsync();
+        var info = Serialise(new SmpmUl16bMeterInfo(123456789, 1, 0, 13070, 1, 40, 100), 16);
+        info[15] |= 0xE0;
+
+        var decoded = Assert.IsType<SmpmUl16bMeterInfo>(protocol.DeserialiseUlPacket(info));
+        Assert.Equal(((ushort)40, (ushort)100), (decoded.CTI, decoded.CTU));
+    }
+
     [Fact]
     public async Task Parameter_replies_are_told_apart_by_their_parameter_number()
     {

@@ -172,7 +172,7 @@ public class SmpmUl16bMeterInfo : ISmpmPacket<SmpmPacketsUlId>
         SCSDv2 = (ushort)(((buf[9 + 2] & 31) << 11) | (buf[8 + 2] << 3) | ((buf[7 + 2] & 224) >> 5));
         SCSDv4 = (byte)(((buf[10 + 2] & 31) << 3) | ((buf[9 + 2] & 224) >> 5));
         CTI = (ushort)(((buf[12 + 2] & 1) << 11) | (buf[11 + 2] << 3) | ((buf[10 + 2] & 224) >> 5));
-        CTU = (ushort)(((buf[13 + 2] & 127) << 7) | ((buf[12 + 2] & 254) >> 1));
+        CTU = (ushort)(((buf[13 + 2] & 31) << 7) | ((buf[12 + 2] & 254) >> 1));
 
         // Only the serial number and the ratios are checked, the same as in Serialise.
         if (!SmpmValidateSerialNum(serialNum) ||

@@ -127,9 +127,9 @@ public class SmpmUl16bMeterInfo : ISmpmPacket<SmpmPacketsUlId>
         var SCSDv2 = (ushort)(((buf[11] & 0x1F) << 11) | (buf[10] << 3) | ((buf[9] & 0xE0) >> 5));
         var SCSDv4 = (byte)(((buf[12] & 0x1F) << 3) | ((buf[11] & 0xE0) >> 5));
         var ctI = (ushort)(((buf[14] & 0x01) << 11) | (buf[13] << 3) | ((buf[12] & 0xE0) >> 5));
-        // CTU starts at bit 1 of byte 14, after the top bit of CTI, and ends in the low 7 bits of
+        // CTU starts at bit 1 of byte 14, after the top bit of CTI, and ends in the low 5 bits of
         // byte 15.
-        var ctU = (ushort)(((buf[15] & 0x7F) << 7) | ((buf[14] & 0xFE) >> 1));
+        var ctU = (ushort)(((buf[15] & 0x1F) << 7) | ((buf[14] & 0xFE) >> 1));
         // Decoded values are checked against the same limits Serialise uses, so any object that is
         // returned can be serialised again.
         if (!SmpmValidateSerialNum(serialNum) ||
