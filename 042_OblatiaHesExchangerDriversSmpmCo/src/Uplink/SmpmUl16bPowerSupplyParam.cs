@@ -80,12 +80,12 @@ public class SmpmUl16bPowerSupplyParam : ISmpmPacket<SmpmPacketsUlId>
             // Each cosine is sent as a sign bit followed by a 7-bit magnitude in hundredths. For
             // example, -0.85 becomes sign 1 and 85.
             resSize += SmpmCommonBase.SmpmPackField(CosF1 < 0 ? (uint)1 : 0, 1, ref buf, resSize);
-            // This cast truncates rather than rounds, so 0.857 is sent as 85.
-            resSize += SmpmCommonBase.SmpmPackField((ulong)Math.Abs(CosF1 * 100), 7, ref buf, resSize);
+            // The magnitude is rounded, so 0.857 is sent as 86.
+            resSize += SmpmCommonBase.SmpmPackField((ulong)Math.Round(Math.Abs(CosF1 * 100)), 7, ref buf, resSize);
             resSize += SmpmCommonBase.SmpmPackField(CosF2 < 0 ? (uint)1 : 0, 1, ref buf, resSize);
-            resSize += SmpmCommonBase.SmpmPackField((ulong)Math.Abs(CosF2 * 100), 7, ref buf, resSize);
+            resSize += SmpmCommonBase.SmpmPackField((ulong)Math.Round(Math.Abs(CosF2 * 100)), 7, ref buf, resSize);
             resSize += SmpmCommonBase.SmpmPackField(CosF3 < 0 ? (uint)1 : 0, 1, ref buf, resSize);
-            resSize += SmpmCommonBase.SmpmPackField((ulong)Math.Abs(CosF3 * 100), 7, ref buf, resSize);
+            resSize += SmpmCommonBase.SmpmPackField((ulong)Math.Round(Math.Abs(CosF3 * 100)), 7, ref buf, resSize);
             resSize += SmpmCommonBase.SmpmPackField((Freq == 0) ? 0 : Convert.ToUInt64(Freq * 10), 10, ref buf, resSize);
 
             res = resSize == 114;

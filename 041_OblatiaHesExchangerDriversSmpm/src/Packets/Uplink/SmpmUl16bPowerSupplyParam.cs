@@ -124,7 +124,7 @@ public class SmpmUl16bPowerSupplyParam : ISmpmPacket<SmpmPacketsUlId>
         bitStreamSize += SmpmCommonBase.SmpmPackField((ulong)CmdNum >> 7, 2, ref buf, bitStreamSize);
         bitStreamSize += SmpmCommonBase.SmpmPackField(0, 1, ref buf, bitStreamSize);
         // Convert.ToUInt64 rounds half to even, so 1.005 A is sent as 100 or 101 depending on
-        // floating-point error. The power-factor casts below truncate instead.
+        // floating-point error. The power-factor magnitudes below are rounded the same way.
         bitStreamSize += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I1 * 100), 14, ref buf, bitStreamSize);
         bitStreamSize += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I2 * 100), 14, ref buf, bitStreamSize);
         bitStreamSize += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I3 * 100), 14, ref buf, bitStreamSize);
@@ -132,11 +132,11 @@ public class SmpmUl16bPowerSupplyParam : ISmpmPacket<SmpmPacketsUlId>
         bitStreamSize += SmpmCommonBase.SmpmPackField(U2, 9, ref buf, bitStreamSize);
         bitStreamSize += SmpmCommonBase.SmpmPackField(U3, 9, ref buf, bitStreamSize);
         bitStreamSize += SmpmCommonBase.SmpmPackField(CosF1 < 0 ? 1u : 0, 1, ref buf, bitStreamSize);
-        bitStreamSize += SmpmCommonBase.SmpmPackField((ulong)(Math.Abs(CosF1 * 100)), 7, ref buf, bitStreamSize);
+        bitStreamSize += SmpmCommonBase.SmpmPackField((ulong)Math.Round(Math.Abs(CosF1 * 100)), 7, ref buf, bitStreamSize);
         bitStreamSize += SmpmCommonBase.SmpmPackField(CosF2 < 0 ? 1u : 0, 1, ref buf, bitStreamSize);
-        bitStreamSize += SmpmCommonBase.SmpmPackField((ulong)(Math.Abs(CosF2 * 100)), 7, ref buf, bitStreamSize);
+        bitStreamSize += SmpmCommonBase.SmpmPackField((ulong)Math.Round(Math.Abs(CosF2 * 100)), 7, ref buf, bitStreamSize);
         bitStreamSize += SmpmCommonBase.SmpmPackField(CosF3 < 0 ? 1u : 0, 1, ref buf, bitStreamSize);
-        bitStreamSize += SmpmCommonBase.SmpmPackField((ulong)(Math.Abs(CosF3 * 100)), 7, ref buf, bitStreamSize);
+        bitStreamSize += SmpmCommonBase.SmpmPackField((ulong)Math.Round(Math.Abs(CosF3 * 100)), 7, ref buf, bitStreamSize);
         // 50.0 Hz is sent as 500.
         bitStreamSize += SmpmCommonBase.SmpmPackField(Freq == 0 ? 0 : Convert.ToUInt64(Freq * 10), 10, ref buf, bitStreamSize);
         // The header takes 11 bits and the payload takes 3×14 + 3×9 + 3×8 + 10 = 103 bits, 114 in
