@@ -20,7 +20,7 @@ public class SmpmWeekProfW
     {
         foreach (var dayProf in DayProfs)
         {
-            var res = dayProf is >= 0 and <= 255;
+            var res = dayProf is >= 0 and <= 31;
             if (!res)
                 return false;
         }
