@@ -197,7 +197,7 @@ public static class SmpmCommonBase
         bufferPosReading = bufferPos;
 
         bool statusReadChunk = SmpmDffGetChunk(in buf, size * 8, bufferPosReading, 6, ref buffer);
-        bufferPosReading += bufferPos;
+        bufferPosReading += 6;
         bufferPos = 0;
 
         while (stopBit && statusReadChunk)
