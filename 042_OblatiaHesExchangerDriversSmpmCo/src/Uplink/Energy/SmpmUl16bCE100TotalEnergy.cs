@@ -31,8 +31,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Ene
         public SmpmUl16bCE100TotalEnergy():base(){}
 
         /// <summary>
-        /// At most three of the tariff flags may be set. Deserialise always sets the first one,
-        /// which leaves room for only two of the four bits read from buf[2].
+        /// At most three of the tariff flags may be set. Deserialise reads the first one from
+        /// bit 15 and the other four from buf[2].
         /// </summary>
         static bool SmpmValidateTarFiled(bool[] tarField)
         {
@@ -66,9 +66,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Ene
             // use.
             TotalEnergyType totalEnergytype = (TotalEnergyType)((buf[1] & 0x70) >> 4);
             bool[] tarField = new bool[5];
-            // The first tariff flag is not read from the buffer, even though Serialise packs all
-            // five flags starting at bit 15.
-            tarField[0] = true;
+            // The first tariff flag is read from bit 15, as Serialise packs all five flags
+            // starting at bit 15.
+            tarField[0] = (buf[1] & 0x80) != 0;
             tarField[1] = (buf[2] & 0x01) != 0;
             tarField[2] = (buf[2] & 0x02) != 0;
             tarField[3] = (buf[2] & 0x04) != 0;
