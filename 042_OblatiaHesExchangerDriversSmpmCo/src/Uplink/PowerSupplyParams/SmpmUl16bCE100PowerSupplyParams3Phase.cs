@@ -113,11 +113,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Pow
             idx += SmpmCommonBase.SmpmPackField(U2, 9, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(U3, 9, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(CosF1 < 0 ? 1 : 0), 1, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((uint)(Math.Abs(CosF1 * 100)), 7, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField((uint)(Convert.ToUInt64(Math.Abs(CosF1 * 100))), 7, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(CosF2 < 0 ? 1 : 0), 1, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((uint)(Math.Abs(CosF2 * 100)), 7, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField((uint)(Convert.ToUInt64(Math.Abs(CosF2 * 100))), 7, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(CosF3 < 0 ? 1 : 0), 1, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((uint)(Math.Abs(CosF3 * 100)), 7, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField((uint)(Convert.ToUInt64(Math.Abs(CosF3 * 100))), 7, ref buf, idx);
             // Frequency is sent as plain tenths with no offset, unlike the single-phase packet.
             // For example, 50.0 becomes 500.
             idx += SmpmCommonBase.SmpmPackField((uint)(Freq == 0 ? 0 : Convert.ToUInt64(Freq * 10)), 10, ref buf, idx);

@@ -106,13 +106,12 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Pow
             idx += SmpmCommonBase.SmpmPackField(U2, 9, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(U3, 9, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(CosF1 < 0 ? 1 : 0), 1, ref buf, idx);
-            // Magnitudes are truncated by the cast, while the currents and frequency are rounded
-            // by Convert.
-            idx += SmpmCommonBase.SmpmPackField((uint)(Math.Abs(CosF1 * 100)), 7, ref buf, idx);
+            // Magnitudes are rounded by Convert, like the currents and frequency.
+            idx += SmpmCommonBase.SmpmPackField((uint)(Convert.ToUInt64(Math.Abs(CosF1 * 100))), 7, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(CosF2 < 0 ? 1 : 0), 1, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((uint)(Math.Abs(CosF2 * 100)), 7, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField((uint)(Convert.ToUInt64(Math.Abs(CosF2 * 100))), 7, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(CosF3 < 0 ? 1 : 0), 1, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((uint)(Math.Abs(CosF3 * 100)), 7, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField((uint)(Convert.ToUInt64(Math.Abs(CosF3 * 100))), 7, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(Freq == 0 ? 0 : Convert.ToUInt64(Freq * 10)), 10, ref buf, idx);
             result = (idx == 114);
             return result;
