@@ -83,12 +83,12 @@ public class SmpmUl16bRf2R : SmpmUl16bReadingParametersBase, ISmpmPacket<SmpmPac
     }
 
     /// <summary>
-    /// This only bounds the rate to the table's highest value, 3200. Packing still goes through the
+    /// This accepts only rates that are values of the table. Packing still goes through the
     /// table lookup below.
     /// </summary>
     private bool SmpmValidateBoud(ushort ulBoud)
     {
-        return ulBoud is >= 0 and <= 3200;
+        return BoudDictionary.ContainsValue(ulBoud);
     }
 
     /// <see cref="ISmpmPacket{SmpmPacketsUlId}.Serialise" />
