@@ -212,6 +212,11 @@ public class TcpIpCommChannel : Channel
             // reported to the host.
             int length = _clientSocket.Receive(buffer, offset, lenght, SocketFlags.None);
             Memory<byte> memory = buffer.AsMemory();
+            if(_use7E1)
+            {
+                Memory<byte> memory1 = memory.Slice(offset, length);
+                Use7E1(ref memory1);
+            }
             ReadOnlyMemory<byte> slice = memory.Slice(offset, length);
             LogIn(ref slice);
             return length;
@@ -271,10 +276,12 @@ public class TcpIpCommChannel : Channel
             if(_clientSocket is null)
                 throw new InvalidOperationException("Call open first");
 
-            Memory<byte> memory = buffer.AsMemory();
-            ReadOnlyMemory<byte> slice = memory.Slice(offset, length);
+            Memory<byte> memory = buffer.AsMemory().Slice(offset, length);
+            if(_use7E1)
+                Use7E1(ref memory);
+            ReadOnlyMemory<byte> slice = memory;
             LogOut(ref slice);
-            return _clientSocket.Send(buffer, offset, length, SocketFlags.None);
+            return _clientSocket.Send(slice.Span, SocketFlags.None);
         }
         catch(OperationCanceledException)
         {
