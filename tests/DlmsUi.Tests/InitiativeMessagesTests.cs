@@ -68,6 +68,32 @@ public class InitiativeMessagesTests
         Assert.Equal(3, ((Gurux.DLMS.GXArray)stand.Meter.Objects.Find("0.1.25.9.0.255").Get(2)).Count);
     }
 
+    /// <summary>A window read with a month after an every-month one shows that month and is written with it.</summary>
+    [Fact]
+    public async Task A_window_with_a_month_read_after_an_every_month_one_is_written_with_its_month()
+    {
+        var (host, meter, stand) = await VersionHost.OpenDlms("CE208");
+        await using var __ = host;
+        var page = meter.Node("AT_LIB_NODE_INITIATIVE_MESSAGES_1");
+        var window = new[] { "START", "END" }.Select(x => meter.Parameter(page, "AT_PUSH_1_DELIVERY_MESSAGE_TIME_" + x)).ToArray();
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, window)).ResultCode);
+        Assert.Equal(true, window[0].Values[3].Value);
+
+        // March, 8:00-20:00, any year and day.
+        Gurux.DLMS.GXDateTime March(int hour) => new(new DateTime(2000, 3, 1, hour, 0, 0)) { Skip = Gurux.DLMS.Enums.DateTimeSkips.Year
+            | Gurux.DLMS.Enums.DateTimeSkips.Day | Gurux.DLMS.Enums.DateTimeSkips.DayOfWeek | Gurux.DLMS.Enums.DateTimeSkips.Deviation | Gurux.DLMS.Enums.DateTimeSkips.Status };
+        var push = stand.Meter.Objects.Find("0.0.25.9.0.255");
+        push.Set(4, new Gurux.DLMS.GXArray { new Gurux.DLMS.GXStructure { March(8), March(20) } });
+        await meter.Exchange(page, DeviceActionType.Read, window);
+        var march = window[0].Values[2].Value;
+        Assert.Equal(false, window[0].Values[3].Value);
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Write, window)).ResultCode);
+        window[0].Values[2].Value = window[0].Values[3].Value = null;
+        await meter.Exchange(page, DeviceActionType.Read, window);
+
+        Assert.Equal([march, false], window[0].Values.Skip(2).Take(2).Select(x => x.Value));
+    }
+
     /// <summary>The push's port reference (attribute 8) reads as the port whose HDLC setup it names; a port written sets it.</summary>
     [Fact]
     public async Task The_output_port_reads_the_meters_port_and_a_changed_port_reads_back()

@@ -186,6 +186,7 @@ public class TransmissionTimeParametersGroup : GroupEx
                         else
                         {
                             deliveryMessageDateTimeParameter.Values[2].Value = (int)month;
+                            deliveryMessageDateTimeParameter.Values[3].Value = false;
                         }
                         EditableEveryPeriod(deliveryMessageDateTimeParameter.Values[2], deliveryMessageDateTimeParameter.Values[3].Value);
                     }
