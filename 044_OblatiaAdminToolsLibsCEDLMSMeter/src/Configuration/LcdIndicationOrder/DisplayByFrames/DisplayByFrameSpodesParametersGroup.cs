@@ -96,9 +96,9 @@ public class DisplayByFrameSpodesParametersGroup : GroupEx
     /// </summary>
     private void ParameterUpdate(ParameterValue parameterChanged)
     {
-        // No new row is added once the list holds 32 rows, which also logs a warning on each such
-        // change.
-        if(CheckParametersCountExceeded())
+        // No new row is added once the list holds 32 rows (the row added would be the 33rd), which
+        // also logs a warning on each such change.
+        if(CheckParametersCountExceeded(Parameters.Count + 1))
             return;
 
         // A null last value falls through and still adds a row; only a "None" or non-item value
@@ -119,8 +119,8 @@ public class DisplayByFrameSpodesParametersGroup : GroupEx
         // trailing empty row.
         count ??= Parameters.Count;
         int LIST_MAX_NUMBER = 32;
-        // Reaching 32 already counts as exceeded, so at most 31 entries pass this check.
-        bool isExceeded = count >= LIST_MAX_NUMBER;
+        // Only going beyond 32 counts as exceeded, so at most 32 entries pass this check.
+        bool isExceeded = count > LIST_MAX_NUMBER;
         if(isExceeded)
         {
             _runtime.LogWarning(string.Format(_localizer["Log_IndicationDisplayMaxNumber"], LIST_MAX_NUMBER, count));
@@ -197,8 +197,8 @@ public class DisplayByFrameSpodesParametersGroup : GroupEx
 
         List<EK> bits = new List<EK>();
         // Rows are grouped by their selected item so any value chosen twice is found; "None" rows
-        // are excluded, but null selections are still grouped together.
-        var values = Parameters.OfType<ObjectsParameter>().GroupBy(g => g.Values[0].Value as ParameterItem).Select(s => new { Item = s.Key, Count = s.Count() }).Where(w => w.Item?.Symbol != ValEmpty);
+        // are excluded, and null selections are excluded as well.
+        var values = Parameters.OfType<ObjectsParameter>().GroupBy(g => g.Values[0].Value as ParameterItem).Select(s => new { Item = s.Key, Count = s.Count() }).Where(w => w.Item != null && w.Item.Symbol != ValEmpty);
         // Any duplicate aborts the whole write and marks all rows failed, so the device is never
         // written.
         if(values.Any(a => a.Count > 1))
@@ -263,7 +263,7 @@ public class DisplayByFrameSpodesParametersGroup : GroupEx
         try
         {
             var list = bits.Select(s => s.ToString()).ToList();
-            // The limit is checked on the parsed entries only, so up to 31 values can be written.
+            // The limit is checked on the parsed entries only, so up to 32 values can be written.
             if(CheckParametersCountExceeded(list.Count))
             {
                 result = false;
