@@ -68,8 +68,8 @@ public class DisplayByGroupsParametersGroup<T> : GroupEx
         foreach (var item in Enum.GetValues<T>())
         {
             // Only the first enum member can be read-only, and only when needReadonlyFirstColumn
-            // is false; every later row stays editable.
-            var editable = needReadonlyFirstColumn && counter == 1 || counter != 1;
+            // is true; every later row stays editable.
+            var editable = !needReadonlyFirstColumn && counter == 1 || counter != 1;
             var para = new DisplayByGroupsParameter<T>(item, _groupSymbol, item.ToString(), localizer[$"{_groupSymbol}_{item}"], editable)
             {
                 GroupObj = this,
