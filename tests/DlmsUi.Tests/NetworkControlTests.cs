@@ -102,6 +102,31 @@ public class NetworkControlTests
         Assert.Equal((byte)85, stand.Meter.Objects.Find("1.0.12.31.0.255").Get(2));
     }
 
+    /// <summary>A dip threshold read is kept in the device's store and shown again by a device made over that store.</summary>
+    [Fact]
+    public async Task A_dip_threshold_read_is_shown_again_from_the_store_by_a_new_device()
+    {
+        var (host, meter, _) = await VersionHost.OpenDlms("CE308");
+        await using var h = host;
+        var store = new MemoryStore();
+        meter.Device.SetStore(store);
+        var page = meter.Node("AT_LIB_NODE_POWER_QUALITY_CONTROL_PAGE");
+        Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read, meter.Parameter(page, "AT_POWER_QUALITY_VOLTAGE_DIP"))).ResultCode);
+
+        var again = host.CreateDevice();
+        again.Device.SetStore(store);
+
+        Assert.Equal(90, Convert.ToDouble(again.Parameter(again.Node("AT_LIB_NODE_POWER_QUALITY_CONTROL_PAGE"), "AT_POWER_QUALITY_VOLTAGE_DIP").Values[1].Value));
+    }
+
+    private sealed class MemoryStore : Dictionary<string, string>, IKeyValueStore
+    {
+        public void Save(string key, string value) => this[key] = value;
+        public string Load(string key) => TryGetValue(key, out var value) ? value : null!;
+        public Task SaveAsync(string key, string value, CancellationToken cancellation = default) { Save(key, value); return Task.CompletedTask; }
+        public Task<string> LoadAsync(string key, CancellationToken cancellation = default) => Task.FromResult(Load(key));
+    }
+
     /// <summary>
     /// The transformation ratios group: the ratios used (bit 0 of the energy accounting settings, the direction bit kept)
     /// and the current and voltage ratios; the ratios are written only on a meter of 10 A maximum current.

@@ -88,9 +88,11 @@ public abstract class PowerQualityParametersCommonGroup : GroupEx
     {
         foreach (var item in LoadableParameters)
         {
-            // This always saves the first value column. With an enable checkbox that column is the
-            // checkbox, not the number. A null value is stored as an empty string.
-            store.Save(item.key!, item.parameter.Values[0].Value?.ToString() ?? "");
+            // Value-control parameters save the same value that is written to the meter; others
+            // save the first value column. A null value is stored as an empty string.
+            store.Save(item.key!, item.parameter is ValueControlCommonParameter vc
+                ? vc.GetValue() ?? ""
+                : item.parameter.Values[0].Value?.ToString() ?? "");
         }
     }
 
