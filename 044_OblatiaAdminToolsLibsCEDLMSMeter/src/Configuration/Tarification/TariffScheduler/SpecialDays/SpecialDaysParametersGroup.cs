@@ -488,12 +488,16 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.T
             {
                 var specialDay = new SpecialDayInternal(para);
 
-                // Incomplete rows are dropped only when saveWithErrors is false; duplicates are
-                // always merged by the set.
+                // Incomplete rows are dropped when saveWithErrors is false, and rows that form no
+                // valid date are always dropped; duplicates are always merged by the set.
                 if (!specialDay.HasErrors || saveWithErrors)
                 {
-                    // A row with errors that is still saved can throw here when its year, month or
-                    // day makes no valid date; for example, day 0 or year 0 cannot form one.
+                    // A row with errors whose year, month or day makes no valid date is skipped;
+                    // for example, day 0 or year 0 cannot form one.
+                    if (specialDay.Year < 1 || specialDay.Year > 9999 || specialDay.Month < 1 || specialDay.Month > 12
+                        || specialDay.Day < 1 || specialDay.Day > DateTime.DaysInMonth(specialDay.Year, specialDay.Month))
+                        continue;
+
                     var spday = new SpecialDay(new(specialDay.Year, specialDay.Month, specialDay.Day), specialDay.DaylyProfile);
                     list.Add(spday);
                 }
