@@ -62,8 +62,8 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time
                 var s = store.Load(pair.Item2!);
                 if (s != null)
                 {
-                    // The stored string is assigned as is, with no conversion back to a number.
-                    pair.Item1.Values[0].Value = s;
+                    // The stored string is converted back to a number; an empty string restores no value.
+                    pair.Item1.Values[0].Value = int.TryParse(s, out var n) ? n : (int?)null;
                 }
             }
         }
