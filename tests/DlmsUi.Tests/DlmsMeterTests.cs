@@ -152,7 +152,7 @@ public class DlmsMeterTests
         await host.Session.Invoke("FUNC_SET_TIME", new DateTime(2020, 1, 2, 3, 4, 5));
         await host.Session.CloseSoft(default);
         await meter.Exchange(information, DeviceActionType.Read);
-        Assert.True(Delta(meter, information).TotalDays > 365);
+        Assert.True(Delta(meter, information).TotalDays < -365);
 
         // The window runs a page's command button: the command selected, the page executed.
         information.PageObj!.Commands.Single(x => x.Symbol == "SetTimeCommand").State = AtCommandState.SelectedExecution;
@@ -198,7 +198,7 @@ public class DlmsMeterTests
         Assert.InRange(Delta(meter, information).TotalSeconds, 0, 3);
     }
 
-    /// <summary>The meter's time less the host's as instants (the page shows it without its sign); Values[1] compares wall clocks.</summary>
+    /// <summary>The meter's time less the host's as instants (the page shows it with its sign); Values[1] compares wall clocks.</summary>
     private static TimeSpan Delta(UiDevice meter, TreeNode information)
         => TimeSpan.Parse(meter.Parameter(information, "AT_DATE_TIME_DELTA").Values[3].Value!.ToString()!, CultureInfo.InvariantCulture);
 

@@ -115,11 +115,13 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Information.GroupDateTime
                         var currentTime = DateTimeCurrentHost(dateTimeHost);
 
                         //DateTimeDelta
-                        dateTimeDelta.Values[1].Value = TimeSpan.FromSeconds((deviceTime.DateTime - currentTime.DateTime).TotalSeconds).ToString(@"d\.hh\:mm\:ss");
+                        var localDelta = TimeSpan.FromSeconds((deviceTime.DateTime - currentTime.DateTime).TotalSeconds);
+                        dateTimeDelta.Values[1].Value = (localDelta < TimeSpan.Zero ? "-" : "") + localDelta.ToString(@"d\.hh\:mm\:ss");
                         // Values[1] compares wall-clock times, while Values[3] compares instants.
                         // For example, meter 12:00 +03:00 against host 10:00 +01:00 gives
                         // 0.02:00:00 in Values[1] and 0.00:00:00 in Values[3].
-                        dateTimeDelta.Values[3].Value = TimeSpan.FromSeconds((deviceTime.ToUniversalTime() - currentTime.ToUniversalTime()).TotalSeconds).ToString(@"d\.hh\:mm\:ss");
+                        var utcDelta = TimeSpan.FromSeconds((deviceTime.ToUniversalTime() - currentTime.ToUniversalTime()).TotalSeconds);
+                        dateTimeDelta.Values[3].Value = (utcDelta < TimeSpan.Zero ? "-" : "") + utcDelta.ToString(@"d\.hh\:mm\:ss");
 
                         dateTimeDevice.ExecState = ParameterExecutionState.Ok;
                         dateTimeHost.ExecState = ParameterExecutionState.Ok;
