@@ -417,6 +417,7 @@ public class LimitsGroup : GroupEx
     private async Task WriteLimitersSmpm(PageExchangeContext context, IEnumerable<Parameter> check)
     {
         var limiters = new List<Limiter>();
+        var sent = new List<Parameter>();
         // All changed limiters are collected into one list and sent in a single call.
         foreach (var para in check.OfType<LimiterParameter>())
         {
@@ -432,20 +433,22 @@ public class LimitsGroup : GroupEx
                 var isNump = float.TryParse(para.Values?[1].Value?.ToString(), out var thresholdNormal);
                 if (!isNump)
                 {
-                    // A limiter with a non-numeric threshold is left out of the batch without
-                    // being marked.
+                    // A limiter with a non-numeric threshold is left out of the batch and
+                    // marked failed.
+                    para.ExecState = ParameterExecutionState.Fail;
                     continue;
                 }
                 var limiter = new Limiter(
                     type: Enum.Parse<LimiterType>(para.LimiterType),
                     monitoredValue: limiterMonitoredValue,
-                    thresholdNormal: new ThresholdValue(value: (thresholdNormal * 1000f).ToString(), unit: ""),
+                    thresholdNormal: new ThresholdValue(value: (para.LimiterType == "PowerActive" ? thresholdNormal * 1000f : thresholdNormal).ToString(), unit: ""),
                     minOverThresholdDuration: Convert.ToUInt32(para.Values?[2].Value ?? "0"),
                     minUnderThresholdDuration: Convert.ToUInt32(para.Values?[3].Value ?? "0"),
                     actionOver: (RelayTypeForAction)Convert.ToInt32(para.Values?[4].Value ?? "0"),
                     actionUnder: (RelayTypeForAction)Convert.ToInt32(para.Values?[5].Value ?? "0")
                 );
                 limiters.Add(limiter);
+                sent.Add(para);
             }
         }
 
@@ -462,9 +465,9 @@ public class LimitsGroup : GroupEx
             {
                 param
             });
-            // The whole batch succeeds or fails together, so every checked parameter gets the same
+            // The whole batch succeeds or fails together, so every sent parameter gets the same
             // result.
-            check.SetExecutionResultState(true);
+            sent.SetExecutionResultState(true);
         }
         catch (OperationCanceledException)
         {
