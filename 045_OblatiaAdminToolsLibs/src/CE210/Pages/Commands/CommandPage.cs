@@ -138,10 +138,11 @@ public class CommandPage : Page
                         // is matched against the attribute keys on the parameter type to find the
                         // function name to invoke.
                         var cmd = functions.FirstOrDefault(x => x.Key == parameter.Values?[1]?.Value?.ToString());
-                        if (cmd == null || cmd.Value == null)
-                            break;
-                        if (funcParameter == null)
-                            break;
+                        if (cmd == null || cmd.Value == null || funcParameter == null)
+                        {
+                            para.ExecState = ParExecStates.No;
+                            continue;
+                        }
                         var funcName = cmd.Value;
                         try
                         {
