@@ -309,13 +309,13 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.IndicationOrde
 
             var objs = new List<IndicationSetupSpodes>();
 
-            // break, not continue, is used for every skip below. The first parameter with no key,
-            // an unknown key or no value stops the scan, and later parameters are not collected.
+            // continue is used for every skip below. A parameter with no key, an unknown key or
+            // no value is skipped, and later parameters are still collected.
             foreach (var para in Parameters.OfType<ObjectsParameter>())
             {
                 if (para is null)
                 {
-                    break;
+                    continue;
                 }
 
                 try
@@ -324,22 +324,22 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.IndicationOrde
 
                     if (meta is null)
                     {
-                        break;
+                        continue;
                     }
 
                     // The state key must match an IndicationSetupSpodes member name exactly. If it
-                    // doesn't, that parameter is marked failed and the scan stops.
+                    // doesn't, that parameter is marked failed and skipped.
                     if (!Enum.TryParse(meta, out IndicationSetupSpodes o))
                     {
                         para.SetState(false);
-                        break;
+                        continue;
                     }
 
                     var flag = para.GetCurrentValue();
 
                     if (flag is null)
                     {
-                        break;
+                        continue;
                     }
 
                     // A false flag still counts as a valid value. It sets fl, so a selection with
