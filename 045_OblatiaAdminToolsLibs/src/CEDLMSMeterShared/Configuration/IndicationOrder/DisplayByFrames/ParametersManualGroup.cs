@@ -301,8 +301,8 @@ public class ParametersManualGroup : GroupEx
 
         List<IndicationSetupSpodes> objs = new();
 
-        // This loop uses break, not continue. The first parameter with no key, an unparsable key
-        // or no value ends the collection, and only the entries before it are kept.
+        // A parameter with no key or no value is skipped. The first parameter with an unparsable
+        // key ends the collection, and only the entries before it are kept.
         foreach (var para in Parameters.OfType<ObjectsParameter>())
         {
             if (para == null)
@@ -313,7 +313,7 @@ public class ParametersManualGroup : GroupEx
                 var meta = para.GetStateKey();
 
                 if (meta == null)
-                    break;
+                    continue;
 
                 // The state key must match an IndicationSetupSpodes member name exactly; otherwise
                 // the parameter is marked as failed.
@@ -325,7 +325,7 @@ public class ParametersManualGroup : GroupEx
 
                 if (!para.GetCurrentValue().HasValue)
                 {
-                    break;
+                    continue;
                 }
                 // Only checked parameters are added, in list order. For example, if the first and
                 // third are checked, the write is ["<first key>","<third key>"].
