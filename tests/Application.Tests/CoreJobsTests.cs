@@ -274,6 +274,19 @@ public class CoreJobsTests
     }
 
     [Fact]
+    public async Task ScenarioWithAnEmptyParameterAndOneOfADataModelTypeIsStoredAndListedBack()
+    {
+        using var dirs = new TestDirs();
+        await using var host = await CoreHost.Start(dirs);
+        var script = new CSharpScriptAction(DoublingScript).AddParameter(("x", 21), ("note", null!), ("action", DeviceActionType.Write));
+        Assert.True((await host.Core.Add<ScenarioResponse, AddScenarioRequest>(new AddScenarioRequest("Kept", script))).Success);
+
+        var stored = Assert.IsType<CSharpScriptAction>(Assert.Single((await host.Core.List<ScenarioResponse>()).Result!).RootAction);
+        Assert.Null(stored.Parameters["note"]);
+        Assert.Equal(DeviceActionType.Write, stored.Parameters["action"]);
+    }
+
+    [Fact]
     public async Task LongTermNotificationIsListedUntilRead()
     {
         using var dirs = new TestDirs();

@@ -91,13 +91,14 @@ public sealed class CSharpScriptActionConverter : ActionConverterBase<CSharpScri
             writer.WriteStartObject();
             if (kv.Value is null)
             {
-                writer.WriteNullValue();
+                writer.WriteNull("value");
+                writer.WriteString("type", typeof(object).AssemblyQualifiedName);
             }
             else
             {
                 writer.WritePropertyName("value");
                 JsonSerializer.Serialize(writer, kv.Value, kv.Value!.GetType(), ctx.SerializeOptions);
-                writer.WriteString("type", kv.Value!.GetType().ToString());
+                writer.WriteString("type", kv.Value!.GetType().AssemblyQualifiedName);
             }
 
             writer.WriteEndObject();
