@@ -68,7 +68,11 @@ namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 		public override ExchangeAction Clone()
 		{
 			// The copy gets a fresh Id and its own copy of Parameter.
-			return new ExchangeAction(Parameter.CreateCopy(), Type);
+			return new ExchangeAction(Parameter.CreateCopy(), Type)
+			{
+				ContinueOnError = ContinueOnError,
+				OnErrorAction = OnErrorAction
+			};
 		}
 
 		/// <summary>
