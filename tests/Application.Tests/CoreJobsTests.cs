@@ -6,6 +6,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Oblatia.AdminTools.Application.Features.Devices.Net;
 using Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios;
 using Oblatia.AdminTools.Application.Features.Notifications;
+using Oblatia.AdminTools.Application.Features.Scenarios.Abstraction;
 using Oblatia.AdminTools.Application.Features.Scenarios.Commands;
 using Oblatia.AdminTools.Application.Features.Scenarios.Queries;
 using Oblatia.AdminTools.Application.Shared.Entities.Device;
@@ -284,6 +285,19 @@ public class CoreJobsTests
         var stored = Assert.IsType<CSharpScriptAction>(Assert.Single((await host.Core.List<ScenarioResponse>()).Result!).RootAction);
         Assert.Null(stored.Parameters["note"]);
         Assert.Equal(DeviceActionType.Write, stored.Parameters["action"]);
+    }
+
+    [Fact]
+    public async Task ScenarioWhoseNameHasASlashIsExportedIntoTheChosenFolderAndImportedBack()
+    {
+        using var dirs = new TestDirs();
+        await using var host = await CoreHost.Start(dirs);
+        await host.Core.Add<ScenarioResponse, AddScenarioRequest>(new AddScenarioRequest("Day 1/2", new CSharpScriptAction(DoublingScript)));
+        var folder = Directory.CreateDirectory(Path.Combine(dirs.Data, "export")).FullName;
+
+        var exchange = host.Services.GetRequiredService<IScenarioExchange>();
+        await exchange.Export(folder, Assert.Single((await host.Core.List<ScenarioResponse>()).Result!));
+        Assert.Equal("Day 1/2", (await exchange.Import(Assert.Single(Directory.GetFiles(folder)))).Name);
     }
 
     [Fact]

@@ -45,7 +45,8 @@ namespace Oblatia.AdminTools.Application.Features.Scenarios.Services
 
             // The file name comes from the scenario name, so exporting two scenarios with the same
             // name into one directory replaces the first.
-            var pathFile = Path.Combine(directoryPath, $"{scenario.Name}.json");
+            var safeName = string.Join("_", (scenario.Name ?? string.Empty).Split(Path.GetInvalidFileNameChars()));
+            var pathFile = Path.Combine(directoryPath, $"{safeName}.json");
             // Writing to a temp file and then moving it over the target means an interrupted write
             // never leaves a half-written scenario file.
             var tempFile = pathFile + ".tmp";
