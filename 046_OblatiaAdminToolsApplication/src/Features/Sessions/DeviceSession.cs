@@ -599,20 +599,21 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
         /// </summary>
         private IDisposable GetBusyMarker([CallerMemberName] string createMethod = "")
         {
-            if (_busyMarker != null)
+            IDisposable marker = new Shared.RX.Unsubscriber(() =>
+            {
+                _busyMarker = null;
+                UpdateLastActivity();
+                _channel?.UpdateState();
+            }, createMethod);
+
+            if (Interlocked.CompareExchange(ref _busyMarker, marker, null) != null)
             {
                 throw new Exception("Session is busy now");
             }
 
             UpdateLastActivity();
 
-            _busyMarker = new Shared.RX.Unsubscriber(() =>
-            {
-                _busyMarker = null;
-                UpdateLastActivity();
-                _channel?.UpdateState();
-            }, createMethod);
-            return _busyMarker;
+            return marker;
         }
 
         Task IDeviceSession.Open(CancellationToken cancellation) => Open(_configHandler, cancellation);
