@@ -68,17 +68,23 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
                     {
                         if (item.Status != DeviceSessionStatus.Offline)
                         {
-                            item.OnHeartbeat(now);
+                            try
+                            {
+                                item.OnHeartbeat(now);
+                            }
+                            catch (Exception ex)
+                            {
+                                _runtime.HandleException(ex);
+                            }
                         }
                     }
-                    // Sleep sits inside the try, so a pass that throws repeats immediately without
-                    // the 500 ms pause.
-                    Thread.Sleep(500);
+                    // Sleep sits after the try, so every pass is followed by the 500 ms pause.
                 }
                 catch (Exception ex)
                 {
                     _runtime.HandleException(ex);
                 }
+                Thread.Sleep(500);
             }
         }
 
