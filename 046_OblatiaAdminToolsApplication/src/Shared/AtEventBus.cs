@@ -98,11 +98,7 @@ namespace Oblatia.AdminTools.Application.Shared
         {
             ArgumentNullException.ThrowIfNull(onEvent, nameof(onEvent));
 
-            if (!_handlers.TryGetValue(typeof(TEvent), out var subHandlers))
-            {
-                subHandlers = new ConcurrentDictionary<Guid, AtEventHandler>();
-                _handlers[typeof(TEvent)] = subHandlers;
-            }
+            var subHandlers = _handlers.GetOrAdd(typeof(TEvent), _ => new ConcurrentDictionary<Guid, AtEventHandler>());
 
             var subKeyGuid = Guid.NewGuid();
             var eventHandler = AtEventHandler.Create<TEvent>(onEvent);
