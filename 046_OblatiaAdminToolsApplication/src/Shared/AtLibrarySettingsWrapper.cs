@@ -566,7 +566,7 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 		else if (type == typeof(TimeSpan))
 		{
 			// The time editor shows hours, minutes and seconds, for example 01:30:00.
-			return Editor.CreateCommonTimespanEditor(format: "{0:HH\\:\\mm\\:ss}");
+			return Editor.CreateCommonTimespanEditor(format: "{0:hh\\:mm\\:ss}");
 		}
 		else if ((type == typeof(float)) || (type == typeof(double)))
 		{
