@@ -315,9 +315,9 @@ public class ApplicationLevelAtLibraryDevice : IApplicationLevelEntity<Applicati
                 {
                     // делаем предварительную выборку по наличию модифицированных параметров или установленным в true атрибутам сheck
                     var preFilter = new HashSet<TreeNode>();
-                    // The already linearized set is linearized again, so descendants of library
-                    // nodes are also considered; the HashSet keeps each node once.
-                    foreach (var check in results[false].LinearizeTree(it => it.TreeNodes ?? new ObservableCollection<TreeNode>()))
+                    // The already linearized set is linearized again, so non-external descendants of
+                    // library nodes are also considered; the HashSet keeps each node once.
+                    foreach (var check in results[false].LinearizeTree(it => it.TreeNodes ?? new ObservableCollection<TreeNode>()).Where(it => !it.IsExternal))
                     {
                         if (check.PageObj?.Groups.SelectMany(it => it.Parameters).Any(it => it.State == ParStates.Modified) == true)
                         {
