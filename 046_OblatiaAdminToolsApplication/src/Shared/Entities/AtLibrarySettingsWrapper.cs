@@ -195,7 +195,7 @@ internal sealed class AtLibrarySettingsWrapper
                     {
                         ValueTypes.String => hesValue,
                         ValueTypes.L => int.Parse(hesValue ?? "0"),
-                        ValueTypes.F64 => double.Parse(hesValue ?? "0", CultureInfo.InvariantCulture),
+                        ValueTypes.F64 => double.Parse(hesValue ?? "0", CultureInfo.CurrentCulture),
                         ValueTypes.DateTime => DateTime.Parse(hesValue ?? "2001-01-01T00:00:00"),
                         _ => throw new NotSupportedException()
                     }
@@ -228,8 +228,8 @@ internal sealed class AtLibrarySettingsWrapper
         else if (setting.ValueType.IsEnum && !string.IsNullOrWhiteSpace(settingJsonValue))
         {
             var enumVals = Enum.GetValues(setting.ValueType);
-            // Enum.Parse throws when the text names no member, instead of returning "".
-            var value = Enum.Parse(setting.ValueType, settingJsonValue);
+            // Text that names no member yields "".
+            if (!Enum.TryParse(setting.ValueType, settingJsonValue, out var value)) return "";
             var valueIndex = Array.IndexOf(enumVals, value);
             if (valueIndex >= 0)
                 return enumVals.GetValue(valueIndex)?.ToString() ?? "";
