@@ -27,8 +27,6 @@ public abstract class AtCacheBase<TKey, TEntity> : ICoreServiceWithInit
 
     public void SetValue(TKey key, TEntity val)
     {
-        // Uses TryAdd, so a key that is already present keeps its existing entry and the new value
-        // is silently dropped rather than replacing it.
-        _store.TryAdd(key, val);
+        _store[key] = val;
     }
 }

@@ -27,8 +27,8 @@ public abstract class InMemoryCacheBase<TKey, TEntity>
 
 	public virtual void SetValue(TKey key, TEntity val)
 	{
-		// TryAdd keeps the first value, so setting an existing key is silently ignored.
-		_store.TryAdd(key, val);
+		// Indexer assignment adds the key or replaces its existing value.
+		_store[key] = val;
 	}
 
 	protected readonly ConcurrentDictionary<TKey, TEntity> _store = new();
