@@ -55,7 +55,10 @@ namespace Oblatia.AdminTools.Shared.DIExtension
                 .Where(typePredicate);
 
             foreach (var item in services)
+            {
                 self.AddSingleton(item);
+                self.AddSingleton<IHostedService>(sp => (IHostedService)sp.GetRequiredService(item));
+            }
 
             return self;
         }
