@@ -54,11 +54,11 @@ namespace Oblatia.AdminTools.Shared.JSON
                 return null;
 
             var targetType = avaliableClasses[0];
-            // Parameter names are looked up among the same assemblies' types; any name that is not
-            // found makes the whole result null.
-            var argsTypes = argsNames
-                .Split(", ", StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
-                .Select(x => avaliableTypes.FirstOrDefault(t => t.FullName == x))
+            // Parameter names are looked up among the same assemblies' types first, then among all
+            // loaded assemblies; any name that is not found makes the whole result null.
+            var argsTypes = SplitArgs(argsNames)
+                .Select(x => avaliableTypes.FirstOrDefault(t => t.FullName == x)
+                    ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(x)).FirstOrDefault(t => t != null))
                 .ToArray();
 
             if (argsTypes.Any(x => x == null))
@@ -75,9 +75,8 @@ namespace Oblatia.AdminTools.Shared.JSON
                         isEqual = true;
                         for (int i = 0; i < parameters.Length; i++)
                         {
-                            // A parameter fits when its type is assignable to the named type, so
-                            // the first method in reflection order that fits is returned.
-                            if (!parameters[i].ParameterType.IsAssignableTo(argsTypes[i]))
+                            // A parameter fits when its type is exactly the named type.
+                            if (parameters[i].ParameterType != argsTypes[i])
                             {
                                 isEqual = false;
                                 break;
@@ -111,9 +110,30 @@ namespace Oblatia.AdminTools.Shared.JSON
         }
 
         /// <summary>
-        /// Names may contain only word characters and dots; the argument list may be empty, as in
-        /// "Run()".
+        /// The assembly name may contain only word characters and dots; type names may contain any
+        /// character but '|'; the argument list may be empty, as in "Run()".
         /// </summary>
-        private static readonly Regex _regex = new Regex(@"^([\w.]+)\|([\w.]+)\|(\w+)\(([\w.,\s]*)\)$");
+        private static readonly Regex _regex = new Regex(@"^([\w.]+)\|([^|]+)\|(\w+)\((.*)\)$");
+
+        private static IEnumerable<string> SplitArgs(string argsNames)
+        {
+            var result = new List<string>();
+            var depth = 0;
+            var start = 0;
+            for (int i = 0; i < argsNames.Length; i++)
+            {
+                if (argsNames[i] == '[')
+                    depth++;
+                else if (argsNames[i] == ']')
+                    depth--;
+                else if (depth == 0 && argsNames[i] == ',')
+                {
+                    result.Add(argsNames[start..i].Trim());
+                    start = i + 1;
+                }
+            }
+            result.Add(argsNames[start..].Trim());
+            return result.Where(x => x.Length > 0);
+        }
     }
 }
