@@ -37,7 +37,7 @@ namespace Oblatia.AdminTools.Shared.RX
             // observers one call at a time.
             lock (_syncRoot)
             {
-                foreach (var observer in _observers)
+                foreach (var observer in _observers.ToArray())
                     observer.OnNext(value);
 
             }
@@ -50,7 +50,7 @@ namespace Oblatia.AdminTools.Shared.RX
         {
             lock (_syncRoot)
             {
-                foreach (var observer in _observers)
+                foreach (var observer in _observers.ToArray())
                     observer.OnError(ex);
             }
         }
@@ -59,7 +59,7 @@ namespace Oblatia.AdminTools.Shared.RX
         {
             lock (_syncRoot)
             {
-                foreach (var observer in _observers)
+                foreach (var observer in _observers.ToArray())
                     observer.OnCompleted();
 
                 // After Complete every observer is removed; later values reach only new
