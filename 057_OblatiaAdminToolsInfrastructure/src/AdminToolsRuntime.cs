@@ -40,9 +40,9 @@ public class AdminToolsRuntime : Runtime
                                            [CallerFilePath] string sourceFilePath = "",
                                             [CallerLineNumber] int sourceLineNumber = 0)
     {
-        // Exceptions are logged at TraceLogAppWrite, which maps to Trace, so they are filtered out
-        // unless trace logging is enabled; the caller info parameters are ignored.
-        LogMessage(CeLogLevel.TraceLogAppWrite, $"Exception: {ex}");
+        // Exceptions are logged at the Exceptions level, which maps to Critical;
+        // the caller info parameters are ignored.
+        LogMessage(CeLogLevel.Exceptions, $"Exception: {ex}");
     }
 
     public override void LogMessage(CeLogLevel logLevel,
