@@ -4,7 +4,14 @@ namespace Oblatia.Cloud.Primitives.Exchange.DioControl;
 
 public record SignalRelaysContactStateDTO(bool? RelaySignal1, bool? RelaySignal2, bool? RelaySignal3, bool? RelaySignal4)
 {
-    public object? this[int index] => this[index];
+    public object? this[int index] => index switch
+    {
+        0 => RelaySignal1,
+        1 => RelaySignal2,
+        2 => RelaySignal3,
+        3 => RelaySignal4,
+        _ => throw new IndexOutOfRangeException(),
+    };
 
     /// <summary>Short names the driver's write uses for the four relay states.</summary>
     [System.Text.Json.Serialization.JsonIgnore] public bool? S1 => RelaySignal1;
