@@ -53,7 +53,14 @@ public record BlockWritingWithoutPressingDstpButtonDTO(
     [property: StringFamilyProperty(StringFamily.Properties)]
     bool? Com3)
 {
-    public object this[int i] => this[i];
+    public object this[int i] => i switch
+    {
+        0 => Opto,
+        1 => Com1,
+        2 => Com2,
+        3 => Com3,
+        _ => throw new IndexOutOfRangeException()
+    };
 
     /// <summary>
     /// Gets value type interface permission from name port
