@@ -134,6 +134,23 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
     }
 
     [Fact]
+    public void Settings_written_to_the_sim_stay_there_through_a_send_by_sms()
+    {
+        var settings = Settings("GSM 2G + NB-IoT", "+79990000015");
+        var page = new NB02_SettingsViewModel(settings);
+        (page.ApnSettings.SelectedForSend, page.ApnSettings.AccessPoint.Value) = (true, "kept.apn");
+        page.WriteToSim();
+
+        page.SendSms(false);
+        WaitWhileInProgress(settings);
+        page.ApnSettings.AccessPoint.Value = "changed";
+        page.ReadFromSim();
+
+        Assert.Equal("OK", settings.Subscribers.Subscribers[0].Status);
+        Assert.Equal("kept.apn", page.ApnSettings.AccessPoint.Value);
+    }
+
+    [Fact]
     public void CeGsmCtrl_settings_are_written_and_read_back_by_sms()
     {
         var settings = Settings("ceGSMCtrl", "+79990000013");
@@ -155,6 +172,20 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
         Assert.Equal(2, settings.CurrentModuleModel.GetValueCtrl("MODE", 1));
         Assert.Equal("861234567890123", settings.CurrentModuleModel.GetValueCtrl("IMEI", 1));
         Assert.Equal("89701010012345678901", settings.CurrentModuleModel.GetValueCtrl("ICCID", 1));
+    }
+
+    [Fact]
+    public void CeGsmCtrl_settings_holding_an_invalid_reserve_apn_are_not_sent()
+    {
+        var settings = Settings("ceGSMCtrl", "+79990000016");
+        var page = new Nx02_ceGsmCtrl_SettingsViewModel(settings);
+        (page.ReserveAPNsCtrl[0].AccessPoint.Value, page.ReserveAPNsCtrl[0].AccessPoint.IsToSend) = ("bad apn!", true);
+
+        page.SendSms(false);
+        WaitWhileInProgress(settings);
+
+        Assert.True(page.IsErrorVisible);
+        Assert.DoesNotContain(_modem.Network.Received, x => x.Number == "+79990000016");
     }
 
     [Fact]
