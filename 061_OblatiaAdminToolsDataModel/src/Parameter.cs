@@ -273,7 +273,6 @@ namespace Oblatia.AdminTools.DataModel
                 {
                     this.Values[i].Value = sourceValue?.Value;
 
-                    this.Values[i].ValueUpdated?.Invoke(new ParameterValueUpdatedArg(), this.Values[i]);
                     if (callUpdateDelegate == true)
                         this.Values[i].ValueUpdated?.Invoke(new ParameterValueUpdatedArg(), this.Values[i]);
                 }
