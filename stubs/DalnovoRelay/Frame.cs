@@ -1,4 +1,4 @@
-// DALNOVO relay stand-in: the frame format as the DALNOVO channel (033) writes and reads it:
+// DALNOVO relay stand-in: the frame format as the DALNOVO channel (Oblatia.Hes.Exchanger.Drivers.DALNOVO) writes and reads it:
 // DLE STX, body, DLE ETX with DLE (0xF0) doubled inside; body = command byte, data, CRC16 of
 // command and data (reflected polynomial 0xA001, initial 0xFFFF, low byte first).
 namespace DalnovoRelay;

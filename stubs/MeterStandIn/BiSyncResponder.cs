@@ -11,7 +11,7 @@
 // channels (0x63), two accounting groups (182) and the on/off journal (an off, then an on). It answers
 // the archives (CMD_CE_READ, 0x0B, read format 12) of its meters with values it computes for the
 // times asked. Its clock runs in the host's time zone (the offset now), under the first zone code of
-// that offset (030 TimeZoneOffsetUspd).
+// that offset (Oblatia.Hes.Exchanger.Drivers.CE805M.Models TimeZoneOffsetUspd).
 using System.Buffers.Binary;
 using System.Security.Cryptography;
 using System.Text;

@@ -29,10 +29,10 @@ public class CoreJobsTests
     public async Task MeterAddedToNetIsReadAndStillThereAfterRestart()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
-        dirs.InstallLibrary("039_OblatiaHesExchangerDriversIec620", "PROTO");
-        dirs.InstallLibrary("023_CE100", "DEVICES");
-        dirs.InstallLibrary("001_OblatiaAdminToolsLibsCE100", "DEVICESUI");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.Iec62056_21", "PROTO");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE100", "DEVICES");
+        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE100", "DEVICESUI");
         using var stop = new CancellationTokenSource();
         var port = FreePort();
         _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.IecResponder.Ce100()).RunAsync(stop.Token);
@@ -80,10 +80,10 @@ public class CoreJobsTests
     public async Task OpenSessionCancelledWhileTheMeterIsSilentEndsCancelled()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
-        dirs.InstallLibrary("039_OblatiaHesExchangerDriversIec620", "PROTO");
-        dirs.InstallLibrary("023_CE100", "DEVICES");
-        dirs.InstallLibrary("001_OblatiaAdminToolsLibsCE100", "DEVICESUI");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.Iec62056_21", "PROTO");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE100", "DEVICES");
+        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE100", "DEVICESUI");
         using var silent = new TcpListener(IPAddress.Loopback, 0);
         silent.Start();
         await using var host = await CoreHost.Start(dirs);
@@ -107,11 +107,11 @@ public class CoreJobsTests
     public async Task GsmPluginShowsModulePagesInMetersTree()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
-        dirs.InstallLibrary("039_OblatiaHesExchangerDriversIec620", "PROTO");
-        dirs.InstallLibrary("023_CE100", "DEVICES");
-        dirs.InstallLibrary("001_OblatiaAdminToolsLibsCE100", "DEVICESUI");
-        dirs.InstallLibrary("011_OblatiaAdminToolsPluginsGsmConfi", "Plugins");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.Iec62056_21", "PROTO");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE100", "DEVICES");
+        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE100", "DEVICESUI");
+        dirs.InstallLibrary("Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin", "Plugins");
         using var stop = new CancellationTokenSource();
         var port = FreePort();
         _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.Responders.All["ce100gsm"]()).RunAsync(stop.Token);
@@ -173,10 +173,10 @@ public class CoreJobsTests
     public async Task Ce841PageButtonRunsItsCommand()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
-        dirs.InstallLibrary("022_OblatiaHesExchangerDriversCCO376", "PROTO");
-        dirs.InstallLibrary("031_OblatiaHesExchangerDriversCE841", "DEVICES");
-        dirs.InstallLibrary("006_OblatiaAdminToolsLibsCE841", "DEVICESUI");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CCO_376._2", "PROTO");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE841", "DEVICES");
+        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE841", "DEVICESUI");
         using var stop = new CancellationTokenSource();
         var port = FreePort();
         _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), new MeterStandIn.CcoResponder()).RunAsync(stop.Token);
@@ -402,7 +402,7 @@ public class CoreJobsTests
     public async Task ChannelLibraryFromAtlibsOpensTcpChannelThroughCore()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
         using var echo = new TcpListener(IPAddress.Loopback, 0);
         echo.Start();
         var port = ((IPEndPoint)echo.LocalEndpoint).Port;
@@ -447,7 +447,7 @@ public class CoreJobsTests
     public async Task OpenWithASettingThatFailsItsCheckTellsIt()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("033_OblatiaHesExchangerDriversDALNOV", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.DALNOVO", "CHANNELS");
         await using var host = await CoreHost.Start(dirs);
         var channel = await host.Core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_DALNOVO"));
         var address = channel.Data!.SettingsPages.SelectMany(x => x.Groups).SelectMany(x => x.Parameters)

@@ -168,7 +168,7 @@ public class StorageRulesTests
     public async Task ChannelSettingsDropInvalidSavedValuesAndTakeEditedOnes()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("043_OblatiaHesExchangerDriversTCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
         using var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         var port = ((IPEndPoint)listener.LocalEndpoint).Port;

@@ -33,9 +33,9 @@ internal sealed class Coordinator : IAsyncDisposable
         _ = new TcpHost(new IPEndPoint(IPAddress.Loopback, port), new CcoResponder()).RunAsync(coordinator._stop.Token);
 
         var runtime = coordinator.Runtime;
-        var channels = new LibraryStore<IChannelLibrary>(LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("043_OblatiaHesExchangerDriversTCP"), runtime));
-        var protocols = new LibraryStore<IProtocolLibrary>(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("022_OblatiaHesExchangerDriversCCO376"), runtime));
-        var devices = LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder("031_OblatiaHesExchangerDriversCE841"), runtime);
+        var channels = new LibraryStore<IChannelLibrary>(LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.TCP"), runtime));
+        var protocols = new LibraryStore<IProtocolLibrary>(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.CCO_376._2"), runtime));
+        var devices = LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.CE841"), runtime);
 
         var config = new DeviceConfiguration
         {

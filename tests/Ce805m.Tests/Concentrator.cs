@@ -38,9 +38,9 @@ internal sealed class Concentrator : IAsyncDisposable
     /// <summary>A device on the stand-in, initialised but with no session open.</summary>
     public async Task<Device> Connect(string user, string password)
     {
-        var channels = new LibraryStore<IChannelLibrary>(LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("043_OblatiaHesExchangerDriversTCP"), Runtime));
-        var protocols = new LibraryStore<IProtocolLibrary>(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("051_OblatiaHesExchangerDriversBiSync"), Runtime));
-        var devices = LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder("029_OblatiaHesExchangerDriverCE805M"), Runtime);
+        var channels = new LibraryStore<IChannelLibrary>(LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.TCP"), Runtime));
+        var protocols = new LibraryStore<IProtocolLibrary>(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.BiSync"), Runtime));
+        var devices = LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder("Oblatia.Hes.Exchanger.Driver.CE805M"), Runtime);
         var config = Configuration(channels, protocols, user, password);
         var device = devices[config.DeviceLibrary].GetDeviceFactory().CreateDevice();
         await device.Init(config, protocols, channels);
@@ -51,10 +51,10 @@ internal sealed class Concentrator : IAsyncDisposable
     /// <summary>The device version found as a device session finds it: Init, TryDetectMap, CompleteSession.</summary>
     public async Task<string?> DetectMap()
     {
-        var channels = new LibraryStore<IChannelLibrary>(LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("043_OblatiaHesExchangerDriversTCP"), Runtime));
-        var protocols = new LibraryStore<IProtocolLibrary>(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("051_OblatiaHesExchangerDriversBiSync"), Runtime));
+        var channels = new LibraryStore<IChannelLibrary>(LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.TCP"), Runtime));
+        var protocols = new LibraryStore<IProtocolLibrary>(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.BiSync"), Runtime));
         var config = Configuration(channels, protocols, "admin", "12345678");
-        var device = LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder("029_OblatiaHesExchangerDriverCE805M"), Runtime)[config.DeviceLibrary]
+        var device = LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder("Oblatia.Hes.Exchanger.Driver.CE805M"), Runtime)[config.DeviceLibrary]
             .GetDeviceFactory().CreateDevice();
         await device.Init(config, protocols, channels);
         try

@@ -8,7 +8,7 @@ namespace Channels.Tests;
 
 public class TcpChannelTests
 {
-    private const string TcpFolder = "043_OblatiaHesExchangerDriversTCP";
+    private const string TcpFolder = "Oblatia.Hes.Exchanger.Drivers.TCP";
 
     [Fact]
     public async Task Bytes_go_out_and_come_back_from_an_echo_listener()
@@ -90,7 +90,7 @@ public class TcpChannelTests
 
 public class Rs232ChannelTests
 {
-    private const string Rs232Folder = "040_OblatiaHesExchangerDriversRS232";
+    private const string Rs232Folder = "Oblatia.Hes.Exchanger.Drivers.RS232";
 
     [Fact]
     public async Task Bytes_go_out_and_come_back_over_a_pseudo_terminal()
@@ -145,7 +145,7 @@ public class Rs232ChannelTests
 
 public class DalnovoChannelTests
 {
-    private const string DalnovoFolder = "033_OblatiaHesExchangerDriversDALNOV";
+    private const string DalnovoFolder = "Oblatia.Hes.Exchanger.Drivers.DALNOVO";
     private static readonly IPEndPoint Loopback = new(IPAddress.Loopback, 0);
 
     [Fact]

@@ -5,13 +5,13 @@ using Oblatia.AdminTools.DataModel.Common.UILib;
 namespace DeviceUi.Tests;
 
 /// <summary>
-/// The CE100 jobs through its device UI library (001) over IEC 62056-21, against the meter stand-in
+/// The CE100 jobs through its device UI library (Oblatia.AdminTools.Libs.CE100) over IEC 62056-21, against the meter stand-in
 /// in mode iec62056 (address and password 1231231).
 /// </summary>
 public class Ce100Tests
 {
-    private static Host Ce100() => new("001_OblatiaAdminToolsLibsCE100", "DL_UI_CE100", IecResponder.Ce100(),
-        "023_CE100", "DL_CE_100", "039_OblatiaHesExchangerDriversIec620", "PROTO_IEC_62056_21");
+    private static Host Ce100() => new("Oblatia.AdminTools.Libs.CE100", "DL_UI_CE100", IecResponder.Ce100(),
+        "Oblatia.Hes.Exchanger.Drivers.CE100", "DL_CE_100", "Oblatia.Hes.Exchanger.Drivers.Iec62056_21", "PROTO_IEC_62056_21");
 
     [Fact]
     public async Task The_information_and_current_pages_show_the_meters_values()

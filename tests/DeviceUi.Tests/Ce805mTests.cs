@@ -14,8 +14,8 @@ using Oblatia.Hes.Exchanger.Core.Model;
 namespace DeviceUi.Tests;
 
 /// <summary>
-/// The CE805M jobs through its device UI library (005) over BiSync (051) on a TCP channel, with the
-/// device driver (029), against the concentrator stand-in (mode bisync: admin/12345678, three meters).
+/// The CE805M jobs through its device UI library (Oblatia.AdminTools.Libs.CE805M) over BiSync (Oblatia.Hes.Exchanger.Drivers.BiSync) on a TCP channel, with the
+/// device driver (Oblatia.Hes.Exchanger.Driver.CE805M), against the concentrator stand-in (mode bisync: admin/12345678, three meters).
 /// The session is the test's Session as the window holds it: its channel reports the link.
 /// </summary>
 public sealed partial class Ce805mTests : IAsyncLifetime
@@ -37,10 +37,10 @@ public sealed partial class Ce805mTests : IAsyncLifetime
         _ = new TcpHost(new IPEndPoint(IPAddress.Loopback, port), new BiSyncResponder()).RunAsync(_stop.Token);
 
         var services = new ServiceCollection().AddSingleton<ICoreClient, CoreClient>().BuildServiceProvider();
-        _library = Load<AtLibraryUI>("005_OblatiaAdminToolsLibsCE805M", services)["DL_UI_CE805M"];
-        var channels = Load<IChannelLibrary>("043_OblatiaHesExchangerDriversTCP");
-        var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("051_OblatiaHesExchangerDriversBiSync"));
-        var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>("029_OblatiaHesExchangerDriverCE805M"));
+        _library = Load<AtLibraryUI>("Oblatia.AdminTools.Libs.CE805M", services)["DL_UI_CE805M"];
+        var channels = Load<IChannelLibrary>("Oblatia.Hes.Exchanger.Drivers.TCP");
+        var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("Oblatia.Hes.Exchanger.Drivers.BiSync"));
+        var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>("Oblatia.Hes.Exchanger.Driver.CE805M"));
         _library.GetDefaultProtocolSettings(null!, out var protocol);
         var config = new DeviceConfiguration
         {

@@ -13,8 +13,8 @@ using Oblatia.Hes.Exchanger.Core.Model;
 namespace DeviceUi.Tests;
 
 /// <summary>
-/// The CE841 jobs through its device UI library (006) over CCO 376.2 (022) on a TCP channel, with
-/// the device driver (031), against the coordinator stand-in (mode cco). Read-only pages are read
+/// The CE841 jobs through its device UI library (Oblatia.AdminTools.Libs.CE841) over CCO 376.2 (Oblatia.Hes.Exchanger.Drivers.CCO_376._2) on a TCP channel, with
+/// the device driver (Oblatia.Hes.Exchanger.Drivers.CE841), against the coordinator stand-in (mode cco). Read-only pages are read
 /// as the window reads them, without ticking; a command runs as the window runs it: selected, then
 /// the page is exchanged with Execute.
 /// </summary>
@@ -36,10 +36,10 @@ public sealed class Ce841Tests : IAsyncLifetime
         _ = new TcpHost(new IPEndPoint(IPAddress.Loopback, port), new CcoResponder()).RunAsync(_stop.Token);
 
         var services = new ServiceCollection().AddSingleton<ICoreClient, CoreClient>().BuildServiceProvider();
-        var library = Load<AtLibraryUI>("006_OblatiaAdminToolsLibsCE841", services)["DL_UI_CE841"];
-        var channels = Load<IChannelLibrary>("043_OblatiaHesExchangerDriversTCP");
-        var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("022_OblatiaHesExchangerDriversCCO376"));
-        var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>("031_OblatiaHesExchangerDriversCE841"));
+        var library = Load<AtLibraryUI>("Oblatia.AdminTools.Libs.CE841", services)["DL_UI_CE841"];
+        var channels = Load<IChannelLibrary>("Oblatia.Hes.Exchanger.Drivers.TCP");
+        var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("Oblatia.Hes.Exchanger.Drivers.CCO_376._2"));
+        var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>("Oblatia.Hes.Exchanger.Drivers.CE841"));
         library.GetDefaultProtocolSettings(null!, out var protocol);
         var config = new DeviceConfiguration
         {

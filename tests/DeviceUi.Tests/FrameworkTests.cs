@@ -11,7 +11,7 @@ using Oblatia.Hes.Exchanger.Core.Stubs;
 namespace DeviceUi.Tests;
 
 /// <summary>
-/// The rules of the device UI framework (008) that every device library's configuration, exchange and
+/// The rules of the device UI framework (Oblatia.AdminTools.Libs.CEDevice) that every device library's configuration, exchange and
 /// journals rest on.
 /// </summary>
 public class FrameworkTests

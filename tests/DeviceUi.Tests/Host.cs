@@ -34,7 +34,7 @@ internal sealed class Host : IAsyncDisposable
 
         var services = new ServiceCollection().AddSingleton<ICoreClient, CoreClient>().BuildServiceProvider();
         Library = Load<AtLibraryUI>(uiFolder, services)[uiSymbol];
-        var channels = Load<IChannelLibrary>("043_OblatiaHesExchangerDriversTCP");
+        var channels = Load<IChannelLibrary>("Oblatia.Hes.Exchanger.Drivers.TCP");
         var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>(protocolFolder));
         var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>(deviceFolder));
         Assert.Equal(deviceSymbol, Library.HesDeviceLibSymbol);

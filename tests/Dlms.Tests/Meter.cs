@@ -20,12 +20,12 @@ internal sealed class Meter : IAsyncDisposable
     /// <summary>Device type -> driver folder and library symbol.</summary>
     public static readonly Dictionary<string, (string Folder, string Library)> Types = new()
     {
-        ["CE207"] = ("024_OblatiaHesExchangerDriversCE207", "DL_CE_207"),
-        ["CE208"] = ("025_OblatiaHesExchangerDriversCE208", "DL_CE_208"),
-        ["CE210"] = ("026_OblatiaHesExchangerDriversCE210", "DL_CE_210"),
-        ["CE307"] = ("062_OblatiaHesExchangerDriversCE307", "DL_CE_307"),
-        ["CE308"] = ("027_OblatiaHesExchangerDriversCE308", "DL_CE_308"),
-        ["CE401"] = ("028_OblatiaHesExchangerDriversCE401", "DL_CE_401"),
+        ["CE207"] = ("Oblatia.Hes.Exchanger.Drivers.CE207", "DL_CE_207"),
+        ["CE208"] = ("Oblatia.Hes.Exchanger.Drivers.CE208", "DL_CE_208"),
+        ["CE210"] = ("Oblatia.Hes.Exchanger.Drivers.CE210", "DL_CE_210"),
+        ["CE307"] = ("Oblatia.Hes.Exchanger.Drivers.CE307", "DL_CE_307"),
+        ["CE308"] = ("Oblatia.Hes.Exchanger.Drivers.CE308", "DL_CE_308"),
+        ["CE401"] = ("Oblatia.Hes.Exchanger.Drivers.CE401", "DL_CE_401"),
     };
 
     private static readonly Lazy<(IChannelLibrary Tcp, LibraryStore<IProtocolLibrary> Protocols, Dictionary<string, IDeviceLibrary> Devices)> Libraries = new(() =>
@@ -35,8 +35,8 @@ internal sealed class Meter : IAsyncDisposable
         foreach (var (folder, _) in Types.Values)
             foreach (var (symbol, library) in LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder(folder), runtime))
                 devices.TryAdd(symbol, library);
-        return (LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("043_OblatiaHesExchangerDriversTCP"), runtime)["CHAN_TYPE_TCP"],
-            new(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("037_OblatiaHesExchangerDriversDlms"), runtime)), devices);
+        return (LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.TCP"), runtime)["CHAN_TYPE_TCP"],
+            new(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.Dlms"), runtime)), devices);
     });
 
     private readonly DlmsMeterResponder _responder = new();

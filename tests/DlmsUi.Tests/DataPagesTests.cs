@@ -125,8 +125,8 @@ public class DataPagesTests
     [Fact]
     public async Task The_CE307_on_SMP_M_reads_its_load_profile()
     {
-        await using var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new MeterStandIn.SmpmResponder(),
-            "062_OblatiaHesExchangerDriversCE307", "041_OblatiaHesExchangerDriversSmpm");
+        await using var host = new VersionHost("Oblatia.AdminTools.Libs.CE307", "DL_UI_CE307", "CE307 (SMPM v1)", new MeterStandIn.SmpmResponder(),
+            "Oblatia.Hes.Exchanger.Drivers.CE307", "Oblatia.Hes.Exchanger.Drivers.Smpm");
         var meter = await host.Open();
         var node = meter.Node("AT_LIB_NODE_PROFILE");
         var data = (MeasurementPageData)node.PageObj!.Data!;

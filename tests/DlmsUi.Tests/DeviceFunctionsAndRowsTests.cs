@@ -108,8 +108,8 @@ public class DeviceFunctionsAndRowsTests
     [Fact]
     public async Task The_information_rows_of_a_CE307_on_SMP_M_show_the_meters_values()
     {
-        await using var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
-            "062_OblatiaHesExchangerDriversCE307", "041_OblatiaHesExchangerDriversSmpm");
+        await using var host = new VersionHost("Oblatia.AdminTools.Libs.CE307", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
+            "Oblatia.Hes.Exchanger.Drivers.CE307", "Oblatia.Hes.Exchanger.Drivers.Smpm");
         var meter = await host.Open();
         var page = meter.Node("AT_LIB_NODE_INFORMATION");
         var rows = new[] { "AT_CURRENT_TRANSFORMATION_RATIO_PARAMETER", "AT_VOLTAGE_TRANSFORMATION_RATIO_PARAMETER", "AT_AGREED_VOLTAGE_POWER_SUPPLY",

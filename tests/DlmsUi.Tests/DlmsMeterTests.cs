@@ -8,7 +8,7 @@ namespace DlmsUi.Tests;
 
 /// <summary>
 /// The jobs of the seven DLMS meters through their device UI libraries (their own pages and the shared
-/// DLMS pages of 044) as the program loads them, each device in its SPODES v4 version on a TCP channel
+/// DLMS pages of Oblatia.AdminTools.Libs.CEDLMSMeterShared) as the program loads them, each device in its SPODES v4 version on a TCP channel
 /// to the meter stand-in (mode dlms) of its type. A CE310 is polled by the CE308 driver, so its stand-in
 /// is a CE308.
 /// </summary>
@@ -269,7 +269,7 @@ public class DlmsMeterTests
     [Fact]
     public async Task The_tree_holds_the_shared_pages_of_the_devices_version()
     {
-        await using var host = new Host("044_OblatiaAdminToolsLibsCEDLMSMeter", "DL_UI_CE208", "CE208");
+        await using var host = new Host("Oblatia.AdminTools.Libs.CE208", "DL_UI_CE208", "CE208");
         TreeNode[] Nodes(string version) => host.CreateDevice(version).Device.DeviceData.TreeNodes.SelectMany(x => x.Flatten).ToArray();
 
         var v4 = Nodes("CE208 (SPODES v4)");

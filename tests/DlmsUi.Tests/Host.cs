@@ -22,17 +22,17 @@ internal sealed class Host : IAsyncDisposable
     /// <summary>Meter type -> DLMS driver folder and library symbol.</summary>
     public static readonly Dictionary<string, (string Folder, string Library)> Drivers = new()
     {
-        ["CE207"] = ("024_OblatiaHesExchangerDriversCE207", "DL_CE_207"),
-        ["CE208"] = ("025_OblatiaHesExchangerDriversCE208", "DL_CE_208"),
-        ["CE210"] = ("026_OblatiaHesExchangerDriversCE210", "DL_CE_210"),
-        ["CE307"] = ("062_OblatiaHesExchangerDriversCE307", "DL_CE_307"),
-        ["CE308"] = ("027_OblatiaHesExchangerDriversCE308", "DL_CE_308"),
-        ["CE401"] = ("028_OblatiaHesExchangerDriversCE401", "DL_CE_401"),
+        ["CE207"] = ("Oblatia.Hes.Exchanger.Drivers.CE207", "DL_CE_207"),
+        ["CE208"] = ("Oblatia.Hes.Exchanger.Drivers.CE208", "DL_CE_208"),
+        ["CE210"] = ("Oblatia.Hes.Exchanger.Drivers.CE210", "DL_CE_210"),
+        ["CE307"] = ("Oblatia.Hes.Exchanger.Drivers.CE307", "DL_CE_307"),
+        ["CE308"] = ("Oblatia.Hes.Exchanger.Drivers.CE308", "DL_CE_308"),
+        ["CE401"] = ("Oblatia.Hes.Exchanger.Drivers.CE401", "DL_CE_401"),
     };
 
     private readonly CancellationTokenSource _stop = new();
 
-    /// <param name="uiFolder">The UI library's build folder (relative to the repository), e.g. "044_OblatiaAdminToolsLibsCEDLMSMeter".</param>
+    /// <param name="uiFolder">The UI library's build folder (relative to the repository), e.g. "Oblatia.AdminTools.Libs.CE208".</param>
     /// <param name="uiSymbol">The UI library's symbol, e.g. "DL_UI_CE208".</param>
     /// <param name="meterType">The stand-in's meter type (METER_DLMS_TYPE), which also picks the driver.</param>
     public Host(string uiFolder, string uiSymbol, string meterType)
@@ -43,8 +43,8 @@ internal sealed class Host : IAsyncDisposable
 
         var services = new ServiceCollection().AddSingleton<ICoreClient, CoreClient>().BuildServiceProvider();
         Library = Load<AtLibraryUI>(uiFolder, services)[uiSymbol];
-        var channels = Load<IChannelLibrary>("043_OblatiaHesExchangerDriversTCP");
-        var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("037_OblatiaHesExchangerDriversDlms"));
+        var channels = Load<IChannelLibrary>("Oblatia.Hes.Exchanger.Drivers.TCP");
+        var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("Oblatia.Hes.Exchanger.Drivers.Dlms"));
         var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>(Drivers[meterType].Folder));
         Assert.Equal(Drivers[meterType].Library, Library.HesDeviceLibSymbol);
 

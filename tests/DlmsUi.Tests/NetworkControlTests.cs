@@ -5,7 +5,7 @@ using Oblatia.Hes.Exchanger.Core;
 namespace DlmsUi.Tests;
 
 /// <summary>
-/// The Network control and Power quality control pages (044) and the transformation ratios group of the Other page,
+/// The Network control and Power quality control pages (Oblatia.AdminTools.Libs.CEDLMSMeterShared) and the transformation ratios group of the Other page,
 /// each on a SPODES v4 meter of the stand-in through its UI library, as DlmsMeterTests opens them.
 /// </summary>
 public class NetworkControlTests

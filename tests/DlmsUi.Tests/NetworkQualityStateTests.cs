@@ -15,10 +15,10 @@ public class NetworkQualityStateTests
 
     /// <summary>The deviations shown: the sum (single-phase), phases (three-phase v2), phases and lines (v4), lines (CE401).</summary>
     [Theory]
-    [InlineData("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", "CE208 (SPODES v2)", "CE208", "AT_LINE_VOLTAGE_DEVIATION=1.5/2.5")]
-    [InlineData("003_OblatiaAdminToolsLibs", "CE307", "CE307 (SPODES v2)", "CE307", "AT_LINE_VOLTAGE_DEVIATION_PHASE_C=1.03/2.03")]
-    [InlineData("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308", "AT_LINE_VOLTAGE_DEVIATION_PHASE_A=1.01/2.01,AT_LINE_VOLTAGE_DEVIATION_CA=1.13/2.13")]
-    [InlineData("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401", "AT_LINE_VOLTAGE_DEVIATION_AB=1.11/2.11")]
+    [InlineData("Oblatia.AdminTools.Libs.CE208", "CE208", "CE208 (SPODES v2)", "CE208", "AT_LINE_VOLTAGE_DEVIATION=1.5/2.5")]
+    [InlineData("Oblatia.AdminTools.Libs.CE307", "CE307", "CE307 (SPODES v2)", "CE307", "AT_LINE_VOLTAGE_DEVIATION_PHASE_C=1.03/2.03")]
+    [InlineData("Oblatia.AdminTools.Libs.CE308", "CE308", "CE308 (SPODES v4)", "CE308", "AT_LINE_VOLTAGE_DEVIATION_PHASE_A=1.01/2.01,AT_LINE_VOLTAGE_DEVIATION_CA=1.13/2.13")]
+    [InlineData("Oblatia.AdminTools.Libs.CE401", "CE401", "CE401 (SPODES v4)", "CE401", "AT_LINE_VOLTAGE_DEVIATION_AB=1.11/2.11")]
     public async Task The_network_quality_page_shows_the_deviations_and_powers(string folder, string device, string version, string type, string deviations)
     {
         var (host, meter, _) = await VersionHost.OpenDlms(folder, device, version, type);

@@ -6,7 +6,7 @@ using Oblatia.Hes.Exchanger.Core;
 namespace DlmsUi.Tests;
 
 /// <summary>
-/// The Other configuration page (044) and the load profile configuration, each on a SPODES v4 meter of the
+/// The Other configuration page (Oblatia.AdminTools.Libs.CEDLMSMeterShared) and the load profile configuration, each on a SPODES v4 meter of the
 /// stand-in through its UI library, as DlmsMeterTests opens them.
 /// </summary>
 public class OtherConfigTests

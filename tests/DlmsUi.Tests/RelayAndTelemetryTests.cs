@@ -7,7 +7,7 @@ namespace DlmsUi.Tests;
 
 /// <summary>
 /// The relay and telemetry pages of a DLMS meter (signal relays, their arbitrators, the events relay response)
-/// and the relay commands, through the shared DLMS pages of 044 to the meter stand-in, each device in its
+/// and the relay commands, through the shared DLMS pages of Oblatia.AdminTools.Libs.CEDLMSMeterShared to the meter stand-in, each device in its
 /// SPODES v4 version. The driver checks the relay before a page's exchange (FUNC_CHECK_RELAY).
 /// </summary>
 public class RelayAndTelemetryTests

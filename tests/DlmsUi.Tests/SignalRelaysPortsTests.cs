@@ -7,7 +7,7 @@ namespace DlmsUi.Tests;
 
 /// <summary>
 /// The signal relay page's mode, control mode and contact state rows, through
-/// the shared DLMS pages of 044 to the meter stand-in (CE308, SPODES v4).
+/// the shared DLMS pages of Oblatia.AdminTools.Libs.CEDLMSMeterShared to the meter stand-in (CE308, SPODES v4).
 /// </summary>
 public class SignalRelaysPortsTests
 {

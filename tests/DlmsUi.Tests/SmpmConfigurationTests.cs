@@ -4,7 +4,7 @@ using Oblatia.AdminTools.DataModel;
 namespace DlmsUi.Tests;
 
 /// <summary>
-/// The configuration pages of a CE307 set to SMP-M (003's library, 062's driver over the SMP-M device core)
+/// The configuration pages of a CE307 set to SMP-M (Oblatia.AdminTools.Libs.CE307's library, Oblatia.Hes.Exchanger.Drivers.CE307's driver over the SMP-M device core)
 /// on a TCP channel to the meter stand-in in mode smpm: tariff program, tariff schedulers, special days and
 /// the Other page; the device point also on a DLMS meter.
 /// </summary>
@@ -12,8 +12,8 @@ public class SmpmConfigurationTests
 {
     private static async Task<(VersionHost Host, UiDevice Meter)> OpenCe307()
     {
-        var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
-            "062_OblatiaHesExchangerDriversCE307", "041_OblatiaHesExchangerDriversSmpm");
+        var host = new VersionHost("Oblatia.AdminTools.Libs.CE307", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
+            "Oblatia.Hes.Exchanger.Drivers.CE307", "Oblatia.Hes.Exchanger.Drivers.Smpm");
         return (host, await host.Open());
     }
 

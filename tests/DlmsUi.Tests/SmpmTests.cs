@@ -4,13 +4,13 @@ using Oblatia.AdminTools.DataModel;
 namespace DlmsUi.Tests;
 
 /// <summary>
-/// A CE307 (003) set to SMP-M, as a user picks that protocol from the library's list, through its
-/// device UI library and driver (062) on a TCP channel to the meter stand-in in mode smpm (a CE307,
+/// A CE307 (Oblatia.AdminTools.Libs.CE307) set to SMP-M, as a user picks that protocol from the library's list, through its
+/// device UI library and driver (Oblatia.Hes.Exchanger.Drivers.CE307) on a TCP channel to the meter stand-in in mode smpm (a CE307,
 /// serial 123456789).
 /// </summary>
 public class SmpmTests
 {
-    private const string Smpm = "041_OblatiaHesExchangerDriversSmpm";
+    private const string Smpm = "Oblatia.Hes.Exchanger.Drivers.Smpm";
 
     private static double Value(TreeNode node, string physType, int index = 0)
         => ((MeasurementPageData)node.PageObj!.Data!).Store.Where(x => x.PhysType!.Symbol == physType).ElementAt(index).Value;
@@ -18,8 +18,8 @@ public class SmpmTests
     [Fact]
     public async Task A_CE307_set_to_SMP_M_reads_its_pages_and_switches_the_relay_read_back_after()
     {
-        await using var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
-            "062_OblatiaHesExchangerDriversCE307", Smpm);
+        await using var host = new VersionHost("Oblatia.AdminTools.Libs.CE307", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
+            "Oblatia.Hes.Exchanger.Drivers.CE307", Smpm);
         Assert.Equal("PROTO_SMP_M", host.Session.Stored.ProtocolSymbol);
         var meter = host.CreateDevice();
         Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
@@ -60,8 +60,8 @@ public class SmpmTests
     [Fact]
     public async Task A_CE307_set_to_SMP_M_writes_a_special_day_from_its_page_and_reads_it_back()
     {
-        await using var host = new VersionHost("003_OblatiaAdminToolsLibs", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
-            "062_OblatiaHesExchangerDriversCE307", Smpm);
+        await using var host = new VersionHost("Oblatia.AdminTools.Libs.CE307", "DL_UI_CE307", "CE307 (SMPM v1)", new SmpmResponder(),
+            "Oblatia.Hes.Exchanger.Drivers.CE307", Smpm);
         var meter = host.CreateDevice();
         Assert.Equal(ResultCode.Ok, (await meter.OpenSession()).ResultCode);
         var page = meter.Node("AT_LIB_NODE_SPECIAL_DAYS");

@@ -14,8 +14,8 @@ public class StateRowsTests
     private static string Shown(Parameter p) => p.Values[0].Value is ParameterItem item ? item.Value : p.Values[0].Value?.ToString() ?? "";
 
     [Theory]
-    [InlineData("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", "CE208 (SPODES v2)", "CE208")]
-    [InlineData("050_OblatiaAdminToolsLibs", "CE401", "CE401 (SPODES v4)", "CE401")]
+    [InlineData("Oblatia.AdminTools.Libs.CE208", "CE208", "CE208 (SPODES v2)", "CE208")]
+    [InlineData("Oblatia.AdminTools.Libs.CE401", "CE401", "CE401 (SPODES v4)", "CE401")]
     public async Task The_current_state_page_shows_the_clock_and_the_turn_on_and_off_times(string folder, string device, string version, string type)
     {
         var (host, meter, _) = await VersionHost.OpenDlms(folder, device, version, type);
@@ -32,9 +32,9 @@ public class StateRowsTests
 
     /// <summary>SPODES v2 meters show the openings only; v4 adds the sensors and seals; CEx10 the communication module.</summary>
     [Theory]
-    [InlineData("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", "CE208 (SPODES v2)", "CE208", false, false)]
-    [InlineData("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "CE308", true, false)]
-    [InlineData("045_OblatiaAdminToolsLibs", "CE210", "CE210 (SPODES v4)", "CE210", true, true)]
+    [InlineData("Oblatia.AdminTools.Libs.CE208", "CE208", "CE208 (SPODES v2)", "CE208", false, false)]
+    [InlineData("Oblatia.AdminTools.Libs.CE308", "CE308", "CE308 (SPODES v4)", "CE308", true, false)]
+    [InlineData("Oblatia.AdminTools.Libs.CE210", "CE210", "CE210 (SPODES v4)", "CE210", true, true)]
     public async Task The_external_influences_page_shows_the_openings_sensors_and_seals(string folder, string device, string version, string type, bool v4, bool module)
     {
         var (host, meter, _) = await VersionHost.OpenDlms(folder, device, version, type);

@@ -26,8 +26,8 @@ public class StateTests
 
     /// <summary>SPODES v2 and v4 keep the deviations in objects of their own.</summary>
     [Theory]
-    [InlineData("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208", "CE208 (SPODES v2)", "0.0.135.21.1.255", "0.0.135.21.2.255", "00 01:02:03", "5")]
-    [InlineData("004_OblatiaAdminToolsLibsCE308Pages", "CE308", "CE308 (SPODES v4)", "1.0.147.133.0.255", "1.0.148.36.0.255", "01 01:01:01", "7")]
+    [InlineData("Oblatia.AdminTools.Libs.CE208", "CE208", "CE208 (SPODES v2)", "0.0.135.21.1.255", "0.0.135.21.2.255", "00 01:02:03", "5")]
+    [InlineData("Oblatia.AdminTools.Libs.CE308", "CE308", "CE308 (SPODES v4)", "1.0.147.133.0.255", "1.0.148.36.0.255", "01 01:01:01", "7")]
     public async Task The_voltage_deviations_read_and_the_reset_command_clears_them(string folder, string device, string version,
         string durationLn, string countLn, string duration, string count)
     {

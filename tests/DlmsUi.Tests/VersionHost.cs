@@ -25,13 +25,13 @@ internal sealed class VersionHost : IAsyncDisposable
     /// </summary>
     public static readonly Dictionary<string, (string Folder, string MeterType)> Folders = new()
     {
-        ["CE207"] = ("002_OblatiaAdminToolsLibs", "CE207"),
-        ["CE208"] = ("044_OblatiaAdminToolsLibsCEDLMSMeter", "CE208"),
-        ["CE210"] = ("045_OblatiaAdminToolsLibs", "CE210"),
-        ["CE307"] = ("003_OblatiaAdminToolsLibs", "CE307"),
-        ["CE308"] = ("004_OblatiaAdminToolsLibsCE308Pages", "CE308"),
-        ["CE310"] = ("049_OblatiaAdminToolsLibs", "CE308"),
-        ["CE401"] = ("050_OblatiaAdminToolsLibs", "CE401"),
+        ["CE207"] = ("Oblatia.AdminTools.Libs.CE207", "CE207"),
+        ["CE208"] = ("Oblatia.AdminTools.Libs.CE208", "CE208"),
+        ["CE210"] = ("Oblatia.AdminTools.Libs.CE210", "CE210"),
+        ["CE307"] = ("Oblatia.AdminTools.Libs.CE307", "CE307"),
+        ["CE308"] = ("Oblatia.AdminTools.Libs.CE308", "CE308"),
+        ["CE310"] = ("Oblatia.AdminTools.Libs.CE310", "CE308"),
+        ["CE401"] = ("Oblatia.AdminTools.Libs.CE401", "CE401"),
     };
 
     private readonly CancellationTokenSource _stop = new();
@@ -52,7 +52,7 @@ internal sealed class VersionHost : IAsyncDisposable
         var services = new ServiceCollection().AddSingleton<ICoreClient, NoClient>().BuildServiceProvider();
         Library = Load<AtLibraryUI>(uiFolder, services)[uiSymbol];
         _version = Library.DeviceLibraryFs.DevVersions.Single(x => x.Symbol == versionSymbol);
-        var channels = Load<IChannelLibrary>("043_OblatiaHesExchangerDriversTCP");
+        var channels = Load<IChannelLibrary>("Oblatia.Hes.Exchanger.Drivers.TCP");
         var protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>(protocolFolder));
         var devices = new LibraryStore<IDeviceLibrary>(Load<IDeviceLibrary>(deviceFolder));
 
@@ -77,7 +77,7 @@ internal sealed class VersionHost : IAsyncDisposable
     public static VersionHost Dlms(string device, DlmsResponder stand, string spodes = "v4")
     {
         var (folder, type) = Folders[device];
-        return new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES {spodes})", stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+        return new VersionHost(folder, $"DL_UI_{device}", $"{device} (SPODES {spodes})", stand, Host.Drivers[type].Folder, "Oblatia.Hes.Exchanger.Drivers.Dlms");
     }
 
     /// <summary>The DLMS device's library on a new stand-in of the device's meter type; not yet opened.</summary>
@@ -102,7 +102,7 @@ internal sealed class VersionHost : IAsyncDisposable
     public static async Task<(VersionHost Host, UiDevice Meter, DlmsResponder Stand)> OpenDlms(string folder, string device, string version, string type)
     {
         var stand = DlmsStand(type, version[(version.LastIndexOf(' ') + 1)..^1]);
-        var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "037_OblatiaHesExchangerDriversDlms");
+        var host = new VersionHost(folder, $"DL_UI_{device}", version, stand, Host.Drivers[type].Folder, "Oblatia.Hes.Exchanger.Drivers.Dlms");
         return (host, await host.Open(), stand);
     }
 

@@ -33,7 +33,7 @@ internal sealed class Meter : IAsyncDisposable
         }
         _ = new TcpHost(new IPEndPoint(IPAddress.Loopback, port), responder).RunAsync(_stop.Token);
 
-        _tcp = LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("043_OblatiaHesExchangerDriversTCP"), Runtime)["CHAN_TYPE_TCP"];
+        _tcp = LibraryLoader.LoadDrivers<IChannelLibrary>(Folder("Oblatia.Hes.Exchanger.Drivers.TCP"), Runtime)["CHAN_TYPE_TCP"];
         _protocols = new(LibraryLoader.LoadDrivers<IProtocolLibrary>(Folder(protocolFolder), Runtime));
         _devices = LibraryLoader.LoadDrivers<IDeviceLibrary>(Folder(deviceFolder), Runtime);
         Config = new DeviceConfiguration
@@ -52,8 +52,8 @@ internal sealed class Meter : IAsyncDisposable
     /// <summary>A CE100 over IEC 62056-21, with the address and password the UI library puts in.</summary>
     public static Meter Ce100(string address = "1231231", string password = "1231231", IResponder? responder = null)
     {
-        var meter = new Meter(responder ?? IecResponder.Ce100(), "023_CE100", "DL_CE_100",
-            "039_OblatiaHesExchangerDriversIec620", "PROTO_IEC_62056_21", "");
+        var meter = new Meter(responder ?? IecResponder.Ce100(), "Oblatia.Hes.Exchanger.Drivers.CE100", "DL_CE_100",
+            "Oblatia.Hes.Exchanger.Drivers.Iec62056_21", "PROTO_IEC_62056_21", "");
         meter.Config.ProtocolConfig["IEC_ADDRESS_DEVICE"] = address;
         meter.Config.ProtocolConfig["IEC_PASSWORD_DEVICE"] = password;
         meter.Config.ProtocolConfig["IEC_TIMEOUT_ANSWER"] = "00:00:03";
@@ -63,8 +63,8 @@ internal sealed class Meter : IAsyncDisposable
     /// <summary>A CE901 over the IEC text protocol, with the password the UI library puts in.</summary>
     public static Meter Ce901(string password = "123456")
     {
-        var meter = new Meter(IecResponder.Ce901(), "032_OblatiaHesExchangerDriversCE901", "DL_CE_901",
-            "038_OblatiaHesExchangerDriversIec", "PROTO_IEC", "PROTO_MAP_CE901_V1");
+        var meter = new Meter(IecResponder.Ce901(), "Oblatia.Hes.Exchanger.Drivers.CE901", "DL_CE_901",
+            "Oblatia.Hes.Exchanger.Drivers.Iec", "PROTO_IEC", "PROTO_MAP_CE901_V1");
         meter.Config.ProtocolConfig["IEC_PASSWORD"] = password;
         return meter;
     }

@@ -11,9 +11,9 @@ using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore;
 namespace Smpm.Tests;
 
 /// <summary>
-/// The jobs of the SMP-M device cores as their drivers run them: the CE307 driver (062) makes a
+/// The jobs of the SMP-M device cores as their drivers run them: the CE307 driver (Oblatia.Hes.Exchanger.Drivers.CE307) makes a
 /// SmpmDevice(runtime, "CE307") for PROTO_SMP_M and a SmpmNeroDevice for PROTO_SMP_M_NERO, the CE100
-/// driver (023) a Ce100SmpmDevice; each is given the configuration and the library stores of a session.
+/// driver (Oblatia.Hes.Exchanger.Drivers.CE100) a Ce100SmpmDevice; each is given the configuration and the library stores of a session.
 /// </summary>
 public class DeviceTests
 {

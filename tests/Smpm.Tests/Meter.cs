@@ -12,7 +12,7 @@ namespace Smpm.Tests;
 
 /// <summary>
 /// The SMP-M meter stand-in on a free port of 127.0.0.1, with the libraries a device works through:
-/// the protocol library (041) and the TCP channel library (043), loaded from their build folders, and
+/// the protocol library (Oblatia.Hes.Exchanger.Drivers.Smpm) and the TCP channel library (Oblatia.Hes.Exchanger.Drivers.TCP), loaded from their build folders, and
 /// the configuration a session of the program hands the device.
 /// </summary>
 internal sealed class Meter : IAsyncDisposable
@@ -24,8 +24,8 @@ internal sealed class Meter : IAsyncDisposable
     {
         _listener.Start();
         _ = ServeAsync(new SmpmResponder());
-        Protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("041_OblatiaHesExchangerDriversSmpm"));
-        Channels = new LibraryStore<IChannelLibrary>(Load<IChannelLibrary>("043_OblatiaHesExchangerDriversTCP"));
+        Protocols = new LibraryStore<IProtocolLibrary>(Load<IProtocolLibrary>("Oblatia.Hes.Exchanger.Drivers.Smpm"));
+        Channels = new LibraryStore<IChannelLibrary>(Load<IChannelLibrary>("Oblatia.Hes.Exchanger.Drivers.TCP"));
     }
 
     public TestRuntime Runtime { get; } = new();
