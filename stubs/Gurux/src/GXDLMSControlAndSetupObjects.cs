@@ -247,7 +247,7 @@ namespace Gurux.DLMS.Objects
                     {
                         var a = new GXArray();
                         foreach (var i in ImageActivateInfo ?? System.Array.Empty<GXDLMSImageActivateInfo>())
-                            a.Add(new GXStructure { (uint)i.Size, i.Identification ?? System.Array.Empty<byte>(), i.Signature ?? System.Array.Empty<byte>() });
+                            a.Add(new GXStructure { i.Size, i.Identification ?? System.Array.Empty<byte>(), i.Signature ?? System.Array.Empty<byte>() });
                         return a;
                     }
                 default: return base.GetValue(index);
