@@ -45,7 +45,7 @@ public sealed partial class BiSyncResponder
         Set("52", [9]); // direct access: command and TCP
         Set("98", [1]); // interfaces priority: GPRS/3G
         Set("CA", [10, 0, 0, 2, .. U16(8022), .. U16(22), .. Fixed("service", 32), .. Fixed("", 32),
-            .. U16((ushort)((2027 - 2000) << 9 | 12 << 5 | 31)), 2, 60, 1, 3, 30, .. new byte[20]]);
+            .. U16((2027 - 2000) << 9 | 12 << 5 | 31), 2, 60, 1, 3, 30, .. new byte[20]]);
         Set("CC", [10, .. U16(22), .. Ascii("10.0.0.2")]); // SSH server: version, port, the clients' addresses
         Set("CF", [.. U16(4001), 0, 1]); // TCP server: port, protocol CE-A, on
         Set("34", [0x02]); // logging: the exchange with the upper level, not the Nero 3 router

@@ -219,7 +219,7 @@ public sealed class IecResponder(string identification, string password, string?
         {
             if (_sevenE1 == true)
                 for (var i = 0; i < data.Length; i++)
-                    data[i] = (byte)(BitOperations.PopCount((uint)data[i]) % 2 == 0 ? data[i] : data[i] | 0x80);
+                    data[i] = (byte)(BitOperations.PopCount(data[i]) % 2 == 0 ? data[i] : data[i] | 0x80);
             await stream.WriteAsync(data, cancellationToken);
             await stream.FlushAsync(cancellationToken);
             Log.Bytes(peer, ">>", data);
