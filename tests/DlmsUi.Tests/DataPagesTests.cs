@@ -37,7 +37,7 @@ public class DataPagesTests
                 foreach (var tag in tags)
                     tag.Selected = true;
                 var result = await meter.Exchange(node, DeviceActionType.Read);
-                missing.AddRange(data.PhysTypes.SelectMany(x => tags.Length == 0 ? [(x, (MeasurementDataTag?)null)] : tags.Select(t => (x, (MeasurementDataTag?)t)))
+                missing.AddRange(data.PhysTypes.SelectMany(x => tags.Length == 0 ? [(x, null)] : tags.Select(t => (x, (MeasurementDataTag?)t)))
                     .Where(x => !data.Store.Any(y => y.PhysType == x.Item1 && (x.Item2 == null || y.Tags.ContainsValue(x.Item2))))
                     .Select(x => $"{spodes}\t{node.Symbol}\t{x.Item1.Symbol} {x.Item1.AdditionalIdentifier} {x.Item2?.Symbol}\t{result.ResultCode}"));
             }

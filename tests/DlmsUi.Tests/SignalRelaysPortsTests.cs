@@ -24,7 +24,7 @@ public class SignalRelaysPortsTests
         Assert.Equal(ResultCode.Ok, (await meter.Exchange(page, DeviceActionType.Read)).ResultCode);
         // Mode 9 (constant: contacts closed and opened by command) reads as control (0), no telemetry; control mode 4;
         // contacts of relay 1 (bit 0 of 0b010) open.
-        Assert.Equal([(object)0, 0], mode.Values.Select(x => x.Value));
+        Assert.Equal([0, 0], mode.Values.Select(x => x.Value));
         Assert.Equal(4, control.Values[0].Value);
         Assert.Equal(0, contacts.Values[0].Value);
 
@@ -35,7 +35,7 @@ public class SignalRelaysPortsTests
         mode.Values[0].Value = control.Values[0].Value = contacts.Values[0].Value = null;
         await meter.Exchange(page, DeviceActionType.Read);
 
-        Assert.Equal([(object)2, 0], mode.Values.Select(x => x.Value));
+        Assert.Equal([2, 0], mode.Values.Select(x => x.Value));
         Assert.Equal(2, control.Values[0].Value);
         Assert.Equal(1, contacts.Values[0].Value);
         Assert.Equal((byte)10, stand.Meter.Objects.Find("0.0.96.4.2.255").Get(2));
