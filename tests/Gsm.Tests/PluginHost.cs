@@ -32,7 +32,7 @@ public sealed class PluginHost
     {
         var folder = Path.GetDirectoryName(typeof(Main).Assembly.Location)!;
         var services = new ServiceCollection().AddSingleton(Proxy<IShell>.Create(this)).BuildServiceProvider();
-        var plugin = (Main)LibraryLoader.LoadDrivers<PluginBase>(folder, StubRuntime.Instance, services).Values.OfType<Main>().Single();
+        var plugin = LibraryLoader.LoadDrivers<PluginBase>(folder, StubRuntime.Instance, services).Values.OfType<Main>().Single();
         plugin.Initialize();
         plugin.SetCultureInfo(new System.Globalization.CultureInfo("en-GB"));
         return plugin;

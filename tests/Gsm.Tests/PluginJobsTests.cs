@@ -58,7 +58,7 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
 
         var root = extension.RootNodeFactory("meter-1", meter, StubRuntime.Instance);
         Assert.Equal("GsmConfigurator_GsmConnectPage", root.TreeNodes[0].Symbol);
-        var page = root.TreeNodes.Single(x => x.Caption == "General settings").PageObj as Oblatia.AdminTools.DataModel.Page;
+        var page = root.TreeNodes.Single(x => x.Caption == "General settings").PageObj;
         Assert.Contains(page!.Groups.SelectMany(x => x.Parameters), x => x.Caption == "APN");
     }
 
@@ -201,7 +201,7 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
         var root = Plugin.CreateRootNode("meter-gsm", "AT_DEVICE_LIB_CE_100", "CE100", "CE100");
         var node = Main.DeviceNodeStorages.Single(x => x.GUID == "meter-gsm");
         (node.MekPassword, node.DevicePassword) = ("1231231", "87654321");
-        var page = (Page)root.TreeNodes.Single(x => x.Caption == "General settings").PageObj;
+        var page = root.TreeNodes.Single(x => x.Caption == "General settings").PageObj;
 
         var error = await Assert.ThrowsAsync<InvalidOperationException>(() => page.Exchange(new PageExchangeContext(DeviceActionType.Read, PluginHost.Proxy<IDeviceSession>.Create(Host)), CancellationToken.None));
         Assert.Equal(Main.GetString("Lang_ERR02", ResourceSource.UsbGsmTools), error.Message);
