@@ -121,69 +121,69 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		public static void SetTextFromSmsLegacy(GsmModel model, string message)
 		{
 			ObservableCollection<GsmParameter> parametrs = model.GetParametrs();
-			List<byte> list = HexStringToBytes(message);
+			List<byte> bytes = HexStringToBytes(message);
 			// Everything from the last ETX (3) onward is dropped. If there is no 3, LastIndexOf
 			// returns -1 and RemoveRange throws.
-			int num = list.LastIndexOf(3);
-			list.RemoveRange(num, list.Count - num);
-			while (list.Count > 0)
+			int etxIndex = bytes.LastIndexOf(3);
+			bytes.RemoveRange(etxIndex, bytes.Count - etxIndex);
+			while (bytes.Count > 0)
 			{
-				GsmParameter gsmParameter = parametrs.FirstOrDefault((GsmParameter p) => p.Header == list[0]);
+				GsmParameter gsmParameter = parametrs.FirstOrDefault((GsmParameter p) => p.Header == bytes[0]);
 				if (gsmParameter == null)
 				{
-					if (list[0] == 3)
+					if (bytes[0] == 3)
 					{
-						list.RemoveAt(0);
+						bytes.RemoveAt(0);
 						continue;
 					}
-					Console.WriteLine($"Не нашелся параметр: {list[0]:X2}");
+					Console.WriteLine($"Не нашелся параметр: {bytes[0]:X2}");
 					// Everything up to and including the next byte 23 is removed, or the rest of
 					// the list when there is none.
-					int num2 = list.IndexOf(23);
-					if (num2 >= 0)
+					int eopIndex = bytes.IndexOf(23);
+					if (eopIndex >= 0)
 					{
-						list.RemoveRange(0, num2 + 1);
+						bytes.RemoveRange(0, eopIndex + 1);
 					}
 					else
 					{
-						list.Clear();
+						bytes.Clear();
 					}
 					continue;
 				}
-				list.RemoveAt(0);
+				bytes.RemoveAt(0);
 				// For header 97 a leading 0 is replaced by 255 before decoding, and for header 61
 				// a leading 255 becomes 0. Each is the opposite encoding of the other value.
-				if (gsmParameter.Header == 97 && list[0] == 0)
+				if (gsmParameter.Header == 97 && bytes[0] == 0)
 				{
-					list.RemoveAt(0);
-					list.Insert(0, byte.MaxValue);
+					bytes.RemoveAt(0);
+					bytes.Insert(0, byte.MaxValue);
 				}
-				if (gsmParameter.Header == 61 && list[0] == 255)
+				if (gsmParameter.Header == 61 && bytes[0] == 255)
 				{
-					list[0] = 0;
+					bytes[0] = 0;
 				}
 				// For header 68 on "GSM 2G + 4G" in the matching firmware range, a value sent one
 				// byte short is widened. A zero is prepended, or when exactly two bytes precede 23
 				// they are swapped, so SetValue reads the full-width value.
-				if (gsmParameter.Header == 68 && ModuleVers.CheckOnEntry(ModuleVers.CreateRandomVersFromDiap("2.20", "0.0"), new ModuleVers(model.FrimwareVersionFrom), new ModuleVers(model.FrimwareVersionBefore)) && model.ModulName == "GSM 2G + 4G" && (list[1] == 23 || (list[2] == 23 && list.Count == 3)))
+				if (gsmParameter.Header == 68 && ModuleVers.CheckOnEntry(ModuleVers.CreateRandomVersFromDiap("2.20", "0.0"), new ModuleVers(model.FrimwareVersionFrom), new ModuleVers(model.FrimwareVersionBefore)) && model.ModulName == "GSM 2G + 4G" && (bytes[1] == 23 || (bytes[2] == 23 && bytes.Count == 3)))
 				{
-					if (list.Count >= 3)
+					if (bytes.Count >= 3)
 					{
-						if (list[2] != 23)
+						if (bytes[2] != 23)
 						{
-							list.Insert(0, 0);
+							bytes.Insert(0, 0);
 						}
 						else
 						{
-							list.Reverse(0, 2);
+							bytes.Reverse(0, 2);
 						}
 					}
 					else
 					{
-						list.Insert(0, 0);
+						bytes.Insert(0, 0);
 					}
 				}
-				gsmParameter.SetValue(ref list);
+				gsmParameter.SetValue(ref bytes);
 			}
 		}
 
@@ -194,35 +194,35 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		public static void SetTextFromSmsFalse(GsmModel model, string message)
 		{
 			ObservableCollection<GsmParameter> parametrs = model.GetParametrs();
-			List<byte> list = HexStringToBytes(message);
-			int num = list.LastIndexOf(3);
-			list.RemoveRange(num, list.Count - num);
-			while (list.Count > 0)
+			List<byte> bytes = HexStringToBytes(message);
+			int etxIndex = bytes.LastIndexOf(3);
+			bytes.RemoveRange(etxIndex, bytes.Count - etxIndex);
+			while (bytes.Count > 0)
 			{
-				GsmParameter gsmParameter = parametrs.FirstOrDefault((GsmParameter p) => p.Header == list[0]);
+				GsmParameter gsmParameter = parametrs.FirstOrDefault((GsmParameter p) => p.Header == bytes[0]);
 				if (gsmParameter != null)
 				{
 					gsmParameter.GsmValues.ForEach(delegate(IGsmValue x)
 					{
 						x.Value = int.MinValue;
 					});
-					gsmParameter.CutSms(ref list);
+					gsmParameter.CutSms(ref bytes);
 					continue;
 				}
-				if (list[0] == 3)
+				if (bytes[0] == 3)
 				{
-					list.RemoveAt(0);
+					bytes.RemoveAt(0);
 					continue;
 				}
-				Console.WriteLine($"Не нашелся параметр: {list[0]:X2}");
-				int num2 = list.IndexOf(23);
-				if (num2 >= 0)
+				Console.WriteLine($"Не нашелся параметр: {bytes[0]:X2}");
+				int eopIndex = bytes.IndexOf(23);
+				if (eopIndex >= 0)
 				{
-					list.RemoveRange(0, num2 + 1);
+					bytes.RemoveRange(0, eopIndex + 1);
 				}
 				else
 				{
-					list.Clear();
+					bytes.Clear();
 				}
 			}
 		}
@@ -241,84 +241,84 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				GsmParameter gsmParameter = parameters.FirstOrDefault((GsmParameter p) => p.CtrlHeader == messageParam.Header);
 				// Values are split on commas that are not escaped. Extra fields beyond the
 				// parameter's value count are dropped.
-				string[] array = Regex.Split(messageParam.Value, "(?<!\\\\),");
+				string[] values = Regex.Split(messageParam.Value, "(?<!\\\\),");
 				if (gsmParameter != null)
 				{
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < values.Length; i++)
 					{
 						if (gsmParameter.GsmValues.Count > i)
 						{
-							gsmParameter.GsmValues[i].Value = array[i];
+							gsmParameter.GsmValues[i].Value = values[i];
 						}
 					}
 				}
 				// Every header is also offered to a group request, whether or not it matched a
 				// parameter.
-				SetValuesInGroupResponse(model, messageParam.Header, array);
+				SetValuesInGroupResponse(model, messageParam.Header, values);
 			}
 		}
 
 		public static void SetTextFromModule_GSMctrl(GsmModel model, string message, ILogger logger)
 		{
 			ObservableCollection<GsmParameter> parameters = model.GetParametrs();
-			List<string> list = [];
+			List<string> tokens = [];
 			// An MStatCheck reply spans several lines, so it is flattened into one line. Other
 			// replies are whitespace-normalised and split into tokens.
 			if (message.Contains("MStatCheck"))
 			{
 				message = ConvertToSingleLine(message);
-				list.Add(message);
+				tokens.Add(message);
 			}
 			else
 			{
 				message = RemoveSpace(message);
-				list = message.Split(StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries).ToList();
+				tokens = message.Split(StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries).ToList();
 			}
-			string text = "";
-			string text2 = "";
-			foreach (string item in list)
+			string header = "";
+			string valueText = "";
+			foreach (string item in tokens)
 			{
 				if (item.Contains("MStatCheck"))
 				{
-					text = "MStatCheck";
-					text2 = ExtractValues(item);
+					header = "MStatCheck";
+					valueText = ExtractValues(item);
 					break;
 				}
 				// The query echo "AT+X?" gives the header X, and the text after ':' in the reply
 				// gives the value. "/?" help lines are ignored.
 				if (item.Contains('?') && !item.Contains("/?"))
 				{
-					text = item.Split(['+', '?'])[1];
+					header = item.Split(['+', '?'])[1];
 				}
 				if (item.Contains(':'))
 				{
-					text2 = item.Split(':', 2)[1];
+					valueText = item.Split(':', 2)[1];
 				}
 			}
-			GsmParameter gsmParameter = parameters.FirstOrDefault((GsmParameter p) => p.CtrlHeader == text);
-			string[] splitValue = text2.Split(',');
-			int num = 0;
-			switch (text)
+			GsmParameter gsmParameter = parameters.FirstOrDefault((GsmParameter p) => p.CtrlHeader == header);
+			string[] splitValue = valueText.Split(',');
+			int netModeIndex = 0;
+			switch (header)
 			{
 			default:
-				gsmParameter?.SetValue(text2);
+				gsmParameter?.SetValue(valueText);
 				break;
 			case "MODE":
-				ValidateAndSetValue<WorkingModeCtrl>(gsmParameter, text2);
+				ValidateAndSetValue<WorkingModeCtrl>(gsmParameter, valueText);
 				break;
 			case "AUTHTYPE":
-				ValidateAndSetValue<AuthTypeCeGsmCtrl>(gsmParameter, text2);
+				ValidateAndSetValue<AuthTypeCeGsmCtrl>(gsmParameter, valueText);
 				break;
 			case "IPTRANSPORT":
-				ValidateAndSetValue<IpTransport>(gsmParameter, text2);
+				ValidateAndSetValue<IpTransport>(gsmParameter, valueText);
 				break;
 			case "SmsCRC":
-				ValidateAndSetValue<SmsCrcValues>(gsmParameter, text2);
+				ValidateAndSetValue<SmsCrcValues>(gsmParameter, valueText);
 				break;
 			case "NetMode":
 				// An unknown NetMode name gives -1 from IndexOf, and that value is stored as is.
-				num = Array.IndexOf(NetMode, text2);
-				gsmParameter?.SetValue(num);
+				netModeIndex = Array.IndexOf(NetMode, valueText);
+				gsmParameter?.SetValue(netModeIndex);
 				break;
 			case "APN":
 				ValidateAndSetValue(gsmParameter, splitValue, 3);
@@ -330,7 +330,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				ValidateAndSetValue(gsmParameter, splitValue, 2);
 				break;
 			case "SIMSWITCH":
-				ValidateAndSetValueSimSwitch(text2, gsmParameter);
+				ValidateAndSetValueSimSwitch(valueText, gsmParameter);
 				break;
 			case "Rem4":
 			case "Rem6":
@@ -338,14 +338,14 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				break;
 			case "DStat":
 			{
-				string value3 = GetStatusRegistrationModem(text2.ToString());
-				gsmParameter?.SetValue(value3);
+				string modemStatus = GetStatusRegistrationModem(valueText.ToString());
+				gsmParameter?.SetValue(modemStatus);
 				break;
 			}
 			case "StNet":
 			{
-				string value2 = GetStatusRegistrationNetwork(text2.ToString());
-				gsmParameter?.SetValue(value2);
+				string networkStatus = GetStatusRegistrationNetwork(valueText.ToString());
+				gsmParameter?.SetValue(networkStatus);
 				break;
 			}
 			case "MStatCheck":
@@ -365,24 +365,24 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				ValidateAndSetValueAPN(logger, gsmParameter, splitValue);
 				break;
 			case "ANTSWITCH":
-				ValidateAndSetValue<AntennaSwitchCtrl>(gsmParameter, text2);
+				ValidateAndSetValue<AntennaSwitchCtrl>(gsmParameter, valueText);
 				break;
 			}
 		}
 
 		private static void ValidateAndSetValueSimSwitch(string valueCommand, GsmParameter parametr)
 		{
-			string[] array = valueCommand.Split(',');
-			if (array.Length >= 2)
+			string[] fields = valueCommand.Split(',');
+			if (fields.Length >= 2)
 			{
-				string value = array[0];
+				string modeName = fields[0];
 				// Enum.Parse throws on a name that is not a member. The two SIM switch fields go
 				// to value slots 0 and 1.
-				int value2 = (int)Enum.Parse(typeof(ModeSimSwitch), value);
-				string value3 = array[1];
-				int value4 = (int)Enum.Parse(typeof(ValueSimSwitchSimNumber), value3);
-				parametr?.SetValue(value2);
-				parametr?.SetValue(value4, 1);
+				int mode = (int)Enum.Parse(typeof(ModeSimSwitch), modeName);
+				string simName = fields[1];
+				int simNumber = (int)Enum.Parse(typeof(ValueSimSwitchSimNumber), simName);
+				parametr?.SetValue(mode);
+				parametr?.SetValue(simNumber, 1);
 			}
 		}
 
@@ -393,24 +393,24 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				logger.LogError(string.Format(Resources.Error_Param_NotConfigured, parametr?.CtrlHeader));
 				return;
 			}
-			string value = valueSplit[0];
-			string value2 = valueSplit[1];
-			string value3 = valueSplit[2];
-			string value4 = valueSplit[3];
-			string value5 = valueSplit[4];
-			string value6 = valueSplit[5];
-			string value7 = valueSplit[6];
-			string value8 = valueSplit[7];
+			string field0 = valueSplit[0];
+			string field1 = valueSplit[1];
+			string field2 = valueSplit[2];
+			string field3 = valueSplit[3];
+			string field4 = valueSplit[4];
+			string field5 = valueSplit[5];
+			string field6 = valueSplit[6];
+			string field7 = valueSplit[7];
 			// Module field order for APN2–6 is stored as field 4, then 0, 5, 6, 7, 1, 2, 3. This
 			// is the inverse of the order used when writing.
-			parametr?.SetValue(value5);
-			parametr?.SetValue(value, 1);
-			parametr?.SetValue(value6, 2);
-			parametr?.SetValue(value7, 3);
-			parametr?.SetValue(value8, 4);
-			parametr?.SetValue(value2, 5);
-			parametr?.SetValue(value3, 6);
-			parametr?.SetValue(value4, 7);
+			parametr?.SetValue(field4);
+			parametr?.SetValue(field0, 1);
+			parametr?.SetValue(field5, 2);
+			parametr?.SetValue(field6, 3);
+			parametr?.SetValue(field7, 4);
+			parametr?.SetValue(field1, 5);
+			parametr?.SetValue(field2, 6);
+			parametr?.SetValue(field3, 7);
 		}
 
 		private static void ValidateAndSetValueD47(ILogger logger, GsmParameter? gsmParameter, string[] splitValue)
@@ -420,30 +420,30 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				logger.LogError(string.Format(Resources.Error_Param_NotConfigured, gsmParameter?.CtrlHeader));
 				return;
 			}
-			string value = GetStatusRegistrationModem(splitValue[0]);
-			string value2 = splitValue[1];
-			string value3 = GetCurrentCircuitSwitchedStatus(splitValue[2]);
-			string value4 = GetPacketSwitchedStatus(splitValue[3]);
+			string modemStatus = GetStatusRegistrationModem(splitValue[0]);
+			string field1 = splitValue[1];
+			string circuitSwitchedStatus = GetCurrentCircuitSwitchedStatus(splitValue[2]);
+			string packetSwitchedStatus = GetPacketSwitchedStatus(splitValue[3]);
 			// The fifth to eleventh D47 fields arrive wrapped in '<' … '>'. The brackets are
 			// trimmed from the first and last of them.
-			string text = splitValue[4].TrimStart('<');
-			string value5 = splitValue[5];
-			string value6 = splitValue[6];
-			string value7 = splitValue[7];
-			string value8 = splitValue[8];
-			string value9 = splitValue[9];
-			string text2 = splitValue[10].TrimEnd('>');
-			gsmParameter?.SetValue(value);
-			gsmParameter?.SetValue(value2, 1);
-			gsmParameter?.SetValue(value3, 2);
-			gsmParameter?.SetValue(value4, 3);
-			gsmParameter?.SetValue(text, 4);
-			gsmParameter?.SetValue(value5, 5);
-			gsmParameter?.SetValue(value6, 6);
-			gsmParameter?.SetValue(value7, 7);
-			gsmParameter?.SetValue(value8, 8);
-			gsmParameter?.SetValue(value9, 9);
-			gsmParameter?.SetValue(text2, 10);
+			string field4 = splitValue[4].TrimStart('<');
+			string field5 = splitValue[5];
+			string field6 = splitValue[6];
+			string field7 = splitValue[7];
+			string field8 = splitValue[8];
+			string field9 = splitValue[9];
+			string field10 = splitValue[10].TrimEnd('>');
+			gsmParameter?.SetValue(modemStatus);
+			gsmParameter?.SetValue(field1, 1);
+			gsmParameter?.SetValue(circuitSwitchedStatus, 2);
+			gsmParameter?.SetValue(packetSwitchedStatus, 3);
+			gsmParameter?.SetValue(field4, 4);
+			gsmParameter?.SetValue(field5, 5);
+			gsmParameter?.SetValue(field6, 6);
+			gsmParameter?.SetValue(field7, 7);
+			gsmParameter?.SetValue(field8, 8);
+			gsmParameter?.SetValue(field9, 9);
+			gsmParameter?.SetValue(field10, 10);
 		}
 
 		private static void ValidateAndSetValue<TEnum>(GsmParameter? gsmParameter, string commandValue) where TEnum : struct, Enum
@@ -477,17 +477,17 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			// All four fields must be present. The firmware pair is joined with ';' so the
 			// comma-separated result still has exactly the 4 fields MStatCheck expects.
-			Match match = Regex.Match(item, "FW:([^,\\s]+),([^,\\s]+)");
-			Match match2 = Regex.Match(item, "HW:([^,\\s]+)");
-			Match match3 = Regex.Match(item, "Test:([^,\\s]+)");
-			Match match4 = Regex.Match(item, "Date:(\\S+)");
-			if (match.Success && match2.Success && match3.Success && match4.Success)
+			Match firmwareMatch = Regex.Match(item, "FW:([^,\\s]+),([^,\\s]+)");
+			Match hardwareMatch = Regex.Match(item, "HW:([^,\\s]+)");
+			Match testMatch = Regex.Match(item, "Test:([^,\\s]+)");
+			Match dateMatch = Regex.Match(item, "Date:(\\S+)");
+			if (firmwareMatch.Success && hardwareMatch.Success && testMatch.Success && dateMatch.Success)
 			{
-				string text = match.Groups[1].Value + ";" + match.Groups[2].Value;
-				string value = match2.Groups[1].Value;
-				string value2 = match3.Groups[1].Value;
-				string value3 = match4.Groups[1].Value;
-				return $"{text},{value},{value2},{value3}";
+				string firmware = firmwareMatch.Groups[1].Value + ";" + firmwareMatch.Groups[2].Value;
+				string hardware = hardwareMatch.Groups[1].Value;
+				string test = testMatch.Groups[1].Value;
+				string date = dateMatch.Groups[1].Value;
+				return $"{firmware},{hardware},{test},{date}";
 			}
 			return string.Empty;
 		}
@@ -499,10 +499,10 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			text = Regex.Replace(text, "\\s+OK$", "");
 			// Anything after a remaining " OK" is cut. This runs after the regexes have already
 			// removed OK tokens bounded by whitespace.
-			int num = text.IndexOf(" OK");
-			if (num > 0)
+			int okIndex = text.IndexOf(" OK");
+			if (okIndex > 0)
 			{
-				text = text.Substring(0, num);
+				text = text.Substring(0, okIndex);
 			}
 			text = text.Replace("+MSTATCHECK:", "+MStatCheck:");
 			text = Regex.Replace(text, "\\s+", " ");
@@ -517,130 +517,130 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		public static string GetResultWriteCommand_GSMctrl(GsmModel model, string message)
 		{
 			message = RemoveSpace(message);
-			string[] array = (from part in message.Split(StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries)
+			string[] parts = (from part in message.Split(StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries)
 				select part.Trim() into part
 				where !part.Contains("/?") && !part.Contains("\0")
 				select part).ToArray();
-			if (array.Length == 0)
+			if (parts.Length == 0)
 			{
 				return "No valid message parts";
 			}
-			string text = array.FirstOrDefault((string x) => !x.Contains('/') && !x.Contains("AT+") && !(x == "OK"));
-			if (text != null)
+			string errorText = parts.FirstOrDefault((string x) => !x.Contains('/') && !x.Contains("AT+") && !(x == "OK"));
+			if (errorText != null)
 			{
-				return text;
+				return errorText;
 			}
-			string[] array2 = array[0].Split('=', 2);
-			if (array2.Length < 2)
+			string[] echoParts = parts[0].Split('=', 2);
+			if (echoParts.Length < 2)
 			{
-				return $"Invalid command {array2}";
+				return $"Invalid command {echoParts}";
 			}
-			string[] array3 = array2[0].Split('+', 2);
+			string[] commandParts = echoParts[0].Split('+', 2);
 			// This throws when the echo has no '+'. A reply made of a single token throws at
-			// array[1].
-			string text2 = array3[1];
-			string text3 = array2[1];
-			GsmParameter gsmParameter = model.GetParametrs().FirstOrDefault((GsmParameter p) => p.CtrlHeader == text2);
-			int num = 0;
-			string[] array4 = text3.Split(',');
-			switch (text2)
+			// parts[1].
+			string header = commandParts[1];
+			string valueText = echoParts[1];
+			GsmParameter gsmParameter = model.GetParametrs().FirstOrDefault((GsmParameter p) => p.CtrlHeader == header);
+			int intValue = 0;
+			string[] fields = valueText.Split(',');
+			switch (header)
 			{
 			case "MODE":
-				num = (int)Enum.Parse(typeof(WorkingModeCtrl), text3);
-				gsmParameter?.SetValue(num);
+				intValue = (int)Enum.Parse(typeof(WorkingModeCtrl), valueText);
+				gsmParameter?.SetValue(intValue);
 				break;
 			case "AUTHTYPE":
 			{
 				// The AUTHTYPE echo is "SIMn,type", so the type name is the second field.
-				string value3 = text3.Split(',')[1];
-				num = (int)Enum.Parse(typeof(AuthTypeCeGsmCtrl), value3);
-				gsmParameter?.SetValue(num);
+				string authTypeName = valueText.Split(',')[1];
+				intValue = (int)Enum.Parse(typeof(AuthTypeCeGsmCtrl), authTypeName);
+				gsmParameter?.SetValue(intValue);
 				break;
 			}
 			case "IPTRANSPORT":
-				num = (int)Enum.Parse(typeof(IpTransport), text3);
-				gsmParameter?.SetValue(num);
+				intValue = (int)Enum.Parse(typeof(IpTransport), valueText);
+				gsmParameter?.SetValue(intValue);
 				break;
 			case "SmsCRC":
-				num = (int)Enum.Parse(typeof(SmsCrcValues), text3);
-				gsmParameter?.SetValue(num);
+				intValue = (int)Enum.Parse(typeof(SmsCrcValues), valueText);
+				gsmParameter?.SetValue(intValue);
 				break;
 			case "NetMode":
-				num = Array.IndexOf(NetMode, text3);
-				gsmParameter?.SetValue(num);
+				intValue = Array.IndexOf(NetMode, valueText);
+				gsmParameter?.SetValue(intValue);
 				break;
 			case "APN":
 			{
-				if (array4.Length < 4)
+				if (fields.Length < 4)
 				{
 					break;
 				}
 				// The APN echo starts with the SIM selector, which is skipped here.
-				string value7 = array4[1];
-				string value8 = array4[2];
-				string value9 = array4[3];
-				gsmParameter?.SetValue(value7);
-				gsmParameter?.SetValue(value8, 1);
-				gsmParameter?.SetValue(value9, 2);
+				string field1 = fields[1];
+				string field2 = fields[2];
+				string field3 = fields[3];
+				gsmParameter?.SetValue(field1);
+				gsmParameter?.SetValue(field2, 1);
+				gsmParameter?.SetValue(field3, 2);
 				break;
 			}
 			case "ApnName":
 			case "ApnUser":
 			case "ApnPass":
-				SetParamGsmValues(gsmParameter, array4);
+				SetParamGsmValues(gsmParameter, fields);
 				break;
 			case "ResClient":
 			{
-				if (array4.Length < 3)
+				if (fields.Length < 3)
 				{
 					break;
 				}
-				string value15 = array4[0];
-				string value16 = array4[1];
-				string value17 = array4[2];
-				gsmParameter?.SetValue(value15);
-				gsmParameter?.SetValue(value16, 1);
-				gsmParameter?.SetValue(value17, 2);
+				string field0 = fields[0];
+				string field1 = fields[1];
+				string field2 = fields[2];
+				gsmParameter?.SetValue(field0);
+				gsmParameter?.SetValue(field1, 1);
+				gsmParameter?.SetValue(field2, 2);
 				break;
 			}
 			case "FotaHttp":
 			{
-				if (array4.Length < 2)
+				if (fields.Length < 2)
 				{
 					break;
 				}
-				string value13 = array4[0];
-				string value14 = array4[1];
-				gsmParameter?.SetValue(value13);
-				gsmParameter?.SetValue(value14, 1);
+				string field0 = fields[0];
+				string field1 = fields[1];
+				gsmParameter?.SetValue(field0);
+				gsmParameter?.SetValue(field1, 1);
 				break;
 			}
 			case "SIMSWITCH":
 			{
-				string[] array5 = text3.Split(',');
-				string value10 = array5[0];
-				int value11 = (int)Enum.Parse(typeof(ModeSimSwitch), value10);
-				string value12 = array5[1];
-				int value18 = (int)Enum.Parse(typeof(ValueSimSwitchSimNumber), value12);
-				gsmParameter?.SetValue(value11);
-				gsmParameter?.SetValue(value18, 1);
+				string[] simSwitchFields = valueText.Split(',');
+				string modeName = simSwitchFields[0];
+				int mode = (int)Enum.Parse(typeof(ModeSimSwitch), modeName);
+				string simName = simSwitchFields[1];
+				int simNumber = (int)Enum.Parse(typeof(ValueSimSwitchSimNumber), simName);
+				gsmParameter?.SetValue(mode);
+				gsmParameter?.SetValue(simNumber, 1);
 				break;
 			}
 			case "Rem4":
 			case "Rem6":
 			{
-				if (array4.Length < 4)
+				if (fields.Length < 4)
 				{
 					break;
 				}
-				string value5 = array4[0];
-				string value6 = array4[1];
-				string value19 = array4[2];
-				string value20 = array4[3];
-				gsmParameter?.SetValue(value5);
-				gsmParameter?.SetValue(value6, 1);
-				gsmParameter?.SetValue(value19, 2);
-				gsmParameter?.SetValue(value20, 3);
+				string field0 = fields[0];
+				string field1 = fields[1];
+				string field2 = fields[2];
+				string field3 = fields[3];
+				gsmParameter?.SetValue(field0);
+				gsmParameter?.SetValue(field1, 1);
+				gsmParameter?.SetValue(field2, 2);
+				gsmParameter?.SetValue(field3, 3);
 				break;
 			}
 			case "APN4":
@@ -649,47 +649,47 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			case "APN3":
 			case "APN5":
 			{
-				if (array4.Length < 8)
+				if (fields.Length < 8)
 				{
 					break;
 				}
-				string value = array4[0];
-				string value2 = array4[1];
-				string value3 = array4[2];
-				string value4 = array4[3];
-				string value5 = array4[4];
-				string value6 = array4[5];
-				string value7 = array4[6];
-				string value8 = array4[7];
-				gsmParameter?.SetValue(value5);
-				gsmParameter?.SetValue(value, 1);
-				gsmParameter?.SetValue(value6, 2);
-				gsmParameter?.SetValue(value7, 3);
-				gsmParameter?.SetValue(value8, 4);
-				gsmParameter?.SetValue(value2, 5);
-				gsmParameter?.SetValue(value3, 6);
-				gsmParameter?.SetValue(value4, 7);
+				string field0 = fields[0];
+				string field1 = fields[1];
+				string field2 = fields[2];
+				string field3 = fields[3];
+				string field4 = fields[4];
+				string field5 = fields[5];
+				string field6 = fields[6];
+				string field7 = fields[7];
+				gsmParameter?.SetValue(field4);
+				gsmParameter?.SetValue(field0, 1);
+				gsmParameter?.SetValue(field5, 2);
+				gsmParameter?.SetValue(field6, 3);
+				gsmParameter?.SetValue(field7, 4);
+				gsmParameter?.SetValue(field1, 5);
+				gsmParameter?.SetValue(field2, 6);
+				gsmParameter?.SetValue(field3, 7);
 				break;
 			}
 			case "reboot":
-				return array[1];
+				return parts[1];
 			default:
-				gsmParameter?.SetValue(text3, 0);
+				gsmParameter?.SetValue(valueText, 0);
 				break;
 			}
-			return array[1];
+			return parts[1];
 			static void SetParamGsmValues(GsmParameter gsmParameter, string[] strings)
 			{
 				if (strings.Length == 1)
 				{
-					string value21 = strings[0];
-					gsmParameter?.SetValue(value21, 0);
+					string field = strings[0];
+					gsmParameter?.SetValue(field, 0);
 				}
 				else if (strings.Length == 2)
 				{
 					// With two fields the first is the SIM selector, so only the second is stored.
-					string value21 = strings[1];
-					gsmParameter?.SetValue(value21, 0);
+					string field = strings[1];
+					gsmParameter?.SetValue(field, 0);
 				}
 			}
 		}
@@ -734,17 +734,17 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 
 		private static List<string> GetSmsLegacy(GsmModel gsmModel, string password, int smsMaxLenght, bool addCheckSum)
 		{
-			List<string> list = new List<string>();
+			List<string> smsTexts = new List<string>();
 			IEnumerable<GsmParameter> source = gsmModel.GetParametrs().Where((GsmParameter x) => x.Send);
 			if (source.ToList().Count > 0)
 			{
 				// If anything is to be sent, the first parameter with header 68 or 34 is forced
 				// into the send set, so every legacy write carries it. This throws if the model
 				// has neither header.
-				List<GsmParameter> list2 = gsmModel.GetParametrs().Where((GsmParameter x) => x.Header == 68 || x.Header == 34).ToList();
-				if (!list2[0].Send)
+				List<GsmParameter> workModeParams = gsmModel.GetParametrs().Where((GsmParameter x) => x.Header == 68 || x.Header == 34).ToList();
+				if (!workModeParams[0].Send)
 				{
-					list2[0].Send = true;
+					workModeParams[0].Send = true;
 					source = gsmModel.GetParametrs().Where((GsmParameter x) => x.Send);
 				}
 			}
@@ -765,24 +765,24 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				where !x.LastSend && x.Header != 42
 				orderby x.GetSmsText().Length
 				select x;
-			List<string> list3 = new List<string>();
-			foreach (GsmParameter item2 in orderedEnumerable)
+			List<string> parameterTexts = new List<string>();
+			foreach (GsmParameter parameter in orderedEnumerable)
 			{
-				list3.Add(item2.GetSmsText());
+				parameterTexts.Add(parameter.GetSmsText());
 			}
 			// Legacy SMS overhead reserves 22 characters for the frame, or 28 when the checksum is
 			// added. For example, smsMaxLenght 160 without checksum leaves 138 hex characters,
 			// which is 69 parameter bytes.
 			int realMaxLenght = ((!addCheckSum) ? (smsMaxLenght - 22) : (smsMaxLenght - 28));
-			List<List<string>> list4 = GroupStrings(list3, realMaxLenght);
-			int num = -1;
+			List<List<string>> groups = GroupStrings(parameterTexts, realMaxLenght);
+			int groupIndex = -1;
 			if (!string.IsNullOrEmpty(lastSendParam) || !string.IsNullOrEmpty(passwordParam))
 			{
 				// The size check counts lastSendParam and passwordParam lengths with the group, so
 				// the chosen group stays within realMaxLenght after they are appended.
-				if (list4.Any((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght))
+				if (groups.Any((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght))
 				{
-					List<string> item = list4.First((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght);
+					List<string> item = groups.First((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght);
 					if (!string.IsNullOrEmpty(passwordParam))
 					{
 						item.Add(passwordParam);
@@ -793,193 +793,193 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 					}
 					// The group that received the password and LastSend parameters is moved to the
 					// end, so the module applies them after every other setting.
-					num = list4.IndexOf(item);
-					ObservableCollection<List<string>> obj = new ObservableCollection<List<string>>(list4);
-					obj.Move(num, list4.Count - 1);
-					list4 = obj.ToList();
+					groupIndex = groups.IndexOf(item);
+					ObservableCollection<List<string>> reorderedGroups = new ObservableCollection<List<string>>(groups);
+					reorderedGroups.Move(groupIndex, groups.Count - 1);
+					groups = reorderedGroups.ToList();
 				}
 				else
 				{
 					// If no group can take them, they go into an extra final SMS. An empty string
 					// may be one of the two entries.
-					list4.Add(new List<string>
+					groups.Add(new List<string>
 					{
 						passwordParam,
 						lastSendParam
 					});
 				}
 			}
-			foreach (List<string> item3 in list4)
+			foreach (List<string> group in groups)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				CreateSmsBegining(ref stringBuilder, password);
-				stringBuilder.Append(string.Join("", item3));
+				stringBuilder.Append(string.Join("", group));
 				stringBuilder.Append("03");
-				list.Add(stringBuilder.ToString());
+				smsTexts.Add(stringBuilder.ToString());
 			}
 			if (addCheckSum)
 			{
-				AddCheckSum(list);
+				AddCheckSum(smsTexts);
 			}
-			return list;
+			return smsTexts;
 		}
 
 		public static List<string> GetSms_ceGSMctrl(GsmModel gsmModel, string password, int smsMaxLenght, bool addCheckSum)
 		{
-			List<string> list = new List<string>();
+			List<string> messages = new List<string>();
 			ObservableCollection<GsmParameter> parametrs = gsmModel.GetParametrs();
 			// SimNumber and CrcOutSms are read from the model, not sent as parameters. A model
 			// without either of them throws here.
-			int num = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "SimNumber").GsmValues[0].Value);
-			bool flag = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
+			int simNumber = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "SimNumber").GsmValues[0].Value);
+			bool addCrc = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
 			IEnumerable<GsmParameter> source = gsmModel.GetParametrs().Where((GsmParameter x) => x.Send && x.CtrlHeader != "SimNumber");
-			string text = "*$" + password + "$\n";
-			string text2 = ((num != 0) ? $"SIM{num}{"\n"}" : "");
+			string header = "*$" + password + "$\n";
+			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{"\n"}" : "");
 			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in source
 				where !x.LastSend
 				orderby x.GetSmsCeCtrlText(hasSymbol: false).Length
 				select x;
-			List<string> list2 = new List<string>();
-			foreach (GsmParameter item2 in orderedEnumerable)
+			List<string> parameterTexts = new List<string>();
+			foreach (GsmParameter parameter in orderedEnumerable)
 			{
-				if (item2.CtrlHeader != "CrcOutSms")
+				if (parameter.CtrlHeader != "CrcOutSms")
 				{
-					list2.Add(item2.GetSmsCeCtrlText(hasSymbol: false));
+					parameterTexts.Add(parameter.GetSmsCeCtrlText(hasSymbol: false));
 				}
 			}
 			// The ctrl SMS body limit subtracts the "*$password$\n" header, the optional SIM line,
 			// and 7 characters reserved for the "|nm\n" part counter.
-			int maxLength = smsMaxLenght - text.Length - text2.Length - 7;
-			List<List<string>> list3 = GroupStrings(list2, maxLength);
-			int num2 = 1;
-			int count = list3.Count;
-			foreach (List<string> item3 in list3)
+			int maxLength = smsMaxLenght - header.Length - simLine.Length - 7;
+			List<List<string>> groups = GroupStrings(parameterTexts, maxLength);
+			int partNumber = 1;
+			int count = groups.Count;
+			foreach (List<string> group in groups)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				stringBuilder.Append(text);
+				stringBuilder.Append(header);
 				// The part number and the total count are concatenated with no separator. For
 				// example, part 1 of 3 becomes "|13"; this is ambiguous once the count reaches 10.
-				stringBuilder.Append($"|{num2}{count}{"\n"}");
-				if (num != 0)
+				stringBuilder.Append($"|{partNumber}{count}{"\n"}");
+				if (simNumber != 0)
 				{
-					stringBuilder.Append(text2);
+					stringBuilder.Append(simLine);
 				}
-				stringBuilder.AppendJoin("", item3);
+				stringBuilder.AppendJoin("", group);
 				// Drops the last character of the joined parameters. This assumes each parameter
 				// text ends in a single separator, and it fails if the group is empty.
 				stringBuilder.Remove(stringBuilder.Length - 1, 1);
-				if (flag)
+				if (addCrc)
 				{
 					stringBuilder.Append("\n");
 					// The CRC is computed over everything written so far, including the header and
 					// the newline just added. It must therefore be calculated after that newline
 					// and appended last.
-					string value = Crc32Ctrl.CalculateCrc32Hex(stringBuilder.ToString());
-					stringBuilder.Append($"CRC={value}");
+					string crc = Crc32Ctrl.CalculateCrc32Hex(stringBuilder.ToString());
+					stringBuilder.Append($"CRC={crc}");
 				}
-				list.Add(stringBuilder.ToString());
-				num2++;
+				messages.Add(stringBuilder.ToString());
+				partNumber++;
 			}
-			return list;
+			return messages;
 		}
 
 		public static List<string> GetSmsToReadList(GsmModel gsmModel, string password, int smsMaxLenght, bool addCheckSum)
 		{
-			List<string> list = new List<string>();
+			List<string> messages = new List<string>();
 			ObservableCollection<GsmParameter> parametrs = gsmModel.GetParametrs();
-			int num = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "SimNumber").GsmValues[0].Value);
-			bool flag = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
+			int simNumber = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "SimNumber").GsmValues[0].Value);
+			bool addCrc = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
 			IEnumerable<GsmParameter> source = gsmModel.GetParametrs().Where((GsmParameter x) => x.Send && x.CtrlHeader != "SimNumber");
-			string text = "*$" + password + "$\n";
-			string text2 = ((num != 0) ? $"SIM{num}{"\n"}" : "");
+			string header = "*$" + password + "$\n";
+			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{"\n"}" : "");
 			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in source
 				where !x.LastSend
 				orderby x.GetSmsCeCtrlText(hasSymbol: false).Length
 				select x;
-			List<string> list2 = new List<string>();
-			foreach (GsmParameter item2 in orderedEnumerable)
+			List<string> parameterTexts = new List<string>();
+			foreach (GsmParameter parameter in orderedEnumerable)
 			{
-				list2.Add(item2.GetTcpCeCtrlText(hasSymbol: false));
+				parameterTexts.Add(parameter.GetTcpCeCtrlText(hasSymbol: false));
 			}
-			int maxLength = smsMaxLenght - text.Length - text2.Length - 7;
-			List<List<string>> list3 = GroupStrings(list2, maxLength);
-			int num2 = 1;
-			int count = list3.Count;
-			foreach (List<string> item3 in list3)
+			int maxLength = smsMaxLenght - header.Length - simLine.Length - 7;
+			List<List<string>> groups = GroupStrings(parameterTexts, maxLength);
+			int partNumber = 1;
+			int count = groups.Count;
+			foreach (List<string> group in groups)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				stringBuilder.Append(text);
-				stringBuilder.Append($"|{num2}{count}{"\n"}");
-				if (num != 0)
+				stringBuilder.Append(header);
+				stringBuilder.Append($"|{partNumber}{count}{"\n"}");
+				if (simNumber != 0)
 				{
-					stringBuilder.Append(text2);
+					stringBuilder.Append(simLine);
 				}
-				stringBuilder.AppendJoin("", item3);
+				stringBuilder.AppendJoin("", group);
 				stringBuilder.Remove(stringBuilder.Length - 1, 1);
-				if (flag)
+				if (addCrc)
 				{
 					stringBuilder.Append("\n");
-					string value = Crc32Ctrl.CalculateCrc32Hex(stringBuilder.ToString());
-					stringBuilder.Append($"CRC={value}");
+					string crc = Crc32Ctrl.CalculateCrc32Hex(stringBuilder.ToString());
+					stringBuilder.Append($"CRC={crc}");
 				}
-				list.Add(stringBuilder.ToString());
-				num2++;
+				messages.Add(stringBuilder.ToString());
+				partNumber++;
 			}
-			return list;
+			return messages;
 		}
 
 		public static List<string> GetMessageList_ReadTcp_ceGSMctrl(GsmModel gsmModel, string password, int smsMaxLenght, GsmParameter[] gsmParameters)
 		{
-			List<string> list = new List<string>();
+			List<string> messages = new List<string>();
 			ObservableCollection<GsmParameter> parametrs = gsmModel.GetParametrs();
-			int num = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "SimNumber").GsmValues[0].Value);
-			bool flag = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
+			int simNumber = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "SimNumber").GsmValues[0].Value);
+			bool addCrc = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
 			GsmParameter[] array = gsmParameters;
 			// A request containing only the SIM-number parameter produces no messages, because
 			// that value is never transmitted.
 			if (array.Length == 1 && array.First().Symbol == "ceGSMCtrl_SIM_NUMBER")
 			{
-				return list;
+				return messages;
 			}
-			string text = "*$" + password + "$\n";
-			string text2 = ((num != 0) ? $"SIM{num}{"\n"}" : "");
+			string header = "*$" + password + "$\n";
+			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{"\n"}" : "");
 			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in array
 				where !x.LastSend
 				orderby x.GetTcpCeCtrlText(hasSymbol: false).Length
 				select x;
-			List<string> list2 = new List<string>();
-			foreach (GsmParameter item2 in orderedEnumerable)
+			List<string> parameterTexts = new List<string>();
+			foreach (GsmParameter parameter in orderedEnumerable)
 			{
-				if (item2.CtrlHeader != "CrcOutSms")
+				if (parameter.CtrlHeader != "CrcOutSms")
 				{
-					list2.Add(item2.GetTcpCeCtrlText(hasSymbol: false));
+					parameterTexts.Add(parameter.GetTcpCeCtrlText(hasSymbol: false));
 				}
 			}
-			int maxLength = smsMaxLenght - text.Length - text2.Length - 7;
-			List<List<string>> list3 = GroupStrings(list2, maxLength);
-			int num2 = 1;
-			int count = list3.Count;
-			foreach (List<string> item3 in list3)
+			int maxLength = smsMaxLenght - header.Length - simLine.Length - 7;
+			List<List<string>> groups = GroupStrings(parameterTexts, maxLength);
+			int partNumber = 1;
+			int count = groups.Count;
+			foreach (List<string> group in groups)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				stringBuilder.Append(text);
-				stringBuilder.Append($"|{num2}{count}{"\n"}");
-				if (num != 0)
+				stringBuilder.Append(header);
+				stringBuilder.Append($"|{partNumber}{count}{"\n"}");
+				if (simNumber != 0)
 				{
-					stringBuilder.Append(text2);
+					stringBuilder.Append(simLine);
 				}
-				stringBuilder.AppendJoin("", item3);
+				stringBuilder.AppendJoin("", group);
 				stringBuilder.Remove(stringBuilder.Length - 1, 1);
-				if (flag)
+				if (addCrc)
 				{
 					stringBuilder.Append("\n");
-					string value = Crc32Ctrl.CalculateCrc32Hex(stringBuilder.ToString());
-					stringBuilder.Append($"CRC={value}");
+					string crc = Crc32Ctrl.CalculateCrc32Hex(stringBuilder.ToString());
+					stringBuilder.Append($"CRC={crc}");
 				}
-				list.Add(stringBuilder.ToString());
-				num2++;
+				messages.Add(stringBuilder.ToString());
+				partNumber++;
 			}
-			return list;
+			return messages;
 		}
 
 		public static List<string> GetSmsList(GsmModel gsmModel, string password, int smsMaxLenght, bool addCheckSum, int simNumber = 1)
@@ -993,7 +993,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		/// </summary>
 		public static List<byte[]> GetSmsListInBytes(GsmModel gsmModel, string password, int smsMaxLenght, bool addCheckSum, bool addMcp)
 		{
-			List<string> list = new List<string>();
+			List<string> smsTexts = new List<string>();
 			IEnumerable<GsmParameter> source = gsmModel.GetParametrs().Where((GsmParameter x) => x.Send);
 			string lastSendParam = string.Empty;
 			string passwordParam = string.Empty;
@@ -1009,19 +1009,19 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				where !x.LastSend && x.Header != 42
 				orderby x.GetSmsText().Length
 				select x;
-			List<string> list2 = new List<string>();
-			foreach (GsmParameter item2 in orderedEnumerable)
+			List<string> parameterTexts = new List<string>();
+			foreach (GsmParameter parameter in orderedEnumerable)
 			{
-				list2.Add(item2.GetSmsText());
+				parameterTexts.Add(parameter.GetSmsText());
 			}
 			int realMaxLenght = ((!addCheckSum) ? (smsMaxLenght - 22) : (smsMaxLenght - 28));
-			List<List<string>> list3 = GroupStrings(list2, realMaxLenght);
-			int num = -1;
+			List<List<string>> groups = GroupStrings(parameterTexts, realMaxLenght);
+			int groupIndex = -1;
 			if (!string.IsNullOrEmpty(lastSendParam) || !string.IsNullOrEmpty(passwordParam))
 			{
-				if (list3.Any((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght))
+				if (groups.Any((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght))
 				{
-					List<string> item = list3.First((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght);
+					List<string> item = groups.First((List<string> x) => string.Join("", x).Length + lastSendParam.Length + passwordParam.Length <= realMaxLenght);
 					if (!string.IsNullOrEmpty(passwordParam))
 					{
 						item.Add(passwordParam);
@@ -1030,49 +1030,49 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 					{
 						item.Add(lastSendParam);
 					}
-					num = list3.IndexOf(item);
-					ObservableCollection<List<string>> obj = new ObservableCollection<List<string>>(list3);
-					obj.Move(num, list3.Count - 1);
-					list3 = obj.ToList();
+					groupIndex = groups.IndexOf(item);
+					ObservableCollection<List<string>> reorderedGroups = new ObservableCollection<List<string>>(groups);
+					reorderedGroups.Move(groupIndex, groups.Count - 1);
+					groups = reorderedGroups.ToList();
 				}
 				else
 				{
-					list3.Add(new List<string>
+					groups.Add(new List<string>
 					{
 						passwordParam,
 						lastSendParam
 					});
 				}
 			}
-			foreach (List<string> item3 in list3)
+			foreach (List<string> group in groups)
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				CreateSmsBegining(ref stringBuilder, password);
-				stringBuilder.Append(string.Join("", item3));
+				stringBuilder.Append(string.Join("", group));
 				stringBuilder.Append("03");
-				list.Add(stringBuilder.ToString());
+				smsTexts.Add(stringBuilder.ToString());
 			}
 			if (addCheckSum)
 			{
-				AddCheckSum(list);
+				AddCheckSum(smsTexts);
 			}
-			List<byte[]> list4 = new List<byte[]>();
-			foreach (string item4 in list)
+			List<byte[]> smsBytes = new List<byte[]>();
+			foreach (string sms in smsTexts)
 			{
-				list4.Add(Encoding.ASCII.GetBytes(item4));
+				smsBytes.Add(Encoding.ASCII.GetBytes(sms));
 			}
 			if (addMcp)
 			{
-				List<byte[]> list5 = new List<byte[]>();
+				List<byte[]> mcpFrames = new List<byte[]>();
 				{
-					foreach (byte[] item5 in list4)
+					foreach (byte[] bytes in smsBytes)
 					{
-						list5.Add(McpUtils.MCP_for_NB(item5));
+						mcpFrames.Add(McpUtils.MCP_for_NB(bytes));
 					}
-					return list5;
+					return mcpFrames;
 				}
 			}
-			return list4;
+			return smsBytes;
 		}
 
 		public static List<string> GetCommandText(string password, CommandType[] commands)
@@ -1161,68 +1161,68 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			string ctrlHeader = parameter.CtrlHeader;
 			// SIM2 is used only when SimNumber is exactly 2. Any other value selects SIM1.
-			int num = Convert.ToInt32(gsmModel.GetParametrs().Where((GsmParameter x) => x.CtrlHeader == "SimNumber").ToList()[0].GsmValues[0].Value);
-			string text = string.Empty;
-			text = ((num == 2) ? "SIM2" : "SIM1");
-			uint value = 0u;
+			int simNumber = Convert.ToInt32(gsmModel.GetParametrs().Where((GsmParameter x) => x.CtrlHeader == "SimNumber").ToList()[0].GsmValues[0].Value);
+			string simSelector = string.Empty;
+			simSelector = ((simNumber == 2) ? "SIM2" : "SIM1");
+			uint code = 0u;
 			switch (ctrlHeader)
 			{
 			default:
 				return parameter.GsmValues[0].Value.ToString();
 			case "MODE":
-				value = Convert.ToUInt32(parameter.GsmValues[0].Value);
-				return ((WorkingModeCtrl)value).ToString();
+				code = Convert.ToUInt32(parameter.GsmValues[0].Value);
+				return ((WorkingModeCtrl)code).ToString();
 			case "AUTHTYPE":
 			{
-				value = Convert.ToUInt32(parameter.GsmValues[0].Value);
-				string value4 = ((AuthTypeCeGsmCtrl)value).ToString();
-				return text + "," + value4;
+				code = Convert.ToUInt32(parameter.GsmValues[0].Value);
+				string authTypeName = ((AuthTypeCeGsmCtrl)code).ToString();
+				return simSelector + "," + authTypeName;
 			}
 			case "IPTRANSPORT":
-				value = Convert.ToUInt32(parameter.GsmValues[0].Value);
-				return ((IpTransport)value).ToString();
+				code = Convert.ToUInt32(parameter.GsmValues[0].Value);
+				return ((IpTransport)code).ToString();
 			case "NetMode":
-				value = Convert.ToUInt32(parameter.GsmValues[0].Value);
+				code = Convert.ToUInt32(parameter.GsmValues[0].Value);
 				// NetMode is indexed with the stored value, so a value outside 0–2 throws.
-				return NetMode[value];
+				return NetMode[code];
 			case "APN":
 			{
-				string value5 = parameter.GsmValues[0].Value.ToString();
-				string value6 = parameter.GsmValues[1].Value.ToString();
-				string value7 = parameter.GsmValues[2].Value.ToString();
-				return $"{text},{value5},{value6},{value7}";
+				string gsmValue0 = parameter.GsmValues[0].Value.ToString();
+				string gsmValue1 = parameter.GsmValues[1].Value.ToString();
+				string gsmValue2 = parameter.GsmValues[2].Value.ToString();
+				return $"{simSelector},{gsmValue0},{gsmValue1},{gsmValue2}";
 			}
 			case "ApnName":
 			case "ApnUser":
 			case "ApnPass":
-				return $"{text},{parameter.GsmValues[0].Value}";
+				return $"{simSelector},{parameter.GsmValues[0].Value}";
 			case "ResClient":
 			{
-				string value8 = parameter.GsmValues[0].Value.ToString();
-				string value9 = parameter.GsmValues[1].Value.ToString();
-				string value10 = parameter.GsmValues[2].Value.ToString();
-				return $"{value8},{value9},{value10}";
+				string gsmValue0 = parameter.GsmValues[0].Value.ToString();
+				string gsmValue1 = parameter.GsmValues[1].Value.ToString();
+				string gsmValue2 = parameter.GsmValues[2].Value.ToString();
+				return $"{gsmValue0},{gsmValue1},{gsmValue2}";
 			}
 			case "FotaHttp":
 			{
-				string value2 = parameter.GsmValues[0].Value.ToString();
-				string value3 = parameter.GsmValues[1].Value.ToString();
-				return value2 + "," + value3;
+				string gsmValue0 = parameter.GsmValues[0].Value.ToString();
+				string gsmValue1 = parameter.GsmValues[1].Value.ToString();
+				return gsmValue0 + "," + gsmValue1;
 			}
 			case "SIMSWITCH":
 			{
-				string value11 = ((ModeSimSwitch)Convert.ToUInt32(parameter.GsmValues[0].Value)).ToString();
-				string value12 = ((ValueSimSwitchSimNumber)Convert.ToUInt32(parameter.GsmValues[1].Value)).ToString();
-				return value11 + "," + value12;
+				string modeName = ((ModeSimSwitch)Convert.ToUInt32(parameter.GsmValues[0].Value)).ToString();
+				string simName = ((ValueSimSwitchSimNumber)Convert.ToUInt32(parameter.GsmValues[1].Value)).ToString();
+				return modeName + "," + simName;
 			}
 			case "Rem4":
 			case "Rem6":
 			{
-				string value13 = parameter.GsmValues[0].Value.ToString();
-				string value14 = parameter.GsmValues[1].Value.ToString();
-				string value15 = parameter.GsmValues[2].Value.ToString();
-				string value16 = parameter.GsmValues[3].Value.ToString();
-				return $"{value13},{value14},{value15},{value16}";
+				string gsmValue0 = parameter.GsmValues[0].Value.ToString();
+				string gsmValue1 = parameter.GsmValues[1].Value.ToString();
+				string gsmValue2 = parameter.GsmValues[2].Value.ToString();
+				string gsmValue3 = parameter.GsmValues[3].Value.ToString();
+				return $"{gsmValue0},{gsmValue1},{gsmValue2},{gsmValue3}";
 			}
 			case "APN4":
 			case "APN6":
@@ -1232,15 +1232,15 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			{
 				// The APN2–6 write order is values 1,5,6,7,0,2,3,4. The readers map incoming
 				// fields back with the inverse order, so the two must be changed together.
-				string value17 = Convert.ToUInt32(parameter.GsmValues[1].Value).ToString();
-				string value18 = parameter.GsmValues[5].Value.ToString();
-				string value19 = parameter.GsmValues[6].Value.ToString();
-				string value20 = parameter.GsmValues[7].Value.ToString();
-				string value21 = Convert.ToUInt32(parameter.GsmValues[0].Value).ToString();
-				string value22 = parameter.GsmValues[2].Value.ToString();
-				string value23 = parameter.GsmValues[3].Value.ToString();
-				string value24 = parameter.GsmValues[4].Value.ToString();
-				return $"{value17},{value18},{value19},{value20},{value21},{value22},{value23},{value24}";
+				string gsmValue1 = Convert.ToUInt32(parameter.GsmValues[1].Value).ToString();
+				string gsmValue5 = parameter.GsmValues[5].Value.ToString();
+				string gsmValue6 = parameter.GsmValues[6].Value.ToString();
+				string gsmValue7 = parameter.GsmValues[7].Value.ToString();
+				string gsmValue0 = Convert.ToUInt32(parameter.GsmValues[0].Value).ToString();
+				string gsmValue2 = parameter.GsmValues[2].Value.ToString();
+				string gsmValue3 = parameter.GsmValues[3].Value.ToString();
+				string gsmValue4 = parameter.GsmValues[4].Value.ToString();
+				return $"{gsmValue1},{gsmValue5},{gsmValue6},{gsmValue7},{gsmValue0},{gsmValue2},{gsmValue3},{gsmValue4}";
 			}
 			}
 		}
@@ -1251,33 +1251,33 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		/// </summary>
 		private static void AddCheckSum(List<string> list)
 		{
-			List<string> list2 = new List<string>();
-			foreach (string item2 in list)
+			List<string> bodies = new List<string>();
+			foreach (string sms in list)
 			{
 				// Like the parser, this is a text search. A "02" appearing inside the password hex
 				// would move the start of the checksummed region.
-				int startIndex = item2.IndexOf("02") + 2;
-				int num = item2.LastIndexOf("03");
-				list2.Add(item2.Substring(startIndex, num - startIndex));
+				int startIndex = sms.IndexOf("02") + 2;
+				int endIndex = sms.LastIndexOf("03");
+				bodies.Add(sms.Substring(startIndex, endIndex - startIndex));
 			}
-			List<ushort> list3 = new List<ushort>();
-			foreach (string item3 in list2)
+			List<ushort> sums = new List<ushort>();
+			foreach (string body in bodies)
 			{
 				// The sum starts at 8000 decimal and wraps modulo 65536. For example, the body
 				// bytes 2F 05 FF FF 17 sum to 8000+47+5+255+255+23 = 8585, which is 0x2189, giving
 				// the trailer "218904".
-				ushort num2 = 8000;
-				List<byte> array = HexStringToBytes(item3);
-				foreach (byte b in array)
+				ushort sum = 8000;
+				List<byte> bodyBytes = HexStringToBytes(body);
+				foreach (byte b in bodyBytes)
 				{
-					num2 += b;
+					sum += b;
 				}
-				list3.Add(num2);
+				sums.Add(sum);
 			}
 			for (int j = 0; j < list.Count; j++)
 			{
-				string text = list[j];
-				string text2 = text + list3[j].ToString("X4") + "04";
+				string sms = list[j];
+				string text2 = sms + sums[j].ToString("X4") + "04";
 				list[j] = text2;
 			}
 		}
@@ -1293,37 +1293,37 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			{
 				return new List<List<string>>();
 			}
-			List<List<string>> list = new List<List<string>>();
-			List<string> list2 = new List<string>();
-			HashSet<string> hashSet = new HashSet<string>();
-			foreach (string @string in strings)
+			List<List<string>> groups = new List<List<string>>();
+			List<string> currentGroup = new List<string>();
+			HashSet<string> addedStrings = new HashSet<string>();
+			foreach (string str in strings)
 			{
-				if (!hashSet.Contains(@string))
+				if (!addedStrings.Contains(str))
 				{
-					if (list2.Sum((string s) => s.Length) + @string.Length <= maxLength)
+					if (currentGroup.Sum((string s) => s.Length) + str.Length <= maxLength)
 					{
-						list2.Add(@string);
-						hashSet.Add(@string);
+						currentGroup.Add(str);
+						addedStrings.Add(str);
 						continue;
 					}
 					// A single string longer than maxLength can never fit, so it throws instead of
 					// producing an oversized message.
-					if (list2.Count <= 0 || @string.Length > maxLength)
+					if (currentGroup.Count <= 0 || str.Length > maxLength)
 					{
 						throw new Exception("Параметр превышает допустимую длину СМС");
 					}
-					list.Add(list2);
+					groups.Add(currentGroup);
 					// The string that did not fit starts the next group, so no group is left
 					// empty.
-					list2 = new List<string> { @string };
-					hashSet.Add(@string);
+					currentGroup = new List<string> { str };
+					addedStrings.Add(str);
 				}
 			}
-			if (list2.Count > 0)
+			if (currentGroup.Count > 0)
 			{
-				list.Add(list2);
+				groups.Add(currentGroup);
 			}
-			return list;
+			return groups;
 		}
 
 		public static byte[] StringToByteArray(string hex)
@@ -1339,68 +1339,68 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		/// </summary>
 		private static List<byte> HexStringToBytes(string hex)
 		{
-			int num = hex.IndexOf('\0');
-			if (num > 0)
+			int nulIndex = hex.IndexOf('\0');
+			if (nulIndex > 0)
 			{
-				hex = hex.Substring(0, num + 1);
+				hex = hex.Substring(0, nulIndex + 1);
 			}
 			// The longer separator "170300" is listed first so that a parameter end followed by
 			// ETX and a NUL pair is consumed in one piece.
-			string[] array = hex.Split(new string[2] { "170300", "1703" }, StringSplitOptions.RemoveEmptyEntries);
-			string text = array.FirstOrDefault((string x) => x.Contains('M'));
-			array.FirstOrDefault((string x) => x.EndsWith("04"));
-			if (!string.IsNullOrEmpty(text))
+			string[] chunks = hex.Split(new string[2] { "170300", "1703" }, StringSplitOptions.RemoveEmptyEntries);
+			string chunkWithM = chunks.FirstOrDefault((string x) => x.Contains('M'));
+			chunks.FirstOrDefault((string x) => x.EndsWith("04"));
+			if (!string.IsNullOrEmpty(chunkWithM))
 			{
-				List<string> list = array.ToList();
-				list.Remove(text);
-				array = list.ToArray();
+				List<string> chunkList = chunks.ToList();
+				chunkList.Remove(chunkWithM);
+				chunks = chunkList.ToArray();
 			}
-			if (array.ToList().FindIndex((string x) => x.EndsWith("04")) != -1)
+			if (chunks.ToList().FindIndex((string x) => x.EndsWith("04")) != -1)
 			{
-				List<string> list2 = array.ToList();
-				list2.RemoveAt(array.ToList().FindIndex((string x) => x.EndsWith("04")));
-				array = list2.ToArray();
+				List<string> chunkList = chunks.ToList();
+				chunkList.RemoveAt(chunks.ToList().FindIndex((string x) => x.EndsWith("04")));
+				chunks = chunkList.ToArray();
 			}
 			// With two or more chunks whose last one is not a checksum tail, every chunk is
 			// treated as a separate SMS and their bodies are concatenated. Otherwise only the
 			// first chunk is used.
-			if (array.Length >= 2 && !array[^1].EndsWith("04"))
+			if (chunks.Length >= 2 && !chunks[^1].EndsWith("04"))
 			{
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < chunks.Length; i++)
 				{
 					// IndexOf("02") is a text search, so a "02" formed across a byte boundary
 					// inside the password hex would cut the chunk at the wrong place.
-					array[i] = array[i].Remove(0, array[i].IndexOf("02") + 2);
-					array[i] += "1703";
+					chunks[i] = chunks[i].Remove(0, chunks[i].IndexOf("02") + 2);
+					chunks[i] += "1703";
 				}
 				hex = string.Empty;
-				string[] array2 = array;
-				foreach (string text2 in array2)
+				string[] array2 = chunks;
+				foreach (string chunk in array2)
 				{
-					hex += text2;
+					hex += chunk;
 				}
 			}
 			else
 			{
-				array[0] = array[0].Remove(0, array[0].IndexOf("02") + 2);
-				array[0] += "1703";
+				chunks[0] = chunks[0].Remove(0, chunks[0].IndexOf("02") + 2);
+				chunks[0] += "1703";
 				hex = string.Empty;
-				hex = array[0];
+				hex = chunks[0];
 			}
 			// Anything from the first 'M' onward is dropped before the hex pairs are converted.
 			// Convert.ToByte would throw on a non-hex character.
-			int num2 = hex.IndexOf('M');
-			if (num2 != -1)
+			int mIndex = hex.IndexOf('M');
+			if (mIndex != -1)
 			{
-				hex = hex.Remove(num2);
+				hex = hex.Remove(mIndex);
 			}
-			List<byte> list3 = new List<byte>(hex.Length / 2);
+			List<byte> bytes = new List<byte>(hex.Length / 2);
 			// An odd trailing hex digit is ignored because the loop runs over Length / 2 pairs.
 			for (int k = 0; k < hex.Length / 2; k++)
 			{
-				list3.Add(Convert.ToByte(hex.Substring(k * 2, 2), 16));
+				bytes.Add(Convert.ToByte(hex.Substring(k * 2, 2), 16));
 			}
-			return list3;
+			return bytes;
 		}
 
 		private static void CreateSmsBegining(ref StringBuilder sb, string Password)
@@ -1417,30 +1417,30 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		/// </summary>
 		private static void AddToStringBuilderModulPass(ref StringBuilder sb, string Password)
 		{
-			string text = string.Empty;
+			string passwordHex = string.Empty;
 			if (Password.Length < 8)
 			{
 				foreach (char c in Password)
 				{
 					// Convert.ToByte(char) throws on characters above U+00FF, so only single-byte
 					// password characters are accepted.
-					text += Convert.ToByte(c).ToString("X2");
+					passwordHex += Convert.ToByte(c).ToString("X2");
 				}
-				text += "00";
-				if (text.Length < 16)
+				passwordHex += "00";
+				if (passwordHex.Length < 16)
 				{
-					while (text.Length < 16)
+					while (passwordHex.Length < 16)
 					{
-						text += "FF";
+						passwordHex += "FF";
 					}
 				}
-				sb.Append(text);
+				sb.Append(passwordHex);
 			}
 			else
 			{
-				foreach (char c2 in Password)
+				foreach (char c in Password)
 				{
-					sb.Append(Convert.ToByte(c2).ToString("X2"));
+					sb.Append(Convert.ToByte(c).ToString("X2"));
 				}
 			}
 		}
