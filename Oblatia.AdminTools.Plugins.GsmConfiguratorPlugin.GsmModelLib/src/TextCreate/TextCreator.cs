@@ -124,14 +124,14 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			List<byte> bytes = HexStringToBytes(message);
 			// Everything from the last ETX (3) onward is dropped. If there is no 3, LastIndexOf
 			// returns -1 and RemoveRange throws.
-			int etxIndex = bytes.LastIndexOf(3);
+			int etxIndex = bytes.LastIndexOf(ETX);
 			bytes.RemoveRange(etxIndex, bytes.Count - etxIndex);
 			while (bytes.Count > 0)
 			{
 				GsmParameter gsmParameter = parametrs.FirstOrDefault((GsmParameter p) => p.Header == bytes[0]);
 				if (gsmParameter == null)
 				{
-					if (bytes[0] == 3)
+					if (bytes[0] == ETX)
 					{
 						bytes.RemoveAt(0);
 						continue;
@@ -139,7 +139,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 					Console.WriteLine($"Не нашелся параметр: {bytes[0]:X2}");
 					// Everything up to and including the next byte 23 is removed, or the rest of
 					// the list when there is none.
-					int eopIndex = bytes.IndexOf(23);
+					int eopIndex = bytes.IndexOf(EOP);
 					if (eopIndex >= 0)
 					{
 						bytes.RemoveRange(0, eopIndex + 1);
@@ -165,11 +165,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				// For header 68 on "GSM 2G + 4G" in the matching firmware range, a value sent one
 				// byte short is widened. A zero is prepended, or when exactly two bytes precede 23
 				// they are swapped, so SetValue reads the full-width value.
-				if (gsmParameter.Header == 68 && ModuleVers.CheckOnEntry(ModuleVers.CreateRandomVersFromDiap("2.20", "0.0"), new ModuleVers(model.FrimwareVersionFrom), new ModuleVers(model.FrimwareVersionBefore)) && model.ModulName == "GSM 2G + 4G" && (bytes[1] == 23 || (bytes[2] == 23 && bytes.Count == 3)))
+				if (gsmParameter.Header == 68 && ModuleVers.CheckOnEntry(ModuleVers.CreateRandomVersFromDiap("2.20", "0.0"), new ModuleVers(model.FrimwareVersionFrom), new ModuleVers(model.FrimwareVersionBefore)) && model.ModulName == "GSM 2G + 4G" && (bytes[1] == EOP || (bytes[2] == EOP && bytes.Count == 3)))
 				{
 					if (bytes.Count >= 3)
 					{
-						if (bytes[2] != 23)
+						if (bytes[2] != EOP)
 						{
 							bytes.Insert(0, 0);
 						}
@@ -195,7 +195,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			ObservableCollection<GsmParameter> parametrs = model.GetParametrs();
 			List<byte> bytes = HexStringToBytes(message);
-			int etxIndex = bytes.LastIndexOf(3);
+			int etxIndex = bytes.LastIndexOf(ETX);
 			bytes.RemoveRange(etxIndex, bytes.Count - etxIndex);
 			while (bytes.Count > 0)
 			{
@@ -209,13 +209,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 					gsmParameter.CutSms(ref bytes);
 					continue;
 				}
-				if (bytes[0] == 3)
+				if (bytes[0] == ETX)
 				{
 					bytes.RemoveAt(0);
 					continue;
 				}
 				Console.WriteLine($"Не нашелся параметр: {bytes[0]:X2}");
-				int eopIndex = bytes.IndexOf(23);
+				int eopIndex = bytes.IndexOf(EOP);
 				if (eopIndex >= 0)
 				{
 					bytes.RemoveRange(0, eopIndex + 1);
@@ -525,7 +525,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			{
 				return "No valid message parts";
 			}
-			string errorText = parts.FirstOrDefault((string x) => !x.Contains('/') && !x.Contains("AT+") && !(x == "OK"));
+			string errorText = parts.FirstOrDefault((string x) => !x.Contains('/') && !x.Contains(START_COMMAND_AT) && !(x == "OK"));
 			if (errorText != null)
 			{
 				return errorText;
@@ -814,7 +814,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				StringBuilder stringBuilder = new StringBuilder();
 				CreateSmsBegining(ref stringBuilder, password);
 				stringBuilder.Append(string.Join("", group));
-				stringBuilder.Append("03");
+				stringBuilder.Append(END_SMS);
 				smsTexts.Add(stringBuilder.ToString());
 			}
 			if (addCheckSum)
@@ -834,7 +834,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			bool addCrc = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
 			IEnumerable<GsmParameter> source = gsmModel.GetParametrs().Where((GsmParameter x) => x.Send && x.CtrlHeader != "SimNumber");
 			string header = "*$" + password + "$\n";
-			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{"\n"}" : "");
+			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{STRING_SEPARATOR}" : "");
 			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in source
 				where !x.LastSend
 				orderby x.GetSmsCeCtrlText(hasSymbol: false).Length
@@ -859,7 +859,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				stringBuilder.Append(header);
 				// The part number and the total count are concatenated with no separator. For
 				// example, part 1 of 3 becomes "|13"; this is ambiguous once the count reaches 10.
-				stringBuilder.Append($"|{partNumber}{count}{"\n"}");
+				stringBuilder.Append($"|{partNumber}{count}{STRING_SEPARATOR}");
 				if (simNumber != 0)
 				{
 					stringBuilder.Append(simLine);
@@ -891,7 +891,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			bool addCrc = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
 			IEnumerable<GsmParameter> source = gsmModel.GetParametrs().Where((GsmParameter x) => x.Send && x.CtrlHeader != "SimNumber");
 			string header = "*$" + password + "$\n";
-			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{"\n"}" : "");
+			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{STRING_SEPARATOR}" : "");
 			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in source
 				where !x.LastSend
 				orderby x.GetSmsCeCtrlText(hasSymbol: false).Length
@@ -909,7 +909,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.Append(header);
-				stringBuilder.Append($"|{partNumber}{count}{"\n"}");
+				stringBuilder.Append($"|{partNumber}{count}{STRING_SEPARATOR}");
 				if (simNumber != 0)
 				{
 					stringBuilder.Append(simLine);
@@ -942,7 +942,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				return messages;
 			}
 			string header = "*$" + password + "$\n";
-			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{"\n"}" : "");
+			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{STRING_SEPARATOR}" : "");
 			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in array
 				where !x.LastSend
 				orderby x.GetTcpCeCtrlText(hasSymbol: false).Length
@@ -963,7 +963,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			{
 				StringBuilder stringBuilder = new StringBuilder();
 				stringBuilder.Append(header);
-				stringBuilder.Append($"|{partNumber}{count}{"\n"}");
+				stringBuilder.Append($"|{partNumber}{count}{STRING_SEPARATOR}");
 				if (simNumber != 0)
 				{
 					stringBuilder.Append(simLine);
@@ -1049,7 +1049,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				StringBuilder stringBuilder = new StringBuilder();
 				CreateSmsBegining(ref stringBuilder, password);
 				stringBuilder.Append(string.Join("", group));
-				stringBuilder.Append("03");
+				stringBuilder.Append(END_SMS);
 				smsTexts.Add(stringBuilder.ToString());
 			}
 			if (addCheckSum)
@@ -1128,7 +1128,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			{
 				if (!(gsmParameter.CtrlHeader == "SimNumber") && !(gsmParameter.CtrlHeader == "CrcOutSms"))
 				{
-					list.Add("AT+" + gsmParameter.CtrlHeader + "?");
+					list.Add(START_COMMAND_AT + gsmParameter.CtrlHeader + END_COMMAND_AT);
 				}
 			}
 			// "ATO" is appended after the read queries even when no query was added.
@@ -1144,7 +1144,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 				if (!(item.CtrlHeader == "SimNumber") && !(item.CtrlHeader == "CrcOutSms"))
 				{
 					string parseValueCommandCtrlForWrite = GetParseValueCommandCtrlForWrite(gsmModel, item);
-					list.Add("AT+" + item.CtrlHeader + "=" + parseValueCommandCtrlForWrite);
+					list.Add(START_COMMAND_AT + item.CtrlHeader + "=" + parseValueCommandCtrlForWrite);
 				}
 			}
 			if (list.Count == 0)
@@ -1256,8 +1256,8 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			{
 				// Like the parser, this is a text search. A "02" appearing inside the password hex
 				// would move the start of the checksummed region.
-				int startIndex = sms.IndexOf("02") + 2;
-				int endIndex = sms.LastIndexOf("03");
+				int startIndex = sms.IndexOf(END_PASSWORD) + 2;
+				int endIndex = sms.LastIndexOf(END_SMS);
 				bodies.Add(sms.Substring(startIndex, endIndex - startIndex));
 			}
 			List<ushort> sums = new List<ushort>();
@@ -1405,9 +1405,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 
 		private static void CreateSmsBegining(ref StringBuilder sb, string Password)
 		{
-			sb.Append("01");
+			sb.Append(BEGINNING_SMS);
 			AddToStringBuilderModulPass(ref sb, Password);
-			sb.Append("02");
+			sb.Append(END_PASSWORD);
 		}
 
 		/// <summary>
@@ -1426,7 +1426,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 					// password characters are accepted.
 					passwordHex += Convert.ToByte(c).ToString("X2");
 				}
-				passwordHex += "00";
+				passwordHex += END_STRING;
 				if (passwordHex.Length < 16)
 				{
 					while (passwordHex.Length < 16)
@@ -1449,11 +1449,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("05");
-			stringBuilder.Append("FFFF");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_READ_SETTING);
+			stringBuilder.Append(COMMAND_EMPTY_VALUE);
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1461,11 +1461,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("01");
-			stringBuilder.Append("FFFF");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_REQUEST_STATUS);
+			stringBuilder.Append(COMMAND_EMPTY_VALUE);
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1473,11 +1473,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("0B");
-			stringBuilder.Append("FFFF");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_REQUEST_MCVAL);
+			stringBuilder.Append(COMMAND_EMPTY_VALUE);
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1485,11 +1485,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("09");
-			stringBuilder.Append("FFFF");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_IMEI);
+			stringBuilder.Append(COMMAND_EMPTY_VALUE);
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1502,11 +1502,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("0A");
-			stringBuilder.Append("FFFF");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_IP);
+			stringBuilder.Append(COMMAND_EMPTY_VALUE);
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1514,11 +1514,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("0C");
-			stringBuilder.Append("FFFF");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_IPv6);
+			stringBuilder.Append(COMMAND_EMPTY_VALUE);
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1526,11 +1526,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("06");
-			stringBuilder.Append("FFFF");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_ICCID);
+			stringBuilder.Append(COMMAND_EMPTY_VALUE);
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1538,13 +1538,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("0D");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_ANTENNA_CHANGE);
 			// The antenna command carries 0001 for the inner antenna and 0002 for the outer one,
 			// in place of the FFFF empty value.
 			stringBuilder.Append("0001");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
@@ -1552,11 +1552,11 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			CreateSmsBegining(ref stringBuilder, password);
-			stringBuilder.Append("2F");
-			stringBuilder.Append("0D");
+			stringBuilder.Append(COMMAND_HEADER);
+			stringBuilder.Append(COMMAND_HEADER_ANTENNA_CHANGE);
 			stringBuilder.Append("0002");
-			stringBuilder.Append("17");
-			stringBuilder.Append("03");
+			stringBuilder.Append(END_PARAMETER);
+			stringBuilder.Append(END_SMS);
 			return stringBuilder.ToString();
 		}
 
