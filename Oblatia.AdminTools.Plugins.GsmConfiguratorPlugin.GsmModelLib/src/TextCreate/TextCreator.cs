@@ -696,8 +696,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 
 		private static string RemoveSpace(string resp)
 		{
-			resp = Regex.Replace(resp, "\\s+", " ").Trim();
-			return resp;
+			return Regex.Replace(resp, "\\s+", " ").Trim();
 		}
 
 		private static void SetValuesInGroupResponse(GsmModel model, string ctrlGroupHeader, string[] values)
@@ -934,16 +933,15 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			ObservableCollection<GsmParameter> parametrs = gsmModel.GetParametrs();
 			int simNumber = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "SimNumber").GsmValues[0].Value);
 			bool addCrc = Convert.ToInt32(parametrs.FirstOrDefault((GsmParameter x) => x.CtrlHeader == "CrcOutSms").GsmValues[0].Value) == 1;
-			GsmParameter[] array = gsmParameters;
 			// A request containing only the SIM-number parameter produces no messages, because
 			// that value is never transmitted.
-			if (array.Length == 1 && array.First().Symbol == "ceGSMCtrl_SIM_NUMBER")
+			if (gsmParameters.Length == 1 && gsmParameters.First().Symbol == "ceGSMCtrl_SIM_NUMBER")
 			{
 				return messages;
 			}
 			string header = "*$" + password + "$\n";
 			string simLine = ((simNumber != 0) ? $"SIM{simNumber}{STRING_SEPARATOR}" : "");
-			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in array
+			IOrderedEnumerable<GsmParameter> orderedEnumerable = from x in gsmParameters
 				where !x.LastSend
 				orderby x.GetTcpCeCtrlText(hasSymbol: false).Length
 				select x;
@@ -1277,8 +1275,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 			for (int j = 0; j < list.Count; j++)
 			{
 				string sms = list[j];
-				string text2 = sms + sums[j].ToString("X4") + "04";
-				list[j] = text2;
+				list[j] = sms + sums[j].ToString("X4") + "04";
 			}
 		}
 
@@ -1374,8 +1371,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreat
 					chunks[i] += "1703";
 				}
 				hex = string.Empty;
-				string[] array2 = chunks;
-				foreach (string chunk in array2)
+				foreach (string chunk in chunks)
 				{
 					hex += chunk;
 				}
