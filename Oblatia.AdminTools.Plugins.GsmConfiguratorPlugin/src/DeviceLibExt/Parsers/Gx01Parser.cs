@@ -178,7 +178,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 			// every token. The multi-character separators then only matter for text that reaches
 			// Split without this step.
 			message = RemoveSpace(message);
-			List<string> list = message.Split(StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries).ToList();
+			List<string> tokens = message.Split(StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries).ToList();
 			// The model is held in a local so the Parse helpers can take it by ref. They only set
 			// properties on the shared instance, so Model itself is updated.
 			Gx01ParserModel model = Model;
@@ -190,66 +190,66 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 			}
 			// Each check keeps only the first matching token. A second token of the same kind in
 			// one reply is ignored.
-			string text = list.FirstOrDefault((string x) => CheckIpDalnovo(x));
-			string text2 = list.FirstOrDefault((string x) => ErrorCheck(x));
-			string text3 = list.FirstOrDefault((string x) => CheckStat(x));
-			string text4 = list.FirstOrDefault((string x) => CheckIp(x));
-			string text5 = list.FirstOrDefault((string x) => CheckIpv6(x));
-			string text6 = list.FirstOrDefault((string x) => CheckImei(x));
-			string text7 = list.FirstOrDefault((string x) => CheckIccid(x));
-			string text8 = list.FirstOrDefault((string x) => CheckPass(x));
-			string text9 = list.FirstOrDefault((string x) => CheckExtendedModuleState(x));
+			string ipDalnovoToken = tokens.FirstOrDefault((string x) => CheckIpDalnovo(x));
+			string errorToken = tokens.FirstOrDefault((string x) => ErrorCheck(x));
+			string statToken = tokens.FirstOrDefault((string x) => CheckStat(x));
+			string ipToken = tokens.FirstOrDefault((string x) => CheckIp(x));
+			string ipv6Token = tokens.FirstOrDefault((string x) => CheckIpv6(x));
+			string imeiToken = tokens.FirstOrDefault((string x) => CheckImei(x));
+			string iccidToken = tokens.FirstOrDefault((string x) => CheckIccid(x));
+			string passToken = tokens.FirstOrDefault((string x) => CheckPass(x));
+			string extendedStateToken = tokens.FirstOrDefault((string x) => CheckExtendedModuleState(x));
 			// The version token is parsed first because a failed module-type result stops the
 			// whole reply before any other field is written. It also stops the reply from being
 			// stored per sender.
-			string text10 = list.FirstOrDefault((string x) => CheckScsd(x));
-			if (!string.IsNullOrEmpty(text10))
+			string scsdToken = tokens.FirstOrDefault((string x) => CheckScsd(x));
+			if (!string.IsNullOrEmpty(scsdToken))
 			{
-				MessagingResult messagingResult = ParseScsd(ref model, text10);
+				MessagingResult messagingResult = ParseScsd(ref model, scsdToken);
 				if (messagingResult.Result == Results.Error)
 				{
 					return messagingResult;
 				}
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(ipDalnovoToken))
 			{
-				ParseIpDalnovo(ref model, text);
+				ParseIpDalnovo(ref model, ipDalnovoToken);
 			}
 			// The error text is reset when the reply carries no error token. A later clean reply
 			// therefore clears an earlier error, while the other fields keep their last values.
-			if (!string.IsNullOrEmpty(text2))
+			if (!string.IsNullOrEmpty(errorToken))
 			{
-				ParseError(ref model, text2);
+				ParseError(ref model, errorToken);
 			}
 			else
 			{
 				model.Error = string.Empty;
 			}
-			if (!string.IsNullOrEmpty(text4))
+			if (!string.IsNullOrEmpty(ipToken))
 			{
-				ParseIp(ref model, text4);
+				ParseIp(ref model, ipToken);
 			}
 			// The STAT token and the MODULE_STATUS token both write CsdState. MODULE_STATUS is
 			// parsed later and wins when a reply holds both.
-			if (!string.IsNullOrEmpty(text3))
+			if (!string.IsNullOrEmpty(statToken))
 			{
-				ParseStat(ref model, text3);
+				ParseStat(ref model, statToken);
 			}
-			if (!string.IsNullOrEmpty(text6))
+			if (!string.IsNullOrEmpty(imeiToken))
 			{
-				ParseImei(ref model, text6);
+				ParseImei(ref model, imeiToken);
 			}
-			if (!string.IsNullOrEmpty(text7))
+			if (!string.IsNullOrEmpty(iccidToken))
 			{
-				ParseIccid(ref model, text7);
+				ParseIccid(ref model, iccidToken);
 			}
-			if (!string.IsNullOrEmpty(text9))
+			if (!string.IsNullOrEmpty(extendedStateToken))
 			{
-				ParseExtendedState(ref model, text9);
+				ParseExtendedState(ref model, extendedStateToken);
 			}
-			if (!string.IsNullOrEmpty(text5))
+			if (!string.IsNullOrEmpty(ipv6Token))
 			{
-				ParseIpv6(ref model, text5);
+				ParseIpv6(ref model, ipv6Token);
 			}
 			// Replies replayed by Refresh are not stored again, so re-parsing never grows the
 			// per-sender lists.
@@ -300,7 +300,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 
 		/// <summary>
 		/// A bare 15- or 16-character token is taken as the IMEI as is. Otherwise the value is the
-		/// text after the last '_' or, failing that, the first ':'. When neither is present, num +
+		/// text after the last '_' or, failing that, the first ':'. When neither is present, separatorIndex +
 		/// 1 is 0 and the whole token is kept.
 		/// </summary>
 		private void ParseImei(ref Gx01ParserModel conteiner, string text)
@@ -310,22 +310,22 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 				conteiner.Imei = text;
 				return;
 			}
-			int num = text.LastIndexOf('_');
-			if (num == -1)
+			int separatorIndex = text.LastIndexOf('_');
+			if (separatorIndex == -1)
 			{
-				num = text.IndexOf(':');
+				separatorIndex = text.IndexOf(':');
 			}
-			conteiner.Imei = text.Substring(num + 1);
+			conteiner.Imei = text.Substring(separatorIndex + 1);
 		}
 
 		private void ParseIp(ref Gx01ParserModel conteiner, string text)
 		{
-			int num = text.LastIndexOf('_');
-			if (num == -1)
+			int separatorIndex = text.LastIndexOf('_');
+			if (separatorIndex == -1)
 			{
-				num = text.IndexOf(':');
+				separatorIndex = text.IndexOf(':');
 			}
-			conteiner.Ip = text.Substring(num + 1);
+			conteiner.Ip = text.Substring(separatorIndex + 1);
 		}
 
 		private void ParseIpDalnovo(ref Gx01ParserModel conteiner, string text)
@@ -348,15 +348,15 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 		/// </summary>
 		private void ParseStat(ref Gx01ParserModel conteiner, string text)
 		{
-			int num = text.LastIndexOf('_');
-			if (num == -1)
+			int separatorIndex = text.LastIndexOf('_');
+			if (separatorIndex == -1)
 			{
-				num = text.IndexOf(':');
+				separatorIndex = text.IndexOf(':');
 			}
 			// Convert.ToByte throws on more than two hex digits or on non-hex text, and the
 			// exception is not caught here.
-			byte b = Convert.ToByte(text.Substring(num + 1), 16);
-			if (IsBitSet(b, 0))
+			byte stat = Convert.ToByte(text.Substring(separatorIndex + 1), 16);
+			if (IsBitSet(stat, 0))
 			{
 				conteiner.CsdState = Main.GetString("Lang_Enable", ResourceSource.UsbGsmTools);
 			}
@@ -364,7 +364,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 			{
 				conteiner.CsdState = Main.GetString("Lang_Disable", ResourceSource.UsbGsmTools);
 			}
-			if (IsBitSet(b, 1))
+			if (IsBitSet(stat, 1))
 			{
 				conteiner.EthernetMode = Main.GetString("Lang_Yes", ResourceSource.UsbGsmTools);
 			}
@@ -372,7 +372,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 			{
 				conteiner.EthernetMode = Main.GetString("Lang_No", ResourceSource.UsbGsmTools);
 			}
-			if (IsBitSet(b, 2))
+			if (IsBitSet(stat, 2))
 			{
 				conteiner.GainIp = Main.GetString("Lang_Yes", ResourceSource.UsbGsmTools);
 			}
@@ -380,7 +380,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 			{
 				conteiner.GainIp = Main.GetString("Lang_No", ResourceSource.UsbGsmTools);
 			}
-			if (IsBitSet(b, 3))
+			if (IsBitSet(stat, 3))
 			{
 				conteiner.TcpConnect = Main.GetString("Lang_Yes", ResourceSource.UsbGsmTools);
 			}
@@ -390,7 +390,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 			}
 			// GetBitFrame(b, 5, 3) shifts right by 5 and keeps 3 bits. For example, 0x44 (0100
 			// 0100) gives 2, GainAns, with bit 2 (GainIp) set.
-			switch ((DalnovoState)GetBitFrame(b, 5, 3))
+			switch ((DalnovoState)GetBitFrame(stat, 5, 3))
 			{
 				case DalnovoState.NoConnect:
 					conteiner.DalnovoState = Main.GetString("Lang_DalnovoStateNoConnect", ResourceSource.UsbGsmTools);
@@ -421,20 +421,20 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 		/// </summary>
 		private void ParseExtendedState(ref Gx01ParserModel conteiner, string text)
 		{
-			int num = text.LastIndexOf('_');
-			if (num == -1)
+			int separatorIndex = text.LastIndexOf('_');
+			if (separatorIndex == -1)
 			{
-				num = text.IndexOf(':');
+				separatorIndex = text.IndexOf(':');
 			}
-			string text2 = text.Substring(num + 1);
-			CsdCheck((CsdDisc)Convert.ToInt16(text2[0].ToString(), 16), ref conteiner);
-			CurrentFreqCheck((CurrentFrequerency)Convert.ToInt16(text2[5].ToString(), 16), ref conteiner);
-			GprsCheck((GprsDisc)Convert.ToInt16(text2[1].ToString(), 16), ref conteiner);
-			GprsSecondSocketCheck((GprsDisc)Convert.ToInt16(text2[3].ToString(), 16), ref conteiner);
-			MeterStateCheck((MeterStatus)Convert.ToInt16(text2[2].ToString(), 16), ref conteiner);
-			RegistrerionStateCheck((NetRegistrationStatus)Convert.ToInt16(text2[4].ToString(), 16), ref conteiner);
-			NetSignalCheck((NetSignalLevel)Convert.ToInt16(text2[6].ToString(), 16), ref conteiner);
-			SimBalanceCheck((SimBalance)Convert.ToInt16(text2[7].ToString(), 16), ref conteiner);
+			string stateDigits = text.Substring(separatorIndex + 1);
+			CsdCheck((CsdDisc)Convert.ToInt16(stateDigits[0].ToString(), 16), ref conteiner);
+			CurrentFreqCheck((CurrentFrequerency)Convert.ToInt16(stateDigits[5].ToString(), 16), ref conteiner);
+			GprsCheck((GprsDisc)Convert.ToInt16(stateDigits[1].ToString(), 16), ref conteiner);
+			GprsSecondSocketCheck((GprsDisc)Convert.ToInt16(stateDigits[3].ToString(), 16), ref conteiner);
+			MeterStateCheck((MeterStatus)Convert.ToInt16(stateDigits[2].ToString(), 16), ref conteiner);
+			RegistrerionStateCheck((NetRegistrationStatus)Convert.ToInt16(stateDigits[4].ToString(), 16), ref conteiner);
+			NetSignalCheck((NetSignalLevel)Convert.ToInt16(stateDigits[6].ToString(), 16), ref conteiner);
+			SimBalanceCheck((SimBalance)Convert.ToInt16(stateDigits[7].ToString(), 16), ref conteiner);
 		}
 
 		/// <summary>
@@ -487,22 +487,22 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 				conteiner.CCID = Main.GetString("Lang_IccidErr", ResourceSource.UsbGsmTools);
 				return;
 			}
-			int num = text.LastIndexOf('_');
-			if (num == -1)
+			int separatorIndex = text.LastIndexOf('_');
+			if (separatorIndex == -1)
 			{
-				num = text.IndexOf(':');
+				separatorIndex = text.IndexOf(':');
 			}
-			conteiner.CCID = text.Substring(num + 1);
+			conteiner.CCID = text.Substring(separatorIndex + 1);
 		}
 
 		private void ParseIpv6(ref Gx01ParserModel conteiner, string text)
 		{
-			int num = text.LastIndexOf('_');
-			if (num == -1)
+			int separatorIndex = text.LastIndexOf('_');
+			if (separatorIndex == -1)
 			{
-				num = text.IndexOf(':');
+				separatorIndex = text.IndexOf(':');
 			}
-			conteiner.Ipv6 = text.Substring(num + 1);
+			conteiner.Ipv6 = text.Substring(separatorIndex + 1);
 		}
 
 		private MessagingResult ParseScsd(ref Gx01ParserModel conteiner, string text)
@@ -529,8 +529,8 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 				// the rejected parameter.
 				if (text.Length > 6)
 				{
-					int num = text.LastIndexOf('_');
-					byte header = Convert.ToByte(text.Substring(num + 1, 2), 16);
+					int separatorIndex = text.LastIndexOf('_');
+					byte header = Convert.ToByte(text.Substring(separatorIndex + 1, 2), 16);
 					conteiner.Error = Main.GetString("Lang_ERR05", ResourceSource.UsbGsmTools).Substring(0, Main.GetString("Lang_ERR05", ResourceSource.UsbGsmTools).Length) + ": " + GetParamName(header);
 				}
 				else
@@ -998,12 +998,12 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 		private bool CheckScsd(string message)
 		{
 			bool result = true;
-			int num = message.LastIndexOf('v');
-			if (num == -1)
+			int vIndex = message.LastIndexOf('v');
+			if (vIndex == -1)
 			{
 				result = false;
 			}
-			else if (Scsd.CreateScsd(message.Substring(num + 1)) == null)
+			else if (Scsd.CreateScsd(message.Substring(vIndex + 1)) == null)
 			{
 				result = false;
 			}

@@ -72,7 +72,7 @@ public class Nx01Parser : IParser
     // After RemoveSpace, every run of whitespace has become a single space, so the space separator
     // is the only one that still splits anything. Each token of the reply is then checked against
     // the Check* predicates.
-    List<string> list1 = ((IEnumerable<string>) message.Split(this.StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries)).ToList<string>();
+    List<string> tokens = ((IEnumerable<string>) message.Split(this.StateSplitSeparator, StringSplitOptions.RemoveEmptyEntries)).ToList<string>();
     Nx01ParserModel model = this.Model;
     if (!model.IncomingMessages.Contains(message))
       model.IncomingMessages.Add(message);
@@ -80,44 +80,44 @@ public class Nx01Parser : IParser
     // holding "IP" passes CheckIp unless it also contains "v6", and an 8-character uppercase hex
     // token passes CheckIpDalnovo. The order of these tests does not affect the result, because each
     // field takes its own first match.
-    string text1 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIpDalnovo(x)));
-    string source2 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.ErrorCheck(x)));
-    string source3 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckStat(x)));
-    string text2 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIp(x)));
-    string source4 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIpv6(x)));
-    string source5 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckImei(x)));
-    string source6 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIccid(x)));
-    string str = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckPass(x)));
-    string text3 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckExtendedModuleState(x)));
-    string text4 = list1.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckScsd(x)));
+    string ipDalnovoToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIpDalnovo(x)));
+    string errorToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.ErrorCheck(x)));
+    string statToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckStat(x)));
+    string ipToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIp(x)));
+    string ipv6Token = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIpv6(x)));
+    string imeiToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckImei(x)));
+    string iccidToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckIccid(x)));
+    string passToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckPass(x)));
+    string extendedStateToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckExtendedModuleState(x)));
+    string scsdToken = tokens.FirstOrDefault<string>((Func<string, bool>) (x => this.CheckScsd(x)));
     // The version token is applied first, so ModulVers and Scope are already set when the other
     // tokens in the same reply are parsed, and the reply is still stored below.
-    if (!string.IsNullOrEmpty(text4))
+    if (!string.IsNullOrEmpty(scsdToken))
     {
-      this.ParseScsd(ref model, text4);
+      this.ParseScsd(ref model, scsdToken);
     }
-    if (!string.IsNullOrEmpty(text1))
-      this.ParseIpDalnovo(ref model, text1);
+    if (!string.IsNullOrEmpty(ipDalnovoToken))
+      this.ParseIpDalnovo(ref model, ipDalnovoToken);
     // A reply with no error token resets Error to empty. The method's result therefore reflects
     // only the latest reply, not any earlier error.
-    if (!string.IsNullOrEmpty(source2))
-      this.ParseError(ref model, source2);
+    if (!string.IsNullOrEmpty(errorToken))
+      this.ParseError(ref model, errorToken);
     else
       model.Error = string.Empty;
-    if (!string.IsNullOrEmpty(text2))
-      this.ParseIp(ref model, text2);
-    if (!string.IsNullOrEmpty(source3))
-      this.ParseStat(ref model, source3);
-    if (!string.IsNullOrEmpty(source5))
-      this.ParseImei(ref model, source5);
+    if (!string.IsNullOrEmpty(ipToken))
+      this.ParseIp(ref model, ipToken);
+    if (!string.IsNullOrEmpty(statToken))
+      this.ParseStat(ref model, statToken);
+    if (!string.IsNullOrEmpty(imeiToken))
+      this.ParseImei(ref model, imeiToken);
     // A bare token is taken whole as the ICCID only when it is 18 to 20 characters long; a
     // labelled token keeps whatever follows its last '_' or, failing that, its first ':'.
-    if (!string.IsNullOrEmpty(source6))
-      this.ParseIccid(ref model, source6);
-    if (!string.IsNullOrEmpty(text3))
-      this.ParseExtendedState(ref model, text3);
-    if (!string.IsNullOrEmpty(source4))
-      this.ParseIpv6(ref model, source4);
+    if (!string.IsNullOrEmpty(iccidToken))
+      this.ParseIccid(ref model, iccidToken);
+    if (!string.IsNullOrEmpty(extendedStateToken))
+      this.ParseExtendedState(ref model, extendedStateToken);
+    if (!string.IsNullOrEmpty(ipv6Token))
+      this.ParseIpv6(ref model, ipv6Token);
     // Replies are stored only on first parsing; Refresh passes refresh=true so that re-parsing
     // never adds duplicates. A null or empty number is stored under the "Direct" key, and Refresh
     // maps that key back to a null number.
@@ -166,19 +166,19 @@ public class Nx01Parser : IParser
     }
     else
     {
-      int num = text.LastIndexOf('_');
-      if (num == -1)
-        num = text.IndexOf(':');
-      conteiner.Imei = text.Substring(num + 1);
+      int separatorIndex = text.LastIndexOf('_');
+      if (separatorIndex == -1)
+        separatorIndex = text.IndexOf(':');
+      conteiner.Imei = text.Substring(separatorIndex + 1);
     }
   }
 
   private void ParseIp(ref Nx01ParserModel conteiner, string text)
   {
-    int num = text.LastIndexOf('_');
-    if (num == -1)
-      num = text.IndexOf(':');
-    conteiner.Ip = text.Substring(num + 1);
+    int separatorIndex = text.LastIndexOf('_');
+    if (separatorIndex == -1)
+      separatorIndex = text.IndexOf(':');
+    conteiner.Ip = text.Substring(separatorIndex + 1);
   }
 
   /// <summary>
@@ -200,31 +200,31 @@ public class Nx01Parser : IParser
 
   private void ParseStat(ref Nx01ParserModel conteiner, string text)
   {
-    int num = text.LastIndexOf('_');
-    if (num == -1)
-      num = text.IndexOf(':');
+    int separatorIndex = text.LastIndexOf('_');
+    if (separatorIndex == -1)
+      separatorIndex = text.IndexOf(':');
     // The text after the separator is read as one hex byte. Bit 0 gives the antenna state, bit 1
     // the Ethernet mode, bit 2 GainIp and bit 3 the current SIM.
-    byte b = System.Convert.ToByte(text.Substring(num + 1), 16);
-    if (this.IsBitSet((int) b, 0))
+    byte stat = System.Convert.ToByte(text.Substring(separatorIndex + 1), 16);
+    if (this.IsBitSet((int) stat, 0))
       conteiner.AnntennStateStr = Resources.Lang_Stat_Ant_Out;
     else
       conteiner.AnntennStateStr = Resources.Lang_Stat_Ant_In;
-    if (this.IsBitSet((int) b, 1))
+    if (this.IsBitSet((int) stat, 1))
       conteiner.EthernetMode = Main.GetString("Lang_Yes", ResourceSource.UsbGsmTools);
     else
       conteiner.EthernetMode = Main.GetString("Lang_No", ResourceSource.UsbGsmTools);
-    if (this.IsBitSet((int) b, 2))
+    if (this.IsBitSet((int) stat, 2))
       conteiner.GainIp = Main.GetString("Lang_Yes", ResourceSource.UsbGsmTools);
     else
       conteiner.GainIp = Main.GetString("Lang_No", ResourceSource.UsbGsmTools);
-    if (this.IsBitSet((int) b, 3))
+    if (this.IsBitSet((int) stat, 3))
       conteiner.CurrentSim = Main.GetString("Lang_Sim_2", ResourceSource.UsbGsmTools);
     else
       conteiner.CurrentSim = Main.GetString("Lang_Sim_1", ResourceSource.UsbGsmTools);
     // Bits 5 to 7 hold the DalnovoState value. For 0xA3, (0xA3 >> 5) & 7 = 5; that value has no case,
     // so DalnovoState keeps its previous value.
-    switch ((Nx01Parser.DalnovoState) this.GetBitFrame((uint) b, 5, 3))
+    switch ((Nx01Parser.DalnovoState) this.GetBitFrame((uint) stat, 5, 3))
     {
       case Nx01Parser.DalnovoState.NoConnect:
         conteiner.DalnovoState = Main.GetString("Lang_DalnovoStateNoConnect", ResourceSource.UsbGsmTools);
@@ -251,21 +251,21 @@ public class Nx01Parser : IParser
 
   private void ParseExtendedState(ref Nx01ParserModel conteiner, string text)
   {
-    int num = text.LastIndexOf('_');
-    if (num == -1)
-      num = text.IndexOf(':');
+    int separatorIndex = text.LastIndexOf('_');
+    if (separatorIndex == -1)
+      separatorIndex = text.IndexOf(':');
     // Each of the first seven characters after the separator is one field, in this order: HTTP
     // loader, GPRS, MQTT, loader, registration, signal and transceiver version. Each of the first
     // six is read as a single hex digit, so the status needs at least seven characters. NbLoader
     // values 1 to 9 have no case and leave the loader text unchanged.
-    string str = text.Substring(num + 1);
-    this.HttpLoaderCheck((Nx01Parser.NbLoader) System.Convert.ToInt16(str[0].ToString(), 16), ref conteiner);
-    this.GprsCheck((Nx01Parser.GprsDisc) System.Convert.ToInt16(str[1].ToString(), 16), ref conteiner);
-    this.MqttCheck((Nx01Parser.SimDisc) System.Convert.ToInt16(str[2].ToString(), 16), ref conteiner);
-    this.LoaderCheck((Nx01Parser.NbLoader) System.Convert.ToInt16(str[3].ToString(), 16), ref conteiner);
-    this.RegistrerionStateCheck((Nx01Parser.NetRegistrationStatus) System.Convert.ToInt16(str[4].ToString(), 16), ref conteiner);
-    this.NetSignalCheck((Nx01Parser.NetSignalLevel) System.Convert.ToInt16(str[5].ToString(), 16), ref conteiner);
-    conteiner.TransiverVers = str[6].ToString();
+    string stateDigits = text.Substring(separatorIndex + 1);
+    this.HttpLoaderCheck((Nx01Parser.NbLoader) System.Convert.ToInt16(stateDigits[0].ToString(), 16), ref conteiner);
+    this.GprsCheck((Nx01Parser.GprsDisc) System.Convert.ToInt16(stateDigits[1].ToString(), 16), ref conteiner);
+    this.MqttCheck((Nx01Parser.SimDisc) System.Convert.ToInt16(stateDigits[2].ToString(), 16), ref conteiner);
+    this.LoaderCheck((Nx01Parser.NbLoader) System.Convert.ToInt16(stateDigits[3].ToString(), 16), ref conteiner);
+    this.RegistrerionStateCheck((Nx01Parser.NetRegistrationStatus) System.Convert.ToInt16(stateDigits[4].ToString(), 16), ref conteiner);
+    this.NetSignalCheck((Nx01Parser.NetSignalLevel) System.Convert.ToInt16(stateDigits[5].ToString(), 16), ref conteiner);
+    conteiner.TransiverVers = stateDigits[6].ToString();
   }
 
   private void ParseIccid(ref Nx01ParserModel conteiner, string text)
@@ -285,20 +285,20 @@ public class Nx01Parser : IParser
       }
       else
       {
-        int num = text.LastIndexOf('_');
-        if (num == -1)
-          num = text.IndexOf(':');
-        conteiner.CCID = text.Substring(num + 1);
+        int separatorIndex = text.LastIndexOf('_');
+        if (separatorIndex == -1)
+          separatorIndex = text.IndexOf(':');
+        conteiner.CCID = text.Substring(separatorIndex + 1);
       }
     }
   }
 
   private void ParseIpv6(ref Nx01ParserModel conteiner, string text)
   {
-    int num = text.LastIndexOf('_');
-    if (num == -1)
-      num = text.IndexOf(':');
-    conteiner.Ipv6 = text.Substring(num + 1);
+    int separatorIndex = text.LastIndexOf('_');
+    if (separatorIndex == -1)
+      separatorIndex = text.IndexOf(':');
+    conteiner.Ipv6 = text.Substring(separatorIndex + 1);
   }
 
   private MessagingResult ParseScsd(ref Nx01ParserModel conteiner, string text)
@@ -534,69 +534,69 @@ public class Nx01Parser : IParser
 
   private bool CheckIpDalnovo(string message)
   {
-    bool flag = true;
+    bool result = true;
     if (message.Length == 8)
-      flag = !new Regex("[^0-9A-F]").IsMatch(message);
+      result = !new Regex("[^0-9A-F]").IsMatch(message);
     else
-      flag = false;
-    return flag;
+      result = false;
+    return result;
   }
 
   private bool ErrorCheck(string message)
   {
-    bool flag = true;
+    bool result = true;
     // "ERR_CCID" is excluded here so that it is handled as an ICCID error, not as a module error.
     if (!message.Contains("ERR") || message == "ERR_CCID")
-      flag = false;
-    return flag;
+      result = false;
+    return result;
   }
 
   private bool CheckStat(string message)
   {
-    bool flag = true;
+    bool result = true;
     if (!message.Contains("STAT_"))
-      flag = false;
-    return flag;
+      result = false;
+    return result;
   }
 
   private bool CheckIp(string message)
   {
-    bool flag = true;
+    bool result = true;
     // Tokens that contain "v6" are left for CheckIpv6.
     if (!message.Contains("IP") || message.Contains("v6"))
-      flag = false;
-    return flag;
+      result = false;
+    return result;
   }
 
   private bool CheckIpv6(string message)
   {
-    bool flag = true;
+    bool result = true;
     if (!message.Contains("IPv6"))
-      flag = false;
-    return flag;
+      result = false;
+    return result;
   }
 
   private bool CheckImei(string message)
   {
-    bool flag = true;
+    bool result = true;
     if (!message.Contains("IMEI"))
     {
       if (message.Length == 15 || message.Length == 16)
       {
         // Every character must be a digit for a bare token to count as an IMEI.
-        bool? nullable = ((IEnumerable<char>) message.ToCharArray()).All<char>((Func<char, bool>) (x => char.IsDigit(x)));
-        bool flag1 = true;
-        flag = nullable.GetValueOrDefault() == flag1 & nullable.HasValue;
+        bool? allDigits = ((IEnumerable<char>) message.ToCharArray()).All<char>((Func<char, bool>) (x => char.IsDigit(x)));
+        bool expected = true;
+        result = allDigits.GetValueOrDefault() == expected & allDigits.HasValue;
       }
       else
-        flag = false;
+        result = false;
     }
-    return flag;
+    return result;
   }
 
   private bool CheckIccid(string message)
   {
-    bool flag = true;
+    bool result = true;
     if (!message.Contains("CCID"))
     {
       if (!message.Contains("CCID"))
@@ -604,48 +604,48 @@ public class Nx01Parser : IParser
         if (message.Length >= 18 && message.Length <= 20)
         {
           if (new Regex("[^0-9A-Za-z]").IsMatch(message))
-            flag = false;
+            result = false;
         }
         else
-          flag = false;
+          result = false;
       }
       else
-        flag = false;
+        result = false;
     }
     // Any token that contains "CCID", including "ERR_CCID", is accepted regardless of the length
     // and character checks above.
     if (message.Contains("CCID"))
-      flag = true;
+      result = true;
     if (message == "ERR_CCID")
-      flag = true;
-    return flag;
+      result = true;
+    return result;
   }
 
   private bool CheckPass(string message)
   {
-    bool flag = true;
+    bool result = true;
     if (!message.Contains("PASS"))
-      flag = false;
-    return flag;
+      result = false;
+    return result;
   }
 
   private bool CheckExtendedModuleState(string message)
   {
-    bool flag = true;
+    bool result = true;
     if (!message.Contains("MODULE_STATUS"))
-      flag = false;
-    return flag;
+      result = false;
+    return result;
   }
 
   private bool CheckScsd(string message)
   {
-    bool flag = true;
-    int num = message.LastIndexOf('v');
-    if (num == -1)
-      flag = false;
-    else if ((object) Scsd.CreateScsd(message.Substring(num + 1)) == null)
-      flag = false;
-    return flag;
+    bool result = true;
+    int vIndex = message.LastIndexOf('v');
+    if (vIndex == -1)
+      result = false;
+    else if ((object) Scsd.CreateScsd(message.Substring(vIndex + 1)) == null)
+      result = false;
+    return result;
   }
 
   private bool IsBitSet(int b, int pos) => ((b & 1 << pos) != 0 ? 1 : 0) != 0;
