@@ -184,12 +184,12 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin
 			if (p == null)
 				return;
 
-			var b = p.GsmValues.FirstOrDefault(x => x.ShowIndex == Index) as GsmValueUInt8;
-			if (b != null)
+			var enableValue = p.GsmValues.FirstOrDefault(x => x.ShowIndex == Index) as GsmValueUInt8;
+			if (enableValue != null)
 			{
-				Name = b.ValueName[locale];
+				Name = enableValue.ValueName[locale];
 				// Only a stored 1 means enabled; Value becomes a bool here.
-				Value = Convert.ToInt32(b.Value) == 1;
+				Value = Convert.ToInt32(enableValue.Value) == 1;
 			}
 		}
 

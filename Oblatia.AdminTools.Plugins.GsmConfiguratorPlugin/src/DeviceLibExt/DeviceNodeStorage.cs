@@ -272,8 +272,8 @@ public class DeviceNodeStorage
 
         if (!GsmModels.Any(x => x.ModulName == GetGsmModelName(type) && ModuleVers.CheckOnEntry(ModuleVers.CreateVers(x.FrimwareVersionFrom), ModuleVers.CreateVers(x.FrimwareVersionBefore), versRange[0], versRange[1])))
         {
-            var obj = store.Load(key);
-            if (obj == null)
+            var json = store.Load(key);
+            if (json == null)
             {
                 return false;
             }
@@ -281,13 +281,13 @@ public class DeviceNodeStorage
             allGsmModles.AddRange(GetAllDefaultGsmModels());
             IEnumerable<GsmModel> allGsmModels = allGsmModles;
 
-            if (obj.Contains("ModulNameShow"))
+            if (json.Contains("ModulNameShow"))
             {
-                return LoadSavedJsonModel(version, obj, allGsmModels);
+                return LoadSavedJsonModel(version, json, allGsmModels);
             }
             else
             {
-                return LoadSavedJson(version, obj, allGsmModels);
+                return LoadSavedJson(version, json, allGsmModels);
             }
         }
         else
@@ -307,12 +307,12 @@ public class DeviceNodeStorage
             return false;
         }
     }
-    private bool LoadSavedJson(int version, string obj, IEnumerable<GsmModel> allGsmModles)
+    private bool LoadSavedJson(int version, string json, IEnumerable<GsmModel> allGsmModles)
     {
         SavedParam savedParams = null;
         try
         {
-            savedParams = JsonConvert.DeserializeObject<SavedParam>(obj, new JsonSerializerSettings()
+            savedParams = JsonConvert.DeserializeObject<SavedParam>(json, new JsonSerializerSettings()
             {
                 TypeNameHandling = TypeNameHandling.Auto
             });
@@ -356,12 +356,12 @@ public class DeviceNodeStorage
         GsmModels.Add(model);
         return true;
     }
-    private bool LoadSavedJsonModel(int version, string obj, IEnumerable<GsmModel> allGsmModles)
+    private bool LoadSavedJsonModel(int version, string json, IEnumerable<GsmModel> allGsmModles)
     {
         GsmModel savedModel = null;
         try
         {
-            savedModel = JsonConvert.DeserializeObject<GsmModel>(obj, new JsonSerializerSettings()
+            savedModel = JsonConvert.DeserializeObject<GsmModel>(json, new JsonSerializerSettings()
             {
                 TypeNameHandling = TypeNameHandling.Auto
             });
