@@ -7,19 +7,19 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils;
 /// </summary>
 public static class Mcp
 {
-    public static ushort NeroCrc16(byte data2, ushort rrr)
+    public static ushort NeroCrc16(byte data, ushort crc)
     {
-        byte b;
-        byte data3 = data2;
-        ushort result = rrr;
-        for (b = 0; b < 8; b++)
+        byte bit;
+        byte bits = data;
+        ushort result = crc;
+        for (bit = 0; bit < 8; bit++)
         {
             // The XOR with the polynomial is applied only when the bit shifted out of the top was
             // set.
             if ((result & 0x8000) == 32768)
             {
                 result <<= 1;
-                if ((data3 & 0x80) == 128)
+                if ((bits & 0x80) == 128)
                 {
                     result++;
                 }
@@ -29,13 +29,13 @@ public static class Mcp
             else
             {
                 result <<= 1;
-                if ((data3 & 0x80) == 128)
+                if ((bits & 0x80) == 128)
                 {
                     result++;
                 }
             }
 
-            data3 <<= 1;
+            bits <<= 1;
         }
 
         return result;
@@ -47,84 +47,85 @@ public static class Mcp
     /// </summary>
     public static byte[] MCP_for_NB(byte[] settings_msg)
     {
-        byte[] array;
+        byte[] payload;
         if (settings_msg[0] == 48 && settings_msg[1] == 49 && settings_msg.Length % 2 == 0)
         {
-            array = new byte[settings_msg.Length / 2];
-            for (int i = 0; i < array.Length; i++)
+            payload = new byte[settings_msg.Length / 2];
+            for (int i = 0; i < payload.Length; i++)
             {
                 // Only digits and uppercase A-F convert correctly here. For example, "3A" gives
                 // 3*16 + 10 = 58.
-                int result5 = settings_msg[i * 2] - 48;
-                if (result5 > 9)
+                int high = settings_msg[i * 2] - 48;
+                if (high > 9)
                 {
-                    result5 -= 7;
+                    high -= 7;
                 }
 
-                int result6 = settings_msg[i * 2 + 1] - 48;
-                if (result6 > 9)
+                int low = settings_msg[i * 2 + 1] - 48;
+                if (low > 9)
                 {
-                    result6 -= 7;
+                    low -= 7;
                 }
 
-                array[i] = (byte)(result5 * 16 + result6);
+                payload[i] = (byte)(high * 16 + low);
             }
         }
         else
         {
-            array = settings_msg;
+            payload = settings_msg;
         }
 
-        // b is the payload length plus one trailing zero byte, and the frame is b + 26 bytes long.
-        // For a 4-byte payload: b = 5, the frame is 31 bytes, num4 = 20, the payload sits at
-        // 23..26, the zero at 27, the CRC at 28..29 and the end marker 192 at 30.
-        int b = array.Length + 1;
-        int num4 = b + 15;
-        byte[] array4 = new byte[b + 26];
-        array4[0] = 192;
-        array4[1] = 7;
-        array4[2] = 1;
-        array4[3] = 17;
-        array4[4] = 0;
-        array4[5] = 0;
-        array4[6] = 0;
-        array4[7] = 0;
+        // dataLength is the payload length plus one trailing zero byte, and the frame is
+        // dataLength + 26 bytes long. For a 4-byte payload: dataLength = 5, the frame is 31 bytes,
+        // lengthField = 20, the payload sits at 23..26, the zero at 27, the CRC at 28..29 and the
+        // end marker 192 at 30.
+        int dataLength = payload.Length + 1;
+        int lengthField = dataLength + 15;
+        byte[] frame = new byte[dataLength + 26];
+        frame[0] = 192;
+        frame[1] = 7;
+        frame[2] = 1;
+        frame[3] = 17;
+        frame[4] = 0;
+        frame[5] = 0;
+        frame[6] = 0;
+        frame[7] = 0;
         // Both length fields are little-endian 16-bit values.
-        array4[8] = (byte)(num4 & 0xFF);
-        array4[9] = (byte)(num4 >> 8);
-        array4[10] = 0;
-        array4[11] = 0;
-        array4[12] = 0;
-        array4[13] = 0;
-        array4[14] = 5;
-        array4[15] = 3;
-        array4[16] = 0;
-        array4[17] = 200;
-        array4[18] = 0;
-        array4[19] = 0;
-        array4[20] = 0;
-        array4[21] = (byte)(b & 0xFF);
-        array4[22] = (byte)(b >> 8);
-        for (int k = 0; k < array.Length; k++)
+        frame[8] = (byte)(lengthField & 0xFF);
+        frame[9] = (byte)(lengthField >> 8);
+        frame[10] = 0;
+        frame[11] = 0;
+        frame[12] = 0;
+        frame[13] = 0;
+        frame[14] = 5;
+        frame[15] = 3;
+        frame[16] = 0;
+        frame[17] = 200;
+        frame[18] = 0;
+        frame[19] = 0;
+        frame[20] = 0;
+        frame[21] = (byte)(dataLength & 0xFF);
+        frame[22] = (byte)(dataLength >> 8);
+        for (int k = 0; k < payload.Length; k++)
         {
-            array4[k + 23] = array[k];
+            frame[k + 23] = payload[k];
         }
 
-        array4[b + 22] = 0;
-        ushort data2 = 0;
+        frame[dataLength + 22] = 0;
+        ushort crc = 0;
         // The CRC covers everything after the opening 192 up to and including the zero after the
         // payload. It is written low byte first.
-        for (int l = 1; l < b + 23; l++)
+        for (int l = 1; l < dataLength + 23; l++)
         {
-            data2 = NeroCrc16(array4[l], data2);
+            crc = NeroCrc16(frame[l], crc);
         }
 
-        data2 = NeroCrc16(0, data2);
-        data2 = NeroCrc16(0, data2);
-        array4[b + 23] = (byte)(data2 & 0xFF);
-        array4[b + 24] = (byte)(data2 >> 8);
-        array4[b + 25] = 192;
-        return array4;
+        crc = NeroCrc16(0, crc);
+        crc = NeroCrc16(0, crc);
+        frame[dataLength + 23] = (byte)(crc & 0xFF);
+        frame[dataLength + 24] = (byte)(crc >> 8);
+        frame[dataLength + 25] = 192;
+        return frame;
     }
 
     /// <summary>
@@ -133,7 +134,7 @@ public static class Mcp
     /// </summary>
     public static string MCP_ParsePacket_CmdWrite(byte[] msg)
     {
-        int num = msg.Length;
+        int length = msg.Length;
         if (msg[0] != 192)
         {
             return "MCP protocol Error";
@@ -149,7 +150,7 @@ public static class Mcp
             return "MCP protocol Error";
         }
 
-        if (msg[num - 1] != 192)
+        if (msg[length - 1] != 192)
         {
             return "MCP protocol Error";
         }
@@ -174,27 +175,27 @@ public static class Mcp
             return "MCP protocol Error";
         }
 
-        if (msg[num - 5] == 7 && msg[num - 4] != 0)
+        if (msg[length - 5] == 7 && msg[length - 4] != 0)
         {
             return "MCP Error in answer";
         }
 
-        ushort rrr = 0;
+        ushort crc = 0;
         // This mirrors MCP_for_NB: the CRC runs from byte 1 up to the CRC bytes, followed by two
         // zero flush bytes.
-        for (int i = 1; i < num - 3; i++)
+        for (int i = 1; i < length - 3; i++)
         {
-            rrr = NeroCrc16(msg[i], rrr);
+            crc = NeroCrc16(msg[i], crc);
         }
 
-        rrr = NeroCrc16(0, rrr);
-        rrr = NeroCrc16(0, rrr);
-        if (msg[num - 3] != (rrr & 0xFF))
+        crc = NeroCrc16(0, crc);
+        crc = NeroCrc16(0, crc);
+        if (msg[length - 3] != (crc & 0xFF))
         {
             return "MCP crc Error";
         }
 
-        if (msg[num - 2] != rrr >> 8)
+        if (msg[length - 2] != crc >> 8)
         {
             return "MCP crc Error";
         }
@@ -205,12 +206,12 @@ public static class Mcp
         }
 
         // The payload starts at byte 17 and leaves 20 bytes of header and trailer outside it.
-        byte[] array = new byte[num - 20];
-        for (int j = 0; j < num - 20; j++)
+        byte[] payload = new byte[length - 20];
+        for (int j = 0; j < length - 20; j++)
         {
-            array[j] = msg[j + 17];
+            payload[j] = msg[j + 17];
         }
 
-        return global::System.Text.Encoding.ASCII.GetString(array);
+        return global::System.Text.Encoding.ASCII.GetString(payload);
     }
 }
