@@ -91,25 +91,25 @@ public class MeterResponse
     {
         // At least three lines are required. Otherwise the reply is marked incorrect and no fields
         // are set.
-        string[] array = response.Split(_separator, StringSplitOptions.None);
-        if (array.Length >= 3)
+        string[] lines = response.Split(_separator, StringSplitOptions.None);
+        if (lines.Length >= 3)
         {
-            SystemAddress = array[0];
-            for (int i = 1; i < array.Length; i++)
+            SystemAddress = lines[0];
+            for (int i = 1; i < lines.Length; i++)
             {
-                string text = array[i];
-                if (text.IndexOf("OK") == 0)
+                string line = lines[i];
+                if (line.IndexOf("OK") == 0)
                 {
                     continue;
                 }
 
-                if (text.IndexOf("ERR_") == 0)
+                if (line.IndexOf("ERR_") == 0)
                 {
                     // Only the exact form ERR_ plus two characters records a code. Longer or
                     // shorter forms only clear IsCorrect.
-                    if (text.Length == 6)
+                    if (line.Length == 6)
                     {
-                        errorCode = text.Substring(4, 2);
+                        errorCode = line.Substring(4, 2);
                         IsCorrect = false;
                     }
                     else
@@ -120,9 +120,9 @@ public class MeterResponse
                     continue;
                 }
 
-                if (text.IndexOf("PASS_") == 0)
+                if (line.IndexOf("PASS_") == 0)
                 {
-                    NewPassword = text;
+                    NewPassword = line;
                     // PASS_ plus at most 8 characters is accepted. The new password is the part
                     // after the prefix.
                     if (NewPassword.Length <= 13)
@@ -137,9 +137,9 @@ public class MeterResponse
                     continue;
                 }
 
-                if (text.IndexOf("STAT_") == 0)
+                if (line.IndexOf("STAT_") == 0)
                 {
-                    Status = text;
+                    Status = line;
                     // Only the exact form STAT_ plus two characters is kept. Those two characters
                     // are read later as a hex byte.
                     if (Status.Length == 7)
@@ -177,7 +177,7 @@ public class MeterResponse
     private string StatusDescription(string code)
     {
         string text = string.Empty;
-        byte b = 0;
+        byte statusBits = 0;
         if (code.Length == 0)
         {
             return code;
@@ -187,7 +187,7 @@ public class MeterResponse
         {
             // A code that is not valid hex gives the "unable to determine" message and the
             // exception text instead of the status lines.
-            b = byte.Parse(code, global::System.Globalization.NumberStyles.HexNumber);
+            statusBits = byte.Parse(code, global::System.Globalization.NumberStyles.HexNumber);
         }
         catch (Exception ex)
         {
@@ -197,9 +197,9 @@ public class MeterResponse
 
         // A set bit means failure. Bit 0 is the current connection and bit 1 is the last
         // connection. For example, "03" reports both as failed and "00" reports both as fine.
-        text = ((b & 0x1) != 1 ? (text + "- " + Resources.StatusConnectionOK) : (text + "- " + Resources.StatusNoConnection));
+        text = ((statusBits & 0x1) != 1 ? (text + "- " + Resources.StatusConnectionOK) : (text + "- " + Resources.StatusNoConnection));
         text += Environment.NewLine;
-        text = ((b & 0x2) != 2 ? (text + "- " + Resources.StatusLastConnectionOK) : (text + "- " + Resources.StatusLastNoConnection));
+        text = ((statusBits & 0x2) != 2 ? (text + "- " + Resources.StatusLastConnectionOK) : (text + "- " + Resources.StatusLastNoConnection));
         return text;
     }
 
