@@ -80,24 +80,24 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReferen
 
             // V5 defaults to 1 when the text has only five numbers. If a sixth token fails to
             // parse, TryParse leaves it at 0.
-            int value = 1;
+            int v5 = 1;
             // Example: "12-34 56/7.8" gives the tokens 12, 34, 56, 7 and 8, which yield V0..V4 and
             // V5 = 1.
-            string[] array = str.Split(separators.ToArray(), StringSplitOptions.RemoveEmptyEntries);
-            if (array.Length > 5)
+            string[] tokens = str.Split(separators.ToArray(), StringSplitOptions.RemoveEmptyEntries);
+            if (tokens.Length > 5)
             {
-                int.TryParse(array[5], out value);
+                int.TryParse(tokens[5], out v5);
             }
 
             // Needs at least five tokens, otherwise null. Tokens after the sixth are ignored.
-            if (array.Length > 4)
+            if (tokens.Length > 4)
             {
-                if (!(int.TryParse(array[0], out var result) && int.TryParse(array[1], out var result2) && int.TryParse(array[2], out var result3) && int.TryParse(array[3], out var result4) && int.TryParse(array[4], out var result5)))
+                if (!(int.TryParse(tokens[0], out var v0) && int.TryParse(tokens[1], out var v1) && int.TryParse(tokens[2], out var v2) && int.TryParse(tokens[3], out var v3) && int.TryParse(tokens[4], out var v4)))
                 {
                     return null;
                 }
 
-                return new Scsd(result, result2, result3, result4, result5, value);
+                return new Scsd(v0, v1, v2, v3, v4, v5);
             }
 
             return null;
@@ -124,15 +124,15 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReferen
                 separators.Add((char)i);
             }
 
-            string[] array = str.Split(separators.ToArray(), StringSplitOptions.RemoveEmptyEntries);
-            if (array.Length > 5)
+            string[] tokens = str.Split(separators.ToArray(), StringSplitOptions.RemoveEmptyEntries);
+            if (tokens.Length > 5)
             {
-                if (!(int.TryParse(array[0], out var result) && int.TryParse(array[1], out var result2) && int.TryParse(array[2], out var result3) && int.TryParse(array[3], out var result4) && int.TryParse(array[4], out var result5) && int.TryParse(array[5], out var result6)))
+                if (!(int.TryParse(tokens[0], out var v0) && int.TryParse(tokens[1], out var v1) && int.TryParse(tokens[2], out var v2) && int.TryParse(tokens[3], out var v3) && int.TryParse(tokens[4], out var v4) && int.TryParse(tokens[5], out var v5)))
                 {
                     throw new Exception("Ошибка в строке СКОП. Невозможно распарсить значение");
                 }
 
-                return new Scsd(result, result2, result3, result4, result5, result6);
+                return new Scsd(v0, v1, v2, v3, v4, v5);
             }
 
             return null;
