@@ -101,9 +101,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils
             // The CRC starts after the opening 0xC0 and runs up to and including the terminator;
             // the two zero bytes below flush the register.
             for (int i = 1; i < settings_msg_len + 23; i++)
-                resalut_crc = (UInt16)(NeroCrc16(msg_send[i], resalut_crc));
-            resalut_crc = (UInt16)(NeroCrc16(0, resalut_crc));
-            resalut_crc = (UInt16)(NeroCrc16(0, resalut_crc));
+                resalut_crc = NeroCrc16(msg_send[i], resalut_crc);
+            resalut_crc = NeroCrc16(0, resalut_crc);
+            resalut_crc = NeroCrc16(0, resalut_crc);
             // Low CRC byte first, then high byte, then the closing frame mark.
             msg_send[settings_msg_len + 23] = ((byte)(resalut_crc % 256));
             msg_send[settings_msg_len + 24] = ((byte)(resalut_crc / 256));
@@ -137,9 +137,9 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils
             // the CRC.
             for (int i = 1; i < msg_len - 3; i++)// - для контрольной суммы и кадровой отмки в конце
                                                  //  и стартового байта
-                resalut_crc = (UInt16)(NeroCrc16((msg[i]), resalut_crc));
-            resalut_crc = (UInt16)(NeroCrc16(0, resalut_crc));
-            resalut_crc = (UInt16)(NeroCrc16(0, resalut_crc));
+                resalut_crc = NeroCrc16((msg[i]), resalut_crc);
+            resalut_crc = NeroCrc16(0, resalut_crc);
+            resalut_crc = NeroCrc16(0, resalut_crc);
             if (msg[msg_len - 3] != (byte)((resalut_crc & 0xff))) return "MCP crc Error";
             if (msg[msg_len - 2] != (byte)((resalut_crc >> 8))) return "MCP crc Error";
             if ((msg[14] != 5) || (msg[15] != 3)) return "MCP wrong command";
