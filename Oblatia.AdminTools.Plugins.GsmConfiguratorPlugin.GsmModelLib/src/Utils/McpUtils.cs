@@ -9,10 +9,10 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils
         /// bit of the register decides whether 0x8005 is applied, and the data bit enters at the
         /// bottom.
         /// </summary>
-        public static UInt16 NeroCrc16(byte data2, UInt16 rrr)
+        public static UInt16 NeroCrc16(byte data, UInt16 crc)
         {
-            int i = data2;
-            UInt16 y = rrr;
+            int i = data;
+            UInt16 y = crc;
             byte j;
             for (j = 0; j < 8; j++)
             {
