@@ -14,7 +14,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils
             uint polynomial = 0xedb88320;
             foreach (byte chr in Encoding.UTF8.GetBytes(input))
             {
-                crc32 = (uint)(crc32 ^ chr);
+                crc32 = crc32 ^ chr;
                 for (int j = 0; j < 8; j++)
                 {
                     if ((crc32 & 1) == 1)
@@ -30,7 +30,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils
             uint crc = crc32 ^ 0xffffffff;
             // Always eight uppercase hex digits, zero-padded; callers comparing text must match
             // that case.
-            return ((string)crc.ToString("X8"));
+            return crc.ToString("X8");
         }
 
         public static uint CalculateCrc32Hex(byte[] data)
@@ -40,7 +40,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils
             for (int i = 0; i < data.Length; i++)
             {
                 byte datum = data[i];
-                crc32 = (uint)(crc32 ^ datum);
+                crc32 = crc32 ^ datum;
                 for (int j = 0; j < 8; j++)
                 {
                     if ((crc32 & 0x1) != 0)
