@@ -212,7 +212,7 @@ public class SerialInterface
                             // ASCII.
                             getBytes.Add(receiveBuffer[i]);
                             //Корректировка попавшего мусора
-                            bytes.Add((byte)((int)receiveBuffer[i] & (int)0x7f));
+                            bytes.Add((byte)((int)receiveBuffer[i] & 0x7f));
                         }
                         // Returns once more than 10 bytes have built up; shorter replies come back
                         // only when a read times out or fails.
@@ -256,7 +256,7 @@ public class SerialInterface
                     {
                         getBytes.Add(receiveBuffer[i]);
                         //Корректировка попавшего мусора
-                        bytes.Add((byte)(receiveBuffer[i] & (int)0x7f));
+                        bytes.Add((byte)(receiveBuffer[i] & 0x7f));
                     }
                     if (bytes.Count > 10)
                     {
