@@ -1431,7 +1431,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReferen
         /// </summary>
         private uint GetBitFrame(uint source, int position, int length)
         {
-            return (source >> position) & ((uint)uint.MaxValue >> (32 - length));
+            return (source >> position) & (uint.MaxValue >> (32 - length));
         }
 
         private string GetParamName(byte header)
