@@ -191,8 +191,8 @@ public class ExcelOp
 	{
 		// Forbidden characters and length are handled first, so uniqueness is checked against the
 		// final cleaned name.
-		string s1 = CorrectString(cap, WorkSheetNameLenMax);
-		return MakeUnequeWorkSheetCaption(workBook, s1);
+		string correctedCaption = CorrectString(cap, WorkSheetNameLenMax);
+		return MakeUnequeWorkSheetCaption(workBook, correctedCaption);
 	}
 
 	#endregion

@@ -764,22 +764,22 @@ namespace Oblatia.AdminTools.Plugins.Excel
             }
         }
         
-        private void ParValAdd(IXLWorksheet ws, ParameterValue obj, ref int rowOffset, int collOffset)
+        private void ParValAdd(IXLWorksheet ws, ParameterValue parValue, ref int rowOffset, int collOffset)
         {
-            if (obj.Editor == null)
+            if (parValue.Editor == null)
             {
                 return;
             }
             DtTable table = new DtTable() { Theme = TableTheme.Blue };
-            string caption = obj.Caption == null ? " " : obj.Caption;
+            string caption = parValue.Caption == null ? " " : parValue.Caption;
             // The column name includes rowOffset, so names stay distinct across repeated calls.
             table.AddColumnToTable("System.String", $"colParVal{rowOffset}", caption);
-            if (obj == null)
+            if (parValue == null)
             {
                 return;
             }
             DataRow r = table.AddNewRow();
-            r[0] = ParValGet(obj);
+            r[0] = ParValGet(parValue);
             ExcelOp.AddTable(ws, table, ref rowOffset, collOffset);
             rowOffset++;
         }
