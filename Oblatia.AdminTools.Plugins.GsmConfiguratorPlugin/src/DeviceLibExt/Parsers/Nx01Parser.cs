@@ -358,10 +358,10 @@ public class Nx01Parser : IParser
 
   private MessagingResult GainModuleType(string v2, string v3, ref Nx01ParserModel StatusDisc)
   {
-    int result1;
-    int.TryParse(v2, out result1);
-    int result2;
-    int.TryParse(v3, out result2);
+    int parsedV2;
+    int.TryParse(v2, out parsedV2);
+    int parsedV3;
+    int.TryParse(v3, out parsedV3);
     return MessagingResult.Success((List<string>) null);
   }
 

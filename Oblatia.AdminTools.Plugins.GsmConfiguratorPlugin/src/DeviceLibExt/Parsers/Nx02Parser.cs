@@ -714,9 +714,9 @@ public class Nx02Parser : IParser
                 // an ICCID.
                 if (message.Length >= 18 && message.Length <= 20)
                 {
-                    var result2 = new Regex("[^0-9A-Za-z]");
+                    var regex = new Regex("[^0-9A-Za-z]");
 
-                    if (result2.IsMatch(message))
+                    if (regex.IsMatch(message))
                         result = false;
                 }
                 else
