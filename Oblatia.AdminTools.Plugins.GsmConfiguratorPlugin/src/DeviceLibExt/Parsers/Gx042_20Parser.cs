@@ -250,8 +250,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
         private string RemoveSpace(string resp)
         {
             // Example: "IMEI:1 \r\n  STAT_A4" becomes "IMEI:1 STAT_A4".
-            resp = Regex.Replace(resp, @"\s+", " ").Trim();
-            return resp;
+            return Regex.Replace(resp, @"\s+", " ").Trim();
         }
 
         #region Auto parsing
@@ -787,8 +786,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
         /// </summary>
         public string GetParamName(byte header)
         {
-            var sss = header.ToString();
-            return sss;
+            return header.ToString();
         }
     }
 }

@@ -806,8 +806,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 
         private string RemoveSpace(string resp)
         {
-            resp = Regex.Replace(resp, @"\s+", " ").Trim();
-            return resp;
+            return Regex.Replace(resp, @"\s+", " ").Trim();
         }
 
         private bool CheckIpDalnovo(string message)
