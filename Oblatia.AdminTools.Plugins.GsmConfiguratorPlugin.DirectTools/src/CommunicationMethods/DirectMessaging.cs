@@ -58,21 +58,18 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
         public async override Task<MessagingResult> Open(CancellationToken token)
         {
             var act = new Func<CancellationToken, Task<MessagingResult>>(OpenTask);
-            var res = await InvokeFunc(act, token);
-            return res;
+            return await InvokeFunc(act, token);
         }
 
         public async override Task<MessagingResult> Close(CancellationToken token)
         {
             var act = new Func<Task<MessagingResult>>(CloseTask);
-            var res = await InvokeFunc(act);
-            return res;
+            return await InvokeFunc(act);
         }
         public async override Task<MessagingResult> Send(List<string> sendMessage, int ModulePlatform, CancellationToken token,string phoneNumber)
         {
             var act = new Func<List<string>, int, CancellationToken, string, Task<MessagingResult>>(SendTask);
-            var res = await InvokeFunc(act, sendMessage, ModulePlatform, token,phoneNumber);
-            return res;
+            return await InvokeFunc(act, sendMessage, ModulePlatform, token,phoneNumber);
         }
 
         private async Task<MessagingResult> CloseTask()
