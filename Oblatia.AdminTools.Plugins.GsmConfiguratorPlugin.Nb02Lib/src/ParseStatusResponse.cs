@@ -1224,8 +1224,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.Nb02Lib.ParserReferen
         /// </summary>
         private string RemoveSpace(string resp)
         {
-            resp = Regex.Replace(resp, @"\s+", " ").Trim();
-            return resp;
+            return Regex.Replace(resp, @"\s+", " ").Trim();
         }
 
         /// <summary>
