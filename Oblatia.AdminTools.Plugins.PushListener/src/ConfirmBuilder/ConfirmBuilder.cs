@@ -84,8 +84,7 @@ internal static class confirmBuilder
 
         byte start = 0x7E;
         byte[] frameStart = [start, .. fullFrame];
-        byte[] allMassive = [.. frameStart, 0x7E];
-        return allMassive;
+        return [.. frameStart, 0x7E];
     }
     /// <summary>
     /// Addresses below 0x80 take one byte, with the low bit set to mark the last address byte. For
