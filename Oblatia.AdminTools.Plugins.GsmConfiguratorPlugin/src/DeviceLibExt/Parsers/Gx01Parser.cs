@@ -523,7 +523,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers
 		private void ParseError(ref Gx01ParserModel conteiner, string text)
 		{
 			int.TryParse(text.Substring(text.IndexOf('_') + 1, 2), out var result);
-			if (result == 5)
+			if (result == (int)ModulResponseErr.WrongParamValue)
 			{
 				// The longer code 5 form carries a hex header byte after the last '_' that names
 				// the rejected parameter.

@@ -388,7 +388,7 @@ public class Nx02Parser : IParser
         // '_' makes Substring throw.
         int.TryParse(text.Substring(text.IndexOf('_') + 1, 2), out int error_code);
 
-        if (error_code == 5)
+        if (error_code == (int)ModulResponseErr.WrongParamValue)
         {
             // "ERR_05" is exactly 6 characters. Anything longer is expected to carry a hex
             // parameter header after the last '_', so "ERR_05_1A" appends ": 26".
