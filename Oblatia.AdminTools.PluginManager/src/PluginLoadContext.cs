@@ -43,7 +43,7 @@ public class PluginLoadContext : AssemblyLoadContext
 
         // Assemblies the plugin does not ship fall back to ones already loaded in the default
         // context; null lets normal resolution continue.
-        return Default.Assemblies.FirstOrDefault(x => (AssemblyName)x.GetName() == assemblyName);
+        return Default.Assemblies.FirstOrDefault(x => x.GetName() == assemblyName);
     }
 
     protected override nint LoadUnmanagedDll(string unmanagedDllName)
