@@ -1,5 +1,4 @@
 using AdminTools.ViewModels;
-using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 
 namespace AdminTools.Common.Utils;
@@ -11,5 +10,5 @@ public static class ApplicationLifetimeExtensions
     /// desktop lifetime.
     /// </summary>
     public static MainViewModel? GetMainViewModel(this IApplicationLifetime? lifetime)
-        => ((lifetime as IClassicDesktopStyleApplicationLifetime)?.MainWindow as Window)?.DataContext as MainViewModel;
+        => (lifetime as IClassicDesktopStyleApplicationLifetime)?.MainWindow?.DataContext as MainViewModel;
 }
