@@ -106,8 +106,7 @@ namespace Oblatia.AdminTools.Application.Shared
             if (!added) throw new Exception("Subscription fail");
 
             // Disposing removes only this subscription. A second dispose finds nothing to remove.
-            IDisposable unsubscriber = new Shared.RX.Unsubscriber(() => subHandlers.TryRemove(subKeyGuid, out _));
-            return unsubscriber;
+            return new Shared.RX.Unsubscriber(() => subHandlers.TryRemove(subKeyGuid, out _));
         }
 
         private class AtEventHandler

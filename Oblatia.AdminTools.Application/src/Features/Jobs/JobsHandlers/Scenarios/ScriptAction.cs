@@ -193,9 +193,7 @@ namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 			string scriptSource = await File.ReadAllTextAsync(filePath, cancellationToken);
 			// Only the source is read here. Compilation waits until the descriptor is first
 			// requested.
-			CSharpScriptAction action = new(scriptSource);
-
-			return action;
+			return new CSharpScriptAction(scriptSource);
 		}
 	}
 }
