@@ -7,8 +7,6 @@ public class CoreHostBuilder
     public static IHostBuilder CreateAtHostBuilder()
     {
         // Returns an unconfigured host builder; callers add all services themselves.
-        var builder = new HostBuilder();
-
-        return builder;
+        return new HostBuilder();
     }
 }
