@@ -37,7 +37,6 @@ public static class DialogsRegistry
     /// </summary>
     public static IDialog GetDescriptorBySymbol(string symbol)
     { 
-        var result = _dialogDescriptors.FirstOrDefault(x => x.Symbol == symbol);
-        return result;
+        return _dialogDescriptors.FirstOrDefault(x => x.Symbol == symbol);
     }
 }
