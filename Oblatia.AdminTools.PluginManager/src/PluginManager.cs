@@ -131,8 +131,7 @@ public class PluginManager : ObservableObject, IPluginManager
 
     private void OnCultureChanged(object sender, CultureChangedEvent e)
     {
-        var ci = e.Culture;
-        SetPluginsCulture(ci);
+        SetPluginsCulture(e.Culture);
     }
 
     public void SetPluginsCulture(CultureInfo culture)
