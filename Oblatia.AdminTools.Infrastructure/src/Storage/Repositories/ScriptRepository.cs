@@ -74,16 +74,16 @@ namespace Oblatia.AdminTools.Infrastructure.Storage.Repositories
             var scenarioIds = context.ScriptInScenarios.Where(predicate).ToList().Select(x => x.ScenarioId).Distinct().ToList();
             foreach(var id in scenarioIds)
             {
-                var p = Expression.Parameter(typeof(ScriptInScenario), "x");
-                var m = Expression.Property(p, "ScenarioId");
-                var c = Expression.Constant(id, typeof(Guid));
-                var e = Expression.Equal(m, c);
+                var row = Expression.Parameter(typeof(ScriptInScenario), "x");
+                var scenarioId = Expression.Property(row, "ScenarioId");
+                var thisScenarioId = Expression.Constant(id, typeof(Guid));
+                var inThisScenario = Expression.Equal(scenarioId, thisScenarioId);
                 // The lambda keeps rows of this scenario whose script is not being deleted. Invoke
                 // reuses the caller's predicate against the same parameter.
-                var s = Expression.Not(Expression.Invoke(predicate, p));
-                var n = Expression.AndAlso(e, s);
-                var l = Expression.Lambda<Func<ScriptInScenario, bool>>(n, p);
-                var scripts = context.ScriptInScenarios.Where(l).Include(x => x.Script).Include(x => x.Scenario).OrderBy(x => x.Sequence).ToList();
+                var notDeleted = Expression.Not(Expression.Invoke(predicate, row));
+                var remains = Expression.AndAlso(inThisScenario, notDeleted);
+                var remainsFilter = Expression.Lambda<Func<ScriptInScenario, bool>>(remains, row);
+                var scripts = context.ScriptInScenarios.Where(remainsFilter).Include(x => x.Script).Include(x => x.Scenario).OrderBy(x => x.Sequence).ToList();
                 // Remaining steps become a gapless 1-based run in their old order, e.g. sequences
                 // 1,2,4 after removing step 3 become 1,2,3.
                 for (int i = 0; i < scripts.Count; i++)
