@@ -24,24 +24,24 @@ public readonly struct Color
     /// </summary>
     public Color(string hex)
     {
-        var temp = hex.Replace("#", "");
-        if(temp.Length != 6 && temp.Length != 8)
+        var digits = hex.Replace("#", "");
+        if(digits.Length != 6 && digits.Length != 8)
             throw new FormatException("Invalid color format");
-        byte [] header = new byte[4];
-        header[0] = 255;
+        byte [] argb = new byte[4];
+        argb[0] = 255;
         // Six digits start filling at index 1 and leave alpha at 255. For example, "#FF8000" gives
         // A=255, R=255, G=128, B=0.
-        int offset = temp.Length == 6 ? 1 : 0;
+        int offset = digits.Length == 6 ? 1 : 0;
         for (int i = 0; i < hex.Length - 1; i += 2)
         {
-            string s = temp.Substring(i, 2);
-            header[offset++] = Convert.ToByte(s, 16);
+            string hexByte = digits.Substring(i, 2);
+            argb[offset++] = Convert.ToByte(hexByte, 16);
         }
 
-        R = header[1];
-        G = header[2];
-        B = header[3];
-        A = header[0];
+        R = argb[1];
+        G = argb[2];
+        B = argb[3];
+        A = argb[0];
     }
 
     public static implicit operator Color(string hex) => new(hex);
