@@ -121,21 +121,21 @@ public abstract class AtUILibraryDevice
 
     public string? Id { get; set; }
 
-    AtDeviceContext? df;
+    AtDeviceContext? _deviceContext;
     public AtDeviceContext DeviceContext
     {
-        get => df;
+        get => _deviceContext;
         set
         {
             // Only pages present at assignment get the context; pages added afterwards are not
             // updated here.
-            df = value;
+            _deviceContext = value;
             // A set, so a page reached from several nodes is visited once; with no DeviceData or
             // tree nodes nothing is updated.
-            var p = DeviceData?.TreeNodes?.SelectMany(x => x.AllPages).ToHashSet() ?? [];
-            foreach (var page in p)
+            var pages = DeviceData?.TreeNodes?.SelectMany(x => x.AllPages).ToHashSet() ?? [];
+            foreach (var page in pages)
             {
-                page.DeviceContext = df;
+                page.DeviceContext = _deviceContext;
             }
         }
     }
