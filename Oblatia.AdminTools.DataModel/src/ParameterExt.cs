@@ -7,11 +7,11 @@ public static class ParameterExt
     public static bool IsValid(this Parameter self, out IEnumerable<ParameterValue> invalidValues)
     {
         // ToList runs each value's check once, so the count and the returned sequence agree.
-        var iv = self.Values.Where(x => !x.IsValid(x.Value, out _)).ToList();
+        var invalid = self.Values.Where(x => !x.IsValid(x.Value, out _)).ToList();
         // A parameter with no values counts as valid.
-        var isValid = iv.Count == 0;
+        var isValid = invalid.Count == 0;
 
-        invalidValues = iv;
+        invalidValues = invalid;
 
         return isValid;
     }
