@@ -423,8 +423,8 @@ internal sealed class AtLibrarySettingsWrapper : IDisposable
 				// Variants are compared to the parsed value with Equals, so the parsed type has to
 				// match the element type of Variants.
 				var parser = GetParser(setting.ValueType);
-				var obj = parser(settingJsonValue);
-				return Array.IndexOf(variants, obj);
+				var parsedValue = parser(settingJsonValue);
+				return Array.IndexOf(variants, parsedValue);
 			}
 		}
 		else if (setting.ValueType.IsEnum)

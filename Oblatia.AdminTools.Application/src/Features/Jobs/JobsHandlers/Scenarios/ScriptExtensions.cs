@@ -92,12 +92,12 @@ namespace Oblatia.AdminTools.Application.Features.Jobs.JobsHandlers.Scenarios
 				options.Converters.Add(new JsonStringEnumConverter(JsonNamingPolicy.CamelCase));
 
 				string json = JsonSerializer.Serialize(raw, options);
-				object? obj = JsonSerializer.Deserialize(json, nonNullableType, options);
+				object? converted = JsonSerializer.Deserialize(json, nonNullableType, options);
 
-				if (obj == null)
+				if (converted == null)
 					throw new InvalidCastException($"Cannot convert parameter value to {nonNullableType}.");
 
-				return (T)obj;
+				return (T)converted;
 			}
 		}
 	}
