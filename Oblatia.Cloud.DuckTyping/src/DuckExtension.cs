@@ -104,14 +104,14 @@ public static class DuckExtension
 
         // The base hierarchy is looked up by its full display name, so this only matches while the
         // base assembly keeps no version, culture or public key token.
-        var identity = domain.GetAssemblies().First(x => x.FullName == $"{baseDuckAssemblyName}, Version=0.0.0.0, Culture=neutral, PublicKeyToken=null");
+        var baseAssembly = domain.GetAssemblies().First(x => x.FullName == $"{baseDuckAssemblyName}, Version=0.0.0.0, Culture=neutral, PublicKeyToken=null");
         // Each wrapper gets a fresh dynamic assembly that reuses the base assembly's name, so
         // several loaded assemblies can share that name.
-        var asmBuilder = AssemblyBuilder.DefineDynamicAssembly(identity.GetName(), AssemblyBuilderAccess.Run);
+        var asmBuilder = AssemblyBuilder.DefineDynamicAssembly(baseAssembly.GetName(), AssemblyBuilderAccess.Run);
         var modBuilder = asmBuilder.DefineDynamicModule(baseDuckModuleName);
 
-        var baseDuckTypeGenericBuilder = identity.GetType(baseDuckTypeNameGeneric);
-        Type genericBase = baseDuckTypeGenericBuilder!.GetGenericTypeDefinition();
+        var baseDuckMarkerType = baseAssembly.GetType(baseDuckTypeNameGeneric);
+        Type genericBase = baseDuckMarkerType!.GetGenericTypeDefinition();
         var extensionMarkerWithDefinition = genericBase.MakeGenericType(new[] { interfaceType, wrappableType});
 
         var wrapperTypeBuilder = modBuilder.DefineType(
