@@ -32,9 +32,7 @@ public static class DuckExtension
         // assemblies again.
         var allTypesFromAssemblies = domain.GetAssemblies().SelectMany(x => x.GetTypes());
 
-        var baseTypeName = baseDuckTypeName;
-
-        var baseDuckType = allTypesFromAssemblies.FirstOrDefault(x => x.Name == baseTypeName);
+        var baseDuckType = allTypesFromAssemblies.FirstOrDefault(x => x.Name == baseDuckTypeName);
 
         if (baseDuckType == null)
         {
@@ -70,9 +68,7 @@ public static class DuckExtension
 
         // The wrapper's only constructor takes the wrapped object, which is stored in a read-only
         // field.
-        var objc = Activator.CreateInstance(wrapperType, duckable);
-
-        return objc as TInterface;
+        return Activator.CreateInstance(wrapperType, duckable) as TInterface;
     }
 
     private static void CreateAnBaseDuckHeirarchy(AppDomain domain) 
