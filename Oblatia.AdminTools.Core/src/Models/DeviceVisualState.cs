@@ -114,23 +114,23 @@ public class DeviceVisualStateVersion1 : DeviceVisualStateBase
             // the same state.
             if (node.PageObj is Page page)
             {
-                foreach (var groupSymbol in page.Groups)
+                foreach (var group in page.Groups)
                 {
-                    var symbol = groupSymbol.Symbol;
+                    var symbol = group.Symbol;
                     if (!string.IsNullOrEmpty(symbol))
                     {
                         if (ExpandedGroups.TryGetValue(symbol, out var groupIsExpanded))
                         {
-                            groupSymbol.Expanded = groupIsExpanded;
+                            group.Expanded = groupIsExpanded;
                         }
 
                         if (CheckAllGroups.TryGetValue(symbol, out var groupCheckAll))
                         {
-                            groupSymbol.CheckAll = groupCheckAll;
+                            group.CheckAll = groupCheckAll;
                         }
                     }
 
-                    foreach (var param in groupSymbol.Parameters)
+                    foreach (var param in group.Parameters)
                     {
                         var paramSymbol = param.Symbol;
                         if (!string.IsNullOrEmpty(paramSymbol) && CheckedParameters.TryGetValue(paramSymbol, out bool isChecked))
