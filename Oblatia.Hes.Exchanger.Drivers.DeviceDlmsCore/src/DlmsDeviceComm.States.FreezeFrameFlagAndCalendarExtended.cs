@@ -465,7 +465,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             return new TariffsScheduleExtendedDTO(System.DateTime.Parse(valueActivationTime).ToDateOnly(), seasonProfile, weekProfile, dayProfile);
         }
 
-#if false // shorter repeat of ReadActivityCalendarCurrent in DlmsDeviceComm.8.cs (built)
+#if false // shorter repeat of ReadActivityCalendarCurrent in DlmsDeviceComm.States.ActivityCalendarCurrent.cs (built)
         /// <summary>
         /// Чтение краткого тарифного расписания
         /// </summary>

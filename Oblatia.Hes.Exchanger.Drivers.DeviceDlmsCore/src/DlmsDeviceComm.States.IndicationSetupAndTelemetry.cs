@@ -298,7 +298,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 			throw new UnsupportedDataException(_logStr);
 		}
 
-#if false // repeat of WriteRelaySignalContactState in DlmsDeviceComm.States.14.cs (built: the DTO the UI writes)
+#if false // repeat of WriteRelaySignalContactState in DlmsDeviceComm.States.IndicationGroupsAndOtherWrites.cs (built: the DTO the UI writes)
 		/// <summary>
 		/// Метод записи состояния контактов сигнальных реле
 		/// </summary>
@@ -331,7 +331,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 		}
 #endif
 
-#if false // older repeat of ReadSealsCurrentState in DlmsDeviceComm.States.13.cs (built: the SealsStateDTO of 058)
+#if false // older repeat of ReadSealsCurrentState in DlmsDeviceComm.States.EventFilterSealsAndInterface.cs (built: the SealsStateDTO of 058)
 		/// <summary>
 		/// Метод чтения состояния чеков
 		/// </summary>
