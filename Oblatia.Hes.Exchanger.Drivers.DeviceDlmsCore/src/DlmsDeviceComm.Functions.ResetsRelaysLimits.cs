@@ -274,8 +274,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             // The shift is the negation of device time minus start time, less the delay. If the
             // device reads 10:00:30 when the read began at 10:00:00 and took 4 s, the shift is
             // -(30 - 2) = -28 seconds.
-            int shift = -((int)(timeDevice.DateTime - timeStartRead).TotalSeconds - timePercent);
-            return shift;
+            return -((int)(timeDevice.DateTime - timeStartRead).TotalSeconds - timePercent);
         }
 
         /// <summary>
@@ -600,9 +599,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             if (utc)
             {
                 var timeZone = await ReadDeviceTimeZone(cancellationToken);
-                var clockTimeZone = ConvertDateTimeToSpecifiedTimeZone(clockTime.DateTime, timeZone);
-
-                return clockTimeZone;
+                return ConvertDateTimeToSpecifiedTimeZone(clockTime.DateTime, timeZone);
             }
 
             return clockTime;

@@ -142,8 +142,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
         }
         public async Task<bool> FUNC_SET_SPECIAL_DAYS_TABLE(SpecialDaysDTO days)
         {
-            bool writeResult = await WriteState("ST_SPECIAL_DAYS_TABLE", days);
-            return writeResult;
+            return await WriteState("ST_SPECIAL_DAYS_TABLE", days);
         }        
         public async Task METHOD_CLOCK_SHIFT_TIME(CancellationToken cancellationToken = default)
         {

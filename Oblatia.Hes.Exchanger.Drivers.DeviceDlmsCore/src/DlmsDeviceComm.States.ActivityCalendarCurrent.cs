@@ -111,8 +111,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
                 // Each tariff becomes one comma-joined line, for example "07:00:00 -
                 // 23:00:00,23:00:00 - 24:00".
-                var result = new TariffsScheduleCurrentDTO(tariffScheduleV2.ToDictionary(d => d.Key, d => string.Join(',', d.Value.Select(s => $"{s.Key.ToString()} - {(s.Value == TimeSpan.FromDays(1) ? "24:00" : (object)s.Value)}").ToList())));
-                return result;
+                return new TariffsScheduleCurrentDTO(tariffScheduleV2.ToDictionary(d => d.Key, d => string.Join(',', d.Value.Select(s => $"{s.Key.ToString()} - {(s.Value == TimeSpan.FromDays(1) ? "24:00" : (object)s.Value)}").ToList())));
             }
             catch (Exception ex)
             {

@@ -97,11 +97,9 @@ public partial class DlmsDeviceComm
             // and the backlight is 1.
             var backlightMode = (byte)((modeByte & (byte)Math.Pow(2, backlightPosition)) >> backlightPosition);
 
-            var result = new LcdBacklightModeDTO(
+            return new LcdBacklightModeDTO(
                 (LcdOperationModeWhenButtonsInactivity)mode,
                 (LcdBacklight)backlightMode);
-
-            return result;
         }
 
         var error = string.Format(GetLocalizedString("Log_UnknownValueReceived"), "ST_INDICATION_BACKLIGHT_MODE", obj);

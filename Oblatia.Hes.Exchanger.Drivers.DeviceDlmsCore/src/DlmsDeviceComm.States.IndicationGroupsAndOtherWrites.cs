@@ -159,9 +159,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                     // The write happens only when every step above left the error empty.
                     if (string.IsNullOrWhiteSpace(error))
                     {
-                        var resultStateParameterSetup = await _dlms.DlmsWrite(dlmsObj.DlmsObjectInfo.LogicalName, dlmsObj.DlmsObjectInfo.Index, dlmsObj.DlmsObjectInfo.ObjectClass, gxInGroup, dlmsObj.DlmsObjectInfo.DataType, ct);
-
-                        return resultStateParameterSetup;
+                        return await _dlms.DlmsWrite(dlmsObj.DlmsObjectInfo.LogicalName, dlmsObj.DlmsObjectInfo.Index, dlmsObj.DlmsObjectInfo.ObjectClass, gxInGroup, dlmsObj.DlmsObjectInfo.DataType, ct);
                     }
                 }
             }

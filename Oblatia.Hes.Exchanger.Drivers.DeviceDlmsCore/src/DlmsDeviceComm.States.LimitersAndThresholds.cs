@@ -282,8 +282,7 @@ public partial class DlmsDeviceComm
         var list = DlmsConverters.AlarmRegisterConverter.ParseAlarms(alarmCode);
 
         // The raw code is kept alongside the decoded alarm list.
-        AlarmRegister alarmRegister = new AlarmRegister(alarmCode, list);
-        return alarmRegister;
+        return new AlarmRegister(alarmCode, list);
     }
 
 

@@ -35,15 +35,13 @@ public partial class DlmsDeviceComm : Core.Abstractions.Device, DeviceDlmsCore.A
                         // member; any other talker ends up as an unsupported-value error.
                         if (Enum.TryParse<Nmea0183Source>(sentence.TalkerId.ToString(), out var nmea0183Source))
                         {
-                            var locationControlDTO = new LocationControlDTO(
+                            return new LocationControlDTO(
                                 nmea0183Source,
                                 gpsData.Valid ? LocationDataStatus.Valid : LocationDataStatus.Invalid,
                                 GetSignedCoordinates(gpsData.LatitudeDegrees, Properties.Resources.LocationLatitudeNorth, Properties.Resources.LocationLatitudeSouth),
                                 GetSignedCoordinates(gpsData.LongitudeDegrees, Properties.Resources.LocationLongitudeEast, Properties.Resources.LocationLongitudeWest),
                                 !gpsData.GeoidAltitude.HasValue ? string.Empty : $"{gpsData.GeoidAltitude} {GetLocalizedString(Properties.Resources.LocationAltitudeUnit)}",
                                 gpsData.Age);
-
-                            return locationControlDTO;
                         }
                         else
                         {

@@ -809,8 +809,7 @@ internal class DlmsComm
             // null result becomes an empty string.
             if (ds20v != null && _stateConverters.TryGetValue(objectType, out var ds20v1))
             {
-                string ds20v2 = ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
-                return ds20v2;
+                return ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
             }
 
             return (ds20v?.ToString() ?? string.Empty);
@@ -865,8 +864,7 @@ internal class DlmsComm
                 var ds20v = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
                 if (ds20v != null && _stateConverters.TryGetValue(objectType, out var ds20v1))
                 {
-                    string ds20v2 = ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
-                    return ds20v2;
+                    return ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
                 }
 
                 return (ds20v?.ToString() ?? string.Empty);
@@ -906,9 +904,8 @@ internal class DlmsComm
             {
                 var reply = await Read(packet, cancellationToken);
                 _runtime.LogTrace($"чтение состояния: {String.Join(' ', reply.Data.Data)}, {objectObis}, {objectType}, {attributeDataTypeUI}");
-                var ds20v = ExportUtils.Call(_protocol, "ParseReadResult",
+                return ExportUtils.Call(_protocol, "ParseReadResult",
                     new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI })!;
-                return ds20v;
             }
             catch (GXDLMSException ex)
             {

@@ -199,12 +199,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                 ? SCRIPT_SELECTOR_NONE 
                 : defaultSelector;
 
-            GXDLMSActionItem action = new GXDLMSActionItem
+            return new GXDLMSActionItem
             {
                 LogicalName = scriptTableRelayOrder,
                 ScriptSelector = scriptSelector
             };
-            return action;
         }
     }
 }
