@@ -112,16 +112,16 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
         public async Task<bool> FUNC_SET_TARIFF_SCHEDULE(TariffsScheduleDTO schedule, CancellationToken cancellationToken = default)
         {
             #region [PassiveCalendar]
-            var obj1 = schedule.TariffsDaysProfiles;
-            bool writeResult = await WriteState("ST_AC_PASSIVE_DAY_PROFILE_TABLE", obj1, cancellationToken);
+            var dayProfiles = schedule.TariffsDaysProfiles;
+            bool writeResult = await WriteState("ST_AC_PASSIVE_DAY_PROFILE_TABLE", dayProfiles, cancellationToken);
             if (!writeResult) return writeResult;
             // Each week profile takes its season's index as its name, and the season at the same
             // index refers to that name (line 288). Both lists must keep the same order.
-            var obj2 = schedule.TariffsSeasons.Select((ts, index) => new TariffsWeekProfile(index.ToString(), ts.TariffsWeekGraphics));
-            writeResult = await WriteState("ST_AC_PASSIVE_WEEK_PROFILE_TABLE", obj2, cancellationToken);
+            var weekProfiles = schedule.TariffsSeasons.Select((ts, index) => new TariffsWeekProfile(index.ToString(), ts.TariffsWeekGraphics));
+            writeResult = await WriteState("ST_AC_PASSIVE_WEEK_PROFILE_TABLE", weekProfiles, cancellationToken);
             if (!writeResult) return writeResult;
-            var obj3 = schedule.TariffsSeasons.Select((ts, index) => new TariffsSeason(ts.Name, ts.StartDT, index.ToString()));
-            writeResult = await WriteState("ST_AC_PASSIVE_SEASON_PROFILE", obj3, cancellationToken);
+            var seasons = schedule.TariffsSeasons.Select((ts, index) => new TariffsSeason(ts.Name, ts.StartDT, index.ToString()));
+            writeResult = await WriteState("ST_AC_PASSIVE_SEASON_PROFILE", seasons, cancellationToken);
             if (!writeResult) return writeResult;
             #endregion
             // The result of writing the activation time is ignored and does not affect the return

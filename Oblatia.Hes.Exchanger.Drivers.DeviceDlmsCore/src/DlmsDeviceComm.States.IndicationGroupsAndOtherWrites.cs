@@ -113,14 +113,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
                                         for (byte i = 0; i < gxInGroup.Count; i++)
                                         {
-                                            var val2 = gxInGroup[i];
+                                            var elementValue = gxInGroup[i];
                                             byte objN = (byte)(i + 1);
 
                                             // Group numbers above 15 are skipped because the low
                                             // four bits (0..3) hold the group number; for example
                                             // group 5 with GroupN set gives 0b0001_0101 = 21
                                             // before bit 5 is applied.
-                                            if (byte.TryParse(val2.ToString(), out byte value_) && Enum.IsDefined(typeof(IndicationInGroupsCEx08), objN)
+                                            if (byte.TryParse(elementValue.ToString(), out byte value_) && Enum.IsDefined(typeof(IndicationInGroupsCEx08), objN)
                                             && val.ContainsKey((IndicationInGroupsCEx08)objN)
                                             && val[(IndicationInGroupsCEx08)objN].GroupNumber <= 15)
                                             {

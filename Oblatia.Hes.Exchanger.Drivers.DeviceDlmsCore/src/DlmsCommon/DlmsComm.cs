@@ -804,15 +804,15 @@ internal class DlmsComm
         try
         {
             GXReplyData reply = await Read((byte[][])packet, cancellationToken);
-            var ds20v = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
+            var parsedValue = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
             // Object types with a state converter are formatted by it. Others use ToString, and a
             // null result becomes an empty string.
-            if (ds20v != null && _stateConverters.TryGetValue(objectType, out var ds20v1))
+            if (parsedValue != null && _stateConverters.TryGetValue(objectType, out var converter))
             {
-                return ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
+                return ((IDlmsStateConverterReader)converter).Parse(parsedValue, attributeIndex, attributeDataTypeUI);
             }
 
-            return (ds20v?.ToString() ?? string.Empty);
+            return (parsedValue?.ToString() ?? string.Empty);
         }
         catch (GXDLMSException ex)
         {
@@ -861,13 +861,13 @@ internal class DlmsComm
             try
             {
                 GXReplyData reply = await Read((byte[][])packet, cancellationToken);
-                var ds20v = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
-                if (ds20v != null && _stateConverters.TryGetValue(objectType, out var ds20v1))
+                var parsedValue = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
+                if (parsedValue != null && _stateConverters.TryGetValue(objectType, out var converter))
                 {
-                    return ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
+                    return ((IDlmsStateConverterReader)converter).Parse(parsedValue, attributeIndex, attributeDataTypeUI);
                 }
 
-                return (ds20v?.ToString() ?? string.Empty);
+                return (parsedValue?.ToString() ?? string.Empty);
             }
             catch
             {

@@ -32,17 +32,17 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                             {
                                 // Keys are sorted so the character position matches the interface
                                 // number, e.g. {0:true, 1:false, 2:true} becomes "101".
-                                var ff =
+                                var orderedEntries =
                                     from entry in statesll[eventType]
                                     orderby entry.Key
                                     select entry;
 
-                                var temp1 = new List<string>() { };
-                                foreach (var pair in ff)
+                                var digits = new List<string>() { };
+                                foreach (var pair in orderedEntries)
                                 {
-                                    temp1.Add((pair.Value ? 1 : 0).ToString());
+                                    digits.Add((pair.Value ? 1 : 0).ToString());
                                 }
-                                statesArray.Add(string.Join("", temp1));
+                                statesArray.Add(string.Join("", digits));
                             }
 
                             return statesArray.ToArray<string>();
@@ -58,19 +58,19 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                             var weighesArray = new List<ushort[]>();
                             foreach (DioControlEventType eventType in Enum.GetValues<DioControlEventType>())
                             {
-                                var ff =
+                                var orderedEntries =
                                     from entry in dioStatesll[eventType]
                                     orderby entry.Key
                                     select entry;
 
-                                var temp1 = new List<ushort>() { };
-                                foreach (var pair in ff)
+                                var weightValues = new List<ushort>() { };
+                                foreach (var pair in orderedEntries)
                                 {
                                     // The weight's enum value is written as is; its range depends
                                     // on the values ArbitratorWeigh defines.
-                                    temp1.Add(((ushort)pair.Value));
+                                    weightValues.Add(((ushort)pair.Value));
                                 }
-                                weighesArray.Add(temp1.ToArray<ushort>());
+                                weighesArray.Add(weightValues.ToArray<ushort>());
                             }
 
                             return weighesArray.ToArray<ushort[]>();
@@ -99,17 +99,17 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                 case 2:
                     if (input is GXDLMSActionItem[] actionItems)
                     {
-                        var result0 = new Dictionary<int, ActionType>();
+                        var actionTypes = new Dictionary<int, ActionType>();
                         // Action items are only mapped when there is exactly one per ActionType
                         // name; any other count yields "{}".
                         if (Enum.GetNames(typeof(ActionType)).Length == actionItems.Length)
                         {
                             for (int i = 0; i < actionItems.Length; i++)
                             {
-                                result0.Add(i, (ActionType)actionItems[i].ScriptSelector);
+                                actionTypes.Add(i, (ActionType)actionItems[i].ScriptSelector);
                             }
 
-                            result = result0;
+                            result = actionTypes;
                         }
                     }
 
@@ -118,7 +118,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                     if (input is string[] values)
                     {
 
-                        var result1 = new Dictionary<DioControlEventType, Dictionary<int, bool>>();
+                        var flagsByEvent = new Dictionary<DioControlEventType, Dictionary<int, bool>>();
 
                         for (int i = 0; i < values.Length; i++)
                         {
@@ -127,32 +127,32 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                             // of that enum.
                             if (Enum.GetNames(typeof(DioControlEventType)).Length == values.Length && Enum.IsDefined(typeof(DioControlEventType), i))
                             {
-                                var newl = values[i];
+                                var flagText = values[i];
 
-                                var temp1 = new Dictionary<int, bool>();
-                                for (int j = 0; j < newl.Length; j++)
+                                var flags = new Dictionary<int, bool>();
+                                for (int j = 0; j < flagText.Length; j++)
                                 {
                                     // Each character is one interface flag; only "1" counts as
                                     // true, and non-digit characters are dropped, which shifts
                                     // nothing because the key is the character position.
-                                    if (byte.TryParse(newl[j].ToString(), out byte temp))
+                                    if (byte.TryParse(flagText[j].ToString(), out byte digit))
                                     {
-                                        temp1.Add(j, temp == 1);
+                                        flags.Add(j, digit == 1);
                                     }
                                 }
 
-                                result1.Add((DioControlEventType)i, temp1);
+                                flagsByEvent.Add((DioControlEventType)i, flags);
                             }
                         }
 
-                        result = result1;
+                        result = flagsByEvent;
                     }
 
                     break;
                 case 4:
                     if (input is ushort[][] weights)
                     {
-                        var result2 = new Dictionary<DioControlEventType, Dictionary<int, ArbitratorWeigh>>();
+                        var weightsByEvent = new Dictionary<DioControlEventType, Dictionary<int, ArbitratorWeigh>>();
 
                         for (int i = 0; i < weights.Length; i++)
                         {
@@ -173,37 +173,37 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
 
                             // Unlike attribute 3, the outer index is cast without checking that it
                             // is a defined DioControlEventType.
-                            result2.Add((DioControlEventType)i, innerResult);
+                            weightsByEvent.Add((DioControlEventType)i, innerResult);
                         }
 
-                        result = result2;
+                        result = weightsByEvent;
                     }
 
                     break;
                 case 5:
-                    if (input is string[] values1)
+                    if (input is string[] flagTexts)
                     {
-                        var result1 = new Dictionary<DioControlEventType, Dictionary<int, bool>>();
+                        var flagsByEvent = new Dictionary<DioControlEventType, Dictionary<int, bool>>();
 
                         // Same decoding as attribute 3 but with no check on array length or
                         // defined event types.
-                        for (int i = 0; i < values1.Length; i++)
+                        for (int i = 0; i < flagTexts.Length; i++)
                         {
-                            var newl = values1[i];
+                            var flagText = flagTexts[i];
 
-                            var temp1 = new Dictionary<int, bool>();
-                            for (int j = 0; j < newl.Length; j++)
+                            var flags = new Dictionary<int, bool>();
+                            for (int j = 0; j < flagText.Length; j++)
                             {
-                                if (byte.TryParse(newl[j].ToString(), out byte temp))
+                                if (byte.TryParse(flagText[j].ToString(), out byte digit))
                                 {
-                                    temp1.Add(j, Convert.ToInt32(temp) == 1);
+                                    flags.Add(j, Convert.ToInt32(digit) == 1);
                                 }
                             }
 
-                            result1.Add((DioControlEventType)i, temp1);
+                            flagsByEvent.Add((DioControlEventType)i, flags);
                         }
 
-                        result = result1;
+                        result = flagsByEvent;
                     }
 
                     break;

@@ -101,7 +101,7 @@ internal static class ConverterToViewType
                         
                         case ExtendedPropertyViewTypes.GsmModuleState:
                             //parsing according to the table (json file)
-                            if (uint.TryParse(val.ToString(), out uint num))
+                            if (uint.TryParse(val.ToString(), out uint stateNumber))
                             {
                                 // The JSON table is read from a resource embedded in this
                                 // assembly, so the name must match the embedded resource name
@@ -128,8 +128,8 @@ internal static class ConverterToViewType
                         // A whole number of seconds is shown as days, hours, minutes and seconds,
                         // e.g. 90061 becomes "01 01:01:01"; non-numeric text is returned as it is.
                         case ExtendedPropertyViewTypes.Seconds:
-                            if (int.TryParse(val.ToString(), out int num1))
-                               return TimeSpan.FromSeconds(num1).ToString("dd\\ hh\\:mm\\:ss");
+                            if (int.TryParse(val.ToString(), out int seconds))
+                               return TimeSpan.FromSeconds(seconds).ToString("dd\\ hh\\:mm\\:ss");
                             return val.ToString() ?? string.Empty;
                     }
                 }
@@ -148,10 +148,10 @@ internal static class ConverterToViewType
             return System.Text.Encoding.UTF8.GetString(bytes).Replace("\0", "");
 
         //an array, elements separated by spaces
-        if (val is Gurux.DLMS.GXArray array1)
+        if (val is Gurux.DLMS.GXArray gxArray)
         {
             // Unlike the dotted IP form, generic arrays are joined with spaces.
-            return string.Join(" ", array1.ToArray());
+            return string.Join(" ", gxArray.ToArray());
         }
 
         if (val is DateTime)

@@ -97,11 +97,11 @@ internal class PlcModuleStateParser : ModuleParserCommon<PlcModuleStatesRef>
                         break;
 
                     case "number":
-                        var val2 = typeVal.possibleVals.vals.FirstOrDefault(f => f.val == bitVal);
+                        var listedVal = typeVal.possibleVals.vals.FirstOrDefault(f => f.val == bitVal);
 
                         // A listed value's description takes precedence over the numeric format.
-                        if (!(val2 is null))
-                            localResult.Add(key, val2.descr ?? string.Empty);
+                        if (!(listedVal is null))
+                            localResult.Add(key, listedVal.descr ?? string.Empty);
                         else
                             switch (typeVal.possibleVals.format)
                             {

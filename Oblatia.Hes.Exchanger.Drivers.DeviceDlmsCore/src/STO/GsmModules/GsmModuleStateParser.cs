@@ -43,17 +43,17 @@ internal class GsmModuleStateParser
     /// </summary>
     public Dictionary<string, string> GetGsmModuleStates(object moduleState, object platform)
     {
-        if (uint.TryParse(moduleState.ToString(), out uint result) && ushort.TryParse(platform.ToString(), out ushort result2))
+        if (uint.TryParse(moduleState.ToString(), out uint stateValue) && ushort.TryParse(platform.ToString(), out ushort platformNumber))
         {
             // State is stored before decoding, so StateExt shows the new value even if decoding
             // then throws for an unknown platform.
-            _state = result;
+            _state = stateValue;
             // Reset on every call because the decoder appends to this string.
             _stateBits = string.Empty;
             // The platform is kept as uppercase hex, e.g. 300 becomes "12C", matching the form
             // used for lookup in the reference.
-            _platformNumberExt = result2.ToString("X");
-            return GetGsmModuleStates(result, result2);
+            _platformNumberExt = platformNumber.ToString("X");
+            return GetGsmModuleStates(stateValue, platformNumber);
         }
 
         throw new Exception($"Значение состояния gsm модуля {moduleState} неподдерживаемого типа");
@@ -83,11 +83,11 @@ internal class GsmModuleStateParser
         ModuleTypes? moduleTypes = gsmModule.moduleTypes.FirstOrDefault((ModuleTypes w) => w.platforms.Contains(platform));
         // The type name is looked up again inside the chosen module to pick the matching entry.
         _platformExt = moduleTypes?.name ?? string.Empty;
-        Dictionary<string, string> dictionary = new Dictionary<string, string>();
+        Dictionary<string, string> fieldStates = new Dictionary<string, string>();
         // Bit cursor starts at the top bit and moves down one bit at a time across all eight
         // fields.
-        int num = 31;
-        int num2 = num;
+        int firstBit = 31;
+        int bitCursor = firstBit;
         for (int i = 1; i <= 2; i++)
         {
             // A space separates the upper and lower 16 bits in the bit text.
@@ -100,27 +100,27 @@ internal class GsmModuleStateParser
             {
                 // Builds a 4-bit mask at the cursor; after the fourth bit the cursor sits on the
                 // field's lowest bit, which is the shift amount.
-                uint num3 = 0u;
-                num3 |= 1u << num2;
-                num2--;
-                num3 |= 1u << num2;
-                num2--;
-                num3 |= 1u << num2;
-                num2--;
-                num3 |= 1u << num2;
+                uint fieldMask = 0u;
+                fieldMask |= 1u << bitCursor;
+                bitCursor--;
+                fieldMask |= 1u << bitCursor;
+                bitCursor--;
+                fieldMask |= 1u << bitCursor;
+                bitCursor--;
+                fieldMask |= 1u << bitCursor;
                 // Field value 0..15, e.g. state 0x12000000 gives 1 for group_1/field_1 and 2 for
                 // group_1/field_2.
-                uint num4 = (moduleState & num3) >> num2;
+                uint fieldValue = (moduleState & fieldMask) >> bitCursor;
                 // Each field is appended as a decimal number, so the text is "1234 5678" for
                 // 0x12345678.
-                _stateBits += num4.ToString();
+                _stateBits += fieldValue.ToString();
                 // Moves the cursor to the top bit of the next field; after all eight it reaches -1
                 // and is no longer used.
-                num2--;
+                bitCursor--;
                 // Both group and field keys must exist in the JSON for every position, otherwise
                 // the indexer throws KeyNotFoundException.
-                Dictionary<string, GsmModuleGroup> dictionary2 = gsmModule.groups["group_" + i.ToString()];
-                GsmModuleGroup gsmModuleGroup = dictionary2["field_" + j.ToString()];
+                Dictionary<string, GsmModuleGroup> groupFields = gsmModule.groups["group_" + i.ToString()];
+                GsmModuleGroup gsmModuleGroup = groupFields["field_" + j.ToString()];
                 // Fields with no states table are reserved and produce no entry.
                 if (gsmModuleGroup.states == null)
                 {
@@ -128,15 +128,15 @@ internal class GsmModuleStateParser
                 }
 
                 // If two fields share a description, only the first one decoded is kept.
-                if (!dictionary.ContainsKey(gsmModuleGroup.descr))
+                if (!fieldStates.ContainsKey(gsmModuleGroup.descr))
                 {
                     // Values with no text in the states table are reported as their plain number.
-                    string value = (gsmModuleGroup.states.ContainsKey(num4.ToString()) ? gsmModuleGroup.states[num4.ToString()] : num4.ToString());
-                    dictionary.Add(gsmModuleGroup.descr, value);
+                    string value = (gsmModuleGroup.states.ContainsKey(fieldValue.ToString()) ? gsmModuleGroup.states[fieldValue.ToString()] : fieldValue.ToString());
+                    fieldStates.Add(gsmModuleGroup.descr, value);
                 }
             }
         }
 
-        return dictionary;
+        return fieldStates;
     }
 }
