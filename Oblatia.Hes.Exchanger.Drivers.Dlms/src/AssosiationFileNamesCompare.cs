@@ -31,13 +31,13 @@ internal class AssosiationFileNamesCompare : IComparer<string>
         {
             return string.Empty;
         }
-        var v = s.Replace(_xmlNameFirst, "").Replace(_xmlNameLast, "");
+        var version = s.Replace(_xmlNameFirst, "").Replace(_xmlNameLast, "");
         // Pads each dot-separated segment to two digits so text order matches numeric order:
         // "1.10" becomes "01.10" and "1.2" becomes "01.02", which sorts first. Segments of three
         // or more digits are not padded.
-        v = string.Join(".",
-                        v.Split('.')
+        version = string.Join(".",
+                        version.Split('.')
                           .Select(e => e.PadLeft(2, '0')));
-        return v;
+        return version;
     }
 }
