@@ -177,7 +177,7 @@ public partial class DlmsDeviceComm
             {
                 // The inverse of ReadPowerMonitor: the enum name gets the "PHT_" prefix back so
                 // WriteLimiterMonitor can find the object by physical type.
-                return await WriteLimiterMonitor(dlmsObj.Symbol, $"PHT_{(LimiterPowerMonitoredValue)powerMonitorValue}", ct);
+                return await WriteLimiterMonitor(dlmsObj.Symbol, $"PHT_{powerMonitorValue}", ct);
             }
         }
         // Keeps the version error if there is one; otherwise the value did not parse as

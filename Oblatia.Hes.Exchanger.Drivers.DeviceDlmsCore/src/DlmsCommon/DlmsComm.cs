@@ -809,7 +809,7 @@ internal class DlmsComm
             // null result becomes an empty string.
             if (parsedValue != null && _stateConverters.TryGetValue(objectType, out var converter))
             {
-                return ((IDlmsStateConverterReader)converter).Parse(parsedValue, attributeIndex, attributeDataTypeUI);
+                return converter.Parse(parsedValue, attributeIndex, attributeDataTypeUI);
             }
 
             return (parsedValue?.ToString() ?? string.Empty);
@@ -864,7 +864,7 @@ internal class DlmsComm
                 var parsedValue = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
                 if (parsedValue != null && _stateConverters.TryGetValue(objectType, out var converter))
                 {
-                    return ((IDlmsStateConverterReader)converter).Parse(parsedValue, attributeIndex, attributeDataTypeUI);
+                    return converter.Parse(parsedValue, attributeIndex, attributeDataTypeUI);
                 }
 
                 return (parsedValue?.ToString() ?? string.Empty);
@@ -1053,7 +1053,7 @@ internal class DlmsComm
             object? parsedValue;
             if (_stateConverters.TryGetValue(objectType, out var converter))
             {
-                parsedValue = ((IDlmsStateConverterWriter)converter).Parse(value, attributeIndex, attributeDataTypeUI, _runtime);
+                parsedValue = converter.Parse(value, attributeIndex, attributeDataTypeUI, _runtime);
             }
             else
             {

@@ -79,7 +79,7 @@ internal class SpecialDaysConverter : IDlmsStateConverterReaderWriter
 	{
 		// Years below 2000 become year 1, marking a date that repeats every year; e.g. a read year
 		// of 1999 gives 0001-MM-DD.
-		return new DateOnly(((GXDateTime)gxDate).Value.Year < 2000 ? 1 : ((GXDateTime)gxDate).Value.Year, ((GXDateTime)gxDate).Value.Month, ((GXDateTime)gxDate).Value.Day);
+		return new DateOnly(gxDate.Value.Year < 2000 ? 1 : gxDate.Value.Year, gxDate.Value.Month, gxDate.Value.Day);
 	}
 
 	private static GXDate CreateDate(DateOnly dateOnly)

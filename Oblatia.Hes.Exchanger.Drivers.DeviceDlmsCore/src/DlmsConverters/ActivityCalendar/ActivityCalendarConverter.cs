@@ -44,7 +44,7 @@ public class ActivityCalendarConverter(Encoding encoding) : IDlmsStateConverterR
             case 5:
             case 9:
                 IEnumerable<GXDLMSDayProfile> dayProfiles = (IEnumerable<GXDLMSDayProfile>)input;
-                result = dayProfiles.Select(dp => new TariffsDaysProfile(dp.DayId, dp.DaySchedules.Select(ds => new TariffsTimeOfUse(((GXDateTime)ds.StartTime).Value.TimeOfDay, (Tariff)ds.ScriptSelector))));
+                result = dayProfiles.Select(dp => new TariffsDaysProfile(dp.DayId, dp.DaySchedules.Select(ds => new TariffsTimeOfUse(ds.StartTime.Value.TimeOfDay, (Tariff)ds.ScriptSelector))));
                 break;
             case 10:
                 return ((GXDateTime)input).Value.ToDateOnly().ToString();

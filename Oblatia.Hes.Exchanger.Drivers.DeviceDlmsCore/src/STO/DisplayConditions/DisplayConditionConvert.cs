@@ -220,8 +220,8 @@ internal record DisplayConditionConvert
         // 0b1110.
         if (StateRead.HasValue)
             StateWrite = (StateRead.Value == IndicationConditionOperation.Equal
-                ? (ushort) ((ushort) (stateInDevice & ~(1 << bit)))
-                : (ushort) ((ushort) (stateInDevice | (1 << bit))));
+                ? (ushort) (stateInDevice & ~(1 << bit))
+                : (ushort) (stateInDevice | (1 << bit)));
     }
 
     /// <summary>
