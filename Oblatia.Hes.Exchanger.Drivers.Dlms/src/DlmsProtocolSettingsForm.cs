@@ -430,20 +430,20 @@ public class DlmsProtocolSettingsForm : SettingsForm
         var dlms_pass = settingsMapCommon[SettingSymbols.DLMS_PASSWORD.ToString()];
 
         // Signature type
-        var uxsignature_type = settingsMapG3[SettingSymbols.UX_DLMS_ECRYPTION_TYPE.ToString()] as SettingFormDecryption;
+        var uxsignature_type = settingsMapG3[SettingSymbols.UX_DLMS_ECRYPTION_TYPE.ToString()];
         Disable(uxsignature_type);
 
         // LLS and HLS-GMAC
         var authkey = settingsMapG3[SettingSymbols.DLMS_AUTHENTICATION_KEY.ToString()] as KeySettingFormDecryption;
         var authkeyascii = settingsMapG3[SettingSymbols.DLMS_AUTHENTICATION_KEY_ASCII.ToString()] as KeySettingFormDecryption;
-        var authkeyisascii = settingsMapG3[SettingSymbols.DLMS_AUTHENTICATION_KEY_IS_ASCII.ToString()] as SettingFormDecryption;
+        var authkeyisascii = settingsMapG3[SettingSymbols.DLMS_AUTHENTICATION_KEY_IS_ASCII.ToString()];
         var bckeypass = settingsMapG3[SettingSymbols.DLMS_ENCRYPTION_KEY.ToString()] as KeySettingFormDecryption;
         var bckeyasciipass = settingsMapG3[SettingSymbols.DLMS_ENCRYPTION_KEY_ASCII.ToString()] as KeySettingFormDecryption;
-        var bckeyisasciipass = settingsMapG3[SettingSymbols.DLMS_ENCRYPTION_KEY_IS_ASCII.ToString()] as SettingFormDecryption;
+        var bckeyisasciipass = settingsMapG3[SettingSymbols.DLMS_ENCRYPTION_KEY_IS_ASCII.ToString()];
         var masterkeypass = settingsMapG3[SettingSymbols.DLMS_MASTER_KEY.ToString()] as KeySettingFormDecryption;
         var masterkeyasciipass = settingsMapG3[SettingSymbols.DLMS_MASTER_KEY_ASCII.ToString()] as KeySettingFormDecryption;
-        var masterkeyisasciipass = settingsMapG3[SettingSymbols.DLMS_MASTER_KEY_IS_ASCII.ToString()] as SettingFormDecryption;
-        var securitypolicy = settingsMapG3[SettingSymbols.DLMS_SECURITY.ToString()] as SettingFormDecryption;
+        var masterkeyisasciipass = settingsMapG3[SettingSymbols.DLMS_MASTER_KEY_IS_ASCII.ToString()];
+        var securitypolicy = settingsMapG3[SettingSymbols.DLMS_SECURITY.ToString()];
 
         var physicalServerAddress = settingsMapCommon[SettingSymbols.DLMS_PHYSICAL_SERVER.ToString()];
         var dlms_client = settingsMapCommon[SettingSymbols.DLMS_CLIENT_ADDRESS.ToString()];
@@ -453,7 +453,7 @@ public class DlmsProtocolSettingsForm : SettingsForm
 
         var invocation_counter = settingsMapG3[SettingSymbols.DLMS_INVOCATION_COUNTER_LN.ToString()];
 
-        var hexView = settingsMapCommon[SettingSymbols.DLMS_HEX.ToString()] as SettingFormDecryption;
+        var hexView = settingsMapCommon[SettingSymbols.DLMS_HEX.ToString()];
         Show(hexView);
         // The password field is never shown by this form.
         Hide(dlms_pass);
