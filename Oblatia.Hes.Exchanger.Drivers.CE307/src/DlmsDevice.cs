@@ -529,13 +529,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE307
             switch (_device)
             {
                 case DlmsDeviceComm device:
-                    // The cast to Device picks the base-class TryDetectMap of the inner driver, so
+                    // The call dispatches to the inner driver's TryDetectMap, so
                     // map detection runs with the inner driver's own logic rather than coming back
                     // into this override. Only DLMS and SMP-M inner drivers take part. SMP-M Nero
                     // falls to the default branch and throws.
-                    return ((Device)device).TryDetectMap(deviceConfiguration, protocols, channels, cancellationToken);
+                    return device.TryDetectMap(deviceConfiguration, protocols, channels, cancellationToken);
                 case SmpmDevice device:
-                    return ((Device)device).TryDetectMap(deviceConfiguration, protocols, channels, cancellationToken);
+                    return device.TryDetectMap(deviceConfiguration, protocols, channels, cancellationToken);
                 default:
                     throw new NotImplementedException();
             }
