@@ -181,9 +181,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
         /// </summary>
         public async Task<bool> FuncRelay(string relayOperation, string relayType)
         {
-            bool r1 = _mapPocess.GetDlmsBySymbolObject(relayOperation, out MapObject? dlmsObjectMethod);
-            bool r2 = _mapPocess.GetDlmsBySymbolObject(relayType, out MapObject? methodArg);
-            if (r1 && r2)
+            bool methodFound = _mapPocess.GetDlmsBySymbolObject(relayOperation, out MapObject? dlmsObjectMethod);
+            bool argumentFound = _mapPocess.GetDlmsBySymbolObject(relayType, out MapObject? methodArg);
+            if (methodFound && argumentFound)
             {
                 var outputEnabled = await CheckDio(relayType); //проверяем код реле и статус у объекта ST_DIO_SIGNAL_RELAY
                 if (!outputEnabled.Item1)

@@ -68,27 +68,27 @@ public partial class DlmsDeviceComm
                         // This parse is case-sensitive, unlike the loop above; a key whose text
                         // fails here is skipped silently and its bit keeps its current value.
                         if (toWrite.Settings.ContainsKey(TwoElementMeteringSettings.ActiveEnergyMeteringWithloadDisconnected)
-                            && Enum.TryParse(typeof(ActiveEnergyMeteringWithloadDisconnected), toWrite.Settings[TwoElementMeteringSettings.ActiveEnergyMeteringWithloadDisconnected], out object? resObj1))
+                            && Enum.TryParse(typeof(ActiveEnergyMeteringWithloadDisconnected), toWrite.Settings[TwoElementMeteringSettings.ActiveEnergyMeteringWithloadDisconnected], out object? withLoadDisconnected))
                         {
                             // The enum member's numeric value is the bit position passed to
                             // SetBitValue, so these positions must stay equal to the ones
                             // ParseTwoElementMeteringSettings reads.
-                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.ActiveEnergyMeteringWithloadDisconnected, (byte)resObj1);
+                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.ActiveEnergyMeteringWithloadDisconnected, (byte)withLoadDisconnected);
                         }
                         if (toWrite.Settings.ContainsKey(TwoElementMeteringSettings.PowerBalanceMonitoring)
-                            && Enum.TryParse(typeof(PowerBalanceMonitoring), toWrite.Settings[TwoElementMeteringSettings.PowerBalanceMonitoring], out object? resObj2))
+                            && Enum.TryParse(typeof(PowerBalanceMonitoring), toWrite.Settings[TwoElementMeteringSettings.PowerBalanceMonitoring], out object? balanceMonitoring))
                         {
-                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.PowerBalanceMonitoring, (byte)resObj2);
+                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.PowerBalanceMonitoring, (byte)balanceMonitoring);
                         }
                         if (toWrite.Settings.ContainsKey(TwoElementMeteringSettings.PowerBalanceMonitoringRange)
-                            && Enum.TryParse(typeof(PowerBalanceMonitoringRange), toWrite.Settings[TwoElementMeteringSettings.PowerBalanceMonitoringRange], out object? resObj3))
+                            && Enum.TryParse(typeof(PowerBalanceMonitoringRange), toWrite.Settings[TwoElementMeteringSettings.PowerBalanceMonitoringRange], out object? balanceMonitoringRange))
                         {
-                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.PowerBalanceMonitoringRange, (byte)resObj3);
+                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.PowerBalanceMonitoringRange, (byte)balanceMonitoringRange);
                         }
                         if (toWrite.Settings.ContainsKey(TwoElementMeteringSettings.PowerImbalanceMetering)
-                            && Enum.TryParse(typeof(PowerImbalanceMetering), toWrite.Settings[TwoElementMeteringSettings.PowerImbalanceMetering], out object? resObj4))
+                            && Enum.TryParse(typeof(PowerImbalanceMetering), toWrite.Settings[TwoElementMeteringSettings.PowerImbalanceMetering], out object? imbalanceMetering))
                         {
-                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.PowerImbalanceMetering, (byte)resObj4);
+                            SetBitValue(ref valToSend, (byte)TwoElementMeteringSettings.PowerImbalanceMetering, (byte)imbalanceMetering);
                         }
 
                         return await _dlms.DlmsWrite(dlmsObj.LogicalName, dlmsObj.Index, dlmsObj.ObjectClass, valToSend, dlmsObj.DataType, ct);

@@ -212,8 +212,8 @@ public partial class DlmsDeviceComm : Core.Abstractions.Device, IDlmsDevice
             }
             _simpleRead = true;
             _runtime.HandleException(e);
-            var logMsg2 = GetLocalizedString("Log_FirmwareReadError");
-            _runtime.LogError(logMsg2);
+            var firmwareReadError = GetLocalizedString("Log_FirmwareReadError");
+            _runtime.LogError(firmwareReadError);
         }
 
         if (_simpleRead)

@@ -25,20 +25,20 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                         return tdate.Value.DateTime.ToString();
                     else return input.ToString();
                 case 3:
-                    if (short.TryParse(input.ToString(), out short out3))
+                    if (short.TryParse(input.ToString(), out short deviation))
                     {
                         // Sign is inverted for display, e.g. a device deviation of -180 is shown
                         // as 180.
-                        var intrez = (-1) * out3;
+                        var intrez = (-1) * deviation;
                         return intrez.ToString();
                     }
                     else return null;
                 case 4:
-                    if (Enum.TryParse(typeof(ClockStatus), input?.ToString(), out object out4))
+                    if (Enum.TryParse(typeof(ClockStatus), input?.ToString(), out object parsedStatus))
                     {
                         // Only single known status values are mapped; a combined flag value falls
                         // to null.
-                        ClockSettingsStatus? statu = out4 is ClockStatus status
+                        ClockSettingsStatus? statu = parsedStatus is ClockStatus status
                             ? status switch
                             {
                                 ClockStatus.Ok => ClockSettingsStatus.Ok,
@@ -75,13 +75,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                     }
                     else return null;
                 case 8:
-                    if (bool.TryParse(input?.ToString(), out bool out8))
-                        return out8.ToString();
+                    if (bool.TryParse(input?.ToString(), out bool daylightSavingsEnabled))
+                        return daylightSavingsEnabled.ToString();
                     else return null;
                 case 9:
-                    if (Enum.TryParse(typeof(Gurux.DLMS.Objects.Enums.ClockBase), input?.ToString(), out object out9))
+                    if (Enum.TryParse(typeof(Gurux.DLMS.Objects.Enums.ClockBase), input?.ToString(), out object parsedClockBase))
                     {
-                        if (out9 is Gurux.DLMS.Objects.Enums.ClockBase clockBase)
+                        if (parsedClockBase is Gurux.DLMS.Objects.Enums.ClockBase clockBase)
                         {
                             ClockSettingsSource? source = clockBase switch
                             {
@@ -120,11 +120,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                     }
                     return input;
                 case 3:
-                    if (short.TryParse(input.ToString(), out short out3))
+                    if (short.TryParse(input.ToString(), out short deviation))
                     {
                         // Inverts the display sign back to the device convention, e.g. 180 becomes
                         // -180; zero stays zero.
-                        return out3 > 0 ? (short)((-1) * out3) : Math.Abs(out3);
+                        return deviation > 0 ? (short)((-1) * deviation) : Math.Abs(deviation);
                     }
                     else return null;
                 case 5:
@@ -169,9 +169,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.DlmsConverters
                     }
                     return null;
                 case 8:
-                    if (bool.TryParse(input?.ToString(), out bool out8))
+                    if (bool.TryParse(input?.ToString(), out bool daylightSavingsEnabled))
                     {
-                        return out8.ToString();
+                        return daylightSavingsEnabled.ToString();
                     }
                     else return null;
                 default:
