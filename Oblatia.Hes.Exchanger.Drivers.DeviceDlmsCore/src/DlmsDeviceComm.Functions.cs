@@ -116,7 +116,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
             bool writeResult = await WriteState("ST_AC_PASSIVE_DAY_PROFILE_TABLE", dayProfiles, cancellationToken);
             if (!writeResult) return writeResult;
             // Each week profile takes its season's index as its name, and the season at the same
-            // index refers to that name (line 288). Both lists must keep the same order.
+            // index refers to that name. Both lists must keep the same order.
             var weekProfiles = schedule.TariffsSeasons.Select((ts, index) => new TariffsWeekProfile(index.ToString(), ts.TariffsWeekGraphics));
             writeResult = await WriteState("ST_AC_PASSIVE_WEEK_PROFILE_TABLE", weekProfiles, cancellationToken);
             if (!writeResult) return writeResult;

@@ -331,7 +331,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 		}
 #endif
 
-#if false // older repeat of ReadSealsCurrentState in DlmsDeviceComm.States.EventFilterSealsAndInterface.cs (built: the SealsStateDTO of 058)
+#if false // older repeat of ReadSealsCurrentState in DlmsDeviceComm.States.EventFilterSealsAndInterface.cs (built: the SealsStateDTO of Oblatia.Cloud.Primitives.Exchange)
 		/// <summary>
 		/// Метод чтения состояния чеков
 		/// </summary>
