@@ -127,7 +127,7 @@ internal class DlmsComm
             {
                 // Error code 4 skips only this profile, and the profile is not added to the model.
                 // Any other device error stops the whole scan.
-                if (ex.ErrorCode == 4)
+                if (ex.ErrorCode == (int)ErrorCode.UndefinedObject)
                 {
                     _runtime.LogWarning($"Для объекта {profile.LogicalName} не удалось считать объекты захвата {ex.Message}");
                     continue;
@@ -177,7 +177,7 @@ internal class DlmsComm
             }
             catch (GXDLMSException ex)
             {
-                if (ex.ErrorCode == 4)
+                if (ex.ErrorCode == (int)ErrorCode.UndefinedObject)
                 {
 					_runtime.LogWarning($"Для объекта {profileScaler.DlmsObjectInfo.LogicalName} не удалось считать объекты захвата {ex.Message}");
 					continue;
@@ -485,7 +485,7 @@ internal class DlmsComm
             string mes = "";
             // Error code 250 gets the login-incorrect message; every other code gets the general
             // open-error text with no detail.
-            if(err.ErrorCode == 250)
+            if(err.ErrorCode == (int)ErrorCode.OtherReason)
             {
                 mes = GetLocalizedString("Log_SessionOpenErrorLoginIncorrect");
             }
@@ -920,7 +920,7 @@ internal class DlmsComm
                 {
                     // Code 12 is additionally passed to HandleException and traced before the same
                     // rethrow.
-                    if (ex.ErrorCode == 12)
+                    if (ex.ErrorCode == (int)ErrorCode.UnmatchedType)
                     {
                         _runtime.HandleException(ex);
                         _runtime.LogTrace($"ошибка при чтении состояния: {ex.ErrorCode}, {ex.Message}");
