@@ -96,12 +96,12 @@ internal class SecuritySetupConverter : IDlmsStateConverterReaderWriter, IDlmsSt
 		}
 		// Method 2 expects exactly [keyType, key]; any other shape is rejected.
 		case 2:
-			if (input is object[] objArray2 && objArray2.Length == 2)
+			if (input is object[] keyEntry && keyEntry.Length == 2)
 			{
 				// The key must be exactly 16 characters from this set, so its ASCII encoding is
 				// always 16 bytes.
 				Regex hesKeyRegex = new Regex("^([A-Za-z0-9_:;,.@&$\\\\-]{16,16})$");
-				string key = objArray2[1] as string;
+				string key = keyEntry[1] as string;
 				if (key == null || !hesKeyRegex.IsMatch(key))
 				{
 					throw new UnsupportedDataException(string.Format(GetLocalizedString(Resources.Log_WriteValueInvalid), GetLocalizedString(Resources.Log_KeyInvalid)), isCritical: true);
@@ -109,7 +109,7 @@ internal class SecuritySetupConverter : IDlmsStateConverterReaderWriter, IDlmsSt
 				int hesKeyType = 0;
 				// The key type must parse as an int and be a defined GlobalKeyType value; the key
 				// is checked before the type.
-				if (!int.TryParse(objArray2[0]?.ToString(), out hesKeyType) || !global::System.Enum.IsDefined(typeof(GlobalKeyType), (object)hesKeyType))
+				if (!int.TryParse(keyEntry[0]?.ToString(), out hesKeyType) || !global::System.Enum.IsDefined(typeof(GlobalKeyType), (object)hesKeyType))
 				{
 					throw new UnsupportedDataException(string.Format(GetLocalizedString(Resources.Log_WriteValueInvalid), GetLocalizedString(Resources.Log_KeyTypeInvalid)), isCritical: true);
 				}

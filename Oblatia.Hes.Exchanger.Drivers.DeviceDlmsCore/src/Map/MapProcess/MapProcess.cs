@@ -246,17 +246,17 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess
 
 
                                     string indexType = GetAttributeValue(dlmsObjectElement, "IndexType");
-                                    if (string.IsNullOrWhiteSpace(indexType) || !Enum.TryParse(indexType, out MapObject.IndexType indexType2))
+                                    if (string.IsNullOrWhiteSpace(indexType) || !Enum.TryParse(indexType, out MapObject.IndexType indexTypeValue))
                                     {
                                         continue;
                                     }
                                     string index = GetAttributeValue(dlmsObjectElement, "Index");
-                                    if (string.IsNullOrWhiteSpace(index) || !int.TryParse(index, out int index2))
+                                    if (string.IsNullOrWhiteSpace(index) || !int.TryParse(index, out int indexValue))
                                     {
                                         continue;
                                     }
                                     string dataType = GetAttributeValue(dlmsObjectElement, "DataType");
-                                    if (string.IsNullOrWhiteSpace(dataType) || !Enum.TryParse(dataType, out DataType dataType2))
+                                    if (string.IsNullOrWhiteSpace(dataType) || !Enum.TryParse(dataType, out DataType dataTypeValue))
                                     {
                                         continue;
                                     }
@@ -296,7 +296,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Map.MapProcess
                                             attributesValues.Add((versionsXmlNode, attributesValuesRaw));
                                         }
 
-                                    newMapObject.DlmsObjectInfo = new MapObject.DlmsObject(logicalName, objectClassType, indexType2, index2, dataType2, string.IsNullOrEmpty(value) ? null : value, attributesValues);
+                                    newMapObject.DlmsObjectInfo = new MapObject.DlmsObject(logicalName, objectClassType, indexTypeValue, indexValue, dataTypeValue, string.IsNullOrEmpty(value) ? null : value, attributesValues);
 
                                     mapObjects.Add(newMapObject);
                                 }
