@@ -127,7 +127,7 @@ internal class DlmsComm
             {
                 // Error code 4 skips only this profile, and the profile is not added to the model.
                 // Any other device error stops the whole scan.
-                if (ex.ErrorCode == 4)
+                if (ex.ErrorCode == (int)ErrorCode.UndefinedObject)
                 {
                     _runtime.LogWarning($"Для объекта {profile.LogicalName} не удалось считать объекты захвата {ex.Message}");
                     continue;
@@ -177,7 +177,7 @@ internal class DlmsComm
             }
             catch (GXDLMSException ex)
             {
-                if (ex.ErrorCode == 4)
+                if (ex.ErrorCode == (int)ErrorCode.UndefinedObject)
                 {
 					_runtime.LogWarning($"Для объекта {profileScaler.DlmsObjectInfo.LogicalName} не удалось считать объекты захвата {ex.Message}");
 					continue;
@@ -485,7 +485,7 @@ internal class DlmsComm
             string mes = "";
             // Error code 250 gets the login-incorrect message; every other code gets the general
             // open-error text with no detail.
-            if(err.ErrorCode == 250)
+            if(err.ErrorCode == (int)ErrorCode.OtherReason)
             {
                 mes = GetLocalizedString("Log_SessionOpenErrorLoginIncorrect");
             }
@@ -804,16 +804,15 @@ internal class DlmsComm
         try
         {
             GXReplyData reply = await Read((byte[][])packet, cancellationToken);
-            var ds20v = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
+            var parsedValue = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
             // Object types with a state converter are formatted by it. Others use ToString, and a
             // null result becomes an empty string.
-            if (ds20v != null && _stateConverters.TryGetValue(objectType, out var ds20v1))
+            if (parsedValue != null && _stateConverters.TryGetValue(objectType, out var converter))
             {
-                string ds20v2 = ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
-                return ds20v2;
+                return converter.Parse(parsedValue, attributeIndex, attributeDataTypeUI);
             }
 
-            return (ds20v?.ToString() ?? string.Empty);
+            return (parsedValue?.ToString() ?? string.Empty);
         }
         catch (GXDLMSException ex)
         {
@@ -862,14 +861,13 @@ internal class DlmsComm
             try
             {
                 GXReplyData reply = await Read((byte[][])packet, cancellationToken);
-                var ds20v = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
-                if (ds20v != null && _stateConverters.TryGetValue(objectType, out var ds20v1))
+                var parsedValue = ExportUtils.Call(_protocol, "ParseReadResult", new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI });
+                if (parsedValue != null && _stateConverters.TryGetValue(objectType, out var converter))
                 {
-                    string ds20v2 = ((IDlmsStateConverterReader)ds20v1).Parse(ds20v, attributeIndex, attributeDataTypeUI);
-                    return ds20v2;
+                    return converter.Parse(parsedValue, attributeIndex, attributeDataTypeUI);
                 }
 
-                return (ds20v?.ToString() ?? string.Empty);
+                return (parsedValue?.ToString() ?? string.Empty);
             }
             catch
             {
@@ -906,9 +904,8 @@ internal class DlmsComm
             {
                 var reply = await Read(packet, cancellationToken);
                 _runtime.LogTrace($"чтение состояния: {String.Join(' ', reply.Data.Data)}, {objectObis}, {objectType}, {attributeDataTypeUI}");
-                var ds20v = ExportUtils.Call(_protocol, "ParseReadResult",
+                return ExportUtils.Call(_protocol, "ParseReadResult",
                     new object[] { reply, objectObis, objectType, attributeIndex, attributeDataTypeUI })!;
-                return ds20v;
             }
             catch (GXDLMSException ex)
             {
@@ -923,7 +920,7 @@ internal class DlmsComm
                 {
                     // Code 12 is additionally passed to HandleException and traced before the same
                     // rethrow.
-                    if (ex.ErrorCode == 12)
+                    if (ex.ErrorCode == (int)ErrorCode.UnmatchedType)
                     {
                         _runtime.HandleException(ex);
                         _runtime.LogTrace($"ошибка при чтении состояния: {ex.ErrorCode}, {ex.Message}");
@@ -1056,7 +1053,7 @@ internal class DlmsComm
             object? parsedValue;
             if (_stateConverters.TryGetValue(objectType, out var converter))
             {
-                parsedValue = ((IDlmsStateConverterWriter)converter).Parse(value, attributeIndex, attributeDataTypeUI, _runtime);
+                parsedValue = converter.Parse(value, attributeIndex, attributeDataTypeUI, _runtime);
             }
             else
             {
