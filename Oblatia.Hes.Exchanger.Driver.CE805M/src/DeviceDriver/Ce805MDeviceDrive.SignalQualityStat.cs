@@ -7,7 +7,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
 {
     public partial class Ce805MDeviceDrive
     {
-#if CE805M_REPEATS // repeat of ReadSignalQualityStat; the one in .12 builds the group request that 030 models
+#if CE805M_REPEATS // repeat of ReadSignalQualityStat; the one in TasksAndSignalQuality builds the group request that the Models project models
         /// <summary>
         /// Method for reading 0x1A78: Signal quality between client and USPD
         /// </summary>

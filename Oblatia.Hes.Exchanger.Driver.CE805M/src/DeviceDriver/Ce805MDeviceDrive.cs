@@ -58,7 +58,7 @@ public partial class Ce805MDeviceDrive
         return result;
     }
 
-#if CE805M_REPEATS // repeat of LoginAsync; the fuller one in .9 fetches a seed when none is given and sends the session timeout
+#if CE805M_REPEATS // repeat of LoginAsync; the fuller one in LoginRelayStatesAccountingGroups fetches a seed when none is given and sends the session timeout
     public async Task<UserPermissions> LoginAsync(
        String username, String password,
        Memory<byte> seedBytes = default, Byte seedReqCount = 1,

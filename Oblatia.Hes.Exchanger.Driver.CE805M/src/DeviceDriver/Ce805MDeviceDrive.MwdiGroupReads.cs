@@ -16,7 +16,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 
 public partial class Ce805MDeviceDrive
 {
-#if CE805M_REPEATS // repeat of GetMeterInfoAsync (.10); the audit is the command CEAC_R_EXCH_RESULTS_AUDIT in 030, no register
+#if CE805M_REPEATS // repeat of GetMeterInfoAsync (GroupReads); the audit is the command CEAC_R_EXCH_RESULTS_AUDIT in the Models project, no register
     /// <summary>
     /// Answers are streamed batch by batch, so a caller that stops early never sends the remaining
     /// batches, and cancellation is checked at each send.

@@ -19,7 +19,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 
 public partial class Ce805MDeviceDrive
 {
-#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (.11); its parser Pars_CEAR_MWDI_PASS_GR_ANSWER is not in the files
+#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (MwdiGroupReads); its parser Pars_CEAR_MWDI_PASS_GR_ANSWER is not in the files
     /// <summary>
     /// чтение статуса(пароли или нет) режима системы учёта
     /// </summary>

@@ -77,7 +77,7 @@ public partial class Ce805MDeviceDrive
         return new CEAC_R_RELAY_CTRL_RES_ANSWER(resultValue);
     }
 
-#if CE805M_REPEATS // repeat of HEL_ReadRelayGroups (.8), which groups the request as 030 models it
+#if CE805M_REPEATS // repeat of HEL_ReadRelayGroups (SpecialParametersUsersAndEvents), which groups the request as the Models project models it
     /// <summary>
     /// One request covers the whole index list. The first item yielded has index 0 and wraps the
     /// entire response. After it comes one item per meter record, carrying that meter's index from
@@ -182,7 +182,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
-#if CE805M_REPEATS // repeat of Get_CEAC_R_MWDI_RELAY_ST_EX (.9); 030's CEAC_R_MWDI_RELAY_ST_EX takes no indexes
+#if CE805M_REPEATS // repeat of Get_CEAC_R_MWDI_RELAY_ST_EX (LoginRelayStatesAccountingGroups); the Models project's CEAC_R_MWDI_RELAY_ST_EX takes no indexes
     /// <summary>
     /// One request covers all indexes. The first item has index 0 and wraps the whole response,
     /// followed by one item per 5-byte record keyed by the requested index.
@@ -308,7 +308,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
-#if CE805M_REPEATS // repeat of GetCEAR_COMM_CHANNELS_GR_ANSWERs (.10); GroupRead<T> and the *_GR_READ registers are of another version
+#if CE805M_REPEATS // repeat of GetCEAR_COMM_CHANNELS_GR_ANSWERs (GroupReads); GroupRead<T> and the *_GR_READ registers are of another version
     /// <summary>
     /// Sends one read request per index, one at a time, and yields each answer as soon as it
     /// arrives. Every item carries index 0 rather than the requested group index, so callers must
@@ -360,7 +360,7 @@ public partial class Ce805MDeviceDrive
         }
     }
 
-#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PARS47_GR (.11)
+#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PARS47_GR (MwdiGroupReads)
     /// <summary>
     /// One read request per index, always for the DisplayDelay register. Items are yielded in
     /// request order, each with index 0.
@@ -413,7 +413,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
-#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (.11)
+#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (MwdiGroupReads)
     /// <summary>
     /// One request per index, always for the UserPassword register. Items come back in request
     /// order, each with index 0.
@@ -463,7 +463,7 @@ public partial class Ce805MDeviceDrive
     }
 
 
-#if CE805M_REPEATS // repeat of ReadTasks (.12)
+#if CE805M_REPEATS // repeat of ReadTasks (TasksAndSignalQuality)
     /// <summary>
     /// One read request per index, sent in order. Each answer is yielded with index 0.
     /// </summary>

@@ -50,7 +50,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
 
         // Реле
 
-#if CE805M_REPEATS // repeat of GetSignalRelayState (.2); its parser Pars_CEAC_R_MWDI_RELAY_ST_FORMAT_2_SIGNAL is not in the files
+#if CE805M_REPEATS // repeat of GetSignalRelayState (CommandsAndGroupWrites); its parser Pars_CEAC_R_MWDI_RELAY_ST_FORMAT_2_SIGNAL is not in the files
         /// <summary>
         /// Получить статус реле FORMAT_2
         /// </summary>
