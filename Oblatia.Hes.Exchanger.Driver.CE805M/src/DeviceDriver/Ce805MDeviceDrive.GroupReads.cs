@@ -67,15 +67,15 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
             foreach (var indexesList in indexes.SplitCollection(10))
             {
                 var cmd = new CEAC_R_EXCH_RESULTS_AUDIT();
-                GroupReadCommand cmd2 = new(indexesList.ToArray(), cmd);
-                var msg = this.Protocol.buildCommand(cmd2);
+                GroupReadCommand groupCommand = new(indexesList.ToArray(), cmd);
+                var msg = this.Protocol.buildCommand(groupCommand);
                 var res = await SendAndReceiveAsync(msg, token);
-                var data = this.Protocol.ParseToUspdProtocolLayer(cmd2, res);
+                var data = this.Protocol.ParseToUspdProtocolLayer(groupCommand, res);
                 // Audit answers skip six leading bytes instead of five, because this request is
                 // built with GroupReadCommand rather than a register read.
-                var data2 = Pars_CEAC_R_EXCH_RESULTS_AUDIT(data[6..], indexesList.ToArray());
+                var answers = Pars_CEAC_R_EXCH_RESULTS_AUDIT(data[6..], indexesList.ToArray());
 
-                foreach (var item in data2)
+                foreach (var item in answers)
                 {
                     // An entry is dropped only when it has no serial number and its status is
                     // zero. If either one is present, the entry is still yielded, so callers can

@@ -35,12 +35,12 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
             // The session timeout is passed to the login command in whole and fractional seconds
             // from Settings.
             var request = new CMD_LOGIN(username, password, seedBytes, Settings.SessionTimeOut.TotalSeconds);
-            var @out = Protocol.buildCommand(request);
-            @out = await SendAndReceiveAsync(@out, token);
-            @out = Protocol.ParseToUspdProtocolLayer(request, @out);
+            var bytes = Protocol.buildCommand(request);
+            bytes = await SendAndReceiveAsync(bytes, token);
+            bytes = Protocol.ParseToUspdProtocolLayer(request, bytes);
             // The permissions are taken from the first byte of the parsed reply; an empty reply
             // would throw here.
-            return (UserPermissions)@out.Span[0];
+            return (UserPermissions)bytes.Span[0];
         }
 
         #endregion
@@ -58,12 +58,12 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
             RelayType relayType, ushort firstMeterIndex, ushort metersNumber, CancellationToken token)
         {
             var request = new CEAC_R_MWDI_RELAY_ST_FORMAT_2(relayType, firstMeterIndex, metersNumber);
-            var @out = Protocol.buildCommand(request);
-            @out = await SendAndReceiveAsync(@out, token);
-            @out = Protocol.ParseToUspdProtocolLayer(request, @out);
+            var bytes = Protocol.buildCommand(request);
+            bytes = await SendAndReceiveAsync(bytes, token);
+            bytes = Protocol.ParseToUspdProtocolLayer(request, bytes);
             // One request covers metersNumber meters starting at firstMeterIndex; no batching is
             // applied.
-            var answer = Pars_CEAC_R_MWDI_RELAY_ST_FORMAT_2_SIGNAL(@out);
+            var answer = Pars_CEAC_R_MWDI_RELAY_ST_FORMAT_2_SIGNAL(bytes);
             return answer;
         }
 #endif
@@ -84,15 +84,15 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
                 // The batch is materialised with ToArray twice, once here and once for the parser,
                 // so both see the same index order.
                 GroupReadCommand cmd = new(indexArray.ToArray(), command, 10);
-                var @out = Protocol.buildCommand(cmd);
-                @out = await SendAndReceiveAsync(@out, token);
-                @out = Protocol.ParseToUspdProtocolLayer(cmd, @out);
+                var bytes = Protocol.buildCommand(cmd);
+                bytes = await SendAndReceiveAsync(bytes, token);
+                bytes = Protocol.ParseToUspdProtocolLayer(cmd, bytes);
                 // The first 5 bytes of the parsed group reply are skipped before per-meter
                 // parsing; the remainder is split against indexArray, so the parser sees entries
                 // in the same order as the requested indexes.
                 int startIndex = 5;
-                @out = @out.Slice(startIndex, @out.Length - startIndex);
-                var answers = Pars_CEAC_R_MWDI_RELAY_ST_EX(@out, indexArray.ToArray());
+                bytes = bytes.Slice(startIndex, bytes.Length - startIndex);
+                var answers = Pars_CEAC_R_MWDI_RELAY_ST_EX(bytes, indexArray.ToArray());
                 // Answers are yielded as soon as their batch is parsed, so a consumer gets the
                 // first meters before later batches are requested; a failure in a later batch ends
                 // the stream after earlier answers were already returned.
@@ -122,15 +122,15 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver
                 GroupReadRegister regGroup = new(command, indexArray.ToArray(), 3);
                 CMD_R_REG request = new(regGroup);
 
-                var qq = Protocol.buildCommand(request);
-                var @out = await SendAndReceiveAsync(qq, ct);
-                @out = Protocol.ParseToUspdProtocolLayer(request, @out);
+                var requestBytes = Protocol.buildCommand(request);
+                var bytes = await SendAndReceiveAsync(requestBytes, ct);
+                bytes = Protocol.ParseToUspdProtocolLayer(request, bytes);
                 // As in the relay group read, the first 5 bytes of the parsed reply are dropped;
                 // the rest is handed to the parser together with the indexes of this batch.
-                int otstup = 5;
-                @out = @out.Slice(otstup, @out.Length - otstup);
+                int startIndex = 5;
+                bytes = bytes.Slice(startIndex, bytes.Length - startIndex);
 
-                var answers = Pars_CEAR_ACC_GRPS_PARAMETERS(@out, indexArray.ToArray());
+                var answers = Pars_CEAR_ACC_GRPS_PARAMETERS(bytes, indexArray.ToArray());
                 foreach (var answer in answers)
                 {
                     yield return answer;

@@ -26,22 +26,22 @@ public partial class Ce805MDeviceDrive
         // Indexes are sent in batches of at most ten, one command and one round trip per batch; a
         // list of 25 indexes gives three requests of 10, 10 and 5. An empty list sends nothing and
         // yields nothing.
-        foreach (IEnumerable<ushort> item in HelpFunctions.SplitCollection(indexes, 10))
+        foreach (IEnumerable<ushort> indexBatch in HelpFunctions.SplitCollection(indexes, 10))
         {
             // The 10 here matches the batch size above; changing one without the other would let a
             // batch exceed the count given to the group packet.
-            GroupReadRegister paket = new GroupReadRegister(new CEAC_R_EXCH_RESULTS_AUDIT_GR(), item.ToArray(), 10);
-            CMD_R_REG cmdGroup = new CMD_R_REG(paket);
-            Memory<byte> buffer3 = Protocol.buildCommand(cmdGroup);
+            GroupReadRegister groupRegister = new GroupReadRegister(new CEAC_R_EXCH_RESULTS_AUDIT_GR(), indexBatch.ToArray(), 10);
+            CMD_R_REG cmdGroup = new CMD_R_REG(groupRegister);
+            Memory<byte> request = Protocol.buildCommand(cmdGroup);
             // The answer is parsed against the same command object that was built, so the reply is
             // checked against what was asked for.
-            Memory<byte> buffer4 = Protocol.ParseToUspdProtocolLayer(cmdGroup, await SendAndReceiveAsync(buffer3, cancellationToken));
+            Memory<byte> payload = Protocol.ParseToUspdProtocolLayer(cmdGroup, await SendAndReceiveAsync(request, cancellationToken));
             // The first 5 bytes of the protocol-layer payload are skipped before decoding, so the
             // answer parser sees only the register data; the batch's own indexes are passed so
             // each answer can be matched to the index it was requested for.
-            foreach (GroupAnswer<CEAC_R_EXCH_RESULTS_AUDIT_ANSWER> item2 in Pars_CEAC_R_EXCH_RESULTS_AUDIT(buffer4.Slice(5, buffer4.Length - 5), item.ToArray()))
+            foreach (GroupAnswer<CEAC_R_EXCH_RESULTS_AUDIT_ANSWER> answer in Pars_CEAC_R_EXCH_RESULTS_AUDIT(payload.Slice(5, payload.Length - 5), indexBatch.ToArray()))
             {
-                yield return item2;
+                yield return answer;
             }
         }
     }
@@ -52,15 +52,15 @@ public partial class Ce805MDeviceDrive
     /// </summary>
     public async IAsyncEnumerable<GroupAnswer<CEAR_MWDI_PARS47_GR_ANSWER>> Pars_CEAR_MWDI_PARS47_GR(IEnumerable<ushort> indexes, [EnumeratorCancellation] CancellationToken cancellationToken = default(CancellationToken))
     {
-        foreach (IEnumerable<ushort> item in HelpFunctions.SplitCollection(indexes, 10))
+        foreach (IEnumerable<ushort> indexBatch in HelpFunctions.SplitCollection(indexes, 10))
         {
-            GroupReadRegister paket = new GroupReadRegister(new CEAR_MWDI_PARS47_GR(), item.ToArray(), 10);
-            CMD_R_REG cmdGroup = new CMD_R_REG(paket);
-            Memory<byte> buffer3 = Protocol.buildCommand(cmdGroup);
-            Memory<byte> buffer4 = Protocol.ParseToUspdProtocolLayer(cmdGroup, await SendAndReceiveAsync(buffer3, cancellationToken));
-            foreach (GroupAnswer<CEAR_MWDI_PARS47_GR_ANSWER> item2 in Pars_CEAR_MWDI_PARS47_GR(buffer4.Slice(5, buffer4.Length - 5), item.ToArray()))
+            GroupReadRegister groupRegister = new GroupReadRegister(new CEAR_MWDI_PARS47_GR(), indexBatch.ToArray(), 10);
+            CMD_R_REG cmdGroup = new CMD_R_REG(groupRegister);
+            Memory<byte> request = Protocol.buildCommand(cmdGroup);
+            Memory<byte> payload = Protocol.ParseToUspdProtocolLayer(cmdGroup, await SendAndReceiveAsync(request, cancellationToken));
+            foreach (GroupAnswer<CEAR_MWDI_PARS47_GR_ANSWER> answer in Pars_CEAR_MWDI_PARS47_GR(payload.Slice(5, payload.Length - 5), indexBatch.ToArray()))
             {
-                yield return item2;
+                yield return answer;
             }
         }
     }
@@ -70,18 +70,18 @@ public partial class Ce805MDeviceDrive
     /// </summary>
     public async IAsyncEnumerable<GroupAnswer<CEAR_MWDI_PASS_GR_ANSWER>> Pars_CEAR_MWDI_PASS_GR(IEnumerable<ushort> indexes, [EnumeratorCancellation] CancellationToken cancellationToken = default(CancellationToken))
     {
-        foreach (IEnumerable<ushort> item in HelpFunctions.SplitCollection(indexes, 10))
+        foreach (IEnumerable<ushort> indexBatch in HelpFunctions.SplitCollection(indexes, 10))
         {
-            GroupReadRegister paket = new GroupReadRegister(new CEAR_MWDI_PASS_GR(), item.ToArray(), 10);
-            CMD_R_REG cmdGroup = new CMD_R_REG(paket);
-            Memory<byte> buffer3 = Protocol.buildCommand(cmdGroup);
-            Memory<byte> buffer4 = Protocol.ParseToUspdProtocolLayer(cmdGroup, await SendAndReceiveAsync(buffer3, cancellationToken));
+            GroupReadRegister groupRegister = new GroupReadRegister(new CEAR_MWDI_PASS_GR(), indexBatch.ToArray(), 10);
+            CMD_R_REG cmdGroup = new CMD_R_REG(groupRegister);
+            Memory<byte> request = Protocol.buildCommand(cmdGroup);
+            Memory<byte> payload = Protocol.ParseToUspdProtocolLayer(cmdGroup, await SendAndReceiveAsync(request, cancellationToken));
             // Unlike the two methods above, this one decodes through the generic ParsGroupAnswer,
             // building each answer from its bytes via the CEAR_MWDI_PASS_GR_ANSWER constructor;
             // the trailing 2 is passed through to that parser.
-            foreach (GroupAnswer<CEAR_MWDI_PASS_GR_ANSWER> item2 in ParsGroupAnswer(buffer4.Slice(5, buffer4.Length - 5), item.ToArray(), (Memory<byte> bytes) => new CEAR_MWDI_PASS_GR_ANSWER(bytes), 2))
+            foreach (GroupAnswer<CEAR_MWDI_PASS_GR_ANSWER> answer in ParsGroupAnswer(payload.Slice(5, payload.Length - 5), indexBatch.ToArray(), (Memory<byte> bytes) => new CEAR_MWDI_PASS_GR_ANSWER(bytes), 2))
             {
-                yield return item2;
+                yield return answer;
             }
         }
     }

@@ -109,9 +109,9 @@ public partial class Ce805MDeviceDrive
             var command = new GroupReadCommand(index.ToArray(),
                 new CEAC_R_SIGNAL_QUALITY_STAT(), 1);
 
-            var command1 = Protocol.buildCommand(command);
+            var cmdMsg = Protocol.buildCommand(command);
 
-            var answerBytes = await SendAndReceiveAsync(command1, token);
+            var answerBytes = await SendAndReceiveAsync(cmdMsg, token);
 
             var parsed = Protocol.ParseToUspdProtocolLayer(command, answerBytes);
 
