@@ -113,8 +113,7 @@ public partial class Ce805MDeviceDrive
         var rqBytes = Protocol.buildCommand(cmdModel);
         var response = await SendAndReceiveAsync(rqBytes,  token);
 
-        var answer = new REG_USERS_ANSWER(Protocol.GetRegisterData(response, cmdModel));
-        return answer;
+        return new REG_USERS_ANSWER(Protocol.GetRegisterData(response, cmdModel));
     }
     /// <summary>
     /// The reply is parsed with REG_USERS_WRITE_ANSWER, not the REG_USERS_ANSWER type used by

@@ -80,8 +80,7 @@ public partial class Ce805MDeviceDrive
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var layer = Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes);
         // Logout is treated as successful only when the parsed protocol layer is empty.
-        var result = layer.IsEmpty;
-        return result;
+        return layer.IsEmpty;
     }
 
     public async Task<UserPermissions> OpenSessionAsync(CancellationToken token = default)
@@ -97,9 +96,7 @@ public partial class Ce805MDeviceDrive
 
             // Login must follow the seed request because it uses the seed the device just
             // returned.
-            UserPermissions loginResult = await LoginAsync(_username_auth, _password_auth, seedCommadAsnswer.PseudoRandomNamber, 1, token);
-
-            return loginResult;
+            return await LoginAsync(_username_auth, _password_auth, seedCommadAsnswer.PseudoRandomNamber, 1, token);
         }
         catch (InnerUSPDErrorException e)
         {
@@ -141,8 +138,7 @@ public partial class Ce805MDeviceDrive
         var cmdModel = new CMD_R_TIME();
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
-        var res = new CMD_R_TIME_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes));
-        return res;
+        return new CMD_R_TIME_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes));
 
     }
 
@@ -152,8 +148,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         // The device echoes the time it set, returned as UTC.
-        var res = new CMD_W_TIME_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes)).DateTimeUTC;
-        return res;
+        return new CMD_W_TIME_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes)).DateTimeUTC;
 
     }
 
@@ -166,8 +161,7 @@ public partial class Ce805MDeviceDrive
         var cmdModel = new CMD_CORR_TIME(seconds);
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
-        var res = new CMD_CORR_TIME_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes)).CorrectionOffest;
-        return res;
+        return new CMD_CORR_TIME_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes)).CorrectionOffest;
     }
 
     public async Task<string> GetSerialNumber(CancellationToken token = default)
@@ -179,8 +173,7 @@ public partial class Ce805MDeviceDrive
         // Register data at index 0 is decoded as UTF-8 text; the result keeps whatever padding
         // bytes the device includes.
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var serialNumber = Encoding.UTF8.GetString(answerRegs.ToArray());
-        return serialNumber;
+        return Encoding.UTF8.GetString(answerRegs.ToArray());
     }
 
     public async Task<string> ReadVersionAsync(CancellationToken token = default)
@@ -190,8 +183,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var version = Encoding.UTF8.GetString(answerRegs.ToArray());
-        return version;
+        return Encoding.UTF8.GetString(answerRegs.ToArray());
     }
 
 
@@ -202,8 +194,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var dateBuildFirmwareVersion = Encoding.UTF8.GetString(answerRegs.ToArray());
-        return dateBuildFirmwareVersion;
+        return Encoding.UTF8.GetString(answerRegs.ToArray());
     }
 
 
@@ -217,8 +208,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, hesesApplID);
-        var dateBuildApplmwareVersion = Encoding.UTF8.GetString(answerRegs.ToArray());
-        return dateBuildApplmwareVersion;
+        return Encoding.UTF8.GetString(answerRegs.ToArray());
     }
 
     public async Task<string> GetDeviceType(CancellationToken token = default)
@@ -228,8 +218,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var devType = Encoding.UTF8.GetString(answerRegs.ToArray());
-        return devType;
+        return Encoding.UTF8.GetString(answerRegs.ToArray());
     }
 
 
@@ -240,8 +229,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var name = Encoding.UTF8.GetString(answerRegs.ToArray());
-        return name;
+        return Encoding.UTF8.GetString(answerRegs.ToArray());
     }
 
     // Read countt of client connected devices
@@ -250,9 +238,7 @@ public partial class Ce805MDeviceDrive
         var cmdModel = new CEAC_R_CONFIG_SUMMARY();
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
-        var res = new CEAC_R_CONFIG_SUMMARY_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes)).CountSCSI;
-
-        return res;
+        return new CEAC_R_CONFIG_SUMMARY_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes)).CountSCSI;
     }
 
     private async Task<Memory<byte>> SendAndReceiveAsync(
@@ -337,16 +323,14 @@ public partial class Ce805MDeviceDrive
 
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
-        var res = new CEAC_DIRECT_ACCESS_CONTROL_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes));
-        return res;
+        return new CEAC_DIRECT_ACCESS_CONTROL_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes));
     }
     public async Task<CEAC_R_DIRECT_ACCESS_STATE_ANSWER> CheckDirectAccessState(CancellationToken token = default)
     {
         var cmdModel = new CEAC_R_DIRECT_ACCESS_STATE();
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
-        var res = new CEAC_R_DIRECT_ACCESS_STATE_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes));
-        return res;
+        return new CEAC_R_DIRECT_ACCESS_STATE_ANSWER(Protocol.ParseToUspdProtocolLayer(cmdModel, responseBytes));
     }
 
     public async Task<InterfaceSettings> ReadInterface(PhysInterfaceType parameter, CancellationToken token = default)
@@ -356,8 +340,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var res = new REG_INTERFACE_ANSWER(answerRegs).Answer;
-        return res;
+        return new REG_INTERFACE_ANSWER(answerRegs).Answer;
     }
 
     public async Task<InterfaceSettings> WriteInterface(InterfaceSettings parameter, CancellationToken token = default)
@@ -369,8 +352,7 @@ public partial class Ce805MDeviceDrive
         // The reply to the write is parsed as interface settings, so the caller gets the values
         // the device reports after writing.
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var res = new REG_INTERFACE_ANSWER(answerRegs).Answer;
-        return res;
+        return new REG_INTERFACE_ANSWER(answerRegs).Answer;
     }
 
     #region ProfTimePeriods
@@ -382,8 +364,7 @@ public partial class Ce805MDeviceDrive
         var cmd = Protocol.buildCommand(cmdModel);
         var responseBytes = await SendAndReceiveAsync(cmd, token);
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var res = new REG_PROF_TIME_PERIOD_FORMAT2_ANSWER(answerRegs);
-        return res;
+        return new REG_PROF_TIME_PERIOD_FORMAT2_ANSWER(answerRegs);
     }
 
     // write profile time periods in new format
@@ -395,8 +376,7 @@ public partial class Ce805MDeviceDrive
         // As with the interface write, the returned periods are those the device reports after the
         // write.
         var answerRegs = Protocol.GetRegisterData(responseBytes, cmdModel, 0);
-        var res = new REG_PROF_TIME_PERIOD_FORMAT2_ANSWER(answerRegs);
-        return res;
+        return new REG_PROF_TIME_PERIOD_FORMAT2_ANSWER(answerRegs);
     }
 
     #endregion 

@@ -59,8 +59,7 @@ public partial class Ce805MDeviceDrive
         Memory<byte> respond = await SendAndReceiveAsync(command, cToken);
         // The whole answer object is returned rather than a single unpacked value, so callers
         // receive every field the hash configuration reply carries.
-        CEAC_R_CONFIG_HASHES_Answer answer = new(Protocol.ParseToUspdProtocolLayer(cmd, respond));
-        return answer;
+        return new CEAC_R_CONFIG_HASHES_Answer(Protocol.ParseToUspdProtocolLayer(cmd, respond));
     }
 
     /// <summary>
