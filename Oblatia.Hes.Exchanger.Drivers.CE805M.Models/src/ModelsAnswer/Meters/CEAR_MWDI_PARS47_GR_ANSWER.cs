@@ -81,7 +81,6 @@ public class CEAR_MWDI_PARS47_GR_ANSWER
     {
         uint major = version / 100;
         uint minor = version % 100;
-        string result = $"{major}.{minor}";
-        return result;
+        return $"{major}.{minor}";
     }
 }
