@@ -117,7 +117,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
             var value = thresholdValue.Value;
             // Only the five listed object names are accepted. Any other name throws
             // UnsupportedDataException instead of returning false.
-            var res = hesObject switch
+            return hesObject switch
             {
                 "THR_OVER_DIFF_CURRENT_VALUE" =>
                     await WriteState(hesObject, value, ct),
@@ -132,8 +132,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 _ => throw new UnsupportedDataException(
                     $"Данный тип {thresholdValue} записи порогов  не поддерживается")
             };
-
-            return res;
         }
 
         public async Task<bool> FUNC_SET_SPECIAL_DAYS_TABLE(SpecialDaysDTO FUNC_SET_SPECIAL_DAYS_TABLE_days)
@@ -435,8 +433,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
 
         private async Task<DateTimeOffset> ReadCurrentDeviceClockOffset(bool v, CancellationToken cancellationToken)
         {
-            var clockTime = await ReadCurrentDeviceClock(cancellationToken);
-            return clockTime;
+            return await ReadCurrentDeviceClock(cancellationToken);
         }
 
         private async Task<DateTimeOffset> ReadCurrentDeviceClock(CancellationToken ct)
@@ -446,8 +443,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 // Any failure while reading the meter state, cancellation included, is logged and
                 // rethrown as UnsupportedDataException.
                 var meterState = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterState>(DateTime.Now, ct);
-                var response = _smpm.SmpmGetCurrentDeviceClock(meterState);
-                return response;
+                return _smpm.SmpmGetCurrentDeviceClock(meterState);
             }
             catch (Exception)
             {

@@ -98,8 +98,7 @@ public partial class SmpmDevice :
             ushort? uinumber = 0;
 
             var date = new BillingPeriodEndTimeDateDTO(uinumber, monthOfYear, dayOfMonth, dayOfWeek);
-            var couplet = new BillingPeriodEndTimeDTO(date, null);
-            return couplet;
+            return new BillingPeriodEndTimeDTO(date, null);
         }
         catch (Exception)
         {

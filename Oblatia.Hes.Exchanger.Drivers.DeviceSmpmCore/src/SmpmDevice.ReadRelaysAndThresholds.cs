@@ -26,9 +26,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                     await _smpm.SmpmGetOnePacket<SmpmUl16bProfileIntervalTimeR>(DateTime.Now,
                         (ushort) SmpmUl16bProfileIntervalTimeR.ReadParamNum, ct);
 
-                var profileTime = _smpm.SmpmGetProfileAveragingInterval(resultPacket);
-
-                return profileTime;
+                return _smpm.SmpmGetProfileAveragingInterval(resultPacket);
             }
             catch (Exception ex)
             {
@@ -96,8 +94,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                     await _smpm.SmpmGetOnePacket<SmpmUl16bDataPassivActivationR>(DateTime.Now,
                         (ushort) SmpmUl16bDataPassivActivationR.ReadParamNum, ct);
 
-                var time = _smpm.GetSetACTime(resultPacket);
-                return time;
+                return _smpm.GetSetACTime(resultPacket);
             }
             catch (Exception e)
             {

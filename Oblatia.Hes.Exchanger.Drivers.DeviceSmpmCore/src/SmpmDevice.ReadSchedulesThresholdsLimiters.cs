@@ -96,8 +96,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         // 2024-03-01.
         var activationTime = DateTime.Parse(activationTimeString).ToDateOnly();
 
-        var schedule = new TariffsScheduleExtendedDTO(activationTime, seasonProfile, weekProfile, dayProfile);
-        return schedule;
+        return new TariffsScheduleExtendedDTO(activationTime, seasonProfile, weekProfile, dayProfile);
     }
 
 
@@ -138,8 +137,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         // week lookup runs only when tariffSeasons is enumerated.
         var tariffSeasons = seasonProfile.Select((sp, index) => new TariffsSeasonUnion(sp.Name, sp.StartDT, weekProfile.FirstOrDefault(wp => wp.Name == sp.WeekName)?.TariffsWeekGraphics ?? emptyWeekProfile));
 
-        var schedule = new TariffsScheduleDTO(activationTime, tariffSeasons, dayProfile);
-        return schedule;
+        return new TariffsScheduleDTO(activationTime, tariffSeasons, dayProfile);
     }
 
     #endregion
@@ -224,8 +222,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         try
         {
             var meterInfo = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
-            var response = _smpm.GetSmpmVersion(meterInfo);
-            return response;
+            return _smpm.GetSmpmVersion(meterInfo);
         }
         catch (Exception e)
         {
@@ -419,7 +416,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
 
             // Both times must be unsigned decimal text. A value such as "-5" or "abc" makes
             // uint.Parse throw, and that lands in the catch block.
-            var limiter = new Limiter(
+            return new Limiter(
                 limiterType,
                 null,
                 threshold?.Value,
@@ -427,7 +424,6 @@ public partial class SmpmDevice : Device, ISmpmDevice
                 mintimeUnder != null ? uint.Parse(mintimeUnder) : (uint?)null,
                 RelayTypeForAction.None,
                 null);
-            return limiter;
         }
         catch (Exception ex)
         {
@@ -449,7 +445,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
     {
         // Only the under-time keys listed here are recognized; any other key yields null and
         // leaves the time unset.
-        var value = str switch
+        return str switch
         {
             "LIMITER_MIN_UNDER_TIME_UNBALANS" => await ReadLimiterMinUnderTimeUnbalans(ct),
             "LIMITER_MIN_UNDER_TIME_TEMPERATURE" => await ReadLimiterMinUnderTimeTemperature(ct),
@@ -459,8 +455,6 @@ public partial class SmpmDevice : Device, ISmpmDevice
             "LIMITER_MIN_UNDER_TIME_MAGNETIC" => await ReadLimiterMinUnderTimeMagnetic(ct),
             _ => null
         };
-
-        return value;
     }
 
     #endregion

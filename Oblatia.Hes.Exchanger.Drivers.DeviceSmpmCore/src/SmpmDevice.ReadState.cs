@@ -106,9 +106,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         var active = await ReadActivityCalendar(isActive: true, ct);
         var passive = await ReadActivityCalendar(isActive: false, ct);
 
-        var result = new TariffScheduleFullDTO(active, passive);
-
-        return result;
+        return new TariffScheduleFullDTO(active, passive);
     }
 
     /// <summary>
@@ -124,8 +122,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             var dayProfActive = await _smpm.SmpmGetOnePacket<SmpmUl16bDayProfActiveR>(DateTime.Now,
                 26, ct);
 
-            var response = _smpm.GetACDayProfile(dayProfActive);
-            return response;
+            return _smpm.GetACDayProfile(dayProfActive);
         }
         catch (Exception e)
         {
@@ -141,8 +138,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             var dayProfPassiv = await _smpm.SmpmGetOnePacket<SmpmUl16bDayProfPassivR>(DateTime.Now,
                 25, ct);
 
-            var response = _smpm.GetACDayProfile(dayProfPassiv);
-            return response;
+            return _smpm.GetACDayProfile(dayProfPassiv);
         }
         catch (Exception e)
         {
@@ -158,8 +154,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             var weekProfActive = await _smpm.SmpmGetOnePacket<SmpmUl16bWeekProfActiveR>(DateTime.Now,
                 28, ct);
 
-            var response = _smpm.GetACWeekProfile(weekProfActive);
-            return response;
+            return _smpm.GetACWeekProfile(weekProfActive);
         }
         catch (Exception e)
         {
@@ -175,8 +170,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             var weekProfPassiv = await _smpm.SmpmGetOnePacket<SmpmUl16bWeekProfPassivR>(DateTime.Now,
                 27, ct);
 
-            var response = _smpm.GetACWeekProfile(weekProfPassiv);
-            return response;
+            return _smpm.GetACWeekProfile(weekProfPassiv);
         }
         catch (Exception e)
         {
@@ -201,8 +195,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             var weekSeasActive = await _smpm.SmpmGetOnePacket<SmpmUl16bWeekSeasActiveR>(DateTime.Now,
                 30, ct);
 
-            var response = _smpm.GetACSeasProfile(weekSeasActive, name);
-            return response;
+            return _smpm.GetACSeasProfile(weekSeasActive, name);
         }
         catch (Exception e)
         {
@@ -226,8 +219,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             var weekSeasPassiv = await _smpm.SmpmGetOnePacket<SmpmUl16bWeekSeasPassivR>(DateTime.Now,
                 29, ct);
 
-            var response = _smpm.GetACSeasProfile(weekSeasPassiv, name);
-            return response;
+            return _smpm.GetACSeasProfile(weekSeasPassiv, name);
         }
         catch (Exception e)
         {
@@ -344,8 +336,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         {
             var meterInfo = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
 
-            var response = _smpm.GetFirmware(meterInfo);
-            return response;
+            return _smpm.GetFirmware(meterInfo);
         }
         catch (Exception e)
         {
@@ -359,8 +350,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         try
         {
             var meterInfo = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
-            var response = _smpm.GetDeviceType(meterInfo);
-            return response;
+            return _smpm.GetDeviceType(meterInfo);
         }
         catch (Exception e)
         {
@@ -374,8 +364,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
         try
         {
             var meterInfo = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
-            var response = _smpm.GetSerialNum(meterInfo);
-            return response;
+            return _smpm.GetSerialNum(meterInfo);
         }
         catch (Exception e)
         {

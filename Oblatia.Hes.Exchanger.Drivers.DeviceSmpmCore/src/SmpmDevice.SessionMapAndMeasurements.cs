@@ -18,11 +18,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         /// </summary>
         private async Task<string> ReadActionsStrLimiter(string str, CancellationToken ct)
         {
-            var res = str switch
+            return str switch
             {
                 _ => string.Empty
             };
-            return res;
         }
 
         /// <summary>
@@ -186,8 +185,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         private async Task<SmpmUl16bMeterInfo?> GetMeterInfo(CancellationToken ct = default)
         {
             // The current local time is passed as the request time.
-            SmpmUl16bMeterInfo? meterInfo = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
-            return meterInfo;
+            return await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
         }
 
         private string GetFirmwareVersion(SmpmUl16bMeterInfo smpmMeterInfo, CancellationToken cancellationToken)
@@ -296,8 +294,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
             var intervalPacketInfo = smpmMeasObjects.Select(x => x.SmpmObjectInfo).ToList();
 
             // определим идентификаторы SmpmPacketsUlId
-            var intervalCmdId = GetPacketsCmdIds(intervalPacketInfo, ct).First();
-            return intervalCmdId;
+            return GetPacketsCmdIds(intervalPacketInfo, ct).First();
         }
 
         private async Task<IEnumerable<KeyValuePair<MeasurementDescriptor, TimestampSequence<Measurement>>>>

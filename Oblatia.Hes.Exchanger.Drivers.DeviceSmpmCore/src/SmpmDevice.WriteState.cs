@@ -40,8 +40,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
             
             // Only the first command id is used, even when several packet descriptions match. If
             // GetPacketsCmdIds returns nothing, First() throws InvalidOperationException.
-            var integralCmdId = GetPacketsCmdIds(integralPacketInfo, ct).First();
-            return integralCmdId;
+            return GetPacketsCmdIds(integralPacketInfo, ct).First();
         }
 
         public override async Task<string?> TryDetectMap(DeviceConfiguration deviceConfiguration,

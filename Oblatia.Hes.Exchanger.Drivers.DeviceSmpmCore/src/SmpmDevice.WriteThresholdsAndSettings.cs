@@ -543,8 +543,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
             {
                 byte[] outBuf = _smpm.GetWriteParametersOutBuf(packet, ct);
 
-                bool res = await _smpm.SmpmExchange(outBuf, ct);
-                return res;
+                return await _smpm.SmpmExchange(outBuf, ct);
             }
             catch (Exception ex)
             {

@@ -16,7 +16,7 @@ public class SinglePhaseMeter : IPhaseMeter
         string phase = descriptor.Tags is null || descriptor.Tags.Count == 0
             ? ""
             : descriptor.Tags["TAG_CAT_PHASE"];
-        double res = descriptor.PhysType switch
+        return descriptor.PhysType switch
         {
             "PHT_U" => packet.U1,
             "PHT_I" => packet.I1,
@@ -39,6 +39,5 @@ public class SinglePhaseMeter : IPhaseMeter
             _ => throw new Exception($"Пришел тип дескриптора {descriptor.PhysType}, " +
                 $"который не можем обработать"),
         };
-        return res;
     }
 }

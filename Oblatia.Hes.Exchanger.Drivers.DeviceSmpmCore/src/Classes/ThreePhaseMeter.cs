@@ -16,7 +16,7 @@ internal class ThreePhaseMeter : IPhaseMeter
         string phase = descriptor.Tags is null || descriptor.Tags.Count == 0
             ? ""
             : descriptor.Tags["TAG_CAT_PHASE"];
-        double res = descriptor.PhysType switch
+        return descriptor.PhysType switch
         {
             "PHT_f" => (packet.Freq),
             "PHT_cos" => phase switch
@@ -176,7 +176,6 @@ internal class ThreePhaseMeter : IPhaseMeter
             _ => throw new Exception($"Пришел тип дескриптора {descriptor.PhysType}, " +
                 $"который не поддерживается"),
         };
-        return res;
 
     }
 }

@@ -432,9 +432,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             // The offset is the local zone's standard offset, BaseUtcOffset. Daylight saving is
             // not applied, so during daylight time the result differs from local wall time by the
             // DST shift.
-            var dateTimeOffset = new DateTimeOffset(comparisonTime.AddSeconds(packet.CurrRTC), TimeZoneInfo.Local.BaseUtcOffset);
-
-            return dateTimeOffset;
+            return new DateTimeOffset(comparisonTime.AddSeconds(packet.CurrRTC), TimeZoneInfo.Local.BaseUtcOffset);
         }
         #endregion
 
@@ -548,7 +546,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         /// </summary>
         private string GetIntegralPhysType(SmpmEneType eneType)
         {
-            string outType = eneType switch
+            return eneType switch
             {
                 SmpmEneType.ENE_T_ACTIVE_IMPORT => "PHT_WAI",
                 SmpmEneType.ENE_T_ACTIVE_EXPORT => "PHT_WAE",
@@ -556,8 +554,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                 SmpmEneType.ENE_T_REACTIVE_EXPORT => "PHT_WRE",
                 _ => string.Empty
             };
-
-            return outType;
         }
 
 
@@ -566,7 +562,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         /// </summary>
         private string GetIntegralTariff(byte tarNum)
         {
-            string outTariff = tarNum switch
+            return tarNum switch
             {
                 0 => "T0",
                 1 => "T1",
@@ -579,8 +575,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                 8 => "T8",
                 _ => string.Empty
             };
-
-            return outTariff;
         }
 
 
@@ -589,7 +583,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         /// </summary>
         private string GetInstantPhysType(SmpmPacketsUlId cmdId)
         {
-            string outType = cmdId switch
+            return cmdId switch
             {
                 SmpmPacketsUlId.ENERGY_CURR_IMPORT_A_PLUS => "PHT_WAI",
                 SmpmPacketsUlId.ENERGY_CURR_EXPORT_A_MINUS => "PHT_WAE",
@@ -597,8 +591,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                 SmpmPacketsUlId.ENERGY_CURR_EXPORT_R_MINUS => "PHT_WRE",
                 _ => string.Empty
             };
-
-            return outType;
         }
 
 
