@@ -1156,8 +1156,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
 
         private async Task<DateTimeOffset> ReadCurrentDeviceClockOffset(bool v, CancellationToken cancellationToken)
         {
-            var clockTime = await ReadCurrentDeviceClock(cancellationToken);
-            return clockTime;
+            return await ReadCurrentDeviceClock(cancellationToken);
         }
 
         private async Task<DateTimeOffset> ReadCurrentDeviceClock(CancellationToken ct)

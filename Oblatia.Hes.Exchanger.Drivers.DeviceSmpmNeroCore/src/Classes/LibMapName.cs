@@ -90,23 +90,17 @@ internal class LibMapName
 
     public string GetXmlMapVersionFullName()
     { 
-        var fullFilePath = _xmlMapsFullPath + @"." + _protoMap + @"_VERSION.xml";
-
-        return fullFilePath;
+        return _xmlMapsFullPath + @"." + _protoMap + @"_VERSION.xml";
     }
 
     public string GetXmlMapName(byte protoVersion)
     {
-        var fullFilePath = $@"{_xmlMapsFullPath}.{ProtoMapName}_{_protoDeviceType}_V{protoVersion}.xml";
-
-        return fullFilePath;
+        return $@"{_xmlMapsFullPath}.{ProtoMapName}_{_protoDeviceType}_V{protoVersion}.xml";
     }
 
     public string GetXmlMapAssociation(string firware)
     {
-        var fullFilePath = $@"{_xmlMapsFullPath}.{ProtoMapName}_{_protoDeviceType}_V{firware}{_associationFileNameLast}";
-
-        return fullFilePath;
+        return $@"{_xmlMapsFullPath}.{ProtoMapName}_{_protoDeviceType}_V{firware}{_associationFileNameLast}";
     }
 
     /// <summary>
@@ -114,9 +108,7 @@ internal class LibMapName
     /// </summary>
     public string GetLastXmlMapAssociation(string firwareV0)
     {
-        var fullFilePath = $@"{_xmlMapsFullPath}.{ProtoMapName}_{_protoDeviceType}_V{firwareV0}.";
-
-        return fullFilePath;
+        return $@"{_xmlMapsFullPath}.{ProtoMapName}_{_protoDeviceType}_V{firwareV0}.";
     }
 
     public string GetRuntimeFullFolder(string libFilesDir)
