@@ -88,8 +88,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
 		{
 			using CancellationTokenSource cts = new CancellationTokenSource(timeout);
 			using CancellationTokenSource lcts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken, cts.Token);
-			var res = ConnectToDeviceAsync(systemAddress, serialNumber, lcts.Token).GetAwaiter().GetResult();
-			return res;
+			return ConnectToDeviceAsync(systemAddress, serialNumber, lcts.Token).GetAwaiter().GetResult();
 		}
 
 		/// <summary>

@@ -43,8 +43,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
 		public int SendToDevice(uint systemAddress, Memory<byte> data, TimeSpan timeout, bool use7e1 = false)
         {
             using CancellationTokenSource cts = new CancellationTokenSource(timeout);
-            int res = SendToDeviceAsync(systemAddress, data, use7e1, cts.Token).GetAwaiter().GetResult();
-            return res;
+            return SendToDeviceAsync(systemAddress, data, use7e1, cts.Token).GetAwaiter().GetResult();
         }
 
         public async ValueTask<int> SendToDeviceAsync(uint systemAddress, Memory<byte> data, bool use7e1 = false, CancellationToken cancellationToken = default)
@@ -89,8 +88,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
 		public byte[] ReceiveFromDevice(uint systemAddress, TimeSpan timout)
         {
             using CancellationTokenSource cts = new CancellationTokenSource(timout);
-            var res = ReceiveFromDeviceAsync(systemAddress, cts.Token).GetAwaiter().GetResult();
-            return res;
+            return ReceiveFromDeviceAsync(systemAddress, cts.Token).GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -148,14 +146,12 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
                     {
                         _pendingCount = pos + readed - i - 1;
                         _receiveBuffer.AsSpan(i + 1, _pendingCount).CopyTo(_receiveBuffer);
-                        DalnovoPacket packet = new DalnovoPacket
+                        return new DalnovoPacket
                         {
                             MessageType = (MessageType)message.Span[0],
                             Payload = message.Slice(1, message.Length - 2 - 1),
                             CRC16 = message.Slice(message.Length - 2, 2)
                         };
-
-                        return packet;
                     }
                 }
 
@@ -203,8 +199,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DALNOVO
             try
             {
                 _runtime.OnDataSend(ref message);
-                var readed = await socket.SendAsync(message, cancellationToken);
-                return readed;
+                return await socket.SendAsync(message, cancellationToken);
             }
             catch (Exception ex)
             {
