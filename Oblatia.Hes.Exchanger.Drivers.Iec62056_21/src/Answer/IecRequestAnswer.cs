@@ -86,8 +86,7 @@ public record IecRequestAnswer
     }
     public byte[] GetLikeBytes()
     {
-        byte[] res = Encoding.ASCII.GetBytes(RawAnswer);
-        return res;
+        return Encoding.ASCII.GetBytes(RawAnswer);
     }
     /// <summary>
     /// "12.5*kWh" gives "kWh". Without "*" the whole text is returned, the same as GetValue.

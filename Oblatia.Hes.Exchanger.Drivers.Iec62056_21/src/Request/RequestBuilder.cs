@@ -31,8 +31,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Request
 
             var sohFirstSymbol = (byte)1;
 
-            byte[] arrFull = [sohFirstSymbol, .. arrScopeBcc, bcc];
-            return arrFull;
+            return [sohFirstSymbol, .. arrScopeBcc, bcc];
         }
 
         /// <summary>

@@ -105,8 +105,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Session
 
             byte sohFirstSymbol = (byte)1;
 
-            byte[] arrFull = [sohFirstSymbol, .. arrBefore, arrBcc];
-            return arrFull;
+            return [sohFirstSymbol, .. arrBefore, arrBcc];
         }
 
 
