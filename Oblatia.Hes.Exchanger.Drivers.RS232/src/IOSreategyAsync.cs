@@ -78,7 +78,6 @@ public class IOSreategyAsync: IOStrategy
         // more bytes.
         var minToRead = Math.Min(length, serial.BytesToRead);
 
-        int readed = await serial.BaseStream.ReadAsync(buffer.AsMemory(offset, minToRead), cancellationToken);
-        return readed;
+        return await serial.BaseStream.ReadAsync(buffer.AsMemory(offset, minToRead), cancellationToken);
     }
 }
