@@ -247,8 +247,7 @@ public class SmpmDl16bGetData : ISmpmPacket<SmpmPacketsDlId>
             return null;
         }
 
-        var packet = new SmpmDl16bGetData(year, month, day, priority, cmd1, addField1, cmd2, addField2, cmd3, addField3, cmd4, addField4, cmd5, addField5);
-        return packet;
+        return new SmpmDl16bGetData(year, month, day, priority, cmd1, addField1, cmd2, addField2, cmd3, addField3, cmd4, addField4, cmd5, addField5);
     }
 
     public int GetPacketSize()

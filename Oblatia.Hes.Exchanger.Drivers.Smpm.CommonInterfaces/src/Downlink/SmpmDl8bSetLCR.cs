@@ -78,8 +78,7 @@ public class SmpmDl8bSetLCR : ISmpmPacket<SmpmPacketsDlId>
         {
             return null;
         }
-        var packet = new SmpmDl8bSetLCR(state, relayId);
-        return packet;
+        return new SmpmDl8bSetLCR(state, relayId);
     }
 
     public int GetPacketSize()

@@ -91,8 +91,7 @@ public class SmpmDl8bSetTime : ISmpmPacket<SmpmPacketsDlId>
             return null;
         }
 
-        var packet = new SmpmDl8bSetTime(time, timeZoneOffset, timeZoneOffsetIsNegative);
-        return packet;
+        return new SmpmDl8bSetTime(time, timeZoneOffset, timeZoneOffsetIsNegative);
     }
 
     public int GetPacketSize()

@@ -124,8 +124,7 @@ public class SmpmUl16bPowerSupplyParam : ISmpmPacket<SmpmPacketsUlId>
             !SmpmValidateU(u1) || !SmpmValidateU(u2) || !SmpmValidateU(u3) ||
             !SmpmValidateI(i1) || !SmpmValidateI(i2) || !SmpmValidateI(i3))
             return null;
-        var ul16bPowerSupplyParam = new SmpmUl16bPowerSupplyParam(i1, i2, i3, u1, u2, u3, cosF1, cosF2, cosF3, freq);
-        return ul16bPowerSupplyParam;
+        return new SmpmUl16bPowerSupplyParam(i1, i2, i3, u1, u2, u3, cosF1, cosF2, cosF3, freq);
     }
 
     public int GetPacketSize()

@@ -62,13 +62,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
             // and bit 1 gives 2.
             byte EnergyDirectionsCount = (byte)(SmpmGetValFromField(in buf, ref readOffset, 1) == 0 ? 1 : 2);
 
-            var packet = new SmpmUl16bEneDirCntR()
+            return new SmpmUl16bEneDirCntR()
             {
                 CoeffApplied = CoeffApplied,
                 EnergyDirectionsCount = EnergyDirectionsCount
             };
-
-            return packet;
         }
 
         /// <summary>

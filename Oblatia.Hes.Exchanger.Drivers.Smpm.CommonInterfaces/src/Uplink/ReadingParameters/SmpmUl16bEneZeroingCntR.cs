@@ -45,9 +45,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
 
             var Cnt = (uint)SmpmGetValFromField(in buf, ref readOffset, 32);
 
-            var packet = new SmpmUl16bEneZeroingCntR(Cnt);
-
-            return packet;
+            return new SmpmUl16bEneZeroingCntR(Cnt);
         }
 
         public int GetPacketSize()

@@ -32,8 +32,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
         /// </summary>
         public static new ISmpmPacket<SmpmPacketsUlId>? Deserialise(in byte[] buf, int size)
         {
-            var packet = new SmpmUl16bHdlcAddrRs485R();
-            return packet;
+            return new SmpmUl16bHdlcAddrRs485R();
         }
 
         public int GetPacketSize()

@@ -53,9 +53,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
 
             var LimDiffTime = (uint)SmpmGetValFromField(in buf, ref readOffset, 32);
 
-            var packet = new SmpmUl16bLimDiffTimeR(LimDiffTime);
-
-            return packet;
+            return new SmpmUl16bLimDiffTimeR(LimDiffTime);
         }
 
         public int GetPacketSize()

@@ -51,9 +51,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
 
             var LimDiffVal = (uint)SmpmGetValFromField(in buf, ref readOffset, 32);
 
-            var packet = new SmpmUl16bLimDiffValR(LimDiffVal);
-
-            return packet;
+            return new SmpmUl16bLimDiffValR(LimDiffVal);
         }
 
         public int GetPacketSize()

@@ -51,9 +51,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
 
             var LimITime = (uint)SmpmGetValFromField(in buf, ref readOffset, 32);
 
-            var packet = new SmpmUl16bLimITimeR(LimITime);
-
-            return packet;
+            return new SmpmUl16bLimITimeR(LimITime);
         }
 
         public int GetPacketSize()

@@ -50,9 +50,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
 
             var LimIVal = (uint)SmpmGetValFromField(in buf, ref readOffset, 32);
 
-            var packet = new SmpmUl16bLimIValR(LimIVal);
-
-            return packet;
+            return new SmpmUl16bLimIValR(LimIVal);
         }
 
         public int GetPacketSize()

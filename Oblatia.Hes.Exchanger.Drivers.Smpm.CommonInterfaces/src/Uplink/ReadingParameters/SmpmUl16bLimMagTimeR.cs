@@ -52,9 +52,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
 
             var LimMagTime = (uint)SmpmGetValFromField(in buf, ref readOffset, 32);
 
-            var packet = new SmpmUl16bLimMagTimeR(LimMagTime);
-
-            return packet;
+            return new SmpmUl16bLimMagTimeR(LimMagTime);
         }
 
         public int GetPacketSize()

@@ -90,8 +90,7 @@ public class SmpmUl16bLimPTimeR : SmpmUl16bReadingParametersBase, ISmpmPacket<Sm
             32);
 
 
-        var ret = new SmpmUl16bLimPTimeR(limPTime);
-        return ret;
+        return new SmpmUl16bLimPTimeR(limPTime);
     }
 
     /// <summary>

@@ -88,8 +88,7 @@ public class SmpmUl16bLimPValR : SmpmUl16bReadingParametersBase, ISmpmPacket<Smp
         // All 32 bits are read and there is no range check, so any uint is accepted.
         var limPVal = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref ptrRest,
             32);
-        var ret = new SmpmUl16bLimPValR(limPVal);
-        return ret;
+        return new SmpmUl16bLimPValR(limPVal);
     }
 
     public int GetPacketSize()

@@ -89,8 +89,7 @@ public class SmpmUl16bLimTemTimeR : SmpmUl16bReadingParametersBase, ISmpmPacket<
         var limTemTime = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref ptrRest,
             32);
 
-        var ret = new SmpmUl16bLimTemTimeR(limTemTime);
-        return ret;
+        return new SmpmUl16bLimTemTimeR(limTemTime);
     }
 
     public int GetPacketSize()

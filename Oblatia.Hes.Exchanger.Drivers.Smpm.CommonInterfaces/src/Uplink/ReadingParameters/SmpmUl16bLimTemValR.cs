@@ -90,8 +90,7 @@ public class SmpmUl16bLimTemValR : SmpmUl16bReadingParametersBase, ISmpmPacket<S
             32);
 
 
-        var ret = new SmpmUl16bLimTemValR(limTemVal);
-        return ret;
+        return new SmpmUl16bLimTemValR(limTemVal);
     }
 
     public int GetPacketSize()

@@ -89,8 +89,7 @@ public class SmpmUl16bLimUTimeR : SmpmUl16bReadingParametersBase, ISmpmPacket<Sm
         var limUTime = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref ptrRest,
             32);
 
-        var ret = new SmpmUl16bLimUTimeR(limUTime);
-        return ret;
+        return new SmpmUl16bLimUTimeR(limUTime);
     }
 
     public int GetPacketSize()

@@ -89,8 +89,7 @@ public class SmpmUl16bLimUValR : SmpmUl16bReadingParametersBase, ISmpmPacket<Smp
             32);
 
 
-        var ret = new SmpmUl16bLimUValR(limUVal);
-        return ret;
+        return new SmpmUl16bLimUValR(limUVal);
     }
 
     public int GetPacketSize()

@@ -100,9 +100,7 @@ public class SmpmUl16bMeshChnlNumR : SmpmUl16bReadingParametersBase, ISmpmPacket
             return null;
         }
 
-        var ret = new SmpmUl16bMeshChnlNumR(val);
-
-        return ret;
+        return new SmpmUl16bMeshChnlNumR(val);
     }
 
     public int GetPacketSize()

@@ -105,9 +105,7 @@ public class SmpmUl16bNetTopologyR : SmpmUl16bReadingParametersBase, ISmpmPacket
             return null;
         }
 
-        var ret = new SmpmUl16bNetTopologyR(val);
-
-        return ret;
+        return new SmpmUl16bNetTopologyR(val);
     }
 
     public int GetPacketSize()

@@ -104,9 +104,7 @@ public class SmpmUl16bPayDayR : SmpmUl16bReadingParametersBase, ISmpmPacket<Smpm
             return null;
         }
 
-        var ret = new SmpmUl16bPayDayR(payDay);
-
-        return ret;
+        return new SmpmUl16bPayDayR(payDay);
     }
 
     public int GetPacketSize()

@@ -51,8 +51,7 @@ public abstract class
     /// </summary>
     private static bool SmpmValidateDayId(byte dayId)
     {
-        var res = dayId is >= 0 and <= 63;
-        return res;
+        return dayId is >= 0 and <= 63;
     }
 
     /// <summary>

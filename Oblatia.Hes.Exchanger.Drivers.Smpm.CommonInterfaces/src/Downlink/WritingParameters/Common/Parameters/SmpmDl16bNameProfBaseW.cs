@@ -38,8 +38,7 @@ public abstract class
     /// </summary>
     private static bool SmpmValidateStr(string str)
     {
-        var res = str.Length is >= 1 and <= MaxStrLength;
-        return res;
+        return str.Length is >= 1 and <= MaxStrLength;
     }
 
     public bool Serialise(ref byte[] buf)

@@ -47,38 +47,32 @@ public abstract class
     /// </summary>
     private static bool SmpmValidateYear(ushort year)
     {
-        var res = year is >= 0 and <= 4095;
-        return res;
+        return year is >= 0 and <= 4095;
     }
 
     private static bool SmpmValidateMon(byte mon)
     {
-        var res = mon is >= 0 and <= 15;
-        return res;
+        return mon is >= 0 and <= 15;
     }
 
     private static bool SmpmValidateDay(byte day)
     {
-        var res = day is >= 0 and <= 63;
-        return res;
+        return day is >= 0 and <= 63;
     }
 
     private static bool SmpmValidateHour(byte hh)
     {
-        var res = hh is >= 0 and <= 31;
-        return res;
+        return hh is >= 0 and <= 31;
     }
 
     private static bool SmpmValidateMinutes(byte mm)
     {
-        var res = mm is >= 0 and <= 63;
-        return res;
+        return mm is >= 0 and <= 63;
     }
 
     private static bool SmpmValidateSeconds(byte ss)
     {
-        var res = ss is >= 0 and <= 63;
-        return res;
+        return ss is >= 0 and <= 63;
     }
 
 

@@ -95,8 +95,7 @@ public abstract class
     /// </summary>
     private static bool SmpmValidateErrCode(byte errCode)
     {
-        var res = errCode is >= 0 and <= 62;
-        return res;
+        return errCode is >= 0 and <= 62;
     }
 
     public static bool CommonDeserialise<T>(in byte[] buf, int size, out T weekProf) where T : SmpmDl16bWeekProfBaseW, new()

@@ -44,14 +44,12 @@ public class SmpmMeterDayW
     /// </summary>
     private static bool SmpmValidateHh(byte hh)
     {
-        var res = hh is >= 0 and < 24;
-        return res;
+        return hh is >= 0 and < 24;
     }
 
     private static bool SmpmValidateMm(byte mm)
     {
-        var res = mm is >= 0 and < 60;
-        return res;
+        return mm is >= 0 and < 60;
     }
 
     /// <summary>
@@ -59,7 +57,6 @@ public class SmpmMeterDayW
     /// </summary>
     private static bool SmpmValidateTar(byte tar)
     {
-        var res = tar is >= 0 and <= 4;
-        return res;
+        return tar is >= 0 and <= 4;
     }
 }

@@ -21,8 +21,7 @@ public static class DeepCopyExtensionHelpers
     public static List<T> DeepCopy<T>(this List<T> source)
     {
         string json = JsonConvert.SerializeObject(source);
-        var retVal = JsonConvert.DeserializeObject<List<T>>(json);
-        return retVal;
+        return JsonConvert.DeserializeObject<List<T>>(json);
     }
 
     /// <summary>
