@@ -44,20 +44,20 @@ public class SmpmDl16bNetTopologyW : SmpmDl16bWritingParametersBase, ISmpmPacket
     {
         // The value is checked before any header bits are written, so an invalid topology leaves
         // nothing packed.
-        var flag = false;
-        uint num = 0;
+        var result = false;
+        uint startIndex = 0;
         if (!SmpmValidateVal(Val))
-            return flag;
-        num += CommonSerialise(ref buf, CmdNum, WriteParamNum);
+            return result;
+        startIndex += CommonSerialise(ref buf, CmdNum, WriteParamNum);
         // A zero bit count from the common header means the header could not be written, and the
         // value is then skipped.
-        if (num == 0U)
-            return flag;
+        if (startIndex == 0U)
+            return result;
         // The topology takes a single bit, so only Topology values 0 and 1 fit without loss.
-        num += SmpmCommonBase.SmpmPackField((ulong)Val, 1U, ref buf, num);
+        startIndex += SmpmCommonBase.SmpmPackField((ulong)Val, 1U, ref buf, startIndex);
         // The header takes 20 bits and the topology 1, so a complete packet ends at bit 21.
-        flag = num == 21U;
-        return flag;
+        result = startIndex == 21U;
+        return result;
     }
 
     public new static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)

@@ -50,18 +50,18 @@ public class SmpmDl16bPayDayW : SmpmDl16bWritingParametersBase, ISmpmPacket<Smpm
     /// <returns>true или false</returns>
     public new bool Serialise(ref byte[]? buf)
     {
-        var flag = false;
-        uint num = 0;
+        var result = false;
+        uint startIndex = 0;
         if (!SmpmValidatePayDay(PayDay))
-            return flag;
+            return result;
         // Validation happens first so that a bad day never produces a partly written header.
-        num += CommonSerialise(ref buf, CmdNum, WriteParamNum);
-        if (num == 0U)
-            return flag;
-        num += SmpmCommonBase.SmpmPackField(PayDay, 8U, ref buf, num);
+        startIndex += CommonSerialise(ref buf, CmdNum, WriteParamNum);
+        if (startIndex == 0U)
+            return result;
+        startIndex += SmpmCommonBase.SmpmPackField(PayDay, 8U, ref buf, startIndex);
         // The 20 header bits plus 8 bits for the day give 28.
-        flag = num == 28U;
-        return flag;
+        result = startIndex == 28U;
+        return result;
     }
 
     public new static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)

@@ -51,20 +51,20 @@ public class SmpmDl16bProfileIntervalTimeW : SmpmDl16bWritingParametersBase, ISm
     /// <returns>true или false</returns>
     public new bool Serialise(ref byte[]? buf)
     {
-        var flag = false;
-        uint num = 0;
+        var result = false;
+        uint startIndex = 0;
         // Any interval above 4095 minutes is refused here instead of being cut to 12 bits by the
         // packer.
         if (!SmpmValidateIntervalTime(IntervalTime))
-            return flag;
-        num += CommonSerialise(ref buf, CmdNum, WriteParamNum);
-        if (num == 0U)
-            return flag;
+            return result;
+        startIndex += CommonSerialise(ref buf, CmdNum, WriteParamNum);
+        if (startIndex == 0U)
+            return result;
         // This packs the interval in minutes into 12 bits, so 60 is stored as binary 000000111100.
-        num += SmpmCommonBase.SmpmPackField(IntervalTime, 12U, ref buf, num);
+        startIndex += SmpmCommonBase.SmpmPackField(IntervalTime, 12U, ref buf, startIndex);
         // The 20 header bits plus 12 bits for the interval give 32.
-        flag = num == 32U;
-        return flag;
+        result = startIndex == 32U;
+        return result;
     }
 
     public new static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)

@@ -49,20 +49,20 @@ public class SmpmDl16bRelayLoadModeW : SmpmDl16bWritingParametersBase, ISmpmPack
     /// <returns>true или false</returns>
     public new bool Serialise(ref byte[]? buf)
     {
-        var flag = false;
-        uint num = 0;
+        var result = false;
+        uint startIndex = 0;
         // The mode is checked before the header is written, so an invalid mode leaves nothing
         // packed.
         if (!SmpmValidateRelayLoadMode(RelayLoadMode))
-            return flag;
-        num += CommonSerialise(ref buf, CmdNum, WriteParamNum);
-        if (num == 0U)
-            return flag;
+            return result;
+        startIndex += CommonSerialise(ref buf, CmdNum, WriteParamNum);
+        if (startIndex == 0U)
+            return result;
         // The mode is packed into 3 bits, so enum values must stay within 0 to 7 to fit.
-        num += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(RelayLoadMode), 3U, ref buf, num);
+        startIndex += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(RelayLoadMode), 3U, ref buf, startIndex);
         // The 20 header bits plus 3 bits for the mode give 23.
-        flag = num == 23U;
-        return flag;
+        result = startIndex == 23U;
+        return result;
     }
 
     public new static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)

@@ -44,26 +44,26 @@ public class SmpmDl16bRelayLoadStateW : SmpmDl16bWritingParametersBase, ISmpmPac
     public new bool Serialise(ref byte[]? buf)
     {
         // A bool needs no range check, so the header is written straight away.
-        var flag = false;
-        uint num = 0;
-        num += CommonSerialise(ref buf, CmdNum, WriteParamNum);
-        if (num == 0U)
-            return flag;
+        var result = false;
+        uint startIndex = 0;
+        startIndex += CommonSerialise(ref buf, CmdNum, WriteParamNum);
+        if (startIndex == 0U)
+            return result;
         // True packs as 1 and false as 0 in a single bit.
-        num += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(RelayLoadState), 1U, ref buf, num);
+        startIndex += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(RelayLoadState), 1U, ref buf, startIndex);
         // The 20 header bits plus 1 bit for the state give 21.
-        flag = num == 21U;
-        return flag;
+        result = startIndex == 21U;
+        return result;
     }
 
     public new static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)
     {
-        var num = CommonDeserialise(buf, size, CmdNum, WriteParamNum);
-        if (num == 0)
+        var startIndex = CommonDeserialise(buf, size, CmdNum, WriteParamNum);
+        if (startIndex == 0)
             return null;
         // Any nonzero bit becomes true, so 1 means the relay is held in the off state as described
         // for the constructor.
-        var relayLoadState = Convert.ToBoolean(SmpmCommonBase.SmpmGetValFromField(in buf, ref num, 1));
+        var relayLoadState = Convert.ToBoolean(SmpmCommonBase.SmpmGetValFromField(in buf, ref startIndex, 1));
         return new SmpmDl16bRelayLoadStateW(relayLoadState);
     }
 

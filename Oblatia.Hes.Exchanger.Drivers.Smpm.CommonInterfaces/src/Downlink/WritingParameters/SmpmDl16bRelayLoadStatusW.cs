@@ -48,20 +48,20 @@ public class SmpmDl16bRelayLoadStatusW : SmpmDl16bWritingParametersBase, ISmpmPa
     /// <returns>true или false</returns>
     public new bool Serialise(ref byte[]? buf)
     {
-        var flag = false;
-        uint num = 0;
+        var result = false;
+        uint startIndex = 0;
         // The status is checked before the header is written, so an invalid status leaves nothing
         // packed.
         if (!SmpmValidateRelayLoadStatus(RelayLoadStatus))
-            return flag;
-        num += CommonSerialise(ref buf, CmdNum, WriteParamNum);
-        if (num == 0U)
-            return flag;
+            return result;
+        startIndex += CommonSerialise(ref buf, CmdNum, WriteParamNum);
+        if (startIndex == 0U)
+            return result;
         // The status is packed into 2 bits, so enum values must stay within 0 to 3.
-        num += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(RelayLoadStatus), 2U, ref buf, num);
+        startIndex += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(RelayLoadStatus), 2U, ref buf, startIndex);
         // The 20 header bits plus 2 bits for the status give 22.
-        flag = num == 22U;
-        return flag;
+        result = startIndex == 22U;
+        return result;
     }
 
     public new static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)

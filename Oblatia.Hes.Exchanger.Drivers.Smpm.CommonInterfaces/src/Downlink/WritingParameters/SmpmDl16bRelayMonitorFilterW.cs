@@ -34,27 +34,27 @@ public class SmpmDl16bRelayMonitorFilterW : SmpmDl16bWritingParametersBase, ISmp
     /// <returns>true или false</returns>
     public new bool Serialise(ref byte[]? buf)
     {
-        var flag = false;
-        uint num = 0;
+        var result = false;
+        uint startIndex = 0;
         // Every uint fits the 32-bit field, so the filter needs no range check before the header
         // is written.
-        num += CommonSerialise(ref buf, CmdNum, WriteParamNum);
-        if (num == 0U)
-            return flag;
+        startIndex += CommonSerialise(ref buf, CmdNum, WriteParamNum);
+        if (startIndex == 0U)
+            return result;
         // The whole 32-bit filter value is packed as one field.
-        num += SmpmCommonBase.SmpmPackField(Val, 32U, ref buf, num);
+        startIndex += SmpmCommonBase.SmpmPackField(Val, 32U, ref buf, startIndex);
         // The 20 header bits plus 32 bits for the filter give 52.
-        flag = num == 52U;
-        return flag;
+        result = startIndex == 52U;
+        return result;
     }
 
     public new static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)
     {
-        var num = CommonDeserialise(buf, size, CmdNum, WriteParamNum);
-        if (num == 0)
+        var startIndex = CommonDeserialise(buf, size, CmdNum, WriteParamNum);
+        if (startIndex == 0)
             return null;
         // Reading the full 32 bits cannot overflow a uint, so the value is accepted as read.
-        var val = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref num, 32);
+        var val = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref startIndex, 32);
         return new SmpmDl16bRelayMonitorFilterW(val);
     }
 

@@ -36,10 +36,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Ene
         /// </summary>
         static bool SmpmValidateTarFiled(bool[] tarField)
         {
-            uint num = 0;
+            uint setFlags = 0;
             foreach (bool field in tarField)
-                num += Convert.ToUInt32(field);
-            return num <= 3;
+                setFlags += Convert.ToUInt32(field);
+            return setFlags <= 3;
         }
 
         /// <summary>
