@@ -59,20 +59,20 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.DirectAccessC
         /// </summary>
         public IEnumerable<byte> GetBytesForWrite()
         {
-            var b = new List<byte>
+            var frame = new List<byte>
             {
                 (byte)Action,
             };
 
             if (Action == InterfaceAction.Close)
             {
-                return b;
+                return frame;
             }           
            
-            b.Add((byte)SlaveInterface);
-            b.AddRange(BitConverter.GetBytes(Timeout));
-            b.AddRange(BitConverter.GetBytes(ByteToByteInterval));           
-            return b;
+            frame.Add((byte)SlaveInterface);
+            frame.AddRange(BitConverter.GetBytes(Timeout));
+            frame.AddRange(BitConverter.GetBytes(ByteToByteInterval));           
+            return frame;
         }
     }
 }

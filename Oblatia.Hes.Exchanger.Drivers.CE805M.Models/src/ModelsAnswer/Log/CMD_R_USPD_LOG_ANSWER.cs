@@ -88,13 +88,13 @@ public class CMD_R_USPD_LOG_ANSWER
             throw new NotImplementedException("Конструктор типа Type не содержит реализацию Memory<byte>()");
         }
 
-        var obj = (T?)Activator.CreateInstance(typeof(T), parametersContructor);
+        var record = (T?)Activator.CreateInstance(typeof(T), parametersContructor);
 
-        if (obj == null)
+        if (record == null)
         {
             throw new NullReferenceException("Не удалось создать объект типа Type");
         }
 
-        return (LogRecord)obj;
+        return (LogRecord)record;
     }
 }
