@@ -95,6 +95,6 @@ public class CMD_R_USPD_LOG_ANSWER
             throw new NullReferenceException("Не удалось создать объект типа Type");
         }
 
-        return (LogRecord)record;
+        return record;
     }
 }
