@@ -52,9 +52,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.W
             int offs = (int)CommonDeserialise(in buf, size, CmdNum, WriteParamNum);
             if (offs == 0) return null;
             //-------------------------------
-            uint y1 = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 32);
+            uint limTemVal = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 32);
             //-------------------------------
-            return new SmpmDl16bLimTemValW(y1);
+            return new SmpmDl16bLimTemValW(limTemVal);
         }
 
         public int GetPacketSize()

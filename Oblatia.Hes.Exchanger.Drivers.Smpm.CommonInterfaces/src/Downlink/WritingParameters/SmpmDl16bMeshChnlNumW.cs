@@ -56,13 +56,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.W
             int offs = (int)CommonDeserialise(in buf, size, CmdNum, WriteParamNum);
             if (offs == 0) return null;
             //-------------------------------
-            ushort y1 = (ushort)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 9);
+            ushort meshChnlNum = (ushort)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 9);
             //-------------------------------
-            if (!SmpmValidateVal(y1))
+            if (!SmpmValidateVal(meshChnlNum))
             {
                 return null;
             }
-            return new SmpmDl16bMeshChnlNumW(y1);
+            return new SmpmDl16bMeshChnlNumW(meshChnlNum);
         }
 
         public int GetPacketSize()

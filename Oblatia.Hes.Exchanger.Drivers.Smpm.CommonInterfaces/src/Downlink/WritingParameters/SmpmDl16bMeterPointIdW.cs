@@ -72,21 +72,21 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.W
             int offs = (int)CommonDeserialise(in buf, size, CmdNum, WriteParamNum);
             if (offs == 0) return null;
             //-------------------------------
-            var y1 = new SmpmDl16bMeterPointIdW();
+            var packet = new SmpmDl16bMeterPointIdW();
             // The default constructor guarantees 13 bytes here, so exactly 104 bits are read
             // before the index.
-            for (int i = 0; i < y1.PartVal.Length; i++)
+            for (int i = 0; i < packet.PartVal.Length; i++)
             {
-                y1.PartVal[i] = (byte)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 8);
+                packet.PartVal[i] = (byte)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 8);
             }
-            y1.PartIdx = (byte)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 4);
+            packet.PartIdx = (byte)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 4);
             //-------------------------------
-            if (!SmpmValidatePartIdx(y1.PartIdx))
+            if (!SmpmValidatePartIdx(packet.PartIdx))
             {
                 return null;
             }
 
-            return y1;
+            return packet;
         }
 
         public int GetPacketSize()
