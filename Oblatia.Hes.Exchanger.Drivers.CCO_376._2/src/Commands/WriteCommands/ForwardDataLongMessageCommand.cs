@@ -199,11 +199,11 @@ public class ForwardDataLongMessageCommand : CcoCommand
 
         for (int i = 0; i < 6; i++)
         {
-            int n2 = Convert.ToInt32(padded[2 * i].ToString(), 16);
-            int n1 = Convert.ToInt32(padded[2 * i + 1].ToString(), 16);
+            int highNibble = Convert.ToInt32(padded[2 * i].ToString(), 16);
+            int lowNibble = Convert.ToInt32(padded[2 * i + 1].ToString(), 16);
             // The high nibble comes from the even character and the low nibble from the odd one,
             // so "12" packs to 0x12.
-            bytes[i] = (byte)((n2 << 4) | n1);
+            bytes[i] = (byte)((highNibble << 4) | lowNibble);
         }
 
         // Reverse to little-endian order

@@ -82,9 +82,9 @@ public class PingEchoCommand : CcoSetCommand
 
         for (int i = 0; i < 6; i++)
         {
-            int n2 = Convert.ToInt32(padded[2 * i].ToString(), 16);
-            int n1 = Convert.ToInt32(padded[2 * i + 1].ToString(), 16);
-            bytes[i] = (byte)((n2 << 4) | n1);
+            int highNibble = Convert.ToInt32(padded[2 * i].ToString(), 16);
+            int lowNibble = Convert.ToInt32(padded[2 * i + 1].ToString(), 16);
+            bytes[i] = (byte)((highNibble << 4) | lowNibble);
         }
 
         // The padded address is stored low byte first, as in the long-message command.

@@ -52,10 +52,10 @@ public class SetMasterNodeAddressCommand : CcoSetCommand
         if (padded.Length != 12) throw new ArgumentException("Padded must be exactly 12 characters", nameof(padded));
 
         byte[] bytes = new byte[6];
-        for (int n2 = 0; n2 < 12; n2 += 2)
+        for (int charIndex = 0; charIndex < 12; charIndex += 2)
         {
-            string pair = padded.Substring(n2, 2);
-            bytes[n2 / 2] = Convert.ToByte(pair, 16);
+            string pair = padded.Substring(charIndex, 2);
+            bytes[charIndex / 2] = Convert.ToByte(pair, 16);
         }
         return bytes;
     }
