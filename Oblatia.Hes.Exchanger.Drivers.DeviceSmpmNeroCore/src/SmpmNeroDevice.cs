@@ -316,8 +316,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore
             if (!string.IsNullOrEmpty(deviceVersion))
             {
                 // On a parse failure _v0 becomes 0, which fails the check below.
-                bool b = byte.TryParse(deviceVersion, out _v0);
-                if (!b)
+                bool parsed = byte.TryParse(deviceVersion, out _v0);
+                if (!parsed)
                     _runtime.LogError($"При анализе версии устройства {deviceVersion} возникла ошибка");
                 var result = _v0 >= 0x01;
                 if (!result)
