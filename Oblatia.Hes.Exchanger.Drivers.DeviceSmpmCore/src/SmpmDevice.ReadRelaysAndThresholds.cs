@@ -158,9 +158,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 var resultPacket =
                     await _smpm.SmpmGetOnePacket<SmpmUl16bLimIValR>(DateTime.Now, (ushort) SmpmUl16bLimIValR.ReadParamNum, ct);
 
-                var num = _smpm.GetThresholdActionCurrent(resultPacket);
+                var threshold = _smpm.GetThresholdActionCurrent(resultPacket);
 
-                return num.ToString();
+                return threshold.ToString();
             }
             catch
             {
@@ -181,9 +181,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 var resultPacket =
                     await _smpm.SmpmGetOnePacket<SmpmUl16bLimPValR>(DateTime.Now, (ushort) SmpmUl16bLimPValR.ReadParamNum, ct);
 
-                var num = _smpm.GetThresholdForLimiterActivePower(resultPacket);
+                var threshold = _smpm.GetThresholdForLimiterActivePower(resultPacket);
 
-                return num.ToString();
+                return threshold.ToString();
             }
             catch
             {

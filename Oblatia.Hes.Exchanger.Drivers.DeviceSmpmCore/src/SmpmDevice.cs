@@ -153,15 +153,15 @@ public partial class SmpmDevice : Device, ISmpmDevice
     {
         // The lookup runs over _mapObjects, not over the eventObjects argument, and the match is
         // on the event name only; when several map entries share a name, the first one wins.
-        var obj = _mapObjects
+        var mapObject = _mapObjects
             .Where(s => s.HesObject is HesObjectEventType)
             .Where(s => ((HesObjectEventType)s.HesObject).Name == eventType)
             .FirstOrDefault();
         // No matching map entry is reported as unsupported data, with the same flag value as an
         // unknown event type.
-        if (obj == null)
+        if (mapObject == null)
             throw new UnsupportedDataException("Не удалось найти id пакета для события", true);
-        return obj.SmpmObjectInfo.Id;
+        return mapObject.SmpmObjectInfo.Id;
     }
 
     [Obsolete("Метод устарел")]

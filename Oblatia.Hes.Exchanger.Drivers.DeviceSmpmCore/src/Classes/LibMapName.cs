@@ -29,12 +29,12 @@ internal class LibMapName
     {
         _protoMap = protoMap;
         string location = System.Reflection.Assembly.GetExecutingAssembly().Location;
-        int num = location.LastIndexOf("\\");
+        int pathEnd = location.LastIndexOf("\\");
         // Everything before the first "Oblatia.Hes.Exchanger.Drivers" in the assembly location
         // becomes the base folder; the LastIndexOf result above is overwritten. If the marker is
         // absent, IndexOf gives -1 and Substring throws.
-        num = location.IndexOf("Oblatia.Hes.Exchanger.Drivers");
-        string the_path_to_current_folder = location.Substring(0, num);
+        pathEnd = location.IndexOf("Oblatia.Hes.Exchanger.Drivers");
+        string the_path_to_current_folder = location.Substring(0, pathEnd);
         // Example: "PROTO_MAP_SMP_M_CE207_V3" gives device type "CE207" and version "3". On no
         // match both stay null, and the names below are built with an empty device type.
         Regex regex = new Regex("^(PROTO_MAP_SMP_M_)([0-9A-Z]*)(_V)([0-9]*)$");
