@@ -40,9 +40,9 @@ public class SmpmDl16bNameProfPassivW : SmpmDl16bNameProfBaseW, ISmpmPacket<Smpm
     {
         // Parsing and checks happen in the base class; false from it means the buffer held no
         // valid passive-name packet.
-        var flag = CommonDeserialise<SmpmDl16bNameProfPassivW>(buf, size, out var obj);
-        if (!flag)
+        var ok = CommonDeserialise<SmpmDl16bNameProfPassivW>(buf, size, out var packet);
+        if (!ok)
             return null;
-        return obj;
+        return packet;
     }
 }

@@ -40,9 +40,9 @@ public class SmpmDl16bWeekProfActiveW : SmpmDl16bWeekProfBaseW, ISmpmPacket<Smpm
     {
         // Parsing and checks happen in the base class; false from it means the buffer held no
         // valid active week-profile packet.
-        var flag = CommonDeserialise<SmpmDl16bWeekProfActiveW>(buf, size, out var obj);
-        if (!flag)
+        var ok = CommonDeserialise<SmpmDl16bWeekProfActiveW>(buf, size, out var packet);
+        if (!ok)
             return null;
-        return obj;
+        return packet;
     }
 }

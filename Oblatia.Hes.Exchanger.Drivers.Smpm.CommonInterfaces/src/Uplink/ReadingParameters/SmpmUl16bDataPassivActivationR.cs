@@ -100,7 +100,7 @@ public class SmpmUl16bDataPassivActivationR : SmpmUl16bReadingParametersBase, IS
             return null;
         // The reads must follow the packing order, because each call moves the offset forward by
         // that field's width.
-        var tmp = new SmpmUl16bDataPassivActivationR
+        var packet = new SmpmUl16bDataPassivActivationR
         {
             Year = (ushort)SmpmCommonBase.SmpmGetValFromField(buf, ref offset, 12),
             Mon = (byte)SmpmCommonBase.SmpmGetValFromField(buf, ref offset, 4),
@@ -110,13 +110,13 @@ public class SmpmUl16bDataPassivActivationR : SmpmUl16bReadingParametersBase, IS
             Ss = (byte)SmpmCommonBase.SmpmGetValFromField(buf, ref offset, 6)
         };
 
-        var res = SmpmValidateYear(tmp.Year) && SmpmValidateMon(tmp.Mon) && SmpmValidateDay(tmp.Day)
-              && SmpmValidateHour(tmp.Hh) && SmpmValidateMinutes(tmp.Mm) && SmpmValidateSeconds(tmp.Ss);
+        var valid = SmpmValidateYear(packet.Year) && SmpmValidateMon(packet.Mon) && SmpmValidateDay(packet.Day)
+              && SmpmValidateHour(packet.Hh) && SmpmValidateMinutes(packet.Mm) && SmpmValidateSeconds(packet.Ss);
         
-        if (!res)
+        if (!valid)
             return null;
         
-        return tmp;
+        return packet;
     }
     public int GetPacketSize()
     {
