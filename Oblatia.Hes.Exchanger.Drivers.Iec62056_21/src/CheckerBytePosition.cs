@@ -15,13 +15,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
         /// </summary>
         /// <param name="arrBytes"></param> 
         /// <returns></returns>
-        public static bool IsForwardSlashFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)47);
+        public static bool IsForwardSlashFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)PackageSymbol.FORWARD_SLASH);
 
-        public static bool IsSOHFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)1);
+        public static bool IsSOHFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)PackageSymbol.SOH);
 
-        public static bool IsSTXFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)2);
+        public static bool IsSTXFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)PackageSymbol.STX);
 
-        public static bool IsSTXFourth(this byte[] arrBytes) => (arrBytes.Length >= 4) && (arrBytes[3] == (byte)2);
+        public static bool IsSTXFourth(this byte[] arrBytes) => (arrBytes.Length >= 4) && (arrBytes[3] == (byte)PackageSymbol.STX);
 
         /// <summary>
         /// Despite the name, this tests for SOH (1) at index 3, the same position IsSTXFourth
@@ -29,13 +29,13 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
         /// </summary>
         public static bool IsCR(this byte[] arrBytes) => (arrBytes.Length >= 4) && (arrBytes[3] == (byte)1);
 
-        public static bool IsFofrwardSlashFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)47);
+        public static bool IsFofrwardSlashFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes[0] == (byte)PackageSymbol.FORWARD_SLASH);
 
         /// <summary>
         /// Looks for "!" three bytes from the end, so a frame ending "!\r\n" matches; needs at
         /// least six bytes.
         /// </summary>
-        public static bool IsExclamationWithAddressSession(this byte[] arrBytes) => (arrBytes.Length > 5) && (arrBytes[arrBytes.Length - 3] == (byte)33);
+        public static bool IsExclamationWithAddressSession(this byte[] arrBytes) => (arrBytes.Length > 5) && (arrBytes[arrBytes.Length - 3] == (byte)PackageSymbol.EXCLAMINATION);
 
         /// <summary>
         /// Trying to get address by bytes
@@ -54,7 +54,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
             for (int i = 2; i < arrBytes.Length; i++)
             {
                 // The first SOH found ends the address, so an address can never contain byte 1.
-                if (arrBytes[i] == (byte)1)
+                if (arrBytes[i] == (byte)PackageSymbol.SOH)
                 {
                     // Example: "/?12" followed by SOH at index 4 gives an address of bytes 2..3,
                     // "12".
@@ -73,7 +73,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
         /// </summary>
         /// <param name="arrBytes"></param>
         /// <returns><inheritdoc/></returns>
-        public static bool IsExclamintaionThird(this byte[] arrBytes) => (arrBytes.Length > 3) && (arrBytes[2] == (byte)33);
+        public static bool IsExclamintaionThird(this byte[] arrBytes) => (arrBytes.Length > 3) && (arrBytes[2] == (byte)PackageSymbol.EXCLAMINATION);
 
         /// <summary>
         /// Matches "/?ADDRESS!...ETX x" style requests where the address is not empty; "/?!" is
@@ -100,7 +100,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
             {
                 // Takes the first "!" in the whole frame, so a "!" inside the address would cut it
                 // short.
-                exclaminationIndex = Array.IndexOf(arrBytes, (byte)33);
+                exclaminationIndex = Array.IndexOf(arrBytes, (byte)PackageSymbol.EXCLAMINATION);
 
                 // Index 3 or more means at least one address byte sits between "?" and "!".
                 if (exclaminationIndex >= 3)
@@ -122,19 +122,19 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
         /// <summary>
         /// Expects ETX just before a trailing byte, such as the BCC after ETX.
         /// </summary>
-        public static bool IsETXPrelast(this byte[] arrBytes) => (arrBytes.Length > 5) && (arrBytes[arrBytes.Length - 2] == (byte)3);
+        public static bool IsETXPrelast(this byte[] arrBytes) => (arrBytes.Length > 5) && (arrBytes[arrBytes.Length - 2] == (byte)PackageSymbol.ETX);
 
-        public static bool IsQuestionSecond(this byte[] arrBytes) => (arrBytes.Length >= 3) && (arrBytes[1] == (byte)63);
+        public static bool IsQuestionSecond(this byte[] arrBytes) => (arrBytes.Length >= 3) && (arrBytes[1] == (byte)PackageSymbol.QUESTION);
 
-        public static bool IsCRPrelast(this byte[] arrBytes) => (arrBytes.Length >= 2) && (arrBytes[arrBytes.Length - 2] == (byte)13);
+        public static bool IsCRPrelast(this byte[] arrBytes) => (arrBytes.Length >= 2) && (arrBytes[arrBytes.Length - 2] == (byte)PackageSymbol.CR);
 
-        public static bool IsLFLast(this byte[] arrBytes) => (arrBytes.Length >= 2) && (arrBytes.Last() == (byte)10);
+        public static bool IsLFLast(this byte[] arrBytes) => (arrBytes.Length >= 2) && (arrBytes.Last() == (byte)PackageSymbol.LF);
         /// <summary>
         /// If message starts ACK (06)
         /// </summary>
         /// <param name="arrBytes"></param>
         /// <returns></returns>
-        public static bool IsACKFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes.First() == (byte)6);
+        public static bool IsACKFirst(this byte[] arrBytes) => (arrBytes.Length >= 1) && (arrBytes.First() == (byte)PackageSymbol.ACK);
 
         /// <summary>
         /// Second byte is B (66)
@@ -165,10 +165,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
             // Seven bytes is the shortest command, SOH S 1 STX A ETX plus a BCC.
             if (arrBytes.Length >= 7)
             {
-                int indexSOH = Array.IndexOf(arrBytes, (byte)1);
-                int indexExclamination = Array.IndexOf(arrBytes, (byte)33);
-                int indexSTX = Array.IndexOf(arrBytes, (byte)2);
-                int indexETX = Array.IndexOf(arrBytes, (byte)3);
+                int indexSOH = Array.IndexOf(arrBytes, (byte)PackageSymbol.SOH);
+                int indexExclamination = Array.IndexOf(arrBytes, (byte)PackageSymbol.EXCLAMINATION);
+                int indexSTX = Array.IndexOf(arrBytes, (byte)PackageSymbol.STX);
+                int indexETX = Array.IndexOf(arrBytes, (byte)PackageSymbol.ETX);
 
                 // Only the first SOH, STX and ETX count; SOH must come before STX and STX before
                 // ETX, otherwise the frame is rejected.

@@ -29,7 +29,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Request
             var arrScopeBcc = GetBccScope();
             var bcc = BccCalculator.CalculateBcc(arrScopeBcc);
 
-            var sohFirstSymbol = (byte)1;
+            var sohFirstSymbol = (byte)PackageSymbol.SOH;
 
             return [sohFirstSymbol, .. arrScopeBcc, bcc];
         }
@@ -48,8 +48,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Request
             List<byte> buffer = [.. Encoding.ASCII.GetBytes("/?")];
             buffer.AddRange(Encoding.ASCII.GetBytes(addressDevice));
 
-            buffer.Add((byte)33); // !
-            buffer.Add(1); //SOH
+            buffer.Add((byte)PackageSymbol.EXCLAMINATION); // !
+            buffer.Add((byte)PackageSymbol.SOH); //SOH
 
             // Add already formed scope bcc
             buffer.AddRange(arrScopeBcc);
@@ -68,12 +68,12 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Request
             List<byte> buffer = new List<byte>();
 
             buffer.AddRange(Encoding.ASCII.GetBytes(IecCommand.Id));
-            buffer.Add(2);// STX
+            buffer.Add((byte)PackageSymbol.STX);// STX
             buffer.AddRange(Encoding.ASCII.GetBytes(IecCommand.CmdName));
-            buffer.Add((byte)40);// (
+            buffer.Add((byte)PackageSymbol.LEFT_PARENTHESIS);// (
             buffer.AddRange(Encoding.ASCII.GetBytes(IecCommand.CmdValue));
-            buffer.Add((byte)41);// )
-            buffer.Add(3); // ETX
+            buffer.Add((byte)PackageSymbol.RIGHT_PARENTHESIS);// )
+            buffer.Add((byte)PackageSymbol.ETX); // ETX
 
 
             return buffer.ToArray();

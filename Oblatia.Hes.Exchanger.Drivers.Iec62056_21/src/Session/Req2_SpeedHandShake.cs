@@ -93,17 +93,17 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Session
             List<byte> buffer = new List<byte>();
 
             buffer.AddRange(Encoding.ASCII.GetBytes(idCmdPassword));
-            buffer.Add((byte)2);
-            buffer.Add((byte)40);
+            buffer.Add((byte)PackageSymbol.STX);
+            buffer.Add((byte)PackageSymbol.LEFT_PARENTHESIS);
             buffer.AddRange(Encoding.ASCII.GetBytes(hashCodePassword));
-            buffer.Add((byte)41);
-            buffer.Add((byte)3);
+            buffer.Add((byte)PackageSymbol.RIGHT_PARENTHESIS);
+            buffer.Add((byte)PackageSymbol.ETX);
 
             byte[] arrBefore = buffer.ToArray();
 
             var arrBcc = BccCalculator.CalculateBcc(arrBefore);
 
-            byte sohFirstSymbol = (byte)1;
+            byte sohFirstSymbol = (byte)PackageSymbol.SOH;
 
             return [sohFirstSymbol, .. arrBefore, arrBcc];
         }

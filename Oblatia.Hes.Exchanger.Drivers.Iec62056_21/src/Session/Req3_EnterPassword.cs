@@ -14,7 +14,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21.Session
 
             if (payload.Length > 0)
             {
-                if (payload.Span[0] == 0x06)
+                if (payload.Span[0] == (byte)PackageSymbol.ACK)
                     return true;
             }
 
