@@ -173,9 +173,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
 
                     // Resolves one descriptor per tariff before any value is written. If one is
                     // missing, nothing from this packet reaches meas.
-                    var descriptors = GetСurrentEnergyBaseDescriptor(packet, instantDescriptors);
+                    var descriptors = GetCurrentEnergyBaseDescriptor(packet, instantDescriptors);
 
-                    var СurrentEnergyBase = SmpmUl16bCurrentEnergyBaseProc((SmpmUl16bCurrentEnergyBase)packet, dt, descriptors, meas);
+                    var currentEnergyBase = SmpmUl16bCurrentEnergyBaseProc((SmpmUl16bCurrentEnergyBase)packet, dt, descriptors, meas);
                     break;
 
                 case SmpmUl8bNotUnbAnswer:
@@ -492,7 +492,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         /// Получить дескриптор из пакета девайса на основе типа физ. величины и тарифа
         /// </summary>
         /// <exception cref="UnsupportedDataException"></exception>
-        private List<MeasurementDescriptor> GetСurrentEnergyBaseDescriptor(ISmpmPacket<SmpmPacketsUlId> packet,
+        private List<MeasurementDescriptor> GetCurrentEnergyBaseDescriptor(ISmpmPacket<SmpmPacketsUlId> packet,
                                                                            List<MeasurementDescriptor> instantDescriptors)
         {
             var outDescriptors = new List<MeasurementDescriptor>();
