@@ -44,7 +44,7 @@ public class CEAR_ACC_GRPS_MSR_KINDS_WRITE : RegisterAbstract
             var col = x / (ColumnSize * 8);
             var row = x % (ColumnSize * 8);
             if (columns[col][row])
-                payload[x / 8] = (byte)(payload[x / 8] | (1 << (int)(x % 8)));
+                payload[x / 8] = (byte)(payload[x / 8] | (1 << (x % 8)));
         }
         return new byte[] { RegisterId }.Concat(payload).ToArray();
     }
