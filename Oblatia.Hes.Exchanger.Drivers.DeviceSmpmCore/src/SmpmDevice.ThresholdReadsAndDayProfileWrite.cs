@@ -40,7 +40,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             // below and comes back as UnsupportedDataException.
             SmpmUl16bLimTemValR? read = await _smpm.SmpmGetOnePacket<SmpmUl16bLimTemValR>(DateTime.Now, (ushort) SmpmUl16bLimTemValR.ReadParamNum, ct);
 
-            SmpmUl16bLimTemValR? smpm = read as SmpmUl16bLimTemValR;
+            SmpmUl16bLimTemValR? smpm = read;
             // The raw threshold is taken as an unsigned integer and returned in decimal text form.
             uint val = _smpm.GetThresholdLimiterTemperature(smpm);
 
@@ -72,7 +72,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
             // number and the current local time.
             SmpmUl16bLimDiffValR? read = await _smpm.SmpmGetOnePacket<SmpmUl16bLimDiffValR>(DateTime.Now, (ushort) SmpmUl16bLimDiffValR.ReadParamNum, ct);
 
-            SmpmUl16bLimDiffValR? smpm = read as SmpmUl16bLimDiffValR;
+            SmpmUl16bLimDiffValR? smpm = read;
             uint val = _smpm.GetThresholdOverDifferentialCurrentValue(smpm);
 
             res = val.ToString();

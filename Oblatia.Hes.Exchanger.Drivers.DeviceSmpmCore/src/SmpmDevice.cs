@@ -245,7 +245,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
                 foreach (var periodValue in periodValues)
                 {
                     //используем замыкание для Where к descriptorByPeriods
-                    rInterval = await ReadMeasInterval(descriptorByPeriods.Where(x => SmpmPeriod(x.Period) == periodValue.Period && x.PeriodValue == periodValue.PeriodValue), periodValue.Period, (uint)periodValue.PeriodValue.Value, dtStartLocal, dtEndLocal, cancellationToken);
+                    rInterval = await ReadMeasInterval(descriptorByPeriods.Where(x => SmpmPeriod(x.Period) == periodValue.Period && x.PeriodValue == periodValue.PeriodValue), periodValue.Period, periodValue.PeriodValue.Value, dtStartLocal, dtEndLocal, cancellationToken);
                     if (rInterval != null && rInterval.Any())
                         result.AddRange(rInterval);
                 }
