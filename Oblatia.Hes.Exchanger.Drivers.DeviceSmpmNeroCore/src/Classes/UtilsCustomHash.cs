@@ -17,7 +17,7 @@ internal sealed class UtilsCustomHash
 
             for (int i = 0; i < s.Length; i++)
             {
-                hash = (((char)(s[i])) ^ hash) * 16777619;
+                hash = (s[i] ^ hash) * 16777619;
             }
         }
 
