@@ -29,14 +29,14 @@ internal class Rs232ChannelFactory : IChannelFactory
         // BaudRate is parsed unsigned, so a negative value fails; values above int.MaxValue wrap
         // in the cast.
         int baudRate = (int)commChannelSettings["BaudRate"].Parse(uint.Parse);
-        int dataBits = (ushort)commChannelSettings["DataBits"].Parse(ushort.Parse);
+        int dataBits = commChannelSettings["DataBits"].Parse(ushort.Parse);
         string parity = commChannelSettings["Parity"];
         // Parity and StopBits are parsed ignoring case, by enum name or number.
         var parityValue = (Parity)Enum.Parse(typeof(Parity), parity, true);
         string stopBits = commChannelSettings["StopBits"];
         var stopBistsValue = (StopBits)Enum.Parse(typeof(StopBits), stopBits, true);
-        int readTimeOut = (ushort)commChannelSettings["ReadTimeOut"].Parse(ushort.Parse);
-        int writeTimeOut = (ushort)commChannelSettings["WriteTimeOut"].Parse(ushort.Parse);
+        int readTimeOut = commChannelSettings["ReadTimeOut"].Parse(ushort.Parse);
+        int writeTimeOut = commChannelSettings["WriteTimeOut"].Parse(ushort.Parse);
         // UseAsync is optional and defaults to the asynchronous strategy.
         bool asyncStrategy = commChannelSettings.ContainsKey("UseAsync") ? commChannelSettings["UseAsync"].Parse(bool.Parse) : true;
         // A missing or unparsable ParityReplace, or one outside 0–255, is treated as not set.
