@@ -127,7 +127,7 @@ public static class SmpmCommonBase
         // Example: bits 10..17 come from byte 1 starting at bit 2.
         for (int i = 0; i < chunkSizeBits; i++)
         {
-            chunkLoc |= (uint)(((buf[bitPosition / 8] >> (int)(bitPosition % 8)) & 1) << (int)i);
+            chunkLoc |= (uint)(((buf[bitPosition / 8] >> (int)(bitPosition % 8)) & 1) << i);
             bitPosition++;
         }
 
@@ -181,12 +181,12 @@ public static class SmpmCommonBase
         if (config.type == SmpmDffType.SmpmDff53)
         {
             bufferPos = 4;
-            value = (uint)(buffer & 0xf);
+            value = buffer & 0xf;
         }
         else if (config.type == SmpmDffType.SmpmDff83)
         {
             bufferPos = 7;
-            value = (uint)(buffer & 0x7f);
+            value = buffer & 0x7f;
         }
 
         outValuePos = bufferPos;

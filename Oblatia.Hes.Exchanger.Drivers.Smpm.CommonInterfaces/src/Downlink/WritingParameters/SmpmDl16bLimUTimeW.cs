@@ -49,7 +49,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.W
         /// </summary>
         public static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)
         {
-            int offs = (int)CommonDeserialise(in buf, size, CmdNum, WriteParamNum);
+            int offs = CommonDeserialise(in buf, size, CmdNum, WriteParamNum);
             if (offs == 0) return null;
             //-------------------------------
             uint limUTime = (uint)SmpmCommonBase.SmpmGetValFromField(in buf, ref offs, 32);

@@ -69,7 +69,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.W
 
         public static ISmpmPacket<SmpmPacketsDlId>? Deserialise(in byte[] buf, int size)
         {
-            int offs = (int)CommonDeserialise(in buf, size, CmdNum, WriteParamNum);
+            int offs = CommonDeserialise(in buf, size, CmdNum, WriteParamNum);
             if (offs == 0) return null;
             //-------------------------------
             var packet = new SmpmDl16bMeterPointIdW();

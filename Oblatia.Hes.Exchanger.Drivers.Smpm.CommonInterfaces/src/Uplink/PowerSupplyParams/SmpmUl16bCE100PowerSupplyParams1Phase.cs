@@ -92,15 +92,15 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Pow
             idx += SmpmCommonBase.SmpmPackField(1, 1, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(((ulong)CmdNum) >> 7, 2, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(0, 1, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((ulong)(Convert.ToUInt64(I * 100)), 14, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((ulong)(Convert.ToUInt64(I0 * 100)), 14, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I * 100), 14, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I0 * 100), 14, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(U, 9, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField((uint)(CosF < 0 ? 1 : 0), 1, ref buf, idx);
             // The power factor magnitude is rounded by Convert. For example, 0.876 is sent as 88.
             idx += SmpmCommonBase.SmpmPackField((uint)(Convert.ToUInt64(Math.Abs(CosF * 100))), 7, ref buf, idx);
             // Frequency is sent as tenths above 37.2 and rounded by Convert. For example, 50.0
             // becomes 128. The zero case cannot be reached after validation.
-            idx += SmpmCommonBase.SmpmPackField(Freq == 0 ? 0 : (ulong)Convert.ToUInt64((Freq - 37.2) * 10), 8, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField(Freq == 0 ? 0 : Convert.ToUInt64((Freq - 37.2) * 10), 8, ref buf, idx);
             result = (idx == 64);
             return result;
         }

@@ -105,10 +105,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Pow
             idx += SmpmCommonBase.SmpmPackField(1, 1, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(((ulong)CmdNum) >> 7, 2, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(0, 1, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((ulong)(Convert.ToUInt64(I1 * 100)), 14, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((ulong)(Convert.ToUInt64(I2 * 100)), 14, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((ulong)(Convert.ToUInt64(I3 * 100)), 14, ref buf, idx);
-            idx += SmpmCommonBase.SmpmPackField((ulong)(Convert.ToUInt64(I0 * 100)), 14, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I1 * 100), 14, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I2 * 100), 14, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I3 * 100), 14, ref buf, idx);
+            idx += SmpmCommonBase.SmpmPackField(Convert.ToUInt64(I0 * 100), 14, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(U1, 9, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(U2, 9, ref buf, idx);
             idx += SmpmCommonBase.SmpmPackField(U3, 9, ref buf, idx);
