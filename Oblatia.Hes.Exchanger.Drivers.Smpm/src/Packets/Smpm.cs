@@ -90,12 +90,12 @@ internal static class SmpmCommonBase
         if (config.type == SmpmDffType.SmpmDff53)
         {
             shift = 4;
-            value = (uint)(tempValue & 0x0F);
+            value = tempValue & 0x0F;
         }
         else if (config.type == SmpmDffType.SmpmDff83)
         {
             shift = 7;
-            value = (uint)(tempValue & 0x7F);
+            value = tempValue & 0x7F;
         }
 
         valueShift = shift;

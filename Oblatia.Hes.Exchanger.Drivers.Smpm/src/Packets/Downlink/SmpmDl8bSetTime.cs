@@ -72,7 +72,7 @@ public class SmpmDl8bSetTime : ISmpmPacket<SmpmPacketsDlId>
         // Time is read little-endian from bytes 1 to 4, just after the one-byte header.
         var time = (uint)buf[4] << 24 | (uint)buf[3] << 16 | (uint)buf[2] << 8 | buf[1];
         // The offset takes 17 bits starting at bit 40, and its sign is the next bit, bit 57.
-        var timeZoneOffset = (uint)((buf[7] & (uint)0x01) << 16 | (uint)buf[6] << 8 | buf[5]);
+        var timeZoneOffset = (buf[7] & (uint)0x01) << 16 | (uint)buf[6] << 8 | buf[5];
         var timeZoneOffsetIsNegative = Convert.ToBoolean((buf[7] & 0x02) >> 1);
 
         if (!SmpmValidateTimeZoneOffset(timeZoneOffset))
