@@ -390,7 +390,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         {
             string measType = descriptor.DataType;
             string physType = descriptor.PhysType;
-            var r = _mapObjects
+            var mapObject = _mapObjects
                 .Where(s => s.HesObject is HesObjectMeasType)
                 .Where(s =>
                     ((HesObjectMeasType)s.HesObject).MeasType == measType &&
@@ -398,11 +398,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 .FirstOrDefault();
 
             // The first map object with the same measurement and physical type is used.
-            if (r == null)
+            if (mapObject == null)
             {
                 throw new UnsupportedDataException("Не удалось найти id пакета для текущих значений", true);
             }
-            return r.SmpmObjectInfo.Id;
+            return mapObject.SmpmObjectInfo.Id;
         }
 
         /// <summary>
@@ -412,14 +412,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         /// </summary>
         private static string GetDescriptorTariffFromCurrentEnergyField(bool[] tarField)
         {
-            string t = "T0";
-            for (int t1 = 0; t1 < tarField.Length; t1++)
+            string tariff = "T0";
+            for (int flagIndex = 0; flagIndex < tarField.Length; flagIndex++)
             {
-                if (tarField[t1])
+                if (tarField[flagIndex])
                 {
-                    tarField[t1] = false;
+                    tarField[flagIndex] = false;
                     // Index 0 maps to T1, so the tariff number is the index plus one.
-                    t = t1 switch
+                    tariff = flagIndex switch
                     {
                         0 => "T1",
                         1 => "T2",
@@ -433,7 +433,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                     };
                 }
             }
-            return t;
+            return tariff;
         }
 
         /// <summary>

@@ -210,8 +210,8 @@ public partial class SmpmDevice : Device, ISmpmDevice
                     byte hoursStart = (byte) timeOfUse.StartTime.Hours;
                     byte minutesStart = (byte) timeOfUse.StartTime.Minutes;
                     byte tariffStart = (byte) timeOfUse.Tariff;
-                    int t = 3;
-                    writeStructDayProfPassiveW.SmpmMeterDaysW[i + t] = new SmpmMeterDayW(hoursStart, minutesStart, tariffStart);
+                    int secondDayFirstSlot = 3;
+                    writeStructDayProfPassiveW.SmpmMeterDaysW[i + secondDayFirstSlot] = new SmpmMeterDayW(hoursStart, minutesStart, tariffStart);
 
                     timeOfUse = null;
                 }

@@ -34,8 +34,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
         {
             // Only the "DT_INTEGRAL" object is looked up for the given period. If the map has no
             // entry for it, the request is rejected as unsupported data.
-            var r=SmpmMeasObjectsByHes("DT_INTEGRAL", period, out List<HesSmpm>? smpmMeasObjects);
-            if(!r) throw new UnsupportedDataException($"Объект {"DT_INTEGRAL"} не поддерживается", isLogged: true);
+            var res=SmpmMeasObjectsByHes("DT_INTEGRAL", period, out List<HesSmpm>? smpmMeasObjects);
+            if(!res) throw new UnsupportedDataException($"Объект {"DT_INTEGRAL"} не поддерживается", isLogged: true);
             var integralPacketInfo = smpmMeasObjects.Select(x=>x.SmpmObjectInfo).ToList();
             
             // Only the first command id is used, even when several packet descriptions match. If
