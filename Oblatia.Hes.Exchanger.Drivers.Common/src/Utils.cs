@@ -7,7 +7,7 @@ public static class Utils
     /// <summary>
     /// Parity lookup table: 4 bits per nibble value, holds 1 when the nibble has an odd number of set bits
     /// </summary>
-    private static readonly ulong _bitMask = 0x0110100110010110;
+    private static readonly ulong _nibbleParityTable = 0x0110100110010110;
 
     /// <summary>
     /// Applies 7E1 parity (adds parity bit)
@@ -23,7 +23,7 @@ public static class Utils
             // Each nibble's parity is read from the table and the two are summed, so a sum of 1
             // means the byte has an odd bit count. Setting bit 7 then makes it even: 0x43 becomes
             // 0xC3, while 0x41 (sum 2) is left as is.
-            if (((_bitMask >> bits0_3) & 0xF) + ((_bitMask >> bits4_7) & 0xF) == 1)
+            if (((_nibbleParityTable >> bits0_3) & 0xF) + ((_nibbleParityTable >> bits4_7) & 0xF) == 1)
             {
                 b |= 128; // Int32(128) = Bit7
             }
