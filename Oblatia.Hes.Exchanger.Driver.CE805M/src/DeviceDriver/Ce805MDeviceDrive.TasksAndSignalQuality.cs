@@ -19,7 +19,7 @@ namespace Oblatia.Hes.Exchanger.Driver.CE805M.DeviceDriver;
 
 public partial class Ce805MDeviceDrive
 {
-#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (.11); its parser Pars_CEAR_MWDI_PASS_GR_ANSWER is not in the files
+#if CE805M_REPEATS // repeat of Pars_CEAR_MWDI_PASS_GR (MwdiGroupReads); its parser Pars_CEAR_MWDI_PASS_GR_ANSWER is not in the files
     /// <summary>
     /// чтение статуса(пароли или нет) режима системы учёта
     /// </summary>
@@ -109,9 +109,9 @@ public partial class Ce805MDeviceDrive
             var command = new GroupReadCommand(index.ToArray(),
                 new CEAC_R_SIGNAL_QUALITY_STAT(), 1);
 
-            var command1 = Protocol.buildCommand(command);
+            var cmdMsg = Protocol.buildCommand(command);
 
-            var answerBytes = await SendAndReceiveAsync(command1, token);
+            var answerBytes = await SendAndReceiveAsync(cmdMsg, token);
 
             var parsed = Protocol.ParseToUspdProtocolLayer(command, answerBytes);
 

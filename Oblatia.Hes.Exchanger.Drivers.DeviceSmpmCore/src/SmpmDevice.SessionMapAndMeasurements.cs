@@ -18,11 +18,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         /// </summary>
         private async Task<string> ReadActionsStrLimiter(string str, CancellationToken ct)
         {
-            var res = str switch
+            return str switch
             {
                 _ => string.Empty
             };
-            return res;
         }
 
         /// <summary>
@@ -186,8 +185,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         private async Task<SmpmUl16bMeterInfo?> GetMeterInfo(CancellationToken ct = default)
         {
             // The current local time is passed as the request time.
-            SmpmUl16bMeterInfo? meterInfo = await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
-            return meterInfo;
+            return await _smpm.SmpmGetOnePacket<SmpmUl16bMeterInfo>(DateTime.Now, ct);
         }
 
         private string GetFirmwareVersion(SmpmUl16bMeterInfo smpmMeterInfo, CancellationToken cancellationToken)
@@ -296,8 +294,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
             var intervalPacketInfo = smpmMeasObjects.Select(x => x.SmpmObjectInfo).ToList();
 
             // определим идентификаторы SmpmPacketsUlId
-            var intervalCmdId = GetPacketsCmdIds(intervalPacketInfo, ct).First();
-            return intervalCmdId;
+            return GetPacketsCmdIds(intervalPacketInfo, ct).First();
         }
 
         private async Task<IEnumerable<KeyValuePair<MeasurementDescriptor, TimestampSequence<Measurement>>>>
@@ -393,7 +390,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         {
             string measType = descriptor.DataType;
             string physType = descriptor.PhysType;
-            var r = _mapObjects
+            var mapObject = _mapObjects
                 .Where(s => s.HesObject is HesObjectMeasType)
                 .Where(s =>
                     ((HesObjectMeasType)s.HesObject).MeasType == measType &&
@@ -401,11 +398,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 .FirstOrDefault();
 
             // The first map object with the same measurement and physical type is used.
-            if (r == null)
+            if (mapObject == null)
             {
                 throw new UnsupportedDataException("Не удалось найти id пакета для текущих значений", true);
             }
-            return r.SmpmObjectInfo.Id;
+            return mapObject.SmpmObjectInfo.Id;
         }
 
         /// <summary>
@@ -415,14 +412,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         /// </summary>
         private static string GetDescriptorTariffFromCurrentEnergyField(bool[] tarField)
         {
-            string t = "T0";
-            for (int t1 = 0; t1 < tarField.Length; t1++)
+            string tariff = "T0";
+            for (int flagIndex = 0; flagIndex < tarField.Length; flagIndex++)
             {
-                if (tarField[t1])
+                if (tarField[flagIndex])
                 {
-                    tarField[t1] = false;
+                    tarField[flagIndex] = false;
                     // Index 0 maps to T1, so the tariff number is the index plus one.
-                    t = t1 switch
+                    tariff = flagIndex switch
                     {
                         0 => "T1",
                         1 => "T2",
@@ -436,7 +433,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                     };
                 }
             }
-            return t;
+            return tariff;
         }
 
         /// <summary>

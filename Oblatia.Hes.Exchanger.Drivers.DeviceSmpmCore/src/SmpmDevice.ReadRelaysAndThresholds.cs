@@ -26,9 +26,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                     await _smpm.SmpmGetOnePacket<SmpmUl16bProfileIntervalTimeR>(DateTime.Now,
                         (ushort) SmpmUl16bProfileIntervalTimeR.ReadParamNum, ct);
 
-                var profileTime = _smpm.SmpmGetProfileAveragingInterval(resultPacket);
-
-                return profileTime;
+                return _smpm.SmpmGetProfileAveragingInterval(resultPacket);
             }
             catch (Exception ex)
             {
@@ -96,8 +94,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                     await _smpm.SmpmGetOnePacket<SmpmUl16bDataPassivActivationR>(DateTime.Now,
                         (ushort) SmpmUl16bDataPassivActivationR.ReadParamNum, ct);
 
-                var time = _smpm.GetSetACTime(resultPacket);
-                return time;
+                return _smpm.GetSetACTime(resultPacket);
             }
             catch (Exception e)
             {
@@ -161,9 +158,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 var resultPacket =
                     await _smpm.SmpmGetOnePacket<SmpmUl16bLimIValR>(DateTime.Now, (ushort) SmpmUl16bLimIValR.ReadParamNum, ct);
 
-                var num = _smpm.GetThresholdActionCurrent(resultPacket);
+                var threshold = _smpm.GetThresholdActionCurrent(resultPacket);
 
-                return num.ToString();
+                return threshold.ToString();
             }
             catch
             {
@@ -184,9 +181,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                 var resultPacket =
                     await _smpm.SmpmGetOnePacket<SmpmUl16bLimPValR>(DateTime.Now, (ushort) SmpmUl16bLimPValR.ReadParamNum, ct);
 
-                var num = _smpm.GetThresholdForLimiterActivePower(resultPacket);
+                var threshold = _smpm.GetThresholdForLimiterActivePower(resultPacket);
 
-                return num.ToString();
+                return threshold.ToString();
             }
             catch
             {
