@@ -11,10 +11,10 @@ public static class ObservableCollectionEx
     /// </summary>
     public static void SortObservable<T,TKey>(this ObservableCollection<T> self,Func<T,TKey> propertySelector)
     {
-        var id1 = self.OrderBy(propertySelector);
+        var ordered = self.OrderBy(propertySelector);
         // OrderBy is lazy, so it must be materialized before Clear. Otherwise it would enumerate
         // an empty source.
-        var sortedCollection = new ObservableCollection<T>(id1);
+        var sortedCollection = new ObservableCollection<T>(ordered);
         self.Clear();
 
         foreach (var item in sortedCollection)

@@ -111,33 +111,33 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
                         // are created on demand rather than here.
                         builder.AddParameter(key.Value, (CEDeviceConfiguration config) =>
                         {
-                            Parameter parameter2 = definition.GetInstance(_serviceProvider, config);
-                            parameter2.Symbol = definition.Symbol;
-                            string value = definition.EntityType.GetCustomAttribute<AtCaptionLocalizationKeyAttribute>()?.Value;
-                            if (value != null)
+                            Parameter instance = definition.GetInstance(_serviceProvider, config);
+                            instance.Symbol = definition.Symbol;
+                            string captionKey = definition.EntityType.GetCustomAttribute<AtCaptionLocalizationKeyAttribute>()?.Value;
+                            if (captionKey != null)
                             {
-                                parameter2.Caption = _stringLocalizer[value];
+                                instance.Caption = _stringLocalizer[captionKey];
                             }
                             // Parameters with no version attributes apply to every version; with
                             // attributes, a version not listed keeps the parameter but hides it.
-                            IEnumerable<string> enumerable = parameter.GetCustomAttributes<AtDeviceVersionAttribute>()?.Select((AtDeviceVersionAttribute x) => x.Value) ?? [];
-                            if (enumerable.Any() && !enumerable.Contains(_version.Symbol))
+                            IEnumerable<string> versionSymbols = parameter.GetCustomAttributes<AtDeviceVersionAttribute>()?.Select((AtDeviceVersionAttribute x) => x.Value) ?? [];
+                            if (versionSymbols.Any() && !versionSymbols.Contains(_version.Symbol))
                             {
-                                parameter2.Visible = false;
+                                instance.Visible = false;
                             }
                             // Values without a symbol get one from the parameter symbol and their
                             // position, for example "P[0]", "P[1]" for the first two values of
                             // parameter "P".
-                            foreach (var item in parameter2.Values.Select((ParameterValue x, int idx) => new { Value = x, Idx = idx }))
+                            foreach (var item in instance.Values.Select((ParameterValue x, int idx) => new { Value = x, Idx = idx }))
                             {
-                                ParameterValue value2 = item.Value;
-                                int num = item.Idx;
-                                if (string.IsNullOrWhiteSpace(value2.Symbol))
+                                ParameterValue parameterValue = item.Value;
+                                int index = item.Idx;
+                                if (string.IsNullOrWhiteSpace(parameterValue.Symbol))
                                 {
-                                    value2.Symbol = $"{parameter2.Symbol}[{num}]";
+                                    parameterValue.Symbol = $"{instance.Symbol}[{index}]";
                                 }
                             }
-                            return parameter2;
+                            return instance;
                         });
                     }
                 }
@@ -283,18 +283,18 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
                 treeNode.TreeNodes ??= [];
                 // Existing children are reused, so pages sharing a path prefix share the
                 // intermediate nodes.
-                TreeNode node2 = treeNode.TreeNodes.FirstOrDefault(x => x.Symbol == component);
-                if (node2 == null)
+                TreeNode child = treeNode.TreeNodes.FirstOrDefault(x => x.Symbol == component);
+                if (child == null)
                 {
-                    node2 = new TreeNode
+                    child = new TreeNode
                     {
                         Caption = localizedCaption,
                         TreeNodesType = treeNodesType,
                         Symbol = component
                     };
-                    treeNode.TreeNodes.Add(node2);
+                    treeNode.TreeNodes.Add(child);
                 }
-                treeNode = node2;
+                treeNode = child;
             }
             if (pagesPath.Value != null)
             {
