@@ -25,8 +25,7 @@ internal class EntityFactory(
     {
         // Single() throws if the type has no public constructor or has more than one.
         var constructor = _entityType.GetConstructors().Single();
-        var instance = CreateInstance(constructor);
-        return instance;
+        return CreateInstance(constructor);
     }
 
     private object? CreateInstance(ConstructorInfo ctor)

@@ -177,8 +177,7 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Internal
             // The tree is added after the pages because its nodes look pages up by key in the
             // built configuration.
             GetTreeFromAssembly(builder, pageTypes, _version);
-            var configuration = builder.Build();
-            return configuration;
+            return builder.Build();
         }
         private void GetTreeFromAssembly(CEDeviceConfiguration.Builder builder, IEnumerable<Type> pageTypes, DeviceVersion version)
         {

@@ -16,10 +16,9 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Utility.EventsReading.ValueFormatters
             {
                 // Parsing uses the current culture and throws on text that is not a date.
                 var utc = DateTime.Parse(s);
-                var result = formatArg == "LOCAL"
+                return formatArg == "LOCAL"
                     ? utc.ToLocalTime().ToString()
                     : utc.ToString();
-                return result;
             };
         }
     }
