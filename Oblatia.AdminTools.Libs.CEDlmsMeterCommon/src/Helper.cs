@@ -330,13 +330,12 @@ public static class Helper
                 uint? dateTimePeriodValue = data.DateTimePeriodValue is null
                     ? null
                     : (uint)data.DateTimePeriodValue;
-                var d = new MeasurementDescriptor(
+                return new MeasurementDescriptor(
                         data.DataType,
                         phisType,
                         tagsDictionary,
                         timePeriodKind,
                         dateTimePeriodValue);
-                return d;
             })
             .ToList();
 

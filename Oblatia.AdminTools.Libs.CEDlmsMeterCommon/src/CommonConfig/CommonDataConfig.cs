@@ -33,13 +33,12 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonConfig
         {
             // The category key is fixed, while the caption comes from resources rather than from
             // the localizer.
-            var tagCategory = new TagCategory("TAG_CAT_TARIFF")
+            return new TagCategory("TAG_CAT_TARIFF")
             {
                 Caption = Resources.Tariff,
                 Tags = [new DataTag("T0") { Caption = localizer["T0"], Selected = true },
                     ..Enumerable.Range(1, count).Select(x => new DataTag($"T{x}") { Caption = localizer[$"T{x}"] })]
             };
-            return tagCategory;
         }
 
         /// <summary>

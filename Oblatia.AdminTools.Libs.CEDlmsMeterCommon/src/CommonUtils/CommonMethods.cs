@@ -109,12 +109,11 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonUtils
             {
                 obis = Constants.HesObjectInfo.GetObjectObis(hesSymbol, spodesForDevice);
             }
-            Tag? tag = new Tag
+            return new Tag
             {
                 Name = "OBIS",
                 Value = obis
             };
-            return tag;
         }
         public static Tag[]? GetTagObis(string[] hesSymbols, string? version = null, string? hesSymbolPrefixType = null, string? hesSymbolPrefix = null)
         {

@@ -376,9 +376,7 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data
                     To = DateTime.Now
                 };
 
-                var measurementsPageData = Common.Configure(localizer, measPd);
-
-                return measurementsPageData;
+                return Common.Configure(localizer, measPd);
             }
         }
 
