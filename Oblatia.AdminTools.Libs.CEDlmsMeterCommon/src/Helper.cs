@@ -426,7 +426,7 @@ public static class Helper
             {
                 DayId = (byte)dayProfile.DayId,
                 DayProfiles = dayProfile.TariffsTimeOfUses.ToDictionary(
-                    d => (TimeSpan)d.StartTime,
+                    d => d.StartTime,
                     d => d.Tariff.ToString())
             };
             dayProfilesData.Add(dpd);
@@ -438,8 +438,8 @@ public static class Helper
             {
                 Name = weekProfile.Name,
                 WeekProfiles = weekProfile.TariffsWeekGraphics.ToDictionary(
-                    d => (DayOfWeek)d.Key,
-                    d => (int)d.Value)
+                    d => d.Key,
+                    d => d.Value)
             };
             weekProfilesData.Add(wpd);
         }
