@@ -130,10 +130,10 @@ namespace Oblatia.AdminTools.Libs.CEDlmsMeterCommon.CommonPages.Data
             var to = DateTime.SpecifyKind(data.To ?? DateTime.Now, DateTimeKind.Local);
             // The picked time is read as meter local time. Example: 10:00 with offset +03:00
             // becomes 07:00 UTC.
-            var dto1 = new DateTimeOffset(DateOnly.FromDateTime(@from), TimeOnly.FromTimeSpan(@from.TimeOfDay), tz);
-            var dto2 = new DateTimeOffset(DateOnly.FromDateTime(to), TimeOnly.FromTimeSpan(to.TimeOfDay), tz);
-            copy.From = DateTime.SpecifyKind(dto1.ToUniversalTime().DateTime, DateTimeKind.Utc);
-            copy.To = DateTime.SpecifyKind(dto2.ToUniversalTime().DateTime, DateTimeKind.Utc);
+            var fromOffset = new DateTimeOffset(DateOnly.FromDateTime(@from), TimeOnly.FromTimeSpan(@from.TimeOfDay), tz);
+            var toOffset = new DateTimeOffset(DateOnly.FromDateTime(to), TimeOnly.FromTimeSpan(to.TimeOfDay), tz);
+            copy.From = DateTime.SpecifyKind(fromOffset.ToUniversalTime().DateTime, DateTimeKind.Utc);
+            copy.To = DateTime.SpecifyKind(toOffset.ToUniversalTime().DateTime, DateTimeKind.Utc);
 
             await _readDataStrategy.Exchange(copy, context.Session, cancellation);
 
