@@ -42,14 +42,14 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.LoadControl
         public LoadRelayPage(
             ICEStringLocalizer localizer, DeviceVersion version, Runtime runtime,
             SWITCH_DIO_LOAD_RELAY_COMMAND_PARAMETER switchParameter,
-            RelayLoadCurrentStateParametersGroup group1,
-            LimitsGroup group2,
+            RelayLoadCurrentStateParametersGroup relayLoadCurrentStateGroup,
+            LimitsGroup limitsGroup,
             RelayLoadControlModeGroupExt relayLoadControlModeGroup,
             RelayLoadArbitratorGroup relayLoadArbitratorGroup,
             TelemetryGroup telemetryGroup,
             GeneralGroup generalGroup
         )
-            : base(localizer, version, runtime, switchParameter, group1, group2, relayLoadControlModeGroup, relayLoadArbitratorGroup, telemetryGroup, generalGroup)
+            : base(localizer, version, runtime, switchParameter, relayLoadCurrentStateGroup, limitsGroup, relayLoadControlModeGroup, relayLoadArbitratorGroup, telemetryGroup, generalGroup)
         { }
     }
 }

@@ -49,11 +49,11 @@ public class RelaySignalContactState : CommonReadWriteParameter
         {
             if (relayState is 0 or 1)
             {
-                bool relayState2 = relayState == 1;
+                bool isConnected = relayState == 1;
 
                 if (System.Enum.TryParse(_relay, true, out RelaySignalType relayType))
                 {
-                    return JsonSerializer.Serialize(new SignalRelayContactStateDTO(relayType, relayState2));
+                    return JsonSerializer.Serialize(new SignalRelayContactStateDTO(relayType, isConnected));
                 }
             }
         }

@@ -54,9 +54,9 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 
             // The parameters already got GroupObj in the initializer; this pass also covers
             // anything Parameters held before.
-            foreach (Parameter parameter1 in Parameters)
+            foreach (Parameter parameter in Parameters)
             {
-                parameter1.GroupObj = this;
+                parameter.GroupObj = this;
             }
         }
 

@@ -92,15 +92,15 @@ public class AccountingParametersGroup : GroupEx
 				}
 				case DeviceActionType.WRITE:
 				{
-					string @value = readParameter.GetValue();
-					if (@value == null)
+					string value = readParameter.GetValue();
+					if (value == null)
 					{
 						// A value that cannot be converted is reported as failed without sending
 						// anything to the device.
 						readParameter.SetState(state: false);
 						break;
 					}
-					bool result = await context.Session.WriteState(stateKey, @value, cancellationToken);
+					bool result = await context.Session.WriteState(stateKey, value, cancellationToken);
 					readParameter.SetState(result);
 					break;
 				}

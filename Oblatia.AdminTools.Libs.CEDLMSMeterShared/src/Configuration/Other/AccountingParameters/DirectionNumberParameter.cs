@@ -35,9 +35,9 @@ public class DirectionNumberParameter : CommonReadWriteParameter
 	{
 		// The editor shows directions as 1 or 2, and the enum is zero-based; for example, 2 in the
 		// editor becomes the enum member with value 1.
-		if (byte.TryParse(base.Values[0].Value?.ToString(), out var result) && Enum.TryParse<EnergySettingsDirectionNumber>((result - 1).ToString(), out var result2))
+		if (byte.TryParse(base.Values[0].Value?.ToString(), out var shownNumber) && Enum.TryParse<EnergySettingsDirectionNumber>((shownNumber - 1).ToString(), out var direction))
 		{
-			return result2.ToString();
+			return direction.ToString();
 		}
 		return null;
 	}

@@ -100,10 +100,10 @@ public class ActivePowerBalanceControlGroup : GroupEx
 			try
 			{
 				TwoElementMeteringSettingsDTO Setts = null;
-				string text = await context.Session.ReadState(stateKey, cancellationToken);
-				if (text != null)
+				string json = await context.Session.ReadState(stateKey, cancellationToken);
+				if (json != null)
 				{
-					Setts = JsonSerializer.Deserialize<TwoElementMeteringSettingsDTO>(text);
+					Setts = JsonSerializer.Deserialize<TwoElementMeteringSettingsDTO>(json);
 				}
 				if (Setts == null)
 				{
@@ -140,25 +140,25 @@ public class ActivePowerBalanceControlGroup : GroupEx
 				// Only parameters selected for read-write whose value parses as the matching enum
 				// go into the payload; others are left out.
 				Dictionary<TwoElementMeteringSettings, string> Settings = new Dictionary<TwoElementMeteringSettings, string>();
-				ActiveEnergyMeteringWithloadDisconnected result2;
-				if (_activeEnergyMeteringWithLoadDisconnectedParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<ActiveEnergyMeteringWithloadDisconnected>(_activeEnergyMeteringWithLoadDisconnectedParameter.GetValue(), out result2))
+				ActiveEnergyMeteringWithloadDisconnected loadDisconnectedMetering;
+				if (_activeEnergyMeteringWithLoadDisconnectedParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<ActiveEnergyMeteringWithloadDisconnected>(_activeEnergyMeteringWithLoadDisconnectedParameter.GetValue(), out loadDisconnectedMetering))
 				{
-					Settings.Add(TwoElementMeteringSettings.ActiveEnergyMeteringWithloadDisconnected, result2.ToString());
+					Settings.Add(TwoElementMeteringSettings.ActiveEnergyMeteringWithloadDisconnected, loadDisconnectedMetering.ToString());
 				}
-				PowerBalanceMonitoring result3;
-				if (_activePowerBalanceMonitoringParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<PowerBalanceMonitoring>(_activePowerBalanceMonitoringParameter.GetValue(), out result3))
+				PowerBalanceMonitoring balanceMonitoring;
+				if (_activePowerBalanceMonitoringParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<PowerBalanceMonitoring>(_activePowerBalanceMonitoringParameter.GetValue(), out balanceMonitoring))
 				{
-					Settings.Add(TwoElementMeteringSettings.PowerBalanceMonitoring, result3.ToString());
+					Settings.Add(TwoElementMeteringSettings.PowerBalanceMonitoring, balanceMonitoring.ToString());
 				}
-				PowerBalanceMonitoringRange result4;
-				if (_activePowerBalanceMonitoringRangeParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<PowerBalanceMonitoringRange>(_activePowerBalanceMonitoringRangeParameter.GetValue(), out result4))
+				PowerBalanceMonitoringRange monitoringRange;
+				if (_activePowerBalanceMonitoringRangeParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<PowerBalanceMonitoringRange>(_activePowerBalanceMonitoringRangeParameter.GetValue(), out monitoringRange))
 				{
-					Settings.Add(TwoElementMeteringSettings.PowerBalanceMonitoringRange, result4.ToString());
+					Settings.Add(TwoElementMeteringSettings.PowerBalanceMonitoringRange, monitoringRange.ToString());
 				}
-				PowerImbalanceMetering result5;
-				if (_imbalanceMeteringParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<PowerImbalanceMetering>(_imbalanceMeteringParameter.GetValue(), out result5))
+				PowerImbalanceMetering imbalanceMetering;
+				if (_imbalanceMeteringParameter.State == ParameterState.READ_WRITE_AND_READ && Enum.TryParse<PowerImbalanceMetering>(_imbalanceMeteringParameter.GetValue(), out imbalanceMetering))
 				{
-					Settings.Add(TwoElementMeteringSettings.PowerImbalanceMetering, result5.ToString());
+					Settings.Add(TwoElementMeteringSettings.PowerImbalanceMetering, imbalanceMetering.ToString());
 				}
 				TwoElementMeteringSettingsDTO dto = new TwoElementMeteringSettingsDTO(Settings);
 				// The whole group gets the same result, because one write covers every included
@@ -170,13 +170,13 @@ public class ActivePowerBalanceControlGroup : GroupEx
 			{
 				throw;
 			}
-			catch (Exception e2)
+			catch (Exception e)
 			{
 				// The failure is recorded on the parameters before rethrowing, so the UI shows it
 				// even when the caller stops.
 				ParametersEx.SetExecutionResultState(base.Parameters, isSuccess: false);
-				_runtime.HandleException(e2);
-				_runtime.LogError("Log_FailedWriteToDevice: " + e2.Message);
+				_runtime.HandleException(e);
+				_runtime.LogError("Log_FailedWriteToDevice: " + e.Message);
 				throw;
 			}
 			break;

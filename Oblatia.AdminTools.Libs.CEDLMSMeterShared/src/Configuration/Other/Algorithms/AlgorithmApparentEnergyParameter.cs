@@ -62,20 +62,20 @@ public class CommonParameters : CommonReadParameter
 	{
 		// Collects only the captions that resolve in the current culture; the editor gets an empty
 		// list if none resolve.
-		List<object> list = new List<object>();
-		foreach (object obj in values)
+		List<object> captions = new List<object>();
+		foreach (object value in values)
 		{
-			string text = obj.ToString();
-			if (text != null)
+			string key = value.ToString();
+			if (key != null)
 			{
-				string @string = Resources.ResourceManager.GetString(text, localizer.CurrentCulture);
-				if (@string != null)
+				string caption = Resources.ResourceManager.GetString(key, localizer.CurrentCulture);
+				if (caption != null)
 				{
-					list.Add(@string);
+					captions.Add(caption);
 				}
 			}
 		}
-		object[] values2 = list.ToArray();
+		object[] captionItems = captions.ToArray();
 		// Read-only display: the user can view the value but never edit it, and it starts in the
 		// READ state.
 		base.Visible = true;
@@ -86,7 +86,7 @@ public class CommonParameters : CommonReadParameter
 			new ParameterValue
 			{
 				Editable = false,
-				Editor = Editor.CreateCommonComboBox(values2),
+				Editor = Editor.CreateCommonComboBox(captionItems),
 				Value = null
 			}
 		};
@@ -105,8 +105,8 @@ public class CommonParameters : CommonReadParameter
 		{
 			// The device returns the selected index as a number; a non-numeric string throws here
 			// rather than marking the parameter FAULTED.
-			int num = Convert.ToInt32(val);
-			base.Values[0].Value = num;
+			int index = Convert.ToInt32(val);
+			base.Values[0].Value = index;
 			execState = ParameterExecutionState.APPLIED;
 		}
 		else

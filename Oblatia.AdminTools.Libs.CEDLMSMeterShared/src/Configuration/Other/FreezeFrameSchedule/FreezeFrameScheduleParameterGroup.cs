@@ -198,8 +198,8 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
                             // invalid year is never kept hidden behind the checkbox.
                             if (checkboxEvery && parameterMonth.Tag?.ToString() == ControlColumnDayWeekMonthYearTime.Year.ToString())
                             {
-                                Int64 int64 = Convert.ToInt64(parameterMonth.Value);
-                                if (int64 < parameterMonth.Editor?.MinLimit)
+                                Int64 yearNumber = Convert.ToInt64(parameterMonth.Value);
+                                if (yearNumber < parameterMonth.Editor?.MinLimit)
                                     parameterMonth.Value = parameterMonth.Editor.MinLimit;
                             }
                         }
@@ -209,12 +209,12 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
                     }
                     else if (controlColumnDayWeekMonthYearTime == ControlColumnDayWeekMonthYearTime.DayOfWeek)
                     {
-                        if (Int32.TryParse(value?.ToString(), out Int32 fft))
+                        if (Int32.TryParse(value?.ToString(), out Int32 dayTypeCode))
                         {
                             // The day type comes from the DayOfWeek column, and the day-of-month
                             // field may be edited only for the DayOfMonth type; an unparseable
                             // value locks it.
-                            FreezeFrameDayType selectedDayType = (FreezeFrameDayType)fft;
+                            FreezeFrameDayType selectedDayType = (FreezeFrameDayType)dayTypeCode;
                             controlRow.Values[(Int32)ControlColumnDayWeekMonthYearTime.DayOfMonth].Editable = selectedDayType == FreezeFrameDayType.DayOfMonth;
                         }
                         else
@@ -295,7 +295,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
                             // a recurring or missing year the current year is used. Example: month
                             // 3 (April) with day 31 throws, and the day becomes 30, the last day
                             // in every 30-day month.
-                            DateTime err1 = new DateTime(everyYear || year == null ? DateTime.Now.Year : year.Value, (int)(month.Value + 1), (int)dateValue);
+                            DateTime probeDate = new DateTime(everyYear || year == null ? DateTime.Now.Year : year.Value, (int)(month.Value + 1), (int)dateValue);
                         }
                         catch
                         {

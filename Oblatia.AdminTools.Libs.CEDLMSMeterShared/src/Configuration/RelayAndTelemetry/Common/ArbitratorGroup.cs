@@ -101,17 +101,17 @@ public class ArbitratorGroup : GroupEx
                             }
                             if (data.Weights.ContainsKey(type))
                             {
-                                if (Enum.TryParse<ArbitratorWeigh>(data.Weights[type][ActionType.Disconnect].ToString(), out var w1))
+                                if (Enum.TryParse<ArbitratorWeigh>(data.Weights[type][ActionType.Disconnect].ToString(), out var disconnectWeight))
                                 {
                                     // The cell holds the weight's position in the declared
                                     // ArbitratorWeigh values, not its numeric value. For example,
                                     // the third declared member is shown as 2.
-                                    var index = Array.IndexOf(Enum.GetValues(w1.GetType()), w1);
+                                    var index = Array.IndexOf(Enum.GetValues(disconnectWeight.GetType()), disconnectWeight);
                                     parameter.Values[2].Value = index;
                                 }
-                                if (Enum.TryParse<ArbitratorWeigh>(data.Weights[type][ActionType.Сonnect].ToString(), out var w2))
+                                if (Enum.TryParse<ArbitratorWeigh>(data.Weights[type][ActionType.Сonnect].ToString(), out var connectWeight))
                                 {
-                                    var index = Array.IndexOf(Enum.GetValues(w2.GetType()), w2);
+                                    var index = Array.IndexOf(Enum.GetValues(connectWeight.GetType()), connectWeight);
                                     parameter.Values[3].Value = index;
                                 }
                             }

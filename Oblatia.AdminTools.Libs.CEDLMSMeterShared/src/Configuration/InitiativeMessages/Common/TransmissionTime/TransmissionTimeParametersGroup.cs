@@ -254,8 +254,8 @@ public class TransmissionTimeParametersGroup : GroupEx
                 noError = false;
                 controlGroupCaption = deliveryMessageDateTimeParameter.Caption + ", " + ParValueCaptions?[2];
                 //Месяц
-                var month2 = (BillingMonthOfYear)0;
-                var month1 = deliveryMessageDateTimeParameter.Values[2].Value;
+                var billingMonth = (BillingMonthOfYear)0;
+                var monthValue = deliveryMessageDateTimeParameter.Values[2].Value;
                 // If the "every month" cell is missing or not a bool, the month check fails, even
                 // when a month number is entered.
                 if (bool.TryParse(deliveryMessageDateTimeParameter.Values[3].Value?.ToString(), out bool isBillingMonth))
@@ -263,11 +263,11 @@ public class TransmissionTimeParametersGroup : GroupEx
                     if (isBillingMonth)
                     {
                         // "Every month" is sent as SpecialValueFF and not as a month number.
-                        month2 = BillingMonthOfYear.SpecialValueFF;
+                        billingMonth = BillingMonthOfYear.SpecialValueFF;
                         noError = true;
                     }
-                    else if (Enum.TryParse(month1?.ToString(), out Months billingMonth1) &&
-                        Enum.TryParse(billingMonth1.ToString(), out month2))
+                    else if (Enum.TryParse(monthValue?.ToString(), out Months enteredMonth) &&
+                        Enum.TryParse(enteredMonth.ToString(), out billingMonth))
                         noError = true;
                 }
                 if (!noError)
@@ -277,7 +277,7 @@ public class TransmissionTimeParametersGroup : GroupEx
                 controlGroupCaption = deliveryMessageDateTimeParameter.Caption + ", " + ParValueCaptions?[4];
                 //Год
                 var year = (ushort)0;
-                var year1 = deliveryMessageDateTimeParameter.Values[4].Value;
+                var yearValue = deliveryMessageDateTimeParameter.Values[4].Value;
 
                 // With "every year" set, the year stays 0, which is the same encoding Read treats
                 // as every year. An explicit year of 0 is rejected.
@@ -285,7 +285,7 @@ public class TransmissionTimeParametersGroup : GroupEx
                 {
                     if (isBillingYear)
                         noError = true;
-                    else if (ushort.TryParse(year1?.ToString(), out year) && year != 0)
+                    else if (ushort.TryParse(yearValue?.ToString(), out year) && year != 0)
                         noError = true;
                 }
                 if (!noError)
@@ -309,10 +309,10 @@ public class TransmissionTimeParametersGroup : GroupEx
                 if (noError)
                 {
                     if (deliveryMessageDateTimeParameter.Point == "Start")
-                        start = new MessageTransmissionDateTime(year, month2, billingDayOfMonth,
+                        start = new MessageTransmissionDateTime(year, billingMonth, billingDayOfMonth,
                             timeOnly);
                     else if (deliveryMessageDateTimeParameter.Point == "End")
-                        end = new MessageTransmissionDateTime(year, month2, billingDayOfMonth,
+                        end = new MessageTransmissionDateTime(year, billingMonth, billingDayOfMonth,
                             timeOnly);
                     else
                         return;
@@ -395,17 +395,17 @@ public class TransmissionTimeParametersGroup : GroupEx
             byte.TryParse(controlRow.Values[2].Value?.ToString(), out month);
         }
         //Блокировка ВыборВремениПериодический
-        if (Enum.TryParse(parameterChanged?.Tag?.ToString(), out ControlColumnDayMonthYearTime month1))
+        if (Enum.TryParse(parameterChanged?.Tag?.ToString(), out ControlColumnDayMonthYearTime changedColumn))
         {
-            if (month1 == ControlColumnDayMonthYearTime.EveryYear || month1 == ControlColumnDayMonthYearTime.EveryMonth)
+            if (changedColumn == ControlColumnDayMonthYearTime.EveryYear || changedColumn == ControlColumnDayMonthYearTime.EveryMonth)
             {
                 // This relies on each "every" column sitting directly after the field it locks in
                 // ControlColumnDayMonthYearTime, so the value index is the tag minus one.
-                EditableEveryPeriod(controlRow.Values[(int)month1 - 1], parameterChanged?.Value);
+                EditableEveryPeriod(controlRow.Values[(int)changedColumn - 1], parameterChanged?.Value);
             }
-            else if (month1 == ControlColumnDayMonthYearTime.DayOfMonth)
+            else if (changedColumn == ControlColumnDayMonthYearTime.DayOfMonth)
             {
-                EditableDayPeriod(controlRow.Values[(int)month1 - 1], parameterChanged?.Value);
+                EditableDayPeriod(controlRow.Values[(int)changedColumn - 1], parameterChanged?.Value);
             }
         }
 

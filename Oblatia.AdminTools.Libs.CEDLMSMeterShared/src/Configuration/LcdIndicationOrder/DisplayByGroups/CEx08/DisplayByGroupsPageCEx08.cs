@@ -190,11 +190,11 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.LcdIndicationO
                     // Values[0..2] follow the order of ParValueCaptions: Group1, GroupN,
                     // GroupNumber. Each must parse as bool, bool and byte. GroupNumber 3 is stored
                     // as the entry whose Value is "3".
-                    if (bool.TryParse(para.Values[0].Value?.ToString(), out bool var1)
-                        && bool.TryParse(para.Values[1].Value?.ToString(), out bool var2)
+                    if (bool.TryParse(para.Values[0].Value?.ToString(), out bool group1)
+                        && bool.TryParse(para.Values[1].Value?.ToString(), out bool groupN)
                         && para.Values[2].Value is ParameterItem and not null
-                        && byte.TryParse(((ParameterItem)para.Values[2].Value).Value, out byte var3))
-                        d.Add(t, new IndicationInGroupsCEx08ButtonModeValue(var1, var2, var3));
+                        && byte.TryParse(((ParameterItem)para.Values[2].Value).Value, out byte groupNumber))
+                        d.Add(t, new IndicationInGroupsCEx08ButtonModeValue(group1, groupN, groupNumber));
                     else
                     {
                         // One bad item stops the whole write before anything is sent. The meter
