@@ -295,11 +295,11 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
                             // a recurring or missing year the current year is used. Example: month
                             // 3 (April) with day 31 throws, and the day becomes 30, the last day
                             // in every 30-day month.
-                            DateTime probeDate = new DateTime(everyYear || year == null ? DateTime.Now.Year : year.Value, (int)(month.Value + 1), (int)dateValue);
+                            DateTime probeDate = new DateTime(everyYear || year == null ? DateTime.Now.Year : year.Value, month.Value + 1, (int)dateValue);
                         }
                         catch
                         {
-                            dateParameter.Value = (Int32)30;
+                            dateParameter.Value = 30;
                         }
                     }
                 }

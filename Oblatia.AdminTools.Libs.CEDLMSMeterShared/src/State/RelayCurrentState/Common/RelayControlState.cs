@@ -49,7 +49,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.State.RelayCurrentState.Comm
             if (val == "-")
             {
                 // Picks the last combo entry, which is "-". With four entries this is index 3.
-                Values[0].Value = (int?)Values[0].Editor?.ValidValues?.Count - 1;
+                Values[0].Value = Values[0].Editor?.ValidValues?.Count - 1;
 
                 SetState(true);
                 return;
