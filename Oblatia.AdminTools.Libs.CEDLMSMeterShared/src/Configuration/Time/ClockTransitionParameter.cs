@@ -123,9 +123,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Time
                 hour: hour
             );
 
-            string jsonValue = JsonSerializer.Serialize(value);
-
-            return jsonValue;
+            return JsonSerializer.Serialize(value);
         }
 
         public override void SetValue(string? val, bool setState = true)

@@ -508,8 +508,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Tarification.T
             if (!list.Any())
                 return string.Empty;
 
-            var res = JsonSerializer.Serialize(new SpecialDaysDTO(list));
-            return res;
+            return JsonSerializer.Serialize(new SpecialDaysDTO(list));
         }
 
         #endregion public methods
