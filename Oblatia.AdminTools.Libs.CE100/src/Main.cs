@@ -187,7 +187,7 @@ public class MainFS : DeviceLibraryFs
 
     private List<DeviceVersion> GetVersions()
     {
-        var list = new List<DeviceVersion>
+        return new List<DeviceVersion>
         {
             new DeviceVersion(this)
             {
@@ -201,7 +201,5 @@ public class MainFS : DeviceLibraryFs
                 }
             }
         };
-
-        return list;
     }
 }
