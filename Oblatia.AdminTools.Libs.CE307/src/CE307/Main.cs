@@ -45,9 +45,8 @@ internal sealed class CeUiLibraryMeter(CEMeterBaseSettings settings) : CeUiLibra
     /// </summary>
     protected override DeviceVersion GetDlmsDeviceVersion(string deviceType, string spodesVersion)
     {
-        var version = Version.DeviceLibrary.DevVersions.FirstOrDefault(x =>
+        return Version.DeviceLibrary.DevVersions.FirstOrDefault(x =>
             x.Symbol == ("CE" + deviceType + " " + "(" + "SPODES v" + spodesVersion + ")"));
-        return version;
     }   
 
     protected override async Task OnSessionOpenCompleteCallback(IDeviceSession session)
