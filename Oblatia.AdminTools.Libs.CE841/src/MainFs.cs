@@ -53,7 +53,7 @@ public class MainFs : DeviceLibraryFs
 
     private List<DeviceVersion> GetVersions()
     {
-        var versions = new List<DeviceVersion>
+        return new List<DeviceVersion>
         {
             new (this)
             {
@@ -90,7 +90,5 @@ public class MainFs : DeviceLibraryFs
                 Features = new HashSet<DeviceVersionFeatures>()
             },
         };
-
-        return versions;
     }
 }

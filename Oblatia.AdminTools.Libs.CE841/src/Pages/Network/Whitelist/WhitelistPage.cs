@@ -242,10 +242,9 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Network.Whitelist
             if (string.IsNullOrWhiteSpace(symbol))
                 return "ST_GET_SLAVE_NODE_INFO_FROM_ZERO";
 
-            var key = symbol.Equals("CE841 (HPLC+HRF) V2", StringComparison.InvariantCultureIgnoreCase)
+            return symbol.Equals("CE841 (HPLC+HRF) V2", StringComparison.InvariantCultureIgnoreCase)
                 ? "ST_GET_SLAVE_NODE_INFO_FROM_ONE"
                 : "ST_GET_SLAVE_NODE_INFO_FROM_ZERO";
-            return key;
         }
         public override async Task Exchange(PageExchangeContext context, CancellationToken cancellationToken)
         {
