@@ -71,7 +71,7 @@ public class MainFs : DeviceLibraryFs
     /// </summary>
     private List<DeviceVersion> GetVersions()
     {
-        var deviceVersions = new List<DeviceVersion>
+        return new List<DeviceVersion>
         {
             new(this)
             {
@@ -82,6 +82,5 @@ public class MainFs : DeviceLibraryFs
                 Features = new(DefaultSettings.DefaultFeatures)
             }
         };
-        return deviceVersions;
     }
 }
