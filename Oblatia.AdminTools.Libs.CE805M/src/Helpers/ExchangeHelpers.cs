@@ -112,7 +112,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
 
 
             // Создаем упрощенный массив с новой нумерацией (без пустых устройств)
-            var result = devices
+            return devices
                 // Вытаскиваем только устройства с адекватным серийным полем
                 .Select((device, originalIndex) => new { Device = device, OriginalIndex = originalIndex })
                 .Where(x => x.Device != null && !string.IsNullOrEmpty(x.Device.SerialNumber))
@@ -123,7 +123,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Helpers
                     Sci = x.Device.Name,
                     SerialNumber = x.Device.SerialNumber
                 }).ToArray();
-            return result;
         }
 
         /// <summary>

@@ -55,14 +55,13 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
 
         private static ParameterValue CreatePtWidget(MeasurementPhysType[] physTypes)
         {
-            var ptWidget = new ParameterValue()
+            return new ParameterValue()
             {
                 Caption = Main.GetString("PhysType"),
                 Editor = Editor.CreateCommonListBoxObjectValue(physTypes.ToArray<object>()),
                 Tag = physTypes,
                 Symbol = "physType"
             };
-            return ptWidget;
         }
 
         private static List<ParameterValue> CreateCategories(IEnumerable<MeasurementTagCategory> tagCategories)
@@ -89,7 +88,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
         private static ParameterValue CreateMdiCategory(IEnumerable<MeasurementTagCategory> tagCategories)
         {
             var mdiCategory = tagCategories.FirstOrDefault(x => x.Symbol == "TAG_CAT_MDI");
-            var mdiCategoryValue = new ParameterValue
+            return new ParameterValue
             {
                 Caption = mdiCategory.Caption,
                 Editor = Editor.CreateCommonListBoxObjectValue(mdiCategory.Tags.ToArray<object>()),
@@ -97,7 +96,6 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
                 Symbol = mdiCategory.Symbol,
                 Visible = false
             };
-            return mdiCategoryValue;
         }
 
         /// <summary>
@@ -106,7 +104,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
         /// </summary>
         public static ParameterValue CreateMdiSerialNumber(MeasurementTagCategory tagCategory)
         {
-            var мmdiSn = new ParameterValue
+            return new ParameterValue
             {
                 Caption = Main.GetString("MDI"),
                 Editor = Editor.CreateCommonListBoxObjectValue(tagCategory.Tags.ToArray<object>()),
@@ -115,27 +113,24 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
                 Visible = false,
                 IsEnabled = false
             };
-            return мmdiSn;
         }
 
         private static AtPushButton CreateDataReceiptButton()
         {
-            var  atPushButton = new AtPushButton 
+            return new AtPushButton 
             { 
                 Caption = Main.GetString("ReadSn"),
                 Visible = false,
             };
-            return atPushButton;
         }
 
         private static ParameterValue CreateMdiInput()
         {
-            var mdiInput = new ParameterValue
+            return new ParameterValue
             {
                 Editor = Editor.CreateCommonTextEditor(null, null),
                 Visible = false
             };
-            return mdiInput;
         }
     }
 }

@@ -25,13 +25,12 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
                 Symbol = $"{mdi}"
             });
 
-            var tagsCatMdi = new MeasurementTagCategory
+            return new MeasurementTagCategory
             {
                 Caption = mdiCaption,
                 Symbol = tagName,
                 Tags = new System.Collections.ObjectModel.ObservableCollection<MeasurementDataTag>(mdiTags)
             };
-            return tagsCatMdi;
         }
 
         /// <summary>
@@ -46,13 +45,12 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
                 Symbol = $"T{tariff}"
             });
 
-            var tagsCatTariff = new MeasurementTagCategory
+            return new MeasurementTagCategory
             {
                 Caption = Main.GetString("Tariff"),
                 Symbol = TariffTagSymbol,
                 Tags = new System.Collections.ObjectModel.ObservableCollection<MeasurementDataTag>(tariffs)
             };
-            return tagsCatTariff;
         }
 
         /// <summary>

@@ -452,14 +452,12 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Commands.Relays
             if (indexes == null || items == null)
                 return Array.Empty<ushort>();
 
-            var result =  indexes
+            return indexes
                 .Select(index => (ushort)(items
                     .FirstOrDefault(item => item.Index == index)
                     ?.IndexSCI ?? 0))
                     .OrderBy(x => x)
                     .ToArray();
-
-            return result;
 
         }
         public void Dispose()

@@ -585,14 +585,13 @@ public class MetersListPage : Page
     #endregion
     private ParameterValueWithCaption CreateDefaultComboboxSN(string[] sns)
     {
-        var slaveComboBoxWithSn = new ParameterValueWithCaption()
+        return new ParameterValueWithCaption()
         {
             Caption = Main.GetString("SelectMdiNumbers"),
             Editor = Editor.CreateCommonListBox(sns),
             Orientation = PanelOrientation.Vertical,
             ValueUpdated = onSlaveComboBoxWithSnValueChanged
         };
-        return slaveComboBoxWithSn;
     }
     private void onSlaveComboBoxWithSnValueChanged(ParameterValueUpdatedArg rview, ParameterValue parameterValue)
     {

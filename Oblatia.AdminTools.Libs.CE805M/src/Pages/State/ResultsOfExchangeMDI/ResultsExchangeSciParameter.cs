@@ -182,14 +182,12 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.State.ResultsOfExchangeMDI
         /// </summary>
         static ParameterValue CreateDefaultPars()
         {
-            ParameterValue par = new((List<ParameterValue.ValidationDelegate>)null)
+            return new((List<ParameterValue.ValidationDelegate>)null)
             {
                 Editable = true,
                 Editor = Editor.CreateCommonTextEditor(),
                 Visible = true
             };
-            
-            return par;
         }
     }
 }

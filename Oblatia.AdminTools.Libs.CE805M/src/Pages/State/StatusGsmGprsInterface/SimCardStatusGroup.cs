@@ -100,13 +100,12 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.State.StatusGsmGprsInterface
 
         private ParameterValue CreateParValue(string symbol, Editor editor)
         {
-            ParameterValue par = new((List<ParameterValue.ValidationDelegate>)null)
+            return new((List<ParameterValue.ValidationDelegate>)null)
             {
                 Symbol = symbol,
                 Visible = true,
                 Editor = editor
             };
-            return par;
         }
 
         /// <summary>
