@@ -335,7 +335,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration
                     // The retry count must parse as a byte (0–255). Otherwise Byte.Parse throws
                     // here, before the try block and before anything is sent. The mappers convert
                     // the table's list enums into the driver's enums.
-                    CEAR_COMM_CHANNELS_GR_WRITE registerValue = new CEAR_COMM_CHANNELS_GR_WRITE((InterfaceType)InterfacesEnumMapper.ToInterfaceTypeEnum((InterfaceListEnum)parameter.Interface!.Value), default(TarifficationGroup), (ExchangeSpeed)ExhcangeSpeedEnumMapper.ToExchangeSpeedEnum((ExchangeSpeedEnum)parameter.Speed!.Value), (ModemType)ModemTypeEnumMapper.ToModemTypeEnum((ModemTypeListEnum)parameter.ModemType!.Value), 0, 0, (AddressingMethod)parameter.AddressingDevicesMethod!.Value, Byte.Parse(parameter.Values[5].Value!.ToString()));
+                    CEAR_COMM_CHANNELS_GR_WRITE registerValue = new CEAR_COMM_CHANNELS_GR_WRITE(InterfacesEnumMapper.ToInterfaceTypeEnum((InterfaceListEnum)parameter.Interface!.Value), default(TarifficationGroup), ExhcangeSpeedEnumMapper.ToExchangeSpeedEnum((ExchangeSpeedEnum)parameter.Speed!.Value), ModemTypeEnumMapper.ToModemTypeEnum((ModemTypeListEnum)parameter.ModemType!.Value), 0, 0, (AddressingMethod)parameter.AddressingDevicesMethod!.Value, Byte.Parse(parameter.Values[5].Value!.ToString()));
 
 
                     // Name holds the 1-based channel number, and the request takes a 0-based

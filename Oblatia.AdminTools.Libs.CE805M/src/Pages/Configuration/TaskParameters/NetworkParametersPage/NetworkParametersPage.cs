@@ -144,7 +144,7 @@ public class NetworkParametersPage : Page
                         data.DataSource.Clear();
 
                         foreach (var parameter in copyData)
-                            data.DataSource.Add((Parameter)parameter.CreateCopy());
+                            data.DataSource.Add(parameter.CreateCopy());
                         
                     }
             },
