@@ -257,24 +257,24 @@ public class DataTypesPage : Page
     }
 
     /// <summary>
-    /// valueCounts1 is the minute list, used when the unit index is 0. valueCounts2 is the hour
+    /// minuteCounts is the minute list, used when the unit index is 0. hourCounts is the hour
     /// list, used when it is 1.
     /// </summary>
-    private ParameterValueUpdatedDelegate CreateDel(Parameter parameter, string[] valueCounts1, string[] valueCounts2)
+    private ParameterValueUpdatedDelegate CreateDel(Parameter parameter, string[] minuteCounts, string[] hourCounts)
     {
         return new ParameterValueUpdatedDelegate((ParameterValueUpdatedArg s, ParameterValue e) =>
         {
             // A null value or any other index leaves the count untouched.
             if (e.Value != null && (int)e.Value == 0)
             {
-                parameter.Values[1].Editor = Editor.CreateCommonComboBox(valueCounts1);
+                parameter.Values[1].Editor = Editor.CreateCommonComboBox(minuteCounts);
                 // Index 10 in MinuteValues is "30", so switching to minutes defaults the count to
                 // 30.
                 parameter.Values[1].Value = 10;
             }
             else if (e.Value != null && (int)e.Value == 1)
             {
-                parameter.Values[1].Editor = Editor.CreateCommonComboBox(valueCounts2);
+                parameter.Values[1].Editor = Editor.CreateCommonComboBox(hourCounts);
                 // Index 0 in either hour list is "1", so switching to hours defaults the count to
                 // 1.
                 parameter.Values[1].Value = 0;
