@@ -11,7 +11,7 @@ public class Callbacks
 {
     public ParameterValueUpdatedDelegate MdiType;
     public ParameterValueUpdatedDelegate PtWidget;
-    public ParameterValueUpdatedDelegate СatVal;
+    public ParameterValueUpdatedDelegate CatVal;
     public ParameterValueUpdatedDelegate MdiEnumeration;
 
     public ParameterValueUpdatedDelegate MdiSerialNumber;
@@ -28,7 +28,7 @@ public class Callbacks
     {
         MdiType = UpdatingMdiType;
         PtWidget = UpdatingPtWidget;
-        СatVal = UpdatingСatVal;
+        CatVal = UpdatingCatVal;
         MdiEnumeration = UpdatingMdiEnumeration;
         MdiSerialNumber = UpdatingMdiSerialNumber;
         MdiInput = UpdatingMdiInput;
@@ -169,7 +169,7 @@ public class Callbacks
         _updateContext.PreventUpdate = false;
     }
 
-    private void UpdatingСatVal(ParameterValueUpdatedArg rView, ParameterValue parameterValue)
+    private void UpdatingCatVal(ParameterValueUpdatedArg rView, ParameterValue parameterValue)
     {
         _updateContext.PreventUpdate = true;
         

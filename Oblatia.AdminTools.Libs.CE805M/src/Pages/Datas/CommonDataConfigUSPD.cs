@@ -120,7 +120,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
             _controls.PtWidget.ValueUpdated += _callbacks.PtWidget;
             // The same handler serves every category; removing it in Dispose needs this exact
             // delegate.
-            _controls.Categories.ForEach(cat => cat.ValueUpdated += _callbacks.СatVal);
+            _controls.Categories.ForEach(cat => cat.ValueUpdated += _callbacks.CatVal);
             _controls.MdiType.ValueUpdated += _callbacks.MdiType;
             _controls.MdiEnumeration.ValueUpdated += _callbacks.MdiEnumeration;
             _controls.MdiSerialNumber.ValueUpdated += _callbacks.MdiSerialNumber;
@@ -135,7 +135,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Datas
             _observableValue.inputChanged -= _syncEvents.Input;
 
             _controls.PtWidget.ValueUpdated -= _callbacks.PtWidget;
-            _controls.Categories.ForEach(cat => cat.ValueUpdated -= _callbacks.СatVal);
+            _controls.Categories.ForEach(cat => cat.ValueUpdated -= _callbacks.CatVal);
             _controls.MdiType.ValueUpdated -= _callbacks.MdiType;
             _controls.MdiEnumeration.ValueUpdated -= _callbacks.MdiEnumeration;
             _controls.MdiSerialNumber.ValueUpdated -= _callbacks.MdiSerialNumber;
