@@ -536,7 +536,7 @@ public class ConfigurationPage : Page
             case DeviceActionType.Write:
                 try
                 {
-                    var val = ((object)parameter.Values[0].Value)?.ToString();
+                    var val = parameter.Values[0].Value?.ToString();
                     if(stateWriteSymbol == "ST_SET_MASTER_NODE_ADDRESS")
                     {
                         if (string.IsNullOrWhiteSpace(val))
