@@ -69,17 +69,17 @@ public class FreezeFrameCurrentMeasParametersGroup : GroupEx
 			{
 				continue;
 			}
-			string text = Resources.ResourceManager.GetString(item.ToString());
+			string caption = Resources.ResourceManager.GetString(item.ToString());
 			Tag[] tags = new Tag[1] { CommonMethods.GetTagObis(item.ToString()) };
 			// The item with value zero is the snapshot timestamp and gets a text field; every
 			// other item is a numeric measurement.
 			CommonOperationParameter commonOperationParameter = ((item != 0) ? new MeasParameterCommon(tags)
 			{
-				Caption = (text ?? item.ToString()),
+				Caption = (caption ?? item.ToString()),
 				Symbol = item.ToString()
 			} : new TextBoxEditorReadOnlyCommonParameter(null, tags)
 			{
-				Caption = (text ?? item.ToString()),
+				Caption = (caption ?? item.ToString()),
 				Symbol = item.ToString()
 			});
 			commonOperationParameter.GroupObj = this;
@@ -109,10 +109,10 @@ public class FreezeFrameCurrentMeasParametersGroup : GroupEx
 		{
 			try
 			{
-				string text = await context.Session.ReadState(_hesSymbol, cancellationToken);
-				if (text != null)
+				string json = await context.Session.ReadState(_hesSymbol, cancellationToken);
+				if (json != null)
 				{
-					FreezeFrameCurrentMeasurementsDTO freezeFrameCurrentMeasurementsDTO = System.Text.Json.JsonSerializer.Deserialize<FreezeFrameCurrentMeasurementsDTO>(text);
+					FreezeFrameCurrentMeasurementsDTO freezeFrameCurrentMeasurementsDTO = System.Text.Json.JsonSerializer.Deserialize<FreezeFrameCurrentMeasurementsDTO>(json);
 					if (freezeFrameCurrentMeasurementsDTO != null)
 					{
 						foreach (CommonOperationParameter item in base.Parameters.OfType<CommonOperationParameter>())

@@ -213,10 +213,10 @@ public class SettingsParametersGroup : GroupEx
         {
             // This call gets default(CancellationToken), not the caller's token, so it cannot be
             // cancelled.
-            var obj = ((IDeviceCommandInvoker)context.Session).Invoke<Task<string[]>>("FUNC_GET_AVAILABLE_PORTS", default(CancellationToken));
-            if (obj is not null)
+            var portsTask = ((IDeviceCommandInvoker)context.Session).Invoke<Task<string[]>>("FUNC_GET_AVAILABLE_PORTS", default(CancellationToken));
+            if (portsTask is not null)
             {
-                ports = await obj;
+                ports = await portsTask;
             }
         }
         catch
