@@ -60,7 +60,7 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Commands.SendingCommands
 			_numberOfBytes = new ParameterValueWithCaption
 			{
 				Caption = Main.GetString("CE841_NUMBER_ARBITRARY_BYTES_PARAMETER_CAPTION"),
-				Editor = Editor.CreateCommonNumberEditorIntValue(1, 600),
+				Editor = Editor.CreateCommonNumberEditorIntValue(1, Common.ConstantsCco.MaxBytes),
 				Value = null,
 				Orientation = PanelOrientation.Horizontal
 			};
@@ -191,9 +191,9 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Commands.SendingCommands
 						var byteCount = cleanedHex.Length / 2;
 						// Same limit as the byte-count editor: 1200 hex digits make 600 bytes;
 						// 1202 digits are rejected and 601 is logged.
-						if (byteCount > 600)
+						if (byteCount > Common.ConstantsCco.MaxBytes)
 						{
-							var error = string.Format(Main.GetString("CE841_ERROR_PAYLOAD_TOO_LONG"), 600, byteCount);
+							var error = string.Format(Main.GetString("CE841_ERROR_PAYLOAD_TOO_LONG"), Common.ConstantsCco.MaxBytes, byteCount);
 							_runtime.LogError(error);
 							return;
 						}

@@ -24,7 +24,7 @@ public class MaxNodeMonitoringTimeoutParameter : Parameter
             new(null)
             {
                 Editable = true,
-                Editor = Editor.CreateCommonNumberEditorIntValue(1, 255),
+                Editor = Editor.CreateCommonNumberEditorIntValue(Common.ConstantsCco.MinSettingNodeMonitoring, Common.ConstantsCco.MaxSettingNodeMonitoring),
                 Value = null
             }
         };

@@ -22,7 +22,7 @@ public class ReRegestrationNodesBeaconParameter : Parameter
             new(null)
             {
                 Editable = true,
-                Editor = Editor.CreateCommonNumberEditorIntValue(0, 1440),
+                Editor = Editor.CreateCommonNumberEditorIntValue(Common.ConstantsCco.MinReRegistrNodeBeacon, Common.ConstantsCco.MaxReRegistrNodeBeacon),
                 Value = null
             }
         };

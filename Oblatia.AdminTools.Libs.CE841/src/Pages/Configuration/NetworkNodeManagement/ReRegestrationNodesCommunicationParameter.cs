@@ -22,7 +22,7 @@ public class ReRegestrationNodesCommunicationParameter : Parameter
             new(null)
             {
                 Editable = true,
-                Editor = Editor.CreateCommonNumberEditorIntValue(0, 24),
+                Editor = Editor.CreateCommonNumberEditorIntValue(Common.ConstantsCco.MinReRegistrNodeCommunic, Common.ConstantsCco.MaxReRegistrNodeCommunic),
                 Value = null
             }
         };

@@ -22,7 +22,7 @@ public class SettingsTransmissionPeriodParameter : Parameter
             new(null)
             {
                 Editable = true,
-                Editor = Editor.CreateCommonNumberEditorIntValue(10, 1440),
+                Editor = Editor.CreateCommonNumberEditorIntValue(Common.ConstantsCco.MinSettingTransmission, Common.ConstantsCco.MaxSettingTransmission),
                 Value = null
             }
         };

@@ -28,7 +28,7 @@ public class ConnectedSubnetNumberParameter : Parameter
                 // Integer editor bounded 1 to 65535, so zero is outside the allowed range.
                 Value = null,
                 Editable = true,
-                Editor = Editor.CreateCommonNumberEditorIntValue(1, 65535)
+                Editor = Editor.CreateCommonNumberEditorIntValue(Common.ConstantsCco.MinSubnetNumber, Common.ConstantsCco.MaxSubnetNumber)
             }
         };
     }

@@ -22,7 +22,7 @@ namespace Oblatia.AdminTools.Libs.CE841.Pages.Commands.SendingCommands.Parameter
 					// можно менять значение
 					Editable = true,
 
-					Editor = Editor.CreateCommonNumberEditorIntValue(1, 600)
+					Editor = Editor.CreateCommonNumberEditorIntValue(1, Common.ConstantsCco.MaxBytes)
 				}
 			];
 		}
