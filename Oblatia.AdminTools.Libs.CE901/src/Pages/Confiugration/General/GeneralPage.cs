@@ -283,10 +283,10 @@ namespace Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General
             {
                 // Exactly nine digits. A smaller address must be padded with zeros, for example
                 // 12345 becomes "000012345".
-                bool valid = value.Length == 9 && value.All(char.IsDigit);
+                bool valid = value.Length == Common.DeviceConstants.IDPAS_LENGTH && value.All(char.IsDigit);
                 if (!valid)
                 {
-                    _runtime.LogError(string.Format(Main.GetString("CE901_ERROR_WRITE_INVALID_VALUE"), para.Caption, 9));
+                    _runtime.LogError(string.Format(Main.GetString("CE901_ERROR_WRITE_INVALID_VALUE"), para.Caption, Common.DeviceConstants.IDPAS_LENGTH));
                 }
                 return valid;
             }
@@ -294,10 +294,10 @@ namespace Oblatia.AdminTools.Libs.CE901.Pages.Confiugration.General
             if (symbol == "CE901_CONNECTED_METER_PASSWORD_PARAMETER")
             {
                 // Exactly six digits. "123456" passes, while "12345" and "12a456" fail.
-                bool valid = value.Length == 6 && value.All(char.IsDigit);
+                bool valid = value.Length == Common.DeviceConstants.CONPS_LENGTH && value.All(char.IsDigit);
                 if (!valid)
                 {
-                    _runtime.LogError(string.Format(Main.GetString("CE901_ERROR_WRITE_INVALID_VALUE"), para.Caption, 6));
+                    _runtime.LogError(string.Format(Main.GetString("CE901_ERROR_WRITE_INVALID_VALUE"), para.Caption, Common.DeviceConstants.CONPS_LENGTH));
                 }
                 return valid;
             }
