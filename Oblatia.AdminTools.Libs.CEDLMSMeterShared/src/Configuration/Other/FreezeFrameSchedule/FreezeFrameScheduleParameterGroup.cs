@@ -189,23 +189,23 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
                         controlColumnDayWeekMonthYearTime == ControlColumnDayWeekMonthYearTime.EveryMonth)
                     {
                         // у свойства из controlColumnDayWeekMonthYearTime нумерация на элемент меньше
-                        var parameterMonth = controlRow.Values[(Int32)controlColumnDayWeekMonthYearTime - 1];
+                        var coveredField = controlRow.Values[(Int32)controlColumnDayWeekMonthYearTime - 1];
                         bool checkboxEvery = false;
                         if (bool.TryParse(value?.ToString(), out checkboxEvery))
                         {
                             // When the year becomes recurring, a year below the editor's minimum
                             // is raised to that minimum before the field is locked, so a leftover
                             // invalid year is never kept hidden behind the checkbox.
-                            if (checkboxEvery && parameterMonth.Tag?.ToString() == ControlColumnDayWeekMonthYearTime.Year.ToString())
+                            if (checkboxEvery && coveredField.Tag?.ToString() == ControlColumnDayWeekMonthYearTime.Year.ToString())
                             {
-                                Int64 yearNumber = Convert.ToInt64(parameterMonth.Value);
-                                if (yearNumber < parameterMonth.Editor?.MinLimit)
-                                    parameterMonth.Value = parameterMonth.Editor.MinLimit;
+                                Int64 yearNumber = Convert.ToInt64(coveredField.Value);
+                                if (yearNumber < coveredField.Editor?.MinLimit)
+                                    coveredField.Value = coveredField.Editor.MinLimit;
                             }
                         }
                         // The covered field is editable only while its "every" checkbox is
                         // unticked; an unparseable checkbox value counts as unticked.
-                        parameterMonth.Editable = !checkboxEvery;
+                        coveredField.Editable = !checkboxEvery;
                     }
                     else if (controlColumnDayWeekMonthYearTime == ControlColumnDayWeekMonthYearTime.DayOfWeek)
                     {
