@@ -100,7 +100,7 @@ public class OtherParametersGroup : GroupEx
                 {
                     // The state key from the parameter is used as the session function name;
                     // parameters without one are skipped.
-                    string @key = para.GetStateKey();
+                    string key = para.GetStateKey();
                     if (key == null)
                         continue;
                     funcName = key;
