@@ -54,8 +54,8 @@ namespace Oblatia.AdminTools.Libs.CE805M
                 var assembly = Assembly.GetExecutingAssembly();
                 const string resourceName = "Oblatia.AdminTools.Libs.CE805M.img.CE805M.ico";
                 using Stream? resourceStream = assembly.GetManifestResourceStream(resourceName);
-                using SKBitmap? bitmap7 = SKBitmap.Decode(resourceStream);
-                image = SKImage.FromBitmap(bitmap7);
+                using SKBitmap? bitmap = SKBitmap.Decode(resourceStream);
+                image = SKImage.FromBitmap(bitmap);
             }
             catch (Exception)
             {
