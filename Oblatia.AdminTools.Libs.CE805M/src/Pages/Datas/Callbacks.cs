@@ -107,22 +107,22 @@ public class Callbacks
                 // Exactly one hyphen is allowed; "1-2-3" or a negative like "-5" gives a part
                 // count other than 2 or an empty part and is rejected.
                 var del = tempVal.Split('-', StringSplitOptions.TrimEntries);
-                if (del.Length != 2 || !int.TryParse(del[0], out var f1) || !int.TryParse(del[1], out var f2))
+                if (del.Length != 2 || !int.TryParse(del[0], out var rangeStart) || !int.TryParse(del[1], out var rangeEnd))
                 {
                     _runtime.LogError(Main.GetString("Errors_IncorrectNumbersSci"));
                     return;
                 }
 
-                if (f1 < 1 || f1 > 4000 || f2 < 1 || f2 > 4000)
+                if (rangeStart < 1 || rangeStart > 4000 || rangeEnd < 1 || rangeEnd > 4000)
                 {
                     _runtime.LogError(Main.GetString("Errors_IncorrectNumbersSci"));
                     return;
                 }
 
                 // Reversed ranges are accepted: "10-7" adds 7 through 10.
-                if (f1 > f2) (f1, f2) = (f2, f1);
+                if (rangeStart > rangeEnd) (rangeStart, rangeEnd) = (rangeEnd, rangeStart);
 
-                foreach (var i in Enumerable.Range(f1, f2 - f1 + 1)) fixedValues.Add(i);
+                foreach (var i in Enumerable.Range(rangeStart, rangeEnd - rangeStart + 1)) fixedValues.Add(i);
             }
             else if (int.TryParse(tempVal, out var singleValue))
             {

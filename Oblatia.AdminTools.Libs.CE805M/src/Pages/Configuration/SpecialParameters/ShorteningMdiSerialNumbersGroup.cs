@@ -63,16 +63,16 @@ public class ShorteningMdiSerialNumbersGroup : GroupWrapperBase
             string endStr = Convert.ToString(_endParameter?.Values[0].Value) ?? String.Empty;
 
             // Парсинг и валидация Start
-            if (!TryParseAndValidateDate(startStr, rangeStart, out int startMonth, out int startYear, out string errorMessage))
+            if (!TryParseAndValidateDate(startStr, rangeStart, out int startMonth, out int startYear, out string startError))
             {
-                _runtime.LogError(errorMessage);
+                _runtime.LogError(startError);
                 return;
             }
 
             // Парсинг и валидация End
-            if (!TryParseAndValidateDate(endStr, rangeEnd, out int endMonth, out int endYear, out string errorMessage2))
+            if (!TryParseAndValidateDate(endStr, rangeEnd, out int endMonth, out int endYear, out string endError))
             {
-                _runtime.LogError(errorMessage2);
+                _runtime.LogError(endError);
                 return;
             }
 
