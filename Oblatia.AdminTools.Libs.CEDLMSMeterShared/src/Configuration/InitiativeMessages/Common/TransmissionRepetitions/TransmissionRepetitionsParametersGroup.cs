@@ -135,10 +135,10 @@ public class TransmissionRepetitionsParametersGroup : GroupEx
             case DeviceActionType.Read:
                 try
                 {
-                    var raw1 = await ((IDeviceDataReader)context.Session).ReadState(key, cancellationToken);
+                    var raw = await ((IDeviceDataReader)context.Session).ReadState(key, cancellationToken);
                     // Only values that parse as ushort are accepted, so negative or non-numeric
                     // replies end as Error without changing the value.
-                    if (ushort.TryParse(raw1, out ushort ind))
+                    if (ushort.TryParse(raw, out ushort ind))
                     {
                         parameter.Values[0].Value = ind;
                         parameter.ExecState = ParameterExecutionState.Success;
@@ -161,11 +161,11 @@ public class TransmissionRepetitionsParametersGroup : GroupEx
             case DeviceActionType.Write:
                 try
                 {
-                    var raw2 = parameter.Values[0].Value;
+                    var raw = parameter.Values[0].Value;
                     // A null or non-ushort value skips the write and leaves ExecState as it was.
-                    if (raw2 is not null && ushort.TryParse(raw2.ToString(), out ushort ind1))
+                    if (raw is not null && ushort.TryParse(raw.ToString(), out ushort ind))
                     {
-                        if (!await ((IDeviceDataWriter)context.Session).WriteState(key, ind1.ToString(), cancellationToken))
+                        if (!await ((IDeviceDataWriter)context.Session).WriteState(key, ind.ToString(), cancellationToken))
                         {
                             parameter.ExecState = ParameterExecutionState.Error;
                         }
