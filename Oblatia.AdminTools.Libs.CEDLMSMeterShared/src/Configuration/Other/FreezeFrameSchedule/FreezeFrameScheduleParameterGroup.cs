@@ -189,32 +189,32 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
                         controlColumnDayWeekMonthYearTime == ControlColumnDayWeekMonthYearTime.EveryMonth)
                     {
                         // у свойства из controlColumnDayWeekMonthYearTime нумерация на элемент меньше
-                        var parameterMonth = controlRow.Values[(Int32)controlColumnDayWeekMonthYearTime - 1];
+                        var coveredField = controlRow.Values[(Int32)controlColumnDayWeekMonthYearTime - 1];
                         bool checkboxEvery = false;
                         if (bool.TryParse(value?.ToString(), out checkboxEvery))
                         {
                             // When the year becomes recurring, a year below the editor's minimum
                             // is raised to that minimum before the field is locked, so a leftover
                             // invalid year is never kept hidden behind the checkbox.
-                            if (checkboxEvery && parameterMonth.Tag?.ToString() == ControlColumnDayWeekMonthYearTime.Year.ToString())
+                            if (checkboxEvery && coveredField.Tag?.ToString() == ControlColumnDayWeekMonthYearTime.Year.ToString())
                             {
-                                Int64 int64 = Convert.ToInt64(parameterMonth.Value);
-                                if (int64 < parameterMonth.Editor?.MinLimit)
-                                    parameterMonth.Value = parameterMonth.Editor.MinLimit;
+                                Int64 yearNumber = Convert.ToInt64(coveredField.Value);
+                                if (yearNumber < coveredField.Editor?.MinLimit)
+                                    coveredField.Value = coveredField.Editor.MinLimit;
                             }
                         }
                         // The covered field is editable only while its "every" checkbox is
                         // unticked; an unparseable checkbox value counts as unticked.
-                        parameterMonth.Editable = !checkboxEvery;
+                        coveredField.Editable = !checkboxEvery;
                     }
                     else if (controlColumnDayWeekMonthYearTime == ControlColumnDayWeekMonthYearTime.DayOfWeek)
                     {
-                        if (Int32.TryParse(value?.ToString(), out Int32 fft))
+                        if (Int32.TryParse(value?.ToString(), out Int32 dayTypeCode))
                         {
                             // The day type comes from the DayOfWeek column, and the day-of-month
                             // field may be edited only for the DayOfMonth type; an unparseable
                             // value locks it.
-                            FreezeFrameDayType selectedDayType = (FreezeFrameDayType)fft;
+                            FreezeFrameDayType selectedDayType = (FreezeFrameDayType)dayTypeCode;
                             controlRow.Values[(Int32)ControlColumnDayWeekMonthYearTime.DayOfMonth].Editable = selectedDayType == FreezeFrameDayType.DayOfMonth;
                         }
                         else
@@ -295,11 +295,11 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.Other.FreezeFr
                             // a recurring or missing year the current year is used. Example: month
                             // 3 (April) with day 31 throws, and the day becomes 30, the last day
                             // in every 30-day month.
-                            DateTime err1 = new DateTime(everyYear || year == null ? DateTime.Now.Year : year.Value, (int)(month.Value + 1), (int)dateValue);
+                            DateTime probeDate = new DateTime(everyYear || year == null ? DateTime.Now.Year : year.Value, month.Value + 1, (int)dateValue);
                         }
                         catch
                         {
-                            dateParameter.Value = (Int32)30;
+                            dateParameter.Value = 30;
                         }
                     }
                 }
