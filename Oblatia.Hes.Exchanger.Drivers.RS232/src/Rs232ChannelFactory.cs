@@ -42,7 +42,7 @@ internal class Rs232ChannelFactory : IChannelFactory
         // A missing or unparsable ParityReplace, or one outside 0–255, is treated as not set.
         var parityReplace = commChannelSettings.TryGetValue("ParityReplace", out var parityReplacerStr) && byte.TryParse(parityReplacerStr, out var parityReplacerResult) ? parityReplacerResult : (byte?)null;
 
-        return new Rs232Сhannel(portName, baudRate, parityValue, dataBits, stopBistsValue, readTimeOut, writeTimeOut, _runtime, parityReplace, asyncStrategy);
+        return new Rs232Channel(portName, baudRate, parityValue, dataBits, stopBistsValue, readTimeOut, writeTimeOut, _runtime, parityReplace, asyncStrategy);
     }
 
     public string CreateIdentifier(Dictionary<string, string> commChannelSettings)

@@ -96,7 +96,7 @@ public partial class SmpmProtocol : ISmpmProtocol
             SmpmPacketsUlId.SmpmUl16bShortJournalSelfDiagnosisId => SmpmUl16bShortJournalSelfDiagnosis.Deserialise(buf, size),
             SmpmPacketsUlId.SmpmUl16bShortJournalExceedTanId => SmpmUl16bShortJournalExceedTan.Deserialise(buf, size),
             SmpmPacketsUlId.SmpmUl16bShortJournalQualityNetworkParametersId => SmpmUl16bShortJournalQualityNetworkParameters.Deserialise(buf, size),
-            SmpmPacketsUlId.SmpmUl16bShortJournalTimeСorrectionId => SmpmUl16bShortJournalTimeСorrection.Deserialise(buf, size),
+            SmpmPacketsUlId.SmpmUl16bShortJournalTimeСorrectionId => SmpmUl16bShortJournalTimeCorrection.Deserialise(buf, size),
             SmpmPacketsUlId.SmpmUl16bHyperJournalId => SmpmUl16bHyperJournal.Deserialise(buf, size),
             SmpmPacketsUlId.SmpmUl16bReadingParametersId => SmpmUl16bReadingParametersBase.GetReadingParametersByParamNum(buf, size),
             SmpmPacketsUlId.SmpmUl16bCE100TotalEnergyId => SmpmUl16bCE100TotalEnergy.Deserialise(buf, size),

@@ -85,7 +85,7 @@ public class SmpmProtocolBase
             case SmpmPacketsUlId.SmpmUl16bShortJournalQualityNetworkParametersId:
                 return SmpmUl16bShortJournalQualityNetworkParameters.Deserialise(buf, (uint)buf.Length);
             case SmpmPacketsUlId.SmpmUl16bShortJournalTimeСorrectionId:
-                return SmpmUl16bShortJournalTimeСorrection.Deserialise(buf, (uint)buf.Length);
+                return SmpmUl16bShortJournalTimeCorrection.Deserialise(buf, (uint)buf.Length);
             case SmpmPacketsUlId.SmpmUl16bHyperJournalId:
                 return SmpmUl16bHyperJournal.Deserialise(buf, (uint)buf.Length);
             // Reading-parameter packets are further dispatched by the parameter number inside the

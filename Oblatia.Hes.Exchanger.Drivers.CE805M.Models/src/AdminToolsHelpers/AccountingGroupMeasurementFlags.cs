@@ -11,7 +11,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.AdminToolsHelpers
     /// Holds, for each measurement, one byte of group flags; Convert and ConvertBack turn these
     /// rows into eight per-group columns and back.
     /// </summary>
-    public class AссountingGroupsMeasurementFlags
+    public class AccountingGroupsMeasurementFlags
     {
         public AccountingGroupFlags VoltageRmsPhaseA { get; set; }
 
@@ -198,7 +198,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.CE805M.Models.AdminToolsHelpers
         /// Inverse of Convert: every row is rebuilt by looking up the same-named bool property in
         /// each column, so the property names of both types must stay identical.
         /// </summary>
-        public static AссountingGroupsMeasurementFlags ConvertBack(AccountingGroupMeasurementKinds[] columns)
+        public static AccountingGroupsMeasurementFlags ConvertBack(AccountingGroupMeasurementKinds[] columns)
         {
             return new()
             {

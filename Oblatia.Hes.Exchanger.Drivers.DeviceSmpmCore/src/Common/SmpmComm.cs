@@ -1216,7 +1216,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
                 SmpmPacketsUlId.EventSelfDiagnosis => new SmpmUl16bShortJournalSelfDiagnosis(),
                 SmpmPacketsUlId.EventExceedTan => new SmpmUl16bShortJournalExceedTan(),
                 SmpmPacketsUlId.EventQualityNetworkParameters => new SmpmUl16bShortJournalQualityNetworkParameters(),
-                SmpmPacketsUlId.EventTimeСorrection => new SmpmUl16bShortJournalTimeСorrection(),
+                SmpmPacketsUlId.EventTimeСorrection => new SmpmUl16bShortJournalTimeCorrection(),
                 _ => throw new UnsupportedDataException(
                     "Не подходящий сmdId пакета для событий",
                     isActual: true)

@@ -13,11 +13,11 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink
         public ushort CTU { get; set; }
         public ushort EnergyConstA { get; set; }
 
-        public SmpmUl16bCE100MeterInfo(ulong serialNum, uint meterAddr, ushort сTI, ushort cTU, ushort energyConstA)
+        public SmpmUl16bCE100MeterInfo(ulong serialNum, uint meterAddr, ushort cTI, ushort cTU, ushort energyConstA)
         {
             SerialNum = serialNum;
             MeterAddr = meterAddr;
-            CTI = сTI;
+            CTI = cTI;
             CTU = cTU;
             EnergyConstA = energyConstA;
         }
@@ -119,19 +119,19 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink
                               ((uint)buf[9])            << 11 |
                               ((uint)buf[8])            << 3  |
                               ((uint)buf[7] & 0xE0)     >> 5);
-            ushort сti = (ushort)(((buf[12] & 0x7F) << 5) | ((buf[11] & 0xF8) >> 3));
-            ushort сtu = (ushort)(((buf[14] & 0x07) << 9) | ((buf[13]) << 1) | ((buf[12] & 0x80) >> 7));
+            ushort cti = (ushort)(((buf[12] & 0x7F) << 5) | ((buf[11] & 0xF8) >> 3));
+            ushort ctu = (ushort)(((buf[14] & 0x07) << 9) | ((buf[13]) << 1) | ((buf[12] & 0x80) >> 7));
             ushort energyConstA = (ushort)((buf[15]) << 5 | (buf[14] & 0xF8) >> 3);    
 
             // Decoded values are checked with the same rules as Serialise, so a packet that would
             // not re-encode is returned as null.
             if(!SmpmValidateSerialNum(serialNum) || 
-               !SmpmValidateCT(сti) || 
-               !SmpmValidateCT(сtu) || 
+               !SmpmValidateCT(cti) || 
+               !SmpmValidateCT(ctu) || 
                !SmpmValidateEnergyConstA(energyConstA))
                 return null;
 
-            return new SmpmUl16bCE100MeterInfo(serialNum, meterAddr, сti, сtu, energyConstA);
+            return new SmpmUl16bCE100MeterInfo(serialNum, meterAddr, cti, ctu, energyConstA);
         }
 
         public int GetPacketSize()

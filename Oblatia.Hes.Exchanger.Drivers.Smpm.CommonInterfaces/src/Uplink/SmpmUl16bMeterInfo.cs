@@ -13,7 +13,7 @@ public class SmpmUl16bMeterInfo : ISmpmPacket<SmpmPacketsUlId>
                                         byte sCSDv1,
                                         ushort sCSDv2,
                                         byte sCSDv4,
-                                        ushort сTI,
+                                        ushort cTI,
                                         ushort cTU)
     {
         SerialNum = serialNum;
@@ -21,7 +21,7 @@ public class SmpmUl16bMeterInfo : ISmpmPacket<SmpmPacketsUlId>
         SCSDv1 = sCSDv1;
         SCSDv2 = sCSDv2;
         SCSDv4 = sCSDv4;
-        CTI = сTI;
+        CTI = cTI;
         CTU = cTU;
     }
 

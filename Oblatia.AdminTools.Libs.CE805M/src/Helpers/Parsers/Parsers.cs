@@ -205,8 +205,8 @@ public static class Parsers
             .Aggregate(CollectedLogsFlags.None, (all, flag) => all | flag));
 
     /// <summary>One row per measurement, with a box per accounting group that collects it.</summary>
-    public static List<NetworkParameters> ParseNetworkParameterFromObject(AссountingGroupsMeasurementFlags flags, Runtime runtime)
-        => typeof(AссountingGroupsMeasurementFlags).GetProperties().Where(p => p.PropertyType == typeof(AccountingGroupFlags)).Select(p =>
+    public static List<NetworkParameters> ParseNetworkParameterFromObject(AccountingGroupsMeasurementFlags flags, Runtime runtime)
+        => typeof(AccountingGroupsMeasurementFlags).GetProperties().Where(p => p.PropertyType == typeof(AccountingGroupFlags)).Select(p =>
         {
             var groups = (AccountingGroupFlags)p.GetValue(flags)!;
             return new NetworkParameters
@@ -220,10 +220,10 @@ public static class Parsers
         }).ToList();
 
     /// <summary>The rows (in the order of ParseNetworkParameterFromObject) back as the measurements' group flags.</summary>
-    public static AссountingGroupsMeasurementFlags ParseNetworkParameterToObject(List<NetworkParameters> rows)
+    public static AccountingGroupsMeasurementFlags ParseNetworkParameterToObject(List<NetworkParameters> rows)
     {
-        var result = new AссountingGroupsMeasurementFlags();
-        var properties = typeof(AссountingGroupsMeasurementFlags).GetProperties().Where(p => p.PropertyType == typeof(AccountingGroupFlags)).ToArray();
+        var result = new AccountingGroupsMeasurementFlags();
+        var properties = typeof(AccountingGroupsMeasurementFlags).GetProperties().Where(p => p.PropertyType == typeof(AccountingGroupFlags)).ToArray();
         foreach (var (row, property) in rows.Zip(properties))
         {
             bool[] boxes = [row.AccGroup1, row.AccGroup2, row.AccGroup3, row.AccGroup4, row.AccGroup5, row.AccGroup6, row.AccGroup7, row.AccGroup8];

@@ -15,16 +15,16 @@ public class SmpmUl16bMeterInfo : ISmpmPacket<SmpmPacketsUlId>
     /// <param name="sCSDv1">Подверсия программного обеспечения</param>
     /// <param name="sCSDv2">Номер релиза  программного обеспечения</param>
     /// <param name="sCSDv4">Модификация прошивки</param>
-    /// <param name="сTI">Коэффициент трансформации по току</param>
+    /// <param name="cTI">Коэффициент трансформации по току</param>
     /// <param name="cTU">Коэффициент трансформации по напряжению</param>
-    public SmpmUl16bMeterInfo(ulong serialNum, byte sCSDv0, byte sCSDv1, ushort sCSDv2, byte sCSDv4, ushort сTI, ushort cTU)
+    public SmpmUl16bMeterInfo(ulong serialNum, byte sCSDv0, byte sCSDv1, ushort sCSDv2, byte sCSDv4, ushort cTI, ushort cTU)
     {
         SerialNum = serialNum;
         SCSDv0 = sCSDv0;
         SCSDv1 = sCSDv1;
         SCSDv2 = sCSDv2;
         SCSDv4 = sCSDv4;
-        CTI = сTI;
+        CTI = cTI;
         CTU = cTU;
     }
     /// <summary>

@@ -12,4 +12,4 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.GeneralParameters;
 [AtLibraryKey("AT_GENERAL_PARAMETERS_PAGE")]
 [AtNode("AT_LIB_NODE_CONFIGURATION/AT_LIB_NODE_GENERAL_PARAMETERS_PAGE", TreeNodesType.Page)]
 public class GeneralParametersPage(Runtime runtime) : DecoratorVersionPage([new GeneralParametersGroup(runtime), new ClientSshGroup(runtime),
-    new ServerSshGroup(runtime), new TсpServerGroup(runtime), new LoggingGroup(runtime)]);
+    new ServerSshGroup(runtime), new TcpServerGroup(runtime), new LoggingGroup(runtime)]);

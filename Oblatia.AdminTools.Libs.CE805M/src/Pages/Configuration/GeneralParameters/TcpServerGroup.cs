@@ -14,7 +14,7 @@ namespace Oblatia.AdminTools.Libs.CE805M.Pages.Configuration.GeneralParameters;
 /// TCP server port, protocol and on/off state, exchanged as one TcpServerParams model. This group
 /// sets no Symbol.
 /// </summary>
-public class TсpServerGroup : GroupWrapperBase
+public class TcpServerGroup : GroupWrapperBase
 {
     private Parameter _portParameter { get; }
     private Parameter _protocolParameter { get; }
@@ -26,7 +26,7 @@ public class TсpServerGroup : GroupWrapperBase
     /// </summary>
     private static readonly string[] TcpServerProtocolValue = Enum.GetNames<TcpServerProtocol>();
 
-    public TсpServerGroup(Hes.Exchanger.Core.Abstractions.Runtime runtime)
+    public TcpServerGroup(Hes.Exchanger.Core.Abstractions.Runtime runtime)
     {
         _runtime = runtime;
 

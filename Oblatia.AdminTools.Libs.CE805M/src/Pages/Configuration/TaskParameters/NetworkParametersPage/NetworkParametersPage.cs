@@ -163,7 +163,7 @@ public class NetworkParametersPage : Page
         {
             try
             {
-                var responseMeter = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.AdminToolsHelpers.AссountingGroupsMeasurementFlags.ConvertBack(await session.Invoke<Task<Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.AccountingGroups.AccountingGroupMeasurementKinds[]>>("ReadAccountingGroupsMeasurementsKinds", cancellationToken));
+                var responseMeter = Oblatia.Hes.Exchanger.Drivers.CE805M.Models.AdminToolsHelpers.AccountingGroupsMeasurementFlags.ConvertBack(await session.Invoke<Task<Oblatia.Hes.Exchanger.Drivers.CE805M.Models.ModelsAnswer.AccountingGroups.AccountingGroupMeasurementKinds[]>>("ReadAccountingGroupsMeasurementsKinds", cancellationToken));
                 
                 var parameterList = Parsers.ParseNetworkParameterFromObject(responseMeter, _runtime);
                             

@@ -3,14 +3,14 @@ using Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.ShortJournals.Common;
 namespace Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.ShortJournals;
 
 /// <summary> Коррекция времени /// </summary> 
-public class SmpmUl16bShortJournalTimeСorrection : SmpmUl16bShortJournalBase, ISmpmPacket<SmpmPacketsUlId>
+public class SmpmUl16bShortJournalTimeCorrection : SmpmUl16bShortJournalBase, ISmpmPacket<SmpmPacketsUlId>
 {
     /// <summary>
     /// Identifier used both when packing the header and when checking an incoming one.
     /// </summary>
     public static SmpmPacketsUlId CmdNum { get; } = SmpmPacketsUlId.SmpmUl16bShortJournalTimeСorrectionId;
 
-    public SmpmUl16bShortJournalTimeСorrection(bool rtcState, byte day, byte mon, byte year, SmpmEvent[] smpmEvents)
+    public SmpmUl16bShortJournalTimeCorrection(bool rtcState, byte day, byte mon, byte year, SmpmEvent[] smpmEvents)
         : base(rtcState, day, mon, year, smpmEvents)
     {
     }
@@ -31,7 +31,7 @@ public class SmpmUl16bShortJournalTimeСorrection : SmpmUl16bShortJournalBase, I
         // in place.
         var smpmEvents = new SmpmEvent[] { new(), new(), new(), new() };
         if (!CommonDeserialise(in buf, size, CmdNum, ref rtcState, ref day, ref mon, ref year, smpmEvents)) return null;
-        return new SmpmUl16bShortJournalTimeСorrection(rtcState, day, mon, year, smpmEvents);
+        return new SmpmUl16bShortJournalTimeCorrection(rtcState, day, mon, year, smpmEvents);
     }
 
     public bool Serialise(ref byte[] buf) => CommonSerialise(ref buf, CmdNum);

@@ -5,19 +5,19 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Sho
     /// <summary>
     /// This packet corresponds to a short journal of one of the journal type
     /// </summary>
-    public class SmpmUl16bShortJournalTimeСorrection : SmpmUl16bShortJournalBase, ISmpmPacket<SmpmPacketsUlId>
+    public class SmpmUl16bShortJournalTimeCorrection : SmpmUl16bShortJournalBase, ISmpmPacket<SmpmPacketsUlId>
     {
         public static SmpmPacketsUlId CmdNum { get; } = SmpmPacketsUlId.SmpmUl16bShortJournalTimeСorrectionId;
 
         public SmpmPacketsUlId GetSmpmPacketId() => CmdNum;
 
-        public SmpmUl16bShortJournalTimeСorrection(bool rtcState,
+        public SmpmUl16bShortJournalTimeCorrection(bool rtcState,
             byte day,
             byte mon, byte year, SmpmEvent[] smpmEvents)
            : base(rtcState, day, mon, year, smpmEvents)
         { }
 
-        public SmpmUl16bShortJournalTimeСorrection()
+        public SmpmUl16bShortJournalTimeCorrection()
         {
 
         }
@@ -44,7 +44,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Sho
             if (!isSuccess)
                 return null;
 
-            return new SmpmUl16bShortJournalTimeСorrection(rtcState, day, mon, year, smpmEvents);
+            return new SmpmUl16bShortJournalTimeCorrection(rtcState, day, mon, year, smpmEvents);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Rs232;
 /// <summary>
 /// Выделенный поток ввода-вывода для RS-232
 /// </summary>
-public sealed class Rs232Сhannel : Channel
+public sealed class Rs232Channel : Channel
 {
     /// <summary>
     /// Таймут на одну чиатемую байту
@@ -46,7 +46,7 @@ public sealed class Rs232Сhannel : Channel
     /// Создает
     /// </summary>
     /// <param name="portName">Имя последовательного порта</param>
-    public Rs232Сhannel(
+    public Rs232Channel(
         string portName,
         int baudRate,
         Parity parity,
