@@ -1,0 +1,63 @@
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters.Common;
+
+namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters
+{
+    /// <summary>
+    /// Reports the current limit value as a raw 32-bit number after the common header.
+    /// </summary>
+    public class SmpmUl16bLimIValR : SmpmUl16bReadingParametersBase, ISmpmPacket<SmpmPacketsUlId>
+    {
+        public static SmpmPacketsUlId CmdNum { get; } = SmpmPacketsUlId.SmpmUl16bReadingParametersId;
+        public static ReadSettingNumbers ReadParamNum { get; } = ReadSettingNumbers.LimIVal;
+        public uint LimIVal { get; set; } = 0;
+
+        public SmpmUl16bLimIValR(uint limIVal)
+        {
+            LimIVal = limIVal;
+        }
+
+        public SmpmUl16bLimIValR()
+        {
+        }
+
+        public SmpmPacketsUlId GetSmpmPacketId()
+        {
+            return CmdNum;
+        }
+
+
+        public bool Serialise(ref byte[] buf)
+        {
+            bool res = false;
+
+            uint offset = 0;
+
+            offset += CommonSerialize(ref buf, CmdNum, ReadParamNum);
+            if (offset == 0) return res;
+
+            offset += Convert.ToUInt32(SmpmPackField(LimIVal, 32, ref buf, offset));
+
+            // The expected total is 20 header bits plus 32 value bits, giving 52.
+            res = offset == 52;
+
+            return res;
+        }
+        public static new ISmpmPacket<SmpmPacketsUlId>? Deserialise(in byte[] buf, int size)
+        {
+            // A zero offset signals a header mismatch, so no value is read.
+            var readOffset = CommonDeserialise(in buf, size, CmdNum, ReadParamNum);
+            if (readOffset == 0) return null;
+
+            var LimIVal = (uint)SmpmGetValFromField(in buf, ref readOffset, 32);
+
+            return new SmpmUl16bLimIValR(LimIVal);
+        }
+
+        public int GetPacketSize()
+        {
+            return 16;
+        }
+
+    }
+
+}
