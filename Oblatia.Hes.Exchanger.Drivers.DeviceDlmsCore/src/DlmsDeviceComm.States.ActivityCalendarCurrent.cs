@@ -24,10 +24,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                     return new TariffsScheduleCurrentDTO();
 
                 // Year 1 in StartDT marks a season start that recurs yearly, so it is compared
-                // against the current year. Among seasons that have already started, the earliest
-                // StartDT is taken, not the latest.
+                // against the current year. Among seasons that have already started, the latest
+                // StartDT is taken.
                 var season = JsonSerializer.Deserialize<IEnumerable<TariffsSeason>>(seasonName)?.Where(w => new DateOnly(w.StartDT.Year == 1 ? DateTime.Now.Year : w.StartDT.Year, w.StartDT.Month, w.StartDT.Day) <= DateTime.Now.ToDateOnly())
-                                                                                                .OrderBy(o => o.StartDT)
+                                                                                                .OrderByDescending(o => o.StartDT)
                                                                                                 .FirstOrDefault();
                 var weeekName = season?.WeekName;
 

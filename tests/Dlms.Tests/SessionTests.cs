@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Text;
 using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Hes.Exchanger.Core;
@@ -122,6 +123,28 @@ public class SessionTests
         var events = await meter.Device.ReadEvents("ET_SPODES_0.0.99.98.0.255", DateTime.UtcNow.AddDays(-10), DateTime.UtcNow);
 
         Assert.Equal(["1", "2", "3"], events.Select(x => x.Value.EventParameters["EP_SPODES_0.0.96.11.0.255"]));
+    }
+
+    /// <summary>Of two seasons begun already, today's tariff schedule is the later one's.</summary>
+    [Fact]
+    public async Task CurrentTariffSchedule_TakesTheLatestSeasonBegun()
+    {
+        await using var meter = new Meter("CE308");
+        Gurux.DLMS.GXStructure Season(string name, DateTime start, string week) => new() { Encoding.ASCII.GetBytes(name), new Gurux.DLMS.GXDateTime(start), Encoding.ASCII.GetBytes(week) };
+        Gurux.DLMS.GXStructure Day(byte id, ushort tariff) => new() { id, new Gurux.DLMS.GXArray { new Gurux.DLMS.GXStructure { new Gurux.DLMS.GXTime(0, 0, 0, 0), new byte[] { 0, 0, 10, 0, 100, 255 }, tariff } } };
+        var calendar = meter.Responder.Objects.Find("0.0.13.0.0.255");
+        calendar.Set(3, new Gurux.DLMS.GXArray { Season("S1", DateTime.Today.AddYears(-1), "W1"), Season("S2", DateTime.Today, "W2") });
+        calendar.Set(4, new Gurux.DLMS.GXArray
+        {
+            new Gurux.DLMS.GXStructure { Encoding.ASCII.GetBytes("W1"), (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)1, (byte)1 },
+            new Gurux.DLMS.GXStructure { Encoding.ASCII.GetBytes("W2"), (byte)2, (byte)2, (byte)2, (byte)2, (byte)2, (byte)2, (byte)2 },
+        });
+        calendar.Set(5, new Gurux.DLMS.GXArray { Day(1, 1), Day(2, 3) });
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        var schedule = await meter.Device.ReadState("ST_ACTIVE_SHEDULE_STATE");
+
+        Assert.Equal(["T3"], System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(schedule!)!["TariffsScheduleCurrent"].EnumerateObject().Select(x => x.Name));
     }
 
     private static Task Invoke(Meter meter, string function, object argument) => (Task)meter.Device.Exports[function].DynamicInvoke(argument)!;
