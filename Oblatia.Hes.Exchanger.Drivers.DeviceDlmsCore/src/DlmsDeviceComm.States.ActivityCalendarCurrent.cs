@@ -25,10 +25,12 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
 
                 // Year 1 in StartDT marks a season start that recurs yearly, so it is compared
                 // against the current year. Among seasons that have already started, the latest
-                // StartDT is taken.
-                var season = JsonSerializer.Deserialize<IEnumerable<TariffsSeason>>(seasonName)?.Where(w => new DateOnly(w.StartDT.Year == 1 ? DateTime.Now.Year : w.StartDT.Year, w.StartDT.Month, w.StartDT.Day) <= DateTime.Now.ToDateOnly())
+                // StartDT is taken; before this year's first yearly start, the latest yearly season,
+                // begun last year, still holds.
+                var seasons = JsonSerializer.Deserialize<IEnumerable<TariffsSeason>>(seasonName);
+                var season = seasons?.Where(w => new DateOnly(w.StartDT.Year == 1 ? DateTime.Now.Year : w.StartDT.Year, w.StartDT.Month, w.StartDT.Day) <= DateTime.Now.ToDateOnly())
                                                                                                 .OrderByDescending(o => o.StartDT)
-                                                                                                .FirstOrDefault();
+                                                                                                .FirstOrDefault() ?? seasons?.Where(w => w.StartDT.Year == 1).OrderByDescending(o => o.StartDT).FirstOrDefault();
                 var weeekName = season?.WeekName;
 
                 var seasonProfile = await ReadStateLocal("ST_AC_ACTIVE_WEEK_PROFILE_TABLE", cancellationToken);

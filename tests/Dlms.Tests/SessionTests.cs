@@ -147,6 +147,20 @@ public class SessionTests
         Assert.Equal(["T3"], System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(schedule!)!["TariffsScheduleCurrent"].EnumerateObject().Select(x => x.Name));
     }
 
+    /// <summary>Before this year's start of a yearly season, the season begun last year holds.</summary>
+    [Fact]
+    public async Task CurrentTariffSchedule_BeforeTheYearlyStart_TakesLastYearsSeason()
+    {
+        await using var meter = new Meter("CE308");
+        var start = new Gurux.DLMS.GXDateTime(DateTime.Today.AddDays(1)) { Skip = Gurux.DLMS.Enums.DateTimeSkips.Year | Gurux.DLMS.Enums.DateTimeSkips.Hour | Gurux.DLMS.Enums.DateTimeSkips.Minute | Gurux.DLMS.Enums.DateTimeSkips.Second | Gurux.DLMS.Enums.DateTimeSkips.Ms | Gurux.DLMS.Enums.DateTimeSkips.DayOfWeek | Gurux.DLMS.Enums.DateTimeSkips.Deviation | Gurux.DLMS.Enums.DateTimeSkips.Status };
+        meter.Responder.Objects.Find("0.0.13.0.0.255").Set(3, new Gurux.DLMS.GXArray { new Gurux.DLMS.GXStructure { Encoding.ASCII.GetBytes("S1"), start, Encoding.ASCII.GetBytes("W1") } });
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        var schedule = await meter.Device.ReadState("ST_ACTIVE_SHEDULE_STATE");
+
+        Assert.Equal(["T1", "T2"], System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(schedule!)!["TariffsScheduleCurrent"].EnumerateObject().Select(x => x.Name));
+    }
+
     private static Task Invoke(Meter meter, string function, object argument) => (Task)meter.Device.Exports[function].DynamicInvoke(argument)!;
 
     private static string Errors(Meter meter) =>
