@@ -7,7 +7,7 @@ namespace Oblatia.AdminTools.Libs.CEDLMSMeterShared.Configuration.InitiativeMess
 /// Сообщение о срабатывании реле по превышению максимально дапустимого небаланса тока
 /// </summary>
 [AtLibraryKey("AT_PUSH_MESS_RELAY_TRIPPED_BY_CURRENT_IMBALANCE")]
-[AtCaptionLocalizationKey("INITIATIVE_MESSAGE_CURRENT_IMBALANCE_LIMIT_EXCEED")]
+[AtCaptionLocalizationKey("INITIATIVE_MESSAGE_RELAY_OPERATION_BY_CURRENT_IMBALANCE")]
 public class RelayTrippedByCurrentImbalanceParameter : OutputMessageParameter
 {
 }
