@@ -172,7 +172,7 @@ public partial class DlmsDeviceComm
                 if (magneticFieldLimiter != null) return magneticFieldLimiter;
                 break;
             case "ST_LIMITER_IMBALANCE":
-                var unbalanceLimiter = await ReadLimiter(LimiterType.Unbalance, "UNBALANS", await ReadThresholdValue("THR_OVER_DIFF_CURRENT_VALUE", "MEAS_U_WATT", cancellationToken), cancellationToken);
+                var unbalanceLimiter = await ReadLimiter(LimiterType.Unbalance, "UNBALANS", await ReadThresholdValue("THR_OVER_DIFF_CURRENT_VALUE", "MEAS_U_AMPERE", cancellationToken), cancellationToken);
                 if (unbalanceLimiter != null) return unbalanceLimiter;
                 break;
             case "ST_LIMITER_TEMPERATURE":
@@ -203,7 +203,7 @@ public partial class DlmsDeviceComm
         var thresholds = new List<Threshold>();
 
         // Порог превышения разницы потребления
-        var threshold = await ReadThresholdValue("THR_OVER_DIFF_CURRENT_VALUE", "MEAS_U_WATT", cancellationToken);
+        var threshold = await ReadThresholdValue("THR_OVER_DIFF_CURRENT_VALUE", "MEAS_U_AMPERE", cancellationToken);
         if (threshold != null) thresholds.Add(threshold);
 
         // Время превышения разницы потребления

@@ -297,7 +297,7 @@ public partial class SmpmDevice : Device, ISmpmDevice
 
         // The unit strings are passed through unchanged into ThresholdValue and are not checked
         // against the threshold type.
-        var thresholdOverDifferentialCurrentValue = await ReadThresholdValue("THR_OVER_DIFF_CURRENT_VALUE", "MEAS_U_WATT", cancellationToken);
+        var thresholdOverDifferentialCurrentValue = await ReadThresholdValue("THR_OVER_DIFF_CURRENT_VALUE", "MEAS_U_AMPERE", cancellationToken);
         if (thresholdOverDifferentialCurrentValue != null) thresholds.Add(thresholdOverDifferentialCurrentValue);
 
         var thresholdLimiterTemperature = await ReadThresholdValue("THR_LIMITER_TEMPERATURE", "MEAS_U_CELSIUS", cancellationToken);

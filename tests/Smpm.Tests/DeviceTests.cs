@@ -126,6 +126,19 @@ public class DeviceTests
     }
 
     [Fact]
+    public async Task A_CE307_differential_current_threshold_is_read_in_amperes()
+    {
+        await using var meter = new Meter();
+        var device = await Open(meter, new SmpmDevice(meter.Runtime, "CE307"), "PROTO_SMP_M", "PROTO_MAP_SMP_M_CE307_V1");
+
+        var thresholds = JsonSerializer.Deserialize<ThresholdsDTO>((await device.ReadState("ST_THRESHOLDS"))!)!.Thresholds;
+        await device.CompleteSession();
+
+        var differential = thresholds.Single(x => x.ObjectType == "THR_OVER_DIFF_CURRENT_VALUE").Value!;
+        Assert.Equal(("30", "MEAS_U_AMPERE"), (differential.Value, differential.ValueUnit));
+    }
+
+    [Fact]
     public async Task A_CE307_special_days_table_written_as_the_page_sends_it_is_read_back()
     {
         await using var meter = new Meter();
