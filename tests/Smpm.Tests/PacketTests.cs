@@ -113,6 +113,15 @@ public class PacketTests
     }
 
     [Fact]
+    public async Task A_net_topology_reply_is_decoded_as_the_topology()
+    {
+        var protocol = await ProtocolAsync();
+        var reply = Serialise(new SmpmUl16bNetTopologyR(Topology.Mesh), 16);
+
+        Assert.Equal(Topology.Mesh, Assert.IsType<SmpmUl16bNetTopologyR>(protocol.DeserialiseUlPacket(reply)).Val);
+    }
+
+    [Fact]
     public async Task A_status_reply_gives_the_command_it_answers_and_its_error_code()
     {
         var protocol = await ProtocolAsync();

@@ -100,7 +100,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
             // the buffer must hold at least 3 bytes. Each handler then validates the full packet.
             ReadSettingNumbers numParam = (ReadSettingNumbers)(((buf[2] & 0b1111) << 5) | ((buf[1] & 0b11111000) >> 3));
 
-            // Unknown codes yield null. NetTopology is routed to the ProfileIntervalTime decoder.
+            // Unknown codes yield null.
             return numParam switch
             {
                 ReadSettingNumbers.Rf1 => SmpmUl16bRf1R.Deserialise(in buf, length),
@@ -108,7 +108,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
                 ReadSettingNumbers.Rf3 => SmpmUl16bRf3R.Deserialise(in buf, length),
                 ReadSettingNumbers.RfStat => SmpmUl16bRfStatR.Deserialise(in buf, length),
                 ReadSettingNumbers.ProfileIntervalTime => SmpmUl16bProfileIntervalTimeR.Deserialise(in buf, length),
-                ReadSettingNumbers.NetTopology => SmpmUl16bProfileIntervalTimeR.Deserialise(in buf, length),
+                ReadSettingNumbers.NetTopology => SmpmUl16bNetTopologyR.Deserialise(in buf, length),
                 ReadSettingNumbers.MeshChnlNum => SmpmUl16bMeshChnlNumR.Deserialise(in buf, length),
                 ReadSettingNumbers.TcxoCalibVal => SmpmUl16bTcxoCalibValR.Deserialise(in buf, length),
                 ReadSettingNumbers.LimPVal => SmpmUl16bLimPValR.Deserialise(in buf, length),
