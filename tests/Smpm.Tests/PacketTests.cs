@@ -3,6 +3,8 @@ using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink;
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.DlParameters.Common;
+using WritingParameters = Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
 
@@ -119,6 +121,15 @@ public class PacketTests
         var reply = Serialise(new SmpmUl16bNetTopologyR(Topology.Mesh), 16);
 
         Assert.Equal(Topology.Mesh, Assert.IsType<SmpmUl16bNetTopologyR>(protocol.DeserialiseUlPacket(reply)).Val);
+    }
+
+    [Fact]
+    public void A_net_topology_write_is_decoded_as_the_topology()
+    {
+        var write = Serialise(new WritingParameters.SmpmDl16bNetTopologyW(WritingParameters.Topology.Mesh), 16);
+
+        var decoded = Assert.IsType<WritingParameters.SmpmDl16bNetTopologyW>(SmpmDl16bWritingParametersBase.GetWritingParametersByParamNum(write, write.Length));
+        Assert.Equal(WritingParameters.Topology.Mesh, decoded.Val);
     }
 
     [Fact]

@@ -71,7 +71,7 @@ public abstract class SmpmDl16bWritingParametersBase
                 break;
             case WriteSettingNumbers.NetTopology:
                 smpmPacket =
-                    SmpmDl16bProfileIntervalTimeW.Deserialise(in buf, length);
+                    SmpmDl16bNetTopologyW.Deserialise(in buf, length);
                 break;
             case WriteSettingNumbers.MeshChnlNum:
                 smpmPacket =
