@@ -5,6 +5,7 @@ using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.DlParameters.Common;
 using WritingParameters = Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
+using ShortJournals = Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.ShortJournals;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
 
@@ -130,6 +131,20 @@ public class PacketTests
 
         var decoded = Assert.IsType<WritingParameters.SmpmDl16bNetTopologyW>(SmpmDl16bWritingParametersBase.GetWritingParametersByParamNum(write, write.Length));
         Assert.Equal(WritingParameters.Topology.Mesh, decoded.Val);
+    }
+
+    /// <summary>
+    /// A short journal reply as the Nero device core decodes its replies (SmpmProtocolBase.UlDeserialise).
+    /// </summary>
+    [Fact]
+    public void An_access_control_journal_reply_is_decoded_with_its_four_events()
+    {
+        ShortJournals.Common.SmpmEvent[] events = [new(100, 1), new(200, 2), new(300, 3), new(400, 4)];
+        var buf = new byte[16];
+        Assert.True(new ShortJournals.SmpmUl16bShortJournalAccessControl(true, 9, 3, 24, events).Serialise(ref buf));
+
+        var journal = Assert.IsType<ShortJournals.SmpmUl16bShortJournalAccessControl>(Oblatia.Hes.Exchanger.Drivers.Smpm.SmpmProtocolBase.UlDeserialise(buf));
+        Assert.Equal([(100u, (byte)1), (200u, (byte)2), (300u, (byte)3), (400u, (byte)4)], journal.SmpmEvents.Select(x => (x.TimeFix, x.EventId)));
     }
 
     [Fact]

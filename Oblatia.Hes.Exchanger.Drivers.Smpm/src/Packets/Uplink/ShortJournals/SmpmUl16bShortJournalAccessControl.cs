@@ -41,7 +41,7 @@ public class SmpmUl16bShortJournalAccessControl : SmpmUl16bShortJournalBase, ISm
         byte year = 0;
         // CommonDeserialise fills this array in place, so it must hold exactly four slots before
         // the call.
-        var smpmEvents = new SmpmEvent[4];
+        var smpmEvents = new SmpmEvent[] { new(), new(), new(), new() };
         if (!SmpmUl16bShortJournalBase.CommonDeserialise(in buf, size, CmdNum, ref rtcState, ref day, ref mon, ref year, smpmEvents))
             return null;
         return new SmpmUl16bShortJournalAccessControl(rtcState, day, mon, year, smpmEvents);

@@ -41,7 +41,7 @@ public class SmpmUl16bShortJournalCommunicationEvents : SmpmUl16bShortJournalBas
         byte year = 0;
         // Four slots are allocated here because CommonDeserialise writes into the caller's array
         // rather than allocating one.
-        var smpmEvents = new SmpmEvent[4];
+        var smpmEvents = new SmpmEvent[] { new(), new(), new(), new() };
         if (!SmpmUl16bShortJournalBase.CommonDeserialise(in buf, size, CmdNum, ref rtcState, ref day, ref mon, ref year, smpmEvents))
             return null;
         return new SmpmUl16bShortJournalCommunicationEvents(rtcState, day, mon, year, smpmEvents);
