@@ -19,8 +19,12 @@ namespace Oblatia.Hes.Exchanger.Drivers.Iec62056_21
             if (!settings.ContainsKey("IEC_PASSWORD_DEVICE")) settings["IEC_PASSWORD_DEVICE"] = "";
             if (!settings.ContainsKey("IEC_USE_HASH_PASSWORD")) settings["IEC_USE_HASH_PASSWORD"] = "True";
 
-            // The config is created empty; none of the settings above are copied into it.
-            Iec62056_21ProtocolConfig config = new Iec62056_21ProtocolConfig();
+            Iec62056_21ProtocolConfig config = new Iec62056_21ProtocolConfig
+            {
+                TimeoutAnswer = TimeSpan.Parse(settings["IEC_TIMEOUT_ANSWER"]),
+                ResendCount = uint.Parse(settings["IEC_RESEND_COUNT"]),
+                AddressDevice = settings["IEC_ADDRESS_DEVICE"]
+            };
 
             return new Iec62056_21Protocol(_runtime, config);
         }
