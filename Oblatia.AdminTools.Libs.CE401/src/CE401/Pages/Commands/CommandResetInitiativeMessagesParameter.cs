@@ -7,6 +7,7 @@ namespace Oblatia.AdminTools.Libs.CE401.Pages.Commands
     /// Its selections are passed as InitiativeOutputMessagesDTO.
     /// </summary>
     [AtLibraryKey("AT_COMMAND_RESET_INITIATIVE_OTPUT_MESSAGES")]
+    [AtMeta<string>("HES_FUNC_NAME", "FUNC_RESET_INITIATIVE_OTPUT_MESSAGES")]
     public class CommandResetInitiativeMessagesParameter : CommandsOtherParameter
     {
         public CommandResetInitiativeMessagesParameter(ICEStringLocalizer localizer) : base(localizer, "COMMAND_RESET_INITIATIVE_OTPUT_MESSAGES")
