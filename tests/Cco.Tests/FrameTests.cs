@@ -71,6 +71,27 @@ public class FrameTests
     }
 
     [Theory]
+    [InlineData("version")]
+    [InlineData("re-registration timeout")]
+    [InlineData("slave node count")]
+    [InlineData("route running status")]
+    public void A_deny_to_a_query_is_no_success(string query)
+    {
+        Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.BaseCommands.CcoCommand command = query switch
+        {
+            "version" => new GetVersionCommand(),
+            "re-registration timeout" => new GetReRegistrationTimeoutCommand(),
+            "slave node count" => new GetSlaveNodeCountCommand(),
+            _ => new GetRouteRunningStatusCommand()
+        };
+
+        var deny = new CcoProtocolHandler().ParseResponse(command, Reply(0x00, 0x02, 0, [(byte)ErrorStatus.CCOBusy]));
+
+        Assert.False(deny.IsSuccess);
+        Assert.Equal(ErrorStatus.CCOBusy, Assert.IsType<DenyResponse>(deny.Data).ErrorStatus);
+    }
+
+    [Theory]
     [InlineData("checksum")]
     [InlineData("length")]
     [InlineData("end")]

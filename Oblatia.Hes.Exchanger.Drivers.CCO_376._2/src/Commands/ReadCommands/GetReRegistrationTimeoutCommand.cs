@@ -8,7 +8,7 @@ using System;
 namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
 {
     /// <summary>
-    /// Reads the re-registration and heartbeat timeouts; this command does no deny check.
+    /// Reads the re-registration and heartbeat timeouts.
     /// </summary>
     public class GetReRegistrationTimeoutCommand : CcoCommand
     {
@@ -25,6 +25,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
         {
             if (response == null) throw new ArgumentNullException(nameof(response));
             if (response.Length < 9) throw new ArgumentException(LocalizationHelper.Get(LocalizationHelper.ErrorDeviceResponse));
+
+            var denyResp = ComputeRespFnAndCheckDeny(response, out _);
+            if (denyResp != null) return denyResp;
 
             // Requires at least 14 bytes: one hour byte and two little-endian 16-bit minute
             // fields. A shorter reply throws.

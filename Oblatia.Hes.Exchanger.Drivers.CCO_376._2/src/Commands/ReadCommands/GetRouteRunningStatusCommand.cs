@@ -8,8 +8,7 @@ using System;
 namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
 {
     /// <summary>
-    /// Reads the routing status; it does no deny check, so a deny reply would be parsed as status
-    /// data.
+    /// Reads the routing status.
     /// </summary>
     public class GetRouteRunningStatusCommand : CcoCommand
     {
@@ -26,6 +25,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
         {
             if (response == null) throw new ArgumentNullException(nameof(response));
             if (response.Length < 9) throw new ArgumentException(LocalizationHelper.Get(LocalizationHelper.ErrorDeviceResponse));
+
+            var denyResp = ComputeRespFnAndCheckDeny(response, out _);
+            if (denyResp != null) return denyResp;
 
             var span = response.AsSpan();
             int offset = 9;

@@ -8,7 +8,7 @@ using System;
 namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
 {
     /// <summary>
-    /// Reads the current and maximum slave node counts; this command does no deny check.
+    /// Reads the current and maximum slave node counts.
     /// </summary>
     public class GetSlaveNodeCountCommand : CcoCommand
     {
@@ -25,6 +25,9 @@ namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
         {
             if (response == null) throw new ArgumentNullException(nameof(response));
             if (response.Length < 9) throw new ArgumentException(LocalizationHelper.Get(LocalizationHelper.ErrorDeviceResponse));
+
+            var denyResp = ComputeRespFnAndCheckDeny(response, out _);
+            if (denyResp != null) return denyResp;
 
             var span = response.AsSpan();
             var dataUnit = span.Slice(9);

@@ -29,6 +29,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.CCO_376._2.Commands.ReadCommands
             // Only 9 bytes are checked, but the fields reach index 17, so a shorter reply throws
             // on the slice.
             if (response.Length < 9) throw new ArgumentException(LocalizationHelper.Get("Error_DeviceResponse"));
+
+            var deny = ComputeRespFnAndCheckDeny(response, out _);
+            if (deny != null) return deny;
+
             var responseSpan = response.AsSpan();
             return new VersionInfoResponce()
             {
