@@ -47,6 +47,19 @@ public class Ce901Tests
     }
 
     [Fact]
+    public async Task A_reply_time_spent_in_the_message_delay_is_retried_not_taken_for_a_cancel()
+    {
+        await using var meter = Meter.Ce901();
+        meter.Config.ProtocolConfig["IEC_MESSAGE_DELAY"] = "1500";
+        meter.Config.ProtocolConfig["IEC_RESEND_COUNT"] = "1";
+
+        var error = await Assert.ThrowsAnyAsync<Exception>(meter.OpenAsync);
+
+        Assert.IsNotAssignableFrom<OperationCanceledException>(error);
+        Assert.Equal(2, meter.Runtime.Log.Count(x => x.Message.EndsWith(": " + error.Message))); // both attempts
+    }
+
+    [Fact]
     public async Task A_wrong_password_is_refused()
     {
         await using var meter = Meter.Ce901(password: "654321");

@@ -65,14 +65,15 @@ public class CommandExecutor
         var linkedToken = linkedCts.Token;
 
         var commandBytes = Encoding.ASCII.GetBytes(command);
-        await _channel.WriteAsync(commandBytes, 0, commandBytes.Length, linkedToken).ConfigureAwait(false);
-
-        // The pause gives the meter time to answer before the read; its cancellation is not caught
-        // below, so a timeout here is rethrown to the caller.
-        await Task.Delay(_iecMessageDelay, linkedToken);
 
         try
         {
+            await _channel.WriteAsync(commandBytes, 0, commandBytes.Length, linkedToken).ConfigureAwait(false);
+
+            // The pause gives the meter time to answer before the read; a timeout here ends like
+            // one in the read, without a reply.
+            await Task.Delay(_iecMessageDelay, linkedToken);
+
             linkedToken.ThrowIfCancellationRequested();
 
             // Only one read of at most 256 bytes is made, so a longer or fragmented reply is cut
