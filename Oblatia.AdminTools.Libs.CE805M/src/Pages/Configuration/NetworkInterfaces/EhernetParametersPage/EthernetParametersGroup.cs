@@ -93,9 +93,8 @@ public class EthernetParametersGroup : GroupWrapperBase
         {
             NetworkSettings value = await ExecuteAsync<NetworkSettings>(context, "ReadNetworkSettings", args: [ct]);
 
-            // Indexing by the numeric enum value assumes the enum values are 0..n-1 in declaration
-            // order; any other device value throws IndexOutOfRangeException.
-            _ipParamsParameter.Values[0].Value = IpParametersValue[(int)value.IpParameters];
+            // The cell holds the combo index, found by name; a device value not in the list gives -1.
+            _ipParamsParameter.Values[0].Value = Array.IndexOf(IpParametersValue, value.IpParameters.ToString());
             _ipAddressParameter.Values[0].Value = GetIPOrEmpty(value.IpAddress);
             _subnetMaskParameter.Values[0].Value = GetIPOrEmpty(value.SubnetMask);
             _gatewayParameter.Values[0].Value = GetIPOrEmpty(value.Gateway);
@@ -106,7 +105,7 @@ public class EthernetParametersGroup : GroupWrapperBase
         else
         {
             // Трансформации
-            IpParameters parameters = ((ComboBoxEditorValue)_ipParamsParameter!.Values[0].Value).ParseEnumByIndex<IpParameters>();
+            IpParameters parameters = UserDataHelper.ParseEnumByIndex<IpParameters>((int)_ipParamsParameter!.Values[0].Value!);
             // All addresses are parsed before anything is sent, so a malformed entry aborts the
             // write with nothing transmitted.
             IPAddress? ipAddress = GetIPAddress(_ipAddressParameter);
