@@ -1,5 +1,6 @@
 using Microsoft.Extensions.Logging.Abstractions;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin;
+using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DeviceLibExt.Parsers;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.ExchangeUtil;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.TextCreate;
 using Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.GsmModelLib.Utils;
@@ -59,6 +60,21 @@ public class RulesTests : IClassFixture<ModemFixture>
         var error = parser.ParseResponceCtrl("OK\nE03", sent);
         Assert.Equal(Results.Error, error.Result);
         Assert.Contains("APN", error.Message);
+    }
+
+    [Fact]
+    public void A_module_status_shows_network_search_for_registration_digit_D_and_cancelled_for_E()
+    {
+        var nx02 = new Nx02Parser();
+        var nx01 = new Nx01Parser();
+        foreach (var digit in new[] { "D", "E" })
+        {
+            nx02.ParseResponce($"MODULE_STATUS_0111{digit}30", null);
+            nx01.ParseResponce($"MODULE_STATUS_0111{digit}30", null);
+
+            Assert.Equal(Main.GetString("Lang_State_NetRegr_" + digit, ResourceSource.UsbGsmTools), nx02.Model.RegistrationState);
+            Assert.Equal(Main.GetString("Lang_State_NetRegr_" + digit, ResourceSource.UsbGsmTools), nx01.Model.RegistrationState);
+        }
     }
 
     [Fact]

@@ -482,10 +482,10 @@ public class Nx01Parser : IParser
         StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_7", ResourceSource.UsbGsmTools);
         break;
       case Nx01Parser.NetRegistrationStatus.NetSearch:
-        StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_E", ResourceSource.UsbGsmTools);
+        StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_D", ResourceSource.UsbGsmTools);
         break;
       case Nx01Parser.NetRegistrationStatus.RegestrationCancel:
-        StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_D", ResourceSource.UsbGsmTools);
+        StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_E", ResourceSource.UsbGsmTools);
         break;
       case Nx01Parser.NetRegistrationStatus.FullSearch:
         StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_C", ResourceSource.UsbGsmTools);

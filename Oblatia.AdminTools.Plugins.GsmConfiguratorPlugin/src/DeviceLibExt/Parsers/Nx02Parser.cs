@@ -553,10 +553,10 @@ public class Nx02Parser : IParser
                     StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_7", ResourceSource.UsbGsmTools);
                 break;
             case NetRegistrationStatus.NetSearch:
-                StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_E", ResourceSource.UsbGsmTools);
+                StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_D", ResourceSource.UsbGsmTools);
                 break;
             case NetRegistrationStatus.RegestrationCancel:
-                StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_D", ResourceSource.UsbGsmTools);
+                StatusDisc.RegistrationState = Main.GetString("Lang_State_NetRegr_E", ResourceSource.UsbGsmTools);
                 break;
         }
     }
