@@ -250,7 +250,9 @@ namespace Oblatia.AdminTools.DataModel
                     }
                     catch (Exception)
                     {
-                        
+                        // The value is read; its EOD is read too, so the next parameter starts
+                        // at its own tag.
+                        br.ReadByte();
                         break;
                     }
                     tag = (Tags)br.ReadByte();

@@ -48,6 +48,18 @@ public class ParameterValuesTests
     }
 
     [Fact]
+    public void A_failing_value_handler_leaves_the_following_values_in_their_places()
+    {
+        var source = Make((Editor.CreateCommonNumberEditorIntValue(), 5), (Editor.CreateCommonTextEditor(), "B"));
+        var target = Make((Editor.CreateCommonNumberEditorIntValue(), 1), (Editor.CreateCommonTextEditor(), "old"));
+        target[0].ValueUpdated = (_, _) => throw new InvalidOperationException();
+
+        target.DeserializeValues(source.SerializeValues());
+
+        Assert.Equal([5, "B"], target.Values.Select(x => x.Value));
+    }
+
+    [Fact]
     public void Combo_and_list_indexes_show_as_their_items()
     {
         var combo = new ParameterValue { Editor = Editor.CreateCommonComboBox("Off", "On"), Value = 1L };
