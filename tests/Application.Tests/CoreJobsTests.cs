@@ -366,6 +366,18 @@ public class CoreJobsTests
         }
     }
 
+    [Fact]
+    public async Task NotificationTypeTheCoreFailsToRegisterIsReportedToItsPublisher()
+    {
+        using var dirs = new TestDirs();
+        await using var host = await CoreHost.Start(dirs);
+        var publisher = (await host.Core.Send<NotificationPublisherRegistrationRequest, NotificationPublisherRegistrationResponse>(
+            new("Tests", new StringLocalizer(Oblatia.AdminTools.SharedResources.Properties.Resources.ResourceManager), new NotificationCommandsRegistry()))).Publisher!;
+        File.Delete(dirs.DatabaseFile);
+
+        await Assert.ThrowsAsync<Microsoft.Data.Sqlite.SqliteException>(() => publisher.DefineNotificationType("Alarm", MessageType.Warning, "Alarm"));
+    }
+
     private record NewNotificationEventReceived(Notification Notification);
 
     [Fact]

@@ -55,8 +55,13 @@ public sealed class NotificationPublisher(string symbol, ICoreClient coreClient,
     public async Task DefineNotificationType(string typeSymbol, MessageType type, string localizationKey)
     {
         var response = await _coreClient.Send<NotificationTypeRegistrationRequest, NotificationTypeRegistrationResponse>(new(this, typeSymbol, type));
-        // NameKey is applied only when the response returns a type. A null type is not reported to
-        // the caller.
+        // A failed registration throws its exception to the caller. NameKey is applied only when
+        // the response returns a type.
+        if (response.Exception is not null)
+        {
+            throw response.Exception;
+        }
+
         if (response.Type is not null)
         {
             response.Type.NameKey = localizationKey;
