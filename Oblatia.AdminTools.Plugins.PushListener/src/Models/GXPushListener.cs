@@ -41,11 +41,11 @@ namespace Oblatia.AdminTools.Plugins.PushListener.Models
     {
       if ((args.KeyType & CryptoKeyType.Authentication) != 0)
       {
-        args.AuthenticationKey = GXCommon.HexToBytes("30313233343536373839313233343536");
+        args.AuthenticationKey = GXCommon.HexToBytes(Main.KeyValueStore.Load("authenticationKeySettingsModel"));
       }
       if ((args.KeyType & CryptoKeyType.BlockCipher) != 0)
       {
-        args.BlockCipherKey = GXCommon.HexToBytes("31323334353637383930313233343536");
+        args.BlockCipherKey = GXCommon.HexToBytes(Main.KeyValueStore.Load("blockCipherKeySettingsModel"));
       }
     }
 
