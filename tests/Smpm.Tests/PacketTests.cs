@@ -3,6 +3,9 @@ using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink;
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.DlParameters.Common;
+using WritingParameters = Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Downlink.WritingParameters;
+using ShortJournals = Oblatia.Hes.Exchanger.Drivers.Smpm.Packets.Uplink.ShortJournals;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink;
 using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.ReadingParameters;
 
@@ -110,6 +113,38 @@ public class PacketTests
 
         Assert.Equal(75u, Assert.IsType<SmpmUl16bLimTemValR>(protocol.DeserialiseUlPacket(temperature)).LimTemVal);
         Assert.Null(protocol.DeserialiseUlPacket(unknownParameter));
+    }
+
+    [Fact]
+    public async Task A_net_topology_reply_is_decoded_as_the_topology()
+    {
+        var protocol = await ProtocolAsync();
+        var reply = Serialise(new SmpmUl16bNetTopologyR(Topology.Mesh), 16);
+
+        Assert.Equal(Topology.Mesh, Assert.IsType<SmpmUl16bNetTopologyR>(protocol.DeserialiseUlPacket(reply)).Val);
+    }
+
+    [Fact]
+    public void A_net_topology_write_is_decoded_as_the_topology()
+    {
+        var write = Serialise(new WritingParameters.SmpmDl16bNetTopologyW(WritingParameters.Topology.Mesh), 16);
+
+        var decoded = Assert.IsType<WritingParameters.SmpmDl16bNetTopologyW>(SmpmDl16bWritingParametersBase.GetWritingParametersByParamNum(write, write.Length));
+        Assert.Equal(WritingParameters.Topology.Mesh, decoded.Val);
+    }
+
+    /// <summary>
+    /// A short journal reply as the Nero device core decodes its replies (SmpmProtocolBase.UlDeserialise).
+    /// </summary>
+    [Fact]
+    public void An_access_control_journal_reply_is_decoded_with_its_four_events()
+    {
+        ShortJournals.Common.SmpmEvent[] events = [new(100, 1), new(200, 2), new(300, 3), new(400, 4)];
+        var buf = new byte[16];
+        Assert.True(new ShortJournals.SmpmUl16bShortJournalAccessControl(true, 9, 3, 24, events).Serialise(ref buf));
+
+        var journal = Assert.IsType<ShortJournals.SmpmUl16bShortJournalAccessControl>(Oblatia.Hes.Exchanger.Drivers.Smpm.SmpmProtocolBase.UlDeserialise(buf));
+        Assert.Equal([(100u, (byte)1), (200u, (byte)2), (300u, (byte)3), (400u, (byte)4)], journal.SmpmEvents.Select(x => (x.TimeFix, x.EventId)));
     }
 
     [Fact]
