@@ -1,4 +1,3 @@
-using System.Buffers;
 using System.Collections.Generic;
 using System.Text;
 using Oblatia.AdminTools.DataModel.UILib;
@@ -32,10 +31,10 @@ namespace Oblatia.AdminTools.DataModel
         /// </summary>
         public static string SerializeValues(IReadOnlyList<ParameterValue> values)
         {
-            byte[] rentedBuffer = ArrayPool<byte>.Shared.Rent(2048);
             try
             {
-                using var memStream = new MemoryStream(rentedBuffer);
+                // The stream starts at 2048 bytes and grows when the values need more.
+                using var memStream = new MemoryStream(2048);
                 using var bw = new BinaryWriter(memStream);
                 for (int i = 0; i < values.Count; ++i)
                 {
@@ -46,19 +45,13 @@ namespace Oblatia.AdminTools.DataModel
                     bw.Write((byte)Tags.EOD);
                 }
 
-                // The rented array can be longer than 2048 and can hold old bytes. Only the bytes
-                // written so far are encoded.
-                return Convert.ToBase64String(rentedBuffer.AsSpan(..(int)memStream.Position));
+                // The stream's buffer can be longer than what was written. Only the bytes written
+                // so far are encoded.
+                return Convert.ToBase64String(memStream.GetBuffer().AsSpan(..(int)memStream.Position));
             }
             catch (Exception)
             {
                 
-            }
-            finally
-            {
-                // The Base64 string is already built by this point, so nothing refers to the
-                // pooled array after it is returned.
-                ArrayPool<byte>.Shared.Return(rentedBuffer);
             }
 
             
@@ -213,8 +206,8 @@ namespace Oblatia.AdminTools.DataModel
                 }
                 if (value is DateTimeOffset dtoValue)
                 {
-                    // The text includes the offset, such as "+03:00". GetValue uses the '+' to
-                    // choose DateTimeOffset parsing.
+                    // The text ends with the offset, such as "+03:00" or "-05:00". GetValue uses its
+                    // sign to choose DateTimeOffset parsing.
                     var str = dtoValue.ToString() ?? "";
 
                     byte[] bytes = Encoding.UTF8.GetBytes(str);
@@ -282,7 +275,7 @@ namespace Oblatia.AdminTools.DataModel
                             // the raw text is returned.
                             if (value.Editor is { EditorValueType: EditorValueType.DateTime })
                             {
-                                if (str.Contains('+')) //DateTimeOffset: +03:00
+                                if (str.Contains('+') || str.Length > 6 && str[^6] == '-' && str[^3] == ':') //DateTimeOffset: +03:00 or -05:00
                                 {
                                     if (DateTimeOffset.TryParse(str, out var rezDateOffset))
                                         return rezDateOffset;

@@ -35,6 +35,29 @@ public class ParameterValuesTests
     }
 
     [Fact]
+    public void Values_longer_than_2048_bytes_come_back()
+    {
+        var source = Make((Editor.CreateCommonTextEditor(), new string('A', 3000)), (Editor.CreateCommonTextEditor(), "B"));
+        var target = Make((Editor.CreateCommonTextEditor(), "old"), (Editor.CreateCommonTextEditor(), "old"));
+
+        target.DeserializeValues(source.SerializeValues());
+
+        Assert.Equal([new string('A', 3000), "B"], target.Values.Select(x => x.Value));
+    }
+
+    [Fact]
+    public void A_date_with_a_negative_offset_comes_back_with_its_offset()
+    {
+        var at = new DateTimeOffset(2024, 5, 17, 13, 45, 10, TimeSpan.FromHours(-5));
+        var target = Make((Editor.CreateCommonDateTimeSelector(), "old"));
+
+        target.DeserializeValues(Make((Editor.CreateCommonDateTimeSelector(), at)).SerializeValues());
+
+        Assert.Equal(at.Offset, Assert.IsType<DateTimeOffset>(target[0].Value).Offset);
+        Assert.Equal(at, target[0].Value);
+    }
+
+    [Fact]
     public void Text_in_a_number_editor_is_parsed_and_a_bad_payload_leaves_values_as_they_were()
     {
         var source = Make((Editor.CreateCommonNumberEditorIntValue(), "17"), (Editor.CreateCommonNumberEditorIntValue(), "x"));
