@@ -99,6 +99,14 @@ public class FrameworkTests
         Assert.Equal(["P_PLAIN", "P_CODE"], journal.Parameters.Select(x => x.Symbol));
         Assert.Equal(("7", "EPV_CODE_7"), (journal.Parameters[0].ValueConverter!("7"), journal.Parameters[1].ValueConverter!("7")));
     }
+
+    [Fact]
+    public void A_journal_time_that_is_empty_or_not_a_date_is_shown_as_it_is()
+    {
+        var format = new Oblatia.AdminTools.Libs.CEDevice.Utility.EventsReading.ValueFormatters.DateTimeToFormatter().Format("DATETIME_TO(LOCAL)");
+
+        Assert.Equal(("", "--"), (format(""), format("--")));
+    }
 }
 
 [AtLibraryKey("TEST_PARAMETER_A")]

@@ -14,8 +14,9 @@ namespace Oblatia.AdminTools.Libs.CEDevice.Utility.EventsReading.ValueFormatters
             var formatArg = value[("DATETIME_TO".Length + 1)..^1];
             return (s) =>
             {
-                // Parsing uses the current culture and throws on text that is not a date.
-                var utc = DateTime.Parse(s);
+                // Parsing uses the current culture. Text that is not a date is shown as it is.
+                if (!DateTime.TryParse(s, out var utc))
+                    return s;
                 return formatArg == "LOCAL"
                     ? utc.ToLocalTime().ToString()
                     : utc.ToString();
