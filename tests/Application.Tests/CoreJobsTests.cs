@@ -103,6 +103,89 @@ public class CoreJobsTests
         Assert.True(open.Status == AtJobStatus.Cancelled, $"{open.Status} {open.Exception}");
     }
 
+    /// <summary>
+    /// A channel bound while the online session is busy (its close cannot run) leaves the session
+    /// on the channel its device still talks over.
+    /// </summary>
+    [Fact]
+    public async Task ChannelBoundToASessionBusyWithTheMeterIsNotSwappedUnderIt()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.Iec62056_21", "PROTO");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE100", "DEVICES");
+        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE100", "DEVICESUI");
+        using var stop = new CancellationTokenSource();
+        var port = FreePort();
+        _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.IecResponder.Ce100()).RunAsync(stop.Token);
+        await using var host = await CoreHost.Start(dirs);
+        var core = host.Core;
+        var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE100"].DeviceLibraryFs.DevVersions[0];
+        var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 6"));
+        Task<AtNetCommChannel> Channel() => core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
+            new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
+        var channel = await Channel();
+        var meter = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_CE100", version.Symbol, channel));
+        meter.Data.Session = new DeviceSessionData { DestinationAddr = "1231231", Password = "1231231", Timeout = 15 };
+        await core.Send(new UpdateNetDeviceRequest(meter, channel, ((AtNetDeviceImpl)meter).Protocol));
+        await core.OpenSession(meter);
+        var open = core.Jobs.Last();
+        await CoreHost.Until(() => open.Complete != null);
+        var session = ((AtNetDeviceImpl)meter).Session!;
+        var other = await Channel();
+
+        var reading = session.ReadState("ST_SERIAL_NUMBER");
+        session.BindChannel(other);
+
+        Assert.Same(channel, session.Channel);
+        Assert.Equal("010012345", await reading);
+        stop.Cancel();
+    }
+
+    /// <summary>
+    /// A CE901 that refuses the password (NAK) is taken out of its program mode (B0) before the
+    /// open fails; the libraries come from the solution's build.
+    /// </summary>
+    [Fact]
+    public async Task OpenSessionRefusedByTheMeterEndsItsProgramMode()
+    {
+        using var dirs = new TestDirs();
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.Iec", "PROTO");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE901", "DEVICES");
+        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE901", "DEVICESUI");
+        var standInLog = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(standInLog);
+        using var stop = new CancellationTokenSource();
+        var port = FreePort();
+        _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.IecResponder.Ce901()).RunAsync(stop.Token);
+        try
+        {
+            await using var host = await CoreHost.Start(dirs);
+            var core = host.Core;
+            var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE901"].DeviceLibraryFs.DevVersions[0];
+            var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 4"));
+            var channel = await core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
+                new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
+            var meter = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_CE901", version.Symbol, channel));
+            meter.Data.Session = new DeviceSessionData { Password = "654321", Timeout = 15 };
+            await core.Send(new UpdateNetDeviceRequest(meter, channel, ((AtNetDeviceImpl)meter).Protocol));
+
+            await core.OpenSession(meter);
+            var open = core.Jobs.Last();
+            await CoreHost.Until(() => open.Complete != null, 30);
+
+            Assert.NotEqual(AtJobStatus.Complete, open.Status);
+            await CoreHost.Until(() => standInLog.ToString() is var log && log.LastIndexOf("<< 0142300371") > log.LastIndexOf(">> 15"), 10);
+        }
+        finally
+        {
+            Console.SetOut(console);
+            stop.Cancel();
+        }
+    }
+
     [Fact]
     public async Task GsmPluginShowsModulePagesInMetersTree()
     {

@@ -102,7 +102,7 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
             }
 
             // A session that is not offline is closed before it switches to a different channel.
-            // Close failures are swallowed so the new binding is still stored.
+            // A close that fails (the session is busy) keeps the channel the device still uses.
             if (!ReferenceEquals(_channel, commChannel) && Status != DeviceSessionStatus.Offline)
             {
                 try
@@ -111,6 +111,7 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
                 }
                 catch (Exception)
                 {
+                    return;
                 }
             }
 
@@ -247,13 +248,14 @@ namespace Oblatia.AdminTools.Application.Features.Sessions
                 }
                 catch (Exception ex)
                 {
-                    // Open failures force Offline and soft-close the channel if it is still
-                    // connected; only a cancellation is then rethrown.
+                    // Open failures force Offline and soft-close the device session if the
+                    // channel is still connected; only a cancellation is then rethrown. The
+                    // device is closed directly, as RunCloseSoft skips an offline session.
                     _ = ex;
                     Status = DeviceSessionStatus.Offline;
-                    if (_channel?.ConnectionState == ConnectionStates.Connected)
+                    if (_channel?.ConnectionState == ConnectionStates.Connected && _device != null)
                     {
-                        await RunCloseSoft(CancellationToken.None);
+                        await _device.CompleteSessionBasic(CancellationToken.None);
                     }
                     cancellation.ThrowIfCancellationRequested();
                 }
