@@ -63,7 +63,6 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                 // is still open until a later entry closes it.
                 var tariffScheduleV2 = new Dictionary<Tariff, Dictionary<TimeSpan, TimeSpan?>>();
                 TariffsTimeOfUse prev = null;
-                TariffsTimeOfUse prevPrev = null;
                 for (int i = 0; i < timeOfUses.Count(); i++)
                 {
                     var time = timeOfUses[i];
@@ -85,25 +84,15 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore
                         }
                         else
                         {
-                            // On a repeat, the range opened two entries back is closed at the
-                            // current start time.
-                            if (prevPrev != null)
-                            {
-                                tariffScheduleV2[prevPrev.Tariff][prevPrev.StartTime] = time.StartTime;
-                            }
+                            // On a repeat, the previous entry's range is closed at the current
+                            // start time.
+                            tariffScheduleV2[prev.Tariff][prev.StartTime] = time.StartTime;
 
-                            if (prev != null)
-                            {
-                                // When a tariff repeats, the open range keyed at prev.StartTime is
-                                // dropped and reopened at the current start, so consecutive
-                                // entries are not merged into one range.
-                                var key = tariffScheduleV2[prev.Tariff].FirstOrDefault(w => w.Key == prev.StartTime);
-                                tariffScheduleV2[prev.Tariff].Remove(key.Key);
-                                tariffScheduleV2[prev.Tariff].Add(time.StartTime, null);
-                            }
+                            // The current start opens a new range, so consecutive entries are not
+                            // merged into one range.
+                            tariffScheduleV2[prev.Tariff][time.StartTime] = null;
                         }
                     }
-                    prevPrev = prev;
                     prev = time;
                     // The last entry of the day runs to midnight; 24:00:00 equals
                     // TimeSpan.FromDays(1), which is printed as "24:00" below.

@@ -161,6 +161,21 @@ public class SessionTests
         Assert.Equal(["T1", "T2"], System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(schedule!)!["TariffsScheduleCurrent"].EnumerateObject().Select(x => x.Name));
     }
 
+    /// <summary>A tariff repeated in the day profile keeps its hours from its first entry on; the tariff before it ends there.</summary>
+    [Fact]
+    public async Task CurrentTariffSchedule_RepeatedTariff_KeepsItsHours()
+    {
+        await using var meter = new Meter("CE308");
+        Gurux.DLMS.GXStructure Switch(int hour, ushort tariff) => new() { new Gurux.DLMS.GXTime(hour, 0, 0, 0), new byte[] { 0, 0, 10, 0, 100, 255 }, tariff };
+        meter.Responder.Objects.Find("0.0.13.0.0.255").Set(5, new Gurux.DLMS.GXArray { new Gurux.DLMS.GXStructure { (byte)1, new Gurux.DLMS.GXArray { Switch(0, 1), Switch(7, 2), Switch(12, 2), Switch(23, 1) } } });
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        var schedule = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>((await meter.Device.ReadState("ST_ACTIVE_SHEDULE_STATE"))!)!["TariffsScheduleCurrent"];
+
+        Assert.Equal("00:00:00 - 07:00:00,23:00:00 - 24:00", schedule.GetProperty("T1").GetString());
+        Assert.Equal("07:00:00 - 12:00:00,12:00:00 - 23:00:00", schedule.GetProperty("T2").GetString());
+    }
+
     private static Task Invoke(Meter meter, string function, object argument) => (Task)meter.Device.Exports[function].DynamicInvoke(argument)!;
 
     private static string Errors(Meter meter) =>
