@@ -198,9 +198,10 @@ public partial class DlmsDeviceComm : Core.Abstractions.Device, Abstracts.IDlmsD
     var error = string.Empty;
 
     // This is a string comparison of two-digit padded parts, so it is numeric only while each part
-    // has at most two digits. Both V0 >= 14 and V1 >= 12 must hold independently, which means
-    // 15.05 fails the check.
-    if (string.Compare(_version!.Firmware.V0.PadLeft(2, '0'), "14") >= 0 &&
+    // has at most two digits. Firmware 14.12 or later passes: V1 counts only when V0 is 14, so
+    // 15.05 passes and 14.11 fails.
+    if (string.Compare(_version!.Firmware.V0.PadLeft(2, '0'), "14") > 0 ||
+      string.Compare(_version!.Firmware.V0.PadLeft(2, '0'), "14") == 0 &&
       string.Compare(_version!.Firmware.V1.PadLeft(2, '0'), "12") >= 0)
     {
       // Values outside 0..65535 or non-integers fail parsing and are logged as a write error.

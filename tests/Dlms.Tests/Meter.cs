@@ -89,7 +89,7 @@ internal sealed class Meter : IAsyncDisposable
 
     private static string Folder(string folder) => Path.Combine(Metadata("RepositoryRoot"), folder, Metadata("LibraryOutput"));
 
-    private static string Metadata(string key)
+    internal static string Metadata(string key)
         => typeof(Meter).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == key).Value!;
 
     public async ValueTask DisposeAsync()

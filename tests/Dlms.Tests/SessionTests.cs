@@ -176,6 +176,22 @@ public class SessionTests
         Assert.Equal("07:00:00 - 12:00:00,12:00:00 - 23:00:00", schedule.GetProperty("T2").GetString());
     }
 
+    /// <summary>A firmware newer than 14.12 in its major part takes the monitoring interval whatever its minor part.</summary>
+    [Fact]
+    public async Task MonitoringInterval_NewerMajorFirmware_Written()
+    {
+        await using var meter = new Meter("CE210");
+        meter.Responder.Objects.Find("0.0.96.1.8.255").Set(2, "15.5.2101.1.0.0", Gurux.DLMS.Enums.DataType.OctetString);
+        // Its association objects are the stand-in's own firmware's, placed where the driver keeps those it reads.
+        var objects = Path.Combine(meter.Runtime.LibFilesDir, "Oblatia.Hes.Exchanger.Drivers.CE210", "PROTO_MAP_SPODES_CE210_V15.5.2101.1_OBJECTS.xml");
+        Directory.CreateDirectory(Path.GetDirectoryName(objects)!);
+        File.Copy(Path.Combine(Meter.Metadata("RepositoryRoot"), "Oblatia.Hes.Exchanger.Drivers.CE210/src/Map/Versions/PROTO_MAP_SPODES_CE210_V11.1.2101.1_OBJECTS.xml"), objects, true);
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        Assert.True(await meter.Device.WriteState("ST_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL", "20"), Errors(meter));
+        Assert.Equal("20", await meter.Device.ReadState("ST_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL"));
+    }
+
     private static Task Invoke(Meter meter, string function, object argument) => (Task)meter.Device.Exports[function].DynamicInvoke(argument)!;
 
     private static string Errors(Meter meter) =>
