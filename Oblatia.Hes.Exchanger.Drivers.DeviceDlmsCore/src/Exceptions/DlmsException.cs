@@ -22,16 +22,18 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceDlmsCore.Exceptions
         public DlmsException(string message)
             : base(message)
         {
+            Message = message;
         }
 
         public DlmsException(string message, Exception inner)
             : base(message, inner)
         {
+            Message = message;
         }
 
         /// <summary>
-        /// Only this constructor sets ErrorCode and the Message field; with the other constructors
-        /// they keep their defaults, zero and null.
+        /// Only this constructor sets ErrorCode; with the other constructors it keeps its default,
+        /// zero.
         /// </summary>
         public DlmsException(string message, short errorCode)
             : base(message)
