@@ -1,3 +1,5 @@
+using MeterStandIn;
+
 namespace Iec.Tests;
 
 /// <summary>
@@ -57,6 +59,15 @@ public class Ce901Tests
 
         Assert.IsNotAssignableFrom<OperationCanceledException>(error);
         Assert.Equal(2, meter.Runtime.Log.Count(x => x.Message.EndsWith(": " + error.Message))); // both attempts
+    }
+
+    [Fact]
+    public async Task A_reply_that_comes_in_two_pieces_is_read_whole()
+    {
+        await using var meter = Meter.Ce901(responder: new SplitReplies(IecResponder.Ce901()));
+
+        Assert.True(await meter.OpenAsync(), Log(meter));
+        Assert.Equal("901000123", await meter.Device.ReadState("ST_SERIAL_NUMBER"));
     }
 
     [Fact]

@@ -61,9 +61,9 @@ internal sealed class Meter : IAsyncDisposable
     }
 
     /// <summary>A CE901 over the IEC text protocol, with the password the UI library puts in.</summary>
-    public static Meter Ce901(string password = "123456")
+    public static Meter Ce901(string password = "123456", IResponder? responder = null)
     {
-        var meter = new Meter(IecResponder.Ce901(), "Oblatia.Hes.Exchanger.Drivers.CE901", "DL_CE_901",
+        var meter = new Meter(responder ?? IecResponder.Ce901(), "Oblatia.Hes.Exchanger.Drivers.CE901", "DL_CE_901",
             "Oblatia.Hes.Exchanger.Drivers.Iec", "PROTO_IEC", "PROTO_MAP_CE901_V1");
         meter.Config.ProtocolConfig["IEC_PASSWORD"] = password;
         return meter;
@@ -128,5 +128,39 @@ internal sealed class Meter : IAsyncDisposable
         public IChannelFactory GetChannelFactory() => this;
         public Channel CreateChannel(Dictionary<string, string> commChannelSettings) => channel;
         public string CreateIdentifier(Dictionary<string, string> commChannelSettings) => library.GetChannelFactory().CreateIdentifier(commChannelSettings);
+    }
+}
+
+/// <summary>
+/// A meter whose replies reach the line in two pieces, the second 300 ms after the first, as a
+/// serial link may deliver them.
+/// </summary>
+internal sealed class SplitReplies(IResponder responder) : IResponder
+{
+    public Task RunAsync(Stream stream, string peer, CancellationToken cancellationToken)
+        => responder.RunAsync(new Line(stream), peer, cancellationToken);
+
+    private sealed class Line(Stream stream) : Stream
+    {
+        public override async ValueTask WriteAsync(ReadOnlyMemory<byte> buffer, CancellationToken cancellationToken = default)
+        {
+            await stream.WriteAsync(buffer[..(buffer.Length / 2)], cancellationToken);
+            await stream.FlushAsync(cancellationToken);
+            await Task.Delay(300, cancellationToken);
+            await stream.WriteAsync(buffer[(buffer.Length / 2)..], cancellationToken);
+        }
+
+        public override ValueTask<int> ReadAsync(Memory<byte> buffer, CancellationToken cancellationToken = default)
+            => stream.ReadAsync(buffer, cancellationToken);
+        public override int Read(byte[] buffer, int offset, int count) => stream.Read(buffer, offset, count);
+        public override void Write(byte[] buffer, int offset, int count) => stream.Write(buffer, offset, count);
+        public override void Flush() => stream.Flush();
+        public override bool CanRead => true;
+        public override bool CanWrite => true;
+        public override bool CanSeek => false;
+        public override long Length => throw new NotSupportedException();
+        public override long Position { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public override long Seek(long offset, SeekOrigin origin) => throw new NotSupportedException();
+        public override void SetLength(long value) => throw new NotSupportedException();
     }
 }

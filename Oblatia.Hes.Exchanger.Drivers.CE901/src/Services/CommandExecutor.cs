@@ -65,6 +65,7 @@ public class CommandExecutor
         var linkedToken = linkedCts.Token;
 
         var commandBytes = Encoding.ASCII.GetBytes(command);
+        var response = new StringBuilder();
 
         try
         {
@@ -76,19 +77,33 @@ public class CommandExecutor
 
             linkedToken.ThrowIfCancellationRequested();
 
-            // Only one read of at most 256 bytes is made, so a longer or fragmented reply is cut
-            // short.
+            // Reads of at most 256 bytes go on until the reply's end has come, the line gives
+            // nothing more or the limit ends them; what came until then is the reply.
             var responseBuffer = new byte[256];
-            var bytesRead = await _channel.ReadAsync(responseBuffer, linkedToken).ConfigureAwait(false);
+            int bytesRead;
+            do
+            {
+                bytesRead = await _channel.ReadAsync(responseBuffer, linkedToken).ConfigureAwait(false);
+                response.Append(Encoding.ASCII.GetString(responseBuffer, 0, bytesRead));
+            }
+            while (bytesRead > 0 && !IsReplyEnd(response.ToString()));
 
-            return Encoding.ASCII.GetString(responseBuffer, 0, bytesRead);
+            return response.ToString();
         }
         catch (OperationCanceledException) when (timeoutCts.IsCancellationRequested
                                                  && !token.IsCancellationRequested)
         {
-            return string.Empty;
+            return response.ToString();
         }
     }
+
+    /// <summary>
+    ///     A reply ends with ETX and its BCC, or with CR LF after the identification "/...", or
+    ///     is a lone ACK or NAK.
+    /// </summary>
+    private static bool IsReplyEnd(string reply) =>
+        reply is [LibraryConstants.ACK or LibraryConstants.NAK]
+        || reply.Length > 1 && (reply[^2] == LibraryConstants.ETX || reply[0] == '/' && reply.EndsWith("\r\n"));
 
     /// <summary>
     ///     Выполняет указанную команду с обработкой и логированием ответа.
