@@ -76,6 +76,15 @@ public class Ce100Tests
     }
 
     [Fact]
+    public async Task A_reply_that_comes_in_two_pieces_is_read_whole()
+    {
+        await using var meter = Meter.Ce100(responder: new SplitReplies(IecResponder.Ce100()));
+
+        Assert.True(await meter.OpenAsync(), Log(meter));
+        Assert.Equal("010012345", await meter.Device.ReadState("ST_SERIAL_NUMBER"));
+    }
+
+    [Fact]
     public async Task After_the_session_ends_a_read_goes_addressed_without_one()
     {
         await using var meter = Meter.Ce100();

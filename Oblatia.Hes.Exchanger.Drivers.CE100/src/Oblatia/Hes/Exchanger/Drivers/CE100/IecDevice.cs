@@ -364,9 +364,9 @@ public class IecDevice : Device
             await _channel.WriteAsync(arrayCmd, 0, cmd.Length, userToken)
                 .ConfigureAwait(false);
 
-            // A reply is taken from a single read into a fixed 100-byte buffer, so any bytes past
-            // 100 are not part of the result. The buffer is new on every call, so unused bytes
-            // stay zero.
+            // A reply is read, in as many reads as it comes in, into a fixed 100-byte buffer until
+            // its end has come, so any bytes past 100 are not part of the result. The buffer is new
+            // on every call, so unused bytes stay zero.
             var responseBuffer = new byte[100];
             var countLenRead = 0;
 
@@ -379,10 +379,10 @@ public class IecDevice : Device
                 // checked at the top of each pass.
                 await Task.Delay(200, timeoutCts.Token).ConfigureAwait(false);
 
-                countLenRead = await _channel.ReadAsync(responseBuffer, linkedCts.Token)
+                countLenRead += await _channel.ReadAsync(responseBuffer, countLenRead, responseBuffer.Length - countLenRead, linkedCts.Token)
                     .ConfigureAwait(false);
             }
-            while (countLenRead == 0);
+            while (countLenRead < responseBuffer.Length && !IsReplyEnd(responseBuffer[..countLenRead]));
 
 
             // If three zero bytes in a row are never found, the result stays empty. For example, a
@@ -415,4 +415,12 @@ public class IecDevice : Device
                 $"Устройство не ответило за {ExtDeviceConfiguration.GetTimeoutAnswer(_deviceConfig).TotalSeconds}секунд");
         }
     }
+
+    /// <summary>
+    /// A reply ends with ETX and its BCC, or with CR LF after the identification "/...", or is a
+    /// lone ACK or NAK.
+    /// </summary>
+    private static bool IsReplyEnd(byte[] reply) =>
+        reply is [(byte)PackageSymbol.ACK or (byte)PackageSymbol.NAK]
+        || reply.Length > 1 && (reply[^2] == (byte)PackageSymbol.ETX || reply.IsForwardSlashFirst() && reply.IsCRPrelast() && reply.IsLFLast());
 }
