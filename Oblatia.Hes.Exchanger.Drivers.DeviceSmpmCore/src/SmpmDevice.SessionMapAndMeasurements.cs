@@ -406,8 +406,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
         }
 
         /// <summary>
-        /// Each set flag is cleared as it is read and the last set index wins; e.g. flags at 1 and
-        /// 4 give "T5" and leave both cleared. No set flag, or an index above 7, gives "T0". The
+        /// The first set flag is cleared and its tariff returned; e.g. flags at 1 and 4 give "T2"
+        /// and leave 4 set for the next call. No set flag, or an index above 7, gives "T0". The
         /// caller's array is changed.
         /// </summary>
         private static string GetDescriptorTariffFromCurrentEnergyField(bool[] tarField)
@@ -431,6 +431,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore
                         7 => "T8",
                         _ => "T0"
                     };
+                    break;
                 }
             }
             return tariff;
