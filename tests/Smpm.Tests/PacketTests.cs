@@ -115,6 +115,22 @@ public class PacketTests
         Assert.Null(protocol.DeserialiseUlPacket(unknownParameter));
     }
 
+    /// <summary>
+    /// The profile parameters reply carries no fields, but its header is still checked like the others'.
+    /// </summary>
+    [Fact]
+    public async Task A_profile_parameters_reply_cut_short_is_refused()
+    {
+        var protocol = await ProtocolAsync();
+        var reply = Serialise(new SmpmUl16bLimTemValR(75), 16);
+        // Parameter 37: its low 5 bits at the top of byte 1, its high 4 bits at the bottom of byte 2.
+        reply[1] = (byte)((reply[1] & 0x07) | (37 & 0x1F) << 3);
+        reply[2] = (byte)((reply[2] & 0xF0) | 37 >> 5);
+
+        Assert.IsType<SmpmUl16bProfileParamsR>(protocol.DeserialiseUlPacket(reply));
+        Assert.Null(protocol.DeserialiseUlPacket(reply[..15]));
+    }
+
     [Fact]
     public async Task A_net_topology_reply_is_decoded_as_the_topology()
     {

@@ -28,10 +28,14 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
             return true;
         }
         /// <summary>
-        /// Builds an empty packet without reading the buffer or checking the header.
+        /// Builds an empty packet after checking the header; a buffer with another header gives
+        /// null.
         /// </summary>
         public static new ISmpmPacket<SmpmPacketsUlId>? Deserialise(in byte[] buf, int size)
         {
+            int pos = CommonDeserialise(in buf, size, CmdNum, ReadParamNum);
+            if (pos == 0) return null;
+
             return new SmpmUl16bHdlcAddrRs485R();
         }
 

@@ -4,7 +4,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets.Uplink.Rea
 
 /// <summary>
 /// Reply to a read of the profile parameters. It carries no fields of its own, so deserialising
-/// never reads the buffer.
+/// checks only the header.
 /// </summary>
 public class SmpmUl16bProfileParamsR : SmpmUl16bReadingParametersBase, ISmpmPacket<SmpmPacketsUlId>
 {
@@ -35,6 +35,9 @@ public class SmpmUl16bProfileParamsR : SmpmUl16bReadingParametersBase, ISmpmPack
     /// <see cref="ISmpmPacket{SmpmPacketsUlId}.Deserialise" />
     public static ISmpmPacket<SmpmPacketsUlId> Deserialise(in byte[] buf, int size)
     {
+        int pos = CommonDeserialise(in buf, size, CmdNum, ReadParamNum);
+        if (pos == 0) return null;
+
         return new SmpmUl16bProfileParamsR();
     }
 

@@ -35,6 +35,9 @@ public class SmpmUl16bTcxoCalibValR : SmpmUl16bReadingParametersBase, ISmpmPacke
 	}
 	public static ISmpmPacket<SmpmPacketsUlId>? Deserialise(in byte[] buf, int size)
 	{
+		int pos = CommonDeserialise(in buf, size, CmdNum, ReadParamNum);
+		if (pos == 0) return null;
+
 		return new SmpmUl16bTcxoCalibValR();
 	}
 
