@@ -213,7 +213,7 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             }
 
             // If every attempt fails, the last read is returned as is. Callers see rd < 8 and do
-            // not throw.
+            // not throw; SmpmExchange reports it as a failed command.
             return (inBuf, rd);
         }
         /// <summary>
@@ -948,7 +948,8 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
         }
         /// <summary>
         /// Sends one command and lets the converter process the first reply packet. Any exception
-        /// is logged and gives false.
+        /// is logged and gives false, as does a reply shorter than 8 bytes. On a TcpUnbBS channel
+        /// no reply is read, so the sent command gives true.
         /// </summary>
         internal async Task<bool> SmpmExchange(byte[] outBuf, CancellationToken ct = default)
         {
@@ -958,6 +959,10 @@ namespace Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore.Common
             try
             {
                 var (inBuf, rd) = await SmpmRequestResponse(outBuf, ct);
+                if (isUnbBS)
+                    return result;
+                if (rd < 8)
+                    throw new UnsupportedDataException($"Было прочитано меньше {8} байт", isActual: true);
                 var offset = 0;
                 var packet = GetDeserialisedUlPacket(inBuf, ct);
                 offset += _smpmConverter.CommonProc(packet);
