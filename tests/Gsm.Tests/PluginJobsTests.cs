@@ -222,4 +222,36 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
         Assert.Equal(Results.Error, open.Result);
         Assert.Equal(Main.GetString("TIME_OUT", ResourceSource.UsbGsmTools), open.Message);
     }
+
+    [Fact]
+    public async Task A_module_port_the_meter_refuses_to_hand_over_fails_the_open()
+    {
+        using var meter = new TcpListener(IPAddress.Loopback, 0);
+        meter.Start();
+        _ = AnswerAsync(meter, [("/?", "/OBL5CE100\r\n"), ("\u0006", "\u0001P0\u0002(00000000)\u0003"), ("P1", "\u0006"),
+            ("SCSD_", "\u0002SCSD_(1,0,1000,1,0,1)\u0003"), ("MODEL", "\u0002MODEL(0)\u0003"), ("VPPCO", "\u0015")]);
+        var messaging = new DirectMessaging(new DirectSettings { Channel = new TcpLink((IPEndPoint)meter.LocalEndpoint), MekPassword = "1231231" });
+        (SimpleMek.TimeOut, SimpleMek.RequeryAttemptCount) = (500, 1);
+
+        var open = await messaging.Open(CancellationToken.None).WaitAsync(TimeSpan.FromSeconds(60));
+
+        Assert.Equal(Results.Error, open.Result);
+        Assert.Equal(Main.GetString("NAK", ResourceSource.UsbGsmTools), open.Message);
+    }
+
+    /// <summary>A meter on the line: each request holding a text gets its reply (a frame with its BCC), the rest none.</summary>
+    private static async Task AnswerAsync(TcpListener listener, (string Request, string Reply)[] replies)
+    {
+        using var client = await listener.AcceptTcpClientAsync();
+        var stream = client.GetStream();
+        var buffer = new byte[256];
+        for (int read; (read = await stream.ReadAsync(buffer)) > 0;)
+        {
+            var request = new string(buffer[..read].Select(x => (char)(x & 0x7F)).ToArray());
+            var reply = replies.FirstOrDefault(x => request.Contains(x.Request)).Reply ?? "";
+            if (reply.EndsWith('\u0003'))
+                reply += (char)reply.Skip(1).Aggregate(0, (bcc, c) => bcc ^ c);
+            await stream.WriteAsync(Encoding.ASCII.GetBytes(reply));
+        }
+    }
 }

@@ -1033,20 +1033,26 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Utils
             // written in hex. Example: port 2 and time 30 give 0x200 + 0x1E + 0xC000 = 0xC21E, so
             // "VPPCO(C21E)". A time of 256 or more runs into the port bits.
             var str = string.Format("VPPCO({0:X})", (portNumber << 8) + timeDirect + 0x8000 + 0x4000);
-            var res = await Write(str, false, false, token);
+            var res = await _Write(str, false, answer, token);
 
-            // Meters that answer ERR12 or ERR17 to VPPCO get the same value sent through CMDDI.
-            if (!res.Contains("OK"))
+            // Meters that answer ERR12 or ERR17 to VPPCO get the same value sent through CMDDI;
+            // any other failure closes the session and is raised.
+            if (res != RESIVE_RESULTS.OK)
             {
-                if (res.Contains("ERR12"))
+                if (answer.Error.Contains("ERR12"))
                 {
                     str = string.Format("CMDDI({0:X})", (portNumber << 8) + timeDirect + 0x8000 + 0x4000);
                     await Write(str, true, answer, token);
                 }
-                if (res.Contains("ERR17"))
+                else if (answer.Error.Contains("ERR17"))
                 {
                     str = string.Format("CMDDI({0:X})", (portNumber << 8) + timeDirect + 0x8000 + 0x4000);
                     await Write(str, true, answer, token);
+                }
+                else
+                {
+                    await CloseSession();
+                    CommInterface.RecognizeResult(res, answer.Error);
                 }
             }
 
