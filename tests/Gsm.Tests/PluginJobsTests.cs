@@ -239,6 +239,17 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
         Assert.Equal(Main.GetString("NAK", ResourceSource.UsbGsmTools), open.Message);
     }
 
+    [Fact]
+    public async Task A_module_message_that_cannot_be_written_fails_the_send()
+    {
+        var messaging = new DirectMessaging(new DirectSettings { Channel = new UnpluggedLink() });
+
+        var sent = await messaging.Send(["0102"], 0, CancellationToken.None, null).WaitAsync(TimeSpan.FromSeconds(60));
+
+        Assert.Equal(Results.Error, sent.Result);
+        Assert.Equal("unplugged", sent.Message);
+    }
+
     /// <summary>A meter on the line: each request holding a text gets its reply (a frame with its BCC), the rest none.</summary>
     private static async Task AnswerAsync(TcpListener listener, (string Request, string Reply)[] replies)
     {
@@ -253,5 +264,15 @@ public class PluginJobsTests : IClassFixture<ModemFixture>
                 reply += (char)reply.Skip(1).Aggregate(0, (bcc, c) => bcc ^ c);
             await stream.WriteAsync(Encoding.ASCII.GetBytes(reply));
         }
+    }
+
+    /// <summary>A port that opens but whose writes fail, as an unplugged adapter's.</summary>
+    private sealed class UnpluggedLink : IAtNetCommChannel
+    {
+        public ConnectionStates ConnectionState => ConnectionStates.Ready;
+        public ActionResult Connect(CancellationToken cancellation = default) => ActionResult.OK;
+        public ActionResult Disconnect() => ActionResult.OK;
+        public ValueTask<int> ReadAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => ValueTask.FromResult(0);
+        public ValueTask<int> WriteAsync(byte[] buffer, int offset, int count, CancellationToken cancellation = default) => throw new IOException("unplugged");
     }
 }

@@ -180,13 +180,13 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
             // Returns the result of the last message, or Success when the list is empty.
             return messageRes;
         }
-        private void SendSms(string data, CancellationToken token)
+        private async Task SendSms(string data, CancellationToken token)
         {
             if (token.IsCancellationRequested)
             {
                 return;
             }
-            _comm.SendString(data);
+            await _comm.SendString(data);
         }
         private async Task<MessagingResult> SendDirectData(string data, CancellationToken token, int modulePlatform, int time = 5000)
         {
@@ -200,7 +200,7 @@ namespace Oblatia.AdminTools.Plugins.GsmConfiguratorPlugin.DirectTools.Communica
                 {
                     return MessagingResult.UserStop();
                 }
-                SendSms(data, token);
+                await SendSms(data, token);
                 _logger?.LogDebug("Send to module ---> " + data);
                 if (token.IsCancellationRequested)
                 {

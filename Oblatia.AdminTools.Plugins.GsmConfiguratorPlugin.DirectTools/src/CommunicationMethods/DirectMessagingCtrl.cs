@@ -210,13 +210,13 @@ public class DirectMessagingCtrl : DirectMessagingBase
         return responce;
     }
 
-    void SendSms(string data, CancellationToken token)
+    async Task SendSms(string data, CancellationToken token)
     {
         if (token.IsCancellationRequested == true)
         {
             return;
         }
-        _comm!.SendString(data);
+        await _comm!.SendString(data);
     }
 
     private async Task<MessagingResult> SendDirectData(string data, CancellationToken token, int modulePlatform, int time = MAX_WAITE_TIME)
@@ -230,7 +230,7 @@ public class DirectMessagingCtrl : DirectMessagingBase
             {
                 return MessagingResult.UserStop();
             }
-            SendSms(data, token);
+            await SendSms(data, token);
 
             _logger?.LogDebug($"Send to module ---> {data}");
 

@@ -36,15 +36,14 @@ public class SerialInterface
     /// <summary>
     /// Отправка данных в порт
     /// </summary>
-    public async void SendString(string data)
+    public async Task SendString(string data)
     {
         ExchangeResult result = new ExchangeResult();
         byte[] buffer = Encoding.ASCII.GetBytes(data);
         await Write(buffer, 0, buffer.Length, result, CancellationToken.None);
         if (!result.Result)
             throw new Exception(result.Error);
-        // Blocks for about 1 ms per character on top of the pause in Write. This method is async
-        // void, so the exception above cannot be caught by a caller awaiting it.
+        // Blocks for about 1 ms per character on top of the pause in Write.
         Thread.Sleep(data.Length);
     }
 
