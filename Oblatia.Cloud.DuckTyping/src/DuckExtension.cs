@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection.Emit;
 using System.Reflection;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace Oblatia.Cloud.DuckTyping;
 public static class DuckExtension
@@ -104,6 +105,9 @@ public static class DuckExtension
         // Each wrapper gets a fresh dynamic assembly that reuses the base assembly's name, so
         // several loaded assemblies can share that name.
         var asmBuilder = AssemblyBuilder.DefineDynamicAssembly(baseAssembly.GetName(), AssemblyBuilderAccess.Run);
+        // The wrapper may reach the wrapped type and its methods even when that type is not public.
+        var ignoresAccessChecksTo = typeof(IgnoresAccessChecksToAttribute).GetConstructor(new[] { typeof(string) });
+        asmBuilder.SetCustomAttribute(new CustomAttributeBuilder(ignoresAccessChecksTo!, new object[] { wrappableType.Assembly.GetName().Name! }));
         var modBuilder = asmBuilder.DefineDynamicModule(baseDuckModuleName);
 
         var baseDuckMarkerType = baseAssembly.GetType(baseDuckTypeNameGeneric);

@@ -1,4 +1,5 @@
 using System.Text.Json;
+using Oblatia.Cloud.DuckTyping;
 using Oblatia.Cloud.Primitives.Common.Enums;
 using Oblatia.Cloud.Primitives.Common.Models;
 using Oblatia.Cloud.Primitives.Exchange.LimitersAndThresholds;
@@ -7,6 +8,8 @@ using Oblatia.Hes.Exchanger.Core.Abstractions;
 using Oblatia.Hes.Exchanger.Core.Model;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmCore;
 using Oblatia.Hes.Exchanger.Drivers.DeviceSmpmNeroCore;
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces;
+using Oblatia.Hes.Exchanger.Drivers.Smpm.CommonInterfaces.Packets;
 
 namespace Smpm.Tests;
 
@@ -47,6 +50,25 @@ public class DeviceTests
         Assert.Equal("13070", states["ST_DEVICE_TYPE"]);
         Assert.Equal("3600", states["ST_PROFILE_PERIOD"]);
         Assert.InRange(clock, DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+    }
+
+    /// <summary>The device views its protocol library's object as ISmpmProtocol, also when that object's class is not public.</summary>
+    [Fact]
+    public void A_protocol_object_of_a_non_public_class_is_viewed_as_the_SMP_M_protocol()
+    {
+        var protocol = new HiddenProtocol().As<ISmpmProtocol>()!;
+
+        Assert.Equal([0x20, 7], protocol.GenerateSetTimePacket(DateTime.Now));
+    }
+
+    private sealed class HiddenProtocol
+    {
+        public byte[] GenerateDlGroupRequestPacket(List<byte[]> bufs, CancellationToken ct) => [];
+        public byte[] GenerateDlGetDataPacket(DateTime dt, List<SmpmPacketInfo> packs, CancellationToken ct) => [];
+        public byte[] GenerateSetLCRPacket(int relayId, int relayOperation, CancellationToken ct) => [];
+        public byte[] GenerateSetTimePacket(DateTime dt, CancellationToken ct) => [0x20, 7];
+        public ISmpmPacket<SmpmPacketsUlId>? DeserialiseUlPacket(byte[] buf, CancellationToken ct) => null;
+        public byte[] GenerateSetWriteParametersPacket(ISmpmPacket<SmpmPacketsDlId> packet, CancellationToken ct) => [];
     }
 
     [Fact]
