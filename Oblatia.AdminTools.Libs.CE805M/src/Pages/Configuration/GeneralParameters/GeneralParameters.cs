@@ -281,17 +281,14 @@ public class InterfaceParametersGroup : GroupWrapperBase
                 var valParity = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "PARITY");
                 var valStopBits = tableParameter?.Values.FirstOrDefault(x => x.Symbol == tableParameter.Symbol + "STOP_BITS");
 
-                // If any cell in the row has SelectedIndex 1 or higher, RS485_2 is queried;
-                // otherwise RS485_1 is. A null cell compares as false under lifted comparison, so
-                // it never selects RS485_2.
-                var interfaceType = (valModemType?.SelectedIndex >= 1 ||
-                                     valProtocol?.SelectedIndex >= 1 ||
-                                     valInterfaceSpeed?.SelectedIndex >= 1 ||
-                                     valDataBits?.SelectedIndex >= 1 ||
-                                     valParity?.SelectedIndex >= 1 ||
-                                     valStopBits?.SelectedIndex  >= 1)
-                    ? PhysInterfaceType.RS485_2
-                    : PhysInterfaceType.RS485_1;
+                // The row's symbol names the port that is queried: RS485_2 or the communication
+                // module for their rows, RS485_1 otherwise.
+                var interfaceType = tableParameter.Symbol switch
+                {
+                    nameof(InterfaceParams.Rs485_2) => PhysInterfaceType.RS485_2,
+                    nameof(InterfaceParams.MeterCommunicationModule) => PhysInterfaceType.MeterCommunicationModule,
+                    _ => PhysInterfaceType.RS485_1
+                };
 
                 // The device reply carries indexes, not values, and they are written straight into
                 // SelectedIndex. They must therefore fall inside the matching names array.
