@@ -161,6 +161,37 @@ public class SessionTests
         Assert.Equal(["T1", "T2"], System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(schedule!)!["TariffsScheduleCurrent"].EnumerateObject().Select(x => x.Name));
     }
 
+    /// <summary>A tariff repeated in the day profile keeps its hours from its first entry on; the tariff before it ends there.</summary>
+    [Fact]
+    public async Task CurrentTariffSchedule_RepeatedTariff_KeepsItsHours()
+    {
+        await using var meter = new Meter("CE308");
+        Gurux.DLMS.GXStructure Switch(int hour, ushort tariff) => new() { new Gurux.DLMS.GXTime(hour, 0, 0, 0), new byte[] { 0, 0, 10, 0, 100, 255 }, tariff };
+        meter.Responder.Objects.Find("0.0.13.0.0.255").Set(5, new Gurux.DLMS.GXArray { new Gurux.DLMS.GXStructure { (byte)1, new Gurux.DLMS.GXArray { Switch(0, 1), Switch(7, 2), Switch(12, 2), Switch(23, 1) } } });
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        var schedule = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>((await meter.Device.ReadState("ST_ACTIVE_SHEDULE_STATE"))!)!["TariffsScheduleCurrent"];
+
+        Assert.Equal("00:00:00 - 07:00:00,23:00:00 - 24:00", schedule.GetProperty("T1").GetString());
+        Assert.Equal("07:00:00 - 12:00:00,12:00:00 - 23:00:00", schedule.GetProperty("T2").GetString());
+    }
+
+    /// <summary>A firmware newer than 14.12 in its major part takes the monitoring interval whatever its minor part.</summary>
+    [Fact]
+    public async Task MonitoringInterval_NewerMajorFirmware_Written()
+    {
+        await using var meter = new Meter("CE210");
+        meter.Responder.Objects.Find("0.0.96.1.8.255").Set(2, "15.5.2101.1.0.0", Gurux.DLMS.Enums.DataType.OctetString);
+        // Its association objects are the stand-in's own firmware's, placed where the driver keeps those it reads.
+        var objects = Path.Combine(meter.Runtime.LibFilesDir, "Oblatia.Hes.Exchanger.Drivers.CE210", "PROTO_MAP_SPODES_CE210_V15.5.2101.1_OBJECTS.xml");
+        Directory.CreateDirectory(Path.GetDirectoryName(objects)!);
+        File.Copy(Path.Combine(Meter.Metadata("RepositoryRoot"), "Oblatia.Hes.Exchanger.Drivers.CE210/src/Map/Versions/PROTO_MAP_SPODES_CE210_V11.1.2101.1_OBJECTS.xml"), objects, true);
+        Assert.True(await meter.OpenAsync(), Errors(meter));
+
+        Assert.True(await meter.Device.WriteState("ST_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL", "20"), Errors(meter));
+        Assert.Equal("20", await meter.Device.ReadState("ST_POWER_QUALITY_INDICATOR_METER_MONITORING_INTERVAL"));
+    }
+
     private static Task Invoke(Meter meter, string function, object argument) => (Task)meter.Device.Exports[function].DynamicInvoke(argument)!;
 
     private static string Errors(Meter meter) =>
