@@ -111,28 +111,17 @@ public class CoreJobsTests
     public async Task ChannelBoundToASessionBusyWithTheMeterIsNotSwappedUnderIt()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
-        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.Iec62056_21", "PROTO");
-        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE100", "DEVICES");
-        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE100", "DEVICESUI");
         using var stop = new CancellationTokenSource();
         var port = FreePort();
         _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.IecResponder.Ce100()).RunAsync(stop.Token);
-        await using var host = await CoreHost.Start(dirs);
+        await using var host = await CoreHost.Start(Install(dirs, "Iec62056_21", "CE100"));
         var core = host.Core;
-        var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE100"].DeviceLibraryFs.DevVersions[0];
-        var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 6"));
-        Task<AtNetCommChannel> Channel() => core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
-            new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
-        var channel = await Channel();
-        var meter = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_CE100", version.Symbol, channel));
-        meter.Data.Session = new DeviceSessionData { DestinationAddr = "1231231", Password = "1231231", Timeout = 15 };
-        await core.Send(new UpdateNetDeviceRequest(meter, channel, ((AtNetDeviceImpl)meter).Protocol));
+        var (meter, channel) = await AddMeter(host, "CE100", port, new DeviceSessionData { DestinationAddr = "1231231", Password = "1231231", Timeout = 15 });
         await core.OpenSession(meter);
         var open = core.Jobs.Last();
         await CoreHost.Until(() => open.Complete != null);
         var session = ((AtNetDeviceImpl)meter).Session!;
-        var other = await Channel();
+        var other = await TcpChannel(core, port);
 
         var reading = session.ReadState("ST_SERIAL_NUMBER");
         session.BindChannel(other);
@@ -150,10 +139,6 @@ public class CoreJobsTests
     public async Task OpenSessionRefusedByTheMeterEndsItsProgramMode()
     {
         using var dirs = new TestDirs();
-        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
-        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.Iec", "PROTO");
-        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.CE901", "DEVICES");
-        dirs.InstallLibrary("Oblatia.AdminTools.Libs.CE901", "DEVICESUI");
         var standInLog = new StringWriter();
         var console = Console.Out;
         Console.SetOut(standInLog);
@@ -162,15 +147,9 @@ public class CoreJobsTests
         _ = new MeterStandIn.TcpHost(new IPEndPoint(IPAddress.Loopback, port), MeterStandIn.IecResponder.Ce901()).RunAsync(stop.Token);
         try
         {
-            await using var host = await CoreHost.Start(dirs);
+            await using var host = await CoreHost.Start(Install(dirs, "Iec", "CE901"));
             var core = host.Core;
-            var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_CE901"].DeviceLibraryFs.DevVersions[0];
-            var netObject = await core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation 4"));
-            var channel = await core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
-                new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
-            var meter = await core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_CE901", version.Symbol, channel));
-            meter.Data.Session = new DeviceSessionData { Password = "654321", Timeout = 15 };
-            await core.Send(new UpdateNetDeviceRequest(meter, channel, ((AtNetDeviceImpl)meter).Protocol));
+            var (meter, _) = await AddMeter(host, "CE901", port, new DeviceSessionData { Password = "654321", Timeout = 15 });
 
             await core.OpenSession(meter);
             var open = core.Jobs.Last();
@@ -290,6 +269,32 @@ public class CoreJobsTests
         Assert.Equal(["0", "64"], count.AllParameters.Select(x => x.Values[0].Value?.ToString()));
         stop.Cancel();
     }
+
+    /// <summary>Puts the TCP channel, the protocol, the driver and the UI library of a meter where the core loads them.</summary>
+    private static TestDirs Install(TestDirs dirs, string protocol, string meter)
+    {
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers.TCP", "CHANNELS");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers." + protocol, "PROTO");
+        dirs.InstallLibrary("Oblatia.Hes.Exchanger.Drivers." + meter, "DEVICES");
+        dirs.InstallLibrary("Oblatia.AdminTools.Libs." + meter, "DEVICESUI");
+        return dirs;
+    }
+
+    /// <summary>Adds a meter of the library, on a TCP channel to the port, with its session settings, as the window's Add device does.</summary>
+    private static async Task<(AtNetDevice Meter, AtNetCommChannel Channel)> AddMeter(CoreHost host, string meter, int port, DeviceSessionData session)
+    {
+        var version = host.Services.GetRequiredService<IAdminToolsLibraryStore>().DevicesLibraryUI["DL_UI_" + meter].DeviceLibraryFs.DevVersions[0];
+        var netObject = await host.Core.Send<AddNetObjectRequest, AtNetObject>(new AddNetObjectRequest("Substation " + meter));
+        var channel = await TcpChannel(host.Core, port);
+        var device = await host.Core.Send<AddNetDeviceRequest, AtNetDevice>(new AddNetDeviceRequest(netObject, "Meter 1", "DL_UI_" + meter, version.Symbol, channel));
+        device.Data.Session = session;
+        await host.Core.Send(new UpdateNetDeviceRequest(device, channel, ((AtNetDeviceImpl)device).Protocol));
+        return (device, channel);
+    }
+
+    private static Task<AtNetCommChannel> TcpChannel(IAdminToolsCore core, int port)
+        => core.Send<AddNetChannelRequest, AtNetCommChannel>(new AddNetChannelRequest("CHAN_TYPE_TCP", JsonSerializer.Serialize(
+            new Dictionary<string, string> { ["CHAN_TYPE_TCP_OP_IP_ADDRESS"] = "127.0.0.1", ["CHAN_TYPE_TCP_OP_IP_PORT"] = port.ToString() })));
 
     private static int FreePort()
     {
